@@ -1,0 +1,8 @@
+/// <summary>
+/// Pooled instances are reused, so state set in OnSpawned should be undone in OnDespawned.
+/// </summary>
+public interface IPoolObject
+{
+	void OnSpawned();
+	void OnDespawned();
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+using CalnoLor.Dat;
+using System.Security.Cryptography;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Describes one patch file: its version, name, MD5 values for the bundle and the LZMA file, and
+/// sizes.
+/// </summary>
+public class PatchInfo
+{
+	public string Version;
+	public string FileName;
+	public string ABMD5;
+	public string LzmaMD5;
+	public long	lzmaFileSize;
+	public float FileSize;
+	public PatchInfo()
+	{}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using ZenteDex;
+
+[ExecuteInEditMode]
+public class RsObjectCharAnimImageExporter : MonoBehaviour
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using ZenteDex.GameStruct;
+using ZenteDex.GameData;
+
+public class RsUIFriendVisitHeartBalloon : RsUIFieldBalloon
+{	
+	public RsUIFriendVisitHeartBalloon()
+	{
+	}
+}

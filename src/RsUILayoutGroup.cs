@@ -1,0 +1,166 @@
+using ZenteDex.GameData;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Container that stacks its child rects along one axis and sizes itself to fit them.
+/// </summary>
+public class RsUILayoutGroup : RsUILayoutItem
+{
+	public eRsLayoutDir mDir;
+
+	public string mName = string.Empty;
+
+	public float ItemSpacingLeft;
+
+	public float ItemSpacingRight;
+
+	public float ItemSpacingTop;
+
+	public float ItemSpacingBottom;
+
+	public bool IsCalculateRect = true;
+
+	public RsUILayoutGroup(RsUILayout layout, eRsLayoutDir dir, string name, eRsLayoutAlign align, Type baseItemType = null, DrawData drawData = null)
+		: base(layout, baseItemType, drawData, align)
+	{
+		mDir = dir;
+		mName = name;
+		IsCalculateRect = true;
+	}
+
+	public override string ToString()
+	{
+		return mName;
+	}
+
+	public void SetSpacing(float left, float right, float top, float bottom)
+	{
+		ItemSpacingLeft = left;
+		ItemSpacingRight = right;
+		ItemSpacingTop = top;
+		ItemSpacingBottom = bottom;
+	}
+
+	/// <summary>
+	/// Inactive groups keep their previous rect. Children are measured first, then placed one after
+	/// another.
+	/// </summary>
+	public override void CalculateRelativeRect()
+	{
+		if (!Active)
+		{
+			return;
+		}
+		mViewRect.width = 0f;
+		mViewRect.height = 0f;
+		float num = 0f;
+		if (IsCalculateRect)
+		{
+			for (int i = 0; i < mChildRect.Count; i++)
+			{
+				RsUILayoutRect rsUILayoutRect = mChildRect[i];
+				rsUILayoutRect.CalculateRelativeRect();
+			}
+		}
+		switch (mDir)
+		{
+		case eRsLayoutDir.Vertical:
+		{
+			for (int j = 0; j < mChildRect.Count; j++)
+			{
+				RsUILayoutRect rsUILayoutRect2 = mChildRect[j];
+				// Inactive children take no space and keep their old relative position.
+				if (rsUILayoutRect2.Active)
+				{
+					mViewRect.width = Mathf.Max(mViewRect.width, rsUILayoutRect2.mViewRect.width);
+					// Vertical: the width is the widest child, the height the sum; children of
+					// height 40 and 60 give 100 with offsets 0 and 40.
+					mViewRect.height += rsUILayoutRect2.mViewRect.height;
+					if (IsCalculateRect)
+					{
+						rsUILayoutRect2.mRelativeRect.x = 0f;
+						rsUILayoutRect2.mRelativeRect.y = num;
+					}
+					num += rsUILayoutRect2.mViewRect.height;
+				}
+			}
+			break;
+		}
+		case eRsLayoutDir.Horizontal:
+		{
+			for (int k = 0; k < mChildRect.Count; k++)
+			{
+				RsUILayoutRect rsUILayoutRect3 = mChildRect[k];
+				if (rsUILayoutRect3.Active)
+				{
+					mViewRect.width += rsUILayoutRect3.mViewRect.width;
+					mViewRect.height = Mathf.Max(mViewRect.height, rsUILayoutRect3.mViewRect.height);
+					if (IsCalculateRect)
+					{
+						rsUILayoutRect3.mRelativeRect.x = num;
+						rsUILayoutRect3.mRelativeRect.y = 0f;
+					}
+					num += rsUILayoutRect3.mViewRect.width;
+				}
+			}
+			break;
+		}
+		}
+		// With IsCalculateRect off, only this group's size is computed and child rects are left as
+		// set elsewhere.
+		if (!IsCalculateRect)
+		{
+			return;
+		}
+		switch (mDir)
+		{
+		case eRsLayoutDir.Vertical:
+			for (int l = 0; l < mChildRect.Count; l++)
+			{
+				RsUILayoutRect rsUILayoutRect4 = mChildRect[l];
+				// Every child, including inactive ones, is stretched across the group's cross
+				// axis.
+				rsUILayoutRect4.mRelativeRect.width = mViewRect.width;
+				rsUILayoutRect4.mRelativeRect.height = rsUILayoutRect4.mViewRect.height;
+			}
+			break;
+		case eRsLayoutDir.Horizontal:
+			for (int m = 0; m < mChildRect.Count; m++)
+			{
+				RsUILayoutRect rsUILayoutRect5 = mChildRect[m];
+				rsUILayoutRect5.mRelativeRect.width = rsUILayoutRect5.mViewRect.width;
+				rsUILayoutRect5.mRelativeRect.height = mViewRect.height;
+			}
+			break;
+		}
+	}
+
+	public override void SettingItemPos()
+	{
+		RsUILayoutDrawItem drawItem = GetDrawItem();
+		if (!(drawItem != null) || !(drawItem.mWidget != null))
+		{
+			return;
+		}
+		// The widget fills the real rect minus spacing, floored to whole pixels; e.g. 200 wide
+		// with 10 each side gives 180.
+		drawItem.mWidget.width = Mathf.FloorToInt(mRealRect.width - ItemSpacingLeft - ItemSpacingRight);
+		drawItem.mWidget.height = Mathf.FloorToInt(mRealRect.height - ItemSpacingTop - ItemSpacingBottom);
+		Vector2 pivotOffset = drawItem.mWidget.pivotOffset;
+		// The pivot offset converts the top-left corner into the widget's pivot position, shifted
+		// further by the left and top spacing.
+		float num = (0f - pivotOffset.x) * (float)drawItem.mWidget.width - ItemSpacingLeft;
+		float num2 = (0f - pivotOffset.y) * (float)drawItem.mWidget.height - ItemSpacingTop;
+		if (drawItem.transform == drawItem.mWidget.transform)
+		{
+			drawItem.transform.localPosition = new Vector3(mRealRect.x - num, mRealRect.y - num2, 0f);
+			return;
+		}
+		// When the widget is a child object, its own local offset is subtracted so the widget, not
+		// the root, lands on the rect.
+		float x = drawItem.mWidget.transform.localPosition.x;
+		float y = drawItem.mWidget.transform.localPosition.y;
+		drawItem.transform.localPosition = new Vector3(mRealRect.x - num - x, mRealRect.y - num2 - y, 0f);
+	}
+}

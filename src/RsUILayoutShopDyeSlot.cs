@@ -1,0 +1,17 @@
+using ZenteDex.GameContext;
+using ZenteDex.GameData;
+using Kakao;
+using UnityEngine;
+
+
+/// <summary>
+/// Dye slot reuses the shop slot drawing without adding anything.
+/// </summary>
+public class RsUILayoutShopDyeSlot : RsUILayoutShopSlot
+{    
+    public override eRsLayoutSpawnResult OnSpawnedDrawItem(RsUILayoutItem owner)
+    {
+        base.OnSpawnedDrawItem(owner);
+        return eRsLayoutSpawnResult.None;
+    }
+}

@@ -1,0 +1,11 @@
+namespace StayingAliveContexts
+{
+    public enum GameState
+    {
+        MainMenu,
+        Settings,
+        Game,
+        Paused,
+        GameOver
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenteDex.GameData
+{
+	public enum Type_IngamePromoType
+	{
+		dDay,
+		daily,
+		inviteFriend,
+		Max,
+	}
+}

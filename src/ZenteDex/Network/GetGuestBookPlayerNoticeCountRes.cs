@@ -1,0 +1,10 @@
+namespace ZenteDex.Network
+{
+    /// <summary>
+    /// Number of player notices waiting.
+    /// </summary>
+    public class GetGuestBookPlayerNoticeCountRes : Res_Valrinor
+    {
+        public int playerNoticeCount;
+    }
+}

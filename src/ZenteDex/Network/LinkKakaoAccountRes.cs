@@ -1,0 +1,9 @@
+namespace ZenteDex.Network
+{
+    /// <summary>
+    /// Reply to Kakao linking. It has no fields.
+    /// </summary>
+    public class LinkKakaoAccountRes : Res_Valrinor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenteDex.Network
+{
+    /// <summary>
+    /// No body; success alone is the answer.
+    /// </summary>
+    public class RegisterPlayerNoticeRes : Res_Valrinor
+    {
+    }
+}

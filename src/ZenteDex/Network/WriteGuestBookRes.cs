@@ -1,0 +1,7 @@
+namespace ZenteDex.Network
+{
+    public class WriteGuestBookRes : Res_Valrinor
+    {
+        public GuestBook guestBook;
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.adjust.sdk {
+    public enum AdjustEnvironment {
+        Sandbox,
+        Production
+    };
+}
