@@ -1,5 +1,4 @@
 using UnityEngine;
-using ServerEnum;
 
 
 public class BillingPriceData

@@ -1,5 +1,4 @@
 using System;
-using EZGUI;
 using Newtonsoft.Json;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;

@@ -1,5 +1,4 @@
 using EZData;
-using EZUnity;
 using MessagePack;
 using ZenteDex.GameData;
 

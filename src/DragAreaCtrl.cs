@@ -1,7 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using ZenteDex;
-using ZentedexDefine;
 public class DragAreaCtrl : MonoBehaviour {
 
 	void OnTriggerEnter2D( Collider2D other){

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZentedexDefine;
 using ZenteDex.GameData;
 
 public class EditAreaCtrl : RsFieldDepthChecker

@@ -65,6 +65,7 @@ public enum eRsMemory
 [System.Flags]
 public enum eRsDebug : ulong
 {
+    NONE = 0,
     //Debug level
     UnDefine = 1u << 0,
     Normal = 1u << 1,
@@ -133,7 +134,14 @@ public enum eRsLayoutAlign
     Right,
     BottomLeft,
     Bottom,
-    BottomRight
+    BottomRight,
+
+    Middle = Center,
+    MiddleCenter = Center,
+    IsCenter = Center,
+    MiddleLeft = Left,
+    IsEastAxis = Left,
+    Big = Left,
 }
 
 public enum eRsUIMode
@@ -290,6 +298,7 @@ public enum eRsLayoutEvent {
 [System.Flags]
 public enum eRsIndicatorOption
 {
+    None = 0,
     Normal = 1 << 0,
     DespawnByTouch = 1 << 1,
     DespawnByTargetInActive = 1 << 2,
@@ -530,6 +539,7 @@ public enum eRsGameStatus
     ReConnect,              // 재게임 서버 접속 상태
 
     Leave,                  // 게임 종료 시 상태
+    Start,                  // 시작 지점
 }
 
 
@@ -610,13 +620,6 @@ public enum eRsRayCastKind
     FarmingHarvest
 }
 
-public enum eRsFieldObjectDrawKind
-{
-    AlwaysDraw,
-    Normal,
-    FoodEmpty
-}
-
 // Room에서 사용됨.
 [System.Flags]
 public enum eRsSettingFieldOption
@@ -666,6 +669,7 @@ public enum eNGUIRectKind
 [System.Flags]
 public enum eModifiedOption
 {
+    None = 0,
     IgnoreFoodRemainCount = (1<<0),
 }
 
@@ -689,16 +693,6 @@ public enum eRsCharKind
     FieldObject,
     Pet
 };
-
-public enum eRsFieldObjectKind
-{
-    Carpet,
-    Furniture_Wall,
-    Furniture_Floor,
-    Produce_Static,
-    Produce_Dynamic,
-    CollectFarm
-}
 
 public enum eRsFieldAreaKind
 {

@@ -1,8 +1,6 @@
-using DefaultLibrary;
 using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZentedexDefine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

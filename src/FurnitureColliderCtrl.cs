@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZentedexDefine;
 
 public class FurnitureColliderCtrl : MonoBehaviour {
 	

@@ -1,5 +1,4 @@
 using ZenteDex.Network;
-using TokenLib;
 
 public class GSMDelegate<T> : IGSMDelegate where T : Gsm_Valrinor
 {

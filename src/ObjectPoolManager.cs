@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using PathologicalGames;
-using ZenteDex.Client;
-using ZenteDex.Client.Resource;
 using ZenteDex;
 using ZenteDex.GameContext;
 

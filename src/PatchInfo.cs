@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CalnoLor.Dat;
 using System.Security.Cryptography;
 using UnityEngine.Networking;
 

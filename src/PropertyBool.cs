@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // bool Property
 public class PropertyBool : Property<bool>
 {
@@ -20,4 +21,5 @@ public class PropertyBool : Property<bool>
     {
         return GetValue() != value;
     }
+}
 }

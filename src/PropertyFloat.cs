@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // Float Property
 public class PropertyFloat : Property<float>
 {
@@ -21,4 +22,5 @@ public class PropertyFloat : Property<float>
     {
         return GetValue() != value;
     }
+}
 }

@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // int Property
 public class PropertyInt : Property<int>
 {
@@ -20,4 +21,5 @@ public class PropertyInt : Property<int>
     {
         return GetValue() != value;
     }
+}
 }

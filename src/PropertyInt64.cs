@@ -1,6 +1,7 @@
 using System;
 using EZData;
 
+namespace EZData {
 // int64 Property
 public class PropertyInt64 : Property<Int64>
 {
@@ -21,4 +22,5 @@ public class PropertyInt64 : Property<Int64>
     {
         return GetValue() != value;
     }
+}
 }

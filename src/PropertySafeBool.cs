@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // bool Property
 public class PropertySafeBool : Property<bool>
 {
@@ -49,4 +50,5 @@ public class PropertySafeBool : Property<bool>
 		
 		_changing = false;
 	}
+}
 }

@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // Float Property
 public class PropertySafeFloat : Property<float>
 {
@@ -50,4 +51,5 @@ public class PropertySafeFloat : Property<float>
 		
 		_changing = false;
 	}
+}
 }

@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // int Property
 public class PropertySafeInt : Property<int>
 {
@@ -48,4 +49,5 @@ public class PropertySafeInt : Property<int>
 		
 		_changing = false;
 	}
+}
 }

@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using EZData;
 
+namespace EZData {
 // Int64 Property
 public class PropertySafeInt64 : Property<Int64>
 {
@@ -53,4 +54,5 @@ public class PropertySafeInt64 : Property<Int64>
 
 		_changing = false;
 	}
+}
 }

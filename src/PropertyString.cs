@@ -1,5 +1,6 @@
 using EZData;
 
+namespace EZData {
 // string Property
 public class PropertyString : Property<string>
 {
@@ -22,4 +23,5 @@ public class PropertyString : Property<string>
     {
         return GetValue() != value;
     }
+}
 }

@@ -1,4 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 using System;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenteDex.Helper;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using System;

@@ -1,6 +1,5 @@
 using ZenteDex;
 using ZenteDex.GameData;
-using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;

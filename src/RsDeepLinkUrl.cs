@@ -4,7 +4,6 @@ using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;
-using ZenteDex.GameContext.Contents;
 
 
 public class RsDeepLinkUrl

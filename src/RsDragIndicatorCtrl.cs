@@ -1,5 +1,4 @@
 using ZenteDex;
-using ZenteDex.Net;
 using UnityEngine;
 using ZenteDex.GameData;
 

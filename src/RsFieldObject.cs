@@ -16,6 +16,7 @@ public enum eRsFieldObjectKind
 	CollectFarm,
 
 	UI_Item,
+	None,
 }
 
 public enum eRsFieldObjectDrawKind

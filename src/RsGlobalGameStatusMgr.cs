@@ -1087,7 +1087,7 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
         }
     }
 
-    private RsNetwork.eCommonResponse OnRes_GetLoadingImage(Ref_CmdResult cmdResult, GetLoadingImageRes data, EventArgs args, Res_ValrinorSubInfo subInfo)
+    private eCommonResponse OnRes_GetLoadingImage(Ref_CmdResult cmdResult, GetLoadingImageRes data, EventArgs args, Res_ValrinorSubInfo subInfo)
     {
         if (cmdResult == Ref_CmdResult.SUCCESS)
         {
@@ -1119,10 +1119,10 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
 
             RsUIGlobalCommon.Get.SettingLoadingImage();
 
-            return RsNetwork.eCommonResponse.PassThrough;
+            return eCommonResponse.PassThrough;
         }
 
-        return RsNetwork.eCommonResponse.PassThrough;
+        return eCommonResponse.PassThrough;
     }
 
     void AddGameServerConnectTask(RsPatcher patcher = null)
@@ -1555,7 +1555,7 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
 
     #region Game Server Common Response
 
-    public RsNetwork.eCommonResponse GameServer_PreCommonResult(Type resType, Ref_CmdResult cmdResult, List<string> subParams, bool useRetry)
+    public eCommonResponse GameServer_PreCommonResult(Type resType, Ref_CmdResult cmdResult, List<string> subParams, bool useRetry)
     {
         // 응답 결과를 튜토리얼에 저장
         if (cmdResult == Ref_CmdResult.SUCCESS && Constants.IsStartTutorial && RsTutorialManager.GET != null)
@@ -1563,7 +1563,7 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
             RsTutorialManager.GET.SetResStatus(resType, cmdResult);
         }
 
-        return RsNetwork.eCommonResponse.NextExecute;
+        return eCommonResponse.NextExecute;
     }
 
     public void GameServer_PostCommonResult(Type resType, Ref_CmdResult cmdResult, List<string> subParams, bool useRetry)
@@ -1991,19 +1991,19 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
         yield return RsNetwork.Get.RequestValrinor<GetSimpleNoticeRes>(req, Res_GetSimpleNotice);
     }
 
-    RsNetwork.eCommonResponse Res_GetSimpleNotice(Ref_CmdResult cmdResult, GetSimpleNoticeRes res, EventArgs args, Res_ValrinorSubInfo subInfo)
+    eCommonResponse Res_GetSimpleNotice(Ref_CmdResult cmdResult, GetSimpleNoticeRes res, EventArgs args, Res_ValrinorSubInfo subInfo)
     {
         if (cmdResult == Ref_CmdResult.SUCCESS)
         {
-            if (ShowNoticeBar(res.immediatelyNotice, eSimpleNoticeType.Immediate)) return RsNetwork.eCommonResponse.PassThrough;
-            if (ShowNoticeBar(res.scheduledNotice, eSimpleNoticeType.Schedule)) return RsNetwork.eCommonResponse.PassThrough;
+            if (ShowNoticeBar(res.immediatelyNotice, eSimpleNoticeType.Immediate)) return eCommonResponse.PassThrough;
+            if (ShowNoticeBar(res.scheduledNotice, eSimpleNoticeType.Schedule)) return eCommonResponse.PassThrough;
         }
         else if (cmdResult == Ref_CmdResult.INVALID_SESSION_USER_ID)
         {
-            return RsNetwork.eCommonResponse.NextExecute;
+            return eCommonResponse.NextExecute;
         }
 
-        return RsNetwork.eCommonResponse.PassThrough;
+        return eCommonResponse.PassThrough;
     }
 
     bool ShowNoticeBar(SimpleNotice notice, eSimpleNoticeType type)

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using PathologicalGames;
 using ZenteDex;
-using ZenteDex.Facebook;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using Debug = ZenteDex.RsDebug;
 
 public class RsGlobalUserMgr : RsMonoSingleton
 {

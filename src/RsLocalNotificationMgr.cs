@@ -6,7 +6,6 @@ using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;
-using ZenteDex.GameContext.Contents;
 /// <summary>
 /// 로컬 Notification 관리.
 /// </summary>

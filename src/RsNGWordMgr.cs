@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DataEncode;
 using System.IO;
 using ZenteDex;
-using ZenteDex.Net;
 using ZenteDex.GameData;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 #if !DISABLE_LANGUAGE_TEXT
-using ZentedexDB = RsDB;
 #endif
 using System;
 using System.Xml;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using ZenteDex.GameContext;
-using ZenteDex.Content;
 
 public class RsNetworkTypeChecker : MonoBehaviour
 {

@@ -7,17 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-public enum ePatchFailKind
-{
-    CDNIndexFileDownLoad = 0,
-    CDNIndexFileRead,  
-    CDNPatchXmlDownload,
-    CDNPatchXmlRead,
-    CustomBytesDownLoad,
-    PatchInfo_ReSetting1,
-    PatchInfo_ReSetting2,
-}
-
 public class RsPatcher : MonoBehaviour
 {
     private byte[] buff;

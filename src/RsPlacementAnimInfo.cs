@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex;
 using ZenteDex.GameData;
-using ZenteDex.Network.Result;
 
 /// <summary>
 /// Per-placement animation names, keyed by eRsPlacementAnimState.

@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum PoolType
-{ 
-    CLONE_OBJECT = 0, //자기 복사
-    SINGLE_OBJECT = 1, //특정 오브젝트를 Dictionary에 저장해놓고 key값으로 꺼내는 형태
-}
 [System.Serializable]
 public class TeltavikObjectPool
 {

@@ -2,7 +2,6 @@ using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.Network.JsonRes;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenteDex.GameData;
-using ZenteDex.LitJson;
 using ZenteDex.GameContext;
 
 using ZenteDex.Network;
-using DBDefinition;
 
 public static partial class RsRequest
 {

@@ -11,20 +11,6 @@ using ZenteDex.Network;
 
 public static partial class RsRequest
 {
-    public enum eFarmingSelectState
-    {
-        None,
-        Start,
-        End,
-    }
-
-    public enum eUseAmpouleState
-    {
-        None,
-        Start,
-        End
-    }
-
     public static IEnumerator OpenRandomBox(int itemId)
     {
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._GetSaleGroup, true);

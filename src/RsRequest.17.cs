@@ -4,13 +4,8 @@ using System;
 using System.Collections.Generic;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.GameContext.Event;
-using ZenteDex.GameDefine;
 using ZenteDex.Network;
-using ZenteDex.UIModule;
-using ZenteDex.UnityExtensions;
 using Math = System.Math;
-using ReqPresetInfoData = ZenteDex.Network.Req_GetSocialRoomSimpleDesignPresetInfoData;
 
 public static partial class RsRequest
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using ZenteDex;
 using ZenteDex.Network;
 using ZenteDex.GameData;
-using ZenteDex.UIData;
 using ZenteDex.GameContext;
 
 //

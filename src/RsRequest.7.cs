@@ -7,8 +7,6 @@ using UnityEngine.SceneManagement;
 using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.Jet;
-using ZenteDex.Metadata;
 using ZenteDex.Network;
 
 public static partial class RsRequest

@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using ZenteDex;
-using ZenteDex.Common;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using Mobile.Global;
 
 public static partial class RsRequest
 {

@@ -7,13 +7,11 @@ using UnityEngine.SceneManagement;
 
 using Facebook.Unity;
 
-using ZenteDex.LitJson;
 
 using ZenteDex;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 
-using IWelvevio;
 
 public static partial class RsRequest
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using HoneyBox;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public static partial class RsRequest
 {

@@ -6,11 +6,6 @@ using UnityEngine.SceneManagement;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.Type;
-using ZenteDex.Util;
-using ZenteDex.Xlsx.Excel;
-using ZenteDex.Type.MiniGame;
-using ZenteDex.GoogleAchieve;
 
 
 /// <summary>

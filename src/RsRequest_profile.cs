@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.Network.MessageFormat;
-using RsFramework;
 using UnityEngine;
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.UIModule;
 
 public class RsSceneHandler : MonoBehaviour
 {

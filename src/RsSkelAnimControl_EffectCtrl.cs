@@ -1,8 +1,6 @@
 #define USE_SHARE_MATERIAL
 
-using Rs2DTrail;
-using LansaNex.Communication;
-using LansaNex.Event;
+using static LansaNex.Event;
 using System;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -87,7 +85,7 @@ public class RsSkelEffectInfo : RsEffectOwner
     /// </summary>
     public void UpdateTransform(RsSkelAnimControl owner)
     {
-        if (effectControl != null && effectControl.IsSpawned && attachType.IsFollow()
+        if (effectControl != null && effectControl.IsSpawned && LansaNex.Event.IsFollow(attachType)
            && owner.GetEffectTransform(this.attachTargetName, this.attachType, ref tempPos, ref tempRot, strUpdateTransform))
         {
             // Position and rotation are copied separately, so an attach type with only one follow

@@ -5,15 +5,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using GooglyEyes;
 
-using Rs2DTrail;
-using LansaNex.Runtime;
-using LansaNex.Event;
-using LansaNex.Util;
-using LansaNex.Communication;
-using RsString;
-using ZenteDex.Data;
 using ZenteDex.Network;
 
 /// <summary>
@@ -201,7 +193,7 @@ public class RsDisplayAttribute : PropertyAttribute
     /// <param name="myPopupKind"></param>
     /// <param name="allowInvlidValue"></param>
     public RsDisplayAttribute(string propName, int intValue, eOperatorKind operatorKind, eRsEditorPopup myPopupKind, 
-        bool allowInvlidValue, bool drawReloadButton)
+        bool allowInvlidValue = true, bool drawReloadButton = false)
     {
         CheckPropertyName = propName;
         CheckValueKind = eValueKind.Int;
@@ -538,6 +530,8 @@ public class RsEnumStringAttribute : PropertyAttribute
         ValidDefaultValue = defaultValue;
         FilterKeyName = filterKeyName;
     }
+    public RsEnumStringAttribute(System.Type aType, bool allowInvalidValue, int defaultValue, int anyDefValue) : this(aType, allowInvalidValue, defaultValue) { AnyDefValue = anyDefValue; }
+    public int AnyDefValue;
 
     public int[] ignoreValues;
     public int ValidDefaultValue;

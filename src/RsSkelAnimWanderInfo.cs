@@ -5,12 +5,6 @@ using UnityEngine;
 
 using ZenteDex.Network;
 
-using Rs2DTrail;
-using LansaNex.Util;
-using RsTrail;
-using LansaNex.Event;
-using Bitbelt;
-using LansaNex.Communication;
 
 /// <summary>
 /// Makes the owner walk between random walkable tiles near it, resting between moves and cycles.

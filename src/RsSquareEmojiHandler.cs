@@ -3,7 +3,6 @@ using System;
 using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.UIModule;
 
 
 public class RsSquareEmojiHandler : MonoBehaviour 

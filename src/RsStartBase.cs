@@ -1,20 +1,5 @@
 using UnityEngine;
 
-public enum eRsGameStatus
-{
-    Start,              // 시작 지점
-    Realy,              // 준비 스캔 지점
-    Login,
-    RoomInit,
-    Prologue,           
-    InitGame,
-    GameEnter,
-    PlayingStart,
-    Playing,
-    Playback,
-    EndGame,
-}
-
 /// <summary>
 /// Base for startup scene scripts. Awake counts how many times a start has run and registers this
 /// object as the current start.

@@ -1,4 +1,3 @@
-using ZenteDex.Player;
 using System.Collections;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using ZenteDex.Network;
-using ZenteDex.Websocket;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using ZenteDex.Net;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

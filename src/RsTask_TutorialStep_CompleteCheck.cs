@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ZenteDex.Planet.DataStruct;
 
 /// <summary>
 /// 특정 액션 발생 체크 후 다음 스텝으로 진행

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenteDex.Network;
-using ZenteDex.Planet;
 
 /// <summary>
 /// NPC 캐릭터 Spawn 또는 Split

@@ -1,8 +1,6 @@
-using Fbs;
 using ZenteDex;
 using ZenteDex.Network;
 using UnityEngine;
-using RsCore.Packet;
 
 /// <summary>
 /// Holds a login and create-user request that can be edited in the Inspector.

@@ -1,4 +1,3 @@
-using Fbs;
 using ZenteDex;
 using ZenteDex.Network;
 

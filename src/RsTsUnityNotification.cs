@@ -21,7 +21,6 @@ using System.Xml.Serialization;
 using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.GameContext.Contents;
 
 
 public class TsUnityNotification

@@ -1,4 +1,3 @@
-using ZenteDex.Websocket;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,6 +1,4 @@
-using Fbs;
 using ZenteDex;
-using ZenteDex.Module;
 using ZenteDex.Network;
 
 using System;

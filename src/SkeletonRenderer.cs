@@ -9,7 +9,6 @@ using RegionAttachment = LansaNex.RegionAttachment;
 using MeshAttachment = LansaNex.MeshAttachment;
 using SkinnedMeshAttachment = LansaNex.SkinnedMeshAttachment;
 using AttachmentLoader = LansaNex.AttachmentLoader;
-using RsCore;
 using ZenteDex.GameData;
 
 [ExecuteInEditMode]
@@ -957,7 +956,7 @@ public class SkeletonRenderer : MonoBehaviour, ITk2dMaterialUser
 		{
 			info.SelectCustomIndex = customIndex;
 			// An index above 0 selects Custom. 0 or below falls back to Preset.
-			info.ApplyKind = (info.SelectCustomIndex > 0) ? RsCharColorTable.eApplyKind.Custom : RsCharColorTable.eApplyKind.Preset;
+			info.ApplyKind = (info.SelectCustomIndex > 0) ? RsCharColorTable.eApplyKind.Custom : RsCharColorTable.eApplyKind.Default;
 		}
 	}
 

@@ -493,7 +493,7 @@ public partial class RsUILayout : MonoBehaviour
 	/// </summary>
 	/// <param name="onlyUsedItem"></param>
 	/// <param name="checkAssignableFrom"></param>
-	public List<T> FindDrawItems<T>(bool onlyUsedItem, bool checkAssignableFrom) where T : RsUILayoutDrawItem
+	public List<T> FindDrawItems<T>(bool onlyUsedItem = true, bool checkAssignableFrom = false) where T : RsUILayoutDrawItem
 	{
 		// With checkAssignableFrom, every pool whose key type is T or derives from T is searched;
 		// without it, only the pool keyed exactly by typeof(T) is searched. Used items always come

@@ -929,7 +929,7 @@ namespace Valrinor.Internal
             // For the Valrinor server type, a blocking HTTP call runs on a worker and the result is
             // moved back to the main thread. Other server types use the controller's web request,
             // whose callback is used directly.
-            if ( configuration.serverType == NZServerType.Valrinor )
+            if ( configuration.serverType == NZConfiguration.NZServerType.Valrinor )
             {
                 _asyncManager.RunAsync(delegate()
                 {

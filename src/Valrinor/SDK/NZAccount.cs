@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Valrinor.Common;
+using Valrinor.Internal;
 
 namespace Valrinor.SDK
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AOT;
-using MiniJSON;
 using Valrinor.Common;
 using Valrinor.Internal;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 using Valrinor.Common;
 using Valrinor.Internal;
 

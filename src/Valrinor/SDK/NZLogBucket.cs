@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Valrinor.Common;
 using Valrinor.Internal;
 
-using MiniJSON;
 
 namespace Valrinor.SDK
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Valrinor.Common;
 using Valrinor.Internal;
 
-using MiniJSON;
 using UnityEngine;
 
 namespace Valrinor.SDK

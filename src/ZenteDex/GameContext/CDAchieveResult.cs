@@ -1,3 +1,4 @@
+using EZData;
 namespace ZenteDex.GameContext
 {
     /** Result 업적평가결과 표시 팝업*/

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EZGUI;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 

@@ -1,5 +1,4 @@
 using System;
-using EZGUI;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 

@@ -1,3 +1,4 @@
+using EZData;
 namespace ZenteDex.GameContext
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using UnityEngine.UI;
 using EZData;
 using ZenteDex.Network;
 using ZenteDex.GameData;

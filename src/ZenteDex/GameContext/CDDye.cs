@@ -3,7 +3,6 @@ using EZData;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex;
-using ZenteDex.Helper;
 
 namespace ZenteDex.GameContext
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 using UnityEngine;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

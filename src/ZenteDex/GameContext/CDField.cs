@@ -5,7 +5,6 @@ using ZenteDex.Network;
 using System.Linq;
 using ZenteDex.GameData;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace ZenteDex.GameContext
 {

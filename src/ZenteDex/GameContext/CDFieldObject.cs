@@ -5,7 +5,7 @@ using ZenteDex.Network;
 namespace ZenteDex.GameContext
 {
   // 필드 오브젝트 데이터 관리 구조체
-  public class CDFieldObject : EZData.Context, System.ICloneable, ZenteDex.IRsCopy
+  public class CDFieldObject : EZData.Context, System.ICloneable, IRsCopy
   {
     /// <summary>
     /// Receives the ClientStatus flag sets before and after a change.

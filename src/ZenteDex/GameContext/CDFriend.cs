@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boomlagoon.JSON;
 using EZData;
 using ZenteDex;
 using ZenteDex.Network;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenteDex.GameData;
 using UnityEngine;
-using UnityEngine.UI;
 using ZenteDex.Network;
 
 namespace ZenteDex.GameContext

@@ -5,6 +5,7 @@ using UnityEngine;
 
 using ZenteDex.GameData;
 using ZenteDex.Network;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

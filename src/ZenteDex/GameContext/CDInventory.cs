@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenteDex.Network;
 using ZenteDex.GameData;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -1,5 +1,6 @@
 using EZData;
 using ZenteDex.GameData;
+using ZenteDex.Network;
 using System;
 using System.Collections.Generic;
 

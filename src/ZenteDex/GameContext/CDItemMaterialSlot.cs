@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NodeCanvas.Tasks.Actions;
-using static ZenteDex.RsUIMode;
 
 namespace ZenteDex.GameContext
 {

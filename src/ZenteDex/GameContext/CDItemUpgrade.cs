@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using static ZenteDex.RsUIMode;
-using NodeCanvas.Tasks.Actions;
+using static RsUIMode;
 
 namespace ZenteDex.GameContext
 {

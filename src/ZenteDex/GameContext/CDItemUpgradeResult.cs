@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using ZenteDex.GameData;
-using Boomlagoon.JSON;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using static ZenteDex.RsUIMode;
-using NodeCanvas.Tasks.Actions;
 
 namespace ZenteDex.GameContext
 {

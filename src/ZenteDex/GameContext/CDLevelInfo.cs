@@ -3,7 +3,6 @@ using ZenteDex.GameData;
 using ZenteDex.Network;
 using System;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 
 namespace ZenteDex.GameContext

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using EZData;
-using Firebase.Analytics;
 using MessagePack;
 using ZenteDex.GameData;
 using UnityEngine;

@@ -1,11 +1,8 @@
 using EZData;
-using EZUnity;
 using MessagePack;
 using ZenteDex;
 using ZenteDex.GameData;
-using ZenteDex.GameData.Job;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace ZenteDex.GameContext
 {

@@ -6,6 +6,7 @@ using ZenteDex.GameData;
 // For Network
 #region Network
 using System;
+using EZData;
 #endregion
 
 namespace ZenteDex.GameContext

@@ -3,6 +3,7 @@ using System;
 
 // For RsClientItemTable
 using ZenteDex.GameData;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

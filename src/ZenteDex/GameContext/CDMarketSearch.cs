@@ -2,6 +2,7 @@ using UnityEngine;
 
 // For RsClientItemTable
 using ZenteDex.GameData;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZenteDex.GameData;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DBDef;
 using EZData;
 using ZenteDex.Network;
 using ZenteDex.GameData;

@@ -1,4 +1,3 @@
-using DBDef;
 using EZData;
 using ZenteDex.GameData;
 

@@ -1,4 +1,3 @@
-using DBDef;
 using EZData;
 using ZenteDex.Network;
 using ZenteDex.GameData;

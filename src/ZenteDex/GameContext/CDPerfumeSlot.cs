@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using DBDef;
 using System;
 using ZenteDex.Network;
 using ZenteDex.GameData;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

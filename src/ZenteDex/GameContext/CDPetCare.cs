@@ -1,5 +1,6 @@
 using ZenteDex.GameData;
 using UnityEngine;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

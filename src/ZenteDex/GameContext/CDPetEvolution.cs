@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ZenteDex.GameData;
 using UnityEngine;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EZData;
 using ZenteDex.GameData;
-using ZenteDex.GameDefine;
-using ZenteDex.Localization;
 using ZenteDex.Network;
-using DBDef;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,5 +1,5 @@
 using EZData;
-using ZenteDex.Localization;
+using ZenteDex.GameData;
 
 namespace ZenteDex.GameContext
 {

@@ -1,11 +1,7 @@
 using System;
-using ZenteDex.GameDefine;
-using ZenteDex.Util;
 using EZData;
 using ZenteDex.GameData;
-using ZenteDex.Localization;
 using ZenteDex.Network;
-using DBDef;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,6 +1,5 @@
 using EZData;
 using ZenteDex.GameData;
-using ZenteDex.Localization;
 using UnityEngine;
 
 namespace ZenteDex.GameContext

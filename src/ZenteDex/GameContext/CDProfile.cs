@@ -1,11 +1,8 @@
-using BestHTTP.SocketIO.Events;
 using EZData;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.UI;
-using ZenteDex.UI.Character;
 
 using System;
 using System.Collections.Generic;

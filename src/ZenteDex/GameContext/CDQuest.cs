@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using EZData.Formatters;
 using EZData;
 using ZenteDex.Network;
 using System;

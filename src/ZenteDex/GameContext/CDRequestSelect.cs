@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ZenteDex.GameData;
 using UnityEngine;
+using EZData;
 
 namespace ZenteDex.GameContext {
 	/// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ZenteDex.GameData;
 using ZenteDex.Network;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

@@ -2,7 +2,6 @@ using EZData;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace ZenteDex.GameContext
 {

@@ -1,4 +1,3 @@
-using ZenteDex.Event;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;

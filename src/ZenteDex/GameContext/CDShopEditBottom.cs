@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ZenteDex.GameData;
 using ZenteDex.Network;
+using EZData;
 
 namespace ZenteDex.GameContext
 {

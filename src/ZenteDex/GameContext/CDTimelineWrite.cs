@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using EZUI;
 
 using ZenteDex.GameData;
 

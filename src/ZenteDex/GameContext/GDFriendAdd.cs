@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System;
 
 using System.Text.RegularExpressions;
+using EZData;
 
 namespace ZenteDex.GameContext
 {    

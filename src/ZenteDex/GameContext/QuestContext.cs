@@ -1,9 +1,6 @@
 using UnityEngine;
 using EZData;
-using static ZenteDex.GameData.QuestData;
 using LitJson;
-using ZenteDex.GameInfo;
-using static ZenteDex.GameData.Type_CommonFileData;
 
 
 namespace ZenteDex.GameContext

@@ -6,9 +6,7 @@ namespace ZenteDex.GameData
 	using UnityEngine;
 	using UnityEngine.SceneManagement;
 	using UnityEngine.Events;
-	using UnityEngine.UI;
 	using ZenteDex;
-	using ZenteDex.Communication;
 
 
 	/// <summary>

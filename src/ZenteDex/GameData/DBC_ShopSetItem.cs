@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using ZenteDex.GameData;
-using IWelvevio.Puzzle24Game;
 
 namespace ZenteDex.GameData
 {

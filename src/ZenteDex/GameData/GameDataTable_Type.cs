@@ -1,4 +1,3 @@
-using ZenteDex.LitJson;
 
 namespace ZenteDex.GameData
 {

@@ -1,5 +1,3 @@
-using ExitGames.Client.Photon;
-using ZenteDexLogicLimit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

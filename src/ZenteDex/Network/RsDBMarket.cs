@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using UnityEngine;
 using ZenteDex;
-using ZenteDex.Net;
 using ZenteDex.GameData;
 
 namespace ZenteDex.Network

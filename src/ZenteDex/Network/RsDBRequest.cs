@@ -4,7 +4,6 @@ using System.Linq;
 using ZenteDex.GameContext;
 using ZenteDex.Network;
 using ZenteDex.GameData;
-using ZenteDex.GameSystem;
 
 namespace ZenteDex.Network
 {

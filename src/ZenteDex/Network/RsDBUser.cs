@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZenteDex.GameData;
 using Newtonsoft.Json;
 using System.Net.Sockets;
-using ServerNetwork;
 
 /*
  * Class        RsDBUser  

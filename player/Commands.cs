@@ -1,0 +1,164 @@
+// The typed commands: click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit.
+// PATH is an object's path in the hierarchy ("UI Root/Camera/Panel/Button"), or a name found anywhere.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace GamePlayer
+{
+	public sealed class Commands
+	{
+		readonly Settings m_Settings;
+		readonly Action m_Frame;
+		readonly TextWriter m_Out;
+
+		public Commands(Settings settings, Action frame, TextWriter output)
+		{
+			m_Settings = settings;
+			m_Frame = frame;
+			m_Out = output;
+		}
+
+		// false: quit
+		public bool Run(string line)
+		{
+			string verb = line, rest = "";
+			int sp = line.IndexOf(' ');
+			if (sp > 0)
+			{
+				verb = line.Substring(0, sp);
+				rest = line.Substring(sp + 1).Trim();
+			}
+			switch (verb.ToLowerInvariant())
+			{
+				case "click": Click(rest); return true;
+				case "type": Type(rest); return true;
+				case "show": Show(rest); return true;
+				case "wait": Wait(rest); return true;
+				case "quit":
+				case "exit":
+					Application.Quit();
+					return false;
+				default:
+					m_Out.WriteLine("unknown command: " + verb + " (click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit)");
+					return true;
+			}
+		}
+
+		// active objects only, like a finger on the screen
+		GameObject Find(string path)
+		{
+			if (string.IsNullOrEmpty(path))
+				return null;
+			GameObject go = GameObject.Find(path);
+			if (go == null && !path.StartsWith("/"))
+				go = GameObject.Find("/" + path);
+			if (go == null)
+				m_Out.WriteLine("no active object " + path);
+			return go;
+		}
+
+		void Click(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null)
+				return;
+			UICamera.SimulateClick(go);
+			m_Out.WriteLine("clicked " + PathOf(go.transform));
+		}
+
+		// type PATH TEXT: the path ends where an object is found (paths may hold spaces)
+		void Type(string rest)
+		{
+			string[] words = rest.Split(' ');
+			for (int n = words.Length - 1; n >= 1; n--)
+			{
+				string path = string.Join(" ", words, 0, n);
+				GameObject go = GameObject.Find(path) ?? GameObject.Find("/" + path);
+				if (go == null)
+					continue;
+				string text = string.Join(" ", words, n, words.Length - n);
+				if (UICamera.SimulateType(go, text, true))
+					m_Out.WriteLine("typed into " + PathOf(go.transform));
+				else
+					m_Out.WriteLine("no input at " + PathOf(go.transform));
+				return;
+			}
+			m_Out.WriteLine("usage: type PATH TEXT (PATH an active object holding an input)");
+		}
+
+		void Wait(string arg)
+		{
+			float seconds;
+			if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f)
+			{
+				m_Out.WriteLine("usage: wait SECONDS");
+				return;
+			}
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (DateTime.UtcNow < end && !UnityEngine.Internal.EngineLoop.QuitRequested)
+				m_Frame();
+		}
+
+		void Show(string path)
+		{
+			List<Transform> roots = new List<Transform>();
+			if (path.Length > 0)
+			{
+				GameObject go = Find(path);
+				if (go == null)
+					return;
+				roots.Add(go.transform);
+			}
+			else
+			{
+				foreach (GameObject go in SceneRoots())
+					roots.Add(go.transform);
+			}
+			int count = 0;
+			foreach (Transform t in roots)
+				count += ShowTree(t);
+			m_Out.WriteLine("(" + count + " active objects)");
+		}
+
+		static IEnumerable<GameObject> SceneRoots()
+		{
+			List<GameObject> roots = new List<GameObject>();
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+				if (go.transform.parent == null)
+					roots.Add(go);
+			return roots;
+		}
+
+		int ShowTree(Transform t)
+		{
+			if (!t.gameObject.activeInHierarchy)
+				return 0;
+			m_Out.WriteLine(Describe(t));
+			int n = 1;
+			for (int i = 0; i < t.childCount; i++)
+				n += ShowTree(t.GetChild(i));
+			return n;
+		}
+
+		static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		static string Describe(Transform t)
+		{
+			string line = PathOf(t);
+			UILabel label = t.GetComponent<UILabel>();
+			if (label != null && label.enabled)
+				line += "  \"" + (label.text ?? "").Replace("\n", "\\n") + "\"";
+			if (t.GetComponent<UIInput>() != null)
+				line += "  [input]";
+			else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIEventListener>() != null || t.GetComponent<Collider>() != null || t.GetComponent<Collider2D>() != null)
+				line += "  [click]";
+			return line;
+		}
+	}
+}

@@ -1,0 +1,141 @@
+// The player: opens the first scene, knows which start script each scene holds, runs frames paced to the clock,
+// and carries out typed commands (touches on NGUI widgets, showing what is on screen, waiting).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.Internal;
+using UnityEngine.SceneManagement;
+
+namespace GamePlayer
+{
+	public static class Program
+	{
+		// the scenes of the build and the script each one holds (the first scene holds the splash)
+		static readonly string[][] Scenes =
+		{
+			new[] { "MainPatch", "RsUIRootSplash" },
+			new[] { "MainLogin", "RsStartLogin" },
+			new[] { "MainPrologue", "RsStartPrologue" },
+			new[] { "MainRoom", "RsStartRoom" },
+		};
+
+		static Settings s_Settings;
+		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+		static double s_LastFrame;
+
+		public static int Main(string[] args)
+		{
+			try
+			{
+				s_Settings = Settings.Parse(args);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e.Message);
+				Console.Error.WriteLine(Settings.Usage);
+				return 2;
+			}
+			if (s_Settings.DataFolder != null)
+				Application.DataRoot = s_Settings.DataFolder;
+			ServerSetting.Apply(s_Settings);
+			RegisterScenes();
+			Console.WriteLine("player: data " + Application.DataRoot + ", server " + s_Settings.Server + (s_Settings.Port > 0 ? ":" + s_Settings.Port : "") + ", first scene " + s_Settings.FirstScene);
+
+			SceneManager.LoadScene(s_Settings.FirstScene);
+			Frame();
+
+			BlockingCollection<string> commands = StartReader();
+			Commands runner = new Commands(s_Settings, Frame, Console.Out);
+			while (!EngineLoop.QuitRequested)
+			{
+				string line;
+				if (commands.TryTake(out line))
+				{
+					if (line == null)
+						break;                                          // end of input
+					if (s_Settings.Echo)
+						Console.WriteLine("> " + line);
+					if (!runner.Run(line))
+						break;
+				}
+				Frame();
+			}
+			EngineLoop.Shutdown();
+			PlayerPrefs.Save();
+			return 0;
+		}
+
+		static void RegisterScenes()
+		{
+			foreach (string[] scene in Scenes)
+			{
+				string sceneName = scene[0], script = scene[1];
+				SceneBuilders.Register(sceneName, () => BuildScene(sceneName, script));
+			}
+		}
+
+		// a scene's objects: the prefab Resources/Scenes/<name> when one is shipped, else one object holding the start script
+		static void BuildScene(string sceneName, string script)
+		{
+			GameObject prefab = Resources.Load<GameObject>("Scenes/" + sceneName);
+			if (prefab != null)
+			{
+				GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				go.name = prefab.name;
+				return;
+			}
+			Type t = TypeFinder.Find(script);
+			if (t == null || !typeof(Component).IsAssignableFrom(t))
+			{
+				Debug.LogError("scene " + sceneName + ": the script " + script + " is not in the build");
+				return;
+			}
+			new GameObject(script).AddComponent(t);
+		}
+
+		// one frame, paced to the frame rate
+		static void Frame()
+		{
+			double frame = 1.0 / s_Settings.FrameRate;
+			double now = s_Clock.Elapsed.TotalSeconds;
+			double wait = frame - (now - s_LastFrame);
+			if (wait > 0)
+				Thread.Sleep(TimeSpan.FromSeconds(wait));
+			now = s_Clock.Elapsed.TotalSeconds;
+			float dt = s_LastFrame == 0 ? (float)frame : (float)(now - s_LastFrame);
+			s_LastFrame = now;
+			EngineLoop.Tick(dt);
+		}
+
+		// lines from the command file or stdin; null marks the end
+		static BlockingCollection<string> StartReader()
+		{
+			BlockingCollection<string> queue = new BlockingCollection<string>();
+			TextReader reader = s_Settings.CommandFile != null ? new StreamReader(s_Settings.CommandFile) : Console.In;
+			Thread t = new Thread(() =>
+			{
+				try
+				{
+					string line;
+					while ((line = reader.ReadLine()) != null)
+					{
+						line = line.Trim();
+						if (line.Length > 0 && !line.StartsWith("#"))
+							queue.Add(line);
+					}
+				}
+				catch (IOException)
+				{
+				}
+				queue.Add(null);
+			});
+			t.IsBackground = true;
+			t.Start();
+			return queue;
+		}
+	}
+}

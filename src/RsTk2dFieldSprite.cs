@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class RsTk2dFieldSprite : MonoBehaviour
+{
+}

@@ -1,0 +1,254 @@
+// The game server's stand-in: answers to the game's own requests (myhome_game://, myhome_social://,
+// myhome_chat://, myhome_chat2://). Content is {utcNow, data}; data echoes the request's fields and,
+// for the requests below, what the player's record holds. No game rules: no prices are charged
+// and nothing is checked beyond the record existing.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed class GameRoutes
+    {
+        const string Game = "myhome_game://v1/";
+
+        readonly GameServer _server;
+
+        public GameRoutes(GameServer server)
+        {
+            _server = server;
+        }
+
+        public Reply Answer(PlayerRecord record, string uri, JsonObject body)
+        {
+            JsonObject data = Echo(body);
+            string path = uri.StartsWith(Game, StringComparison.Ordinal) ? uri.Substring(Game.Length) : null;
+
+            switch (path)
+            {
+                case "session/login2":
+                    if (!record.Created)
+                    {
+                        return Reply.Error(GameServer.UnknownUser, "UNKNOWN_USER");
+                    }
+                    data = Login(record);
+                    break;
+
+                case "user/create":
+                    CreateUser(record, body);
+                    data = new JsonObject();
+                    break;
+
+                case "user/change/nickname":
+                    record.Nickname = GameServer.Text(body, "nickname") ?? record.Nickname;
+                    data = new JsonObject { ["errorCode"] = 0, ["bannedWord"] = string.Empty, ["money"] = record.Money() };
+                    break;
+
+                case "shop/buy/goods2":
+                    data = BuyGoods(record, body);
+                    break;
+
+                case "field/edit":
+                    data = FieldEdit(record, body);
+                    break;
+
+                case "field/objectList/get":
+                    data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
+                    break;
+            }
+
+            return Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data });
+        }
+
+        /// <summary>
+        /// The request's own fields, without the transport's requestTime and retry flag.
+        /// </summary>
+        static JsonObject Echo(JsonObject body)
+        {
+            JsonObject data = body == null ? new JsonObject() : (JsonObject)body.DeepClone();
+            data.Remove("requestTime");
+            data.Remove("requestRetry");
+            return data;
+        }
+
+        static JsonObject Login(PlayerRecord record)
+        {
+            DateTime now = DateTime.UtcNow;
+            long untilMidnight = (long)(now.Date.AddDays(1) - now).TotalMilliseconds;
+            return new JsonObject
+            {
+                ["userInfo"] = record.UserInfo(),
+                ["userFieldData"] = record.FieldData(),
+                ["userPopupPromotions"] = new JsonArray(),
+                ["periodicQuests"] = new JsonArray(),
+                ["periodicAchievements"] = new JsonArray(),
+                ["luckyBoxes"] = new JsonArray(),
+                ["dailyReset"] = false,
+                ["intervalNextDailyReset"] = untilMidnight,
+                ["dataVersion"] = string.Empty,
+                ["isTestData"] = false,
+            };
+        }
+
+        static readonly HashSet<string> accountFields = new HashSet<string>
+        {
+            "nickname", "kakaoUser", "kakaoUserId", "kakaoServiceUserId", "kakaoUUID", "welvevioUser", "welvevioPid", "fbUserId", "requestTime", "requestRetry",
+        };
+
+        static void CreateUser(PlayerRecord record, JsonObject body)
+        {
+            record.Nickname = GameServer.Text(body, "nickname") ?? string.Empty;
+            record.Appearance = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> pair in body)
+            {
+                if (!accountFields.Contains(pair.Key))
+                {
+                    record.Appearance[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
+                }
+            }
+            record.Created = true;
+        }
+
+        static int Int(JsonObject body, string key)
+        {
+            string text = GameServer.Text(body, key);
+            int value;
+            return int.TryParse(text, out value) ? value : 0;
+        }
+
+        static long Long(JsonObject body, string key)
+        {
+            string text = GameServer.Text(body, key);
+            long value;
+            return long.TryParse(text, out value) ? value : 0;
+        }
+
+        static bool Bool(JsonObject body, string key)
+        {
+            return GameServer.Text(body, key) == "true";
+        }
+
+        /// <summary>
+        /// A bought item is placed in the room when the request names a zone, else it goes to the
+        /// inventory (itemValue pieces, at least one).
+        /// </summary>
+        static JsonObject BuyGoods(PlayerRecord record, JsonObject body)
+        {
+            int itemId = Int(body, "itemId");
+            JsonObject data = new JsonObject
+            {
+                ["shopId"] = Int(body, "shopId"),
+                ["money"] = record.Money(),
+                ["reason"] = string.Empty,
+            };
+
+            if (Int(body, "zoneSeq") > 0)
+            {
+                long id = record.NewObjectId();
+                JsonObject fieldObject = new JsonObject
+                {
+                    ["id"] = id,
+                    ["parentId"] = Long(body, "parentId"),
+                    ["zoneSeq"] = Int(body, "zoneSeq"),
+                    ["itemId"] = itemId,
+                    ["state"] = 0,
+                    ["upgradeTime"] = 0,
+                    ["isFlip"] = Bool(body, "isFlip"),
+                    ["posX"] = Int(body, "posX"),
+                    ["posY"] = Int(body, "posY"),
+                    ["remainedCount"] = 0,
+                };
+                record.FieldObjects[id] = fieldObject;
+                data["fieldObject"] = fieldObject.DeepClone();
+            }
+            else
+            {
+                int count;
+                record.StackItems.TryGetValue(itemId, out count);
+                record.StackItems[itemId] = count + Math.Max(1, Int(body, "itemValue"));
+                data["stackItemInventory"] = record.StackItem(itemId);
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// Room editing: new objects get ids and are placed, moved ones take their new place,
+        /// stored ones go back to the inventory, sold ones are removed.
+        /// </summary>
+        static JsonObject FieldEdit(PlayerRecord record, JsonObject body)
+        {
+            JsonObject added = new JsonObject();
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            JsonObject stackUpdated = new JsonObject();
+
+            foreach (JsonNode node in body["deployNewFieldObjects"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
+                if (source == null)
+                {
+                    continue;
+                }
+                long id = record.NewObjectId();
+                JsonObject fieldObject = (JsonObject)source.DeepClone();
+                fieldObject["id"] = id;
+                record.FieldObjects[id] = fieldObject;
+                added[id.ToString()] = fieldObject.DeepClone();
+            }
+
+            foreach (JsonNode node in body["moveFieldObjects"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
+                long id = source == null ? 0 : Long(source, "id");
+                JsonObject fieldObject;
+                if (id == 0 || !record.FieldObjects.TryGetValue(id, out fieldObject))
+                {
+                    continue;
+                }
+                foreach (string key in new[] { "parentId", "zoneSeq", "posX", "posY", "isFlip" })
+                {
+                    if (source.ContainsKey(key))
+                    {
+                        fieldObject[key] = source[key] == null ? null : source[key].DeepClone();
+                    }
+                }
+                updated[id.ToString()] = fieldObject.DeepClone();
+            }
+
+            foreach (JsonNode node in body["storeFieldObjectIds"] as JsonArray ?? new JsonArray())
+            {
+                long id;
+                JsonObject fieldObject;
+                if (node == null || !long.TryParse(node.ToString(), out id) || !record.FieldObjects.TryGetValue(id, out fieldObject))
+                {
+                    continue;
+                }
+                record.FieldObjects.Remove(id);
+                removed.Add(id);
+                int itemId = Int(fieldObject, "itemId");
+                int count;
+                record.StackItems.TryGetValue(itemId, out count);
+                record.StackItems[itemId] = count + 1;
+                stackUpdated[itemId.ToString()] = record.StackItem(itemId);
+            }
+
+            foreach (JsonNode node in body["sellFieldObjectIds"] as JsonArray ?? new JsonArray())
+            {
+                long id;
+                if (node != null && long.TryParse(node.ToString(), out id) && record.FieldObjects.Remove(id))
+                {
+                    removed.Add(id);
+                }
+            }
+
+            return new JsonObject
+            {
+                ["fieldSeq"] = Int(body, "fieldSeq"),
+                ["money"] = record.Money(),
+                ["fieldObjects"] = new JsonObject { ["added"] = added, ["updated"] = updated, ["removed"] = removed },
+                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stackUpdated, ["removed"] = new JsonArray() },
+                ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
+            };
+        }
+    }
+}

@@ -1,0 +1,233 @@
+// Stand-in for the EZData binding plugin: an observable list of contexts with a selection.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace EZData
+{
+    /// <summary>
+    /// The untyped side of a collection, as list bindings see it.
+    /// </summary>
+    public abstract class Collection
+    {
+        public event ItemInsertDelegate OnItemInsert;
+        public event ItemRemoveDelegate OnItemRemove;
+        public event ItemsClearDelegate OnItemsClear;
+        public event ItemsReorderDelegate OnItemsReorder;
+        public event SelectionChangeDelegate OnSelectionChange;
+
+        int _selectedIndex = -1;
+
+        /// <summary>
+        /// The fewest slots a list shows, even when it holds fewer items; 0 shows just the items.
+        /// </summary>
+        public int DisplayCount { get; set; }
+
+        public abstract int ItemsCount { get; }
+
+        public abstract Context GetBaseItem(int index);
+
+        public int SelectedIndex
+        {
+            get { return _selectedIndex; }
+        }
+
+        public Context SelectedBaseItem
+        {
+            get { return GetBaseItem(_selectedIndex); }
+        }
+
+        /// <summary>Selects the item at index; an index outside the list clears the selection.</summary>
+        public void SelectItem(int index)
+        {
+            if (index < 0 || index >= ItemsCount)
+                index = -1;
+            SetSelectedIndex(index);
+        }
+
+        protected void SetSelectedIndex(int index)
+        {
+            if (_selectedIndex == index)
+                return;
+            _selectedIndex = index;
+            SelectionChangeDelegate handler = OnSelectionChange;
+            if (handler != null)
+                handler();
+        }
+
+        /// <summary>Keeps the selection on the same item after the list changed; no event.</summary>
+        protected void MoveSelectedIndex(int index)
+        {
+            _selectedIndex = index;
+        }
+
+        protected void RaiseItemInsert(int position, Context item)
+        {
+            ItemInsertDelegate handler = OnItemInsert;
+            if (handler != null)
+                handler(position, item);
+        }
+
+        protected void RaiseItemRemove(int position)
+        {
+            ItemRemoveDelegate handler = OnItemRemove;
+            if (handler != null)
+                handler(position);
+        }
+
+        protected void RaiseItemsClear()
+        {
+            ItemsClearDelegate handler = OnItemsClear;
+            if (handler != null)
+                handler();
+        }
+
+        protected void RaiseItemsReorder(int oldPosition, int newPosition)
+        {
+            ItemsReorderDelegate handler = OnItemsReorder;
+            if (handler != null)
+                handler(oldPosition, newPosition);
+        }
+    }
+
+    public class Collection<T> : Collection where T : Context
+    {
+        readonly List<T> _items = new List<T>();
+        readonly ReadOnlyCollection<T> _readOnlyItems;
+
+        /// <summary>When set, the first item added to an unselected collection gets selected.</summary>
+        readonly bool _autoSelect;
+
+        public Collection() : this(true)
+        {
+        }
+
+        public Collection(bool autoSelect)
+        {
+            _autoSelect = autoSelect;
+            _readOnlyItems = _items.AsReadOnly();
+        }
+
+        public ReadOnlyCollection<T> Items
+        {
+            get { return _readOnlyItems; }
+        }
+
+        public override int ItemsCount
+        {
+            get { return _items.Count; }
+        }
+
+        public override Context GetBaseItem(int index)
+        {
+            return GetItem(index);
+        }
+
+        public T GetItem(int index)
+        {
+            if (index < 0 || index >= _items.Count)
+                return null;
+            return _items[index];
+        }
+
+        public T SelectedItem
+        {
+            get { return GetItem(SelectedIndex); }
+        }
+
+        public void Add(T item)
+        {
+            Insert(_items.Count, item);
+        }
+
+        public void Insert(int position, T item)
+        {
+            _items.Insert(position, item);
+            if (SelectedIndex >= position)
+                MoveSelectedIndex(SelectedIndex + 1);
+            RaiseItemInsert(position, item);
+            if (_autoSelect && SelectedIndex < 0)
+                SetSelectedIndex(position);
+        }
+
+        public bool Remove(T item)
+        {
+            int index = _items.IndexOf(item);
+            if (index < 0)
+                return false;
+            RemoveAt(index);
+            return true;
+        }
+
+        public void RemoveAt(int position)
+        {
+            int selected = SelectedIndex;
+            _items.RemoveAt(position);
+            RaiseItemRemove(position);
+
+            if (selected > position)
+            {
+                MoveSelectedIndex(selected - 1);
+            }
+            else if (selected == position)
+            {
+                // The selected item is gone: an auto-selecting collection keeps the same slot.
+                int next = (_autoSelect && _items.Count > 0) ? Math.Min(position, _items.Count - 1) : -1;
+                MoveSelectedIndex(-2);
+                SetSelectedIndex(next);
+            }
+        }
+
+        public void Clear()
+        {
+            _items.Clear();
+            RaiseItemsClear();
+            SetSelectedIndex(-1);
+        }
+
+        /// <summary>Moves one item; the selection stays on the item it was on.</summary>
+        public void MoveItem(int oldPosition, int newPosition)
+        {
+            if (oldPosition == newPosition)
+                return;
+            T item = _items[oldPosition];
+            _items.RemoveAt(oldPosition);
+            _items.Insert(newPosition, item);
+
+            int selected = SelectedIndex;
+            if (selected == oldPosition)
+                MoveSelectedIndex(newPosition);
+            else if (oldPosition < selected && selected <= newPosition)
+                MoveSelectedIndex(selected - 1);
+            else if (newPosition <= selected && selected < oldPosition)
+                MoveSelectedIndex(selected + 1);
+
+            RaiseItemsReorder(oldPosition, newPosition);
+        }
+
+        /// <summary>
+        /// Sorts stably, as a series of single moves, each announced by OnItemsReorder in turn.
+        /// </summary>
+        public void Sort(Comparison<T> comparison)
+        {
+            List<T> sorted = new List<T>(_items);
+            // List.Sort is not stable: the original index breaks ties.
+            List<int> order = new List<int>(sorted.Count);
+            for (int i = 0; i < sorted.Count; ++i)
+                order.Add(i);
+            order.Sort((a, b) =>
+            {
+                int result = comparison(_items[a], _items[b]);
+                return (result != 0) ? result : a.CompareTo(b);
+            });
+            for (int i = 0; i < order.Count; ++i)
+                sorted[i] = _items[order[i]];
+
+            for (int target = 0; target < sorted.Count; ++target)
+            {
+                int current = _items.IndexOf(sorted[target], target);
+                MoveItem(current, target);
+            }
+        }
+    }
+}

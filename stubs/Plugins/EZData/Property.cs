@@ -1,0 +1,89 @@
+// Stand-in for the EZData binding plugin: the observable property a binding listens to.
+using System;
+using System.Collections.Generic;
+
+namespace EZData
+{
+    /// <summary>
+    /// The untyped side of a property: bindings subscribe to OnChange without knowing the value type.
+    /// </summary>
+    public abstract class Property
+    {
+        public event NotifyPropertyChanged OnChange;
+
+        /// <summary>Raised after the value has changed.</summary>
+        protected void OnValueChanged()
+        {
+            NotifyPropertyChanged handler = OnChange;
+            if (handler != null)
+                handler();
+        }
+
+        public abstract Type ValueType { get; }
+
+        public abstract object GetBoxedValue();
+
+        public string GetValueToString()
+        {
+            object value = GetBoxedValue();
+            return (value == null) ? string.Empty : value.ToString();
+        }
+    }
+
+    public class Property<T> : Property
+    {
+        protected T _value;
+
+        /// <summary>True while a change is being applied and announced; a nested set is dropped.</summary>
+        protected bool _changing;
+
+        public Property()
+        {
+        }
+
+        public Property(T value)
+        {
+            _value = value;
+        }
+
+        public override Type ValueType
+        {
+            get { return typeof(T); }
+        }
+
+        public virtual T GetValue()
+        {
+            return _value;
+        }
+
+        public virtual void SetValue(T value)
+        {
+            if (_changing)
+                return;
+
+            _changing = true;
+            try
+            {
+                if (IsValueDifferent(value))
+                {
+                    _value = value;
+                    OnValueChanged();
+                }
+            }
+            finally
+            {
+                _changing = false;
+            }
+        }
+
+        protected virtual bool IsValueDifferent(T value)
+        {
+            return !EqualityComparer<T>.Default.Equals(GetValue(), value);
+        }
+
+        public override object GetBoxedValue()
+        {
+            return GetValue();
+        }
+    }
+}
