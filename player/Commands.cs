@@ -65,8 +65,10 @@ namespace GamePlayer
 			GameObject go = Find(path);
 			if (go == null)
 				return;
-			UICamera.SimulateClick(go);
-			m_Out.WriteLine("clicked " + PathOf(go.transform));
+			if (UICamera.SimulateClick(go))
+				m_Out.WriteLine("clicked " + PathOf(go.transform));
+			else
+				m_Out.WriteLine("not clickable (no enabled collider): " + PathOf(go.transform));
 		}
 
 		// type PATH TEXT: the path ends where an object is found (paths may hold spaces)
@@ -153,7 +155,7 @@ namespace GamePlayer
 			string line = PathOf(t);
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && label.enabled)
-				line += "  \"" + (label.text ?? "").Replace("\n", "\\n") + "\"";
+				line += "  \"" + UILabel.StripSymbols(label.text ?? "").Replace("\n", "\\n") + "\"";
 			if (t.GetComponent<UIInput>() != null)
 				line += "  [input]";
 			else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIEventListener>() != null || t.GetComponent<Collider>() != null || t.GetComponent<Collider2D>() != null)

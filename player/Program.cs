@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -43,7 +43,7 @@ namespace GamePlayer
 				Application.DataRoot = s_Settings.DataFolder;
 			ServerSetting.Apply(s_Settings);
 			RegisterScenes();
-			Console.WriteLine("player: data " + Application.DataRoot + ", server " + s_Settings.Server + (s_Settings.Port > 0 ? ":" + s_Settings.Port : "") + ", first scene " + s_Settings.FirstScene);
+			Console.WriteLine("player: data " + Application.DataRoot + ", server " + s_Settings.Server + ":" + (s_Settings.Port > 0 ? s_Settings.Port : ServerSetting.DefaultPort) + ", first scene " + s_Settings.FirstScene);
 
 			SceneManager.LoadScene(s_Settings.FirstScene);
 			Frame();
@@ -100,7 +100,8 @@ namespace GamePlayer
 		// one frame, paced to the frame rate
 		static void Frame()
 		{
-			double frame = 1.0 / s_Settings.FrameRate;
+			int fps = s_Settings.FrameRate > 0 ? s_Settings.FrameRate : Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
+			double frame = 1.0 / fps;
 			double now = s_Clock.Elapsed.TotalSeconds;
 			double wait = frame - (now - s_LastFrame);
 			if (wait > 0)

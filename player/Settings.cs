@@ -9,17 +9,18 @@ namespace GamePlayer
 	public sealed class Settings
 	{
 		public string Server = "127.0.0.1";
-		public int Port;                       // 0: the game's own default
+		public int Port;                       // 0: ServerSetting.DefaultPort (the server stand-in's)
 		public string DataFolder;              // null: the engine's default (./.playerdata or UNITY_PLAYER_DATA)
 		public string FirstScene = "MainPatch";
-		public int FrameRate = 60;
+		public int FrameRate;                  // 0: the game's Application.targetFrameRate, else 60
 		public string CommandFile;             // null: commands from stdin
 		public bool Echo = true;
 
 		public const string Usage =
 			"usage: Player [--server HOST[:PORT]] [--settings FILE] [--data DIR] [--fps N] [--scene NAME] [--commands FILE] [--no-echo]\n" +
 			"settings file (default ./player.settings if present): key=value lines, keys server, port, data, fps, scene\n" +
-			"commands (stdin): click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit";
+			"commands (stdin): click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit\n" +
+			"environment: UNITY_LOG=log|warning|error|none (engine log level, to stderr), UNITY_PLATFORM (Application.platform)";
 
 		public static Settings Parse(string[] args)
 		{
@@ -55,6 +56,8 @@ namespace GamePlayer
 					case "--scene": s.Set("scene", next); i++; break;
 					case "--commands": s.CommandFile = next; i++; break;
 					case "--no-echo": s.Echo = false; break;
+					case "--help":
+					case "-h": throw new FormatException("The game's player: runs the first scene and takes typed commands.");
 					default: throw new FormatException("unknown option " + a);
 				}
 			}

@@ -133,4 +133,14 @@ public class Constants
 
     public static bool DAILYMISSON_ISUPDATED = false;
 
+    /// <summary>
+    /// Logs message as an error when condition is false.
+    /// </summary>
+    public static void Assert(bool condition, string message)
+    {
+        if (!condition)
+        {
+            Debug.LogError(message);
+        }
+    }
 }

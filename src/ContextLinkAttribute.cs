@@ -22,4 +22,12 @@ public class ContextLinkAttribute : Attribute
         Target = type;
         IsOnlyChildLink = onlyChildLink;
     }
+
+    public string Path { get; private set; }
+
+    public ContextLinkAttribute( Type type, string path )
+    {
+        Target = type;
+        Path = path;
+    }
 }

@@ -66,6 +66,7 @@ public enum eRsMemory
 public enum eRsDebug : ulong
 {
     NONE = 0,
+    None = NONE,
     //Debug level
     UnDefine = 1u << 0,
     Normal = 1u << 1,
@@ -220,6 +221,8 @@ public enum eRsUIMode
 [System.Flags]
 public enum eRsUILimitOption
 {
+    None = 0,
+    _None = None,
     /// <summary>
     /// The two platform bits and the environment bits are independent, so a single value can
     /// restrict by platform and environment at once. Example: IOS|Live = 1|128 = 129.
@@ -299,6 +302,7 @@ public enum eRsLayoutEvent {
 public enum eRsIndicatorOption
 {
     None = 0,
+    NONE = None,
     Normal = 1 << 0,
     DespawnByTouch = 1 << 1,
     DespawnByTargetInActive = 1 << 2,
@@ -349,6 +353,7 @@ public enum eRsFarmState
 public enum eRsHudStatus
 {
     ForceUpdate,
+    None = ForceUpdate,
     WaitResultObj,
     HaveResultObj,
     ZeroResultObj,
@@ -539,13 +544,14 @@ public enum eRsGameStatus
     ReConnect,              // 재게임 서버 접속 상태
 
     Leave,                  // 게임 종료 시 상태
-    Start,                  // 시작 지점
+    Start = None,           // 시작 지점
 }
 
 
 public enum eRsSceneType
 {
     None,
+    NONE = None,
     MainPrologue,   // 이벤트 씬
     MainLogin,      // 게임 씬 로그인
     MainRoom,       // 게임 씬 이동 후 게 
@@ -555,6 +561,7 @@ public enum eRsSceneType
 [System.Flags]
 public enum eRsPlaceOption
 {
+    None = 0,
     IsFloor = (1 << 0),
     IsWall = (1 << 1),
     IsGround = (1 << 2),
@@ -676,6 +683,7 @@ public enum eModifiedOption
 [System.Flags]
 public enum eRsPlacementOption
 {
+    None = 0,
     IgnorePerformenceOption     = (1 << 0),
     IngameVisibleColorIsWhite   = (1 << 1),
 
@@ -1027,6 +1035,7 @@ public enum eAssetBuldleLoadType
 public enum eBundleNameType
 {
     None = 0,
+    Invalid = None,
     UI,
     Field,
     Character,
@@ -1191,6 +1200,7 @@ public enum Type_EnoughInventory
 public enum ObjectType
 {
     NONE = 0,
+    DEFAULT = NONE,
     TILE,       // 타일
     FURNITURE,  // 가구
     STUFF,      // 장식품
@@ -1259,6 +1269,7 @@ public enum ZoomMaxType
 {
     EDIT_SKIN,
     CAPTURE,
+    SKIN = EDIT_SKIN,
 }
 
 public enum SELL_TYPE
@@ -1645,6 +1656,7 @@ public enum eQuickMove
 [System.Flags]
 public enum eRsPerformanceOption
 {
+    None = 0,
     BackgroundHide = (1 << 0),
     FieldObjectHide = (1 << 1),
     SkeletonUpdateStop = (1 << 2),

@@ -208,7 +208,7 @@ public class ObjectManager : MonoBehaviour
     }
 
     /// <summary> 가구를 매니저에 추가 </summary>
-    public void AddFurniture(ZenteDex.GameContext.CDFieldObject cdFurniture, bool isAttatchObject, bool immediateUpdateStatus)
+    public void AddFurniture(ZenteDex.GameContext.CDFieldObject cdFurniture, bool isAttatchObject, bool immediateUpdateStatus = true)
     {
         try
         {
@@ -325,7 +325,7 @@ public class ObjectManager : MonoBehaviour
 	/// only if the key was present and removed. Unlike the key-based overload, the outline is not
 	/// switched off first.
 	/// </summary>
-	public bool RemoveFurniture(RsPlacementObject obj, bool immediateUpdateStatus)
+	public bool RemoveFurniture(RsPlacementObject obj, bool immediateUpdateStatus = true)
 	{
         long uniqueKey = obj.FieldObject_ClientKey;
 

@@ -159,7 +159,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 				//
 				RsPlatformMgr.Get.IsPauseToReConnectCheck = false;
-				RsPlatformMgr.Get.IsAutoPauseDortelix = false;
+				RsPlatformMgr.Get.IsAutoPauseNzin = false;
 
 				m_productid = purchase.SKU;
 				m_payload = purchase.developerPayload;
@@ -207,7 +207,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 			//
 			RsPlatformMgr.Get.IsPauseToReConnectCheck = false;
-			RsPlatformMgr.Get.IsAutoPauseDortelix = false;
+			RsPlatformMgr.Get.IsAutoPauseNzin = false;
 
 			ZenteDex.Network.IapPrepareReq req	= new ZenteDex.Network.IapPrepareReq();
 			GoogleProductTemplate tpl	= m_dicProduct[m_productid];
@@ -283,7 +283,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 				//
 				RsPlatformMgr.Get.IsPauseToReConnectCheck = true;
-				RsPlatformMgr.Get.IsAutoPauseDortelix = true;
+				RsPlatformMgr.Get.IsAutoPauseNzin = true;
 				return;
 			}
 
@@ -432,7 +432,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 			//
 			RsPlatformMgr.Get.IsPauseToReConnectCheck = true;
-			RsPlatformMgr.Get.IsAutoPauseDortelix = true;
+			RsPlatformMgr.Get.IsAutoPauseNzin = true;
 
 			if (cmdResult == Ref_CmdResult.INVALID_CASHSHOP_SALE_GROUP)
 			{
@@ -461,7 +461,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._PurchaseBilling, false, false);
 		RsPlatformMgr.Get.IsPauseToReConnectCheck = true;
-		RsPlatformMgr.Get.IsAutoPauseDortelix = true;
+		RsPlatformMgr.Get.IsAutoPauseNzin = true;
 
 		return eCommonResponse.PassThrough;
 	}
@@ -484,7 +484,7 @@ public class RsBillingMgr_AndroidNP : RsBillingMgr
 
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._PurchaseBilling, false, false);
 		RsPlatformMgr.Get.IsPauseToReConnectCheck = true;
-		RsPlatformMgr.Get.IsAutoPauseDortelix = true;
+		RsPlatformMgr.Get.IsAutoPauseNzin = true;
 
 		return eCommonResponse.PassThrough;
 	}

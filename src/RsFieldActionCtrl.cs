@@ -502,7 +502,7 @@ public class RsFieldActionCtrl : MonoBehaviour
             {
                 if(parentPlacement != null)
                 {
-                    handler.CharObj.SkelAnimControl.IsDirLeft = parentPlacement.FrontSide == eDirSide.Left ? true : false;
+                    handler.CharObj.SkelAnimControl.IsDirLeft = parentPlacement.FrontSide == eRsFrontSide.LEFT ? true : false;
                     handler.CharObj.SkelAnimControl.IsDirFront = true;
                 }
 
@@ -565,7 +565,7 @@ public class RsFieldActionCtrl : MonoBehaviour
             {
                 if(parentPlacement != null)
                 {
-                    handler.CharObj.SkelAnimControl.IsDirLeft = parentPlacement.FrontSide == eDirSide.Left ? true : false;
+                    handler.CharObj.SkelAnimControl.IsDirLeft = parentPlacement.FrontSide == eRsFrontSide.LEFT ? true : false;
                     handler.CharObj.SkelAnimControl.IsDirFront = true;
                 }
 
@@ -634,7 +634,7 @@ public class RsFieldActionCtrl : MonoBehaviour
                 RsFieldObject parentFieldObject = mParentOwner as RsFieldObject;
                 if (parentFieldObject != null)
                 {
-                    handler.CharObj.SkelAnimControl.IsDirLeft = parentFieldObject.FrontSide == eDirSide.Left ? true : false;
+                    handler.CharObj.SkelAnimControl.IsDirLeft = parentFieldObject.FrontSide == eRsFrontSide.LEFT ? true : false;
                     handler.CharObj.SkelAnimControl.IsDirFront = true;
                 }
 

@@ -365,7 +365,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
     {
         return false;
     }
-    public virtual bool OnReleaseObject(bool isCancel)
+    public virtual bool OnReleaseObject(bool isCancel = false)
     {
         return false;
     }

@@ -822,7 +822,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 	/// stands over, unless a stair overlaps the tile. In that case it stays the picked tile.
 	/// </summary>
 	public RsFieldTileInfo GetTileInfoByScreenPos(Vector3 screenPos, 
-		ref TileCoord tileCoord, ref TileCoord floorCoord, bool ignoreZoneVisible)
+		ref TileCoord tileCoord, ref TileCoord floorCoord, bool ignoreZoneVisible = false)
 	{
 		RsFieldTileInfo info = GetTileInfo(GetTileCoordByScreenPos(screenPos));
 		if (info != null)
@@ -998,7 +998,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 		return RsFieldTileInfo.CheckWalkableChar(policy1, policy2, 0);
 	}
 
-	public Vector3 GetWorldPosByTileCoord(TileCoord coord, eRsFieldZValue zValueType)
+	public Vector3 GetWorldPosByTileCoord(TileCoord coord, eRsFieldZValue zValueType = eRsFieldZValue.Original)
 	{
 		Vector3 worldPos = Field_LocalToWorld(coord.x * Constants.TILE_SIZE_X,
 											  coord.y * Constants.TILE_SIZE_Y,
@@ -1546,10 +1546,10 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 			{
 				RsFieldArea oldArea = fromFas[j];
 				bool contains = false;
-				if (areaInfo.AreaKind == eRsFieldAreaKind.None || areaInfo.AreaKind == eRsFieldAreaKind.Wall || 
+				if (areaInfo.AreaKind == eRsFieldAreaKind.Floor || areaInfo.AreaKind == eRsFieldAreaKind.Wall || 
 					areaInfo.AreaKind == eRsFieldAreaKind.RegionFloor || areaInfo.AreaKind == eRsFieldAreaKind.RegionWall)
 				{
-					if (oldArea.Info.AreaKind == eRsFieldAreaKind.None || oldArea.Info.AreaKind == eRsFieldAreaKind.Wall ||
+					if (oldArea.Info.AreaKind == eRsFieldAreaKind.Floor || oldArea.Info.AreaKind == eRsFieldAreaKind.Wall ||
 						oldArea.Info.AreaKind == eRsFieldAreaKind.RegionFloor || oldArea.Info.AreaKind == eRsFieldAreaKind.RegionWall)
 					{
 						contains = true;
@@ -1617,7 +1617,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 	///////////////////////////
 	#region // fieldobject control //
 	///////////////////////////
-	public bool CheckFieldObjectMove(RsFieldObject fieldObject, bool includeInActive)
+	public bool CheckFieldObjectMove(RsFieldObject fieldObject, bool includeInActive = false)
 	{
 		eRsPlaceOption checkOption = fieldObject.PlaceOption;
 		// In the editor, on a map flagged DontDestoryObject, the object's own place option is
@@ -2164,7 +2164,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 		List<RsFieldArea> checkAreas = new List<RsFieldArea>();
 
 		List<TileCoord> allCoords = null;
-		if (fieldObj.PutonAreaKind != eRsFieldAreaKind.None && fieldObj.PutonParent != null)
+		if (fieldObj.PutonAreaKind != eRsPutonAreaKind.None && fieldObj.PutonParent != null)
 		{
 			allCoords = fieldObj.PutonParent.AreaInfo.GetTileCoords(false, false);
 		}

@@ -656,7 +656,7 @@ public class RsTaskGroup : MonoBehaviour
 		return false;
 	}
 
-	public bool Begin(string beginKey, RsProgressPrint print)
+	public bool Begin(string beginKey, RsProgressPrint print = null)
 	{
 		if (string.IsNullOrEmpty(beginKey))
 		{

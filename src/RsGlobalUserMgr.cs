@@ -6,6 +6,7 @@ using PathologicalGames;
 using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
+using ZenteDex.Network;
 
 public class RsGlobalUserMgr : RsMonoSingleton
 {

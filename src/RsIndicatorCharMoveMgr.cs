@@ -76,7 +76,7 @@ public class RsIndicatorCharMoveMgr : MonoBehaviour
             Show(m_MoveFail, v);
         }
     }
-    public void Show(RsFieldActionCtrl ctrl, bool isSuccess)
+    public void Show(RsFieldActionCtrl ctrl, bool isSuccess = false)
     {
         Hide();
         if (true == isSuccess)
@@ -88,7 +88,7 @@ public class RsIndicatorCharMoveMgr : MonoBehaviour
             Show(m_MoveFail, ctrl);
         }
     }
-    public void Show(TileCoord tileCoord, bool isSuccess)
+    public void Show(TileCoord tileCoord, bool isSuccess = false)
     {
         Hide();
         RsFieldTileInfo info = RsFieldTileMgr.Get.GetTileInfo(tileCoord);

@@ -337,7 +337,7 @@ public class RsLoadAsset : BaseLoader
     /// <summary>
     /// Load Asset한다
     /// </summary>
-    public UnityEngine.Object GetAssetBundle(string assetBundleName, string assetName, bool useCashing)
+    public UnityEngine.Object GetAssetBundle(string assetBundleName, string assetName, bool useCashing = false)
     {
         if (string.IsNullOrEmpty(assetBundleName)) { return null; }
         if (string.IsNullOrEmpty(assetName)) { return null; }

@@ -733,7 +733,7 @@ public class RsLuckyBoxMgr : MonoBehaviour
             // A faked ten-draw adds 100 mileage and saves the user record.
             RsGlobalUserMgr.Get.MyData.Profile.MPoint += 100;
             RsDBUser user = null;
-            if (RsNetFunction.GetUserInfo(RsGlobalUserMgr.Get.MyData.Profile.UserID, ref user))
+            if (RsNetFunction.GetUserInfo(RsGlobalUserMgr.Get.MyData.Profile.UserID, out user))
             {
                 RsNetFunction.SaveUserInfo(user);
             }

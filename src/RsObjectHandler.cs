@@ -1226,7 +1226,7 @@ public class RsObjectHandler : MonoBehaviour
         }
     }
 
-    public void SpawnFarmObjectInUI(int farmID, eNGUIRectKind rectKind)
+    public void SpawnFarmObjectInUI(int farmID, eNGUIRectKind rectKind = eNGUIRectKind.Small)
     {
         if (DisplayIsFarmObject)
         {
@@ -1651,13 +1651,13 @@ public class RsObjectHandler : MonoBehaviour
         }
     }
 
-    public void SettingStartAnimInfo(Ref_AnimationLists aniState, string attachedSkin, RsSkelAnimControl.ePlayType playType, bool forceAni,
+    public void SettingStartAnimInfo(Ref_AnimationLists aniState, string attachedSkin = "", RsSkelAnimControl.ePlayType playType = RsSkelAnimControl.ePlayType.AutoSetting, bool forceAni = false,
         Ref_AnimationLists prevAniState = Ref_AnimationLists.Max)
     {
         SettingStartAnimInfo(RsEnum.Ref_AnimationLists_GetName(aniState), attachedSkin, playType, forceAni, RsEnum.Ref_AnimationLists_GetName(prevAniState));
     }
 
-    public void SettingStartAnimInfo(string animName, string attachedSkin, RsSkelAnimControl.ePlayType playType, bool forceAni,
+    public void SettingStartAnimInfo(string animName, string attachedSkin = "", RsSkelAnimControl.ePlayType playType = RsSkelAnimControl.ePlayType.AutoSetting, bool forceAni = false,
         string prevAniName = "")
     {
         Setting_AniName = animName;

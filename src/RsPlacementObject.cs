@@ -580,7 +580,7 @@ public class RsPlacementObject : RsFieldObject
                 {
                     // 앞뒤의 애니메이션이 같은 경우에는 AniState로 관리할 수 있도록 한다.
                     SkelAnimControl.SetAniState(SkelFront.InitAnimationName, RsSkelAnimControl.ePlayType.AutoSetting,
-                                                isSetPause: true, isForce: false);
+                                                true, false);
                 }
                 else
                 {
@@ -592,12 +592,12 @@ public class RsPlacementObject : RsFieldObject
             else if (SkelFront != null)
             {
                 SkelAnimControl.SetAniState(SkelFront.InitAnimationName, RsSkelAnimControl.ePlayType.AutoSetting,
-                                            isSetPause: true, isForce: false);
+                                            true, false);
             }
             else if (SkelBack != null)
             {
                 SkelAnimControl.SetAniState(SkelBack.InitAnimationName, RsSkelAnimControl.ePlayType.AutoSetting,
-                                            isSetPause: true, isForce: false);
+                                            true, false);
             }
         }
     }
@@ -1113,7 +1113,7 @@ public class RsPlacementObject : RsFieldObject
         return MyTileMgr.RayCastToPutonArea(nowRay, true, ref checkPutonTileCoord);
     }
 
-    public override bool OnReleaseObject(bool isCancel)
+    public override bool OnReleaseObject(bool isCancel = false)
     {
         // During the tutorial only the target items react to release. Others return false without
         // doing anything.
@@ -2457,7 +2457,7 @@ public class RsPlacementObject : RsFieldObject
     }
 
     // 수동 연출
-    public void SetAniStateByFarmingStatus(CDFarm.eStatus farmStatus, bool isSelect, bool isWalk, bool force = false, bool reset = false)
+    public void SetAniStateByFarmingStatus(CDFarm.eStatus farmStatus, bool isSelect = false, bool isWalk = false, bool force = false, bool reset = false)
     {
         if (reset && SkelAnimControl != null)
         {
@@ -2608,7 +2608,7 @@ public class RsPlacementObject : RsFieldObject
             if (AnimInfo != null)
                 aniStateName = AnimInfo.GetAniName(state);
 
-            SkelAnimControl.SetAniState(aniStateName, playType, isSetPause: true, isForce: force);
+            SkelAnimControl.SetAniState(aniStateName, playType, true, force);
             
             if (AnimInfo != null)
             {
@@ -2633,7 +2633,7 @@ public class RsPlacementObject : RsFieldObject
     {
         if (SkelAnimControl != null)
         {
-            SkelAnimControl.SetAniState(RsEnum.Ref_AnimationLists_GetName(aniState), playType, isSetPause: true, isForce: force);
+            SkelAnimControl.SetAniState(RsEnum.Ref_AnimationLists_GetName(aniState), playType, true, force);
         }
     }
 
@@ -2641,7 +2641,7 @@ public class RsPlacementObject : RsFieldObject
     {
         if (SkelAnimControl != null)
         {
-            SkelAnimControl.SetAniState(aniStateName, playType, isSetPause: true, isForce: force);
+            SkelAnimControl.SetAniState(aniStateName, playType, true, force);
         }
     }
 

@@ -1950,7 +1950,7 @@ public class RsPlatformMgr : MonoBehaviour
 
     #region - Auth - [ logout ]
 
-    public void DoLogout(bool failToExit)
+    public void DoLogout(bool failToExit = false)
     {
         StartCoroutine(_DoLogout(failToExit));
     }

@@ -405,7 +405,7 @@ public static partial class RsRequest
             if (function != null && function.GetResult() == Ref_CmdResult.SUCCESS)
             {
                 RES_FARMING_HARVEST respone = function.GetResponse() as RES_FARMING_HARVEST;
-                if (respone != null && respone.Result == eResultCode.RESULTCODE_SUCCEESS)
+                if (respone != null && respone.Result == RES_FARMING_HARVEST.eResult.Success)
                 {
                     RsGlobalUserMgr.Get.MyData.UpdateByFarmingHarvest(respone);
                     CDLevelUpResult.Get.ShowLevelUpInfo(Harvest_LevelUpInfo_Client);

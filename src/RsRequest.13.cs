@@ -17,7 +17,7 @@ public static partial class RsRequest
 			CompleteQuestStepUsingMoneyReq compleateReq = new CompleteQuestStepUsingMoneyReq();
 			compleateReq.questId = QuestID;
 			compleateReq.questStepId = StepID;
-			yield return RsNetwork.Get.RequestValrinor(compleateReq, OnRes_CompleteQuestStepUsingMoney_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<CompleteQuestStepUsingMoneyRes>(compleateReq, OnRes_CompleteQuestStepUsingMoney_Valrinor);
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
@@ -72,7 +72,7 @@ public static partial class RsRequest
 			DoQuestReq doQuestReq = new DoQuestReq();
 			doQuestReq.stepId = stepid;
 			doQuestReq.type = type;
-			yield return RsNetwork.Get.RequestValrinor(doQuestReq, OnRes_DoQuest_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<DoQuestRes>(doQuestReq, OnRes_DoQuest_Valrinor);
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
@@ -93,7 +93,7 @@ public static partial class RsRequest
 		{
 			FinishQuestReq req = new FinishQuestReq();
 			req.questId = QuestID;
-			yield return RsNetwork.Get.RequestValrinor(req, OnRes_FinishQuest_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<FinishQuestRes>(req, OnRes_FinishQuest_Valrinor);
 		}
 		else
 		{
@@ -130,7 +130,7 @@ public static partial class RsRequest
 		{
 			ReadQuestReq req = new ReadQuestReq();
 			req.questId = QuestID;
-			yield return RsNetwork.Get.RequestValrinor(req, OnRes_ReadQuest_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<ReadQuestRes>(req, OnRes_ReadQuest_Valrinor);
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
@@ -156,7 +156,7 @@ public static partial class RsRequest
 		{
 			ResetQuestReq req = new ResetQuestReq();
 			req.questId = QuestID;
-			yield return RsNetwork.Get.RequestValrinor(req, OnRes_ResetQuest_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<ResetQuestRes>(req, OnRes_ResetQuest_Valrinor);
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
@@ -178,7 +178,7 @@ public static partial class RsRequest
 	{
 		GetGuestNoticeReq req = new GetGuestNoticeReq();
 		req.hostId = userId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestNotice_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetGuestNoticeRes>(req, OnResGuestNotice_Valrinor);
 	}
 
 	private static eCommonResponse OnResGuestNotice_Valrinor(Ref_CmdResult cmdResult, GetGuestNoticeRes data, System.EventArgs args, Res_ValrinorSubInfo subInfo)
@@ -198,7 +198,7 @@ public static partial class RsRequest
 		req.hostId = userId;
 		req.offset = offset;
 		req.limit = limit;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetGuestBooksRes>(req, OnResGuestBook_Valrinor);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -219,7 +219,7 @@ public static partial class RsRequest
 	public static IEnumerator GetGuestBook_UnreadCount()
 	{
 		GetUnreadCountReq req = new GetUnreadCountReq();
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_UnreadCount_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetUnreadCountRes>(req, OnResGuestBook_UnreadCount_Valrinor);
 	}
 
 	private static eCommonResponse OnResGuestBook_UnreadCount_Valrinor(Ref_CmdResult cmdResult, GetUnreadCountRes data, System.EventArgs args, Res_ValrinorSubInfo subInfo)
@@ -238,7 +238,7 @@ public static partial class RsRequest
 	public static IEnumerator GetGuestBook_ActivityCount()
 	{
 		GetGuestBookPlayerNoticeCountReq req = new GetGuestBookPlayerNoticeCountReq();
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_ActivityCount_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetGuestBookPlayerNoticeCountRes>(req, OnResGuestBook_ActivityCount_Valrinor);
 	}
 
 	private static eCommonResponse OnResGuestBook_ActivityCount_Valrinor(Ref_CmdResult cmdResult, GetGuestBookPlayerNoticeCountRes data, System.EventArgs args, Res_ValrinorSubInfo subInfo)
@@ -264,7 +264,7 @@ public static partial class RsRequest
 		// chosen by the caller.
 		req.limit = RsServerConstants.Get.GUESTBOOK_LOADING_COUNT;
 		req.beforeDays = RsServerConstants.Get.GUESTBOOK_ALARM_KEEP_TIME_DAY;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Activity_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetGuestBookPlayerNoticesRes>(req, OnResGuestBook_Activity_Valrinor);
 	}
 
 	private static eCommonResponse OnResGuestBook_Activity_Valrinor(Ref_CmdResult cmdResult, GetGuestBookPlayerNoticesRes data, System.EventArgs args, Res_ValrinorSubInfo subInfo)
@@ -281,7 +281,7 @@ public static partial class RsRequest
 	{
 		GetGuestBookReq req = new GetGuestBookReq();
 		req.guestBookId = guestbookId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBookInfo_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<GetGuestBookRes>(req, OnResGuestBookInfo_Valrinor);
 	}
 
 	private static eCommonResponse OnResGuestBookInfo_Valrinor(Ref_CmdResult cmdResult, GetGuestBookRes data, System.EventArgs args, Res_ValrinorSubInfo subInfo)
@@ -319,11 +319,11 @@ public static partial class RsRequest
 		req.nickname = gb.nickName;
 		if (isFriend)
 		{
-			yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_FriendWrite_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<WriteGuestBookRes>(req, OnResGuestBook_FriendWrite_Valrinor);
 		}
 		else
 		{
-			yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Write_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<WriteGuestBookRes>(req, OnResGuestBook_Write_Valrinor);
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
@@ -360,7 +360,7 @@ public static partial class RsRequest
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce);
 		RemoveGuestBookReq req = new RemoveGuestBookReq();
 		req.guestBookId = guestBookId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Remove_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<RemoveGuestBookRes>(req, OnResGuestBook_Remove_Valrinor);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -385,7 +385,7 @@ public static partial class RsRequest
 		WriteGuestBookCommentReq req = new WriteGuestBookCommentReq();
 		req.guestBookId = guestBookId;
 		req.comment = RsNetFunction.ToJson(gb, false);
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Comment_Write_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<WriteGuestBookCommentRes>(req, OnResGuestBook_Comment_Write_Valrinor);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -410,7 +410,7 @@ public static partial class RsRequest
 		ModifyGuestBookCommentReq req = new ModifyGuestBookCommentReq();
 		req.guestBookId = guestBookId;
 		req.comment = RsNetFunction.ToJson(gb, false);
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Comment_Modify_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<ModifyGuestBookCommentRes>(req, OnResGuestBook_Comment_Modify_Valrinor);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -434,7 +434,7 @@ public static partial class RsRequest
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce);
 		RemoveGuestBookCommentReq req = new RemoveGuestBookCommentReq();
 		req.guestBookId = guestBookId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook__Comment_Remove_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<RemoveGuestBookCommentRes>(req, OnResGuestBook__Comment_Remove_Valrinor);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -453,7 +453,7 @@ public static partial class RsRequest
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce);
 		ReportGuestBookReq req = new ReportGuestBookReq();
 		req.guestBookId = guestBookId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResReportGuestBook);
+		yield return RsNetwork.Get.RequestValrinor<Res_Valrinor>(req, OnResReportGuestBook);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -475,7 +475,7 @@ public static partial class RsRequest
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce);
 		DiscardGuestBookReq req = new DiscardGuestBookReq();
 		req.guestBookId = guestBookId;
-		yield return RsNetwork.Get.RequestValrinor(req, OnResDiscardGuestBook);
+		yield return RsNetwork.Get.RequestValrinor<Res_Valrinor>(req, OnResDiscardGuestBook);
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
@@ -507,11 +507,11 @@ public static partial class RsRequest
 			req.nickname = gb.nickName;
 			if (!fromFriend)
 			{
-				yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Modify_Valrinor);
+				yield return RsNetwork.Get.RequestValrinor<ZenteDex.Network.ModifyGuestBookRes>(req, OnResGuestBook_Modify_Valrinor);
 			}
 			else
 			{
-				yield return RsNetwork.Get.RequestValrinor(req, OnResGuestBook_Modify_Friend_Valrinor);
+				yield return RsNetwork.Get.RequestValrinor<ZenteDex.Network.ModifyGuestBookRes>(req, OnResGuestBook_Modify_Friend_Valrinor);
 			}
 		}
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);

@@ -517,7 +517,7 @@ public static partial class RsRequest
         }
         // The daily mission icon is only turned on at or above the server's first-create level.
         // Below that level the method does nothing, and the flag is never cleared here.
-        if (RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel >= ZenteDex.Network.RsServerConstants.Get.MISSIONBOARD_FIRST_CREATE_LEVEL)
+        if (RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel >= RsServerConstants.Get.MISSIONBOARD_FIRST_CREATE_LEVEL)
         {
             //데일리 미션 아이콘 완성~!
             RsGlobalUserMgr.Get.MyData.DailyMissionIconShow = true;

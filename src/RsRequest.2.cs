@@ -452,7 +452,7 @@ public static partial class RsRequest
                     // character does not share items with the creation screen.
                     RsGlobalUserMgr.Get.MyData.Char.ClearEquip();
 
-                    foreach (System.Collections.DictionaryEntry pair in CDAccountCreate.Get.EquipItems)
+                    foreach (var pair in CDAccountCreate.Get.EquipItems)
                     {
                         var key = (RsDBChar.eEquip)pair.Key;
                         var value = pair.Value as CDEquipItem;

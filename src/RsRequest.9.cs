@@ -411,7 +411,7 @@ public static partial class RsRequest
 		CDFieldObject cdFieldObject = placementObject.contextData;
 		// Objects with no farming kind, a missing farm or a Farm_ID of 0 fall through and return
 		// false rather than true.
-		if (currentField != null && cdFieldObject != null && cdFieldObject.FarmingKind != eFarmingKind.NONE)
+		if (currentField != null && cdFieldObject != null && cdFieldObject.FarmingKind != CDFieldObject.eFarmingKind.Non)
 		{
 			CDFarm cdFarm = cdFieldObject.CurrentFarm;
 			if (cdFarm != null && cdFarm.Farm_ID > 0)

@@ -156,12 +156,12 @@ public static partial class RsRequest
             ZenteDex.Network.UserGreeting heart = new ZenteDex.Network.UserGreeting();
             ZenteDex.Network.UserGreeting food = new ZenteDex.Network.UserGreeting();
 
-            heart.typeValue = (int)ZenteDex.GameData.Type_FriendScriptType.LIKE;
+            heart.typeValue = (int)ZenteDex.GameData.Type_FriendScriptType.FSGETHEART;
             heart.greeting1 = RsGlobalUserMgr.Get.MyData.Greeting.HeartMessage01;
             heart.greeting2 = RsGlobalUserMgr.Get.MyData.Greeting.HeartMessage02;
             heart.greeting3 = RsGlobalUserMgr.Get.MyData.Greeting.HeartMessage03;
 
-            food.typeValue = (int)ZenteDex.GameData.Type_FriendScriptType.FOOD;
+            food.typeValue = (int)ZenteDex.GameData.Type_FriendScriptType.FSEATFOOD;
             food.greeting1 = RsGlobalUserMgr.Get.MyData.Greeting.FoodMessage01;
             food.greeting2 = RsGlobalUserMgr.Get.MyData.Greeting.FoodMessage02;
             food.greeting3 = RsGlobalUserMgr.Get.MyData.Greeting.FoodMessage03;

@@ -56,7 +56,7 @@ public static partial class RsRequest
             {
                 GetFriendInfoReq req = new GetFriendInfoReq();
                 req.objectPlayerId = playerId;
-                yield return RsNetwork.Get.RequestValrinor(req, OnRes_GetFriendProfile_Valrinor);
+                yield return RsNetwork.Get.RequestValrinor<GetFriendInfoRes>(req, OnRes_GetFriendProfile_Valrinor);
 
                 // Logged after the request finishes, whether or not the profile opened.
                 // Recommended friends are logged under their own event and never under the
@@ -77,7 +77,7 @@ public static partial class RsRequest
             // NickName is passed through as-is.
             REQ_GET_USER_PROFILE req = new REQ_GET_USER_PROFILE();
             req.UserName = NickName;
-            yield return RsNetwork.Get.Request(req, Res_GetUserProfile);
+            yield return RsNetwork.Get.Request<RES_GET_USER_PROFILE>(req, Res_GetUserProfile);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -155,7 +155,7 @@ public static partial class RsRequest
             req.titleId = RsGlobalUserMgr.Get.MyData.Profile.TitleID;
             req.todayWords = RsGlobalUserMgr.Get.MyData.Profile.TodayMessage;
             req.showBirthDay = showbirthday;
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetProfile_Info_Valrinor);
+            yield return RsNetwork.Get.RequestValrinor<SetProfileRes>(req, OnRes_SetProfile_Info_Valrinor);
         }
         else
         {
@@ -163,7 +163,7 @@ public static partial class RsRequest
             req.gender = gender;
             req.birthday = birthday;
             req.showbirthday = showbirthday;
-            yield return RsNetwork.Get.Request(req, Res_EditInfo);
+            yield return RsNetwork.Get.Request<RES_PROFILE_EDIT_INFO>(req, Res_EditInfo);
         }
 
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -219,13 +219,13 @@ public static partial class RsRequest
             req.titleId = RsGlobalUserMgr.Get.MyData.Profile.TitleID;
             req.todayWords = EditTodayMessage;
             req.showBirthDay = RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday;
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetProfile_TodayWords_Valrinor);
+            yield return RsNetwork.Get.RequestValrinor<SetProfileRes>(req, OnRes_SetProfile_TodayWords_Valrinor);
         }
         else
         {
             REQ_PROFILE_EDIT_MESSAGE req = new REQ_PROFILE_EDIT_MESSAGE();
             req.EditTodayMessage = EditTodayMessage;
-            yield return RsNetwork.Get.Request(req, Res_EditTodayMessage);
+            yield return RsNetwork.Get.Request<RES_PROFILE_EDIT_MESSAGE>(req, Res_EditTodayMessage);
         }
 
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -334,14 +334,14 @@ public static partial class RsRequest
                         {
                             FollowReq req = new FollowReq();
                             req.objectPlayerId = CurrentPlayerId;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_Follow_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<FollowRes>(req, OnRes_Follow_Valrinor);
                         }
                         break;
                     case REQ_PROFILE_EDIT_FRIEND.eEditState.RemoveFriend: // 팔로우 해제.
                         {
                             UnfollowReq req = new UnfollowReq();
                             req.objectPlayerId = CurrentPlayerId;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_Unfollow_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<UnfollowRes>(req, OnRes_Unfollow_Valrinor);
                         }
                         break;
                     case REQ_PROFILE_EDIT_FRIEND.eEditState.AddFavorite:    // 즐겨찾기 추가.
@@ -349,7 +349,7 @@ public static partial class RsRequest
                             SetFavoriteFollowingReq req = new SetFavoriteFollowingReq();
                             req.objectPlayerId = CurrentPlayerId;
                             req.addOrSubtract = true;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetFavorite_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<SetFavoriteFollowingRes>(req, OnRes_SetFavorite_Valrinor);
                         }
                         break;
                     case REQ_PROFILE_EDIT_FRIEND.eEditState.RemoveFavorite: // 즐겨찾기 해제.
@@ -357,21 +357,21 @@ public static partial class RsRequest
                             SetFavoriteFollowingReq req = new SetFavoriteFollowingReq();
                             req.objectPlayerId = CurrentPlayerId;
                             req.addOrSubtract = false;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetFavorite_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<SetFavoriteFollowingRes>(req, OnRes_SetFavorite_Valrinor);
                         }
                         break;
                     case REQ_PROFILE_EDIT_FRIEND.eEditState.AddBlock:       // 차단 추가.
                         {
                             BlockReq req = new BlockReq();
                             req.objectPlayerId = CurrentPlayerId;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_Block_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<BlockRes>(req, OnRes_Block_Valrinor);
                         }
                         break;
                     case REQ_PROFILE_EDIT_FRIEND.eEditState.RemoveBlock:    // 차단 해제.
                         {
                             UnblockReq req = new UnblockReq();
                             req.objectPlayerId = CurrentPlayerId;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_Unblock_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<UnblockRes>(req, OnRes_Unblock_Valrinor);
                         }
                         break;
                     // Runs two requests in sequence: unblock first, then follow. The follow is
@@ -385,11 +385,11 @@ public static partial class RsRequest
                             // single result message for this combined action comes from
                             // OnRes_Follow_Valrinor, which checks CurrentEditState to choose the
                             // combined-failure text.
-                            yield return RsNetwork.Get.RequestValrinor(unblockreq, OnRes_Unblock_afterFollow_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<UnblockRes>(unblockreq, OnRes_Unblock_afterFollow_Valrinor);
 
                             FollowReq req = new FollowReq();
                             req.objectPlayerId = CurrentPlayerId;
-                            yield return RsNetwork.Get.RequestValrinor(req, OnRes_Follow_Valrinor);
+                            yield return RsNetwork.Get.RequestValrinor<FollowRes>(req, OnRes_Follow_Valrinor);
                         }
                         break;
                 }
@@ -399,7 +399,7 @@ public static partial class RsRequest
                 REQ_PROFILE_EDIT_FRIEND req = new REQ_PROFILE_EDIT_FRIEND();
                 req.FriendId = FriendId;
                 req.EditState = EditState;
-                yield return RsNetwork.Get.Request(req, Res_EditFriend);
+                yield return RsNetwork.Get.Request<RES_PROFILE_EDIT_FRIEND>(req, Res_EditFriend);
             }
             
             // Updated after every allowed edit, whatever the result, and only once all of the
@@ -426,7 +426,7 @@ public static partial class RsRequest
         {
             // A successful follow that comes back with relation NONE is shown as FOLLOW, so the
             // views below display the new relation.
-            if (data.friendInfo != null && data.friendInfo.socialInfo != null && data.friendInfo.socialInfo.relationType == ValrinorSocialEntity.RelationType.NONE)
+            if (data.friendInfo != null && data.friendInfo.socialInfo != null && data.friendInfo.socialInfo.relationType == ValrinorSocialEntity.RelationType.NO_RELATION)
             {
                 data.friendInfo.socialInfo.relationType = ValrinorSocialEntity.RelationType.FOLLOW;
             }

@@ -98,13 +98,13 @@ public static partial class RsRequest
         {
 			GetFieldObjectListReq req = new GetFieldObjectListReq();
             req.fieldSeq = roomField_UniqueKey;
-			yield return RsNetwork.Get.RequestValrinor( req, OnRes_RoomVisit_Valrinor );
+			yield return RsNetwork.Get.RequestValrinor<GetFieldObjectListRes>( req, OnRes_RoomVisit_Valrinor );
         }
         else
         {
 			REQ_ROOM_VISIT req = new REQ_ROOM_VISIT();
 			req.m_RoomFieldUniqueKey = roomField_UniqueKey;
-			yield return RsNetwork.Get.Request(req, OnRes_RoomVisit_Client, 0.0f);
+			yield return RsNetwork.Get.Request<RES_ROOM_VISIT>(req, OnRes_RoomVisit_Client, 0.0f);
         }
     }
 
@@ -165,7 +165,7 @@ public static partial class RsRequest
 			RsUIMode.Init(eRsUIMode.SubRoom_Edit_Menu);
 			RsUIMode.Begin(eRsUIMode.SubRoom_Edit_Menu, RsUIMode.eOption.useWindowTask);
 
-			RsTk2dMaterialMgr.Get.UnLoadProcess();
+			RsTk2dMaterialMgr.Get.UnLoadProcess(false);
 
 			// CurFieldType must change before ResetField and before Room_CameraInit, which picks
 			// the room or home camera setup from it.
@@ -257,7 +257,7 @@ public static partial class RsRequest
 			RsUIMode.Init(eRsUIMode.Room);
 			RsUIMode.Begin(eRsUIMode.Room, RsUIMode.eOption.useWindowTask);
 
-            RsTk2dMaterialMgr.Get.UnLoadProcess();
+            RsTk2dMaterialMgr.Get.UnLoadProcess(false);
 
 			ObjectManager.instance.CurFieldType = FieldType.MyHome;
 			ObjectManager.instance.ResetField();
@@ -370,13 +370,13 @@ public static partial class RsRequest
 		{
 			SwapZoneReq req = new SwapZoneReq();
 			req.roomFieldSeq = roominfo.Field_UniqueKey;			
-			yield return RsNetwork.Get.RequestValrinor(req, OnRes_RoomSwap_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<SwapZoneRes>(req, OnRes_RoomSwap_Valrinor);
 		}
 		else
 		{
 			REQ_ROOM_SWAP req = new REQ_ROOM_SWAP();
 			req.m_room = roominfo.Field_UniqueKey;
-			yield return RsNetwork.Get.Request(req,  OnRes_RoomSwap_Client, 0.0f);
+			yield return RsNetwork.Get.Request<RES_ROOM_SWAP>(req,  OnRes_RoomSwap_Client, 0.0f);
 		}
 	}
 
@@ -444,13 +444,13 @@ public static partial class RsRequest
         {
             FieldUpgradeReq req = new FieldUpgradeReq();
             req.fieldSeq = roominfo.Field_UniqueKey;
-			yield return RsNetwork.Get.RequestValrinor(req, OnRes_RoomUpgrade_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<FieldUpgradeRes>(req, OnRes_RoomUpgrade_Valrinor);
         }
         else
         {
 			REQ_ROOM_UPGRADE req = new REQ_ROOM_UPGRADE();
 			req.m_RoomFieldUniqueKey = roominfo.Field_UniqueKey;
-			yield return RsNetwork.Get.Request(req, OnRes_RoomUpgrade_Client, 0.0f);
+			yield return RsNetwork.Get.Request<RES_ROOM_UPGRADE>(req, OnRes_RoomUpgrade_Client, 0.0f);
         }
 
 		// Tells the crafting loading window the request is over, then waits for its animation to
@@ -534,7 +534,7 @@ public static partial class RsRequest
 			// from here, not from the response. Only one rename should be in flight at a time, or
 			// a later call overwrites it.
 			m_RoomSetName = req.fieldName;
-            yield return RsNetwork.Get.RequestValrinor( req, OnRes_RoomSetName_Valrinor );
+            yield return RsNetwork.Get.RequestValrinor<FieldNameChangeRes>( req, OnRes_RoomSetName_Valrinor );
         }
         else
         {
@@ -543,7 +543,7 @@ public static partial class RsRequest
 			req.m_roomName = roomName;
 
 			m_RoomSetName = req.m_roomName;
-			yield return RsNetwork.Get.Request( req, OnRes_RoomSetName_Client, 0.0f );
+			yield return RsNetwork.Get.Request<RES_ROOM_SETNAME>( req, OnRes_RoomSetName_Client, 0.0f );
         }
 	}
 
@@ -598,13 +598,13 @@ public static partial class RsRequest
         {
             SetFoodPasswordReq req = new SetFoodPasswordReq();
             req.foodObjects = foodObjects;
-            yield return RsNetwork.Get.RequestValrinor(req, OnResSetFoodPassword_Valrinor);
+            yield return RsNetwork.Get.RequestValrinor<SetFoodPasswordRes>(req, OnResSetFoodPassword_Valrinor);
         }
         else
         {
             REQ_SETFOODPASSWORD req = new REQ_SETFOODPASSWORD();
             req.m_foodObjects = foodObjects;
-            yield return RsNetwork.Get.Request(req, OnResSetFoodPassword_Client, 0.0f);
+            yield return RsNetwork.Get.Request<RES_SETFOODPASSWORD>(req, OnResSetFoodPassword_Client, 0.0f);
         }
         
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._SetFoodPassword, false);
@@ -625,7 +625,7 @@ public static partial class RsRequest
             CDFieldObject foContext = RsGlobalUserMgr.Get.MyData.Home.GetFieldObjectByFieldObjectUniqueKey((long)ie.Key);
             if (foContext != null)
             {
-                foContext.SetByDB((UserFieldObject)ie.Value);
+                foContext.SetByDB((UserFieldObject)ie.Value, false);
 				
 				if( ObjectManager.instance != null )
 					ObjectManager.instance.ApplyContextDataByFieldObjectUniqueKey((long)ie.Key, foContext);
@@ -688,13 +688,13 @@ public static partial class RsRequest
         {
             ReleaseFoodPasswordReq req = new ReleaseFoodPasswordReq();
             req.fieldObjectIds = fieldObjectIds;
-            yield return RsNetwork.Get.RequestValrinor(req, OnResReleaseFoodPassword_Valrinor);
+            yield return RsNetwork.Get.RequestValrinor<ReleaseFoodPasswordRes>(req, OnResReleaseFoodPassword_Valrinor);
         }
         else
         {
             REQ_RELEASEFOODPASSWORD req = new REQ_RELEASEFOODPASSWORD();
             req.m_foodUniqueKeys = fieldObjectIds;
-            yield return RsNetwork.Get.Request(req, OnResReleaseFoodPassword_Client, 0.0f);
+            yield return RsNetwork.Get.Request<RES_RELEASEFOODPASSWORD>(req, OnResReleaseFoodPassword_Client, 0.0f);
         }
         
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._ReleaseFoodPassword, false);
@@ -715,7 +715,7 @@ public static partial class RsRequest
             CDFieldObject foContext = RsGlobalUserMgr.Get.MyData.Home.GetFieldObjectByFieldObjectUniqueKey((long)ie.Key);
             if (foContext != null)
             {
-                foContext.SetByDB((UserFieldObject)ie.Value);
+                foContext.SetByDB((UserFieldObject)ie.Value, false);
 				if( ObjectManager.instance != null )
 					ObjectManager.instance.ApplyContextDataByFieldObjectUniqueKey((long)ie.Key, foContext);
             }

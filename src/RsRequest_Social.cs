@@ -82,7 +82,7 @@ public static partial class RsRequest
             FollowReq req = new FollowReq();
             req.objectPlayerId = PlayerId;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_FollowSocilFriend);
+            yield return RsNetwork.Get.RequestValrinor<FollowRes>(req, OnRes_FollowSocilFriend);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -123,7 +123,7 @@ public static partial class RsRequest
             BlockedReq req = new BlockedReq();
             req.byPlayerId = byPlayerId;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_BlockedFriendByPush);
+            yield return RsNetwork.Get.RequestValrinor<BlockedRes>(req, OnRes_BlockedFriendByPush);
         }
         else
         {
@@ -148,7 +148,7 @@ public static partial class RsRequest
             UnblockedReq req = new UnblockedReq();
             req.byPlayerId = byPlayerId;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_UnBlockedFriendByPush);
+            yield return RsNetwork.Get.RequestValrinor<UnBlockedRes>(req, OnRes_UnBlockedFriendByPush);
         }
         else
         {
@@ -172,7 +172,7 @@ public static partial class RsRequest
         {
             RefreshRelationsReq req = new RefreshRelationsReq();
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_RefreshRelation);
+            yield return RsNetwork.Get.RequestValrinor<RefreshRelationsRes>(req, OnRes_RefreshRelation);
         }
         else
         {
@@ -338,14 +338,14 @@ public static partial class RsRequest
             ChangeMainProfileImageReq req = new ChangeMainProfileImageReq();
             req.profileIndex = Idx;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetMainProfileUrl);
+            yield return RsNetwork.Get.RequestValrinor<ChangeMainProfileImageRes>(req, OnRes_SetMainProfileUrl);
         }
         else
         {
             REQ_SET_MAINPROFILE_IDX req = new REQ_SET_MAINPROFILE_IDX();
             req.Idx = Idx;
 
-            yield return RsNetwork.Get.Request(req, Res_SetMainProfileUrl);
+            yield return RsNetwork.Get.Request<RES_SET_MAINPROFILE_IDX>(req, Res_SetMainProfileUrl);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -390,14 +390,14 @@ public static partial class RsRequest
             req.thumbFilename = ThumbnailFileName;
             req.main = IsMain;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetProfileUrl);
+            yield return RsNetwork.Get.RequestValrinor<SetProfileImageRes>(req, OnRes_SetProfileUrl);
         }
         else
         {
             REQ_CHANGE_PROFILE_URL req = new REQ_CHANGE_PROFILE_URL();
             req.Idx = Idx;
 
-            yield return RsNetwork.Get.Request(req, Res_SetProfileUrl);
+            yield return RsNetwork.Get.Request<RES_CHANGE_PROFILE_URL>(req, Res_SetProfileUrl);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -434,7 +434,7 @@ public static partial class RsRequest
             req.thumbFilename = ThumbnailFileName;
             req.main = IsMain;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_SetKakaoProfileUrl);
+            yield return RsNetwork.Get.RequestValrinor<SetProfileImageRes>(req, OnRes_SetKakaoProfileUrl);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -466,7 +466,7 @@ public static partial class RsRequest
             req.requestedKey = SaveFileName;
             req.requestedThumbKey = SaveThumbnailFileName;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_GetImageUploadUrl);
+            yield return RsNetwork.Get.RequestValrinor<GetImageUploadUrlRes>(req, OnRes_GetImageUploadUrl);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -509,7 +509,7 @@ public static partial class RsRequest
             DeleteProfileImageReq req = new DeleteProfileImageReq();
             req.profileIndex = Idx;
 
-            yield return RsNetwork.Get.RequestValrinor(req, OnRes_DeleteProfileUrl);
+            yield return RsNetwork.Get.RequestValrinor<DeleteProfileImageRes>(req, OnRes_DeleteProfileUrl);
 
         }
         else
@@ -517,7 +517,7 @@ public static partial class RsRequest
             REQ_DELETE_PROFILE_URL req = new REQ_DELETE_PROFILE_URL();
             req.Idx = Idx;
 
-            yield return RsNetwork.Get.Request(req, Res_DeleteProfileUrl);
+            yield return RsNetwork.Get.Request<RES_DELETE_PROFILE_URL>(req, Res_DeleteProfileUrl);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
@@ -558,13 +558,13 @@ public static partial class RsRequest
             // the success handler stores that id.
             req.stackItemInventoryId = RsGlobalUserMgr.Get.MyData.Inventory.InventorySlotExpandID + 1;
 
-            yield return RsNetwork.Get.RequestValrinor(req, Res_InventoryExtend_Valrinor);
+            yield return RsNetwork.Get.RequestValrinor<ExpandStackItemInventoryRes>(req, Res_InventoryExtend_Valrinor);
         }
         else
         {
             Req_InvenExpand req = new Req_InvenExpand();
             req.expandId = RsGlobalUserMgr.Get.MyData.Inventory.InventorySlotExpandID + 1;
-            yield return RsNetwork.Get.Request(req, Res_InventoryExtend_Client);
+            yield return RsNetwork.Get.Request<Res_InvenExpand>(req, Res_InventoryExtend_Client);
         }
         
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);

@@ -672,12 +672,12 @@ public class RsSkelAnimControl
         WaitComplete_Coroutine = null;
     }
 
-    public void SetAniState(Ref_AnimationLists aniState, ePlayType playType, bool initAniCoroutine, bool force, Ref_AnimationLists customPrevAniState = Ref_AnimationLists.Max, bool allowLateUpdate = true)
+    public void SetAniState(Ref_AnimationLists aniState, ePlayType playType = ePlayType.AutoSetting, bool initAniCoroutine = true, bool force = false, Ref_AnimationLists customPrevAniState = Ref_AnimationLists.Max, bool allowLateUpdate = true)
     {
         SetAniState(RsEnum.Ref_AnimationLists_GetName(aniState), playType, initAniCoroutine, force, RsEnum.Ref_AnimationLists_GetName(customPrevAniState), allowLateUpdate);
     }
 
-    public void SetAniState(string aniStateName, ePlayType playType, bool initAniCoroutine, bool force, string customPrevAniStateName = "", bool allowLateUpdate = true)
+    public void SetAniState(string aniStateName, ePlayType playType = ePlayType.AutoSetting, bool initAniCoroutine = true, bool force = false, string customPrevAniStateName = "", bool allowLateUpdate = true)
     {
         if (Constants.IsStartTutorial)
         {

@@ -78,7 +78,7 @@ public class RsSkelAnimWanderInfo : MonoBehaviour
         this.OwnerObject = this.gameObject.GetComponent<RsFieldDepthTrigger>();
     }
 
-	public bool StartWandering(bool setWanderRange)
+	public bool StartWandering(bool setWanderRange = true)
 	{
         // Refuses to start when no wander range is possible; with no owner a positive minimum
         // still lets a start go through.

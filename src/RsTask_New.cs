@@ -362,7 +362,7 @@ public class RsTask_PreLoadingGameData : RsTask_Base
             {
                 // The manager object is destroyed and its bundle unloaded only after
                 // RsNetGameData.Init, so Init must take what it needs from the loaded data first.
-                DestroyObject( RsGameDataMgr.Get.gameObject );
+                UnityEngine.Object.DestroyObject( RsGameDataMgr.Get.gameObject );
             }
             RsUtil.UnloadAssetBundle( eBundleNameType.Singleton_GameData.ToString(), true );
 

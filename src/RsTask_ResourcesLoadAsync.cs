@@ -158,7 +158,7 @@ public class RsTask_ResourcesLoadAsync : RsTask_Base
 		}
 	}
 
-	public void AddLoadInfoAll( eBundleNameType bundleNameType, bool autoUnLoad, _OnLoadComplete onLoadComplete = null )
+	public void AddLoadInfoAll( eBundleNameType bundleNameType, bool autoUnLoad = false, _OnLoadComplete onLoadComplete = null )
 	{
 		//로드 태스크가 진행중이면 더는 LoadInfo를 추가할 수 없다.
 		if( CurrentStatus == eStatus.None )

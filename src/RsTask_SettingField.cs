@@ -29,7 +29,7 @@ public class RsTask_SettingField : RsTask_Base
     private List<CDFieldObject> AddCollectFarms = new List<CDFieldObject>();
     private Dictionary<long, RsPlacementObject> RemoveCollectFarmDic = new Dictionary<long, RsPlacementObject>();
 
-    public RsTask_SettingField(CDField field, eRsSettingFieldOption charOption, RsPacketFieldModifiedInfo modifiedInfo_Client, object modifiedInfo_Http, ModifiedInfo<long, UserFieldObject> modifiedInfo_Valrinor, bool isEditField = false)
+    public RsTask_SettingField(CDField field, eRsSettingFieldOption charOption, RsPacketFieldModifiedInfo modifiedInfo_Client = null, object modifiedInfo_Http = null, ModifiedInfo<long, UserFieldObject> modifiedInfo_Valrinor = null, bool isEditField = false)
     {
         RsFieldLoadingDebug.Log("SettingField.constructor", string.Empty);
         this.isEditField = isEditField;

@@ -266,7 +266,7 @@ public class RsTutorialManager : MonoBehaviour
 					// Every step is stamped with the base id of the condition whose Start..End id
 					// range holds its tutorial; 0 means no range matched.
 					value2.baseTutorialID = this.GetBaseTutorialID(value2);
-					Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator3 = value2.TutorialStepDic.GetEnumerator();
+					SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator3 = value2.TutorialStepDic.GetEnumerator();
 					while (enumerator3.MoveNext())
 					{
 						RsTask_TutorialStep value3 = enumerator3.Current.Value;
@@ -535,7 +535,7 @@ public class RsTutorialManager : MonoBehaviour
 			{
 				if (this.TutorialDict.TryGetValue(this.PlayTutorialID, out rsTutorialData))
 				{
-					Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
+					SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
 						RsTask_TutorialStep value = enumerator.Current.Value;
@@ -745,7 +745,7 @@ public class RsTutorialManager : MonoBehaviour
 		RsTutorialData rsTutorialData;
 		if (this.TutorialDict.TryGetValue(tutorialId, out rsTutorialData))
 		{
-			Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
+			SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				RsTask_TutorialStep value = enumerator.Current.Value;
@@ -964,7 +964,7 @@ public class RsTutorialManager : MonoBehaviour
 					RsTutorialData rsTutorialData;
 					if (this.TutorialDict.TryGetValue(this.PlayTutorialID, out rsTutorialData))
 					{
-						Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
+						SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
 						while (enumerator.MoveNext())
 						{
 							RsTask_TutorialStep value = enumerator.Current.Value;
@@ -1029,7 +1029,7 @@ public class RsTutorialManager : MonoBehaviour
 			RsTutorialData rsTutorialData;
 			if (this.TutorialDict.TryGetValue(this.PlayTutorialID, out rsTutorialData))
 			{
-				Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
+				SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator = rsTutorialData.TutorialStepDic.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
 					RsTask_TutorialStep value = enumerator.Current.Value;
@@ -1069,7 +1069,7 @@ public class RsTutorialManager : MonoBehaviour
 		Dictionary<int, RsTutorialData>.Enumerator enumerator = this.TutorialDict.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
-			Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = enumerator.Current.Value.TutorialStepDic.GetEnumerator();
+			SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = enumerator.Current.Value.TutorialStepDic.GetEnumerator();
 			while (enumerator2.MoveNext())
 			{
 				RsTask_TutorialStep value = enumerator2.Current.Value;
@@ -1115,7 +1115,7 @@ public class RsTutorialManager : MonoBehaviour
 		{
 			RsTutorialData value = enumerator.Current.Value;
 			int savePointID = 0;
-			Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = value.TutorialStepDic.GetEnumerator();
+			SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = value.TutorialStepDic.GetEnumerator();
 			while (enumerator2.MoveNext())
 			{
 				RsTask_TutorialStep value2 = enumerator2.Current.Value;
@@ -1148,7 +1148,7 @@ public class RsTutorialManager : MonoBehaviour
 			}
 			// Looks for the successor save point only inside the tutorial that held spid, and
 			// returns the first step that is a save point step; null when none is found.
-			Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator3 = value.TutorialStepDic.GetEnumerator();
+			SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator3 = value.TutorialStepDic.GetEnumerator();
 			while (enumerator3.MoveNext())
 			{
 				RsTask_TutorialStep value3 = enumerator3.Current.Value;
@@ -1181,7 +1181,7 @@ public class RsTutorialManager : MonoBehaviour
 				stepId = 0;
 				return false;
 			}
-			Dictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = value.TutorialStepDic.GetEnumerator();
+			SortedDictionary<int, RsTask_TutorialStep>.Enumerator enumerator2 = value.TutorialStepDic.GetEnumerator();
 			while (enumerator2.MoveNext())
 			{
 				RsTask_TutorialStep value2 = enumerator2.Current.Value;
@@ -1199,7 +1199,7 @@ public class RsTutorialManager : MonoBehaviour
 	}
 
 	
-	public IEnumerator SaveTutorial(int Tutorial_Base_Id, int savePointId, bool isTutorialFinish)
+	public IEnumerator SaveTutorial(int Tutorial_Base_Id, int savePointId, bool isTutorialFinish = false)
 	{
 		REQ_TutorialInfo info = new REQ_TutorialInfo();
 		info.Tutorial_Base_Id = Tutorial_Base_Id;

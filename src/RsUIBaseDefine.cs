@@ -581,6 +581,7 @@ public enum eRsUITweenSelf
 [System.Flags]
 public enum eRsUITooltipOption
 {
+    None = 0x00,
     Follow = 0x01,
     TouchHider = 0x02,
     Pivot = 0x04,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using ZenteDex.Protocol;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ZenteDex.Protocol;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex.Network;
 using ZenteDex.GameContext;
-using ZenteDex.LogicModule;
 using ZenteDex.GameData;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using UMath = UnityEngine.Mathf;
 
 using ZenteDex;
-using ZenteDex.Protocol;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 

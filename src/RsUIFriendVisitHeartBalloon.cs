@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenteDex.GameStruct;
 using ZenteDex.GameData;
 
 public class RsUIFriendVisitHeartBalloon : RsUIFieldBalloon

@@ -128,7 +128,7 @@ public class RsUIGlobalCommon : MonoBehaviour
 	/// Locks are a set keyed by eRsLock. Locking twice and then unlocking once releases the key,
 	/// since there is no count. Both branches of allowDuplication do nothing.
 	/// </summary>
-	public void GlobalInputLock(eRsLock key, bool islock, bool allowDuplication = false)	// 중복이 허용되지 않는다...이건 뭔가 이상한데...
+	public void GlobalInputLock(eRsLock key, bool islock = true, bool allowDuplication = false)	// 중복이 허용되지 않는다...이건 뭔가 이상한데...
 	{
 		if (islock)
 		{
@@ -1328,7 +1328,7 @@ public class RsUIGlobalCommon : MonoBehaviour
 	/// platform에서 사용된 rock 이라면 서버 패킷인데도 wait를 안보일 수 있다.
 	/// </summary>
 	/// <param name="key"></param>
-	public void SetActivePacketWaitWindow(eRsLock key, bool active, bool allowDuplication = false)
+	public void SetActivePacketWaitWindow(eRsLock key, bool active = true, bool allowDuplication = false)
 	{
 		// Each packet wait key also takes the same key in the global input lock. Releasing it here
 		// releases that input lock too, even if another caller also locked that key.

@@ -234,7 +234,7 @@ public class RsUIGlobalWindowMgr : MonoBehaviour {
         return null;
     }
 
-	public void ShowWindow(eRsWindowType windowType, bool show, string customSubState = null)
+	public void ShowWindow(eRsWindowType windowType, bool show = false, string customSubState = null)
 	{
         RsUIWindowData tData;
         string strWindowName = RsUIUtils.eRsWindowType_GetName(windowType);
@@ -881,7 +881,7 @@ public void ClearLayoutScrollView(eRsWindowType windowType, bool withDrawItem)
         return false;
     }
 
-	public bool IsCheckLimitOption(eRsWindowType windowType, bool callback) {
+	public bool IsCheckLimitOption(eRsWindowType windowType, bool callback = false) {
         RsUIWindowData tData;
         string strWindowName = RsUIUtils.eRsWindowType_GetName(windowType);
         if (NameToWindowData.TryGetValue(strWindowName, out tData) && IsCheckLimitOption(tData.LimitOptionOr)) {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.LogicModule;
 
 /// <summary>
 /// Overlay panel that draws tutorial and hint indicators on top of whichever panel owns the target

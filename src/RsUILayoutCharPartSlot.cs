@@ -5,8 +5,6 @@ using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;
 
-using neko;
-using neko.FSM;
 
 
 /// <summary>
@@ -521,7 +519,7 @@ public class RsUILayoutCraftingDetailSlot : RsUILayoutDrawItem
                     // crafting make window.
                     if (RsUIMode.WindowItemUpgrade.IsShowWindow)
                     {
-                        RsUIMode.WindowItemUpgrade.CloseWindow();
+                        RsUIWindow.CloseWindow(RsUIMode.WindowItemUpgrade);
                     }
                     RsUIMode.WindowCraftingDetail.SetSelectSlot(crafting.dbcCraftingData.CraftId);
                     RsUIMode.WindowCraftingMake.SetCraftingMakeWindow(crafting, RsUIMode.WindowCraftingDetail.CurrentCraftingObject, false,	false, false, true);
@@ -833,7 +831,7 @@ public class RsUILayoutCraftingDetailSlot : RsUILayoutDrawItem
 				{
 					if (RsUIMode.WindowItemUpgrade.IsShowWindow)
 					{
-						RsUIMode.WindowItemUpgrade.CloseWindow();
+						RsUIWindow.CloseWindow(RsUIMode.WindowItemUpgrade);
 					}
 					RsUIMode.WindowCraftingDetail.SetSelectSlot(slotData.Item.dbcCraftingData.CraftId);
 					RsUIMode.WindowCraftingMake.SetCraftingMakeWindow(slotData.Item, RsUIMode.WindowCraftingDetail.CurrentCraftingObject, false, false, false, true);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.Sound;
 using ZenteDex.Network;
 
 //-------------------------------------------------------

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.UI;
 
 /// <summary>
 /// Slot for an inventory item the player can choose to list on the market.

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ZenteDex;
-using ZenteDex.Json;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 

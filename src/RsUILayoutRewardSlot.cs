@@ -3,7 +3,6 @@ using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;
 
-using IWA.IUI;
 
 /// <summary>
 /// Slot that shows one reward: gold, heart or cash in the amount row, experience in the item label,

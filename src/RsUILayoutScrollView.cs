@@ -430,7 +430,7 @@ public class RsUILayoutScrollView : RsUILayout
 	/// <summary>
 	/// 아이템이 보이는 영역의 align 위치에 오도록 스크롤
 	/// </summary>
-	public void FocusLayoutRect(RsUILayoutRect rect, eRsLayoutAlign align, float duration = 0f)
+	public void FocusLayoutRect(RsUILayoutRect rect, eRsLayoutAlign align = eRsLayoutAlign.Center, float duration = 0f)
 	{
 		if (rect == null || MainLayoutGroup == null)
 			return;

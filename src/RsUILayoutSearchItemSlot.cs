@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using IWA.IUI;
 
 using ZenteDex.GameData;
 using ZenteDex.GameContext;

@@ -12,7 +12,7 @@ public class RsUILayoutTimelineAdminBannerSlot : RsUILayoutDrawItem {
     public class AdminBannerSlot : RsUILayoutItem.DrawData
     {
         public Article mArticle = null;
-        public eRsWindowType mWindowType = eRsWindowType.Unknown;
+        public eRsWindowType mWindowType = eRsWindowType.None;
         public AdminBannerSlot(Article atc, eRsWindowType WindowType)
         {
             mArticle = atc;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using ZenteDex.Network;
-using ZenteDex.Network.ReadingHistory;
+using static ZenteDex.Network.ReadingHistory;
 using ZenteDex.GameData;
 
 public class RsUILayoutTimelineCommentSlot : RsUILayoutDrawItem

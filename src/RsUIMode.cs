@@ -21,6 +21,7 @@ public static class RsUIMode
     [Flags]
     public enum eOption
     {
+        None          = 0,
         /// <summary>
         /// When set, mode changes are queued as tasks instead of running at once. BeginList and
         /// EndList clear this bit for their inner calls.

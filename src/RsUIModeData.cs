@@ -42,7 +42,7 @@ public class RsUIModeData
             for (int i = 0; i < ShowWindowInfos.Count; ++i)
             {
                 RsUIModeWindowInfo info = ShowWindowInfos[i];
-                if (info.WindowType != eRsWindowType.none)
+                if (info.WindowType != eRsWindowType.None)
                     return true;
             }
             return false;
@@ -54,7 +54,7 @@ public class RsUIModeData
 [Serializable]
 public class RsUIModeWindowInfo
 {
-    public eRsWindowType WindowType = eRsWindowType.none;
+    public eRsWindowType WindowType = eRsWindowType.None;
     public string WindowName = "None";
     public bool IsDefaultShow = true;
     public bool UseSubState = false;

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 using ZenteDex;
-using ZenteDex.NetworkBridge;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using Network;
 using System.Collections.Generic;
 using ZenteDex.Network;
 
@@ -1545,7 +1543,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         RsFieldDepthChecker.SettingBalloonDepth("RsUIPanelFieldBalloon.SettingAmpouleBalloon");
     }
 
-    public void AddAmpouleBalloon(RsPlacementObject placementObject, bool showAction, bool forceAdd = false)
+    public void AddAmpouleBalloon(RsPlacementObject placementObject, bool showAction = true, bool forceAdd = false)
     {
         if (placementObject != null && placementObject.contextData != null)
         {

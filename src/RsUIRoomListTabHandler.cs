@@ -4,7 +4,6 @@ using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 
-using SRDebugger;
 
 public class RsUIRoomListTabHandler : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.UI.Market;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using ZenteDex.GameContext;
 
 using UnityEngine;
 
-using SRDebugger;
 
 public class RsUIShopTabHandler : MonoBehaviour
 {

@@ -4,10 +4,7 @@ using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 
-using GameDataEditor;
-using SRDebugger;
 
-using TowerofBabel.Foreign;
 
 public class RsUISkinSlotHandler : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 
-using SRDebugger;
 
 public class RsUISubStateHandler : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using ZenteDex.GameContext;
 
 using UnityEngine;
 
-using SRDebugger;
 
 public class RsUITouchEventHandler : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenteDex.GameStruct;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 using ZenteDex.GameContext;

@@ -2,14 +2,11 @@ using Facebook.Unity;
 using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.ImEnum;
 using ZenteDex.Network;
-using ZenteDex.NetWork.EnumTypes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UI_Define;
 using UnityEngine;
 
 

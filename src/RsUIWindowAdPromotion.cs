@@ -3,8 +3,6 @@ using System.Collections;
 using UnityEngine;
 using ZenteDex;
 using ZenteDex.GameContext;
-using ZenteDex.Rs2dShader;
-using UI_Define;
 using ZenteDex.Network;
 
 //광고용

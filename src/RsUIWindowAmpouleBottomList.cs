@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.GameProtocol;
 
 /// <summary>
 /// Bottom bar of boosters for the selected crop field; it lists only boosters the player owns that

@@ -1,6 +1,5 @@
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.GameProtocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

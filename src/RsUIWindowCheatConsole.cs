@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIInteract;
 using ZenteDex;
 using System.IO;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UIInteract;
 
 /// <summary>
 /// Shows the debug log while open and adds each new log line as it arrives.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UIInteract;
 using ZenteDex;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;

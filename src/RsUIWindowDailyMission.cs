@@ -6,8 +6,6 @@ using ZenteDex.Network;
 
 using ZenteDex.GameContext;
 using System;
-using ZenteDex.Window;
-using ZenteDex.Notice;
 
 [global::ContextLink(typeof(CDDailyMissionMain))]
 public partial class RsUIWindowDailyMission : RsUIWindow

@@ -263,7 +263,7 @@ public class RsUIWindowDyeReady : RsUIWindow
 			// popup.
 			mResItemColorChange_Client = null;
 			mResItemColorChange_Valrinor = null;
-			yield return RsNetwork.Get.RequestValrinor(mReqItemColorChange_Valrinor, Res_DyeItem_Valrinor);
+			yield return RsNetwork.Get.RequestValrinor<ItemChangeColorRes>(mReqItemColorChange_Valrinor, Res_DyeItem_Valrinor);
 		}
 		else
 		{
@@ -274,7 +274,7 @@ public class RsUIWindowDyeReady : RsUIWindow
 			req.colorId = m_DyeItem.ItemData.DyeColorIdListArray[RandValue];
 			mResItemColorChange_Client = null;
 			mResItemColorChange_Valrinor = null;
-			yield return RsNetwork.Get.Request(req, Res_DyeItem_Client);
+			yield return RsNetwork.Get.Request<Res_ItemColorChange>(req, Res_DyeItem_Client);
 		}
 		
 

@@ -211,7 +211,7 @@ public class RsUIWindowDyeResult : RsUIWindow
 			req.chagedEquipments.Add(changeEquipment);
 		}
 
-		yield return RsNetwork.Get.RequestValrinor(req, Res_CharItemEquip_Valrinor);
+		yield return RsNetwork.Get.RequestValrinor<CharChangeEquipRes>(req, Res_CharItemEquip_Valrinor);
 
 		// Runs after the response handler returns, so the wait lock stays up for the whole
 		// request.

@@ -1,6 +1,5 @@
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.Sound;
 using System.Collections.Generic;
 using UnityEngine;
 

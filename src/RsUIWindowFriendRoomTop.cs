@@ -4,13 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using ZenteDex;
 using ZenteDex.Network;
-using Mime;
 
-using ZenteDex.GameBalance;
 using ZenteDex.GameContext;
-using ZenteDex.GameNotification;
 using ZenteDex.GameData;
-using ZenteDex.GameObject;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.Protocol;
 using UnityEngine;
 
 /// <summary>

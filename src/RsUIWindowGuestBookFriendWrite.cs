@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using ZenteDex;
-using ZenteDex.CDContext;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;

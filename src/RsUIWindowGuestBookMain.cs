@@ -2,11 +2,9 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ZenteDex.Mobile.UI;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.Log;
 
 [ContextLinkAttribute(typeof(CDGuestBook))]
 public class RsUIWindowGuestBookMain : RsUIWindow

@@ -4,7 +4,6 @@ using ZenteDex.GameData;
 
 using UnityEngine;
 
-using SRDebugger;
 
 public class RsUIWindowHandler : MonoBehaviour 
 {

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LanreVel.GD;
 
 /// <summary>
 /// The item details window. It shows one item from an inventory stack, a unique inventory item, a

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ZenteDex.Framework;
 
 /// <summary>
 /// Preview window for one item: floor or wall skin, a placed object's sprite, or clothing shown on

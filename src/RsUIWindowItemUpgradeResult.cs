@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using ZenteDex.Network;
-using ZenteDex.Framework;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using System.Collections;

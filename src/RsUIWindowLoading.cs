@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.StringTable;
 using ZenteDex.Network;
 
 

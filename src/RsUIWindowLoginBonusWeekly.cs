@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
-using ZenteDex.GameSound;
 
 /// <summary>
 /// Weekly login-bonus board: one DailyReward slot per day, days before dayNum shown complete,

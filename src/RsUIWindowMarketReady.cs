@@ -4,7 +4,6 @@ using ZenteDex;
 using ZenteDex.Network;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.GameMode;
 
 /// <summary>
 /// Sell window: the player picks a count and a unit price within server-derived bounds, using

@@ -1,5 +1,4 @@
 using ZenteDex;
-using ZenteDex.Fabric;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZenteDex.GameContext;
 using ZenteDex;
 using ZenteDex.GameData;
-using ZenteDex.Fabric;
 
 [ContextLink(typeof(CDUIOpenConditionRoot))]
 public class RsUIWindowOpenCondition : RsUIWindow

@@ -89,7 +89,7 @@ public class RsUIWindowPetEvolutionResult : RsUIWindow
 	public void OnButton_Confirm()
 	{
 		// Closes both evolution windows together and returns to whatever was beneath them.
-		RsUIMode.EndList(RsUIMode.eOption.none, new eRsUIMode[2]
+		RsUIMode.EndList(RsUIMode.eOption.None, new eRsUIMode[2]
 		{
 			eRsUIMode.Pet_Evolution_Result,
 			eRsUIMode.Pet_Evolution_Ready

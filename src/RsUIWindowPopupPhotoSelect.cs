@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
-using ZenteDex.Utility;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 

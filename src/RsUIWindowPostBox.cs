@@ -8,7 +8,6 @@ using ZenteDex.Network;
 using Valrinor.SDK;
 using System.Linq;
 using System;
-using PaintIn.ExtensionMethod;
 using Newtonsoft.Json;
 
 [ContextLink(typeof(CDPostBox))]

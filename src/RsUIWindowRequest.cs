@@ -1,4 +1,3 @@
-using UI.Common;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -258,7 +258,7 @@ public class RsUIWindowRequestInfo : RsUIWindow {
         EventExecuteUpdateInfo();
     }
 
-    public void SetRequestInfoByFriend(RsUILayoutRequestFriendSlot.RequestFriendSlotData FriendData, UserProfile userProfile, List<UserDressroomItem> equipedDressroomItems)
+    public void SetRequestInfoByFriend(RsUILayoutRequestFriendSlot.RequestFriendSlotData FriendData, UserProfile userProfile = null, List<UserDressroomItem> equipedDressroomItems = null)
     {
         CloseWindow();
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using Valrinor.GameEditor.Web;
 
 
 /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using ZenteDex.GameData;
 using ZenteDex.Network;
-using ZenteDex.Assets;
 using ZenteDex.GameContext;
-using ZenteDex.Controller;
 
 /// <summary>
 /// Right-hand HUD group of the square; the chat window hides it while maximised.

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 using ZenteDex.Network;
 using ZenteDex.GameContext;
-using ZenteDex.Structure;
 
 [ContextLink(typeof(ZenteDex.GameContext.CDTimeline))]
 public class RsUIWindowTimelineMain : RsUIWindow

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ZenteDex;
 using ZenteDex.Network;
-using IW;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
 

@@ -4,8 +4,6 @@ using UnityEngine;
 using ZenteDex;
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
-using ZenteDex.Network.GLOBAL.Protocol.Message;
-using ZenteDex.Network.Message;
 
 /// <summary>
 /// Zone unlock confirmation: shows the required materials and sends the open request for the chosen

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenteDex;
 using ZenteDex.GameContext;
-using ZenteDex.Network.GLOBAL.Protocol.Message;
 using ZenteDex.GameData;
 
 [ContextLink(typeof(CDUIZoneOpen))]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenteDex.GameStruct;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;

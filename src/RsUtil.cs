@@ -86,7 +86,7 @@ public static partial class RsUtil
     /// <summary>
     /// Both parameters are ignored here; the call always quits.
     /// </summary>
-    public static void ApplicationQuit(bool debugOptionSetting, eRsDebug forceOption = eRsDebug.NONE)
+    public static void ApplicationQuit(bool debugOptionSetting = false, eRsDebug forceOption = eRsDebug.NONE)
     {
         Application.Quit();
     }
@@ -827,7 +827,7 @@ public static partial class RsUtil
     }
 
     public static void SetShopPriceInfo(Ref_IconTagType IconTagType, Ref_PriceType PriceType, double PriceValue, int SaleRate,
-                                        UILabel PriceValueLabel, UISprite PriceIconSprite, RsUIChildWidgetAlign PriceAlign,
+                                        UILabel PriceValueLabel, UISprite PriceIconSprite, RsUIChildWidgetAlign PriceAlign = null,
                                         UILabel SalePriceValueLabel = null, UISprite SaleLineSprite = null,
                                         BillingPriceData billingPriceData = null)
     {
@@ -965,7 +965,7 @@ public static partial class RsUtil
         }
     }
 
-    static public void SetActiveWithTweenPlayer(GameObject obj, bool active, bool instant, bool isSimulate)
+    static public void SetActiveWithTweenPlayer(GameObject obj, bool active, bool instant, bool isSimulate = false)
     {
         if (obj != null)
         {
@@ -1018,7 +1018,7 @@ public static partial class RsUtil
         }
     }
 
-    static public void SetActiveWithTweenPlayerInChildren(GameObject obj, bool active, bool instant)
+    static public void SetActiveWithTweenPlayerInChildren(GameObject obj, bool active, bool instant = false)
     {
         if (obj != null)
         {
@@ -1474,7 +1474,7 @@ public static partial class RsUtil
         }
     }
 
-    public static void SetTimelineFieldImage(string FieldImageUrl, RsUIUrlImageLoader UrlLoader, UISprite DefaultProfileSprite, bool IsthumbnailImage = true, bool reSize = false)
+    public static void SetTimelineFieldImage(string FieldImageUrl, RsUIUrlImageLoader UrlLoader, UISprite DefaultProfileSprite = null, bool IsthumbnailImage = true, bool reSize = false)
     {
         SetActive(DefaultProfileSprite, string.IsNullOrEmpty(FieldImageUrl));
 
@@ -1558,6 +1558,26 @@ public static partial class RsUtil
         {
             label.color = color;
         }
+    }
+
+    /// <summary>
+    /// The Idx-th custom colour of a colour list row; false (color left as it was) when the row is
+    /// missing or has no custom colour at Idx.
+    /// </summary>
+    public static bool SetCustomColorByIdx(DBC_ColorListData dbcColorListData, int Idx, ref Color color)
+    {
+        if (dbcColorListData == null || Idx < 0 || Idx >= dbcColorListData.CustomColorsCnt)
+        {
+            return false;
+        }
+        if (Idx >= dbcColorListData.CustomColorsRListArray.Length || Idx >= dbcColorListData.CustomColorsGListArray.Length
+            || Idx >= dbcColorListData.CustomColorsBListArray.Length || Idx >= dbcColorListData.CustomColorsAListArray.Length)
+        {
+            return false;
+        }
+        color = new Color(dbcColorListData.CustomColorsRListArray[Idx] / 255f, dbcColorListData.CustomColorsGListArray[Idx] / 255f,
+                          dbcColorListData.CustomColorsBListArray[Idx] / 255f, dbcColorListData.CustomColorsAListArray[Idx] / 255f);
+        return true;
     }
 
     /// <summary>
@@ -3817,7 +3837,7 @@ public static partial class RsUtil
         return eBundleNameType.None;
     }
 
-    public static string GetFieldObjectPrefabName(DBC_ItemData dbcItemData, DBC_FarmData dbcFarmData)
+    public static string GetFieldObjectPrefabName(DBC_ItemData dbcItemData, DBC_FarmData dbcFarmData = null)
     {
         if (dbcItemData != null)
         {

@@ -79,6 +79,7 @@ public struct TileCoord
 		None = 0,
 		Left = 1,
 		Right = 2,
+		Center = None,
 	}
 
 	public static void MinMax(ref TileCoord min, ref TileCoord max)

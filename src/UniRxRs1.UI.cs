@@ -926,7 +926,7 @@ public partial class RsUILayout : MonoBehaviour
 	/// <summary>
 	/// 간격 추가
 	/// </summary>
-	public void AttachSpace(RsUILayoutRect parentRect, int sizeX, int sizeY, int insertPosition = -1)
+	public void AttachSpace(RsUILayoutRect parentRect, int sizeX, int sizeY = 1, int insertPosition = -1)
 	{
 		if (parentRect == null)
 			return;

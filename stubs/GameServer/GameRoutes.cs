@@ -31,8 +31,9 @@ namespace GameServerStandIn
                     {
                         return Reply.Error(GameServer.UnknownUser, "UNKNOWN_USER");
                     }
-                    data = Login(record);
-                    break;
+                    Reply login = Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = Login(record) });
+                    login.Pushes = LoginPushes(record);
+                    return login;
 
                 case "user/create":
                     CreateUser(record, body);
@@ -88,6 +89,27 @@ namespace GameServerStandIn
                 ["dataVersion"] = string.Empty,
                 ["isTestData"] = false,
             };
+        }
+
+        /// <summary>
+        /// The player's state the game waits for after logging in, pushed as "login/...Gsm"
+        /// messages right after the login answer.
+        /// </summary>
+        static List<KeyValuePair<string, JsonObject>> LoginPushes(PlayerRecord record)
+        {
+            List<KeyValuePair<string, JsonObject>> pushes = new List<KeyValuePair<string, JsonObject>>();
+            Action<string, JsonObject> add = (name, body) => pushes.Add(new KeyValuePair<string, JsonObject>(Game + "login/" + name, body));
+            add("GoodsDiscountRateInfoGsm", new JsonObject { ["goodsDiscountRateInfo"] = new JsonObject() });
+            add("FriendInfosGsm", new JsonObject { ["npcs"] = new JsonArray(), ["friendInfos"] = new JsonArray() });
+            add("BlockingIdsGsm", new JsonObject { ["blockingIds"] = new JsonArray() });
+            add("BlockerIdsGsm", new JsonObject { ["blockerIds"] = new JsonArray() });
+            add("UserRequestResultGsm", new JsonObject { ["userRequestResult"] = new JsonObject() });
+            add("UserMarketSalesGsm", new JsonObject { ["sales"] = new JsonArray() });
+            add("FoodInfosGsm", new JsonObject { ["foodInfos"] = new JsonArray() });
+            add("UserAchievementInfoGsm", new JsonObject { ["userAchievementInfo"] = new JsonObject() });
+            add("UserTutorialsGsm", new JsonObject { ["userTutorials"] = new JsonArray() });
+            add("TimelineInfoGsm", new JsonObject { ["loginInfo"] = new JsonObject() });
+            return pushes;
         }
 
         static readonly HashSet<string> accountFields = new HashSet<string>

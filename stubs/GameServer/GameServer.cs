@@ -73,7 +73,7 @@ namespace GameServerStandIn
             server._http = new HttpServer(IPAddress.Loopback, port);
             server._http.OnGet += server.OnHttpGet;
             server._http.OnPost += server.OnHttpPost;
-            server._http.AddWebSocketService<GameSession>(SessionPath, () => new GameSession(server));
+            server._http.AddWebSocketService<GameSession>(SessionPath, session => session.Server = server);
             server._http.Start();
             return server;
         }
@@ -243,7 +243,7 @@ namespace GameServerStandIn
         /// Answers one session message [uri, header, body] with [uri, header, {status, desc,
         /// content}]; the reply header carries the request's txNo.
         /// </summary>
-        internal string Answer(GameSession session, string text)
+        internal string Answer(GameSession session, string text, List<string> pushes)
         {
             JsonArray message;
             try
@@ -299,6 +299,15 @@ namespace GameServerStandIn
             string answer = new JsonArray(uri, replyHeader, replyBody).ToJsonString();
             WriteLog("<- " + text);
             WriteLog("-> " + answer);
+            if (reply.Pushes != null && pushes != null)
+            {
+                foreach (KeyValuePair<string, JsonObject> push in reply.Pushes)
+                {
+                    string pushText = new JsonArray(push.Key, new JsonObject(), push.Value).ToJsonString();
+                    WriteLog("push " + pushText);
+                    pushes.Add(pushText);
+                }
+            }
             return answer;
         }
 
@@ -632,6 +641,9 @@ namespace GameServerStandIn
         public string Description;
         public JsonObject Content;
 
+        /// <summary>Pushes sent on the same socket right after this answer (uri, body).</summary>
+        public List<KeyValuePair<string, JsonObject>> Pushes;
+
         public static Reply Ok(JsonObject content)
         {
             return new Reply { Status = GameServer.Success, Description = "OK", Content = content };
@@ -648,12 +660,8 @@ namespace GameServerStandIn
     /// </summary>
     public sealed class GameSession : WebSocketBehavior
     {
-        readonly GameServer _server;
-
-        public GameSession(GameServer server)
-        {
-            _server = server;
-        }
+        /// <summary>The server this socket belongs to (set when the socket is made).</summary>
+        public GameServer Server { get; set; }
 
         public string PlayerId { get; set; }
 
@@ -667,20 +675,25 @@ namespace GameServerStandIn
 
         protected override void OnOpen()
         {
-            _server.AddSession(this);
+            Server.AddSession(this);
         }
 
         protected override void OnClose(CloseEventArgs e)
         {
-            _server.RemoveSession(this);
+            Server.RemoveSession(this);
         }
 
         protected override void OnMessage(MessageEventArgs e)
         {
-            string answer = _server.Answer(this, e.Data);
+            List<string> pushes = new List<string>();
+            string answer = Server.Answer(this, e.Data, pushes);
             if (answer != null)
             {
                 SendText(answer);
+            }
+            foreach (string push in pushes)
+            {
+                SendText(push);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Game.Tests
 
             List<DBC_CharData> chars = DBC_CharData.GetAll();
             Assert.Equal(2, chars.Count);
-            DBC_CharData girl = DBC_CharData.GetData(1);
+            DBC_CharData girl = DBC_CharData.GetData(100);
             Assert.Same(chars[0], girl);
             Assert.Equal("char_girl", girl.ResName);
             Assert.Equal(11, girl.DefaultHairSkinPartId);
@@ -45,7 +45,7 @@ namespace Game.Tests
 
             // With the files closed, ids read before are served from the cache; others find nothing.
             RsSqliteDBMgr.Instance.Clear();
-            Assert.Same(girl, DBC_CharData.GetData(1));
+            Assert.Same(girl, DBC_CharData.GetData(100));
             Assert.Same(level3, DBC_LevelTable.GetData(3));
             Assert.Null(DBC_LevelTable.GetData(99, false));
             DBC_SERVER_SQL_Table_List.Clear();

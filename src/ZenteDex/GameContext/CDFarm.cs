@@ -862,7 +862,7 @@ namespace ZenteDex.GameContext
                 // code outside this method changes them, so timer ticks cannot override them.
                 if (CurrentStatus != eStatus.StartByClient && CurrentStatus != eStatus.HarvestByClientStart)
                 {
-                    if (FarmState == eRsFarmState.Ready)
+                    if (FarmState == eRsFarmState.None)
                     {
                         CurrentStatus = eStatus.Ready;
                     }

@@ -387,7 +387,7 @@ namespace ZenteDex.GameContext
                             List<DBC_BookData> bookData = DBC_BookData.GetAll();
                             for (int k = 0; k < bookData.Count; k++)
                             {
-                                if (npcData.NpcId == bookData[k].NpcId && bookData[k].IconTag != BookIconTag.None)
+                                if (npcData.NpcId == bookData[k].NpcId && bookData[k].IconTag != Ref_IconTagType.NONE)
                                 {
                                     
                                     string nStr = string.Empty;
@@ -430,7 +430,7 @@ namespace ZenteDex.GameContext
                             List<DBC_BookData> bookData = DBC_BookData.GetAll();
                             for (int k = 0; k < bookData.Count; k++)
                             {
-                                if (npcData.NpcId == bookData[k].NpcId && bookData[k].IconTag != BookIconTag.None)
+                                if (npcData.NpcId == bookData[k].NpcId && bookData[k].IconTag != Ref_IconTagType.NONE)
                                 {
                                     CDMainMenu.Get.GuideBook_ShowNewBadge = true;
                                 }

@@ -1563,7 +1563,7 @@ namespace ZenteDex.GameContext
 
             // More than 5 free slots counts as enough. For example, a capacity of 50 with 46 used
             // leaves 4 free and reports NotEnough.
-            EnoughtInventoryType = (RemainInventorySlotCount > 5) ? Type_EnoughInventory.Enough : Type_EnoughInventory.NotEnough;
+            EnoughtInventoryType = (RemainInventorySlotCount > 5) ? Type_EnoughInventory.EnoughInventory : Type_EnoughInventory.LackInventory;
         }                
 
 

@@ -13,7 +13,7 @@ namespace ZenteDex.GameContext
         public int Item_ID;
         private string m_ItemName = null;
         private GameData.DBC_ItemData m_ItemData = null;
-        public Network.eItemState ItemState = Network.eItemState.NONE;
+        public Network.eItemState ItemState = Network.eItemState.None;
         public bool IsEmpty = false;
 
         PropertySafeInt              m_ItemCountProperty = new PropertySafeInt(1);
@@ -192,7 +192,7 @@ namespace ZenteDex.GameContext
             Item_ID = uniqueItemVO.itemId;
             SkinColorIdA = uniqueItemVO.skinColorIdA;
             SkinColorIdB = uniqueItemVO.skinColorIdB;
-            AccessorySlot = (Network.Type_AccessorySlot)uniqueItemVO.slot;
+            AccessorySlot = (Type_AccessorySlot)uniqueItemVO.slot;
             AvatarId = uniqueItemVO.avatarId;
 
             // 최초 셋팅 이후에 ItemData 정보가 조작되고, SkinColorID가 0으로 Setting 될 수 있으므로

@@ -131,7 +131,7 @@ namespace ZenteDex.GameContext
             // The cooldown is counted from the server time of the last packet, not the device
             // clock; a releaseCoolTime of 0 converts to the epoch, so RemainSeconds should come
             // out as zero or below.
-            base.InitTimer( Network.RsNetwork.PacketRecvServerTime, RsUtil.UnixTimeStampToDateTime( releaseCoolTime ) );
+            base.InitTimer( RsNetwork.PacketRecvServerTime, RsUtil.UnixTimeStampToDateTime( releaseCoolTime ) );
         }
 
         public bool isRemainCoolTime

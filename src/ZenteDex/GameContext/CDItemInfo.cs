@@ -1828,7 +1828,7 @@ namespace ZenteDex.GameContext
 				DyeCustomColorListData = null;
 				IsCustomColor = false;
 
-				for (int i = 0; i < dbcItemData.DyeColorIdListArray.Count; ++i)
+				for (int i = 0; i < dbcItemData.DyeColorIdListArray.Length; ++i)
 				{
 					int discId = dbcItemData.DyeColorIdListArray[i];
 					DBC_ColorListData itemColorData = DBC_ColorListData.GetData(discId);

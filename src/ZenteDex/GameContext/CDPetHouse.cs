@@ -393,7 +393,7 @@ namespace ZenteDex.GameContext
 
 			// ENOUGH needs at least one free slot. For example, capacity 10 with 10 used gives
 			// Short.
-			EnoughtInventoryType = (PetHouseSlotCount - CurPetHouseSlotCount > 0) ? Type_EnoughInventory.ENOUGH : Type_EnoughInventory.Short;
+			EnoughtInventoryType = (PetHouseSlotCount - CurPetHouseSlotCount > 0) ? Type_EnoughInventory.EnoughInventory : Type_EnoughInventory.LackInventory;
 		}
 		
 		public CDPet GetPet(long petUid)

@@ -206,7 +206,7 @@ namespace ZenteDex.GameContext
                 for (int i = 0; i < questInfo.QuestStepInfoList.Count; ++i)
                 {
                     CDQuestStepInfo stepInfo = questInfo.QuestStepInfoList[i];
-                    if (stepInfo.StepType == GameData.Ref_StepType.HAVE_ITEM || stepInfo.StepType == GameData.Ref_StepType.GIVE_ITEM)
+                    if ((GameData.Ref_StepType)stepInfo.StepType == GameData.Ref_StepType.HAVE_ITEM || (GameData.Ref_StepType)stepInfo.StepType == GameData.Ref_StepType.GIVE_ITEM)
                     {
                         if (!stepInfo.IsComplete)
                         {
@@ -216,7 +216,7 @@ namespace ZenteDex.GameContext
                                 // The item id to count is Value1, or Value6 for a male character
                                 // on a gender-check step.
                                 int tempCheckText = IsGenderGirl(questStepDBC, RsGlobalUserMgr.Get.MyData.Char.Char_ID) ? questStepDBC.Value1 : questStepDBC.Value6;    //데이터가 복잡해져 하드코딩 ㅠ
-                                int itemCount = RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(tempCheckText, true, stepInfo.StepType == GameData.Ref_StepType.HAVE_ITEM);
+                                int itemCount = RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(tempCheckText, true, (GameData.Ref_StepType)stepInfo.StepType == GameData.Ref_StepType.HAVE_ITEM);
 
                                 //가진 아이템수가 목표아이템수 마이너스가 될 수 있어 예외처리
                                 if (itemCount >= questStepDBC.Value2)

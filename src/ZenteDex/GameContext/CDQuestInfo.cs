@@ -64,7 +64,7 @@ namespace ZenteDex.GameContext
             // Starts true, and any incomplete step turns it false. A quest with no steps therefore
             // counts as completable.
             IsEnableComplete = true;
-            foreach(System.Collections.DictionaryEntry pair in dbQuestInfo.StepInfoDict)
+            foreach(var pair in dbQuestInfo.StepInfoDict)
             {                
                 RsDBQuestStepInfo QuestStepInfoResult = pair.Value as RsDBQuestStepInfo;
                 int iStepID = (int)pair.Key;

@@ -117,7 +117,6 @@ namespace ZenteDex.GameContext
             Perfume.SetByDB(dbUser.Perfume);
             PetHouse.SetByDB(dbUser.PetHouse);
 
-            SetHudDisplay();
             IsInit = true;
             LateUpdateInfo();
         }
@@ -144,20 +143,8 @@ namespace ZenteDex.GameContext
             if (userInfo.userCollectionBookItems != null)
                 SetUserCollectionItemData(userInfo.userCollectionBookItems);
 
-            SetHudDisplay();
             IsInit = true;
             LateUpdateInfo();
-        }
-
-        private void SetHudDisplay()
-        {
-            ClientData clientData = RsGlobalUserMgr.Get.ClientData;
-            if (clientData != null && clientData.MyData == this)
-            {
-                Profile.SetHudDisplay(clientData.MyHudDisplay);
-                LevelInfo.SetHudDisplay(clientData.MyHudDisplay);
-                Inventory.SetHudDisplay(clientData.MyHudDisplay);
-            }
         }
 
         public void SetInventoryByDB(RsDBInventory dbInventory)
@@ -252,9 +239,9 @@ namespace ZenteDex.GameContext
         }
 
         /// <summary>
-        /// False when owning addCount more would pass the item's holding limit.
+        /// False when owning addCount more (one by default) would pass the item's holding limit.
         /// </summary>
-        public bool IsEnoughLimitCount(int itemId, int addCount)
+        public bool IsEnoughLimitCount(int itemId, int addCount = 1)
         {
             DBC_ItemData itemData = DBC_ItemData.GetData(itemId, false);
             if (itemData == null)
@@ -291,9 +278,21 @@ namespace ZenteDex.GameContext
             }
         }
 
-        public List<CDInventoryItem> GetInventoryItemByItemType(Type_InvenTapType tabType)
+        /// <summary>The inventory's items (stacks, then unique items) of the given kind.</summary>
+        public List<CDInventoryItem> GetInventoryItemByItemType(Ref_ItemType itemType)
         {
-            return new List<CDInventoryItem>(Inventory.UpdateInventoryByITemType(tabType).ToArray());
+            List<CDInventoryItem> items = new List<CDInventoryItem>();
+            foreach (CDInventoryStackItem item in Inventory.StackItemList)
+            {
+                if (item.ItemData != null && item.ItemData.ItemType == itemType)
+                    items.Add(item);
+            }
+            foreach (CDInventoryUniqItem item in Inventory.UniqueItemList)
+            {
+                if (item.ItemData != null && item.ItemData.ItemType == itemType)
+                    items.Add(item);
+            }
+            return items;
         }
 
         /// <summary>
@@ -406,10 +405,10 @@ namespace ZenteDex.GameContext
         }
 
         /// <summary>
-        /// How many times a recipe can be made with what the player owns; 0 when something is
-        /// missing.
+        /// How many times a recipe can be made: as often as the required items allow, and no more
+        /// than the holding limits of the made items leave room for.
         /// </summary>
-        public int GetMakePossibleCount(int[] reqItemIds, int[] reqItemValues)
+        public int GetMakePossibleCount(int[] getItemIds, int[] getItemValues, int[] reqItemIds, int[] reqItemValues)
         {
             int possible = int.MaxValue;
             for (int i = 0; i < reqItemIds.Length && i < reqItemValues.Length; ++i)
@@ -418,7 +417,20 @@ namespace ZenteDex.GameContext
                     continue;
                 possible = Math.Min(possible, Inventory.GetItemCount(reqItemIds[i]) / reqItemValues[i]);
             }
-            return (possible == int.MaxValue) ? 0 : possible;
+            if (possible == int.MaxValue)
+                return 0;
+
+            for (int i = 0; i < getItemIds.Length && i < getItemValues.Length; ++i)
+            {
+                if (getItemIds[i] <= 0 || getItemValues[i] <= 0)
+                    continue;
+                DBC_ItemData itemData = DBC_ItemData.GetData(getItemIds[i], false);
+                if (itemData == null || !itemData.IsLimit)
+                    continue;
+                int room = GetItemLimitCount(itemData.LimitCntLevelArray, itemData.LimitCntArray) - GetItemCurrentCount(getItemIds[i]);
+                possible = Math.Min(possible, Math.Max(0, room / getItemValues[i]));
+            }
+            return possible;
         }
 
         /// <summary>
@@ -647,6 +659,16 @@ namespace ZenteDex.GameContext
                 LevelInfo.SetByDB(res.LevelInfo);
             ApplyItems(res.InventoryModifiedInfo);
             Home.UpdateByFarmingHarvest(res);
+            LateUpdateInfo();
+        }
+
+        public void UpdateByFarmingHarvest(HarvestFarmedObjectRes res)
+        {
+            LevelInfo.SetByDB(res.userLevel, res.userExp);
+            ApplyItems(res.stackItemInventory, null);
+            Profile.SetDecoPoint(res.decoInfo);
+            if (res.fieldObjects != null)
+                Home.SetByModifiedInfo(res.fieldObjects);
             LateUpdateInfo();
         }
 

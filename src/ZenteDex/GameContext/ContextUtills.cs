@@ -81,7 +81,7 @@ namespace ZenteDex.GameContext
         }
 
         //-- 오픈 조건 체크 --
-        public static bool IsCheckOpenCondition(int[] openDataIDs, int[] openValues, CDUIOpenConditionRoot openCondition)
+        public static bool IsCheckOpenCondition(int[] openDataIDs, int[] openValues, CDUIOpenConditionRoot openCondition = null)
         {
             // 반환값
             bool isOpenOk = true;

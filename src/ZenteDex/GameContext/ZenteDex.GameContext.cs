@@ -217,7 +217,7 @@ namespace ZenteDex.GameContext
 		/// slots and reserved farming come last, because they attach to field objects that must
 		/// already exist.
 		/// </summary>
-		public void SetByDB(UserFieldData userFieldData, List<UserFoodTableEx> foodInfos, bool ignoreCollectObject)
+		public void SetByDB(UserFieldData userFieldData, List<UserFoodTableEx> foodInfos, bool ignoreCollectObject = false)
 		{
 			this.FieldDic.Clear();
 			// The have-counts are cleared together with RoomDic. AddRoomInfo increments them, so a

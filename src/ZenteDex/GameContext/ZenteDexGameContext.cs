@@ -36,8 +36,8 @@ namespace ZenteDex.GameContext
 
     public enum Type_PetStatus
     {
-        Good,
-        Bad
+        GOOD,
+        BAD
     }
 
     /// <summary>

@@ -745,6 +745,7 @@ namespace ZenteDex.GameData
 	/// </summary>
 	public enum Ref_ItemType : int
 	{
+		NONE = -1,
 		MATERIALITEM = 0,
 		USEITEM = 1,
 		PLACEITEM = 2,

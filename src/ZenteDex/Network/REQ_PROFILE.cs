@@ -49,6 +49,8 @@ namespace ZenteDex.Network {
             RemoveFriend = 16,
             AddBlock = 32,
             RemoveBlock = 64,
+            AutoAddFriend = 128,
+            Block_AddFollow = RemoveBlock | AddFriend,
         }
 
         public eEditState EditState;

@@ -163,7 +163,7 @@ namespace ZenteDex.Network
                 {
                     // COLLECTTYPE production objects give no deco points or tile penalty; base
                     // decorations and all other production types do.
-                    if (ItemData.PlaceType == Type_ItemPlaceType.BASEDECO ||
+                    if (ItemData.PlaceType == Type_ItemPlaceType.FUNITURETYPE ||
                         (ItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE && ItemData.FarmType != Type_FarmType.COLLECTTYPE))
                     {
                         dbUser.Profile.AddCalculateDecoPoint(ItemData.DecoPoint);

@@ -181,7 +181,7 @@ namespace ZenteDex.Network
         /// A new dictionary with each value copied by valueCopy, or else cloned when it is
         /// ICloneable; other values (numbers, strings, ...) are taken as they are.
         /// </summary>
-        public static Dictionary<TKey, TValue> DeepCopyDictionary<TKey, TValue>(Dictionary<TKey, TValue> source, Func<TValue, TValue> valueCopy = null)
+        public static Dictionary<TKey, TValue> DeepCopyDictionary<TKey, TValue>(this Dictionary<TKey, TValue> source, Func<TValue, TValue> valueCopy = null)
         {
             if (source == null)
             {
@@ -195,7 +195,7 @@ namespace ZenteDex.Network
             return copy;
         }
 
-        public static List<T> DeepCopyList<T>(List<T> source, Func<T, T> valueCopy = null)
+        public static List<T> DeepCopyList<T>(this List<T> source, Func<T, T> valueCopy = null)
         {
             if (source == null)
             {

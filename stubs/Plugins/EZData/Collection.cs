@@ -27,6 +27,9 @@ namespace EZData
 
         public abstract Context GetBaseItem(int index);
 
+        /// <summary>Replaces the items with those of other (the same item contexts), as a clear and inserts.</summary>
+        internal abstract void CopyItemsFrom(Collection other);
+
         public int SelectedIndex
         {
             get { return _selectedIndex; }
@@ -121,6 +124,19 @@ namespace EZData
         public override Context GetBaseItem(int index)
         {
             return GetItem(index);
+        }
+
+        internal override void CopyItemsFrom(Collection other)
+        {
+            Clear();
+            for (int i = 0; i < other.ItemsCount; ++i)
+            {
+                T item = other.GetBaseItem(i) as T;
+                if (item != null)
+                    Add(item);
+            }
+            if (other.SelectedIndex >= 0 && other.SelectedIndex < ItemsCount)
+                SelectItem(other.SelectedIndex);
         }
 
         public T GetItem(int index)

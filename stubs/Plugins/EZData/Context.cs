@@ -9,6 +9,49 @@ namespace EZData
     public class Context
     {
         const BindingFlags MemberFlags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+        const BindingFlags FieldFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+
+        /// <summary>
+        /// Takes over the state of source, a context of this class or of a base class of it: each
+        /// property gets source's value (so its bindings hear of it), each collection source's items,
+        /// and every other field source's value as it is (references are shared, not copied).
+        /// </summary>
+        public void CopyTo(object source)
+        {
+            if (source == null || ReferenceEquals(source, this))
+                return;
+
+            for (Type t = GetType(); t != null && t != typeof(Context); t = t.BaseType)
+            {
+                if (!t.IsInstanceOfType(source))
+                    continue;
+
+                foreach (FieldInfo field in t.GetFields(FieldFlags))
+                {
+                    object value = field.GetValue(source);
+                    object own = field.GetValue(this);
+
+                    Property ownProperty = own as Property;
+                    Property sourceProperty = value as Property;
+                    if (ownProperty != null && sourceProperty != null)
+                    {
+                        ownProperty.SetBoxedValue(sourceProperty.GetBoxedValue());
+                        continue;
+                    }
+
+                    Collection ownCollection = own as Collection;
+                    Collection sourceCollection = value as Collection;
+                    if (ownCollection != null && sourceCollection != null)
+                    {
+                        ownCollection.CopyItemsFrom(sourceCollection);
+                        continue;
+                    }
+
+                    if (!field.IsInitOnly && !field.IsLiteral)
+                        field.SetValue(this, value);
+                }
+            }
+        }
 
         /// <summary>
         /// Reads the member called name on source: the property "nameProperty" when the class backs

@@ -30,9 +30,10 @@ public class NguiDataContext : MonoBehaviour
         }
     }
 
-    public Context GetContext()
+    /// <summary>The context, when it is a T; else null.</summary>
+    public T GetContext<T>() where T : Context
     {
-        return _context;
+        return _context as T;
     }
 
     public Property<T> FindProperty<T>(string path, IBinding binding)

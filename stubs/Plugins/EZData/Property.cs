@@ -19,9 +19,11 @@ namespace EZData
                 handler();
         }
 
-        public abstract Type ValueType { get; }
+        internal abstract Type ValueType { get; }
 
-        public abstract object GetBoxedValue();
+        internal abstract object GetBoxedValue();
+
+        internal abstract void SetBoxedValue(object value);
 
         public string GetValueToString()
         {
@@ -46,7 +48,7 @@ namespace EZData
             _value = value;
         }
 
-        public override Type ValueType
+        internal override Type ValueType
         {
             get { return typeof(T); }
         }
@@ -81,9 +83,14 @@ namespace EZData
             return !EqualityComparer<T>.Default.Equals(GetValue(), value);
         }
 
-        public override object GetBoxedValue()
+        internal override object GetBoxedValue()
         {
             return GetValue();
+        }
+
+        internal override void SetBoxedValue(object value)
+        {
+            SetValue((value == null) ? default(T) : (T)value);
         }
     }
 }

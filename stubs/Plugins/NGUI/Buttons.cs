@@ -64,11 +64,6 @@ public class UIButtonColor : UIWidgetContainer
 		defaultColor = mStartingColor;
 	}
 
-	public void CacheDefaultColor()
-	{
-		if (!mInitDone) OnInit();
-	}
-
 	protected virtual void Start()
 	{
 		if (!mInitDone) OnInit();
@@ -270,21 +265,6 @@ public class UIButton : UIButtonColor
 		}
 	}
 
-	public Sprite normalSprite2D
-	{
-		get
-		{
-			if (!mInitDone) OnInit();
-			return mNormalSprite2D;
-		}
-		set
-		{
-			if (!mInitDone) OnInit();
-			mNormalSprite2D = value;
-			if (mState == State.Normal) SetSprite(value);
-		}
-	}
-
 	protected override void OnInit()
 	{
 		base.OnInit();
@@ -467,18 +447,13 @@ public class UIToggle : UIWidgetContainer
 	static public BetterList<UIToggle> list = new BetterList<UIToggle>();
 	static public UIToggle current;
 
-	public delegate bool Validate(bool choice);
-
 	public int group = 0;
 	public UIWidget activeSprite;
-	public bool invertSpriteState = false;
-	public Animation activeAnimation;
 	public bool startsActive = false;
 	public bool instantTween = false;
 	public bool optionCanBeNone = false;
 	public bool ignoreOnClick = false;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public Validate validator;
 
 	[NonSerialized] bool mIsActive = true;
 	[NonSerialized] bool mStarted = false;
@@ -504,16 +479,6 @@ public class UIToggle : UIWidgetContainer
 		}
 	}
 
-	static public UIToggle GetActiveToggle(int group)
-	{
-		for (int i = 0; i < list.size; ++i)
-		{
-			UIToggle toggle = list[i];
-			if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
-		}
-		return null;
-	}
-
 	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 	protected virtual void OnDisable() { list.Remove(this); }
 
@@ -522,7 +487,16 @@ public class UIToggle : UIWidgetContainer
 		if (mStarted) return;
 		mIsActive = !startsActive;
 		mStarted = true;
-		Set(startsActive, true);
+		bool instant = instantTween;
+		instantTween = true;
+		try
+		{
+			Set(startsActive, true);
+		}
+		finally
+		{
+			instantTween = instant;
+		}
 	}
 
 	/// <summary>
@@ -540,13 +514,11 @@ public class UIToggle : UIWidgetContainer
 	/// </summary>
 	public void Set(bool state, bool forceUpdate = false)
 	{
-		if (validator != null && !validator(state)) return;
-
 		if (!mStarted)
 		{
 			mIsActive = state;
 			startsActive = state;
-			if (activeSprite != null) activeSprite.alpha = invertSpriteState ? (state ? 0f : 1f) : (state ? 1f : 0f);
+			if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
 		}
 		else if (mIsActive != state || forceUpdate)
 		{
@@ -569,7 +541,7 @@ public class UIToggle : UIWidgetContainer
 
 			if (activeSprite != null)
 			{
-				float target = invertSpriteState ? (mIsActive ? 0f : 1f) : (mIsActive ? 1f : 0f);
+				float target = mIsActive ? 1f : 0f;
 				if (instantTween || !NGUITools.GetActive(this))
 				{
 					activeSprite.alpha = target;

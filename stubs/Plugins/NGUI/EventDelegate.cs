@@ -23,10 +23,6 @@ public class EventDelegate
 
 		object mValue;
 
-		public Parameter() { }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object val) { mValue = val; }
-
 		public object value
 		{
 			get
@@ -46,16 +42,6 @@ public class EventDelegate
 				return (object)obj;
 			}
 			set { mValue = value; }
-		}
-
-		public Type type
-		{
-			get
-			{
-				if (mValue != null) return mValue.GetType();
-				if (obj == null) return typeof(void);
-				return obj.GetType();
-			}
 		}
 	}
 
@@ -102,17 +88,6 @@ public class EventDelegate
 		{
 			if (mCallback != null) return true;
 			return (object)mTarget != null && mTarget != null && !string.IsNullOrEmpty(mMethodName);
-		}
-	}
-
-	public bool isEnabled
-	{
-		get
-		{
-			if (!isValid) return false;
-			MonoBehaviour mb = mTarget;
-			if (mb == null && mCallback != null) mb = mCallback.Target as MonoBehaviour;
-			return mb == null || mb.enabled;
 		}
 	}
 
@@ -274,22 +249,6 @@ public class EventDelegate
 		return false;
 	}
 
-	static public EventDelegate Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return null;
-		EventDelegate del = new EventDelegate(callback);
-		list.Clear();
-		list.Add(del);
-		return del;
-	}
-
-	static public void Set(List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
-
 	static public EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
 	static public EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -381,23 +340,10 @@ public class BetterList<T> : IEnumerable<T>
 		buffer = next;
 	}
 
-	public void Clear() { size = 0; }
-
-	public void Release() { size = 0; buffer = null; }
-
 	public void Add(T item)
 	{
 		if (buffer == null || size == buffer.Length) Grow();
 		buffer[size++] = item;
-	}
-
-	public void Insert(int index, T item)
-	{
-		if (buffer == null || size == buffer.Length) Grow();
-		if (index < 0 || index >= size) { Add(item); return; }
-		Array.Copy(buffer, index, buffer, index + 1, size - index);
-		buffer[index] = item;
-		++size;
 	}
 
 	public int IndexOf(T item)
@@ -424,21 +370,6 @@ public class BetterList<T> : IEnumerable<T>
 		--size;
 		if (index < size) Array.Copy(buffer, index + 1, buffer, index, size - index);
 		buffer[size] = default(T);
-	}
-
-	public T Pop()
-	{
-		if (buffer == null || size == 0) return default(T);
-		T val = buffer[--size];
-		buffer[size] = default(T);
-		return val;
-	}
-
-	public T[] ToArray()
-	{
-		T[] arr = new T[size];
-		if (size > 0) Array.Copy(buffer, arr, size);
-		return arr;
 	}
 
 	/// <summary>

@@ -27,14 +27,6 @@ public class UICamera : MonoBehaviour
 		BasedOnDelta,
 	}
 
-	public enum EventType
-	{
-		World_3D,
-		UI_3D,
-		World_2D,
-		UI_2D,
-	}
-
 	/// <summary>
 	/// What ClearAllTouch clears: the touches only, the selection only, or both.
 	/// </summary>
@@ -50,34 +42,21 @@ public class UICamera : MonoBehaviour
 	/// </summary>
 	public class MouseOrTouch
 	{
-		public KeyCode key = KeyCode.None;
 		public Vector2 pos;
 		public Vector2 lastPos;
 		public Vector2 delta;
 		public Vector2 totalDelta;
 		public Camera pressedCam;
-		public GameObject last;
 		public GameObject current;
 		public GameObject pressed;
-		public GameObject dragged;
 		public float pressTime = 0f;
-		public float clickTime = 0f;
 		public ClickNotification clickNotification = ClickNotification.Always;
-		public bool touchBegan = true;
-		public bool pressStarted = false;
 		public bool dragStarted = false;
-		public int ignoreDelta = 0;
-
-		public float deltaTime { get { return Time.unscaledTime - pressTime; } }
-		public bool isOverUI { get { return current != null && current != fallThrough; } }
 	}
 
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void FloatDelegate(GameObject go, float delta);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public delegate void ObjectDelegate(GameObject go, GameObject obj);
-	public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 
 	static public BetterList<UICamera> list = new BetterList<UICamera>();
 
@@ -88,33 +67,19 @@ public class UICamera : MonoBehaviour
 	static public MouseOrTouch currentTouch = null;
 	static public Vector2 lastEventPosition = Vector2.zero;
 	static public RaycastHit lastHit;
-	static public Vector3 lastWorldPosition = Vector3.zero;
 	static public GameObject fallThrough;
-	static public GameObject genericEventHandler;
-	static public bool isDragging = false;
 
 	static public VoidDelegate onClickEvent;
-	static public VoidDelegate onDoubleClickEvent;
-	static public BoolDelegate onHoverEvent;
 	static public BoolDelegate onPressEvent;
-	static public BoolDelegate onSelectEvent;
 	static public VoidDelegate onDragStartEvent;
 	static public VectorDelegate onDragEvent;
 	static public VoidDelegate onDragEndEvent;
-	static public ObjectDelegate onDropEvent;
-	static public KeyCodeDelegate onKeyEvent;
 
 	static GameObject mHovered;
 	static GameObject mSelected;
 	static int mNotifying = 0;
 
-	public EventType eventType = EventType.UI_3D;
-	public LayerMask eventReceiverMask = -1;
 	public bool useMouse = true;
-	public bool useTouch = true;
-	public bool allowMultiTouch = true;
-	public bool useKeyboard = true;
-	public bool useController = true;
 	public float dragThreshold = 4f;
 
 	Camera mCam;
@@ -130,15 +95,6 @@ public class UICamera : MonoBehaviour
 
 	static public UICamera first { get { return list.size > 0 ? list.buffer[0] : null; } }
 
-	static public Camera mainCamera
-	{
-		get
-		{
-			UICamera uc = first;
-			return uc != null ? uc.cachedCamera : null;
-		}
-	}
-
 	static public GameObject hoveredObject
 	{
 		get { return mHovered; }
@@ -146,13 +102,8 @@ public class UICamera : MonoBehaviour
 		{
 			if (mHovered == value) return;
 			if (mHovered != null) Notify(mHovered, "OnHover", false);
-			if (onHoverEvent != null && mHovered != null) onHoverEvent(mHovered, false);
 			mHovered = value;
-			if (mHovered != null)
-			{
-				Notify(mHovered, "OnHover", true);
-				if (onHoverEvent != null) onHoverEvent(mHovered, true);
-			}
+			if (mHovered != null) Notify(mHovered, "OnHover", true);
 		}
 	}
 
@@ -168,17 +119,9 @@ public class UICamera : MonoBehaviour
 			if (mSelected == value) return;
 			GameObject old = mSelected;
 			mSelected = null;
-			if (old != null)
-			{
-				Notify(old, "OnSelect", false);
-				if (onSelectEvent != null) onSelectEvent(old, false);
-			}
+			if (old != null) Notify(old, "OnSelect", false);
 			mSelected = value;
-			if (mSelected != null)
-			{
-				Notify(mSelected, "OnSelect", true);
-				if (onSelectEvent != null) onSelectEvent(mSelected, true);
-			}
+			if (mSelected != null) Notify(mSelected, "OnSelect", true);
 		}
 	}
 
@@ -192,10 +135,8 @@ public class UICamera : MonoBehaviour
 		return mHovered == go;
 	}
 
-	static public int touchCount { get { return currentTouch != null ? 1 : 0; } }
-
 	/// <summary>
-	/// Sends an event to go (when active) and to the generic event handler.
+	/// Sends an event to go (when active).
 	/// </summary>
 	static public void Notify(GameObject go, string funcName, object obj)
 	{
@@ -206,8 +147,6 @@ public class UICamera : MonoBehaviour
 			try
 			{
 				go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-				if (genericEventHandler != null && genericEventHandler != go)
-					genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 			}
 			finally
 			{
@@ -232,7 +171,6 @@ public class UICamera : MonoBehaviour
 			}
 			currentTouch = null;
 			currentTouchID = -100;
-			isDragging = false;
 			hoveredObject = null;
 		}
 		if (clear == eClear.All || clear == eClear.Selection)
@@ -275,10 +213,8 @@ public class UICamera : MonoBehaviour
 		touch.pressTime = Time.unscaledTime;
 		touch.pressedCam = currentCamera;
 		touch.current = go;
-		touch.last = go;
 		currentTouch = touch;
 		lastEventPosition = touch.pos;
-		lastWorldPosition = go != null ? go.transform.position : Vector3.zero;
 		return touch;
 	}
 
@@ -287,7 +223,6 @@ public class UICamera : MonoBehaviour
 		currentTouch = null;
 		currentTouchID = -100;
 		current = null;
-		isDragging = false;
 	}
 
 	static public UICamera FindForLayer(int layer)
@@ -304,12 +239,10 @@ public class UICamera : MonoBehaviour
 
 	static void Press(MouseOrTouch touch, GameObject go)
 	{
-		touch.pressStarted = true;
 		touch.pressed = go;
-		touch.dragged = go;
 		touch.clickNotification = ClickNotification.Always;
 		touch.totalDelta = Vector2.zero;
-		hoveredObject = go;
+		if (currentScheme == ControlScheme.Mouse) hoveredObject = go;
 		Notify(go, "OnPress", true);
 		if (onPressEvent != null) onPressEvent(go, true);
 		selectedObject = go;
@@ -324,19 +257,10 @@ public class UICamera : MonoBehaviour
 
 		if (click && touch.clickNotification != ClickNotification.None && pressed == touch.current)
 		{
-			float time = Time.unscaledTime;
 			Notify(pressed, "OnClick", null);
 			if (onClickEvent != null) onClickEvent(pressed);
-			if (touch.clickTime + 0.35f > time)
-			{
-				Notify(pressed, "OnDoubleClick", null);
-				if (onDoubleClickEvent != null) onDoubleClickEvent(pressed);
-			}
-			touch.clickTime = time;
 		}
 		touch.pressed = null;
-		touch.dragged = null;
-		touch.pressStarted = false;
 	}
 
 	/// <summary>
@@ -409,7 +333,6 @@ public class UICamera : MonoBehaviour
 		{
 			Press(touch, go);
 			touch.clickNotification = ClickNotification.None;
-			isDragging = true;
 			touch.dragStarted = true;
 			Notify(go, "OnDragStart", null);
 			if (onDragStartEvent != null) onDragStartEvent(go);
@@ -425,7 +348,6 @@ public class UICamera : MonoBehaviour
 			Notify(go, "OnDragEnd", null);
 			if (onDragEndEvent != null) onDragEndEvent(go);
 			touch.dragStarted = false;
-			isDragging = false;
 			Release(touch, go, false);
 		}
 		finally
@@ -557,7 +479,6 @@ public class UICamera : MonoBehaviour
 					if (!mMouse.dragStarted && mMouse.totalDelta.magnitude > dragThreshold)
 					{
 						mMouse.dragStarted = true;
-						isDragging = true;
 						if (mMouse.clickNotification == ClickNotification.Always) mMouse.clickNotification = ClickNotification.None;
 						Notify(mMouse.pressed, "OnDragStart", null);
 						if (onDragStartEvent != null) onDragStartEvent(mMouse.pressed);
@@ -575,13 +496,11 @@ public class UICamera : MonoBehaviour
 					{
 						Notify(mMouse.pressed, "OnDragEnd", null);
 						if (onDragEndEvent != null) onDragEndEvent(mMouse.pressed);
-						if (mMouse.current != null && mMouse.current != mMouse.pressed) Notify(mMouse.current, "OnDrop", mMouse.pressed);
 					}
 					if (mMouse.clickNotification == ClickNotification.BasedOnDelta && mMouse.totalDelta.magnitude > dragThreshold)
 						mMouse.clickNotification = ClickNotification.None;
 					if (mMouse.pressed != null) Release(mMouse, mMouse.pressed, true);
 					mMouse = null;
-					isDragging = false;
 				}
 			}
 		}
@@ -621,44 +540,15 @@ public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void FloatDelegate(GameObject go, float delta);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public delegate void ObjectDelegate(GameObject go, GameObject obj);
-	public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 
-	public object parameter;
-
-	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
-	public BoolDelegate onHover;
 	public BoolDelegate onPress;
-	public BoolDelegate onSelect;
-	public FloatDelegate onScroll;
-	public VoidDelegate onDragStart;
 	public VectorDelegate onDrag;
-	public VoidDelegate onDragOver;
-	public VoidDelegate onDragOut;
-	public VoidDelegate onDragEnd;
-	public ObjectDelegate onDrop;
-	public KeyCodeDelegate onKey;
-	public BoolDelegate onTooltip;
 
-	void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
-	void OnScroll(float delta) { if (onScroll != null) onScroll(gameObject, delta); }
-	void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }
 	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
-	void OnDragOver() { if (onDragOver != null) onDragOver(gameObject); }
-	void OnDragOut() { if (onDragOut != null) onDragOut(gameObject); }
-	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
-	void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
-	void OnKey(KeyCode key) { if (onKey != null) onKey(gameObject, key); }
-	void OnTooltip(bool show) { if (onTooltip != null) onTooltip(gameObject, show); }
 
 	static public UIEventListener Get(GameObject go)
 	{

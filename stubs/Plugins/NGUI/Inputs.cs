@@ -47,7 +47,6 @@ public class UIInput : MonoBehaviour
 		NewLine,
 	}
 
-	public delegate char OnValidate(string text, int charIndex, char addedChar);
 	public delegate string OnCustomValidate(string text);
 
 	static public UIInput current;
@@ -62,20 +61,13 @@ public class UIInput : MonoBehaviour
 	public InputType inputType = InputType.Standard;
 	public OnReturnKey onReturnKey = OnReturnKey.Default;
 	public KeyboardType keyboardType = KeyboardType.Default;
-	public bool hideInput = false;
 	public Validation validation = Validation.None;
 	public int characterLimit = 0;
-	public string savedAs;
-	public Color activeTextColor = Color.white;
-	public Color caretColor = new Color(1f, 1f, 1f, 0.8f);
-	public Color selectionColor = new Color(1f, 223f / 255f, 141f / 255f, 0.5f);
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public OnValidate onValidate;
 
 	[SerializeField] protected string mValue;
 	[NonSerialized] protected string mDefaultText = "";
-	[NonSerialized] protected Color mDefaultColor = Color.white;
 	[NonSerialized] protected bool mDoInit = true;
 	[NonSerialized] TouchScreenKeyboard mKeyboard;
 
@@ -114,7 +106,6 @@ public class UIInput : MonoBehaviour
 			if (mValue != v)
 			{
 				mValue = v;
-				SaveToPlayerPrefs(v);
 				UpdateLabel();
 				ExecuteOnChange();
 			}
@@ -134,8 +125,6 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public int defaultCharacterLimit { get { return characterLimit; } }
-
 	/// <summary>
 	/// The value as it would be kept: each character checked against the validation, the limit
 	/// applied, then the custom check.
@@ -147,8 +136,7 @@ public class UIInput : MonoBehaviour
 		for (int i = 0; i < val.Length; ++i)
 		{
 			char c = val[i];
-			if (onValidate != null) c = onValidate(sb.ToString(), sb.Length, c);
-			else if (validation != Validation.None) c = Validate(sb.ToString(), sb.Length, c);
+			if (validation != Validation.None) c = Validate(sb.ToString(), sb.Length, c);
 			if (c != 0) sb.Append(c);
 		}
 		string result = sb.ToString();
@@ -194,22 +182,11 @@ public class UIInput : MonoBehaviour
 		{
 			mDoInit = false;
 			mDefaultText = label.text;
-			mDefaultColor = label.color;
 			label.supportEncoding = false;
-			if (mValue == null && !string.IsNullOrEmpty(savedAs) && PlayerPrefs.HasKey(savedAs)) mValue = PlayerPrefs.GetString(savedAs);
 		}
 		else if (mDoInit && label == null)
 		{
 			mDoInit = false;
-		}
-	}
-
-	protected void SaveToPlayerPrefs(string val)
-	{
-		if (!string.IsNullOrEmpty(savedAs))
-		{
-			if (string.IsNullOrEmpty(val)) PlayerPrefs.DeleteKey(savedAs);
-			else PlayerPrefs.SetString(savedAs, val);
 		}
 	}
 
@@ -225,7 +202,6 @@ public class UIInput : MonoBehaviour
 		{
 			if (mDoInit) Init();
 			selection = this;
-			if (label != null) label.color = activeTextColor;
 			if (TouchScreenKeyboard.isSupported && mKeyboard == null)
 			{
 				mKeyboard = TouchScreenKeyboard.Open(mValue ?? "", (TouchScreenKeyboardType)(int)keyboardType,
@@ -241,7 +217,6 @@ public class UIInput : MonoBehaviour
 				mKeyboard.active = false;
 				mKeyboard = null;
 			}
-			if (label != null) label.color = mDefaultColor;
 			UpdateLabel();
 		}
 	}
@@ -286,7 +261,6 @@ public class UIInput : MonoBehaviour
 			{
 				current = prev;
 			}
-			SaveToPlayerPrefs(mValue);
 		}
 	}
 
@@ -304,21 +278,6 @@ public class UIInput : MonoBehaviour
 				current = null;
 			}
 		}
-	}
-
-	public void RemoveFocus()
-	{
-		isSelected = false;
-	}
-
-	public void SaveValue()
-	{
-		SaveToPlayerPrefs(mValue);
-	}
-
-	public void LoadValue()
-	{
-		if (!string.IsNullOrEmpty(savedAs) && PlayerPrefs.HasKey(savedAs)) value = PlayerPrefs.GetString(savedAs);
 	}
 
 	/// <summary>
@@ -356,11 +315,8 @@ public class UIProgressBar : UIWidgetContainer
 		TopToBottom,
 	}
 
-	public delegate void OnDragFinished();
-
 	static public UIProgressBar current;
 
-	public OnDragFinished onDragFinished;
 	public Transform thumb;
 	public int numberOfSteps = 0;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -377,18 +333,6 @@ public class UIProgressBar : UIWidgetContainer
 	{
 		get { return mFG; }
 		set { if (mFG != value) { mFG = value; mFullSize = -1; if (mStarted) ForceUpdate(); } }
-	}
-
-	public UIWidget backgroundWidget
-	{
-		get { return mBG; }
-		set { if (mBG != value) { mBG = value; if (mStarted) ForceUpdate(); } }
-	}
-
-	public FillDirection fillDirection
-	{
-		get { return mFill; }
-		set { if (mFill != value) { mFill = value; if (mStarted) ForceUpdate(); } }
 	}
 
 	/// <summary>
@@ -460,13 +404,8 @@ public class UIProgressBar : UIWidgetContainer
 	{
 		if (mStarted) return;
 		mStarted = true;
-		Upgrade();
-		OnStart();
 		ForceUpdate();
 	}
-
-	protected virtual void Upgrade() { }
-	protected virtual void OnStart() { }
 
 	/// <summary>
 	/// Shows the value: the foreground's fill amount for a filled sprite, else its length along
@@ -544,11 +483,6 @@ public class UISlider : UIProgressBar
 		if (root != null) d *= root.pixelSizeAdjustment;
 		value = mValue + d;
 	}
-
-	protected virtual void OnDragEnd()
-	{
-		if (onDragFinished != null) onDragFinished();
-	}
 }
 
 /// <summary>
@@ -556,13 +490,6 @@ public class UISlider : UIProgressBar
 /// </summary>
 public class UIScrollBar : UISlider
 {
-	public enum Direction
-	{
-		Horizontal,
-		Vertical,
-		Upgraded,
-	}
-
 	[SerializeField] protected float mSize = 1f;
 
 	public float barSize

@@ -80,13 +80,6 @@ static public class NGUITools
 		return go;
 	}
 
-	static public T AddChild<T>(GameObject parent) where T : Component
-	{
-		GameObject go = AddChild(parent);
-		go.name = typeof(T).Name;
-		return go.AddComponent<T>();
-	}
-
 	/// <summary>
 	/// Every active, enabled component of that type.
 	/// </summary>
@@ -147,18 +140,6 @@ static public class NGUITools
 	{
 		if (obj == null) return;
 		UnityEngine.Object.DestroyImmediate(obj);
-	}
-
-	/// <summary>
-	/// The depth after the highest widget depth under go.
-	/// </summary>
-	static public int CalculateNextDepth(GameObject go)
-	{
-		if (go == null) return 0;
-		int depth = -1;
-		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
-		for (int i = 0; i < widgets.Length; ++i) depth = Mathf.Max(depth, widgets[i].depth);
-		return depth + 1;
 	}
 }
 
@@ -245,11 +226,6 @@ static public class NGUIMath
 		return CalculateRelativeWidgetBounds(trans, trans, false, true);
 	}
 
-	static public Bounds CalculateRelativeWidgetBounds(Transform trans, bool considerInactive)
-	{
-		return CalculateRelativeWidgetBounds(trans, trans, considerInactive, true);
-	}
-
 	static public Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content)
 	{
 		return CalculateRelativeWidgetBounds(relativeTo, content, false, true);
@@ -326,19 +302,9 @@ static public class NGUIMath
 		return Mathf.Lerp(from, to, SpringLerp(strength, deltaTime));
 	}
 
-	static public Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime)
-	{
-		return Vector2.Lerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
 	static public Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime)
 	{
 		return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
-	static public Quaternion SpringLerp(Quaternion from, Quaternion to, float strength, float deltaTime)
-	{
-		return Quaternion.Slerp(from, to, SpringLerp(strength, deltaTime));
 	}
 
 	/// <summary>
@@ -353,13 +319,5 @@ static public class NGUIMath
 		// distance of an exponentially slowing motion over the step, velocity taken as units per 1/60 s
 		float k = strength > 0f ? (1f - keep) / strength : deltaTime;
 		return before * (k * 60f);
-	}
-
-	static public Vector2 SpringDampen(ref Vector2 velocity, float strength, float deltaTime)
-	{
-		Vector3 v = velocity;
-		Vector3 r = SpringDampen(ref v, strength, deltaTime);
-		velocity = v;
-		return r;
 	}
 }

@@ -21,8 +21,6 @@ public class UIDrawCall : MonoBehaviour
 	static public bool UseInActiveList = true;
 
 	[NonSerialized] public UIPanel panel;
-	[NonSerialized] public int depthStart = int.MaxValue;
-	[NonSerialized] public int depthEnd = int.MinValue;
 
 	int mRenderQueue = 3000;
 	int mSortingOrder;
@@ -57,13 +55,6 @@ public class UIDrawCall : MonoBehaviour
 
 public class UIPanel : UIRect
 {
-	public enum RenderQueue
-	{
-		Automatic,
-		StartAt,
-		Explicit,
-	}
-
 	/// <summary>
 	/// Every enabled panel, kept sorted by depth.
 	/// </summary>
@@ -75,16 +66,7 @@ public class UIPanel : UIRect
 	static public int sortingOrderGapByDrawCall = 10;
 	static public int renderQueueGapByDrawCall = 1;
 
-	public delegate void OnClippingMoved(UIPanel panel);
-
-	public OnClippingMoved onClipMove;
-	public RenderQueue renderQueue = RenderQueue.Automatic;
 	public int startingRenderQueue = 3000;
-	public bool cullWhileDragging = true;
-	public bool alwaysOnScreen = false;
-	public bool generateNormals = false;
-	public bool widgetsAreStatic = false;
-	public bool showInPanelTool = true;
 
 	[NonSerialized] public List<UIDrawCall> drawCalls = new List<UIDrawCall>();
 	[NonSerialized] public List<UIWidget> widgets = new List<UIWidget>();
@@ -164,7 +146,6 @@ public class UIPanel : UIRect
 	}
 
 	public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
-	public bool hasCumulativeClipping { get { return clipCount != 0; } }
 
 	/// <summary>
 	/// How many panels from this one up to the root clip their content.
@@ -204,7 +185,6 @@ public class UIPanel : UIRect
 			{
 				mClipOffset = value;
 				UpdateClipRange();
-				if (onClipMove != null) onClipMove(this);
 			}
 		}
 	}
@@ -221,7 +201,6 @@ public class UIPanel : UIRect
 			{
 				mClipRange = value;
 				UpdateClipRange();
-				if (onClipMove != null) onClipMove(this);
 			}
 		}
 	}
@@ -248,6 +227,27 @@ public class UIPanel : UIRect
 
 	public float width { get { return GetViewSize().x; } }
 	public float height { get { return GetViewSize().y; } }
+
+	/// <summary>
+	/// Bottom-left and top-right corners of the panel's area in its own space.
+	/// </summary>
+	public Vector2 AreaMin
+	{
+		get
+		{
+			Vector4 cr = finalClipRegion;
+			return new Vector2(cr.x - cr.z * 0.5f, cr.y - cr.w * 0.5f);
+		}
+	}
+
+	public Vector2 AreaMax
+	{
+		get
+		{
+			Vector4 cr = finalClipRegion;
+			return new Vector2(cr.x + cr.z * 0.5f, cr.y + cr.w * 0.5f);
+		}
+	}
 
 	public Vector2 GetViewSize()
 	{
@@ -309,71 +309,6 @@ public class UIPanel : UIRect
 			order += sortingOrderGapByDrawCall;
 			rq += renderQueueGapByDrawCall;
 		}
-	}
-
-	/// <summary>
-	/// Whether a world point is inside the panel's area (always, when not clipped).
-	/// </summary>
-	public bool IsVisible(Vector3 worldPos)
-	{
-		if (mClipping == UIDrawCall.Clipping.None || mClipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
-		Vector3 p = transform.InverseTransformPoint(worldPos);
-		Vector4 cr = finalClipRegion;
-		return Mathf.Abs(p.x - cr.x) <= cr.z * 0.5f && Mathf.Abs(p.y - cr.y) <= cr.w * 0.5f;
-	}
-
-	public bool IsVisible(UIWidget w)
-	{
-		if (w == null || !w.isVisible) return false;
-		if (mClipping == UIDrawCall.Clipping.None || mClipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
-		Vector3[] c = w.worldCorners;
-		Vector3 min = transform.InverseTransformPoint(c[0]);
-		Vector3 max = transform.InverseTransformPoint(c[2]);
-		Vector4 cr = finalClipRegion;
-		return max.x >= cr.x - cr.z * 0.5f && min.x <= cr.x + cr.z * 0.5f && max.y >= cr.y - cr.w * 0.5f && min.y <= cr.y + cr.w * 0.5f;
-	}
-
-	/// <summary>
-	/// The offset that brings a rectangle (in the panel's space) inside the clip area.
-	/// </summary>
-	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max)
-	{
-		Vector4 cr = finalClipRegion;
-		float offsetX = cr.z * 0.5f;
-		float offsetY = cr.w * 0.5f;
-		Vector2 minRect = new Vector2(min.x, min.y);
-		Vector2 maxRect = new Vector2(max.x, max.y);
-		Vector2 minArea = new Vector2(cr.x - offsetX, cr.y - offsetY);
-		Vector2 maxArea = new Vector2(cr.x + offsetX, cr.y + offsetY);
-		if (softBorderPadding && mClipping == UIDrawCall.Clipping.SoftClip)
-		{
-			minArea.x += mClipSoftness.x;
-			minArea.y += mClipSoftness.y;
-			maxArea.x -= mClipSoftness.x;
-			maxArea.y -= mClipSoftness.y;
-		}
-		return NGUIMath.ConstrainRect(minRect, maxRect, minArea, maxArea);
-	}
-
-	public bool ConstrainTargetToBounds(Transform target, bool immediate)
-	{
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, target);
-		Vector3 offset = CalculateConstrainOffset(b.min, b.max);
-		if (offset.sqrMagnitude > 0f)
-		{
-			if (immediate)
-			{
-				target.localPosition += offset;
-			}
-			else
-			{
-				SpringPosition sp = SpringPosition.Begin(target.gameObject, target.localPosition + offset, 13f);
-				sp.ignoreTimeScale = true;
-				sp.worldSpace = false;
-			}
-			return true;
-		}
-		return false;
 	}
 
 	public void SetDirty()
@@ -474,8 +409,6 @@ public class UIRoot : MonoBehaviour
 		ConstrainedOnMobiles,
 	}
 
-	static public List<UIRoot> list = new List<UIRoot>();
-
 	public Scaling scalingStyle = Scaling.Flexible;
 	public int manualWidth = 1280;
 	public int manualHeight = 720;
@@ -483,8 +416,6 @@ public class UIRoot : MonoBehaviour
 	public int maximumHeight = 1536;
 	public bool fitWidth = false;
 	public bool fitHeight = true;
-	public bool adjustByDPI = false;
-	public bool shrinkPortraitUI = false;
 
 	/// <summary>
 	/// The height the UI is laid out for: the design height when constrained, else the screen's
@@ -525,12 +456,6 @@ public class UIRoot : MonoBehaviour
 		return (float)activeHeight / height;
 	}
 
-	static public float GetPixelSizeAdjustment(GameObject go)
-	{
-		UIRoot root = NGUITools.FindInParents<UIRoot>(go);
-		return root != null ? root.pixelSizeAdjustment : 1f;
-	}
-
 	/// <summary>
 	/// For the root above go: the height in use now (runtimeHeight) and the design height
 	/// (designHeight). False when go has no root above it.
@@ -557,10 +482,6 @@ public class UIRoot : MonoBehaviour
 	}
 
 	protected virtual void Awake() { }
-
-	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-
-	protected virtual void OnDisable() { list.Remove(this); }
 
 	protected virtual void Start()
 	{

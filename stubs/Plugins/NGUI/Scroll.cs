@@ -17,40 +17,11 @@ public class UIScrollView : MonoBehaviour
 		Custom,
 	}
 
-	public enum DragEffect
-	{
-		None,
-		Momentum,
-		MomentumAndSpring,
-	}
-
-	public enum ShowCondition
-	{
-		Always,
-		OnlyIfNeeded,
-		WhenDragging,
-	}
-
-	public delegate void OnDragNotification();
-
-	static public BetterList<UIScrollView> list = new BetterList<UIScrollView>();
-
 	public Movement movement = Movement.Horizontal;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits = false;
-	public bool smoothDragStart = true;
-	public float momentumAmount = 35f;
 	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
-	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public Vector2 contentPivotOffset = Vector2.zero;
 	public Vector2 customMovement = new Vector2(1f, 0f);
-
-	public OnDragNotification onDragStarted;
-	public OnDragNotification onDragFinished;
-	public OnDragNotification onMomentumMove;
-	public OnDragNotification onStoppedMoving;
 
 	[NonSerialized] UIPanel mPanel;
 
@@ -72,66 +43,6 @@ public class UIScrollView : MonoBehaviour
 	public Bounds bounds
 	{
 		get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); }
-	}
-
-	void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-	void OnDisable() { list.Remove(this); }
-
-	/// <summary>
-	/// Moves the content by relative (panel space); the clip area stays where it is on screen.
-	/// </summary>
-	public virtual void MoveRelative(Vector3 relative)
-	{
-		Transform t = transform;
-		t.localPosition += relative;
-		UIPanel p = panel;
-		if (p != null)
-		{
-			Vector2 co = p.clipOffset;
-			co.x -= relative.x;
-			co.y -= relative.y;
-			p.clipOffset = co;
-		}
-		UpdateScrollbars(false);
-	}
-
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		Transform t = transform;
-		Vector3 a = t.InverseTransformPoint(absolute);
-		Vector3 b = t.InverseTransformPoint(Vector3.zero);
-		MoveRelative(a - b);
-	}
-
-	/// <summary>
-	/// Moves the content back inside the clip area (at once when instant, else by a spring).
-	/// </summary>
-	public bool RestrictWithinBounds(bool instant) { return RestrictWithinBounds(instant, true, true); }
-
-	public bool RestrictWithinBounds(bool instant, bool horizontal, bool vertical)
-	{
-		UIPanel p = panel;
-		if (p == null) return false;
-		Bounds b = bounds;
-		Vector3 constraint = p.CalculateConstrainOffset(b.min, b.max);
-		if (!horizontal) constraint.x = 0f;
-		if (!vertical) constraint.y = 0f;
-		if (constraint.sqrMagnitude > 0.1f)
-		{
-			if (!instant && dragEffect == DragEffect.MomentumAndSpring)
-			{
-				Vector3 pos = transform.localPosition + constraint;
-				pos.x = Mathf.Round(pos.x);
-				pos.y = Mathf.Round(pos.y);
-				SpringPanel.Begin(p.gameObject, pos, 13f);
-			}
-			else
-			{
-				MoveRelative(constraint);
-			}
-			return true;
-		}
-		return false;
 	}
 
 	/// <summary>
@@ -193,11 +104,6 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public void UpdatePosition()
-	{
-		UpdateScrollbars(false);
-	}
-
 	public void DisableSpring()
 	{
 		SpringPanel sp = GetComponent<SpringPanel>();
@@ -234,27 +140,6 @@ public class UIScrollView : MonoBehaviour
 			verticalScrollBar.Set(range > 0f ? Mathf.Clamp01((contentMax - viewMax) / range) : 0f, false);
 		}
 	}
-
-	public void Press(bool pressed)
-	{
-		if (!pressed)
-		{
-			if (restrictWithinPanel) RestrictWithinBounds(dragEffect == DragEffect.None);
-			if (onDragFinished != null) onDragFinished();
-		}
-		else if (onDragStarted != null) onDragStarted();
-	}
-
-	public void Drag()
-	{
-		if (UICamera.currentTouch == null) return;
-		Vector2 d = UICamera.currentTouch.delta;
-		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
-		float adj = root != null ? root.pixelSizeAdjustment : 1f;
-		Vector3 offset = new Vector3(canMoveHorizontally ? d.x * adj : 0f, canMoveVertically ? d.y * adj : 0f, 0f);
-		if (movement == Movement.Custom) offset = new Vector3(d.x * customMovement.x * adj, d.y * customMovement.y * adj, 0f);
-		MoveRelative(offset);
-	}
 }
 
 /// <summary>
@@ -266,36 +151,16 @@ public class UIGrid : UIWidgetContainer
 	{
 		Horizontal,
 		Vertical,
-		CellSnap,
 	}
-
-	public enum Sorting
-	{
-		None,
-		Alphabetic,
-		Horizontal,
-		Vertical,
-		Custom,
-	}
-
-	public delegate void OnReposition();
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
-	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool animateSmoothly = false;
 	public bool hideInactive = false;
-	public bool keepWithinPanel = false;
-	public OnReposition onReposition;
-	public Comparison<Transform> onCustomSort;
 
 	protected bool mReposition = false;
 	protected bool mInitDone = false;
-
-	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
 
 	/// <summary>
 	/// The children that take part, in layout order.
@@ -308,13 +173,6 @@ public class UIGrid : UIWidgetContainer
 		{
 			Transform t = myTrans.GetChild(i);
 			if (!hideInactive || (t && t.gameObject.activeSelf)) list.Add(t);
-		}
-		if (sorting != Sorting.None)
-		{
-			if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-			else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-			else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-			else if (onCustomSort != null) list.Sort(onCustomSort);
 		}
 		return list;
 	}
@@ -339,30 +197,14 @@ public class UIGrid : UIWidgetContainer
 		List<Transform> list = GetChildList();
 		int x = 0;
 		int y = 0;
-		int maxX = 0;
-		int maxY = 0;
 
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Transform t = list[i];
 			float depth = t.localPosition.z;
-			Vector3 pos = (arrangement == Arrangement.CellSnap) ?
-				new Vector3(cellWidth > 0f ? Mathf.Round(t.localPosition.x / cellWidth) * cellWidth : t.localPosition.x,
-					cellHeight > 0f ? Mathf.Round(t.localPosition.y / cellHeight) * cellHeight : t.localPosition.y, depth) :
-				(arrangement == Arrangement.Horizontal ?
-					new Vector3(cellWidth * x, -cellHeight * y, depth) :
-					new Vector3(cellWidth * y, -cellHeight * x, depth));
-
-			if (animateSmoothly && Application.isPlaying)
-			{
-				SpringPosition sp = SpringPosition.Begin(t.gameObject, pos, 15f);
-				sp.updateScrollView = true;
-				sp.ignoreTimeScale = true;
-			}
-			else t.localPosition = pos;
-
-			maxX = Mathf.Max(maxX, x);
-			maxY = Mathf.Max(maxY, y);
+			t.localPosition = (arrangement == Arrangement.Horizontal) ?
+				new Vector3(cellWidth * x, -cellHeight * y, depth) :
+				new Vector3(cellWidth * y, -cellHeight * x, depth);
 
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
@@ -370,47 +212,6 @@ public class UIGrid : UIWidgetContainer
 				++y;
 			}
 		}
-
-		if (pivot != UIWidget.Pivot.TopLeft && list.Count > 0)
-		{
-			Vector2 po = NGUIMath.GetPivotOffset(pivot);
-			float fx, fy;
-			if (arrangement == Arrangement.Horizontal)
-			{
-				fx = Mathf.Lerp(0f, maxX * cellWidth, po.x);
-				fy = Mathf.Lerp(-maxY * cellHeight, 0f, po.y);
-			}
-			else
-			{
-				fx = Mathf.Lerp(0f, maxY * cellWidth, po.x);
-				fy = Mathf.Lerp(-maxX * cellHeight, 0f, po.y);
-			}
-			for (int i = 0; i < list.Count; ++i)
-			{
-				Transform t = list[i];
-				SpringPosition sp = t.GetComponent<SpringPosition>();
-				if (sp != null && sp.enabled)
-				{
-					sp.target.x -= fx;
-					sp.target.y -= fy;
-				}
-				else
-				{
-					Vector3 pos = t.localPosition;
-					pos.x -= fx;
-					pos.y -= fy;
-					t.localPosition = pos;
-				}
-			}
-		}
-
-		if (keepWithinPanel)
-		{
-			UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-			if (sv != null) sv.RestrictWithinBounds(true);
-		}
-
-		if (onReposition != null) onReposition();
 	}
 }
 
@@ -427,12 +228,6 @@ public class UIDragObject : MonoBehaviour
 	}
 
 	public Transform target;
-	public UIPanel panelRegion;
-	public Vector3 scrollMomentum = Vector3.zero;
-	public bool restrictWithinPanel = false;
-	public UIRect contentRect = null;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public float momentumAmount = 35f;
 	public Vector3 scale = new Vector3(1f, 1f, 0f);
 
 	void OnDrag(Vector2 delta)
@@ -444,7 +239,6 @@ public class UIDragObject : MonoBehaviour
 		Transform p = target.parent;
 		if (p != null) offset = p.InverseTransformDirection(target.TransformDirection(offset));
 		target.localPosition += offset;
-		if (restrictWithinPanel && panelRegion != null) panelRegion.ConstrainTargetToBounds(target, dragEffect == DragEffect.None);
 	}
 }
 
@@ -465,16 +259,10 @@ public class UIDragDropRoot : MonoBehaviour
 /// </summary>
 public class SpringPosition : MonoBehaviour
 {
-	public delegate void OnFinished();
-
-	static public SpringPosition current;
-
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 	public bool worldSpace = false;
 	public bool ignoreTimeScale = false;
-	public bool updateScrollView = false;
-	public OnFinished onFinished;
 
 	Transform mTrans;
 	float mThreshold = 0f;
@@ -496,7 +284,6 @@ public class SpringPosition : MonoBehaviour
 			if (mThreshold >= (target - mTrans.position).sqrMagnitude)
 			{
 				mTrans.position = target;
-				NotifyListeners();
 				enabled = false;
 			}
 		}
@@ -507,28 +294,8 @@ public class SpringPosition : MonoBehaviour
 			if (mThreshold >= (target - mTrans.localPosition).sqrMagnitude)
 			{
 				mTrans.localPosition = target;
-				NotifyListeners();
 				enabled = false;
 			}
-		}
-
-		if (updateScrollView)
-		{
-			UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-			if (sv != null) sv.UpdateScrollbars(false);
-		}
-	}
-
-	void NotifyListeners()
-	{
-		current = this;
-		try
-		{
-			if (onFinished != null) onFinished();
-		}
-		finally
-		{
-			current = null;
 		}
 	}
 
@@ -538,7 +305,6 @@ public class SpringPosition : MonoBehaviour
 		if (sp == null) sp = go.AddComponent<SpringPosition>();
 		sp.target = pos;
 		sp.strength = strength;
-		sp.onFinished = null;
 		sp.mThreshold = 0f;
 		if (!sp.enabled) sp.enabled = true;
 		return sp;
@@ -550,13 +316,8 @@ public class SpringPosition : MonoBehaviour
 /// </summary>
 public class SpringPanel : MonoBehaviour
 {
-	public delegate void OnFinished();
-
-	static public SpringPanel current;
-
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
-	public OnFinished onFinished;
 
 	UIPanel mPanel;
 	Transform mTrans;
@@ -587,29 +348,6 @@ public class SpringPanel : MonoBehaviour
 			mPanel.clipOffset = co;
 		}
 		if (mDrag != null) mDrag.UpdateScrollbars(false);
-		if (done)
-		{
-			enabled = false;
-			current = this;
-			try
-			{
-				if (onFinished != null) onFinished();
-			}
-			finally
-			{
-				current = null;
-			}
-		}
-	}
-
-	static public SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-	{
-		SpringPanel sp = go.GetComponent<SpringPanel>();
-		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.onFinished = null;
-		sp.enabled = true;
-		return sp;
+		if (done) enabled = false;
 	}
 }

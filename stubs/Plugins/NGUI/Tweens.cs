@@ -38,8 +38,6 @@ public abstract class UITweener : MonoBehaviour
 	[HideInInspector] public bool steeperCurves = false;
 	[HideInInspector] public int tweenGroup = 0;
 	[HideInInspector] public List<EventDelegate> onFinished = new List<EventDelegate>();
-	[HideInInspector] public GameObject eventReceiver;
-	[HideInInspector] public string callWhenFinished;
 
 	bool mStarted = false;
 	float mStartTime = 0f;
@@ -58,26 +56,6 @@ public abstract class UITweener : MonoBehaviour
 				mAmountPerDelta = Mathf.Abs(1f / duration) * Mathf.Sign(mAmountPerDelta);
 			}
 			return mAmountPerDelta;
-		}
-	}
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
-	public AnimationOrTween.Direction direction
-	{
-		get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-	}
-
-	protected virtual void Reset()
-	{
-		if (!mStarted)
-		{
-			SetStartToCurrentValue();
-			SetEndToCurrentValue();
 		}
 	}
 
@@ -133,8 +111,6 @@ public abstract class UITweener : MonoBehaviour
 				try
 				{
 					if (onFinished != null) EventDelegate.Execute(onFinished);
-					if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-						eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 				}
 				finally
 				{
@@ -144,12 +120,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 		else Sample(mFactor, false);
 	}
-
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-	public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
 	void OnDisable() { mStarted = false; }
 
@@ -218,7 +188,6 @@ public abstract class UITweener : MonoBehaviour
 		return val;
 	}
 
-	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
 
@@ -264,13 +233,6 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, false);
 	}
 
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
-	}
-
 	abstract protected void OnUpdate(float factor, bool isFinished);
 
 	/// <summary>
@@ -297,11 +259,21 @@ public abstract class UITweener : MonoBehaviour
 		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
 		comp.style = Style.Once;
 		comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
 		comp.onFinished.Clear();
 		comp.enabled = true;
 		return comp;
+	}
+
+	/// <summary>
+	/// A tween begun with no duration jumps to its end value and stops.
+	/// </summary>
+	protected void EndIfInstant(float duration)
+	{
+		if (duration <= 0f)
+		{
+			Sample(1f, true);
+			enabled = false;
+		}
 	}
 
 	public virtual void SetStartToCurrentValue() { }
@@ -352,11 +324,7 @@ public class TweenPosition : UITweener
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = comp.value;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant(duration);
 		return comp;
 	}
 
@@ -366,23 +334,15 @@ public class TweenPosition : UITweener
 		comp.worldSpace = worldSpace;
 		comp.from = comp.value;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant(duration);
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	public bool updateTable = false;
 
 	Transform mTrans;
 
@@ -394,31 +354,16 @@ public class TweenScale : UITweener
 		set { cachedTransform.localScale = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		value = from * (1f - factor) + to * factor;
-		if (updateTable)
-		{
-			UIGrid grid = NGUITools.FindInParents<UIGrid>(gameObject);
-			if (grid != null) grid.repositionNow = true;
-		}
-	}
+	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
 	static public TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
 		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
 		comp.from = comp.value;
 		comp.to = scale;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant(duration);
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenAlpha : UITweener
@@ -460,16 +405,9 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant(duration);
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenColor : UITweener
@@ -514,11 +452,7 @@ public class TweenColor : UITweener
 		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
 		comp.from = comp.value;
 		comp.to = color;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant(duration);
 		return comp;
 	}
 
@@ -539,9 +473,6 @@ public class TweenColor : UITweener
 		UIWidget w = go.GetComponent<UIWidget>();
 		if (w != null) w.color = color;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 /// <summary>
@@ -552,11 +483,8 @@ public class TypewriterEffect : MonoBehaviour
 	static public TypewriterEffect current;
 
 	public int charsPerSecond = 20;
-	public float fadeInTime = 0f;
 	public float delayOnPeriod = 0f;
 	public float delayOnNewLine = 0f;
-	public UIScrollView scrollView;
-	public bool keepFullDimensions = false;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	UILabel mLabel;

@@ -19,7 +19,6 @@ public abstract class UIRect : MonoBehaviour
 		public float relative = 0f;
 		public int absolute = 0;
 		[NonSerialized] public UIRect rect;
-		[NonSerialized] public Camera targetCam;
 
 		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
@@ -81,11 +80,6 @@ public abstract class UIRect : MonoBehaviour
 		get { return (leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target); }
 	}
 
-	public bool isFullyAnchored
-	{
-		get { return (leftAnchor.target && rightAnchor.target && topAnchor.target && bottomAnchor.target); }
-	}
-
 	public abstract float alpha { get; set; }
 
 	/// <summary>
@@ -102,22 +96,6 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract Vector3[] localCorners { get; }
 	public abstract Vector3[] worldCorners { get; }
-
-	/// <summary>
-	/// The rectangle's corners (bottom-left, top-left, top-right, bottom-right) in relativeTo's space.
-	/// </summary>
-	public virtual Vector3[] GetSides(Transform relativeTo)
-	{
-		Vector3[] wc = worldCorners;
-		Vector3[] sides = new Vector3[4];
-		sides[0] = Vector3.Lerp(wc[0], wc[1], 0.5f);
-		sides[1] = Vector3.Lerp(wc[1], wc[2], 0.5f);
-		sides[2] = Vector3.Lerp(wc[2], wc[3], 0.5f);
-		sides[3] = Vector3.Lerp(wc[3], wc[0], 0.5f);
-		if (relativeTo != null)
-			for (int i = 0; i < 4; ++i) sides[i] = relativeTo.InverseTransformPoint(sides[i]);
-		return sides;
-	}
 
 	public virtual void Invalidate(bool includeChildren) { }
 
@@ -198,6 +176,14 @@ public abstract class UIRect : MonoBehaviour
 			Vector3 t = Vector3.Lerp(wc[1], wc[2], 0.5f);
 			return Vector3.LerpUnclamped(b, t, ap.relative);
 		}
+		Camera cam = ap.target.GetComponent<Camera>();
+		if (cam != null)
+		{
+			// A camera target stands for the screen: its view rectangle at this object's depth.
+			float dist = Vector3.Dot(transform.position - cam.transform.position, cam.transform.forward);
+			if (horizontal) return cam.ViewportToWorldPoint(new Vector3(ap.relative, 0.5f, dist));
+			return cam.ViewportToWorldPoint(new Vector3(0.5f, ap.relative, dist));
+		}
 		return ap.target.position;
 	}
 
@@ -247,26 +233,11 @@ public class UIWidget : UIRect
 		BottomRight,
 	}
 
-	public enum AspectRatioSource
-	{
-		Free,
-		BasedOnWidth,
-		BasedOnHeight,
-	}
-
-	public delegate void OnDimensionsChanged();
-
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
 	[SerializeField] protected int mDepth = 0;
-
-	public OnDimensionsChanged onChange;
-	public bool autoResizeBoxCollider = false;
-	public bool hideIfOffScreen = false;
-	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
 
 	/// <summary>
 	/// Runs when the widget moves to another draw call. Nothing is drawn here, so it never moves.
@@ -319,8 +290,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
-
 	public int width
 	{
 		get { return mWidth; }
@@ -353,12 +322,6 @@ public class UIWidget : UIRect
 			t.position = pos + before - after;
 			MarkAsChanged();
 		}
-	}
-
-	public Pivot rawPivot
-	{
-		get { return mPivot; }
-		set { mPivot = value; MarkAsChanged(); }
 	}
 
 	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
@@ -401,7 +364,6 @@ public class UIWidget : UIRect
 
 	public virtual Texture mainTexture { get { return null; } set { } }
 	public virtual Material material { get { return null; } set { } }
-	public virtual Shader shader { get { return null; } set { } }
 
 	public string sortingLayerName
 	{
@@ -469,42 +431,10 @@ public class UIWidget : UIRect
 	{
 		w = Mathf.Max(w, minWidth);
 		h = Mathf.Max(h, minHeight);
-		if (keepAspectRatio == AspectRatioSource.BasedOnWidth) h = Mathf.RoundToInt(w / aspectRatio);
-		else if (keepAspectRatio == AspectRatioSource.BasedOnHeight) w = Mathf.RoundToInt(h * aspectRatio);
 		if (mWidth == w && mHeight == h) return;
 		mWidth = w;
 		mHeight = h;
-		if (autoResizeBoxCollider) ResizeCollider();
 		MarkAsChanged();
-		if (onChange != null) onChange();
-	}
-
-	public void SetRect(float x, float y, float width, float height)
-	{
-		Vector2 po = pivotOffset;
-		float fx = Mathf.Lerp(x, x + width, po.x);
-		float fy = Mathf.Lerp(y, y + height, po.y);
-		int finalWidth = Mathf.FloorToInt(width + 0.5f);
-		int finalHeight = Mathf.FloorToInt(height + 0.5f);
-		if (po.x == 0.5f) finalWidth = ((finalWidth >> 1) << 1);
-		if (po.y == 0.5f) finalHeight = ((finalHeight >> 1) << 1);
-		Transform t = transform;
-		Vector3 pos = t.localPosition;
-		pos.x = Mathf.Floor(fx + 0.5f);
-		pos.y = Mathf.Floor(fy + 0.5f);
-		if (finalWidth < minWidth) finalWidth = minWidth;
-		if (finalHeight < minHeight) finalHeight = minHeight;
-		t.localPosition = pos;
-		SetDimensions(finalWidth, finalHeight);
-	}
-
-	public void ResizeCollider()
-	{
-		BoxCollider box = GetComponent<BoxCollider>();
-		if (box == null) return;
-		Vector4 d = drawingDimensions;
-		box.center = new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f, box.center.z);
-		box.size = new Vector3(d.z - d.x, d.w - d.y, box.size.z);
 	}
 
 	public override void MarkAsChanged()
@@ -587,54 +517,13 @@ public abstract class UIBasicSprite : UIWidget
 		Advanced,
 	}
 
-	public enum FillDirection
-	{
-		Horizontal,
-		Vertical,
-		Radial90,
-		Radial180,
-		Radial360,
-	}
-
-	public enum AdvancedType
-	{
-		Invisible,
-		Sliced,
-		Tiled,
-	}
-
-	public enum Flip
-	{
-		Nothing,
-		Horizontally,
-		Vertically,
-		Both,
-	}
-
 	[SerializeField] protected Type mType = Type.Simple;
-	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField, Range(0f, 1f)] protected float mFillAmount = 1.0f;
-	[SerializeField] protected bool mInvert = false;
-	[SerializeField] protected Flip mFlip = Flip.Nothing;
-
-	public bool centerType = true;
 
 	public virtual Type type
 	{
 		get { return mType; }
 		set { if (mType != value) { mType = value; MarkAsChanged(); } }
-	}
-
-	public Flip flip
-	{
-		get { return mFlip; }
-		set { if (mFlip != value) { mFlip = value; MarkAsChanged(); } }
-	}
-
-	public FillDirection fillDirection
-	{
-		get { return mFillDirection; }
-		set { if (mFillDirection != value) { mFillDirection = value; MarkAsChanged(); } }
 	}
 
 	public float fillAmount
@@ -647,18 +536,19 @@ public abstract class UIBasicSprite : UIWidget
 		}
 	}
 
-	public bool invert
-	{
-		get { return mInvert; }
-		set { if (mInvert != value) { mInvert = value; MarkAsChanged(); } }
-	}
+	[SerializeField] protected Color mCustomColorTop = Color.white;
+	[SerializeField] protected Color mCustomColorBottom = Color.white;
 
 	/// <summary>
-	/// Tint that the game's dye colours set on a sprite: it becomes the widget's colour.
+	/// The game's two-colour tint of a sprite: top colour at the top edge, bottom colour at the bottom
+	/// edge, over the widget's own colour.
 	/// </summary>
-	public void SetCustomColor(Color customColor)
+	public void SetCustomColor(Color top, Color bottom)
 	{
-		color = customColor;
+		if (mCustomColorTop == top && mCustomColorBottom == bottom) return;
+		mCustomColorTop = top;
+		mCustomColorBottom = bottom;
+		MarkAsChanged();
 	}
 }
 
@@ -683,24 +573,6 @@ public class UISpriteData
 	public int paddingBottom = 0;
 
 	public bool hasBorder { get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; } }
-	public bool hasPadding { get { return (paddingLeft | paddingRight | paddingTop | paddingBottom) != 0; } }
-
-	public void SetRect(int x, int y, int width, int height)
-	{
-		this.x = x;
-		this.y = y;
-		this.width = width;
-		this.height = height;
-	}
-
-	public void CopyFrom(UISpriteData sd)
-	{
-		if (sd == null) return;
-		name = sd.name;
-		x = sd.x; y = sd.y; width = sd.width; height = sd.height;
-		borderLeft = sd.borderLeft; borderRight = sd.borderRight; borderTop = sd.borderTop; borderBottom = sd.borderBottom;
-		paddingLeft = sd.paddingLeft; paddingRight = sd.paddingRight; paddingTop = sd.paddingTop; paddingBottom = sd.paddingBottom;
-	}
 }
 
 /// <summary>
@@ -716,7 +588,6 @@ public class UIAtlas : MonoBehaviour
 
 	[SerializeField] Material material;
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
-	[SerializeField] float mPixelSize = 1f;
 	[SerializeField] UIAtlas mReplacement;
 
 	public AtlasType atlasType = AtlasType.Normal;
@@ -733,55 +604,28 @@ public class UIAtlas : MonoBehaviour
 	Material mSpriteMaterialOverride;
 	Dictionary<string, int> mSpriteIndices = new Dictionary<string, int>();
 
-	static readonly List<WeakReference<UIAtlas>> sAtlases = new List<WeakReference<UIAtlas>>();
-
-	public UIAtlas()
-	{
-		lock (sAtlases) sAtlases.Add(new WeakReference<UIAtlas>(this));
-	}
-
 	/// <summary>
-	/// The shine atlases that draw this atlas's sprites with their own material.
+	/// The greyed and the shining copies of this atlas (their replacement is this atlas).
 	/// </summary>
-	List<UIAtlas> ShineAtlases()
-	{
-		List<UIAtlas> result = new List<UIAtlas>();
-		lock (sAtlases)
-		{
-			for (int i = sAtlases.Count - 1; i >= 0; --i)
-			{
-				UIAtlas a;
-				if (!sAtlases[i].TryGetTarget(out a)) { sAtlases.RemoveAt(i); continue; }
-				if ((object)a != this && a.atlasType == AtlasType.ShineAtlas && ReferenceEquals(a.mReplacement, this)) result.Add(a);
-			}
-		}
-		return result;
-	}
+	public UIAtlas grayAtlas;
+	public UIAtlas shineAtlas;
 
 	/// <summary>
-	/// Gives the shine atlases of this atlas that have no texture this atlas's texture.
+	/// Gives the shine atlas's material this atlas's texture when it has none.
 	/// </summary>
 	public void SetShineTexture()
 	{
-		Texture tex = texture;
-		foreach (UIAtlas shine in ShineAtlases())
-		{
-			if (shine.customMaterial != null && shine.customMaterial.mainTexture == null)
-				shine.customMaterial.mainTexture = tex;
-		}
+		if (shineAtlas != null && shineAtlas.customMaterial != null && shineAtlas.customMaterial.mainTexture == null)
+			shineAtlas.customMaterial.mainTexture = texture;
 	}
 
 	/// <summary>
-	/// Takes this atlas's texture back from its shine atlases.
+	/// Takes this atlas's texture back from the shine atlas's material.
 	/// </summary>
 	public void RemoveShineTexture()
 	{
-		Texture tex = texture;
-		foreach (UIAtlas shine in ShineAtlases())
-		{
-			if (shine.customMaterial != null && shine.customMaterial.mainTexture == tex)
-				shine.customMaterial.mainTexture = null;
-		}
+		if (shineAtlas != null && shineAtlas.customMaterial != null && shineAtlas.customMaterial.mainTexture == texture)
+			shineAtlas.customMaterial.mainTexture = null;
 	}
 
 	public Material spriteMaterial
@@ -815,12 +659,6 @@ public class UIAtlas : MonoBehaviour
 			Material m = spriteMaterial;
 			return m != null ? m.mainTexture : null;
 		}
-	}
-
-	public float pixelSize
-	{
-		get { return mReplacement != null ? mReplacement.pixelSize : mPixelSize; }
-		set { if (mReplacement != null) mReplacement.pixelSize = value; else mPixelSize = value; }
 	}
 
 	public UIAtlas replacement
@@ -870,15 +708,6 @@ public class UIAtlas : MonoBehaviour
 		return null;
 	}
 
-	public BetterList<string> GetListOfSprites()
-	{
-		BetterList<string> list = new BetterList<string>();
-		List<UISpriteData> sprites = spriteList;
-		for (int i = 0; i < sprites.Count; ++i)
-			if (sprites[i] != null && !string.IsNullOrEmpty(sprites[i].name)) list.Add(sprites[i].name);
-		return list;
-	}
-
 	/// <summary>
 	/// Of a root atlas: the child atlas holding the sprite (null when none has it).
 	/// </summary>
@@ -915,9 +744,6 @@ public class UIAtlas : MonoBehaviour
 /// </summary>
 public class UIFont : MonoBehaviour
 {
-	public int defaultSize = 16;
-	public UIAtlas atlas;
-	public Font dynamicFont;
 }
 
 public class UISprite : UIBasicSprite
@@ -1040,7 +866,6 @@ public class UITexture : UIBasicSprite
 {
 	[SerializeField] Texture mTexture;
 	[SerializeField] Material mMat;
-	[SerializeField] Shader mShader;
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
 	public override Texture mainTexture
@@ -1064,18 +889,6 @@ public class UITexture : UIBasicSprite
 	{
 		get { return mMat; }
 		set { if (mMat != value) { mMat = value; MarkAsChanged(); } }
-	}
-
-	public override Shader shader
-	{
-		get { return mMat != null ? mMat.shader : mShader; }
-		set { mShader = value; MarkAsChanged(); }
-	}
-
-	public Rect uvRect
-	{
-		get { return mRect; }
-		set { if (mRect != value) { mRect = value; MarkAsChanged(); } }
 	}
 
 	/// <summary>

@@ -19,21 +19,13 @@ namespace LansaNex
 
     public class TrackEntry
     {
-        internal TrackEntry next;
         internal Animation animation;
         internal bool loop;
-        internal float delay, time, lastTime = -1, endTime, timeScale = 1;
+        internal float time, lastTime = -1, endTime;
 
         public Animation Animation { get { return animation; } }
         public bool Loop { get { return loop; } set { loop = value; } }
         public float Time { get { return time; } set { time = value; } }
-        public float EndTime { get { return endTime; } set { endTime = value; } }
-        public float TimeScale { get { return timeScale; } set { timeScale = value; } }
-
-        /// True once a one-shot animation has played to its end.
-        public bool IsComplete { get { return !loop && time >= endTime; } }
-
-        public override string ToString() { return animation == null ? "<none>" : animation.name; }
     }
 
     public class AnimationState
@@ -50,7 +42,6 @@ namespace LansaNex
         private readonly AnimationStateData data;
         private readonly List<TrackEntry> tracks = new List<TrackEntry>();
         private readonly List<LansaNex.Event> events = new List<LansaNex.Event>();
-        private float timeScale = 1;
 
         public AnimationState(AnimationStateData data)
         {
@@ -58,17 +49,10 @@ namespace LansaNex
         }
 
         public AnimationStateData Data { get { return data; } }
-        public float TimeScale { get { return timeScale; } set { timeScale = value; } }
 
         public TrackEntry GetCurrent(int trackIndex)
         {
             return trackIndex < tracks.Count ? tracks[trackIndex] : null;
-        }
-
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
-            tracks.Clear();
         }
 
         public void ClearTrack(int trackIndex)
@@ -97,40 +81,12 @@ namespace LansaNex
             return entry;
         }
 
-        /// Queues an animation to start after the current one on the track has played for its
-        /// duration plus the delay.
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-        {
-            Animation animation = data.SkeletonData.FindAnimation(animationName);
-            if (animation == null) throw new System.ArgumentException("Animation not found: " + animationName);
-            TrackEntry last = GetCurrent(trackIndex);
-            if (last == null) return SetAnimation(trackIndex, animation, loop);
-            while (last.next != null) last = last.next;
-            TrackEntry entry = new TrackEntry { animation = animation, loop = loop, endTime = animation.duration };
-            entry.delay = delay + (last.endTime > 0 ? last.endTime : 0);
-            last.next = entry;
-            return entry;
-        }
-
         public void Update(float delta)
         {
-            delta *= timeScale;
             for (int i = 0; i < tracks.Count; i++)
             {
                 TrackEntry current = tracks[i];
-                if (current == null) continue;
-                float trackDelta = delta * current.timeScale;
-                float time = current.time + trackDelta;
-                float endTime = current.endTime;
-                current.time = time;
-                if (current.next != null && time - trackDelta >= 0 && time >= current.next.delay)
-                {
-                    TrackEntry next = current.next;
-                    next.time = time - next.delay;
-                    if (End != null) End(this, i);
-                    tracks[i] = next;
-                    if (Start != null) Start(this, i);
-                }
+                if (current != null) current.time += delta;
             }
         }
 

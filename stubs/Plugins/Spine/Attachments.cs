@@ -54,12 +54,7 @@ namespace LansaNex
 
         public void ComputeWorldVertices(Bone bone, float[] worldVertices)
         {
-            for (int i = 0; i < 8; i += 2)
-            {
-                float ox = offset[i], oy = offset[i + 1];
-                worldVertices[i] = ox * bone.m00 + oy * bone.m01 + bone.worldX;
-                worldVertices[i + 1] = ox * bone.m10 + oy * bone.m11 + bone.worldY;
-            }
+            bone.LocalToWorld(offset, 8, worldVertices);
         }
     }
 
@@ -70,7 +65,6 @@ namespace LansaNex
         public float[] uvs = new float[0];
         public int[] triangles = new int[0];
         public float r = 1, g = 1, b = 1, a = 1;
-        public int hullLength;
 
         public MeshAttachment(string name) : base(name) { }
 
@@ -107,14 +101,8 @@ namespace LansaNex
         /// Deformed vertices from the slot (when a timeline set them) take the place of the setup ones.
         public void ComputeWorldVertices(Slot slot, float[] worldVertices)
         {
-            Bone bone = slot.bone;
             float[] source = slot.attachmentVerticesCount == vertices.Length ? slot.attachmentVertices : vertices;
-            for (int i = 0; i + 1 < vertices.Length; i += 2)
-            {
-                float vx = source[i], vy = source[i + 1];
-                worldVertices[i] = vx * bone.m00 + vy * bone.m01 + bone.worldX;
-                worldVertices[i + 1] = vx * bone.m10 + vy * bone.m11 + bone.worldY;
-            }
+            slot.bone.LocalToWorld(source, vertices.Length, worldVertices);
         }
     }
 
@@ -128,7 +116,6 @@ namespace LansaNex
         public float[] uvs = new float[0];
         public int[] triangles = new int[0];
         public float r = 1, g = 1, b = 1, a = 1;
-        public int hullLength;
 
         public SkinnedMeshAttachment(string name) : base(name) { }
 
@@ -173,12 +160,7 @@ namespace LansaNex
 
         public void ComputeWorldVertices(Bone bone, float[] worldVertices)
         {
-            for (int i = 0; i + 1 < vertices.Length; i += 2)
-            {
-                float px = vertices[i], py = vertices[i + 1];
-                worldVertices[i] = px * bone.m00 + py * bone.m01 + bone.worldX;
-                worldVertices[i + 1] = px * bone.m10 + py * bone.m11 + bone.worldY;
-            }
+            bone.LocalToWorld(vertices, vertices.Length, worldVertices);
         }
     }
 }

@@ -161,7 +161,6 @@ namespace LansaNex
                     mesh.triangles = Ints(map, "triangles");
                     mesh.regionUVs = Floats(map, "uvs", 1);
                     mesh.UpdateUVs();
-                    mesh.hullLength = (int)Float(map, "hull", 0) * 2;
                     if (color != null)
                     {
                         mesh.r = ToColor(color, 0); mesh.g = ToColor(color, 1); mesh.b = ToColor(color, 2); mesh.a = ToColor(color, 3);
@@ -194,7 +193,6 @@ namespace LansaNex
                     mesh.triangles = Ints(map, "triangles");
                     mesh.regionUVs = uvs;
                     mesh.UpdateUVs();
-                    mesh.hullLength = (int)Float(map, "hull", 0) * 2;
                     if (color != null)
                     {
                         mesh.r = ToColor(color, 0); mesh.g = ToColor(color, 1); mesh.b = ToColor(color, 2); mesh.a = ToColor(color, 3);

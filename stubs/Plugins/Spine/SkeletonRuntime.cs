@@ -58,6 +58,17 @@ namespace LansaNex
             flipY = data.flipY;
         }
 
+        /// Puts count floats of x, y pairs given in bone space into skeleton space.
+        public void LocalToWorld(float[] local, int count, float[] world)
+        {
+            for (int i = 0; i + 1 < count; i += 2)
+            {
+                float lx = local[i], ly = local[i + 1];
+                world[i] = lx * m00 + ly * m01 + worldX;
+                world[i + 1] = lx * m10 + ly * m11 + worldY;
+            }
+        }
+
         /// Combines the local pose with the parent's world transform.
         public void UpdateWorldTransform(bool skeletonFlipX, bool skeletonFlipY)
         {
@@ -266,7 +277,6 @@ namespace LansaNex
             }
         }
 
-        public override string ToString() { return data.name; }
     }
 
     public class DrawOrderEntity
@@ -277,22 +287,11 @@ namespace LansaNex
     public abstract class CurveTimeline : Timeline
     {
         protected const float LINEAR = 0, STEPPED = -1;
-        protected float[] curves; // per frame: LINEAR, STEPPED or the bezier control points.
+        protected float[] curves; // per segment: LINEAR, STEPPED or the bezier control points.
 
         public CurveTimeline(int frameCount)
         {
             curves = new float[Math.Max(0, frameCount - 1) * 4];
-        }
-
-        public void SetLinear(int frameIndex) { curves[frameIndex * 4] = LINEAR; }
-
-        public void SetStepped(int frameIndex) { curves[frameIndex * 4] = STEPPED; }
-
-        public void SetCurve(int frameIndex, float cx1, float cy1, float cx2, float cy2)
-        {
-            int i = frameIndex * 4;
-            curves[i] = cx1; curves[i + 1] = cy1; curves[i + 2] = cx2; curves[i + 3] = cy2;
-            if (cx1 == 0 && cy1 == 0 && cx2 == 0 && cy2 == 0) curves[i] = LINEAR;
         }
 
         /// Eases percent (0..1) through the curve of the given segment.
@@ -438,7 +437,6 @@ namespace LansaNex
         public List<Animation> animations = new List<Animation>();
 
         public List<Animation> Animations { get { return animations; } }
-        public List<Skin> Skins { get { return skins; } }
 
         public BoneData FindBone(string boneName)
         {
@@ -609,24 +607,22 @@ namespace LansaNex
         /// Gives the attachments showing the named sprite of the collection their material.
         public void OnMaterialSetting(tk2dSpriteCollectionData collection, string spriteName, RsTk2dMaterialInfo info)
         {
-            foreach (Slot slot in slots)
-            {
-                Attachment attachment = slot.attachment;
-                if (attachment == null || attachment.SpriteCollection == null || attachment.SpriteCollection.inst != collection) continue;
-                if (spriteName != null && attachment.SpriteName != spriteName) continue;
-                SetMaterial(attachment, collection, info);
-            }
+            SetMaterials(collection, info, attachment => spriteName == null || attachment.SpriteName == spriteName);
         }
 
         /// Gives every attachment using the loaded material its material.
         public void OnMaterialLoaded(tk2dSpriteCollectionData collection, RsTk2dMaterialInfo info)
         {
+            SetMaterials(collection, info, attachment => info == null || attachment.MaterialId == info.Index);
+        }
+
+        private void SetMaterials(tk2dSpriteCollectionData collection, RsTk2dMaterialInfo info, Predicate<Attachment> wanted)
+        {
             foreach (Slot slot in slots)
             {
                 Attachment attachment = slot.attachment;
                 if (attachment == null || attachment.SpriteCollection == null || attachment.SpriteCollection.inst != collection) continue;
-                if (info != null && attachment.MaterialId != info.Index) continue;
-                SetMaterial(attachment, collection, info);
+                if (wanted(attachment)) SetMaterial(attachment, collection, info);
             }
         }
 

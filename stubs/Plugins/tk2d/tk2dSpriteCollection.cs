@@ -141,9 +141,9 @@ public class tk2dSpriteCollectionData : MonoBehaviour
         materialUsers.Remove(user);
     }
 
-    /// Drops the meshes shared between this collection's sprites; they are built again on demand.
+    /// Drops the meshes shared between this collection's sprites. Here every sprite builds its own
+    /// mesh, so the collection holds none and there is nothing to free.
     public void DestroyCommonMesh()
     {
-        spriteNameLookup = null;
     }
 }

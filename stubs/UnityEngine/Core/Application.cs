@@ -118,7 +118,7 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
 
-		static bool s_InDispatch;
+		[ThreadStatic] static bool s_InDispatch;
 
 		internal static void Dispatch(string condition, string stackTrace, LogType type)
 		{

@@ -14,6 +14,10 @@ namespace UnityEngine
 	public partial class Component : Object
 	{
 		internal GameObject m_GameObject;
+		internal bool m_EngineAwoken;
+
+		// engine components (not scripts): called once when the object is first active in the scene, when scripts get Awake
+		internal virtual void EngineAwake() { }
 
 		public Component()
 		{

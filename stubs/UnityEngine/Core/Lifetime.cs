@@ -103,9 +103,20 @@ namespace UnityEngine.Internal
 
 		static bool IsLive(GameObject go) { return go != null && !go.m_IsAsset && !go.m_Destroyed; }
 
+		static void EngineAwaken(Component c)
+		{
+			if (c.m_EngineAwoken || c is MonoBehaviour || c is Transform)
+				return;
+			c.m_EngineAwoken = true;
+			try { c.EngineAwake(); }
+			catch (Exception e) { EngineLoop.ReportException(e); }
+		}
+
 		internal static void OnComponentAdded(Component c)
 		{
 			GameObject go = c.m_GameObject;
+			if (IsLive(go) && go.activeInHierarchy)
+				EngineAwaken(c);
 			if (!IsLive(go) || !(c is MonoBehaviour mb))
 				return;
 			s_Behaviours.Add(mb);
@@ -153,6 +164,7 @@ namespace UnityEngine.Internal
 					foreach (Component c in g.m_Components.ToArray())
 					{
 						if (!g.activeInHierarchy) break;
+						if (!c.m_Destroyed) EngineAwaken(c);
 						if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
 						Awaken(mb);
 						if (mb.m_Enabled && !mb.m_Destroyed && g.activeInHierarchy)

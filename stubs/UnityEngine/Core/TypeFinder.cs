@@ -17,6 +17,7 @@ namespace UnityEngine.Internal
 			if (s_Cache.TryGetValue(name, out found) && found != null)
 				return found;
 			found = null;
+			LoadReferenced();
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type t = a.GetType(name, false);
@@ -42,6 +43,24 @@ namespace UnityEngine.Internal
 			if (found != null)
 				s_Cache[name] = found;
 			return found;
+		}
+
+		static bool s_Loaded;
+
+		// the program's own assemblies (the game's scripts) may not be loaded yet when a script is first asked for by name
+		static void LoadReferenced()
+		{
+			if (s_Loaded)
+				return;
+			s_Loaded = true;
+			Assembly entry = Assembly.GetEntryAssembly();
+			if (entry == null)
+				return;
+			foreach (AssemblyName n in entry.GetReferencedAssemblies())
+			{
+				try { Assembly.Load(n); }
+				catch (Exception) { }
+			}
 		}
 	}
 }

@@ -65,14 +65,8 @@ namespace UnityEngine
         // Unity hashes names with CRC-32.
         public static int StringToHash(string name)
         {
-            uint c = 0xFFFFFFFFu;
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(name ?? "");
-            foreach (byte b in bytes)
-            {
-                c ^= b;
-                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-            }
-            return (int)(c ^ 0xFFFFFFFFu);
+            return (int)ImageCodec.Crc(bytes, 0, bytes.Length);
         }
 
         void Enter(int layer, int fullPath, int shortName, float normalizedTime)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine AudioSource, AudioClip, AudioListener): sources keep their
-// settings and play state (a clip plays for its length on the game clock); no sound is made.
+// settings and play state (a clip plays for its length on the unscaled game clock); no sound is made.
 using System;
 
 namespace UnityEngine
@@ -73,7 +73,8 @@ namespace UnityEngine
         public bool ignoreListenerVolume { get; set; }
         public bool bypassEffects { get; set; }
 
-        float Now { get { return Time.time; } }
+        // Sound runs on its own clock: Time.timeScale does not slow it.
+        float Now { get { return Time.unscaledTime; } }
         float Duration { get { return clip != null && pitch > 0f ? clip.length / pitch : 0f; } }
 
         // Plays while enabled and active, until a non-looping clip's length has gone by.
@@ -104,6 +105,12 @@ namespace UnityEngine
         {
             get { return clip != null ? (int)(time * clip.frequency) : 0; }
             set { if (clip != null && clip.frequency > 0) time = (float)value / clip.frequency; }
+        }
+
+        // Unity starts a source with playOnAwake when its object awakes.
+        internal override void EngineAwake()
+        {
+            if (playOnAwake && clip != null) Play();
         }
 
         public void Play()

@@ -127,21 +127,18 @@ namespace UnityEngine
             }
         }
 
+        // Half the view's width and height at a forward distance (the same at every distance when orthographic).
+        void HalfExtents(float distance, out float halfW, out float halfH)
+        {
+            halfH = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * distance;
+            halfW = halfH * aspect;
+        }
+
         // Camera-local (x right, y up, z forward distance) <-> viewport (0..1, z = forward distance).
         Vector3 LocalToViewport(Vector3 local)
         {
-            float halfH, halfW;
-            if (orthographic)
-            {
-                halfH = orthographicSize;
-                halfW = orthographicSize * aspect;
-            }
-            else
-            {
-                float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * local.z;
-                halfH = t;
-                halfW = t * aspect;
-            }
+            float halfW, halfH;
+            HalfExtents(local.z, out halfW, out halfH);
             float vx = halfW != 0f ? (local.x / halfW + 1f) * 0.5f : 0.5f;
             float vy = halfH != 0f ? (local.y / halfH + 1f) * 0.5f : 0.5f;
             return new Vector3(vx, vy, local.z);
@@ -149,18 +146,8 @@ namespace UnityEngine
 
         Vector3 ViewportToLocal(Vector3 v)
         {
-            float halfH, halfW;
-            if (orthographic)
-            {
-                halfH = orthographicSize;
-                halfW = orthographicSize * aspect;
-            }
-            else
-            {
-                float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * v.z;
-                halfH = t;
-                halfW = t * aspect;
-            }
+            float halfW, halfH;
+            HalfExtents(v.z, out halfW, out halfH);
             return new Vector3((v.x * 2f - 1f) * halfW, (v.y * 2f - 1f) * halfH, v.z);
         }
 

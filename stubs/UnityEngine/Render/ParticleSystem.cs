@@ -130,6 +130,12 @@ namespace UnityEngine
             return withChildren ? GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[] { this };
         }
 
+        // Unity starts a system with playOnAwake when its object awakes.
+        internal override void EngineAwake()
+        {
+            if (m_PlayOnAwake) Play(false);
+        }
+
         public void Play() { Play(true); }
         public void Play(bool withChildren)
         {

@@ -44,20 +44,7 @@ namespace UnityEngine
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
 
         // World-space box around the shape's local box.
-        public Bounds bounds
-        {
-            get
-            {
-                Bounds local = LocalBounds();
-                Transform t = transform;
-                if (t == null) return local;
-                Vector3 c = local.center, e = local.extents;
-                Bounds world = new Bounds(t.TransformPoint(c), Vector3.zero);
-                for (int i = 0; i < 8; i++)
-                    world.Encapsulate(t.TransformPoint(c + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z)));
-                return world;
-            }
-        }
+        public Bounds bounds { get { return LocalBounds().ToWorld(transform); } }
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 
@@ -150,20 +137,15 @@ namespace UnityEngine
 
         internal virtual Bounds LocalBounds() { return new Bounds(offset, Vector3.zero); }
 
+        // World-space box around the shape's local box, flat at the object's depth.
         public Bounds bounds
         {
             get
             {
-                Bounds local = LocalBounds();
-                Transform t = transform;
-                if (t == null) return local;
-                Vector3 c = local.center, e = local.extents;
-                Bounds world = new Bounds(t.TransformPoint(c), Vector3.zero);
-                for (int i = 0; i < 4; i++)
-                    world.Encapsulate(t.TransformPoint(c + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, 0f)));
-                Vector3 wc = world.center;
-                world.center = new Vector3(wc.x, wc.y, t.position.z);
-                Vector3 we = world.extents;
+                Bounds world = LocalBounds().ToWorld(transform);
+                if (transform == null) return world;
+                Vector3 wc = world.center, we = world.extents;
+                world.center = new Vector3(wc.x, wc.y, transform.position.z);
                 world.extents = new Vector3(we.x, we.y, 0f);
                 return world;
             }

@@ -99,24 +99,8 @@ namespace UnityEngine
         // The local bounds of what this renderer shows.
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
 
-        // World-space box around the local bounds' eight corners.
-        public Bounds bounds
-        {
-            get
-            {
-                Bounds local = LocalBounds();
-                Transform t = transform;
-                if (t == null) return local;
-                Vector3 c = local.center, e = local.extents;
-                Bounds world = new Bounds(t.TransformPoint(c), Vector3.zero);
-                for (int i = 0; i < 8; i++)
-                {
-                    Vector3 corner = new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z);
-                    world.Encapsulate(t.TransformPoint(c + corner));
-                }
-                return world;
-            }
-        }
+        // World-space box around the local bounds.
+        public Bounds bounds { get { return LocalBounds().ToWorld(transform); } }
     }
 
     public class MeshRenderer : Renderer

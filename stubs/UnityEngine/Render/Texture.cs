@@ -369,7 +369,8 @@ namespace UnityEngine
             return t;
         }
 
-        static uint Crc(byte[] data, int offset, int count)
+        // CRC-32 (the PNG chunk check; Unity's Animator.StringToHash too).
+        internal static uint Crc(byte[] data, int offset, int count)
         {
             uint c = 0xFFFFFFFFu;
             for (int i = offset; i < offset + count; i++) c = s_Crc[(c ^ data[i]) & 0xFF] ^ (c >> 8);

@@ -85,6 +85,17 @@ namespace UnityEngine
             return true;
         }
 
+        // The world-space box around this local box's eight corners placed by t (or the box itself without t).
+        internal Bounds ToWorld(Transform t)
+        {
+            if (t == null) return this;
+            Vector3 c = m_Center, e = m_Extents;
+            Bounds world = new Bounds(t.TransformPoint(c), Vector3.zero);
+            for (int i = 0; i < 8; i++)
+                world.Encapsulate(t.TransformPoint(c + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z)));
+            return world;
+        }
+
         public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
         public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 

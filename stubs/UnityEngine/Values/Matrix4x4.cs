@@ -172,8 +172,8 @@ namespace UnityEngine
         {
             get
             {
-                float[] a = ToArray();
-                return Det(a);
+                float[] inv;
+                return Cofactors(ToArray(), out inv);
             }
         }
 
@@ -184,7 +184,8 @@ namespace UnityEngine
             return a;
         }
 
-        static float Det(float[] m)
+        // The determinant of a row-major 4x4 array, and its adjugate (the inverse times the determinant).
+        static float Cofactors(float[] m, out float[] adj)
         {
             float s0 = m[0] * m[5] - m[4] * m[1];
             float s1 = m[0] * m[6] - m[4] * m[2];
@@ -198,49 +199,37 @@ namespace UnityEngine
             float c2 = m[8] * m[15] - m[12] * m[11];
             float c1 = m[8] * m[14] - m[12] * m[10];
             float c0 = m[8] * m[13] - m[12] * m[9];
+            adj = new float[16];
+            adj[0] = m[5] * c5 - m[6] * c4 + m[7] * c3;
+            adj[1] = -m[1] * c5 + m[2] * c4 - m[3] * c3;
+            adj[2] = m[13] * s5 - m[14] * s4 + m[15] * s3;
+            adj[3] = -m[9] * s5 + m[10] * s4 - m[11] * s3;
+            adj[4] = -m[4] * c5 + m[6] * c2 - m[7] * c1;
+            adj[5] = m[0] * c5 - m[2] * c2 + m[3] * c1;
+            adj[6] = -m[12] * s5 + m[14] * s2 - m[15] * s1;
+            adj[7] = m[8] * s5 - m[10] * s2 + m[11] * s1;
+            adj[8] = m[4] * c4 - m[5] * c2 + m[7] * c0;
+            adj[9] = -m[0] * c4 + m[1] * c2 - m[3] * c0;
+            adj[10] = m[12] * s4 - m[13] * s2 + m[15] * s0;
+            adj[11] = -m[8] * s4 + m[9] * s2 - m[11] * s0;
+            adj[12] = -m[4] * c3 + m[5] * c1 - m[6] * c0;
+            adj[13] = m[0] * c3 - m[1] * c1 + m[2] * c0;
+            adj[14] = -m[12] * s3 + m[13] * s1 - m[14] * s0;
+            adj[15] = m[8] * s3 - m[9] * s1 + m[10] * s0;
             return s0 * c5 - s1 * c4 + s2 * c3 + s3 * c2 - s4 * c1 + s5 * c0;
         }
 
-        // General inverse by cofactors (row-major temp array); zero matrix when singular.
+        // General inverse by cofactors; the zero matrix when singular.
         public Matrix4x4 inverse
         {
             get
             {
-                float[] m = ToArray();
-                float s0 = m[0] * m[5] - m[4] * m[1];
-                float s1 = m[0] * m[6] - m[4] * m[2];
-                float s2 = m[0] * m[7] - m[4] * m[3];
-                float s3 = m[1] * m[6] - m[5] * m[2];
-                float s4 = m[1] * m[7] - m[5] * m[3];
-                float s5 = m[2] * m[7] - m[6] * m[3];
-                float c5 = m[10] * m[15] - m[14] * m[11];
-                float c4 = m[9] * m[15] - m[13] * m[11];
-                float c3 = m[9] * m[14] - m[13] * m[10];
-                float c2 = m[8] * m[15] - m[12] * m[11];
-                float c1 = m[8] * m[14] - m[12] * m[10];
-                float c0 = m[8] * m[13] - m[12] * m[9];
-                float det = s0 * c5 - s1 * c4 + s2 * c3 + s3 * c2 - s4 * c1 + s5 * c0;
+                float[] adj;
+                float det = Cofactors(ToArray(), out adj);
                 if (Math.Abs(det) < 1e-20f) return zero;
                 float inv = 1f / det;
-                float[] b = new float[16];
-                b[0] = (m[5] * c5 - m[6] * c4 + m[7] * c3) * inv;
-                b[1] = (-m[1] * c5 + m[2] * c4 - m[3] * c3) * inv;
-                b[2] = (m[13] * s5 - m[14] * s4 + m[15] * s3) * inv;
-                b[3] = (-m[9] * s5 + m[10] * s4 - m[11] * s3) * inv;
-                b[4] = (-m[4] * c5 + m[6] * c2 - m[7] * c1) * inv;
-                b[5] = (m[0] * c5 - m[2] * c2 + m[3] * c1) * inv;
-                b[6] = (-m[12] * s5 + m[14] * s2 - m[15] * s1) * inv;
-                b[7] = (m[8] * s5 - m[10] * s2 + m[11] * s1) * inv;
-                b[8] = (m[4] * c4 - m[5] * c2 + m[7] * c0) * inv;
-                b[9] = (-m[0] * c4 + m[1] * c2 - m[3] * c0) * inv;
-                b[10] = (m[12] * s4 - m[13] * s2 + m[15] * s0) * inv;
-                b[11] = (-m[8] * s4 + m[9] * s2 - m[11] * s0) * inv;
-                b[12] = (-m[4] * c3 + m[5] * c1 - m[6] * c0) * inv;
-                b[13] = (m[0] * c3 - m[1] * c1 + m[2] * c0) * inv;
-                b[14] = (-m[12] * s3 + m[13] * s1 - m[14] * s0) * inv;
-                b[15] = (m[8] * s3 - m[9] * s1 + m[10] * s0) * inv;
                 Matrix4x4 r = new Matrix4x4();
-                for (int row = 0; row < 4; row++) for (int c = 0; c < 4; c++) r[row, c] = b[row * 4 + c];
+                for (int row = 0; row < 4; row++) for (int c = 0; c < 4; c++) r[row, c] = adj[row * 4 + c] * inv;
                 return r;
             }
         }

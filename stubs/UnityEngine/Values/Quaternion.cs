@@ -65,7 +65,7 @@ namespace UnityEngine
             angle %= 360f;
             if (angle < 0f) angle += 360f;
             if (angle >= 360f) angle -= 360f;
-            return angle;
+            return angle == 0f ? 0f : angle; // no negative zero
         }
 
         static Vector3 ToEuler(Quaternion q)
