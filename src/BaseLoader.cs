@@ -18,7 +18,7 @@ public class BaseLoader : MonoBehaviour
 		AssetBundleLoadManifestOperation request = RsAssetBundlesMgr.Initialize(ManifestAssetBundleName);
 		if (request != null)
 		{
-			yield return StartCoroutine(request);
+			yield return request;
 		}
 	}
 }

@@ -424,7 +424,7 @@ public class CDHudDisplay : EZData.Context
 	/// <summary>
 	/// Takes each counter as an explicit flag instead of working it out from a money delta.
 	/// </summary>
-	public static void SettingBegin(bool exp, bool gold, bool cash, bool heart, bool item = true)
+	public static void SettingBegin(bool exp = false, bool gold = false, bool cash = false, bool heart = false, bool item = true)
 	{
 		if (CDHudDisplay.Get != null)
 		{

@@ -67,6 +67,22 @@ public enum eRsDebug : ulong
 {
     NONE = 0,
     None = NONE,
+
+    // 종료 위치 표시 (RsPlatformMgr 가 RsUtil.ApplicationQuit 에 넘긴다; 그 함수는 이 값을 쓰지 않는다)
+    __02 = NONE,
+    __05 = NONE,
+    __06 = NONE,
+    __10 = NONE,
+    __11 = NONE,
+    __15 = NONE,
+    __18 = NONE,
+    __19 = NONE,
+    __25 = NONE,
+    __26 = NONE,
+    __27 = NONE,
+    __33 = NONE,
+    __34 = NONE,
+
     //Debug level
     UnDefine = 1u << 0,
     Normal = 1u << 1,
@@ -112,6 +128,7 @@ public enum eRsDebug : ulong
     ByGodstone = 1ul << 38,
     Room = 1ul << 39,
     FieldLoading = 1ul << 40,
+    ByIxvatec = 1ul << 41,
 
     /// <summary>
     /// Bits 41 to 44 are left unassigned. A new channel can take them without moving GameDesign.
@@ -296,6 +313,18 @@ public enum eRsLayoutEvent {
     DraggingEnd,
     DraggingOriginalRectIn,
     DraggingOriginalRectOut,
+
+    // 화면(창)이 레이아웃을 다룰 때 쓰는 단계
+    OnRefresh,
+    RefreshItem,
+    OnRenderAfter,
+    AppearingItem,
+    AddItemBefore,
+    Layout_SelectItemFinish,
+    Item_Created,
+    DrawEnd,
+    BindData,
+    OnHideListRenderer,
 }
 
 [System.Flags]
@@ -307,6 +336,8 @@ public enum eRsIndicatorOption
     DespawnByTouch = 1 << 1,
     DespawnByTargetInActive = 1 << 2,
     IgnorePanelClipping = 1 << 3,
+    Hide = 1 << 4,
+    Tradeable = 1 << 5,
 }
 
 
@@ -355,6 +386,7 @@ public enum eRsHudStatus
     ForceUpdate,
     None = ForceUpdate,
     WaitResultObj,
+    Wait = WaitResultObj,
     HaveResultObj,
     ZeroResultObj,
 }
@@ -366,6 +398,16 @@ public enum eRsInputEvent
     OnDownUp_Ground,
     OnDownUp_FieldDepthChecker,
     OnDragMove,
+
+    OnDown,
+    OnDown_None,
+    OnClick,
+    OnPress,
+    OnMouseMove,
+    OnDown_FurnitureRoot,
+    ESCAPE,
+    ON_DRAG,
+    RsInput_SingleTap,
 }
 
 public enum eNetworkConnection
@@ -577,6 +619,7 @@ public enum eRsPlaceOption
 [System.Flags]
 public enum eRsUIResultTargetKind : int
 {
+    RT_NONE   = 0,
     Exp       = 1 << 0 ,
     Gold      = 1 << 1,
     Cash      = 1 << 2,
@@ -632,6 +675,7 @@ public enum eRsRayCastKind
 public enum eRsSettingFieldOption
 {
     CharIsShow       = 1 << 0,
+    ToNoEditMode     = CharIsShow,  // 편집 모드가 아닐 때 시작 옵션: 캐릭터를 보인다 (편집 모드는 옵션 없이 시작)
     CharIsFirstSet   = 1 << 1,
     CharSetStandAni  = 1 << 2,
 
@@ -942,11 +986,13 @@ public enum eBillingPurhcaseType
     CashPromotion   = 0,	// [0] WebProtocol 캐시 프로모션
     Cash            = 2,	// [2] WebProtocol 캐시 구매
     Present         = 40,   // [40] WebProtocol 선물
+    LimitedTime     = CashPromotion,
 }
 
 public enum PurhcaseResultType
 {
     Success,
+    SUCCESS = Success,
     Cancel,
     Fail,
     Fail_DataNotFound,
@@ -1028,7 +1074,8 @@ public enum eAssetBuldleLoadType
 	
 	Local_Bundle,
 
-    Resources_Prefab
+    Resources_Prefab,
+    NotUse,
 }
 
 [System.Serializable]
@@ -1174,6 +1221,7 @@ public enum SA_EaseType
 public enum eRsCommonEffect
 {
     HarvestRareGet,
+    HarvestRare_Get = HarvestRareGet,
 }
 public enum eRsInstanceState
 {
@@ -1187,7 +1235,9 @@ public enum eRsInstanceState
 public enum Type_EnoughMaterial
 {
     EnoughMaterial,
-    LackMaterial
+    LackMaterial,
+    Possible = EnoughMaterial,
+    Exchangeable,
 };
 public enum Type_EnoughInventory
 {
@@ -1275,6 +1325,7 @@ public enum ZoomMaxType
 public enum SELL_TYPE
 {
     SELL_INVEN,
+    ITEM = SELL_INVEN,
     SELL_ROOM,
     SELL_TEMP,
     SELL_SKIN 
@@ -1439,6 +1490,8 @@ public enum TTargetType
 {
     MY_CHAR = 0,
     NPC = 1,
+    AVATAR = MY_CHAR,
+    USER_CHARACTER = MY_CHAR,
 }
 
 public enum TArrowType
@@ -1506,6 +1559,7 @@ public enum TUIType
 
 public enum TCompleteType
 {
+    NONE = -1,
     TOUCH_OBJECT = 0,    // 오브젝트 터치시
     LONG_TOUCH = 1,     // 롱터치시
     MOVE_CHAR = 2,      //  캐릭터 이동시
@@ -1565,6 +1619,7 @@ public enum TUIShowType
 
 public enum TDragGuideUIType
 {
+    ITEM = 0,
     WITH_ITEM_SPRITE = 0,   // 아이템 스프라이트와 함께
     ONLY_FINGER = 1,        // 손가락만
 }
@@ -1572,6 +1627,7 @@ public enum TDragGuideUIType
 public enum TDragPostionType
 {
     Coord = 0,          // 좌표값
+    COORD = Coord,
     Position= 1,        // 3D 개체 Position 형식
     ItemId= 2,          // 아이템 테이블 ID 검색식
     UIButtonName= 3,    // 버튼 Object 명을 검색식 ( Contains )
@@ -1581,6 +1637,7 @@ public enum TDragPostionType
 public enum TTalkType
 {
     TalkBallon = 0,     // 말풍선 타입
+    NPC = TalkBallon,
     UI_Ballon = 1,      // UI 말풍선 타입
 }
 
@@ -1593,6 +1650,7 @@ public enum TOpenCondition
 
 public enum TMoveType
 {
+    FIXED_COORD = 0,
     TO_COORD = 0,   // 좌표로 이동
     TO_OBJECT = 1,  // 오브젝트 위치로 이동
 }
@@ -1657,6 +1715,7 @@ public enum eQuickMove
 public enum eRsPerformanceOption
 {
     None = 0,
+    FULL = None,
     BackgroundHide = (1 << 0),
     FieldObjectHide = (1 << 1),
     SkeletonUpdateStop = (1 << 2),

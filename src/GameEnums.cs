@@ -51,7 +51,7 @@ public enum BuildObjectType : short
 /// <summary>
 /// The numbers are not a lifecycle order. COMPLETEDEFFECT (4) comes after EXPIRED (3).
 /// </summary>
-public enum DailyMissionState { PROGRESSING = 0, COMPLETED = 1, REWARDED = 2, EXPIRED = 3, COMPLETEDEFFECT = 4 }
+public enum DailyMissionState { PROGRESSING = 0, COMPLETED = 1, REWARDED = 2, EXPIRED = 3, COMPLETEDEFFECT = 4, LOCKED = 5, OPEN = 6 }
 
 public enum EditSearchType { NONE = 0, TOTAL = 1, FURNITURE = 2, FOOD = 3, FARMCRAFT = 4 }
 
@@ -89,7 +89,7 @@ public enum GuideBookFilter { TOTAL = 0, CRAFT = 1, FARMCRAFT = 2, SET = 3, SPEC
 
 public enum GuideBookNPCGetType { QUEST = 0, ITEM = 1, CLOSED = 2 }
 
-public enum InvenType { Main_Inven = 0, Edit_Inven = 1, Edit_Inven_Zone = 2 }
+public enum InvenType { Main_Inven = 0, Edit_Inven = 1, Edit_Inven_Zone = 2, View_Only = 3 }
 
 /// <summary>
 /// COUNT (5) is the number of map types before it.

@@ -589,7 +589,7 @@ public class ObjectManager : MonoBehaviour
         {
             mOption |= eRsSettingFieldOption.IsEditMode;
         }
-        else if (room != null && room.FieldType == FieldType.FriendHome)
+        else if (room != null && CurFieldType == FieldType.FriendHome)
         {
             mOption |= eRsSettingFieldOption.FriendAvatarInit;
         }
@@ -851,7 +851,7 @@ public class ObjectManager : MonoBehaviour
         return false;
     }
 
-    public bool SaveEditPosition(bool attachObjectClear)
+    public bool SaveEditPosition(bool attachObjectClear = false)
     {
         //자식 오브젝트(Ex.침대위쪽 이불)의 경우, 부모 위치를 벗어나는 처리 임시 예외
         if (attachObject != null)

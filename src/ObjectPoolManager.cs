@@ -79,7 +79,7 @@ public class ObjectPoolManager : MonoBehaviour {
 
             // The position is set before parenting, so the default stays a world position rather
             // than one relative to target.
-            if (placementObj.ObjectKind == eObjectKind.Carpet)
+            if (placementObj.ObjectKind == eRsFieldObjectKind.Carpet)
                 trans.position = Constants.CARPET_DEFAULT_POSITION;
             else 
                 trans.position = Constants.FURNITURE_DEFAULT_POSITION;

@@ -380,7 +380,7 @@ public class RsBillingMgr : MonoBehaviour
 	{
 		// A sale-group failure schedules a billing re-init that also refreshes the sale groups,
 		// whatever button closed the box.
-		RsTask.Get.AddTaskAtNext(new RsTask_BillingInitRetry(m_BillingPurhcaseType, is_refresh_saleGroup: true));
+		RsTask.Get.AddTaskAtNext(new RsTask_BillingInitRetry(m_BillingPurhcaseType, true));
 	}
 
 	protected void SetPurchaseType_IapPrepareReq(IapPrepareReq req)

@@ -26,7 +26,7 @@ public class RsCharLookDefault : ZenteDex.GameContext.ICharLook
 	/// Leaves SkinNameDic null, so GetSkinName returns null for every part, and both use flags stay
 	/// false.
 	/// </summary>
-	public RsCharLookDefault(eRsCharKind kind, int charid, int charuniquekey, int CharEolutionLv = 0)
+	public RsCharLookDefault(eRsCharKind kind, int charid, int charuniquekey = 0, int CharEolutionLv = 0)
 	{
 		Char_Kind = kind;
 		Char_ID = charid;

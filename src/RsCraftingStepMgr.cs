@@ -422,11 +422,11 @@ public class RsCraftingStepMgr
 				if (RsUtil.IsExistModeNow(eRsUIMode.Upgrade_Ready))
 				{
 					// In upgrade mode only Craft_Ready is closed, which leaves Craft_Select open.
-					RsUIMode.EndList(RsUIMode.eOption.NONE, eRsUIMode.Craft_Ready);
+					RsUIMode.EndList(RsUIMode.eOption.None, eRsUIMode.Craft_Ready);
 				}
 				else
 				{
-					RsUIMode.EndList(RsUIMode.eOption.NONE, eRsUIMode.Craft_Ready, eRsUIMode.Craft_Select);
+					RsUIMode.EndList(RsUIMode.eOption.None, eRsUIMode.Craft_Ready, eRsUIMode.Craft_Select);
 				}
             }
             else

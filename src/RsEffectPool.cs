@@ -136,7 +136,7 @@ public class RsEffectPool : RsMonoSingleton {
 		}
 	}
 
-	public RsEffectControl Spawn_Effect(eRsCommonEffect kind, Vector3 pos, Quaternion rot, Vector3 scale, bool xMirror)
+	public RsEffectControl Spawn_Effect(eRsCommonEffect kind, Vector3 pos, Quaternion rot, Vector3 scale, bool xMirror = false)
 	{
 		string name = null;
 		switch (kind)

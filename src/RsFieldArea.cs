@@ -676,7 +676,7 @@ public class RsFieldAreaInfo
     /// The returned list is the cached instance, rebuilt in place on later updates; callers should
     /// not keep or modify it.
     /// </summary>
-    public List<TileCoord> GetTileCoords(bool wallMousePick, bool forceUpdate = false)
+    public List<TileCoord> GetTileCoords(bool wallMousePick = false, bool forceUpdate = false)
     {
         if (MyTileCoords_WallmousePick == null || MyTileCoords == null || MyExpandTileCoords == null || forceUpdate)
         {

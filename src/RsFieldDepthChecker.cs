@@ -1806,7 +1806,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 			mHideRendererByUI = hideChildByUIList.ToArray();
 		}
 	}
-	public RsRendererClippingByNGUI[] GetClippingByNGUIs(bool init)
+	public RsRendererClippingByNGUI[] GetClippingByNGUIs(bool init = false)
 	{
 		if (init)
 		{

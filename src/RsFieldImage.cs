@@ -94,7 +94,7 @@ public class RsFieldImage : RsFieldDepthChecker
     }
     public override Color    GetSpriteVisibleColor( eVisibleColor Kind )
     {
-        if (Kind== eVisibleColor.eVisibleColor_Pos )
+        if (Kind== eVisibleColor.Field )
         {
             return VisibleColor;
         }
@@ -102,7 +102,7 @@ public class RsFieldImage : RsFieldDepthChecker
     }
     public override void SetSpriteVisibleColor( eVisibleColor Kind,  Color newVisibleColor)
     {
-         if (Kind== eVisibleColor.eVisibleColor_Pos )
+         if (Kind== eVisibleColor.Field )
         {
             VisibleColor = newVisibleColor;
             if (tk2dSprite != null)

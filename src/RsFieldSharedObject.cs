@@ -362,7 +362,7 @@ public class RsFieldSharedObject : RsFieldStaticObject
 
             if (handler != null
                 && handler.CharObj != null
-                && ObjectKind != eRsObjectTableKind.None
+                && ObjectKind != eRsFieldObjectKind.None
                 && RsFieldTileMgr.Get != null)
             {
                 TileCoord newCoord = new TileCoord();

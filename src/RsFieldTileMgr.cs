@@ -892,7 +892,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 	/// With shotRayCast set, the point is reprojected along the camera ray onto the field plane.
 	/// This lets a point floating above the plane resolve to the tile drawn under it on screen.
 	/// </summary>
-	public TileCoord GetTileCoordByWorldPos(Vector3 worldPos, bool shotRayCast)
+	public TileCoord GetTileCoordByWorldPos(Vector3 worldPos, bool shotRayCast = false)
 	{
 		Vector3 worldPos2 = worldPos;
 		Camera camera = Camera.main;
@@ -1891,7 +1891,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 			areaInfo.StartCoord, areaInfo.EndCoord, expand, localZValueIsZero);
 	}
 	public Vector3[] GetAreaWorldCorners(bool isWall, 
-		TileCoord startCoord, TileCoord endCoord, int expand, bool LocalZValueIsZero)
+		TileCoord startCoord, TileCoord endCoord, int expand = 0, bool LocalZValueIsZero = false)
 	{
 		Vector3[] points = GetAreaWorldCorners(Field_LocalToWorldMatrix, isWall,
 			startCoord, endCoord, expand);

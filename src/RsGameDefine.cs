@@ -21,6 +21,7 @@ public enum eSkelAnimEvent
 {
     WithRandom,
     CompleteNext,
+    Complete = CompleteNext,
 }
 
 public enum eTaskCheckFlag

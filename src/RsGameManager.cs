@@ -14,7 +14,7 @@ public class RsTask_SettingFieldEnviroment : RsTask_Base
 	private bool isEditMode;
 	private bool isDestroyPool;
 
-	public RsTask_SettingFieldEnviroment(CDField enviro, bool isEditMode, eRsSettingFieldOption option)
+	public RsTask_SettingFieldEnviroment(CDField enviro, bool isEditMode, eRsSettingFieldOption option = 0)
 	{
 		CurrentField = enviro;
 

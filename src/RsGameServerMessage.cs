@@ -276,7 +276,7 @@ public class RsGameServerMessage
     //▶ 중복 로그인 킥
     public void Recv_KickUserGsm(KickUserGsm gsm)
     {
-        if (gsm.reason == KickUserGsm.KickReason.duplication)
+        if (gsm.reason == KickUserGsm.KickReason.duplicatedConnection)
         {
             // Without a device id, or on another network kind, the kick is treated as coming from
             // the same device and no dialog is shown.

@@ -486,7 +486,7 @@ public class RsGlobalUserMgr : RsMonoSingleton
 
             // Stand 애니... (미션방 혹은 초기 설정일 경우에만...)
             if( kSetStandAni == true || kIsFirstSet == true ) {
-                handler.SettingStartAnimInfo( Ref_AnimationLists.stand01, string.Empty, RsSkelAnimControl.ePlayType.AutoSetting, kIsFullName: true );
+                handler.SettingStartAnimInfo( Ref_AnimationLists.stand01, string.Empty, RsSkelAnimControl.ePlayType.AutoSetting );
             }
         }
     }

@@ -217,7 +217,7 @@ public class RsLocalNotificationMgr
 
 		Dictionary<int, upgrade_notification> upgrade_dic = new Dictionary<int, upgrade_notification>();
 
-        foreach (DictionaryEntry pair in RsGlobalUserMgr.Get.MyData.Home.FieldDic)
+        foreach (KeyValuePair<int, CDField> pair in RsGlobalUserMgr.Get.MyData.Home.FieldDic)
 		{
 			CDField field = pair.Value as CDField;
 			

@@ -522,7 +522,7 @@ public class RsNPCAIDataGroup : RsNpcBase
             int aiId = data.Current.Key;
             // Uses the mTileMgr field directly and indexes nodeDic by every step ID, so it needs
             // MyTileMgr resolved earlier and a node for each step.
-            NpcAIDataDic[aiId].Move_Point_TileCoord = mTileMgr.GetTileCoordByWorldPos(nodeDic[aiId], isConsiderZ_Axis: true);
+            NpcAIDataDic[aiId].Move_Point_TileCoord = mTileMgr.GetTileCoordByWorldPos(nodeDic[aiId], true);
         }
     }
 

@@ -1605,7 +1605,7 @@ public class RsNetGameData
     /// is met, both before and after the gain. Example: thresholds 0/100/250, prevExp 90 and addExp
     /// 200 give prevLevel 1 and resultLevel 3. The rewards of levels 2 and 3 are then added.
     /// </summary>
-    public void GetUserLevelInfoByExp(long prevExp, int addExp, ref int resultLevel, ref long resultExp, ResLevelUpInfo levelUpInfo)
+    public void GetUserLevelInfoByExp(long prevExp, int addExp, ref int resultLevel, ref long resultExp, ResLevelUpInfo levelUpInfo = null)
     {
         //현재 레벨 계산
         int prevLevel = 0;

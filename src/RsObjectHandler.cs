@@ -1199,7 +1199,7 @@ public class RsObjectHandler : MonoBehaviour
         }
     }
 
-    public void SpawnFieldObjectInUI(int itemID, long itemUniqueKey)
+    public void SpawnFieldObjectInUI(int itemID, long itemUniqueKey = 0)
     {
         if (DisplayIsFieldObject)
         {

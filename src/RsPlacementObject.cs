@@ -1689,7 +1689,7 @@ public class RsPlacementObject : RsFieldObject
         // centre is used.
         if (RsFieldTileMgr.Get && PutonParent == null)
             MyCoord = RsFieldTileMgr.Get.GetTileCoordByWorldPos(this.transform.position + RsFieldTileMgr.Get.TileCenterDir,
-                                                                isIgnoreZValue: true);
+                                                                true);
     }
 
     /// <summary>
@@ -2737,7 +2737,7 @@ public class RsPlacementObject : RsFieldObject
             // Wandering runs only while the flag is on and the ObjectManager's wandering lock is
             // off. The IsWanderMode check keeps StartWandering from being applied twice.
             if (IsWanderingMode == true &&
-                    (ObjectManager.instance == null || ObjectManager.instance.FieldObjectWanderingLock == false))
+                    (ObjectManager.instance == null || ObjectManager.instance.FieldObjectWanderingLock == eRsWanderingLock.None))
             {
                 // 이중 적용 되지 않도록 한다.
                 if (!WanderInfo.IsWanderMode)

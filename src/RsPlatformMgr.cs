@@ -765,7 +765,7 @@ public class RsPlatformMgr : MonoBehaviour
             req.os = NZSystemInternal.instance.os;
             req.revisionNum = RsBuildVersion.RevisionNumber;
 
-            yield return RsNetwork.Get.RequestValrinor<InfodeskOptionRes>(req, OnRes_InfodeskOption, isLockOFF: true, isNeedConnectionCheck: true, isLineLockOFF: true);
+            yield return RsNetwork.Get.RequestValrinor<InfodeskOptionRes>(req, OnRes_InfodeskOption, checkNetworkValid: true);
 
             if (Get.ReadyInfoDeskOption == true)
             {

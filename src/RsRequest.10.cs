@@ -507,7 +507,7 @@ public static partial class RsRequest
     /// Sends the request only if at least one plot was picked; an empty session returns straight to
     /// None. Returns false when no session was started.
     /// </summary>
-    static public bool End_Farming_Select(float waitSeconds)
+    static public bool End_Farming_Select(float waitSeconds = 0f)
     {
         if(FarmingSelectState == eFarmingSelectState.Start)
         {

@@ -63,7 +63,7 @@ public static partial class RsRequest
         CDFieldObject cdFieldObject = placementObject.contextData;
         // Renewable plots are never completed this way. A plot without a farm, or with Farm_ID 0
         // or less, is also rejected.
-        if (null != cdField && null != cdFieldObject && CDFarm.eKind.Renewable != cdFieldObject.FarmingKind)
+        if (null != cdField && null != cdFieldObject && CDFieldObject.eFarmingKind.CollectFarming != cdFieldObject.FarmingKind)
         {
             CDFarm currentFarm = cdFieldObject.CurrentFarm;
             if (null != currentFarm && currentFarm.Farm_ID > 0)

@@ -20,7 +20,7 @@ public static partial class RsRequest
     // ==============================================================
     // Res_Login
 
-    public static void Do_Login(bool isShowPacketWaitWindow)
+    public static void Do_Login(bool isShowPacketWaitWindow = true)
     {
         IsGoCreateUser = false;
 

@@ -380,7 +380,7 @@ public static partial class RsRequest
             // then marks new goods stocked.
             if(IsLevelup == true)
             {
-                CDHudDisplay.SettingBegin(false, false);
+                CDHudDisplay.SettingBegin(false, false, false, false);
             }
             yield return RsNetwork.Get.RequestValrinor<GetNpcShopGoodsRes>(req, Res_GetShopNpcGoodsList_Valrinor, 0.0f, true, 0.0f, true, true);
 

@@ -251,7 +251,7 @@ public static partial class RsRequest
 		return eCommonResponse.PassThrough;
     }
 
-	public static IEnumerator _Market_Product_Detail(int ItemId, int Offset, bool IsRefresh = false)
+	public static IEnumerator _Market_Product_Detail(int ItemId, int Offset = 0, bool IsRefresh = false)
 	{
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, true, false);
 		if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
@@ -310,7 +310,7 @@ public static partial class RsRequest
         return eCommonResponse.PassThrough;
     }
 
-	public static IEnumerator _Market_Product_Detail_Direct(int ItemId, int Offset)
+	public static IEnumerator _Market_Product_Detail_Direct(int ItemId, int Offset = 0)
 	{
 		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, true, false);
 		if (RsNetwork.Kind == eRsNetworkKind.Valrinor)

@@ -221,7 +221,7 @@ public static partial class RsRequest
 		}
 
 
-		CDMarket.Get.SetSearchInfo(eSearchInfoState.SearchSuccess);
+		CDMarket.Get.SetSearchInfo(CDMarketSearch.eSearchInfoState.SearchSuccess);
 		RsUIMode.WindowMarketMain.SetMarketSearchList(data.summarys);
 		RsUIMode.WindowMarketMain.SettingPurchaseScrollView();
 		return eCommonResponse.PassThrough;
@@ -238,7 +238,7 @@ public static partial class RsRequest
 		if (cmdResult != Ref_CmdResult.SUCCESS)
 			return eCommonResponse.NextExecute;
 
-		CDMarket.Get.SetSearchInfo(eSearchInfoState.SearchSuccess);
+		CDMarket.Get.SetSearchInfo(CDMarketSearch.eSearchInfoState.SearchSuccess);
 		RsUIMode.WindowMarketMain.SetMarketSearchList(res.ProductItemIdDict);
 		RsUIMode.WindowMarketMain.SettingPurchaseScrollView();
 		return eCommonResponse.PassThrough;

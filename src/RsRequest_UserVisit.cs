@@ -90,11 +90,11 @@ public static partial class RsRequest
 		}
 
 		//친구집 입장 완료
-		RsTask.Get.AddTaskAtNext (new RsTask_SettingFieldEnviroment (field, isRestore: false, eFieldType: FieldOption)); // 4. 배경 설치
+		RsTask.Get.AddTaskAtNext (new RsTask_SettingFieldEnviroment (field, false, FieldOption)); // 4. 배경 설치
 		// AddTaskAtNext inserts each task ahead of the ones added before it, so the numbered steps
 		// run in reverse of the order written here; the guestbook task uses AddTaskAtLast so it
 		// runs after the field is built.
-		RsTask.Get.AddTaskAtNext (new RsTask_SettingField (field, eFieldType: FieldOption)); // 3. 정원 동적 객체 설치
+		RsTask.Get.AddTaskAtNext (new RsTask_SettingField (field, FieldOption)); // 3. 정원 동적 객체 설치
 		RsTask.Get.AddTaskAtNext (new RsTask_SettingFriendSummonNPC (field)); //2. 카드 보정치 설치
 		if (ObjectManager.instance != null)
 		{
@@ -177,8 +177,8 @@ public static partial class RsRequest
 													eRsSettingFieldOption.DestroyAllCommonMesh | 
 													eRsSettingFieldOption.DestoryAllDespawned;
         
-		RsTask.Get.AddTaskAtNext (new RsTask_SettingFieldEnviroment (field, isRestore: false, eFieldType: FieldOption)); // 4. 배경 설치
-		RsTask.Get.AddTaskAtNext (new RsTask_SettingField (field, eFieldType: FieldOption)); // 3. 정원 동적 객체 설치
+		RsTask.Get.AddTaskAtNext (new RsTask_SettingFieldEnviroment (field, false, FieldOption)); // 4. 배경 설치
+		RsTask.Get.AddTaskAtNext (new RsTask_SettingField (field, FieldOption)); // 3. 정원 동적 객체 설치
 		
 		if (ObjectManager.instance != null)
 		{
@@ -460,7 +460,7 @@ public static partial class RsRequest
 	/// Returns true only when an eat request was queued; it must be a friend home with the object
 	/// in a correct position and edible, and no request may be pending for it.
 	/// </summary>
-	public static bool Do_Eat_Food (RsPlacementObject placementObject, Ref_BalloonIconType iconType, Boolean ignorePassword, List<int> foodPassword = null)
+	public static bool Do_Eat_Food (RsPlacementObject placementObject, Ref_BalloonIconType iconType, Boolean ignorePassword = false, List<int> foodPassword = null)
 	{
 		if (RsRequest.User_Visit_Lock == true) return false;
 		if (ObjectManager.instance.isFriendHome == false) return false;

@@ -103,7 +103,7 @@ public class RsTask_LoadingScene : RsTask_Base
     protected bool m_Additive;
 
     protected RsTask_LoadingScene() { }
-    public RsTask_LoadingScene( string levelname, bool bAddtive, int myAmount, int childAmount )
+    public RsTask_LoadingScene( string levelname, bool bAddtive = false, int myAmount = RsTask.DEFAULT_TASK_AMOUNT, int childAmount = 0 )
     {
         m_MyTaskAmount = myAmount;
         m_ChildTaskAmount = childAmount;
@@ -724,7 +724,7 @@ public class RsTask_LuckyBoxList : RsTask_Base
     private bool m_bError = false;
 
 
-    public RsTask_LuckyBoxList( bool bError )
+    public RsTask_LuckyBoxList( bool bError = false )
     {
         m_bError = bError;
     }

@@ -127,7 +127,7 @@ public class RsUIAtlasMaterialMgr : MonoBehaviour
             if (null == info) { return; }
 
             // Materials of destroy type None are not counted or loaded by this manager.
-            if (RsUIAtlasMaterialInfo.eDestroyType.None == info.MaterialDestroyType) { return; }
+            if (RsUIAtlasMaterialInfo.eDestroyType.NoUse == info.MaterialDestroyType) { return; }
 
             info.Register();
             LoadMaterial(info);
@@ -174,7 +174,7 @@ public class RsUIAtlasMaterialMgr : MonoBehaviour
             RsUIAtlasMaterialInfo info = atlas.UIAtlasMaterialInfo;
             if (null == info) { return; }
 
-            if (RsUIAtlasMaterialInfo.eDestroyType.None == info.MaterialDestroyType) { return; }
+            if (RsUIAtlasMaterialInfo.eDestroyType.NoUse == info.MaterialDestroyType) { return; }
 
 
             info.UnRegister();
@@ -242,7 +242,7 @@ public class RsUIAtlasMaterialMgr : MonoBehaviour
         RsUtil.BeginAssetBundle(info.MaterialAssetBundleName);
         Material NewMaterial = RsUtil.RawLoad(info.MaterialResourcesPath, info.MaterialAssetBundleName) as Material;
         info.LoadedMaterial = InstantiateMaterial(NewMaterial, info.ShaderName);
-        info.LoadType = (RsUtil.IsCanLoadAsync) ? RsUIAtlasMaterialInfo.eLoadType.Async : RsUIAtlasMaterialInfo.eLoadType.Resources;
+        info.LoadType = (RsUtil.IsCanLoadAsync) ? RsUIAtlasMaterialInfo.eLoadType.AssetBundle : RsUIAtlasMaterialInfo.eLoadType.Resources;
         RsUtil.EndAssetBundle(info.MaterialAssetBundleName);
 
 

@@ -13,6 +13,7 @@ public enum iAdGravity
 [System.Flags]
 public enum eRsWanderingLock
 {
+    None            = 0x0,
     EditMode        = 0x1,
     ShopMain        = 0x2,
     ShopEdit        = 0x4,

@@ -139,17 +139,17 @@ public class RsUIDragDropItem : MonoBehaviour
 	/// <summary>
 	/// 끌고 있던 것을 그 자리에서 끝낸다
 	/// </summary>
-	public void StopDragging()
+	public void StopDragging(GameObject surface = null)
 	{
 		if (mCloneItem != null)
 		{
 			RsUIDragDropItem clone = mCloneItem;
 			mCloneItem = null;
-			clone.EndDragging(null);
+			clone.EndDragging(surface);
 		}
 		else if (mDragging)
 		{
-			EndDragging(null);
+			EndDragging(surface);
 		}
 	}
 }

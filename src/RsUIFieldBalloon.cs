@@ -2,9 +2,10 @@ using UnityEngine;
 using ZenteDex.GameData;
 
 /// <summary>
-/// 필드 말풍선 (RsUIPanelFieldBalloon 이 풀에서 꺼내 쓴다) - 종류/키, 아이콘, 켜기/끄기 연출, 클릭 전달
+/// 필드 말풍선 (RsUIPanelFieldBalloon 이 풀에서 꺼내 쓴다) - 종류/키, 아이콘, 켜기/끄기 연출, 클릭 전달.
+/// 말풍선 내용은 데이터 컨텍스트로 묶는다 (SetContext)
 /// </summary>
-public class RsUIFieldBalloon : MonoBehaviour, IPoolObject
+public class RsUIFieldBalloon : NguiDataContext, IPoolObject
 {
 	public delegate void _OnClick(Ref_BalloonIconType kind, long uniqueKey);
 	public delegate void _OnTweenEnableComplete(Ref_BalloonIconType kind, long uniqueKey);

@@ -1558,7 +1558,7 @@ public RsUIWindowNoticeBar WindowNoticeBar
 
 public PathologicalGames.SpawnPool m_UICommonPool;
 
-public void ShowPermissionWindow(bool bShow)
+public void ShowPermissionWindow(bool bShow = true)
 {
 	if (PermissionWindow != null)
 	{

@@ -565,7 +565,7 @@ public class RsUIGlobalWindowMgr : MonoBehaviour {
         return false;
     }
 
-public void ClearLayoutScrollView(eRsWindowType windowType, bool withDrawItem)
+public void ClearLayoutScrollView(eRsWindowType windowType, bool withDrawItem = true)
     {
         if (IsHaveWindow(windowType))
         {
@@ -591,7 +591,7 @@ public void ClearLayoutScrollView(eRsWindowType windowType, bool withDrawItem)
         }
     }
 
-    public void EndShowHideBatchProcessing(string keyName, RsUIModeArgs batchEventArgs, bool useTask) {
+    public void EndShowHideBatchProcessing(string keyName, RsUIModeArgs batchEventArgs, bool useTask = true) {
         if (RsUIWindow.EndShowHideBatchProcessing(keyName)) {
 
             if (OnEvent_ShowHideBatchProcessingBefore != null) {

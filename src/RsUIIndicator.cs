@@ -22,6 +22,26 @@ public class RsUIIndicator : MonoBehaviour, IPoolObject
 
 	public UIWidget Target { get { return mTarget; } }
 
+	/// <summary>
+	/// 대상 위젯이 사라졌는지 (파괴되었거나 지정되지 않음)
+	/// </summary>
+	public bool IsTargetNull { get { return mTarget == null; } }
+
+	/// <summary>
+	/// 대상 위젯이 화면에 켜져 있는지
+	/// </summary>
+	public bool IsTargetActive { get { return mTarget != null && mTarget.gameObject.activeInHierarchy && mTarget.enabled; } }
+
+	/// <summary>
+	/// 대상을 놓고 연출을 멈춘다 (풀로 돌아가기 전에)
+	/// </summary>
+	public void Clear()
+	{
+		mTarget = null;
+		if (TweenPlayer != null)
+			TweenPlayer.SetSelfTweenAnimation(RsUITweenAnimPlayer.eTweenSelfState.None);
+	}
+
 	public virtual void Init(UIWidget target)
 	{
 		mTarget = target;

@@ -60,7 +60,7 @@ public class RsUILayoutCharPartSlot : RsUILayoutDrawItem
     public GameObject SelectedBG;
     public UIToggle Toggle = null;
 
-    public void UpdateSlotInfo( bool isSpawn )
+    public void UpdateSlotInfo( bool isSpawn = false )
     {
         if (OwnerItem == null)
         {
@@ -195,7 +195,7 @@ public class RsUILayoutChatSlot : RsUILayoutDrawItem
             {
                 // Only chat and emotion messages open a profile. Your own messages never trigger a
                 // request.
-                if (slotData.chat.MsgType == SendMessageType.Chat || slotData.chat.MsgType == SendMessageType.Emotion)
+                if (slotData.chat.MsgType == SendMessageType.Message || slotData.chat.MsgType == SendMessageType.Emotion)
                 {
                     if (RsGlobalUserMgr.Get.MyData.Profile.UserID != slotData.chat.senderId)
                     {

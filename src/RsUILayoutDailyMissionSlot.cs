@@ -163,7 +163,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
                     case DailyMissionState.PROGRESSING:
                         SubState.SetState(eRsUISubState.Daily_Mission_Normal);
 
-                        if(myMission.shortCutType==ShortCutType.UI)
+                        if(myMission.shortCutType==Type_ShortcutType.OPENUI)
                         {
                             RsUtil.SetActive(Btn_goto_collect, false);
                         }

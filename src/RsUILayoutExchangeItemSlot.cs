@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZenteDex.GameData;
 using UnityEngine.UI;
 
 //--------------------------------------------

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZenteDex.GameData;
 
 // 교환기 시스템 - 슬롯
 public class RsUILayoutExchangeRewardSlot : RsUILayoutDrawItem

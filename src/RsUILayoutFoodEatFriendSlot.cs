@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZenteDex.GameData;
 
 //---------------------------------------------------
 // 먹이 주기 친구 목록 슬롯

@@ -234,7 +234,7 @@ public class RsUILayoutFriendAddSlot : RsUILayoutDrawItem
                         }
                         else if (friendSlotDtaa.socialFriendInfo.IsAllowMsg == false || friendSlotDtaa.socialFriendInfo.IsInvite == false)
                         {
-                            RsString.MsgBox(Ref_MessageBox.Friend_Invite_Failed, friendSlotDtaa.socialFriendInfo.SocialNickname);
+                            RsString.MsgBox(Ref_MessageBox.Friend_Invite_Failed, null, friendSlotDtaa.socialFriendInfo.SocialNickname);
                         }
                         else if (friendSlotDtaa.socialFriendInfo.IsPossibleTodayInviteCount == false)
                         {
@@ -242,7 +242,7 @@ public class RsUILayoutFriendAddSlot : RsUILayoutDrawItem
                         }
                         else if (friendSlotDtaa.socialFriendInfo.IsCheckInviteTime == false)
                         {
-                            RsString.MsgBox(Ref_MessageBox.Friend_Invite_Failed_Waiting, RsServerConstants.Get.KAKAO_INVITE_WAIT_TIME_DAY);
+                            RsString.MsgBox(Ref_MessageBox.Friend_Invite_Failed_Waiting, null, RsServerConstants.Get.KAKAO_INVITE_WAIT_TIME_DAY);
                         }
                         break;
 
@@ -257,7 +257,7 @@ public class RsUILayoutFriendAddSlot : RsUILayoutDrawItem
 
                         if (friendSlotDtaa.socialFriendInfo.IsAllowMsg == false)
                         {
-                            RsString.MsgBox(Ref_MessageBox.Friend_Wakeup_Failed, friendSlotDtaa.socialFriendInfo.Nickname);
+                            RsString.MsgBox(Ref_MessageBox.Friend_Wakeup_Failed, null, friendSlotDtaa.socialFriendInfo.Nickname);
                         }
                         else if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
                         {

@@ -308,7 +308,7 @@ public class RsUILayoutInventorySlot : RsUILayoutDrawItem
                         {
                             if (m_ToggledObjects != null)
                             {
-                                m_ToggledObjects.SetActive(false, bToggle: false);
+                                m_ToggledObjects.SetActive(false, false);
                             }
 
                             RsUIMode.WindowDyeMain.SetDyeItem(null);
@@ -317,7 +317,7 @@ public class RsUILayoutInventorySlot : RsUILayoutDrawItem
                         {
                             if (m_ToggledObjects != null)
                             {
-                                m_ToggledObjects.SetActive(true, bToggle: false);
+                                m_ToggledObjects.SetActive(true, false);
                             }
 
                             RsUIMode.WindowDyeMain.SetDyeItem(stackItem);

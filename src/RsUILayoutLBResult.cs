@@ -150,19 +150,19 @@ public class RsUILayoutLBResult : MonoBehaviour
         Ref_RewardType rewardType = Ref_RewardType.NONE;
         switch (reward.rewardType)
         {
-            case (int)Ref_ResultType.GOLD:
+            case (int)Ref_RewardType.GOLD:
                 rewardType = Ref_RewardType.GOLD;
                 break;
-            case (int)Ref_ResultType.CASH:
+            case (int)Ref_RewardType.CASH:
                 rewardType = Ref_RewardType.CASH;
                 break;
-            case (int)Ref_ResultType.HEART:
+            case (int)Ref_RewardType.HEART:
                 rewardType = Ref_RewardType.HEART;
                 break;
-            case (int)Ref_ResultType.EXP:
+            case (int)Ref_RewardType.EXP:
                 rewardType = Ref_RewardType.EXP;
                 break;
-            case (int)Ref_ResultType.ITEM:
+            case (int)Ref_RewardType.ITEM:
                 rewardType = Ref_RewardType.ITEM;
                 break;
         }
@@ -295,12 +295,11 @@ public class RsUILayoutLBResult : MonoBehaviour
                 RsUIMode.WindowTooltipString.ShowTooltip(dbcData.Name
                     , new Vector3(0, 0, 0)
                     , m_item.Icon.transform
-                    , UIWidget.Pivot.Center
-                    , bClippingEnable: true);
+                    , UIWidget.Pivot.Center);
         }
         else
         {
-            eItemState state = (m_bSoldOut == true) ? eItemState.eItemState_Buy : eItemState.eItemState_Normal;
+            eItemState state = (m_bSoldOut == true) ? eItemState.IsSoldOut_LuckyBox : eItemState.None;
             RsUIMode.WindowItemInfo.SetShowItemInfo(m_dbcGoods.ItemId, state, false, false, 1);
         }
     }
@@ -315,8 +314,7 @@ public class RsUILayoutLBResult : MonoBehaviour
             RsUIMode.WindowTooltipString.ShowTooltip(dbcData.Name
                 , new Vector3(0, 0, 0)
                 , m_item.Icon.transform
-                , UIWidget.Pivot.Center
-                , bClippingEnable: true);
+                , UIWidget.Pivot.Center);
 
     }
    

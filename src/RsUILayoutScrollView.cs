@@ -37,6 +37,12 @@ public class RsUILayoutScrollView : RsUILayout
 
 	public eResizeKind ResizeKind = eResizeKind.None;
 
+	/// <summary>
+	/// true 면 끌어도 스크롤하지 않는다 (편집 중 아이템을 끌 때)
+	/// </summary>
+	[NonSerialized]
+	public bool SetStopDrag = false;
+
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onDragFinished;
 
@@ -208,6 +214,25 @@ public class RsUILayoutScrollView : RsUILayout
 	/// <summary>
 	/// 방향 기준 간격 추가 (세로면 높이, 가로면 너비)
 	/// </summary>
+	/// <summary>
+	/// 스크롤 방향 기준 간격 추가
+	/// </summary>
+	public void AddSpace(int size)
+	{
+		AddSpace(mScrollDir, size);
+	}
+
+	/// <summary>
+	/// 방향 기준 간격 붙이기 (세로면 높이, 가로면 너비)
+	/// </summary>
+	public void AttachSpace(RsUILayoutRect parentRect, int size, eRsLayoutDir dir)
+	{
+		if (dir == eRsLayoutDir.Vertical)
+			AttachSpace(parentRect, 1, size);
+		else
+			AttachSpace(parentRect, size, 1);
+	}
+
 	public void AddSpace(eRsLayoutDir dir, int size)
 	{
 		if (dir == eRsLayoutDir.Vertical)
@@ -220,27 +245,27 @@ public class RsUILayoutScrollView : RsUILayout
 	/// 오토 레이아웃 - AutoLayoutDirection 방향으로 스크롤하고, 한 줄에 AutoLayoutItemCountForLine 개씩
 	/// AutolayoutItemPrefabNum 아이템을 배치한다. 배치된 아이템 목록을 돌려준다.
 	/// </summary>
-	public List<RsUILayoutItem> AutoSettingLayout<T>(bool saveShowPosition, int count, IList<T> datas) where T : RsUILayoutItem.DrawData
+	public List<RsUILayoutItem> AutoSettingLayout<T>(bool isSaveScroll, int dataTotalCount, IList<T> itemDatas) where T : RsUILayoutItem.DrawData
 	{
 		List<RsUILayoutItem> items = new List<RsUILayoutItem>();
 
 		if (ResizeKind == eResizeKind.AutoGroup)
 			CalculateAutoLayoutItemCountForLine();
 
-		if (saveShowPosition)
+		if (isSaveScroll)
 			ShowPositionToStartPosition();
 
-		BeginLayoutScroll(AutoLayoutDirection, saveShowPosition);
+		BeginLayoutScroll(AutoLayoutDirection, isSaveScroll);
 
 		RsUILayoutBasePrefab itemPrefab = GetBasePrefab(AutolayoutItemPrefabNum);
 		RsUILayoutBasePrefab groupPrefab = AutolayoutGroupPrefabNum >= 0 ? GetBasePrefab(AutolayoutGroupPrefabNum) : null;
 		Type groupType = groupPrefab != null ? groupPrefab.PrefabType : null;
 
-		if (itemPrefab != null && datas != null)
+		if (itemPrefab != null && itemDatas != null)
 		{
 			bool vertical = AutoLayoutDirection == eRsLayoutDir.Vertical;
 			int countForLine = Mathf.Max(1, AutoLayoutItemCountForLine);
-			int total = Mathf.Min(count, datas.Count);
+			int total = Mathf.Min(dataTotalCount, itemDatas.Count);
 
 			if (vertical && MainTopSpace > 0) AddSpace(1, MainTopSpace);
 			if (!vertical && MainLeftSpace > 0) AddSpace(MainLeftSpace, 1);
@@ -255,7 +280,7 @@ public class RsUILayoutScrollView : RsUILayout
 
 				for (int j = i; j < i + countForLine && j < total; ++j)
 				{
-					RsUILayoutItem item = AddItem(itemPrefab.PrefabType, datas[j]);
+					RsUILayoutItem item = AddItem(itemPrefab.PrefabType, itemDatas[j]);
 					if (item != null)
 					{
 						items.Add(item);
@@ -283,7 +308,7 @@ public class RsUILayoutScrollView : RsUILayout
 
 		EndLayoutScroll();
 
-		if (saveShowPosition)
+		if (isSaveScroll)
 			ApplyStartPosition();
 		else
 			RefreshScrollView();
@@ -418,12 +443,25 @@ public class RsUILayoutScrollView : RsUILayout
 	/// </summary>
 	public void RefreshScrollView()
 	{
+		RefreshScrollView(false, true);
+	}
+
+	/// <summary>
+	/// relayout 이면 크기부터 다시 계산하고, clampPosition 이면 보여줄 위치를 스크롤 범위 안으로 맞춘다
+	/// </summary>
+	public void RefreshScrollView(bool relayout, bool clampPosition = true)
+	{
 		if (MainLayoutGroup == null)
 			return;
 
+		if (relayout)
+			IsRelativeDirty = true;
+
 		UpdateMaxPosition();
-		mShowPosition = ClampShowPosition(mShowPosition);
+		if (clampPosition)
+			mShowPosition = ClampShowPosition(mShowPosition);
 		Refresh(new Vector2(-mShowPosition.x, mShowPosition.y));
+		UpdateMaxPosition();
 		UpdateScrollBars();
 	}
 
@@ -550,6 +588,9 @@ public class RsUILayoutScrollView : RsUILayout
 
 	public override void OnDragLayoutItem(Vector2 delta)
 	{
+		if (SetStopDrag)
+			return;
+
 		if (!mIsDragging)
 		{
 			mIsDragging = true;

@@ -52,11 +52,11 @@ public class RsUIListViewItemBuff : RsUIListViewItem {
 		case BuffValueInfo.eBuffValueStatus.Increased:
 			ChangeBg.color = RsUIMode.WindowDressRoom.BuffBgPlusColor;
 			// Time buffs show the change as a single largest unit, e.g. 7200 shows as 2 hours.
-			ChangeValue.text = string.Format("▲ {0}",(FormatType.Value == (int)eValueFormatType.Time)?BuffChangeTime(Mathf.Abs(buff.ChangeValue)):RsUtil.GetBuffValueFormat(FormatType,Mathf.Abs(buff.ChangeValue)));
+			ChangeValue.text = string.Format("▲ {0}",(FormatType.Value == (int)Ref_ValueFormatType.TIME)?BuffChangeTime(Mathf.Abs(buff.ChangeValue)):RsUtil.GetBuffValueFormat(FormatType,Mathf.Abs(buff.ChangeValue)));
 			break;
 		case BuffValueInfo.eBuffValueStatus.Decreased:
 			ChangeBg.color = RsUIMode.WindowDressRoom.BuffBgMinusColor;
-			ChangeValue.text = string.Format("▼ {0}",(FormatType.Value == (int)eValueFormatType.Time)?BuffChangeTime(Mathf.Abs(buff.ChangeValue)):RsUtil.GetBuffValueFormat(FormatType,Mathf.Abs(buff.ChangeValue)));
+			ChangeValue.text = string.Format("▼ {0}",(FormatType.Value == (int)Ref_ValueFormatType.TIME)?BuffChangeTime(Mathf.Abs(buff.ChangeValue)):RsUtil.GetBuffValueFormat(FormatType,Mathf.Abs(buff.ChangeValue)));
 			break;
 		}
 

@@ -32,6 +32,7 @@ public static class RsUIMode
         /// Begin and End.
         /// </summary>
         useWindowTask = 1 << 1,     // 모드 변경후 윈도우 바뀜 이벤트를 뿌림
+        useAllTask    = useModeTask | useWindowTask,
     }
 
     private static Stack<eRsUIMode> m_ModeStack     = new Stack<eRsUIMode>();

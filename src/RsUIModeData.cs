@@ -6,7 +6,7 @@ public class RsUIModeArgs : EventArgs
 {
     public eRsUIMode CurrentMode;
     public eRsUIMode EndMode;
-    public RsUIModeArgs(eRsUIMode current, eRsUIMode end)
+    public RsUIModeArgs(eRsUIMode current, eRsUIMode end = eRsUIMode.None)
     {
         this.CurrentMode = current;
         this.EndMode = end;

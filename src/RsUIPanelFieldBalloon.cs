@@ -605,7 +605,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         DoRemoveByFlag(Ref_BalloonIconType.UI_LINK);
     }
 
-    public void SettingUpgradeObjectBalloon(CDField cdField, bool IsEditMode,bool IsNpcVisit)
+    public void SettingUpgradeObjectBalloon(CDField cdField, bool IsEditMode,bool IsNpcVisit = false)
     {
         SetRemoveFlagAll(Ref_BalloonIconType.CRAFTING);
 
@@ -787,7 +787,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
                             // The CraftTable..AlchemyTable range is inclusive. With icons off at
                             // MyHome, those tables show a balloon only while an upgrade state is
                             // set.
-                            if (itemData.CraftObjType >= Ref_CraftObjType.CraftTable && itemData.CraftObjType <= Ref_CraftObjType.AlchemyTable && cdFiedlObject.UpgradeState == eFieldObjectState.None)
+                            if (itemData.CraftObjType >= Ref_CraftType.WOODENCRAFTING && itemData.CraftObjType <= Ref_CraftType.ALCHEMY && cdFiedlObject.UpgradeState == eFieldObjectState.None)
                                 return null;
 
                             if (itemData.IsSummonNpc)
@@ -965,7 +965,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         placementObject.UIBalloonInfo = balloonInfo;
     }
 
-    public void SettingZoneOpenBalloon(RsFieldTileMgr tileMgr, CDField cdField, bool IsEditMode)
+    public void SettingZoneOpenBalloon(RsFieldTileMgr tileMgr, CDField cdField, bool IsEditMode = false)
     {
         SetRemoveFlagAll(Ref_BalloonIconType.ZONEOPEN);
 

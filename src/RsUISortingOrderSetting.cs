@@ -322,7 +322,7 @@ public class RsUISortingOrderSetting : MonoBehaviour
     /// <summary>
     /// 파괴된 객체가 있을때 다시한번 체크해야할때 Update를 강제할때 플레그 값 정리
     /// </summary>
-    public void SortingOrderReSet(bool updateRenderer)
+    public void SortingOrderReSet(bool updateRenderer = false)
     {
         // Only ever raises the flag; passing false leaves a pending renderer refresh in place.
         if (false == IsUpdateRenderer && updateRenderer)

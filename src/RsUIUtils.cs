@@ -338,6 +338,59 @@ public static partial class RsUIUtils
     return startDepth;
   }
   /// <summary>
+  /// Widgets are numbered per atlas to keep draw calls together, which can put a widget that comes
+  /// later in the hierarchy under an earlier one it overlaps. Walking the widgets in hierarchy
+  /// order, each widget is raised above every earlier widget whose rect it overlaps.
+  /// </summary>
+  public static void ExecuteWidgetDepthByOverlaps<WidgetClass>(SortedDictionary<int, Dictionary<int, List<WidgetClass>>> widgetDic) where WidgetClass : UIWidget
+  {
+    List<WidgetClass> earlier = new List<WidgetClass>();
+    List<Rect> earlierRects = new List<Rect>();
+
+    IDictionaryEnumerator enu = widgetDic.GetEnumerator();
+    while (enu.MoveNext())
+    {
+      Dictionary<int, List<WidgetClass>> depthValue = enu.Value as Dictionary<int, List<WidgetClass>>;
+      if (depthValue == null)
+        continue;
+
+      List<WidgetClass> current = new List<WidgetClass>();
+      IDictionaryEnumerator depthEnu = depthValue.GetEnumerator();
+      while (depthEnu.MoveNext())
+      {
+        List<WidgetClass> atlasValue = depthEnu.Value as List<WidgetClass>;
+        if (atlasValue != null)
+          current.AddRange(atlasValue);
+      }
+
+      List<Rect> currentRects = new List<Rect>();
+      for (int i = 0; i < current.Count; i++)
+      {
+        WidgetClass widget = current[i];
+        Rect rect = GetWorldRect(widget);
+        currentRects.Add(rect);
+
+        for (int j = 0; j < earlier.Count; j++)
+        {
+          if (earlierRects[j].Overlaps(rect) && widget.depth <= earlier[j].depth)
+            widget.depth = earlier[j].depth + 1;
+        }
+      }
+
+      earlier.AddRange(current);
+      earlierRects.AddRange(currentRects);
+    }
+  }
+
+  static Rect GetWorldRect(UIWidget widget)
+  {
+    Vector3[] corners = widget.worldCorners;
+    float minX = Mathf.Min(corners[0].x, corners[2].x);
+    float minY = Mathf.Min(corners[0].y, corners[2].y);
+    return new Rect(minX, minY, Mathf.Abs(corners[2].x - corners[0].x), Mathf.Abs(corners[2].y - corners[0].y));
+  }
+
+  /// <summary>
   /// Returns the highest widget depth present, or startDepth when none is higher.
   /// </summary>
   public static int FindLastWidgetDepth<WidgetClass>(int startDepth, SortedDictionary<int, Dictionary<int, List<WidgetClass>>> widgetDic) where WidgetClass : UIWidget

@@ -1125,7 +1125,7 @@ public class RsUIWindow : NguiDataContext
 	/// Returns true only when a coroutine was started that will later set Hide. With no players, or
 	/// when immediate, it returns false and the caller must set the state itself.
 	/// </summary>
-	public bool OnTweenPlayHideAction(bool immediate)
+	public bool OnTweenPlayHideAction(bool immediate = false)
 	{
 		if (mTweenPlayers == null || mTweenPlayers.Length <= 0)
 		{
@@ -1159,7 +1159,7 @@ public class RsUIWindow : NguiDataContext
 	/// Returns true only when a coroutine was started that will later set Show. With no players, or
 	/// when immediate, it returns false.
 	/// </summary>
-	public bool OnTweenPlayShowAction(bool immediate)
+	public bool OnTweenPlayShowAction(bool immediate = false)
 	{
 		if (mTweenPlayers == null || mTweenPlayers.Length <= 0)
 		{

@@ -79,7 +79,7 @@ public class RsUIWindowChannelInfo : RsUIWindow
         // The player's own character and blocked players are left out of the member list.
         var datas = new List<RsUILayoutItem.DrawData>();
 
-        var enumerator = RsSquareMgr.Get.ChannelPlayerInfos.GetEnumerator();
+        System.Collections.IDictionaryEnumerator enumerator = RsSquareMgr.Get.ChannelPlayerInfos.GetEnumerator();
         while (enumerator.MoveNext())
         {
             var item = enumerator.Value as ChannelPlayerInfo;

@@ -92,7 +92,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 			RsObjectHandler.UniqueRoomCharHandler.IsObjectActive = true;
 			if (RsFriendAvatarManager.GET != null)
 			{
-				RsFriendAvatarManager.GET.SetActiveAll(isActive: true);
+				RsFriendAvatarManager.GET.SetActiveAll(true);
 			}
 		}
 		else if (!RsUtil.IsExistModeNow(eRsUIMode.Craft_Select, eRsUIMode.Craft_Ready))
@@ -100,7 +100,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 			RsObjectHandler.UniqueRoomCharHandler.IsObjectActive = true;
 			if (RsFriendAvatarManager.GET != null)
 			{
-				RsFriendAvatarManager.GET.SetActiveAll(isActive: true);
+				RsFriendAvatarManager.GET.SetActiveAll(true);
 			}
 		}
 		else if (RsUIMode.Current == eRsUIMode.Craft_Select)
@@ -111,12 +111,12 @@ public class RsUIWindowCraftingMake : RsUIWindow
 
 	public void OnButton_MoveOrignCrafting()
 	{
-		RsCraftingStepMgr.Get.MoveStep(isAfterStep: false);
+		RsCraftingStepMgr.Get.MoveStep(false);
 	}
 
 	public void OnButton_MoveCurrentCrafting()
 	{
-		RsCraftingStepMgr.Get.MoveStep(isAfterStep: true);
+		RsCraftingStepMgr.Get.MoveStep(true);
 	}
 
 	public void UpdateCraftingMakeWindow()
@@ -490,7 +490,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 		}
 		if (RsUIGlobalCommon.Get.IsPacketWaitWindow(eRsLock._Wait_LoadingUI))
 		{
-			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Wait_LoadingUI, isActive: false);
+			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Wait_LoadingUI, false);
 		}
 		RsUIMode.WindowCraftingMake.Res_MakeItemProcess();
 	}
@@ -590,7 +590,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 		{
 			craftingId = _resClient.CraftingID;
 			UserMoney adjustValue = RsGlobalUserMgr.Get.MyData.Profile.GetAdjustValue(_resClient.Profile);
-			CDHudDisplay.SettingBegin(isBalance: true, adjustValue, isSecond: true);
+			CDHudDisplay.SettingBegin(true, adjustValue, true);
 			RsUIMode.WindowCraftingResult.SetCraftingResultWindow(_resClient, _resLevelUpInfo);
 			RsGlobalUserMgr.Get.MyData.UpdateByCraftingMakeItem_Client(_resClient);
 		}
@@ -602,7 +602,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 			}
 			craftingId = _resValrinor.craftingId;
 			UserMoney adjustValue2 = RsGlobalUserMgr.Get.MyData.Profile.GetAdjustValue(_resValrinor.money);
-			CDHudDisplay.SettingBegin(isBalance: true, adjustValue2, isSecond: true);
+			CDHudDisplay.SettingBegin(true, adjustValue2, true);
 			RsUIMode.WindowCraftingResult.SetCraftingResultWindow(_resValrinor, _resValrinorLevelUpInfo);
 			RsGlobalUserMgr.Get.MyData.UpdateByCraftingMakeItem_Valrinor(_resValrinor);
 		}
@@ -664,7 +664,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 					// opens, focused on this recipe, as one show/hide pass.
 					RsUIGlobalWindowMgr.Get.BeginShowHideBatchProcessing("BackToCraftingSelectProcess");
 					RsUIMode.End(eRsUIMode.Craft_Ready, default(RsUIMode.eOption));
-					RsUIMode.WindowCraftingDetail.SetCraftingDetail(m_detailInfo.dbcCraftingData.CraftType, CraftingObject.Item_ID, CraftingObject, isSetFirstTarget: false, isMoveAterEnd: false);
+					RsUIMode.WindowCraftingDetail.SetCraftingDetail(m_detailInfo.dbcCraftingData.CraftType, CraftingObject.Item_ID, CraftingObject, false, false);
 					RsUIMode.WindowCraftingDetail.FocusSlotByItemId(m_detailInfo.dbcCraftingData.CraftId);
 					RsUIGlobalWindowMgr.Get.EndShowHideBatchProcessing("BackToCraftingSelectProcess", new RsUIModeArgs(eRsUIMode.Craft_Select));
 				}
@@ -720,7 +720,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 			// data.
 			bool isFavorite = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteCraft, strSubKey);
 			// The wait window stays up until OnResSetFavorite closes it.
-			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._SetFavorite, isActive: true);
+			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._SetFavorite, true);
 			if (isFavorite)
 			{
 				RsNetworkEtcData.Get.RequestRemoveEtcData(eEtcDataType.FavoriteCraft, strSubKey, OnResRemoveFavorite);
@@ -744,7 +744,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 
 	private void OnResSetFavorite(Ref_MessageBox msg, bool IsFavorite)
 	{
-		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._SetFavorite, isActive: false);
+		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._SetFavorite, false);
 		RsString.MsgBox(msg);
 		if (m_detailInfo != null)
 		{

@@ -145,7 +145,7 @@ public class RsUIWindowCraftingResult : RsUIWindow
     public void SetCraftingResultWindow(RES_CRAFTING_MAKEITEM res_client, ResLevelUpInfo res_levelupInfo)
     {
         RsUIGlobalWindowMgr.Get.BeginShowHideBatchProcessing("CraftingResultProcess");
-        RsUIMode.End(eRsUIMode.Craft_Loading, RsUIMode.eOption.Origin);
+        RsUIMode.End(eRsUIMode.Craft_Loading, RsUIMode.eOption.None);
         RsUIMode.Begin(eRsUIMode.Craft_Result, RsUIMode.eOption.useWindowTask);
         RsUIGlobalWindowMgr.Get.EndShowHideBatchProcessing("CraftingResultProcess", new RsUIModeArgs(eRsUIMode.Craft_Result, eRsUIMode.None), true);
 
@@ -175,7 +175,7 @@ public class RsUIWindowCraftingResult : RsUIWindow
     public void SetCraftingResultWindow(CraftItemRes res_Valrinor, List<LevelUpInfo> res_levelupInfos)
     {
         RsUIGlobalWindowMgr.Get.BeginShowHideBatchProcessing("CraftingResultProcess");
-        RsUIMode.End(eRsUIMode.Craft_Loading, RsUIMode.eOption.Origin);
+        RsUIMode.End(eRsUIMode.Craft_Loading, RsUIMode.eOption.None);
         RsUIMode.Begin(eRsUIMode.Craft_Result, RsUIMode.eOption.useWindowTask);
         RsUIGlobalWindowMgr.Get.EndShowHideBatchProcessing("CraftingResultProcess", new RsUIModeArgs(eRsUIMode.Craft_Result, eRsUIMode.None), true);
 
@@ -197,7 +197,7 @@ public class RsUIWindowCraftingResult : RsUIWindow
     #region 버튼
     public void OnButton_Close()
     {
-        RsUIMode.EndList(RsUIMode.eOption.Origin, eRsUIMode.Craft_Result);
+        RsUIMode.EndList(RsUIMode.eOption.None, eRsUIMode.Craft_Result);
 
         // When a level-up occurred the crafting step check is skipped on close.
         if (IsLevelUp == false)

@@ -143,7 +143,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
     /// <summary>
     /// Cycles through reward types across demo missions and resets to EXP after reaching DROPITEM.
     /// </summary>
-    int j = (int)Ref_StepReptType.EXP;
+    int j = (int)Ref_RewardType.EXP;
     void initDemoData()
     {
         CDDailyMissionMain.Get.IsLimitTime = true;
@@ -169,7 +169,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
             DemoData.CurrentState = (DemoData.progressValue == DemoData.targetValue) ? DailyMissionState.COMPLETEDEFFECT : DailyMissionState.PROGRESSING;
             
             j++;
-            if (j == (int)Ref_StepReptType.DROPITEM)
+            if (j == (int)Ref_RewardType.ITEM)
             {
                 for (int k = 0; k < 3; k++)
                 {
@@ -182,7 +182,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
                     DemoData.givenRewards.Add(rewardItem);
                 }
 
-                j = (int)Ref_StepReptType.EXP;
+                j = (int)Ref_RewardType.EXP;
             }
             else
             {
@@ -201,7 +201,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
 
         // Adds one stat reward for every type from GOLD up to, but not including, DROPITEM, each
         // worth 1000 + type * 100.
-        for (int i =(int)Ref_StepReptType.GOLD; i < (int)Ref_StepReptType.DROPITEM; i++)
+        for (int i =(int)Ref_RewardType.GOLD; i < (int)Ref_RewardType.ITEM; i++)
         {
             Reward demoReward = new Reward();
             demoReward.rewardType = i;
@@ -213,7 +213,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
         for (int i = 0; i < 3; i++)
         {
             Reward demoReward = new Reward();
-            demoReward.rewardType = (int)Ref_StepReptType.DROPITEM;
+            demoReward.rewardType = (int)Ref_RewardType.ITEM;
             demoReward.itemId = 4261 + i;
             demoReward.itemCnt = 10;
             CDDailyMissionMain.Get.TotalRewards.Add(demoReward);
@@ -363,28 +363,28 @@ public partial class RsUIWindowDailyMission : RsUIWindow
 
             switch (r.rewardType)
             {
-                case (int)Ref_StepReptType.EXP:
+                case (int)Ref_RewardType.EXP:
                     RewardItems[0].SetActive(true);
                     RewardItems[0].hasReward = true;
                     RewardItems[0].SetAmount(r.statusValue.ToString());
                     break;
 
-                case (int)Ref_StepReptType.HEART:
+                case (int)Ref_RewardType.HEART:
                     RewardItems[1].SetActive(true);
                     RewardItems[1].hasReward = true;
                     RewardItems[1].SetAmount(r.statusValue.ToString());
                     break;
-                case (int)Ref_StepReptType.CASH:
+                case (int)Ref_RewardType.CASH:
                     RewardItems[2].SetActive(true);
                     RewardItems[2].hasReward = true;
                     RewardItems[2].SetAmount(r.statusValue.ToString());
                     break;
-                case (int)Ref_StepReptType.GOLD:
+                case (int)Ref_RewardType.GOLD:
                     RewardItems[3].SetActive(true);
                     RewardItems[3].hasReward = true;
                     RewardItems[3].SetAmount(r.statusValue.ToString());
                     break;
-                case (int)Ref_StepReptType.DROPITEM:
+                case (int)Ref_RewardType.ITEM:
                     for (int j = 4; j <= 6; j++)
                     {
                         // hasReward is never reset here, so slots filled by an earlier call stay

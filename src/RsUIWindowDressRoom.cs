@@ -1891,7 +1891,7 @@ public class RsUIWindowDressRoom : RsUIWindow
 
                         // A tag shows until its tab has been opened. The bTagTouch flags are never
                         // reset in this class, so once opened a tab shows no tag again.
-                        if (DataAll[i].IconTagType != eItemTagType.None && !bTagTouchBody)
+                        if (DataAll[i].IconTagType != Ref_IconTagType.None && !bTagTouchBody)
                         {
                             CDEditMode.Get.EditCharactrEquip.IsTagEditBody = true;
                         }
@@ -1899,7 +1899,7 @@ public class RsUIWindowDressRoom : RsUIWindow
                     case Type_CharPartType.BODYCOLOR:
                         CharPartBodyColorList.Add(DataAll[i].CharPartId);
 
-                        if (DataAll[i].IconTagType != eItemTagType.None && !bTagTouchSkin)
+                        if (DataAll[i].IconTagType != Ref_IconTagType.None && !bTagTouchSkin)
                         {
                             CDEditMode.Get.EditCharactrEquip.IsTagEditSkin = true;
                         }
@@ -1908,7 +1908,7 @@ public class RsUIWindowDressRoom : RsUIWindow
                     case Type_CharPartType.FACESKIN:
                         CharPartFaceSkinList.Add(DataAll[i].CharPartId);
 
-                        if (DataAll[i].IconTagType != eItemTagType.None && !bTagTouchFace)
+                        if (DataAll[i].IconTagType != Ref_IconTagType.None && !bTagTouchFace)
                         {
                             CDEditMode.Get.EditCharactrEquip.IsTagEditFace = true;
                         }

@@ -479,7 +479,7 @@ public class RsUIWindowDyeMain : RsUIWindow
             for (int i = 0; i < DisplayItems.Count; i++)
             {
                 // Target slots are drawn with the tradeable indicator.
-                RsUILayoutInventorySlot.ItemSlotData slotData = new RsUILayoutInventorySlot.ItemSlotData(DisplayItems[i], InvenType.Main_Inven, _indicatorOption: eRsIndicatorOption.Tradeable);
+                RsUILayoutInventorySlot.ItemSlotData slotData = new RsUILayoutInventorySlot.ItemSlotData(DisplayItems[i], InvenType.Main_Inven, option: eRsIndicatorOption.Tradeable);
                 listItemSlotDatas.Add(slotData);
             }
 
@@ -498,7 +498,7 @@ public class RsUIWindowDyeMain : RsUIWindow
             List<RsUILayoutItem.DrawData> listItemSlotDatas = new List<RsUILayoutItem.DrawData>();
             for (int i = 0; i < DyeItemList.Count; i++)
             {
-                RsUILayoutInventorySlot.ItemSlotData slotData = new RsUILayoutInventorySlot.ItemSlotData(DyeItemList[i], InvenType.Main_Inven, _bIsFocus : false);
+                RsUILayoutInventorySlot.ItemSlotData slotData = new RsUILayoutInventorySlot.ItemSlotData(DyeItemList[i], InvenType.Main_Inven);
                 listItemSlotDatas.Add(slotData);
             }
             DyeItemDatas = DyeItemSlotLayout.AutoSettingLayout(bDyeShowPosSave, listItemSlotDatas.Count, listItemSlotDatas);

@@ -266,7 +266,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 		// Back button and global input stay locked for the whole progress bar. The unlock below
 		// must run before the result mode starts, or the UI stays blocked.
 		RsUIBackButtonHandler.BlockExecuteBackButtonHandler = true;
-		RsUIGlobalCommon.Get.GlobalInputLock(eRsLock._Exchange_Loading, is_on: true);
+		RsUIGlobalCommon.Get.GlobalInputLock(eRsLock._Exchange_Loading, true);
 		if (null != m_LoadingSubState)
 		{
 			m_LoadingSubState.SetState(eRsUISubState.Exchange_Loading_On);
@@ -295,7 +295,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 		CDExchangeItem.Get.ExchangeLoadingRate = 0f;
 		CDExchangeItem.Get.UpdateButtonEnable();
 		RsUIBackButtonHandler.BlockExecuteBackButtonHandler = false;
-		RsUIGlobalCommon.Get.GlobalInputLock(eRsLock._Exchange_Loading, is_on: false);
+		RsUIGlobalCommon.Get.GlobalInputLock(eRsLock._Exchange_Loading, false);
 		if (null != m_LoadingSubState)
 		{
 			m_LoadingSubState.SetState(eRsUISubState.Exchange_Loading_Off);
@@ -321,7 +321,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 		}
 		if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
 		{
-			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Exchange_Req, is_on: true);
+			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Exchange_Req, true);
 			ExchangeItemReq req = new ExchangeItemReq();
 			req.itemId = data.m_itemId;
 			req.dressroomItemId = data.m_UniqueKey;
@@ -329,7 +329,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 			// The wait window is closed after the request coroutine completes. The response
 			// handler may already have started the loading coroutine by then.
 			yield return RsNetwork.Get.RequestValrinor<ExchangeItemRes>(req, Res_ExchangeItem);
-			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Exchange_Req, is_on: false);
+			RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._Exchange_Req, false);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class RsUIWindowExchangeResult : RsUIWindow
 					// not shown.
 					if (resultList.Count <= i)
 					{
-						RsUtil.SetActive(m_results[i].m_RootObj, is_on: false);
+						RsUtil.SetActive(m_results[i].m_RootObj, false);
 						continue;
 					}
 					if (null != m_results[i].m_icon)
@@ -106,7 +106,7 @@ public class RsUIWindowExchangeResult : RsUIWindow
 						m_results[i].m_amount.SetAmount(resultList[i].m_itemId, resultList[i].m_count);
 					}
 					RsUtil.SetActive(m_results[i].m_effRare, resultList[i].m_isRare);
-					RsUtil.SetActive(m_results[i].m_RootObj, is_on: true);
+					RsUtil.SetActive(m_results[i].m_RootObj, true);
 				}
 			}
 		}
@@ -157,17 +157,17 @@ public class RsUIWindowExchangeResult : RsUIWindow
 					switch (RsUtil.GetRewardTypeByItemID(resultList[i].m_itemId))
 					{
 					case Ref_RewardType.ITEM:
-						RsUIPanelResultObjMgr.Get.AddItem(resultList[i].m_itemId, resultList[i].m_count, ref displayCount, is_screen_edge: false, dispStartPos);
+						RsUIPanelResultObjMgr.Get.AddItem(resultList[i].m_itemId, resultList[i].m_count, ref displayCount, false, dispStartPos);
 						break;
 					case Ref_RewardType.GOLD:
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, value.gold, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref displayCount, is_screen_edge: false, dispStartPos);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, value.gold, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref displayCount, false, dispStartPos);
 						break;
 					case Ref_RewardType.CASH:
 						// Free and paid cash are shown together as one cash effect.
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, value.cashFree + value.cashPay, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref displayCount, is_screen_edge: false, dispStartPos);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, value.cashFree + value.cashPay, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref displayCount, false, dispStartPos);
 						break;
 					case Ref_RewardType.HEART:
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, value.heart, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref displayCount, is_screen_edge: false, dispStartPos);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, value.heart, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref displayCount, false, dispStartPos);
 						break;
 					}
 				}

@@ -214,7 +214,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
                                     if (cdFieldObj.Item_ID == slotData.FarmData.ItemId)
                                     {
                                         if (cdFieldObj.CurrentFarm != null &&
-                                        cdFieldObj.CurrentFarm.CurrentStatus == ZenteDex.GameContext.CDFarm.eStatus.Idle)
+                                        cdFieldObj.CurrentFarm.CurrentStatus == ZenteDex.GameContext.CDFarm.eStatus.Ready)
                                         {
                                             szFarming += 1;
                                         }
@@ -304,7 +304,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
         // already been started. In any other state the list is left unchanged.
         if (contextData.CurrentFarm != null &&
             contextData.CurrentFarm.Farm_ID <= 0 &&
-            contextData.CurrentFarm.CurrentStatus == ZenteDex.GameContext.CDFarm.eStatus.Idle &&
+            contextData.CurrentFarm.CurrentStatus == ZenteDex.GameContext.CDFarm.eStatus.Ready &&
             RsRequest.FarmingSelectState == RsRequest.eFarmingSelectState.Start
             )
         {
@@ -516,7 +516,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
         for (int i = 0; i < totalItemList.Count; ++i)
         {
             if (totalItemList[i].ItemType == ZenteDex.GameData.Ref_ItemType.USEITEM &&
-                totalItemList[i].UseType == ZenteDex.GameData.Type_ItemUse.IF_OWN &&
+                totalItemList[i].UseType == ZenteDex.GameData.Type_ItemUseType.ALONE &&
                 totalItemList[i].UseAloneType == ZenteDex.GameData.Type_ItemUseAloneType.AMPLEPOTION)
             {
                 targetItemDataList.Add(totalItemList[i]);

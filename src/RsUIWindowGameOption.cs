@@ -438,7 +438,7 @@ public class RsUIWindowGameOption : RsUIWindow
 	{
 		if (RsGlobalLocalDBMgr.Get.GameOption.Sound_FX_ON != toggle.value)
 		{
-			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_IsSoundFX_False : Ref_MessageBox.Option_IsSoundFX_True));
+			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_Sound_Off : Ref_MessageBox.Option_Sound_On));
 		}
 		RsGlobalLocalDBMgr.Get.GameOption.Sound_FX_ON = toggle.value;
 		RsUIRootSplash.SetUseSound(RsGlobalLocalDBMgr.Get.GameOption.Sound_FX_ON);
@@ -452,7 +452,7 @@ public class RsUIWindowGameOption : RsUIWindow
 	{
 		if (RsGlobalLocalDBMgr.Get.GameOption.Sound_BGM_ON != toggle.value)
 		{
-			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_IsBGM_False : Ref_MessageBox.Option_IsBGM_True));
+			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_BGM_Off : Ref_MessageBox.Option_BGM_On));
 		}
 		RsGlobalLocalDBMgr.Get.GameOption.Sound_BGM_ON = toggle.value;
 		if (toggle.value)
@@ -475,7 +475,7 @@ public class RsUIWindowGameOption : RsUIWindow
 		}
 		if (RsGlobalLocalDBMgr.Get.GameOption.Push_Alarm_ON != toggle.value)
 		{
-			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_IsPush_False : Ref_MessageBox.Option_IsPush_True));
+			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_Push_Off : Ref_MessageBox.Option_Push_On));
 			RsGlobalLocalDBMgr.Get.GameOption.Push_Alarm_ON = toggle.value;
 			RsLocalNotificationMgr.Get.SetPushAlarm();
 		}
@@ -498,7 +498,7 @@ public class RsUIWindowGameOption : RsUIWindow
 		}
 		if (RsGlobalLocalDBMgr.Get.GameOption.Push_Night_ON != toggle.value)
 		{
-			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_IsPush_Night_False : Ref_MessageBox.Option_IsPush_Night_True));
+			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_NightPush_Off : Ref_MessageBox.Option_NightPush_On));
 			RsGlobalLocalDBMgr.Get.GameOption.Push_Night_ON = toggle.value;
 			RsLocalNotificationMgr.Get.SetPushAlarm();
 		}
@@ -517,7 +517,7 @@ public class RsUIWindowGameOption : RsUIWindow
 	{
 		if (RsGlobalLocalDBMgr.Get.GameOption.Title_Show != toggle.value)
 		{
-			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_IsShowTitle_False : Ref_MessageBox.Option_IsShowTitle_True));
+			RsString.Notice(RsString.Get((!toggle.value) ? Ref_MessageBox.Option_Name_Off : Ref_MessageBox.Option_Name_On));
 		}
 		RsGlobalLocalDBMgr.Get.GameOption.Title_Show = toggle.value;
 		RsObjectHandler.SetActiveTitleAll(RsGlobalLocalDBMgr.Get.GameOption.Title_Show);
@@ -565,7 +565,7 @@ public class RsUIWindowGameOption : RsUIWindow
 	{
 		if (RsGlobalLocalDBMgr.Get.GameOption.Set_High_Texture != toggle.value)
 		{
-			Ref_MessageBox msgId = ((!toggle.value) ? Ref_MessageBox.Setting_IslOW_Texture : Ref_MessageBox.Setting_IsHigh_Texture);
+			Ref_MessageBox msgId = ((!toggle.value) ? Ref_MessageBox.Option_IsHighTexture_False : Ref_MessageBox.Option_IsHighTexture_True);
 			RsString.MsgBox(msgId, delegate(RsUIMessageBox msgBox, Type_MessageBoxResult result)
 			{
 				if (result == Type_MessageBoxResult.OK)
@@ -589,7 +589,7 @@ public class RsUIWindowGameOption : RsUIWindow
 		{
 			RsGlobalLocalDBMgr.Get.GameOption.DownloadProfileImg_ON = toggle.value;
 			RsUIMode.WindowRoomTop.ReLoadUrlImageLoader();
-			RsString.Notice(RsString.Get((!RsGlobalLocalDBMgr.Get.GameOption.DownloadProfileImg_ON) ? Ref_MessageBox.Option_DownloadProfileISOff : Ref_MessageBox.Option_DownloadProfileISOn));
+			RsString.Notice(RsString.Get((!RsGlobalLocalDBMgr.Get.GameOption.DownloadProfileImg_ON) ? Ref_MessageBox.Option_Profile_Off : Ref_MessageBox.Option_Profile_On));
 		}
 	}
 
@@ -603,7 +603,7 @@ public class RsUIWindowGameOption : RsUIWindow
 		if (RsGlobalLocalDBMgr.Get.GameOption.Field_Icon_ON != toggle.value)
 		{
 			RsGlobalLocalDBMgr.Get.GameOption.Field_Icon_ON = toggle.value;
-			RsString.Notice(RsString.Get((!RsGlobalLocalDBMgr.Get.GameOption.Field_Icon_ON) ? Ref_MessageBox.Option_FieldIconISOff : Ref_MessageBox.Option_FieldIconISOn));
+			RsString.Notice(RsString.Get((!RsGlobalLocalDBMgr.Get.GameOption.Field_Icon_ON) ? Ref_MessageBox.Option_Indicator_Off : Ref_MessageBox.Option_Indicator_On));
 			bool isEditMode = (null != ObjectManager.instance) ? ObjectManager.instance.isEditMode : false;
 			bool isFriendHome = (null != ObjectManager.instance) ? ObjectManager.instance.isFriendHome : false;
 			if (!RsGlobalLocalDBMgr.Get.GameOption.Field_Icon_ON)

@@ -141,7 +141,7 @@ public class RsUIWindowGuestBookActivity : RsUIWindow
 			// the offset.
 			if (notice.noticeGroup == ZenteDex.Network.PlayerNotice.NoticeGroup.GUEST_BOOK)
 			{
-				if (notice.noticeState == ZenteDex.Network.PlayerNotice.NoticeState.NONE || notice.noticeState == ZenteDex.Network.PlayerNotice.NoticeState.READ)
+				if (notice.noticeState == ZenteDex.Network.PlayerNotice.NoticeState.NEW || notice.noticeState == ZenteDex.Network.PlayerNotice.NoticeState.READ)
 				{
 					if (notice.noticeType == ZenteDex.Network.PlayerNotice.NoticeType.COMMENT
 						|| notice.noticeType == ZenteDex.Network.PlayerNotice.NoticeType.COMMENT_REPLY

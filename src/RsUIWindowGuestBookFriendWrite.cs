@@ -285,7 +285,7 @@ public class RsUIWindowGuestBookFriendWrite : RsUIWindow
         {
             // This runs only when the text has no banned words. Otherwise no request is sent, no
             // message is shown and the window stays open.
-            RsRequest request = RsRequest.GetGuestBook_Write(RsUIMode.WindowGuestBookMain.hostId, RsUIMode.WindowGuestBookMain.myId, json, type.ToString());
+            var request = RsRequest.GetGuestBook_Write(RsUIMode.WindowGuestBookMain.hostId, RsUIMode.WindowGuestBookMain.myId, json, type.ToString());
             RsTask.Get.Request(request);
         }
     }
@@ -330,7 +330,7 @@ public class RsUIWindowGuestBookFriendWrite : RsUIWindow
         if (!RsNGWordMgr.Get.IsContainNGWord(text))
         {
             // The edit goes to the id saved in InitModify, so InitModify must run before this.
-            RsRequest request = RsRequest.GuestBook_Modify(Target_GuestBookId, json);
+            var request = RsRequest.GuestBook_Modify(Target_GuestBookId, json);
             RsTask.Get.Request(request);
         }
     }

@@ -46,7 +46,7 @@ public class RsUIWindowInventory : RsUIWindow
             {
                 for (int nListInden = 0; nListInden < nRemainInven; nListInden++)
                 {
-                    listLayoutItemData.Add(new RsUILayoutInventorySlot.ItemSlotData());
+                    listLayoutItemData.Add(new RsUILayoutInventorySlot.ItemSlotData(true, InvenType.Main_Inven));
                 }
             }
 

@@ -168,11 +168,11 @@ public class RsUIWindowItemFarmingBottomList : RsUIWindow
                     // take this farming; when none are left the mode ends.
                     if (RsGlobalUserMgr.Get.MyData.Home.CurrentField != null && selectSlotData != null)
                     {
-                        var fieldEnumerator = RsGlobalUserMgr.Get.MyData.Home.CurrentField.FieldObjectDic.GetEnumerator();
+                        System.Collections.IDictionaryEnumerator fieldEnumerator = RsGlobalUserMgr.Get.MyData.Home.CurrentField.FieldObjectDic.GetEnumerator();
                         while (fieldEnumerator.MoveNext())
                         {
                             var fieldObject = fieldEnumerator.Value as CDFieldObject;
-                            if (fieldObject.Item_ID == selectSlotData.FarmData.ItemId && fieldObject.CurrentFarm != null && fieldObject.CurrentFarm.CurrentStatus == eFarmObject.NORMAL)
+                            if (fieldObject.Item_ID == selectSlotData.FarmData.ItemId && fieldObject.CurrentFarm != null && fieldObject.CurrentFarm.CurrentStatus == CDFarm.eStatus.Ready)
                             {
                                 enableFarmingCount++;
                             }
@@ -213,7 +213,7 @@ public class RsUIWindowItemFarmingBottomList : RsUIWindow
         }
 
         if (targetFarmObject.Farm_ID <= 0 && // 수확 중이 아닐때
-            targetFarmObject.CurrentStatus == eFarmObject.NORMAL && // 실패 상태가 아닐 때
+            targetFarmObject.CurrentStatus == CDFarm.eStatus.Ready && // 실패 상태가 아닐 때
             RsRequest.FarmingSelectState == RsRequest.eFarmingSelectState.None) // 파밍 진행 중이 아닐 때
         {
             DBC_ItemData itemData = targetObjectData.ItemData;

@@ -370,7 +370,7 @@ public class RsUIWindowItemInfo : RsUIWindow
     /// Shows an item by id with no inventory object. Any field object and callbacks from an earlier
     /// show are kept, not cleared.
     /// </summary>
-    public void SetShowItemInfo(int Item_ID, eItemState Item_State, bool IsFieldObject = false, bool IsMine = false, int Item_Count = 1, DateTime Item_BuffEndTime = new DateTime(), int GoodsId = 0, int remainFoodCount = 0, bool haveEatingUser = false, bool showSellButton = true, bool showUseButton = true, bool showFoodButton = false)
+    public void SetShowItemInfo(int Item_ID, eItemState Item_State = eItemState.None, bool IsFieldObject = false, bool IsMine = false, int Item_Count = 1, DateTime Item_BuffEndTime = new DateTime(), int GoodsId = 0, int remainFoodCount = 0, bool haveEatingUser = false, bool showSellButton = true, bool showUseButton = true, bool showFoodButton = false)
     {
         this.m_CurrentStackItem = null;
         this.m_CurrentUniqItem = null;

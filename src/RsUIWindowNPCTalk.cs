@@ -25,6 +25,14 @@ public class RsUIWindowNPCTalk : RsUIWindow
 		SetTalk(npcName, text, null, null, position);
 	}
 
+	/// <summary>
+	/// A plain line of the NPC (the tutorial's NPC bubbles), without replies.
+	/// </summary>
+	public void TalkArrive(string npcName, string message, Vector3 position)
+	{
+		SetTalk(npcName, message, null, null, position);
+	}
+
 	public void TalkAsk(string npcName, RsNPCAIData aiData, Vector3 position)
 	{
 		SetTalk(npcName, aiData.Talk_AskText, aiData.Talk_ReplyTextList, aiData.Talk_Reply_AI_Id_List, position);

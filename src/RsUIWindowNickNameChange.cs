@@ -32,7 +32,7 @@ public class RsUIWindowNickNameChange : RsUIWindow
 		RsUtil.SetEnable(btnChange, false);
 		NickNameInput.value = string.Empty;
 
-		DBC_CharChangeData charChangeData = DBC_CharChangeData.GetData((int)Ref_CharChangeType.Nick, true);
+		DBC_CharChangeData charChangeData = DBC_CharChangeData.GetData((int)Type_CharChangeSetType.CHANGENICKNAME, true);
 
 		if (charChangeData != null)
 		{
@@ -105,7 +105,7 @@ public class RsUIWindowNickNameChange : RsUIWindow
 		{
 			if (result == Type_MessageBoxResult.Yes)
 			{
-				DBC_CharChangeData charChangeData = DBC_CharChangeData.GetData((int)Ref_CharChangeType.Nick, true);
+				DBC_CharChangeData charChangeData = DBC_CharChangeData.GetData((int)Type_CharChangeSetType.CHANGENICKNAME, true);
 
 				if (charChangeData != null)
 				{

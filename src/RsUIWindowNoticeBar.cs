@@ -153,7 +153,7 @@ public class RsUIWindowNoticeBar : RsUIWindow
 		{
 			RsUINoticeBarItem item = m_lives[i];
 			
-			if (item.curState == RsUINoticeBarItem.State.Finish || item.curState == RsUINoticeBarItem.State.Idle)
+			if (item.curState == RsUINoticeBarItem.State.Finish || item.curState == RsUINoticeBarItem.State.None)
 			{
 				RsUtil.SetActive(item.gameObject, false);
 				m_deads.Enqueue(item);

@@ -76,7 +76,7 @@ public class RsUIWindowPerfumeChange : RsUIWindow
     private void DefaultBuffValue()
     {
         DefaultBuffList.Clear();
-        var enumerator = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        System.Collections.IDictionaryEnumerator enumerator = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
 
         while (enumerator.MoveNext())
         {            
@@ -109,7 +109,7 @@ public class RsUIWindowPerfumeChange : RsUIWindow
         // Order of slots does not matter because the bonuses are only summed.
         PerfumeSlots.Add(new CDPerfumeSlot(NewItemId));
               
-        var enumerator = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        System.Collections.IDictionaryEnumerator enumerator = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
         while (enumerator.MoveNext())
         {          
             var equipItem = enumerator.Value as ZenteDex.GameContext.CDEquipItem;

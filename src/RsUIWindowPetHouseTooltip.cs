@@ -153,7 +153,7 @@ public class RsUIWindowPetHouseTooltip : RsUIWindowToolTip
 		{
 			// Storing needs free space; otherwise it reports the max size, or offers the next paid
 			// expansion.
-			if (RsGlobalUserMgr.Get.MyData.PetHouse.EnoughtInventoryType == CDPetHouse.eEnoughInventoryType.Enough)
+			if (RsGlobalUserMgr.Get.MyData.PetHouse.EnoughtInventoryType == Type_EnoughInventory.EnoughInventory)
 			{
 				RsTask.Get.Request(RsRequest._EquipPet(pet.PetUid, false), false);
 			}

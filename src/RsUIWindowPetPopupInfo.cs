@@ -235,7 +235,7 @@ public class RsUIWindowPetPopupInfo : RsUIWindow
 
         // Stores directly only when the pet house has room; otherwise offers an expansion or
         // reports the house at max.
-        if (RsGlobalUserMgr.Get.MyData.PetHouse.EnoughtInventoryType == Type_EnoughtInventoryType.Enough)
+        if (RsGlobalUserMgr.Get.MyData.PetHouse.EnoughtInventoryType == Type_EnoughInventory.EnoughInventory)
         {
             RsTask.Get.Request(RsRequest._EquipPet(cdPet.PetUid, false), false, null, 100, 0);
         }

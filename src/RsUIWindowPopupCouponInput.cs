@@ -22,7 +22,7 @@ public class RsUIWindowPopupCouponInput : RsUIWindow
 	{
 		base.OnShowAfter();
 		// Each time the popup opens, the field is cleared and submit is disabled.
-		RsUtil.SetEnable(btnSubmit, e: false);
+		RsUtil.SetEnable(btnSubmit, false);
 		CouponInput.value = string.Empty;
 	}
 
@@ -37,11 +37,11 @@ public class RsUIWindowPopupCouponInput : RsUIWindow
 		// 10 is the same minimum length that OnButton_Submit checks.
 		if (CouponInput.value.Length < 10)
 		{
-			RsUtil.SetEnable(btnSubmit, e: false);
+			RsUtil.SetEnable(btnSubmit, false);
 		}
 		else
 		{
-			RsUtil.SetEnable(btnSubmit, e: true);
+			RsUtil.SetEnable(btnSubmit, true);
 		}
 	}
 
@@ -70,7 +70,7 @@ public class RsUIWindowPopupCouponInput : RsUIWindow
 		{
 			// Submit is disabled while the request is pending, and the response handler turns it
 			// back on.
-			RsUtil.SetEnable(btnSubmit, e: false);
+			RsUtil.SetEnable(btnSubmit, false);
 			RsTask.Get.Request(RsRequest._UseCoupon(CouponCode));
 		}
 	}
@@ -113,6 +113,6 @@ public class RsUIWindowPopupCouponInput : RsUIWindow
 			RsString.MsgBox(ZenteDex.GameData.Ref_MessageBox.Coupon_Failure_Invalid);
 			break;
 		}
-		RsUtil.SetEnable(btnSubmit, e: true);
+		RsUtil.SetEnable(btnSubmit, true);
 	}
 }

@@ -66,17 +66,17 @@ public class RsUIWindowPopupEdit : RsUIWindow
 		YearDrawItems.Clear();
 		if (YearLayout != null)
 		{
-			YearLayout.ClearLayout(withCache: false);
+			YearLayout.ClearLayout(false);
 		}
 		MonthDrawItems.Clear();
 		if (MonthLayout != null)
 		{
-			MonthLayout.ClearLayout(withCache: false);
+			MonthLayout.ClearLayout(false);
 		}
 		DayDrawItems.Clear();
 		if (DayLayout != null)
 		{
-			DayLayout.ClearLayout(withCache: false);
+			DayLayout.ClearLayout(false);
 		}
 	}
 
@@ -135,7 +135,7 @@ public class RsUIWindowPopupEdit : RsUIWindow
 		{
 			list.Add(new RsUILayoutTextSlot.TextData(string.Empty));
 		}
-		DrawItems = ScorllView.AutoSettingLayout(isVertical: false, list.Count, list);
+		DrawItems = ScorllView.AutoSettingLayout(false, list.Count, list);
 		for (int l = 0; l < DrawItems.Count; l++)
 		{
 			RsUILayoutItem rsUILayoutItem = DrawItems[l];

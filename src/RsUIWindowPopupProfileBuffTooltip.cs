@@ -50,7 +50,7 @@ public class RsUIWindowPopupProfileBuffTooltip : RsUIWindow
         BuffValueInfoList.Clear();
 
         // 장비 버프 정보
-        var iter = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        System.Collections.IDictionaryEnumerator iter = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
         while (iter.MoveNext())
         {
             // Each value is cast to CDEquipItem and used without a null check.

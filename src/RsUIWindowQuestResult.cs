@@ -153,7 +153,7 @@ public class RsUIWindowQuestResult : RsUIWindow
     /// </summary>
     bool IsGenderGirl(bool QuestRewardGender) {
         if (QuestRewardGender) {
-            CDCharInfo MyChar = RsGlobalUserMgr.Get.MyData.Char;
+            CDChar MyChar = RsGlobalUserMgr.Get.MyData.Char;
             if (MyChar.Char_ID == 200)
                 return false;
         }

@@ -205,8 +205,8 @@ public class RsUIWindowRequestReady : RsUIWindow
         if (CurrentItemId != 0)
         {
             eItemState ItemState = eItemState.None;
-            RsUIMode.WindowItemInfo.SetShowItemInfo(CurrentItemId, ItemState,showRequestReadyBtn:false,
-                Count: RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(CurrentItemId, true, true));
+            RsUIMode.WindowItemInfo.SetShowItemInfo(CurrentItemId, ItemState,
+                Item_Count: RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(CurrentItemId, true, true));
         }
     }
 

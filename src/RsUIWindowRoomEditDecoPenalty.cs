@@ -1,5 +1,6 @@
 using ZenteDex.GameContext;
 using ZenteDex.GameData;
+using GameData = ZenteDex.GameData;
 
 //============================================================
 // 에디트 — 데코 페널티 (RsUIWindowRoomEditDecoPenalty)

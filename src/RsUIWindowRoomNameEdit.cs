@@ -268,7 +268,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 		if (this.m_Name != this.m_Input.value && this.ConfirmName(this.m_Input.value, Ref_MessageBox.BuyRoom_ChangeName_Failed_Blank))
 		{
 			// The long key is cast to int for this request, so keys above int.MaxValue would wrap.
-			ZenteDex.Network.Request request = RsRequest._Room_SetName((int)this.m_UniqueKey, this.m_Input.value);
+			var request = RsRequest._Room_SetName((int)this.m_UniqueKey, this.m_Input.value);
 			RsTask.Get.Request(request, false, null, 100, 0);
 		}
 		RsUIWindow.CloseWindow(this);
@@ -292,7 +292,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 				{
 					if (result == Type_MessageBoxResult.YES)
 					{
-						ZenteDex.Network.Request request = RsRequest._ChangePetName(this.m_UniqueKey, true, this.m_Input.value);
+						var request = RsRequest._ChangePetName(this.m_UniqueKey, true, this.m_Input.value);
 						RsTask.Get.Request(request, false, null, 100, 0);
 					}
 				}, new object[]
@@ -311,7 +311,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 					{
 						if (result == Type_MessageBoxResult.YES)
 						{
-							ZenteDex.Network.Request request = RsRequest._ChangePetName(this.m_UniqueKey, false, this.m_Input.value);
+							var request = RsRequest._ChangePetName(this.m_UniqueKey, false, this.m_Input.value);
 							RsTask.Get.Request(request, false, null, 100, 0);
 						}
 					}, new object[]
@@ -341,7 +341,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 		if (this.m_Name != this.m_Input.value && this.ConfirmName(this.m_Input.value, Ref_MessageBox.BuyRoom_ChangeName_Failed_Blank))
 		{
 			// As in room naming, the key is narrowed to int here.
-			ZenteDex.Network.Request request = RsRequest._AvatarNameChange((int)this.m_UniqueKey, this.m_Input.value);
+			var request = RsRequest._AvatarNameChange((int)this.m_UniqueKey, this.m_Input.value);
 			RsTask.Get.Request(request, false, null, 100, 0);
 		}
 		RsUIWindow.CloseWindow(this);
@@ -376,7 +376,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 						{
 							if (result == Type_MessageBoxResult.YES)
 							{
-								ZenteDex.Network.Request request = RsRequest._AvatarSlotExpand(CDEditMode.Get.CreateEditAvatar(this.m_Input.value));
+								var request = RsRequest._AvatarSlotExpand(CDEditMode.Get.CreateEditAvatar(this.m_Input.value));
 								RsTask.Get.Request(request, false, null, 100, 0);
 							}
 						}, new object[]
@@ -388,7 +388,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 				}
 				else
 				{
-					ZenteDex.Network.Request request = RsRequest._AvatarSlotExpand(CDEditMode.Get.CreateEditAvatar(this.m_Input.value));
+					var request = RsRequest._AvatarSlotExpand(CDEditMode.Get.CreateEditAvatar(this.m_Input.value));
 					RsTask.Get.Request(request, false, null, 100, 0);
 				}
 			}

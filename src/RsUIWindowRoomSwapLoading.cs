@@ -1,5 +1,6 @@
 using System.Collections;
 using ZenteDex.GameData;
+using ZenteDex.GameContext;
 using ZenteDex.Network;
 using UnityEngine;
 

@@ -509,7 +509,7 @@ public class RsUIWindowShopEditBottom : RsUIWindow
 		{
 			if( IsAfterBuy )
 			{
-				RsUIMode.EndList( RsUIMode.eOption.AlreadyHadOption_Current, new eRsUIMode[2]{
+				RsUIMode.EndList( RsUIMode.eOption.useWindowTask, new eRsUIMode[2]{
 						eRsUIMode.Shop_Edit, eRsUIMode.Shop_Main,
 						} 
 				);

@@ -24,7 +24,7 @@ public class RsUIWindowShopEditCircle : RsUIWindow
 	/// <summary>
 	/// 원형 UI 보여 주기
 	/// </summary>
-	public void ShowCircleUI( DBC_ShopGoods ShopGoodsData, Goods_BuyPlaceType BuyPlaceType, bool isFirstSetting )
+	public void ShowCircleUI( DBC_ShopGoods ShopGoodsData, Goods_BuyPlaceType BuyPlaceType, bool isFirstSetting = true )
 	{
 		if( ShopGoodsData == null)
 		{

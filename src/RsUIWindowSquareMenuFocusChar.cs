@@ -154,7 +154,7 @@ public class RsUIWindowSquareMenuFocusChar : RsUIWindow
 	{
 		// 친구 프로필 정보 요청
 		if (playerID != string.Empty)
-			RsTask.Get.Request<RsProtocol._GetUserProfile>(RsRequest._GetUserProfile(playerID));
+			RsTask.Get.Request(RsRequest._GetUserProfile(playerID));
 
 		CloseWindow();
 	}

@@ -71,7 +71,7 @@ public class RsUIWindowTimelineActivity : RsUIWindow
 		// Nextoffset is set when the request is sent, not when it is answered; for example with a
 		// count of 20, offset 40 makes the next request 60.
 		Nextoffset = offset + RsServerConstants.Get.TIMELINE_BODY_LOADING_COUNT;
-		RsTask.Get.Request<RsProtocol._Timeline_GetPlayerNotices>(RsRequest._Timeline_GetPlayerNotices(offset));
+		RsTask.Get.Request(RsRequest._Timeline_GetPlayerNotices(offset));
 	}
 
 	//시스템 알림 리스트 보기
@@ -170,7 +170,7 @@ public class RsUIWindowTimelineActivity : RsUIWindow
 		{
 			PlayerNotice notice = Notices[i];
 			//로비에 보여줘야 할 시스템 타입을 판단
-			if (notice.noticeGroup != PlayerNotice.eNoticeGroup.NOTICE_TYPE_GAME_NOTICE)
+			if (notice.noticeGroup != PlayerNotice.NoticeGroup.TIMELINE)
 				continue;
 			ItemDatas.Add(new RsUILayoutTimelinePlayerNoticeSlot.SlotData(notice));
 		}

@@ -41,6 +41,6 @@ public class RsUIWindowTimelineCommentWrite : RsUIWindow
 		writeComment.commenterNickname = RsGlobalUserMgr.Get.MyData.Profile.NickName;
 		writeComment.tagPlayerIds = null;
 		
-		RsTask.Get.Request<RsProtocol._Timeline_WriteComment>(RsRequest._Timeline_WriteComment(writeComment));
+		RsTask.Get.Request(RsRequest._Timeline_WriteComment(writeComment));
 	}
 }

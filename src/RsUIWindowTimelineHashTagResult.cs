@@ -78,7 +78,7 @@ public class RsUIWindowTimelineHashTagResult : RsUIWindow
 		str = str.Replace("#", string.Empty);
 		bPaging = true;
 		Nextoffset = offset + RsServerConstants.Get.TIMELINE_BODY_LOADING_COUNT;
-		RsTask.Get.Request<RsProtocol._Timeline_GetArticleIdsByHashTagReq>(RsRequest._Timeline_GetArticleIdsByHashTagReq(str, offset));
+		RsTask.Get.Request(RsRequest._Timeline_GetArticleIdsByHashTagReq(str, offset));
 	}
 
 	public void Timeline_TagGetArticles(List<string> articleIds)
@@ -86,7 +86,7 @@ public class RsUIWindowTimelineHashTagResult : RsUIWindow
 		if (articleIds != null && articleIds.Count > 0)
 		{
 			CDTimeline.Get.UIType = CDTimeline.UIArticleType.Tag;
-			RsTask.Get.Request<RsProtocol._Timeline_GetArticles>(RsRequest._Timeline_GetArticles(articleIds));
+			RsTask.Get.Request(RsRequest._Timeline_GetArticles(articleIds));
 		}
 		else
 		{
@@ -123,7 +123,7 @@ public class RsUIWindowTimelineHashTagResult : RsUIWindow
 			Article article = articles[i];
 			// Another user's secret post is shown only to a known friend where both follow each
 			// other.
-			if (article.openLevel == Article.eOpenLevel.SECRET && article.authorId != RsGlobalUserMgr.Get.MyData.Profile.UserID)
+			if (article.openLevel == Article.OPEN_LEVEL_FRIEND && article.authorId != RsGlobalUserMgr.Get.MyData.Profile.UserID)
 			{
 				ValrinorFriendInfo info = CDFriend.Get.GetValrinorFriendInfo(article.authorId);
 				if (info == null)

@@ -170,7 +170,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
 		// back. With a loading count of 20, a call with offset 0 leaves NextoffsetAll at 20, and a
 		// second scroll-end event asks for offset 20.
 		NextoffsetAll = offset + RsServerConstants.Get.TIMELINE_BODY_LOADING_COUNT;
-		RsRequest request = RsRequest._Timeline_GetArticleIds(offset);
+		var request = RsRequest._Timeline_GetArticleIds(offset);
         RsTask.Get.Request(request, false, null );
 	}
 
@@ -179,7 +179,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
 		// This works like the all-posts paging but keeps its own offset, so switching tabs does
 		// not shift the other list's position.
 		NextoffsetAuthor = offset + RsServerConstants.Get.TIMELINE_BODY_LOADING_COUNT;
-		RsRequest request = RsRequest._Timeline_GetArticleIdsOfAuthor(offset);
+		var request = RsRequest._Timeline_GetArticleIdsOfAuthor(offset);
         RsTask.Get.Request(request, false, null );
     }
 
@@ -188,7 +188,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
         if (articleIds != null && articleIds.Count > 0)
         {
             CDTimeline.Get.UIType = CDTimeline.UIArticleType.Main;
-            RsRequest request = RsRequest._Timeline_GetArticles(articleIds, false);
+            var request = RsRequest._Timeline_GetArticles(articleIds, false);
             RsTask.Get.Request(request, false, null );
         }
         else

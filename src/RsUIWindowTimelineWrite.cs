@@ -1350,7 +1350,7 @@ public class RsUIWindowTimelineWrite : RsUIWindow
             ArticleReq.level = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
             ArticleReq.content = laContent.text.Equals( RsString.Get( Ref_UIString.Dsc_today_message ) ) ? string.Empty : laContent.text;
 
-            ArticleReq.openLevel = Toggleopenlevel.value ? ( int )Ref_ArticleOpenType.Guild : ( int )Ref_ArticleOpenType.All;
+            ArticleReq.openLevel = Toggleopenlevel.value ? Article.OPEN_LEVEL_FRIEND : Article.OPEN_LEVEL_PUBLIC;
             // The language is fixed to "ko" for free-text posts. Game-feed articles send no lang
             // field.
             ArticleReq.lang = "ko";
@@ -1443,7 +1443,7 @@ public class RsUIWindowTimelineWrite : RsUIWindow
             Article.content = GetContent();
             Article.imageUrl = string.Empty;
             Article.thumbnailUrl = string.Empty;
-            Article.openLevel = Toggleopenlevel.value ? ( int )Ref_ArticleOpenType.Guild : ( int )Ref_ArticleOpenType.All;
+            Article.openLevel = Toggleopenlevel.value ? ZenteDex.Network.Article.OPEN_LEVEL_FRIEND : ZenteDex.Network.Article.OPEN_LEVEL_PUBLIC;
             Article.type = CDTimelineWrite.Get.GameFeed;
             Article.tag = GetTag();
 

@@ -46,7 +46,7 @@ public class RsUIWindowTreasureBoxSelectConfirm : RsUIWindow
                 {
                     SelectItemList.Add(itemID);
                 }
-                drawItems.Add(new RsUILayoutTreasureItemSlot.ItemData(itemID, (long)itemIdList[i].ItemCount, ItemListRect));
+                drawItems.Add(new RsUILayoutTreasureItemSlot.ItemData(itemID, itemIdList[i].ItemCount, ItemListRect));
             }
 
             ItemListScrollView.AutoSettingLayout(false, drawItems.Count, drawItems);

@@ -981,7 +981,7 @@ public static partial class RsUtil
         }
     }
 
-    static public bool IsHaveTweenPlayer(GameObject obj)
+    static public bool IsHaveTweenPlayer(this GameObject obj)
     {
         if (obj != null)
         {
@@ -995,7 +995,7 @@ public static partial class RsUtil
         return false;
     }
 
-    static public bool ApplyBeginValueTweenPlayer(GameObject obj, RsUITweenAnimPlayer.eTweenSelfState selfState)
+    static public bool ApplyBeginValueTweenPlayer(this GameObject obj, RsUITweenAnimPlayer.eTweenSelfState selfState)
     {
         if (obj != null)
         {
@@ -1079,7 +1079,7 @@ public static partial class RsUtil
         }
     }
 
-    public static int GetItemMaxStack(DBC_ItemData dbcItemData)
+    public static int GetItemMaxStack(this DBC_ItemData dbcItemData)
     {
         if (dbcItemData != null)
         {
@@ -1432,7 +1432,7 @@ public static partial class RsUtil
     /// <param name="DefaultProfileSprite">기본 프로필 이미지</param>    
     /// <param name="IsthumbnailImage">썸네일 여부</param>
     /// <param name="IsDomain">도메인 여부(아이템,음식)</param>
-    public static void SetProfileImage(string ProfileUrl, RsUIUrlImageLoader UrlLoader, UISprite DefaultProfileSprite, bool IsthumbnailImage = true, bool IsDomain = true, RsUIUrlImageLoader._OnLoadFinish onFinish = null, bool IsWaitIsNull = true)
+    public static void SetProfileImage(string ProfileUrl, RsUIUrlImageLoader UrlLoader, UISprite DefaultProfileSprite = null, bool IsthumbnailImage = true, bool IsDomain = true, RsUIUrlImageLoader._OnLoadFinish onFinish = null, bool IsWaitIsNull = true)
     {
         if (null != UrlLoader && UrlLoader.isDownloadProfileImageOn)
         {
@@ -2192,6 +2192,36 @@ public static partial class RsUtil
         else
         {
             SetActive(SkinColorBGLayerB, false);
+        }
+    }
+
+    /// <summary>
+    /// The dye colour a colour list row stands for: a custom colour set (applyKind Custom with its
+    /// CustomColorId) or a plain colour to compare against (applyKind Default). An unknown id
+    /// leaves the values as they were.
+    /// </summary>
+    public static void GetColorListData(int colorID, ref Color compareColor, ref RsCharColorTable.eApplyKind applyKind, ref int customIndex)
+    {
+        if (colorID <= 0)
+        {
+            return;
+        }
+
+        var dbColor_ColorList = DBC_ColorListData.GetData(colorID, false);
+        if (dbColor_ColorList == null)
+        {
+            return;
+        }
+
+        if (dbColor_ColorList.CustomColorsCnt > 0)
+        {
+            applyKind = RsCharColorTable.eApplyKind.Custom;
+            customIndex = dbColor_ColorList.CustomColorId;
+        }
+        else
+        {
+            applyKind = RsCharColorTable.eApplyKind.Default;
+            compareColor = new Color(dbColor_ColorList.ColorR / 255f, dbColor_ColorList.ColorG / 255f, dbColor_ColorList.ColorB / 255f, dbColor_ColorList.ColorA / 255f);
         }
     }
 
@@ -3667,6 +3697,11 @@ public static partial class RsUtil
     /// <param name="BundleNameType"></param>
     /// <param name="useObjPath"></param>
     /// <returns></returns>
+    public static T ResourcesLoad<T>(string objPath, eBundleNameType BundleNameType, bool useObjPath = false, bool bUseCashing = false) where T : UnityEngine.Object
+    {
+        return ResourcesLoad(objPath, BundleNameType, useObjPath, bUseCashing) as T;
+    }
+
     public static UnityEngine.Object ResourcesLoad(string objPath, eBundleNameType BundleNameType, bool useObjPath = false, bool bUseCashing = false)
     {
         string BundleName = RsEnum.eBundleNameType_GetName(BundleNameType);
@@ -3870,16 +3905,16 @@ public static partial class RsUtil
     {
         switch (dbValueFormat.Value)
         {
-            case (int)Type_BuffValueFormat.TIME:
+            case (int)Ref_ValueFormatType.TIME:
                 {
                     return GetLabelTime(Value);
                 }
-            case (int)Type_BuffValueFormat.PERCENT:
-            case (int)Type_BuffValueFormat.VALUE:
+            case (int)Ref_ValueFormatType.PERCENT:
+            case (int)Ref_ValueFormatType.COUNT:
                 {
                     return string.Format(dbValueFormat.ValueFormat, Value.ToString());
                 }
-            case (int)Type_BuffValueFormat.ITEMNAME:
+            case (int)Ref_ValueFormatType.ITEMNAME:
                 {
                     DBC_ItemData dbcItemData = DBC_ItemData.GetData(Value, true);
                     if (dbcItemData != null)
@@ -3889,7 +3924,7 @@ public static partial class RsUtil
 
                     return string.Empty;
                 }
-            case (int)Type_BuffValueFormat.FLOAT_TIME:
+            case (int)Ref_ValueFormatType.TIME100:
                 {
                     float Values = Value / 100.0f;
                     return GetLabelTimeToFloat(Values);
@@ -4484,7 +4519,7 @@ public static partial class RsUtil
                     areaKind = eRsFieldAreaKind.Wall;
                     return true;
                 }
-                else if (dbcItemData.FloorType == Type_FloorType.DEFAULT)
+                else if (dbcItemData.FloorType == Type_ItemFloorType.CARPET)
                 {
                     areaKind = eRsFieldAreaKind.Floor;
                     return true;
@@ -5185,7 +5220,7 @@ public static partial class RsUtil
     /// </summary>
     /// <param name="itemdata"></param>
     /// <returns></returns>
-    public static bool IsPossiblePlaceInRoom(DBC_ItemData itemdata)
+    public static bool IsPossiblePlaceInRoom(this DBC_ItemData itemdata)
     {
         if (itemdata == null)
         {
@@ -5203,7 +5238,7 @@ public static partial class RsUtil
             return false;
         }
         // [유저] 또는 [NPC] 사용 재료인지 검사
-        if (itemdata.CraftObjType != Type_ItemCraftType.NORMAL)
+        if (itemdata.CraftObjType != Ref_CraftType.NONE)
         {
             return false;
         }

@@ -115,7 +115,7 @@ public class RsUILayoutBlockFriendSlot : RsUILayoutDrawItem
             case Type_MessageBoxResult.No:
                 {
                     // 2017.01.17 while remove 문제 수정 위해 3번째 인자 nullptr 제거.
-                    RsTask.Get.Request(RsRequest._Edit_Friend(playerId, REQ_PROFILE_EDIT_FRIEND.eEditState.FriendRequest, nickName), false);
+                    RsTask.Get.Request(RsRequest._Edit_Friend(playerId, REQ_PROFILE_EDIT_FRIEND.eEditState.Block_AddFollow, nickName), false);
                 } break;
         }
     }

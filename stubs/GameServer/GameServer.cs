@@ -154,10 +154,10 @@ namespace GameServerStandIn
         // Messages and pushes
 
         /// <summary>
-        /// Puts a message into the player's message box ("unread"); the client reads it through
-        /// the SDK's message calls.
+        /// Puts a message into one of the player's message boxes ("system" unless named), unread;
+        /// the client reads it through the SDK's message calls.
         /// </summary>
-        public string SendMessage(string playerId, string senderId, string title, string body)
+        public string SendMessage(string playerId, string senderId, string title, string body, string messageBoxId = null)
         {
             lock (_lock)
             {
@@ -171,7 +171,7 @@ namespace GameServerStandIn
                 box.Add(new JsonObject
                 {
                     ["messageId"] = messageId,
-                    ["messageBoxId"] = "default",
+                    ["messageBoxId"] = messageBoxId ?? "system",
                     ["state"] = "unread",
                     ["senderId"] = senderId ?? "system",
                     ["title"] = title ?? string.Empty,
@@ -409,12 +409,12 @@ namespace GameServerStandIn
                     }
 
                 case "delivery://v2/message/getMessages":
-                    return Reply.Ok(Messages(Text(body, "receiverId"), body["states"] as JsonArray));
+                    return Reply.Ok(Messages(Text(body, "receiverId"), Text(body, "messageBoxId"), body["states"] as JsonArray));
 
                 case "delivery://v2/message/getUnreadMessageCount":
                     {
                         JsonArray unread = new JsonArray("unread");
-                        JsonObject page = Messages(Text(body, "receiverId"), unread);
+                        JsonObject page = Messages(Text(body, "receiverId"), Text(body, "messageBoxId"), unread);
                         return Reply.Ok(new JsonObject { ["count"] = ((JsonArray)page["messages"]).Count });
                     }
 
@@ -497,7 +497,7 @@ namespace GameServerStandIn
             };
         }
 
-        JsonObject Messages(string playerId, JsonArray states)
+        JsonObject Messages(string playerId, string messageBoxId, JsonArray states)
         {
             HashSet<string> wanted = new HashSet<string>();
             if (states != null)
@@ -516,7 +516,8 @@ namespace GameServerStandIn
                 {
                     foreach (JsonObject message in box)
                     {
-                        if (wanted.Count == 0 || wanted.Contains(message["state"].ToString()))
+                        bool inBox = messageBoxId == null || message["messageBoxId"].ToString() == messageBoxId;
+                        if (inBox && (wanted.Count == 0 || wanted.Contains(message["state"].ToString())))
                         {
                             messages.Add(message.DeepClone());
                         }

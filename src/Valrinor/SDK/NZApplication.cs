@@ -11,6 +11,14 @@ namespace Valrinor.SDK
     public sealed class NZApplication
     {
         /// <summary>
+        /// The SDK's settings (app id, version, server addresses).
+        /// </summary>
+        public static NZConfiguration configuration
+        {
+            get { return NZCore.instance.configuration; }
+        }
+
+        /// <summary>
         /// Opens the session to the game server and logs in there with the given player id and
         /// token.
         /// </summary>

@@ -1318,7 +1318,7 @@ namespace ZenteDex.GameContext
 		/// <summary>
 		/// Every count panel is hidden unless a target is being set, whatever the other flags say.
 		/// </summary>
-		public void SetActiveTargetCount(bool IsSettingTarget, bool IsMain, bool IsPrev, bool IsSub)
+		public void SetActiveTargetCount(bool IsSettingTarget, bool IsMain = false, bool IsPrev = false, bool IsSub = false)
 		{
 			IsShowMainTargetCountInfo = (IsSettingTarget && IsMain);
 			IsShowPrevCountInfo = (IsSettingTarget && IsPrev);

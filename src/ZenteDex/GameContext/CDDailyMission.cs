@@ -162,7 +162,7 @@ namespace ZenteDex.GameContext
 		{
 			Reward reward = new Reward();
 			reward.rewardType = type;
-			if (type == (int)Type_RewardType.ITEM)
+			if (type == (int)Ref_RewardType.ITEM)
 			{
 				reward.itemId = itemId;
 				reward.itemCnt = itemCnt;

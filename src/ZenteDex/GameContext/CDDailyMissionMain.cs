@@ -229,7 +229,7 @@ namespace ZenteDex.GameContext
 					GivenReward rw = data.givenRewards[i];
 					// Only Valrinor and Hinny rewards are applied to user data here; other reward
 					// types are not handled in this method.
-					if (rw.reward.rewardType == (int)Type_RewardType.Valrinor || rw.reward.rewardType == (int)Type_RewardType.Hinny)
+					if (rw.reward.rewardType == (int)Ref_RewardType.GOLD || rw.reward.rewardType == (int)Ref_RewardType.HEART)
 					{
 						RsGlobalUserMgr.Get.MyData.SetByReward_Valrinor(rw);
 					}
@@ -248,7 +248,7 @@ namespace ZenteDex.GameContext
 		{
 			Reward reward = new Reward();
 			reward.rewardType = type;
-			if (type == (int)Type_RewardType.ITEM)
+			if (type == (int)Ref_RewardType.ITEM)
 			{
 				reward.itemId = itemId;
 				reward.itemCnt = itemCnt;

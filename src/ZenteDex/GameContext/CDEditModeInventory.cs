@@ -146,7 +146,7 @@ namespace ZenteDex.GameContext
 								}
 								break;
 							case EditSearchType.FURNITURE:
-								if (dbcItemData.PlaceType == Type_ItemPlaceType.NONE && dbcItemData.Eatable == false && dbcItemData.CraftObjType == Type_CraftObjType.NONE )
+								if (dbcItemData.PlaceType == Type_ItemPlaceType.NONE && dbcItemData.Eatable == false && dbcItemData.CraftObjType == Ref_CraftType.NONE )
 									isEdit = true;
 								break;
 							case EditSearchType.FOOD:
@@ -154,7 +154,7 @@ namespace ZenteDex.GameContext
 									isEdit = true;
 								break;
 							case EditSearchType.FARMCRAFT:
-								if (dbcItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE || dbcItemData.CraftObjType != Type_CraftObjType.NONE )
+								if (dbcItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE || dbcItemData.CraftObjType != Ref_CraftType.NONE )
 									isEdit = true;
 								break;
 

@@ -40,6 +40,7 @@ namespace ZenteDex.GameContext
         public enum eStatus
         {
             Ready = 0,          //대기중
+            None = Ready,
             StartByClient,      //클라이언트에서 시작했다. (서버수신까지 블락한다)
             Produce1,           //생산단계 1
             Produce2,           //생산단계 2
@@ -722,7 +723,7 @@ namespace ZenteDex.GameContext
             }
         }
 
-        public void UpdatePassValue(bool bForce)
+        public void UpdatePassValue(bool bForce = false)
         {
             // The result is cached for each frame, because the PassValueText and CurrentPassValue
             // getters both call here. bForce skips the cache after new data is loaded.
@@ -910,7 +911,7 @@ namespace ZenteDex.GameContext
             UpdateStatus(); //OnCompleteTimer 에서 이벤트발생 될 수 있으므로, 위에 호출되어야 한다.
         }
 
-        public bool InitFarmingByTutorial(DBC_FarmData dbcFarmData, bool isPause, bool isPayFree)
+        public bool InitFarmingByTutorial(DBC_FarmData dbcFarmData, bool isPause = false, bool isPayFree = false)
         {
             if (dbcFarmData == null)
             {

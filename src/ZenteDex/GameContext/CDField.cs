@@ -717,7 +717,7 @@ namespace ZenteDex.GameContext
         ///////////////////////////////////////////////////////////////////////////////////
         #region Zone
 
-        public CDZone GetZone(int zoneID, bool bMake)
+        public CDZone GetZone(int zoneID, bool bMake = false)
         {
             CDZone resultZone = null;
             if (ZoneDic.TryGetValue(zoneID, out resultZone))

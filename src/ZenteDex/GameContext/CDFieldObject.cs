@@ -17,6 +17,7 @@ namespace ZenteDex.GameContext
     public enum eFarmingKind : int
     {
       None          = 0,
+      Non           = None,
       BaseFarming   = 1,
       CollectFarming= 2,
       TamingFarming = 3,

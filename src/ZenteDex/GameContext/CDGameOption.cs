@@ -56,7 +56,8 @@ namespace ZenteDex.GameContext
         {
             Allow_All = 0,
             Allow_Friend,
-            Deny
+            Deny,
+            TYPE_1 = Allow_Friend,
         }
 
         // 생성자

@@ -14,6 +14,9 @@ public class CDGuideBookData : EZData.Context
 	public bool isComplete;
 	public int Collection_ItemId;
 	public string Collection_Name = string.Empty;
+	public string Collection_Desc = string.Empty;
+	/// <summary>The items the book asks for.</summary>
+	public List<int> CollectionIds = new List<int>();
 	public int ProgressValue;
 	public int TargetValue;
 

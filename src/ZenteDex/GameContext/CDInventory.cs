@@ -1577,7 +1577,7 @@ namespace ZenteDex.GameContext
         /// set before DressRoomExpandDataID because that setter recomputes the max and the full
         /// flag from it. The remaining count is taken afterwards so it uses the new max.
         /// </summary>
-        public void SetUniqueSlotCountInfo(List<CDInventoryUniqItem> CurrentUniqItemList, int ExpandDataID, System.Collections.Generic.Dictionary<RsDBChar.eEquip, CDEquipItem> EquipItems)
+        public void SetUniqueSlotCountInfo(List<CDInventoryUniqItem> CurrentUniqItemList, int ExpandDataID, System.Collections.Generic.Dictionary<RsDBChar.eEquip, CDEquipItem> EquipItems = null)
         {
             int nCurrentSlotCount = 0;
             if (CurrentUniqItemList != null)

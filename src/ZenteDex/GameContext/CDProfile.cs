@@ -857,7 +857,7 @@ namespace ZenteDex.GameContext
             // On the player's own field the values are restored from the last server deco info,
             // which does nothing if that is null. On other fields the room totals are shown and
             // nothing counts as used.
-            if (roominfo.FieldType == CDField.eFieldType.MY)
+            if (roominfo.FieldType == Type_FieldType.Field)
             {
                 SetDecoPoint(ServerDecoInfo);
             }

@@ -190,18 +190,33 @@ namespace ZenteDex.GameContext
         }
 
         /// <summary>
-        /// How many the player owns: in the inventory (stacks or unique items), with includeWorn the
-        /// worn clothes, and with includePlaced the copies placed in the home's fields.
+        /// How many the player owns: what the inventory holds (stacks or unique items); with
+        /// isTotalCount also the worn clothes; with includePlaced also the copies placed in the
+        /// home's fields. With checkCashOwn, an item that stands for a currency (gold, cash, heart)
+        /// counts as the amount of that currency the player holds.
         /// </summary>
-        public int GetItemCurrentCount(int itemId, bool includeWorn = true, bool includePlaced = true, bool includePet = true)
+        public int GetItemCurrentCount(int itemId, bool isTotalCount = true, bool checkCashOwn = false, bool includePlaced = true)
         {
-            int count = Inventory.GetItemCount(itemId);
-
             DBC_ItemData itemData = DBC_ItemData.GetData(itemId, false);
             if (itemData == null)
-                return count;
+                return Inventory.GetItemCount(itemId);
 
-            if (includeWorn && itemData.ItemType == Ref_ItemType.CLOTHITEM)
+            if (checkCashOwn)
+            {
+                switch (itemData.ItemType)
+                {
+                    case Ref_ItemType.GETGOLDITEM:
+                        return (int)Math.Min(Profile.Gold, int.MaxValue);
+                    case Ref_ItemType.GETCASHITEM:
+                        return (int)Math.Min(Profile.Cash, int.MaxValue);
+                    case Ref_ItemType.GETHEARTITEM:
+                        return Profile.Heart;
+                }
+            }
+
+            int count = Inventory.GetItemCount(itemId);
+
+            if (isTotalCount && itemData.ItemType == Ref_ItemType.CLOTHITEM)
             {
                 foreach (KeyValuePair<RsDBChar.eEquip, CDEquipItem> pair in Char.EquipItems)
                 {

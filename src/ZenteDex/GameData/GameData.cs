@@ -724,6 +724,7 @@ namespace ZenteDex.GameData
 		AXE = 4,
 		BUCKET = 5,
 		Max = 6,
+		GATHER_NONE = NONE,
 	}
 	/// <summary>
 	/// Tag badge shown on a shop entry. NONE = 0 shows no badge.
@@ -737,6 +738,7 @@ namespace ZenteDex.GameData
 		EVENT = 4,
 		PREMIUM = 5,
 		Max = 6,
+		None = NONE,
 	}
 	/// <summary>
 	/// Item kinds. Value 4 is not assigned. The GET...ITEM members from 100 up are a separate band

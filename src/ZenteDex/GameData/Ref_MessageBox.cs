@@ -419,5 +419,10 @@ namespace ZenteDex.GameData
         /// implicit entry reaches 7388, or Max will share a value with that entry.
         /// </summary>
         Max = 7388,
+        // 작성 중 닫기 확인 (above Max, so Max stays the no-message value)
+        Guestbook_Write_Cancel_AsK = 7389,
+        Guestbook_Modify_Cancel_Ask = 7390,
+        Close_Confirm_FriendGuestbook = 7391,
+        Close_Confirm_FriendGuestbook_Modify = 7392,
     }
 }

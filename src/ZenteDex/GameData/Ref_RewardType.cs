@@ -18,5 +18,6 @@ namespace ZenteDex.GameData
         ZONE = 7,    
         MPOINT = 8,
         Max = 9,
+        Guestbook = GOODFEELING,
 	}
 }

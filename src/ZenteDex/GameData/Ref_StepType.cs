@@ -94,5 +94,9 @@ namespace ZenteDex.GameData
         PET_FOOD_COUNT,                             /// 펫 광장 먹기
         USE_ITEMEXCHANGE_ITEM_COUNT,                /// 재료 상자 교환 개수
         Max,
+        GET_VALRINOR = UPGRADE_ITEM,
+        OPEN_RAID = EXPAND_ZONE,
+        OUTFIT_FACTION = CHANGE_CHAR,
+        SUBMIT_GALLERY = CHANGE_PHOTO,
 	}
 }

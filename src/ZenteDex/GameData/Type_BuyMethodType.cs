@@ -10,7 +10,9 @@ namespace ZenteDex.GameData
 		BUYUSERADD,
 		BUYIAP,
 
-		Max
+		Max,
+		NONE = BUYEDITMODE,
+		ROOM = BUYEDITMODE,
 	}
 
 }

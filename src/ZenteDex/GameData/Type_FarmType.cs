@@ -13,7 +13,9 @@ namespace ZenteDex.GameData
 		USEITEMTYPE,
 		RESERVETYPE,
 		RESERVEUSEITEMTYPE,
-		Max
+		Max,
+		NONE = NOFARMTYPE,
+		DEFAULT = NOFARMTYPE,
 
 	}
 }

@@ -8,7 +8,8 @@ namespace ZenteDex.GameData
 		Square,
 		Room,
 		
-		Max
+		Max,
+		Regular = Room,
 	}
 
 }

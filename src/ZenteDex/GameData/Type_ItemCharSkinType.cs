@@ -18,7 +18,8 @@ namespace ZenteDex.GameData
 		ALL = 100,
 		
 		
-		Max
+		Max,
+		FACE = EYE,
 		
 	}
 }

@@ -11,7 +11,9 @@ namespace ZenteDex.GameData
 		PARTITION,	
 
 
-		Max
+		Max,
+		CARPETTYPE = CARPET,
+		AVAILABLE = CARPET,
 	}
 
 }

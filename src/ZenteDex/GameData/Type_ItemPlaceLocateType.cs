@@ -11,7 +11,8 @@ namespace ZenteDex.GameData
 		FLOORTYPE=0,	// 바닥
 		WALLTYPE,		// 벽
 
-		Max
+		Max,
+		NONE = FLOORTYPE,
 	}
 
 }

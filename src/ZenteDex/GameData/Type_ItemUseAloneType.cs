@@ -21,5 +21,6 @@ namespace ZenteDex.GameData
 		PETFOOD, // 펫 에게 사용
 		BOXITEM, // 박스 아이템
 		Max,
+		NONE = EAT,
 	}
 }

@@ -9,7 +9,9 @@ namespace ZenteDex.GameData
 		ROOMVISITOR,
 		FRIEND,
 
-		Max
+		Max,
+		DEFAULT = ALONE,
+		Normal = ALONE,
 	}
 
 }

@@ -16,6 +16,7 @@ namespace ZenteDex.GameData
 
 		DEFAULT = 99,
 
-		Max = 100
+		Max = 100,
+		NONE = GOLD,
 	}
 }

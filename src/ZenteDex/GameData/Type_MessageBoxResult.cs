@@ -9,6 +9,20 @@ namespace ZenteDex.GameData
 		Cancel,
 		No,
 
-		Max
+		Max,
+		// The same answers under the other names callers read.
+		OK = OkYes,
+		Ok = OkYes,
+		Yes = OkYes,
+		YES = OkYes,
+		Confirm = OkYes,
+		Result_OK = OkYes,
+		ResultYes = OkYes,
+		Result_1 = OkYes,
+		_OK = OkYes,
+		_1 = OkYes,
+		MBR_OK = OkYes,
+		RIGHT = OkYes,
+		CANCEL = Cancel,
 	}
 }

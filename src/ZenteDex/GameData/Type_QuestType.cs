@@ -11,6 +11,7 @@ namespace ZenteDex.GameData
 		DAILYQUEST = 3,
 		WEEKLYQUEST = 4,
 
-		Max
+		Max,
+		MAINSTORYQUEST = MAINQUEST,
 	}
 }

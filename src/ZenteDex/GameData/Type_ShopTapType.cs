@@ -19,6 +19,7 @@ namespace ZenteDex.GameData
 
 		ROOM = 501,
 
-		Max
+		Max,
+		NONE = 0, // no tab
 	}
 }

@@ -326,7 +326,8 @@ namespace ZenteDex.Network
 			/// </summary>
 			NORMAL = 0,
 			DELETED = 1,
-			BLOCKED = 2
+			BLOCKED = 2,
+			ACTIVE = NORMAL
 		}
 
 		public enum Type

@@ -41,12 +41,12 @@ namespace ZenteDex.Network
         // ------------------------------------------------------------------
         // JSON
 
-        public static string ToJson(object obj)
+        public static string ToJson(this object obj)
         {
             return ToJson(obj, false);
         }
 
-        public static string ToJson(object obj, bool indented)
+        public static string ToJson(this object obj, bool indented)
         {
             return JsonConvert.SerializeObject(obj, indented ? Formatting.Indented : Formatting.None, writeSettings);
         }
@@ -54,7 +54,7 @@ namespace ZenteDex.Network
         /// <summary>
         /// Null or empty text gives the type's default.
         /// </summary>
-        public static T ToObject<T>(string json)
+        public static T ToObject<T>(this string json)
         {
             if (string.IsNullOrEmpty(json))
             {

@@ -20,6 +20,15 @@ namespace ZenteDex.Network
         public const int PRESENT_FRIENDS_ALLOW = 1;
         public const int PRESENT_DENY = -1;
 
+        /// <summary>
+        /// The same presentAllowType values under the names the screens use.
+        /// </summary>
+        public static class AllowType
+        {
+            public const int ALL = PRESENT_ALL_ALLOW;
+            public const int ONLY_FRIEND = PRESENT_FRIENDS_ALLOW;
+        }
+
         public string playerId;
         public string nickname;
         public int level;

@@ -151,17 +151,17 @@ public class UIButtonColor : UIWidgetContainer
 		}
 	}
 
-	public virtual void SetState(State state, bool instant)
+	public virtual void SetState(State state, bool immediate)
 	{
 		if (!mInitDone)
 		{
 			mInitDone = true;
 			OnInit();
 		}
-		if (mState != state || instant)
+		if (mState != state || immediate)
 		{
 			mState = state;
-			UpdateColor(instant);
+			UpdateColor(immediate);
 		}
 	}
 
@@ -603,9 +603,13 @@ public class UIToggledObjects : MonoBehaviour
 		if (go != null) NGUITools.SetActive(go, state);
 	}
 
-	public virtual void SetActive(bool active, bool instant = false)
+	/// <summary>
+	/// Shows the 'activate' objects and hides the 'deactivate' ones (the reverse when active is false);
+	/// bToggle is passed on to Set as its 'instant' switch.
+	/// </summary>
+	public virtual void SetActive(bool active, bool bToggle = false)
 	{
-		for (int i = 0; i < activate.Count; ++i) Set(activate[i], active, instant);
-		for (int i = 0; i < deactivate.Count; ++i) Set(deactivate[i], !active, instant);
+		for (int i = 0; i < activate.Count; ++i) Set(activate[i], active, bToggle);
+		for (int i = 0; i < deactivate.Count; ++i) Set(deactivate[i], !active, bToggle);
 	}
 }

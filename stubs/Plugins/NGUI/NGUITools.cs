@@ -1,5 +1,6 @@
-// Stand-in for the NGUI plugin: NGUITools (object helpers: active state, children, parents, cameras)
-// and NGUIMath (pivots, bounds of widgets, rectangle constraints, springs).
+// Stand-in for the NGUI plugin: NGUITools (object helpers: active state, children, parents, cameras),
+// NGUIMath (pivots, bounds of widgets, rectangle constraints, springs) and RealTime (time that ignores
+// the time scale).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -98,7 +99,7 @@ static public class NGUITools
 		return result.ToArray();
 	}
 
-	static public T FindInParents<T>(GameObject go) where T : Component
+	static public T FindInParents<T>(this GameObject go) where T : Component
 	{
 		if (go == null) return null;
 		return FindInParents<T>(go.transform);
@@ -141,6 +142,15 @@ static public class NGUITools
 		if (obj == null) return;
 		UnityEngine.Object.DestroyImmediate(obj);
 	}
+}
+
+/// <summary>
+/// Time and frame time that do not follow Time.timeScale.
+/// </summary>
+static public class RealTime
+{
+	static public float time { get { return Time.unscaledTime; } }
+	static public float deltaTime { get { return Time.unscaledDeltaTime; } }
 }
 
 static public class NGUIMath
@@ -319,5 +329,13 @@ static public class NGUIMath
 		// distance of an exponentially slowing motion over the step, velocity taken as units per 1/60 s
 		float k = strength > 0f ? (1f - keep) / strength : deltaTime;
 		return before * (k * 60f);
+	}
+
+	static public Vector2 SpringDampen(ref Vector2 velocity, float strength, float deltaTime)
+	{
+		Vector3 v = velocity;
+		Vector3 moved = SpringDampen(ref v, strength, deltaTime);
+		velocity = v;
+		return moved;
 	}
 }

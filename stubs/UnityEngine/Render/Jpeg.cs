@@ -120,14 +120,21 @@ namespace UnityEngine
 
         static int EncodeBlock(BitWriter w, double[] block, int[] q, int prevDc, int[] dcCode, int[] dcSize, int[] acCode, int[] acSize)
         {
+            // Separable forward DCT: rows, then columns.
+            double[] tmp = new double[64];
+            for (int y = 0; y < 8; y++)
+                for (int u = 0; u < 8; u++)
+                {
+                    double sum = 0;
+                    for (int x = 0; x < 8; x++) sum += block[y * 8 + x] * Cos[x, u];
+                    tmp[y * 8 + u] = sum;
+                }
             int[] coef = new int[64];
             for (int v = 0; v < 8; v++)
                 for (int u = 0; u < 8; u++)
                 {
                     double sum = 0;
-                    for (int y = 0; y < 8; y++)
-                        for (int x = 0; x < 8; x++)
-                            sum += block[y * 8 + x] * Cos[x, u] * Cos[y, v];
+                    for (int y = 0; y < 8; y++) sum += tmp[y * 8 + u] * Cos[y, v];
                     double cu = u == 0 ? 1 / Math.Sqrt(2) : 1, cv = v == 0 ? 1 / Math.Sqrt(2) : 1;
                     coef[v * 8 + u] = (int)Math.Round(0.25 * cu * cv * sum / q[v * 8 + u]);
                 }
@@ -202,29 +209,6 @@ namespace UnityEngine
             w.Finish();
             Marker(s, 0xD9);
             return s.ToArray();
-        }
-    }
-
-    public static class ScreenCapture
-    {
-        // Nothing is drawn, so the screen is its cleared black; the file is a PNG of that, as Unity writes.
-        public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
-        public static void CaptureScreenshot(string filename, int superSize)
-        {
-            int w = Screen.width * Math.Max(1, superSize), h = Screen.height * Math.Max(1, superSize);
-            Color32[] black = new Color32[w * h];
-            for (int i = 0; i < black.Length; i++) black[i] = new Color32(0, 0, 0, 255);
-            string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);
-            string dir = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            File.WriteAllBytes(path, ImageCodec.EncodePng(w, h, black));
-        }
-
-        public static Texture2D CaptureScreenshotAsTexture()
-        {
-            Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-            t.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-            return t;
         }
     }
 }

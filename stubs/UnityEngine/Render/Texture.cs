@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine Texture, Texture2D, RenderTexture and their enums):
 // textures keep a real pixel buffer (level 0; smaller mip levels are box-filtered on request).
-// PNG is encoded and decoded for real; other image files give their size and blank pixels.
+// PNG and baseline JPEG are encoded and decoded for real; other image files give their size and blank pixels.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -276,6 +276,12 @@ namespace UnityEngine
             {
                 m_Width = w; m_Height = h; m_Pixels = pixels;
                 if (m_Format != TextureFormat.RGB24) m_Format = TextureFormat.RGBA32;
+                return true;
+            }
+            if (JpegDecoder.TryDecode(data, out w, out h, out pixels))
+            {
+                m_Width = w; m_Height = h; m_Pixels = pixels;
+                m_Format = TextureFormat.RGB24;
                 return true;
             }
             if (ImageCodec.TryReadJpegSize(data, out w, out h))
