@@ -190,11 +190,11 @@ public class RsPetManager : MonoBehaviour
         }
     }
 
-    public void DespawnAll(bool immediate = false)
+    public void DespawnAll(bool isDespawnMyPet = false)
     {
         List<string> keys = new List<string>(StarPetDic.Keys);
         // The keys are copied first because Despawn removes entries during the loop. This always
-        // despawns immediately, whatever the immediate argument says.
+        // despawns immediately and every pet, whatever the argument says.
         for (int i = 0; i < keys.Count; i++)
             Despawn(keys[i], true);
 

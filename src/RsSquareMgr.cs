@@ -169,7 +169,7 @@ public class RsSquareMgr : MonoBehaviour
         // 다른 채널에 입장하고 있다면 이전 채널에서 나가도록 한다
         if (m_CurChannelID != 0 && res != null && m_CurChannelID != res.channelId)
         {
-            RsTask.Get.Request(RsRequest._ChannelLeaveReq_New(m_CurChannelID, isLoadingProcessActive: false));
+            RsTask.Get.Request(RsRequest._ChannelLeaveReq_New(m_CurChannelID, false));
         }
 
         #region Field Loading

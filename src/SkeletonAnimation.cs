@@ -70,7 +70,7 @@ public class SkeletonAnimation : SkeletonRenderer
 	}
 
 	/// <summary>Starts the named animation (from its beginning) at the given time scale.</summary>
-	public void SetAnimationName( string animationName, float animationTimeScale )
+	public void SetAnimationName( string animationName, float animationTimeScale = 1f )
 	{
 		timeScale = animationTimeScale;
 		_animationName = animationName;

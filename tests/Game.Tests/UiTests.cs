@@ -1,0 +1,67 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	[Collection("Engine")]
+	public class UiTests
+	{
+		// screens looked up by name, so this file builds while they are still left out of the build
+		static Type Script(string name)
+		{
+			Type t = TypeFinder.Find(name);
+			Assert.True(t != null, name + " is not in the build");
+			return t;
+		}
+
+		static void Call(object target, string method, params object[] args)
+		{
+			Type type = target as Type ?? target.GetType();
+			Type[] argTypes = Array.ConvertAll(args, a => a.GetType());
+			MethodInfo m = type.GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static, null, argTypes, null);
+			Assert.True(m != null, type.Name + "." + method + " not found");
+			m.Invoke(target is Type ? null : target, args);
+		}
+
+		[Fact]
+		public void LevelUpResultWindowShowsTheLevelAndRewardOfItsContext()
+		{
+			EngineLoop.Reset();
+			try
+			{
+				// The level-up result window as its prefab holds it: two labels it fills when shown.
+				GameObject go = new GameObject("CHR_LevelUP_Result");
+				go.SetActive(false);
+				Component window = go.AddComponent(Script("RsUIWindowLevelUpResult"));
+				UILabel level = NGUITools.AddChild(go).AddComponent<UILabel>();
+				UILabel reward = NGUITools.AddChild(go).AddComponent<UILabel>();
+				window.GetType().GetField("m_txtLevel").SetValue(window, level);
+				window.GetType().GetField("m_txtReward").SetValue(window, reward);
+				go.SetActive(true);
+				EngineLoop.RunFrames(1);
+
+				// The server's level-up info goes into the window's context (CDLevelUpResult), then
+				// the window is shown the way the request code shows it.
+				object info = Activator.CreateInstance(Script("ZenteDex.Network.ResLevelUpInfo"));
+				info.GetType().GetField("Level").SetValue(info, 7);
+				info.GetType().GetField("LevelUpRewardValue").SetValue(info, 30);
+				Call(window, "SetLevelUpResultWindow", info);
+				Call(Script("RsUIWindow"), "ShowWindow", window);
+				EngineLoop.RunFrames(2);
+
+				Assert.True((bool)window.GetType().GetProperty("IsShowWindow").GetValue(window));
+				Assert.True(go.activeSelf);
+				Assert.Equal("7", level.text);
+				Assert.Equal("30", reward.text);
+				Assert.Empty(EngineLoop.Errors);
+			}
+			finally
+			{
+				EngineLoop.Reset();
+			}
+		}
+	}
+}
