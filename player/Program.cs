@@ -26,6 +26,7 @@ namespace GamePlayer
 		static Settings s_Settings;
 		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 		static double s_LastFrame;
+		static StatusWatch s_Status;
 
 		public static int Main(string[] args)
 		{
@@ -43,6 +44,7 @@ namespace GamePlayer
 				Application.DataRoot = s_Settings.DataFolder;
 			ServerSetting.Apply(s_Settings);
 			RegisterScenes();
+			s_Status = new StatusWatch(Console.Out);
 			Console.WriteLine("player: data " + Application.DataRoot + ", server " + s_Settings.Server + ":" + (s_Settings.Port > 0 ? s_Settings.Port : ServerSetting.DefaultPort) + ", first scene " + s_Settings.FirstScene);
 
 			SceneManager.LoadScene(s_Settings.FirstScene);
@@ -110,6 +112,7 @@ namespace GamePlayer
 			float dt = s_LastFrame == 0 ? (float)frame : (float)(now - s_LastFrame);
 			s_LastFrame = now;
 			EngineLoop.Tick(dt);
+			s_Status.Check();
 		}
 
 		// lines from the command file or stdin; null marks the end

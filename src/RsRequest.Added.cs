@@ -19,23 +19,12 @@ public static class eRsWelvevioLoginType
 public static partial class RsRequest
 {
     /// <summary>
-    /// Loads the set goods again after login's etc data, without the wait window; the answer
-    /// refreshes the set goods and their shop tab's new-tag (CDShop.SettingSetGoods).
+    /// Loads the set goods again after login's etc data; the answer refreshes the set goods and
+    /// their shop tab's new-tag (CDShop.SettingSetGoods).
     /// </summary>
     public static IEnumerator _TagUpdate_Get_SetGoods()
     {
-        if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
-        {
-            GetSetGoodsReq req = new GetSetGoodsReq();
-
-            yield return RsNetwork.Get.RequestValrinor<GetSetGoodsRes>(req, Res_Get_SetGoods_Valrinor, 0.0f, true, 0.0f, true, true);
-        }
-        else
-        {
-            Req_GetSetGoods req = new Req_GetSetGoods();
-
-            yield return RsNetwork.Get.Request<Res_GetSetGoods>(req, Res_Get_SetGoods_Client, 0.0f);
-        }
+        return _Get_SetGoods();
     }
 
     /// <summary>
@@ -49,15 +38,11 @@ public static partial class RsRequest
 
         if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
         {
-            GetSetGoodsReq req = new GetSetGoodsReq();
-
-            yield return RsNetwork.Get.RequestValrinor<GetSetGoodsRes>(req, Res_Update_Get_SetGoods_Valrinor, 0.0f, true, 0.0f, true, true);
+            yield return RsNetwork.Get.RequestValrinor<GetSetGoodsRes>(new GetSetGoodsReq(), Res_Update_Get_SetGoods_Valrinor, 0.0f, true, 0.0f, true, true);
         }
         else
         {
-            Req_GetSetGoods req = new Req_GetSetGoods();
-
-            yield return RsNetwork.Get.Request<Res_GetSetGoods>(req, Res_Get_SetGoods_Client, 0.0f);
+            yield return RsNetwork.Get.Request<Res_GetSetGoods>(new Req_GetSetGoods(), Res_Get_SetGoods_Client, 0.0f);
         }
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false, false);
@@ -79,16 +64,9 @@ public static partial class RsRequest
 
     public static eCommonResponse Res_GetGoodsDiscountRate_Valrinor(Ref_CmdResult cmdResult, GetGoodsDiscountRateRes res, EventArgs args, Res_ValrinorSubInfo subInfo)
     {
-        if (cmdResult == Ref_CmdResult.SERVER_CONNECT_FAILED
-            || cmdResult == Ref_CmdResult.SERVER_TIMEOUT
-            || cmdResult == Ref_CmdResult.CONNECT_ERROR)
-        {
-            return eCommonResponse.PassThrough;
-        }
-
         if (cmdResult != Ref_CmdResult.SUCCESS)
         {
-            return eCommonResponse.NextExecute;
+            return IsConnectionFailure(cmdResult) ? eCommonResponse.PassThrough : eCommonResponse.NextExecute;
         }
 
         CDShop.Get.SetDisCountInfos(res.goodsDiscountRateInfo);
@@ -102,16 +80,9 @@ public static partial class RsRequest
     /// </summary>
     public static eCommonResponse Res_Continuorus_Buy_Goods_Valrinor(Ref_CmdResult cmdResult, ContinuousBuyGoodsRes res, EventArgs args, Res_ValrinorSubInfo subInfo)
     {
-        if (cmdResult == Ref_CmdResult.SERVER_CONNECT_FAILED
-            || cmdResult == Ref_CmdResult.SERVER_TIMEOUT
-            || cmdResult == Ref_CmdResult.CONNECT_ERROR)
-        {
-            return eCommonResponse.PassThrough;
-        }
-
         if (cmdResult != Ref_CmdResult.SUCCESS)
         {
-            return eCommonResponse.NextExecute;
+            return IsConnectionFailure(cmdResult) ? eCommonResponse.PassThrough : eCommonResponse.NextExecute;
         }
 
         if (res.money != null)
@@ -269,16 +240,9 @@ public static partial class RsRequest
     /// </summary>
     public static eCommonResponse Res_Item_Buying_Valrinor(Ref_CmdResult cmdResult, BuyGoodsRes res, EventArgs args, Res_ValrinorSubInfo subInfo)
     {
-        if (cmdResult == Ref_CmdResult.SERVER_CONNECT_FAILED
-            || cmdResult == Ref_CmdResult.SERVER_TIMEOUT
-            || cmdResult == Ref_CmdResult.CONNECT_ERROR)
-        {
-            return eCommonResponse.PassThrough;
-        }
-
         if (cmdResult != Ref_CmdResult.SUCCESS)
         {
-            return eCommonResponse.NextExecute;
+            return IsConnectionFailure(cmdResult) ? eCommonResponse.PassThrough : eCommonResponse.NextExecute;
         }
 
         CDUser myData = RsGlobalUserMgr.Get.MyData;
@@ -406,5 +370,16 @@ public static partial class RsRequest
         }
 
         return eCommonResponse.PassThrough;
+    }
+
+    /// <summary>
+    /// The results that mean the answer never came (connection failed, timed out): the network
+    /// layer reports those itself, so the request's handler passes them through.
+    /// </summary>
+    static bool IsConnectionFailure(Ref_CmdResult cmdResult)
+    {
+        return cmdResult == Ref_CmdResult.SERVER_CONNECT_FAILED
+            || cmdResult == Ref_CmdResult.SERVER_TIMEOUT
+            || cmdResult == Ref_CmdResult.CONNECT_ERROR;
     }
 }

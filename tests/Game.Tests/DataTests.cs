@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine.Internal;
 using Xunit;
 using ZenteDex.GameData;
@@ -13,10 +14,13 @@ namespace Game.Tests
     [Collection("GameData")]
     public class DataTests
     {
-        // The Resources folder (as the engine finds it) holding the generated GameData/.
-        static string GeneratedRoot()
+        // The Resources folder holding the generated GameData/: one the engine finds, else the
+        // repository's own (found from this file's path, for builds outside the repository).
+        static string GeneratedRoot([CallerFilePath] string thisFile = "")
         {
-            foreach (string root in AssetFiles.Roots)
+            List<string> roots = new List<string>(AssetFiles.Roots);
+            roots.Add(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "Resources"));
+            foreach (string root in roots)
             {
                 if (File.Exists(Path.Combine(root, "GameData", "CharData.bytes")))
                     return root;

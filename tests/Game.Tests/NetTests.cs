@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
 using GameServerStandIn;
 using UnityEngine.Internal;
 using Valrinor.Internal;
@@ -15,9 +17,17 @@ namespace Game.Tests
     [Collection("Engine")]
     public class NetTests
     {
+        // The repository's Resources folder (the SDK's settings assets), found from this file's
+        // place so that any output folder works.
+        static string ResourcesFolder([CallerFilePath] string thisFile = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "Resources"));
+        }
+
         [Fact]
         public void DeviceLoginThenGameLoginThroughRsNetworkWithAnErrorCodeFirst()
         {
+            AssetFiles.AddRoot(ResourcesFolder());
             GameServer server = GameServer.Start(0);
             try
             {

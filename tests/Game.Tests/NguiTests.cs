@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Internal;
+using ZenteDex.GameContext;
 using Xunit;
 
 namespace Game.Tests
@@ -8,50 +9,42 @@ namespace Game.Tests
 	public class NguiTests
 	{
 		[Fact]
-		public void ClickingTheSaveButtonRunsTheEditPanelsTween()
+		public void ClickingAKeypadKeyEntersItsNumber()
 		{
 			EngineLoop.Reset();
+			CDFoodPassword.Get.ClearPassword();
 			try
 			{
 				GameObject root = new GameObject("UI Root");
 				root.AddComponent<UIRoot>();
 				root.AddComponent<UIPanel>();
 
-				// The edit panel as its prefab holds it: the panel slides in by its tween when Button_Save
-				// is clicked (the button's onClick calls EditPanelCtrl.PlayTween by name).
-				GameObject panel = NGUITools.AddChild(root);
-				panel.name = "EditPanel";
-				EditPanelCtrl ctrl = panel.AddComponent<EditPanelCtrl>();
-				TweenPosition tween = panel.AddComponent<TweenPosition>();
-				tween.from = new Vector3(0f, -200f, 0f);
-				tween.to = Vector3.zero;
-				tween.duration = 0.5f;
-				tween.enabled = false;
-				ctrl.tweener = tween;
-
-				GameObject save = NGUITools.AddChild(panel);
-				save.name = "Button_Save";
-				save.AddComponent<UISprite>();
-				save.AddComponent<BoxCollider>();
-				ctrl.Button_Save = save.AddComponent<UIButton>();
-				EventDelegate.Add(ctrl.Button_Save.onClick, new EventDelegate(ctrl, "PlayTween"));
+				// The food lock keypad window: on start it wires each key's onClick to
+				// OnButton_NumberKeypad with the key's index as argument.
+				GameObject window = NGUITools.AddChild(root);
+				window.name = "FoodPasswordKeypad";
+				RsUIWindowFoodPasswordKeypad keypad = window.AddComponent<RsUIWindowFoodPasswordKeypad>();
+				for (int i = 0; i < keypad.m_keypadButton.Length; i++)
+				{
+					GameObject key = NGUITools.AddChild(window);
+					key.name = "Btn_Key" + i;
+					key.AddComponent<UISprite>();
+					key.AddComponent<BoxCollider>();
+					keypad.m_keypadButton[i] = key.AddComponent<UIButton>();
+				}
 				EngineLoop.RunFrames(1);
-				Assert.False(tween.enabled);
+				Assert.False(CDFoodPassword.Get.IsHavePassword_01);
 
-				UICamera.SimulateClick(save);
-				Assert.True(tween.enabled);
-				EngineLoop.RunSeconds(0.25f);
-				Assert.InRange(panel.transform.localPosition.y, -190f, -10f);     // half way up
-				EngineLoop.RunSeconds(0.5f);
+				Assert.True(UICamera.SimulateClick(keypad.m_keypadButton[3].gameObject));
 
-				Assert.False(tween.enabled);                                        // finished
-				Assert.Equal(0f, panel.transform.localPosition.y);
-				Assert.Null(UICamera.currentTouch);
-				Assert.Same(save, UICamera.selectedObject);
+				Assert.True(CDFoodPassword.Get.IsHavePassword_01);
+				Assert.Equal("3", CDFoodPassword.Get.PasswordNumber_01);
+				Assert.False(CDFoodPassword.Get.IsHavePassword_02);
 				Assert.Empty(EngineLoop.Errors);
 			}
 			finally
 			{
+				CDFoodPassword.Get.ClearPassword();
 				UICamera.ClearAllTouch(UICamera.eClear.All);
 				EngineLoop.Reset();
 			}

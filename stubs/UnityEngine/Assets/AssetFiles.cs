@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (the project's asset folder): where Resources.Load finds its assets, and how they are written.
 //
-// FOLDER: the Resources/ folder at the top of the repository (found by walking up from the working directory and
-// from the program's own folder), then every folder named in env UNITY_RESOURCES (path list), searched in order.
+// FOLDER: every folder named in env UNITY_RESOURCES (path list), then the Resources/ folder at the top of the repository
+// (found by walking up from the working directory and from the program's own folder, else the repository the engine
+// was built from), searched in order.
 // Resources.Load("A/B") looks for A/B.<ext> under each root:
 //   A/B.prefab  a GameObject prefab, JSON:
 //       {"name":"B", "active":true, "layer":0, "tag":"Untagged", "position":[x,y,z], "rotation":[x,y,z] (euler), "scale":[x,y,z],
@@ -59,8 +60,15 @@ namespace UnityEngine.Internal
 				foreach (string p in env.Split(Path.PathSeparator))
 					if (p.Length > 0 && Directory.Exists(p))
 						roots.Add(Path.GetFullPath(p));
-			foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			string built = null;
+			foreach (AssemblyMetadataAttribute m in typeof(AssetFiles).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+				if (m.Key == "SourceRoot")
+					built = m.Value;
+			bool repoFound = false;
+			foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, built })
 			{
+				if (string.IsNullOrEmpty(start) || (repoFound && start == built))
+					continue;
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
 					string r = Path.Combine(d.FullName, "Resources");
@@ -68,6 +76,7 @@ namespace UnityEngine.Internal
 					{
 						if (!roots.Contains(r))
 							roots.Add(r);
+						repoFound = true;
 						break;
 					}
 				}

@@ -59,8 +59,10 @@ namespace UnityEngine.Internal
 		{
 			Time.Advance(dt);
 			Input.BeginFrame();
+			RuntimeInitialize.BeforeFirstScene();
 			RunPosted();
 			AsyncOperation.RunPhase();
+			RuntimeInitialize.AfterFirstScene();
 
 			s_FixedAccumulator += Time.deltaTime;
 			int steps = 0;
