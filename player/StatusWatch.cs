@@ -36,7 +36,7 @@ namespace GamePlayer
 			string now = Convert.ToString(m_Status.GetValue(mgr));
 			if (now == m_Last)
 				return;
-			m_Out.WriteLine("status: " + (m_Last ?? "-") + " -> " + now);
+			m_Out.WriteLine("status: " + (m_Last ?? "-") + " -> " + now + "  (" + UnityEngine.Time.realtimeSinceStartup.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " s)");
 			m_Last = now;
 		}
 	}

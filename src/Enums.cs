@@ -66,22 +66,6 @@ public enum eRsMemory
 public enum eRsDebug : ulong
 {
     NONE = 0,
-    None = NONE,
-
-    // 종료 위치 표시 (RsPlatformMgr 가 RsUtil.ApplicationQuit 에 넘긴다; 그 함수는 이 값을 쓰지 않는다)
-    __02 = NONE,
-    __05 = NONE,
-    __06 = NONE,
-    __10 = NONE,
-    __11 = NONE,
-    __15 = NONE,
-    __18 = NONE,
-    __19 = NONE,
-    __25 = NONE,
-    __26 = NONE,
-    __27 = NONE,
-    __33 = NONE,
-    __34 = NONE,
 
     //Debug level
     UnDefine = 1u << 0,
@@ -586,14 +570,12 @@ public enum eRsGameStatus
     ReConnect,              // 재게임 서버 접속 상태
 
     Leave,                  // 게임 종료 시 상태
-    Start = None,           // 시작 지점
 }
 
 
 public enum eRsSceneType
 {
     None,
-    NONE = None,
     MainPrologue,   // 이벤트 씬
     MainLogin,      // 게임 씬 로그인
     MainRoom,       // 게임 씬 이동 후 게 
@@ -1082,7 +1064,6 @@ public enum eAssetBuldleLoadType
 public enum eBundleNameType
 {
     None = 0,
-    Invalid = None,
     UI,
     Field,
     Character,

@@ -1666,7 +1666,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__02);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1681,7 +1681,7 @@ public class RsPlatformMgr : MonoBehaviour
                 {
                     if (Type_MessageBoxResult.Confirm == result)
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__05);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 });
         }
@@ -1696,7 +1696,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__06);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1720,7 +1720,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__10);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1734,7 +1734,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__11);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1746,7 +1746,7 @@ public class RsPlatformMgr : MonoBehaviour
             {
                 if (Type_MessageBoxResult.Confirm == result)
                 {
-                    RsUtil.ApplicationQuit(false, eRsDebug.__15);
+                    RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                 }
             });
     }
@@ -1781,7 +1781,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__18);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1795,7 +1795,7 @@ public class RsPlatformMgr : MonoBehaviour
                     }
                     else
                     {
-                        RsUtil.ApplicationQuit(false, eRsDebug.__19);
+                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                     }
                 }, code);
         }
@@ -1983,7 +1983,7 @@ public class RsPlatformMgr : MonoBehaviour
             {
                 if (failToExit == true)
                 {
-                    RsUtil.ApplicationQuit(false, eRsDebug.__25);
+                    RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                 }
                 else
                 {
@@ -2345,7 +2345,7 @@ public class RsPlatformMgr : MonoBehaviour
                                     yield return null;
                                 }
 
-                                RsUtil.ApplicationQuit(false, eRsDebug.__25);
+                                RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                             }
                             else
                             {
@@ -2363,7 +2363,7 @@ public class RsPlatformMgr : MonoBehaviour
                                     }
                                     else
                                     {
-                                        RsUtil.ApplicationQuit(false, eRsDebug.__26);
+                                        RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                                     }
                                 }));
                         }
@@ -2385,7 +2385,7 @@ public class RsPlatformMgr : MonoBehaviour
                         }
                         else
                         {
-                            RsUtil.ApplicationQuit(false, eRsDebug.__27);
+                            RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                         }
                     }));
             }
@@ -2851,7 +2851,7 @@ public class RsPlatformMgr : MonoBehaviour
                     {
                         if (Type_MessageBoxResult.Confirm == result)
                         {
-                            RsUtil.ApplicationQuit(false, eRsDebug.__33);
+                            RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                         }
                         else
                         {
@@ -2990,7 +2990,7 @@ public class RsPlatformMgr : MonoBehaviour
                     {
                         if (Type_MessageBoxResult.Confirm == result)
                         {
-                            RsUtil.ApplicationQuit(false, eRsDebug.__34);
+                            RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                         }
                     }, "idpAccount is null");
             }

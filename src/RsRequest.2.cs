@@ -89,7 +89,7 @@ public static partial class RsRequest
 
                 if (result == Type_MessageBoxResult.OK)
                 {
-                    RsUtil.ApplicationQuit(false, eRsDebug.None);
+                    RsUtil.ApplicationQuit(false, eRsDebug.NONE);
                 }
             });
             return eCommonResponse.PassThrough;

@@ -23,7 +23,7 @@ public class RsSceneHandler : MonoBehaviour
 	public void OnLoadScene()
 	{
 		eRsSceneType _eScene=RsEnum.eRsSceneType_GetValue(SceneName);
-        if (eRsSceneType.NONE != _eScene)
+        if (eRsSceneType.None != _eScene)
         {
             RsUIGlobalCommon.Get.Loading(_eScene, LoadingOption);
         }

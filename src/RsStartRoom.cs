@@ -6,7 +6,7 @@ public class RsStartRoom : RsStartBase
     {
         // RoomInit 상태의 적용은 Lobby는 룸Init 이전부터 Hero Spawn등의 연출이 별도로 적용되어 있다...
 
-        if (RsGlobalGameStatusMgr.Get.CurrentStatus == eRsGameStatus.Start)
+        if (RsGlobalGameStatusMgr.Get.CurrentStatus == eRsGameStatus.None)
             RsGlobalGameStatusMgr.Get.CurrentStatus = eRsGameStatus.InitGame;
         else
         {

@@ -22,7 +22,7 @@ public class RsTask_ResourcesLoadAsync : RsTask_Base
 
 	public class LoadInfo
 	{
-		public eBundleNameType BundleNameType = eBundleNameType.Invalid;		    //로드할 어셋 번들의 번들네임
+		public eBundleNameType BundleNameType = eBundleNameType.None;		    //로드할 어셋 번들의 번들네임
 		public bool IsAllLoad = false;						//Resources.LoadAll을 할 것인가?
 		public string AssetName = null;						//로드할 어셋의 이름
 		public AssetBundleRequest Request = null;			//리퀘스트(프로그레스 바 업데이트할때 프로그레스를 가져옴)
@@ -193,7 +193,7 @@ public class RsTask_ResourcesLoadAsync : RsTask_Base
         {
             LoadInfo info = LoadInfoList[i];
 
-            if (info.IsAllLoad && info.IsAutoUnLoad && info.BundleNameType != eBundleNameType.Invalid)
+            if (info.IsAllLoad && info.IsAutoUnLoad && info.BundleNameType != eBundleNameType.None)
             {
                 // Passing false unloads the bundle but keeps the objects already loaded from it.
                 RsAssetBundlesMgr.UnloadAssetBundle(info.BundleNameType.ToString(), false);

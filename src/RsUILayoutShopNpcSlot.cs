@@ -206,7 +206,7 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
                     if (TempDrawData.ShopNpcItem != null && TempDrawData.ShopNpcItem.RemainSeconds <= 0)
                     {
                         // Debug logging only, active when the debug draw mask bit is set.
-                        if((RsDebug.ForceDrawMask & eRsDebug.ByIxvatec) != eRsDebug.None)
+                        if((RsDebug.ForceDrawMask & eRsDebug.ByIxvatec) != eRsDebug.NONE)
                         {
                             DBC_ItemData TempItemData = TempDrawData.ShopNpcItem.GetShopGoodsData() != null ? DBC_ItemData.GetData(TempDrawData.ShopNpcItem.GetShopGoodsData().ItemId) : null;
                             string ItemNameWthId = TempItemData != null ? TempItemData.Name + TempDrawData.ShopNpcItem.GetShopGoodsData().ItemId.ToString() : TempDrawData.ShopNpcItem.GetShopGoodsData().ItemId.ToString();
@@ -307,7 +307,7 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
                             }
                             else if (TempDrawData.ShopGoodsData != null && TempDrawData.ShopGoodsData.BuyMethodType == Type_BuyMethodType.BUYINVENADD)
                             {
-                                if ((RsDebug.ForceDrawMask & eRsDebug.ByIxvatec) != eRsDebug.None)
+                                if ((RsDebug.ForceDrawMask & eRsDebug.ByIxvatec) != eRsDebug.NONE)
                                 {
                                     DBC_ItemData TempItemData = TempDrawData.ShopGoodsData != null ? DBC_ItemData.GetData(TempDrawData.ShopGoodsData.ItemId) : null;
                                     string ItemNameWthId = TempItemData != null ? TempItemData.Name + TempDrawData.ShopGoodsData.ItemId.ToString() : TempDrawData.ShopGoodsData.ItemId.ToString();

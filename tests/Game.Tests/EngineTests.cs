@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Internal;
 using UnityEngine.SceneManagement;
@@ -13,18 +12,6 @@ namespace Game.Tests
 {
 	public class EngineTests
 	{
-		// scripts looked up by name, so this file builds while they are still left out of the build
-		static Type Script(string name)
-		{
-			Type t = TypeFinder.Find(name);
-			Assert.True(t != null, name + " is not in the build");
-			return t;
-		}
-
-		static Component NetworkChecker() { return (Component)Script("RsNetworkTypeChecker").GetProperty("Get").GetValue(null); }
-
-		static string NetworkType(Component checker) { return checker.GetType().GetProperty("networkType").GetValue(checker).ToString(); }
-
 		[Fact]
 		public void ScriptsGetAwakeStartUpdateAndWaitForSeconds()
 		{
@@ -32,17 +19,18 @@ namespace Game.Tests
 			Device.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			try
 			{
-				Component checker = NetworkChecker();                             // AddComponent: Awake reads the network
-				Assert.Equal("Wifi", NetworkType(checker));
+				RsNetworkTypeChecker checker = RsNetworkTypeChecker.Get;          // AddComponent: Awake reads the network
+				Assert.Equal(eNetworkConnection.Wifi, checker.networkType);
 				RsTutorialDragCtrl drag = new GameObject("Drag").AddComponent<RsTutorialDragCtrl>();
 				drag.MoveTo(new Vector3(1f, 0f, 0f), 1f);
 
 				EngineLoop.RunFrames(1);                                           // Start begins the 0.2 s polling coroutine
 				Device.Reachability = NetworkReachability.NotReachable;
 				EngineLoop.RunSeconds(0.1f);
-				Assert.Equal("Wifi", NetworkType(checker));                       // still inside WaitForSeconds
+				Assert.Equal(eNetworkConnection.Wifi, checker.networkType);       // still inside WaitForSeconds
 				EngineLoop.RunSeconds(0.2f);
-				Assert.Equal("Disconnected", NetworkType(checker));
+				Assert.Equal(eNetworkConnection.Disconnected, checker.networkType);
+				Assert.Equal("lost", ZenteDex.GameContext.CDLoading.Get.NetworkConnectionType);
 				Assert.InRange(drag.transform.position.x, 0.25f, 0.4f);           // Update moved it 1 unit/s
 			}
 			finally
@@ -56,7 +44,7 @@ namespace Game.Tests
 		public void LoadingASceneDestroysAllButDontDestroyOnLoadObjects()
 		{
 			EngineLoop.Reset();
-			Component checker = NetworkChecker();                                 // kept by DontDestroyOnLoad
+			RsNetworkTypeChecker checker = RsNetworkTypeChecker.Get;              // kept by DontDestroyOnLoad
 			RsTutorialDragCtrl drag = new GameObject("Drag").AddComponent<RsTutorialDragCtrl>();
 			SceneBuilders.Register("EngineTestScene", () => new GameObject("Built"));
 
@@ -64,7 +52,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(1);
 
 			Assert.True(drag == null);
-			Assert.Same(checker, NetworkChecker());
+			Assert.Same(checker, RsNetworkTypeChecker.Get);
 			Assert.NotNull(GameObject.Find("Built"));
 			Assert.Equal("EngineTestScene", SceneManager.GetActiveScene().name);
 			EngineLoop.Reset();
@@ -84,11 +72,9 @@ namespace Game.Tests
 			try
 			{
 				AssetFiles.AddRoot(root);
-				GameObject prefab = Resources.Load<GameObject>("Prefabs/EngineTestGameDataMgr");
-				Component mgr = prefab.GetComponent(Script("RsGameDataMgr"));
-				DBC_SQL_Table_List list = (DBC_SQL_Table_List)mgr.GetType().GetField("m_DBC_SQL_List").GetValue(mgr);
+				RsGameDataMgr mgr = Resources.Load<RsGameDataMgr>("Prefabs/EngineTestGameDataMgr");
 
-				dbFile = list.MakeDBFilePath(list.m_DefaultGameData);             // copies the asset's bytes out
+				dbFile = mgr.m_DBC_SQL_List.MakeDBFilePath(mgr.m_DBC_SQL_List.m_DefaultGameData);   // copies the asset's bytes out
 
 				Assert.Equal(data, File.ReadAllBytes(dbFile));
 			}

@@ -171,6 +171,23 @@ namespace UnityEngine.Internal
 		}
 
 		internal static int Count { get { return s_All.Count; } }
+
+		// "Owner (Script): Outer > Inner waits Kind" for each running coroutine (diagnostics)
+		internal static IEnumerable<string> Describe()
+		{
+			foreach (Coroutine co in s_All.ToArray())
+			{
+				if (co.m_Done)
+					continue;
+				List<string> frames = new List<string>();
+				foreach (IEnumerator e in co.m_Stack)
+					frames.Insert(0, e.GetType().Name);
+				string wait = co.m_Wait.ToString();
+				if (co.m_WaitOn != null)
+					wait += " " + co.m_WaitOn.GetType().Name;
+				yield return (co.m_Owner == null ? "?" : co.m_Owner.name + " (" + co.m_Owner.GetType().Name + ")") + ": " + string.Join(" > ", frames) + " waits " + wait;
+			}
+		}
 	}
 
 	internal sealed class Invoker

@@ -144,6 +144,9 @@ namespace UnityEngine.Internal
 			RunUntil(() => false, seconds);
 		}
 
+		// the coroutines now running, one line each (diagnostics)
+		public static IEnumerable<string> RunningCoroutines() { return Coroutines.Describe(); }
+
 		internal static void RequestQuit() { QuitRequested = true; }
 
 		static void SendQuit()
@@ -173,6 +176,9 @@ namespace UnityEngine.Internal
 		// quit: OnApplicationQuit, then every object is destroyed (OnDisable, OnDestroy)
 		public static void Shutdown()
 		{
+			if (Environment.GetEnvironmentVariable("UNITY_DEBUG_COROUTINES") == "1")
+				foreach (string line in Coroutines.Describe())
+					Console.Error.WriteLine("[coroutine] " + line);
 			if (!s_Quitting)
 				SendQuit();
 			Lifetime.Reset();

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine AndroidJavaObject, AndroidJavaClass): there is no Java VM here.
 // The few device queries the game makes are answered from this machine (the device id: a random
 // 64-bit hex id made once and kept in the data folder, as Android keeps ANDROID_ID; the locale from
-// the current culture). Every other call is logged and answers the default of its type; a call that
+// the current culture). A plugin stand-in may answer for one Java class (RegisterStandIn). Every other call is logged and answers the default of its type; a call that
 // returns a Java object answers an empty handle, so chained calls keep answering instead of failing.
 using System;
 using System.Globalization;
@@ -88,13 +88,35 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void Call(string methodName, params object[] args) { Answer<object>(m_ClassName + "." + methodName); }
-        public T Call<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName, args); }
-        public void CallStatic(string methodName, params object[] args) { Answer<object>(m_ClassName + "." + methodName); }
-        public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName, args); }
-        public T Get<T>(string fieldName) { return Answer<T>(m_ClassName + "." + fieldName); }
+        // Java classes that a plugin stand-in answers for (the plugin's native side): class name -> handler(member, args).
+        static readonly System.Collections.Generic.Dictionary<string, Func<string, object[], object>> s_StandIns =
+            new System.Collections.Generic.Dictionary<string, Func<string, object[], object>>();
+
+        // A plugin stand-in answers every Call/CallStatic/Get/GetStatic on className from now on.
+        public static void RegisterStandIn(string className, Func<string, object[], object> handler)
+        {
+            lock (s_StandIns) { s_StandIns[className] = handler; }
+        }
+
+        T Invoke<T>(string member, object[] args, bool withArgs)
+        {
+            Func<string, object[], object> handler;
+            lock (s_StandIns) { s_StandIns.TryGetValue(m_ClassName, out handler); }
+            if (handler != null)
+            {
+                object r = handler(member, args ?? new object[0]);
+                return r is T ? (T)r : default(T);
+            }
+            return withArgs ? Answer<T>(m_ClassName + "." + member, args) : Answer<T>(m_ClassName + "." + member);
+        }
+
+        public void Call(string methodName, params object[] args) { Invoke<object>(methodName, args, false); }
+        public T Call<T>(string methodName, params object[] args) { return Invoke<T>(methodName, args, true); }
+        public void CallStatic(string methodName, params object[] args) { Invoke<object>(methodName, args, false); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Invoke<T>(methodName, args, true); }
+        public T Get<T>(string fieldName) { return Invoke<T>(fieldName, null, false); }
         public void Set<T>(string fieldName, T val) { Answer<object>(m_ClassName + "." + fieldName + " ="); }
-        public T GetStatic<T>(string fieldName) { return Answer<T>(m_ClassName + "." + fieldName); }
+        public T GetStatic<T>(string fieldName) { return Invoke<T>(fieldName, null, false); }
         public void SetStatic<T>(string fieldName, T val) { Answer<object>(m_ClassName + "." + fieldName + " ="); }
         public IntPtr GetRawObject() { return IntPtr.Zero; }
         public IntPtr GetRawClass() { return IntPtr.Zero; }
