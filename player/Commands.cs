@@ -156,8 +156,9 @@ namespace GamePlayer
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && label.enabled)
 				line += "  \"" + UILabel.StripSymbols(label.text ?? "").Replace("\n", "\\n") + "\"";
-			if (t.GetComponent<UIInput>() != null)
-				line += "  [input]";
+			UIInput input = t.GetComponent<UIInput>();
+			if (input != null)
+				line += "  [input \"" + (input.value ?? "") + "\"]";
 			else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIEventListener>() != null || t.GetComponent<Collider>() != null || t.GetComponent<Collider2D>() != null)
 				line += "  [click]";
 			return line;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 
 /// <summary>
 /// Yes is 0, so an unassigned field of this type reads Yes.

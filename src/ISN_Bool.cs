@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 
 /// <summary>
 /// Yes is 0, so a default-initialised ISN_Bool reads Yes, not No.

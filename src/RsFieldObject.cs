@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Profiling;
 using ZenteDex.Network;
 
 using System.Collections.Generic;

@@ -3,7 +3,6 @@
 using static LansaNex.Event;
 using System;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Wraps one effect spawned on a skeleton, keyed by UniqueKey, and records how it follows its

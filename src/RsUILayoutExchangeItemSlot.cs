@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenteDex.GameData;
-using UnityEngine.UI;
 
 //--------------------------------------------
 // 교환권 선택 창 - 슬롯

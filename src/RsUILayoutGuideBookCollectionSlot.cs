@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using ZenteDex;
 using ZenteDex.GameData;
-using UnityEngine.UI;
 using System;
 
 /// <summary>

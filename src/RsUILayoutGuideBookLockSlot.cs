@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using ZenteDex;
 using ZenteDex.GameData;
-using UnityEngine.UI;
 
 /// <summary>
 /// Slot for a locked entry that shows only an info text.

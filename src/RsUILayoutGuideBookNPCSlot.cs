@@ -3,7 +3,6 @@ using ZenteDex;
 using ZenteDex.GameData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Character slot: shows an owned character with affection level and exp gauge, or a locked one

@@ -3,7 +3,6 @@ using ZenteDex.GameContext;
 using ZenteDex.Network;
 using ZenteDex.GameData;
 using UnityEngine;
-using UnityEngine.UI;
 
 [ContextLink(typeof(CDCraftingLoading))]
 public class RsUIWindowCraftingLoading : RsUIWindow

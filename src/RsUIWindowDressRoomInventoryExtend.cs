@@ -4,7 +4,6 @@ using ZenteDex.GameContext;
 using ZenteDex.GameData;
 using ZenteDex.Network;
 using UnityEngine;
-using UnityEngine.UI;
 
 
 

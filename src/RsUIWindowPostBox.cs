@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using ZenteDex.GameData;
 using ZenteDex.GameContext;
 using ZenteDex.Network;

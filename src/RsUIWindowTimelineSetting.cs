@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Window offering delete, hide, report and share for one article or one comment; exactly one of

@@ -53,6 +53,10 @@ namespace GameServerStandIn
                     data = FieldEdit(record, body);
                     break;
 
+                case "shop/get/seasonshopset":
+                    data["seasonShopSetList"] = new JsonArray();
+                    break;
+
                 case "field/objectList/get":
                     data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
                     break;

@@ -94,6 +94,10 @@ namespace GameServerStandIn
                 ["cashFree"] = CashFree,
                 ["cashPay"] = CashPay,
                 ["completedAllTutorial"] = CompletedAllTutorial,
+                // the first row of each slot-expansion table (InventoryExpandData, DressroomExpandData, PetHouseExpend)
+                ["inventoryId"] = 1,
+                ["dressroomId"] = 1,
+                ["petHouseId"] = 1,
             };
         }
 

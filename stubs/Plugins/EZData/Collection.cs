@@ -13,7 +13,6 @@ namespace EZData
         public event ItemInsertDelegate OnItemInsert;
         public event ItemRemoveDelegate OnItemRemove;
         public event ItemsClearDelegate OnItemsClear;
-        public event ItemsReorderDelegate OnItemsReorder;
         public event SelectionChangeDelegate OnSelectionChange;
 
         int _selectedIndex = -1;
@@ -83,13 +82,6 @@ namespace EZData
             ItemsClearDelegate handler = OnItemsClear;
             if (handler != null)
                 handler();
-        }
-
-        protected void RaiseItemsReorder(int oldPosition, int newPosition)
-        {
-            ItemsReorderDelegate handler = OnItemsReorder;
-            if (handler != null)
-                handler(oldPosition, newPosition);
         }
     }
 
@@ -199,51 +191,6 @@ namespace EZData
             _items.Clear();
             RaiseItemsClear();
             SetSelectedIndex(-1);
-        }
-
-        /// <summary>Moves one item; the selection stays on the item it was on.</summary>
-        public void MoveItem(int oldPosition, int newPosition)
-        {
-            if (oldPosition == newPosition)
-                return;
-            T item = _items[oldPosition];
-            _items.RemoveAt(oldPosition);
-            _items.Insert(newPosition, item);
-
-            int selected = SelectedIndex;
-            if (selected == oldPosition)
-                MoveSelectedIndex(newPosition);
-            else if (oldPosition < selected && selected <= newPosition)
-                MoveSelectedIndex(selected - 1);
-            else if (newPosition <= selected && selected < oldPosition)
-                MoveSelectedIndex(selected + 1);
-
-            RaiseItemsReorder(oldPosition, newPosition);
-        }
-
-        /// <summary>
-        /// Sorts stably, as a series of single moves, each announced by OnItemsReorder in turn.
-        /// </summary>
-        public void Sort(Comparison<T> comparison)
-        {
-            List<T> sorted = new List<T>(_items);
-            // List.Sort is not stable: the original index breaks ties.
-            List<int> order = new List<int>(sorted.Count);
-            for (int i = 0; i < sorted.Count; ++i)
-                order.Add(i);
-            order.Sort((a, b) =>
-            {
-                int result = comparison(_items[a], _items[b]);
-                return (result != 0) ? result : a.CompareTo(b);
-            });
-            for (int i = 0; i < order.Count; ++i)
-                sorted[i] = _items[order[i]];
-
-            for (int target = 0; target < sorted.Count; ++target)
-            {
-                int current = _items.IndexOf(sorted[target], target);
-                MoveItem(current, target);
-            }
         }
     }
 }

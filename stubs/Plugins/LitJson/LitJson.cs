@@ -22,7 +22,6 @@ namespace LitJson
 
     public interface IJsonWrapper
     {
-        JsonType GetJsonType();
     }
 
     public class JsonException : Exception
@@ -40,8 +39,6 @@ namespace LitJson
         public JsonData() { }
 
         void Set(JsonType t, object v) { type = t; value = v; }
-
-        public JsonType GetJsonType() { return type; }
 
         public JsonData this[string name]
         {

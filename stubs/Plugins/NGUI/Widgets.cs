@@ -1,5 +1,5 @@
 // Stand-in for the NGUI plugin: the rectangle and widget classes (UIRect, UIWidget, sprites, textures,
-// labels, atlases). Widgets keep their state (size, pivot, colour, alpha, depth, text, sprite) and
+// atlases, fonts). Widgets keep their state (size, pivot, colour, alpha, depth, sprite) and
 // follow their anchors; nothing is drawn.
 using System;
 using System.Collections.Generic;

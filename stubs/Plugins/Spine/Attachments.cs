@@ -1,8 +1,8 @@
 // Stand-in for the Spine runtime's attachment kinds as this project customised them (namespace
 // LansaNex), on top of the first commit's src/LansaNex/Attachment.cs: a region is a textured quad
 // placed on a bone, a mesh a textured polygon on a bone, a skinned mesh a polygon whose vertices
-// are weighted over several bones, a bounding box a polygon with no texture. Each computes its
-// vertices in skeleton space from the current bone transforms.
+// are weighted over several bones; each of these computes its vertices in skeleton space from the
+// current bone transforms. A bounding box is only named (nothing reads its polygon).
 using System;
 
 namespace LansaNex
@@ -154,13 +154,6 @@ namespace LansaNex
 
     public class BoundingBoxAttachment : Attachment
     {
-        public float[] vertices = new float[0];
-
         public BoundingBoxAttachment(string name) : base(name) { }
-
-        public void ComputeWorldVertices(Bone bone, float[] worldVertices)
-        {
-            bone.LocalToWorld(vertices, vertices.Length, worldVertices);
-        }
     }
 }

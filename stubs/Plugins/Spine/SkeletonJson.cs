@@ -46,7 +46,6 @@ namespace LansaNex
                     if (parent == null) throw new Exception("Parent bone not found: " + parentName);
                 }
                 BoneData boneData = new BoneData(Str(boneMap, "name", ""), parent);
-                boneData.length = Float(boneMap, "length", 0) * Scale;
                 boneData.x = Float(boneMap, "x", 0) * Scale;
                 boneData.y = Float(boneMap, "y", 0) * Scale;
                 boneData.rotation = Float(boneMap, "rotation", 0);
@@ -203,7 +202,6 @@ namespace LansaNex
                 {
                     BoundingBoxAttachment box = attachmentLoader.NewBoundingBoxAttachment(skin, name);
                     if (box == null) return null;
-                    box.vertices = Floats(map, "vertices", Scale);
                     return box;
                 }
             }

@@ -17,7 +17,7 @@ namespace LansaNex
     {
         public string name;
         public BoneData parent;
-        public float length, x, y, rotation, scaleX = 1, scaleY = 1;
+        public float x, y, rotation, scaleX = 1, scaleY = 1;
         public bool flipX, flipY;
 
         public BoneData(string name, BoneData parent)
@@ -42,8 +42,6 @@ namespace LansaNex
             this.parent = parent;
             SetToSetupPose();
         }
-
-        public BoneData Data { get { return data; } }
         public float WorldX { get { return worldX; } }
         public float WorldY { get { return worldY; } }
 
@@ -155,8 +153,6 @@ namespace LansaNex
             this.name = name;
         }
 
-        public string Name { get { return name; } }
-
         public void AddAttachment(int slotIndex, string name, Attachment attachment)
         {
             attachments[new KeyValuePair<int, string>(slotIndex, name)] = attachment;
@@ -225,8 +221,6 @@ namespace LansaNex
             Float = data.floatValue;
             String = data.stringValue;
         }
-
-        public EventData Data { get { return data; } }
 
         public static bool IsFollow(eAttachType type)
         {
@@ -428,7 +422,6 @@ namespace LansaNex
 
     public class SkeletonData
     {
-        public string name;
         public List<BoneData> bones = new List<BoneData>();
         public List<SlotData> slots = new List<SlotData>();
         public List<Skin> skins = new List<Skin>();
@@ -446,11 +439,6 @@ namespace LansaNex
         public int FindBoneIndex(string boneName)
         {
             return bones.FindIndex(b => b.name == boneName);
-        }
-
-        public SlotData FindSlot(string slotName)
-        {
-            return slots.Find(s => s.name == slotName);
         }
 
         public int FindSlotIndex(string slotName)
@@ -483,16 +471,12 @@ namespace LansaNex
         public float r = 1, g = 1, b = 1, a = 1;
         public float time;
         public bool flipX, flipY;
-        public float x, y;
-
-        private readonly ITk2dMaterialUser owner;
         private readonly List<Skin> activeSkins = new List<Skin>();
 
         public Skeleton(SkeletonData data, ITk2dMaterialUser owner)
         {
             if (data == null) throw new ArgumentNullException("data");
             this.data = data;
-            this.owner = owner;
             foreach (BoneData boneData in data.bones)
             {
                 Bone parent = boneData.parent == null ? null : bones[data.bones.IndexOf(boneData.parent)];

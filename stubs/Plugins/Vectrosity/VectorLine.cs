@@ -30,11 +30,8 @@ namespace Vectrosity
     {
         public static bool useMeshLines;
         private static Camera userCamera;
-
-        public string name;
         public Vector2[] points2;
         public Color[] colors;
-        public Material material;
         public float lineWidth;
         public LineType lineType;
         public GameObject vectorObject;
@@ -52,10 +49,8 @@ namespace Vectrosity
 
         public VectorLine(string name, Vector2[] points, Color[] colors, Material material, float width, LineType lineType)
         {
-            this.name = name;
             this.points2 = points;
             this.colors = colors;
-            this.material = material;
             this.lineWidth = width;
             this.lineType = lineType;
             vectorObject = new GameObject(name);

@@ -19,15 +19,12 @@ public class tk2dSpriteCollectionDefinition
     public enum PolygonColliderCap
     {
         None,
-        FrontAndBack,
-        Front,
-        Back
+        FrontAndBack
     }
 }
 
 public class tk2dCollider2DData
 {
-    public Vector2[] points = new Vector2[0];
 }
 
 public class tk2dSpriteDefinition
@@ -75,11 +72,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 
     /// The collection actually used at run time (platform variants are not kept apart here).
     public tk2dSpriteCollectionData inst { get { return this; } }
-
-    public int GetSpriteIdByName(string spriteName)
-    {
-        return GetSpriteIdByName(spriteName, -1);
-    }
 
     public int GetSpriteIdByName(string spriteName, int defaultValue)
     {

@@ -115,11 +115,7 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { Invoke<object>(methodName, args, false); }
         public T CallStatic<T>(string methodName, params object[] args) { return Invoke<T>(methodName, args, true); }
         public T Get<T>(string fieldName) { return Invoke<T>(fieldName, null, false); }
-        public void Set<T>(string fieldName, T val) { Answer<object>(m_ClassName + "." + fieldName + " ="); }
         public T GetStatic<T>(string fieldName) { return Invoke<T>(fieldName, null, false); }
-        public void SetStatic<T>(string fieldName, T val) { Answer<object>(m_ClassName + "." + fieldName + " ="); }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
-        public IntPtr GetRawClass() { return IntPtr.Zero; }
 
         public void Dispose() { }
     }

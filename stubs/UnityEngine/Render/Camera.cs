@@ -5,9 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
     public sealed class Camera : Behaviour
     {
@@ -21,15 +19,10 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
-        public bool useOcclusionCulling { get; set; } = true;
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; } = true;
-        public DepthTextureMode depthTextureMode { get; set; }
 
         public static Camera main
         {
@@ -52,8 +45,6 @@ namespace UnityEngine
             list.Sort((a, b) => a.depth.CompareTo(b.depth));
             return list;
         }
-
-        public static Camera[] allCameras { get { return Live().ToArray(); } }
         public static int allCamerasCount { get { return Live().Count; } }
         public static int GetAllCameras(Camera[] cameras)
         {
@@ -97,7 +88,6 @@ namespace UnityEngine
             }
             set { m_Aspect = value; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
 
         // ---- matrices (camera space looks down -Z, as in Unity) ----
 
@@ -113,19 +103,6 @@ namespace UnityEngine
             }
         }
         public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-
-        public Matrix4x4 projectionMatrix
-        {
-            get
-            {
-                if (orthographic)
-                {
-                    float hw = orthographicSize * aspect;
-                    return Matrix4x4.Ortho(-hw, hw, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-                }
-                return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-            }
-        }
 
         // Half the view's width and height at a forward distance (the same at every distance when orthographic).
         void HalfExtents(float distance, out float halfW, out float halfH)
@@ -196,27 +173,6 @@ namespace UnityEngine
             finally
             {
                 s_Current = previous;
-            }
-        }
-
-        public void CopyFrom(Camera other)
-        {
-            orthographicSize = other.orthographicSize;
-            orthographic = other.orthographic;
-            fieldOfView = other.fieldOfView;
-            nearClipPlane = other.nearClipPlane;
-            farClipPlane = other.farClipPlane;
-            depth = other.depth;
-            cullingMask = other.cullingMask;
-            clearFlags = other.clearFlags;
-            backgroundColor = other.backgroundColor;
-            rect = other.rect;
-            targetTexture = other.targetTexture;
-            m_Aspect = other.m_Aspect;
-            if (transform != null && other.transform != null)
-            {
-                transform.position = other.transform.position;
-                transform.rotation = other.transform.rotation;
             }
         }
     }

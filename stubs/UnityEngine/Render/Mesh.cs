@@ -4,26 +4,20 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
-
     public sealed class Mesh : Object
     {
         Vector3[] m_Vertices = new Vector3[0];
         Vector3[] m_Normals = new Vector3[0];
         Vector4[] m_Tangents = new Vector4[0];
         Vector2[] m_UV = new Vector2[0];
-        Vector2[] m_UV2 = new Vector2[0];
         Color32[] m_Colors = new Color32[0];
         List<int[]> m_SubMeshes = new List<int[]> { new int[0] };
         Bounds m_Bounds;
 
         public Mesh() { }
 
-        public bool isReadable { get { return true; } }
-
         // A copy made by Instantiate gets its own sub-mesh list (the vertex arrays are never changed in place).
         internal override void AfterClone() { m_SubMeshes = new List<int[]>(m_SubMeshes); }
-        public int vertexCount { get { return m_Vertices.Length; } }
 
         static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
 
@@ -36,23 +30,7 @@ namespace UnityEngine
         public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
         public Vector4[] tangents { get { return Copy(m_Tangents); } set { m_Tangents = Copy(value); } }
         public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
-        public Vector2[] uv2 { get { return Copy(m_UV2); } set { m_UV2 = Copy(value); } }
         public Color32[] colors32 { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
-        public Color[] colors
-        {
-            get
-            {
-                Color[] r = new Color[m_Colors.Length];
-                for (int i = 0; i < r.Length; i++) r[i] = m_Colors[i];
-                return r;
-            }
-            set
-            {
-                Color[] v = value ?? new Color[0];
-                m_Colors = new Color32[v.Length];
-                for (int i = 0; i < v.Length; i++) m_Colors[i] = v[i];
-            }
-        }
 
         // All sub-meshes' triangles joined; setting them makes one sub-mesh.
         public int[] triangles
@@ -94,13 +72,6 @@ namespace UnityEngine
             return true;
         }
 
-        public int[] GetTriangles(int submesh)
-        {
-            if (submesh < 0 || submesh >= m_SubMeshes.Count) { Debug.LogError("Failed getting triangles. Submesh index is out of bounds."); return new int[0]; }
-            return Copy(m_SubMeshes[submesh]);
-        }
-        public int[] GetIndices(int submesh) { return GetTriangles(submesh); }
-
         public void SetTriangles(int[] triangles, int submesh) { SetTriangles(triangles, submesh, true); }
         public void SetTriangles(int[] triangles, int submesh, bool calculateBounds)
         {
@@ -109,14 +80,6 @@ namespace UnityEngine
             m_SubMeshes[submesh] = Copy(triangles);
             if (calculateBounds) RecalculateBounds();
         }
-        public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles.ToArray(), submesh); }
-        public void SetIndices(int[] indices, MeshTopology topology, int submesh) { SetTriangles(indices, submesh); }
-
-        public void SetVertices(List<Vector3> inVertices) { vertices = inVertices.ToArray(); }
-        public void SetNormals(List<Vector3> inNormals) { normals = inNormals.ToArray(); }
-        public void SetColors(List<Color32> inColors) { colors32 = inColors.ToArray(); }
-        public void SetColors(List<Color> inColors) { colors = inColors.ToArray(); }
-        public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); else if (channel == 1) uv2 = uvs.ToArray(); }
 
         public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
 
@@ -130,23 +93,7 @@ namespace UnityEngine
             m_Bounds = b;
         }
 
-        public void RecalculateNormals()
-        {
-            Vector3[] n = new Vector3[m_Vertices.Length];
-            foreach (int[] tris in m_SubMeshes)
-                for (int i = 0; i + 2 < tris.Length; i += 3)
-                {
-                    Vector3 a = m_Vertices[tris[i]], b = m_Vertices[tris[i + 1]], c = m_Vertices[tris[i + 2]];
-                    Vector3 f = Vector3.Cross(b - a, c - a);
-                    n[tris[i]] += f; n[tris[i + 1]] += f; n[tris[i + 2]] += f;
-                }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            m_Normals = n;
-        }
-
         public void MarkDynamic() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
-        public void Optimize() { }
 
         public void Clear() { Clear(true); }
         public void Clear(bool keepVertexLayout)
@@ -155,7 +102,6 @@ namespace UnityEngine
             m_Normals = new Vector3[0];
             m_Tangents = new Vector4[0];
             m_UV = new Vector2[0];
-            m_UV2 = new Vector2[0];
             m_Colors = new Color32[0];
             for (int i = 0; i < m_SubMeshes.Count; i++) m_SubMeshes[i] = new int[0];
             m_Bounds = new Bounds();

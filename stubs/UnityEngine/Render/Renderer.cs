@@ -13,15 +13,8 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-        // Drawn by no camera, so never seen.
-        public bool isVisible { get { return false; } }
-
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public bool receiveShadows { get; set; } = true;
-        public UnityEngine.Rendering.ShadowCastingMode shadowCastingMode { get; set; } = UnityEngine.Rendering.ShadowCastingMode.On;
-        public int lightmapIndex { get; set; } = -1;
 
         public Material sharedMaterial
         {
@@ -88,14 +81,6 @@ namespace UnityEngine
             m_Block.CopyFrom(properties);
         }
 
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            if (dest == null) throw new ArgumentNullException("dest");
-            if (m_Block == null) dest.Clear(); else dest.CopyFrom(m_Block);
-        }
-
-        public bool HasPropertyBlock() { return m_Block != null && !m_Block.isEmpty; }
-
         // The local bounds of what this renderer shows.
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
 
@@ -131,16 +116,10 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteDrawMode { Simple = 0, Sliced = 1, Tiled = 2 }
-
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
-        public Vector2 size { get; set; }
 
         internal override Bounds LocalBounds()
         {
@@ -148,53 +127,9 @@ namespace UnityEngine
         }
     }
 
-    public enum LineAlignment { View = 0, Local = 1, TransformZ = 1 }
-
     public sealed class LineRenderer : Renderer
     {
         Vector3[] m_Positions = new Vector3[2];
-
-        public bool useWorldSpace { get; set; } = true;
-        public bool loop { get; set; }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public float widthMultiplier { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public int numCornerVertices { get; set; }
-        public int numCapVertices { get; set; }
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
-        }
-        public int numPositions { get { return positionCount; } set { positionCount = value; } }
-        public void SetVertexCount(int count) { positionCount = count; }
-
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException("LineRenderer.SetPosition index out of bounds!");
-            m_Positions[index] = position;
-        }
-        public Vector3 GetPosition(int index)
-        {
-            if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException("LineRenderer.GetPosition index out of bounds!");
-            return m_Positions[index];
-        }
-        public void SetPositions(Vector3[] positions)
-        {
-            for (int i = 0; i < positions.Length && i < m_Positions.Length; i++) m_Positions[i] = positions[i];
-        }
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = Math.Min(positions.Length, m_Positions.Length);
-            Array.Copy(m_Positions, positions, n);
-            return n;
-        }
 
         internal override Bounds LocalBounds()
         {

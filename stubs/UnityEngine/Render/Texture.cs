@@ -9,16 +9,13 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12,
-        RGBA4444 = 13, BGRA32 = 14, RHalf = 15, RGHalf = 16, RGBAHalf = 17, RFloat = 18, RGFloat = 19, RGBAFloat = 20,
-        PVRTC_RGB2 = 30, PVRTC_RGBA2 = 31, PVRTC_RGB4 = 32, PVRTC_RGBA4 = 33, ETC_RGB4 = 34, ETC2_RGB = 45, ETC2_RGBA8 = 47
+        Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10,
+        PVRTC_RGB2 = 30, PVRTC_RGB4 = 32, ETC_RGB4 = 34, ETC2_RGB = 45
     }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, DefaultHDR = 9 }
+    public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 
     public class Texture : Object
     {
@@ -27,12 +24,8 @@ namespace UnityEngine
 
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
         public virtual int mipmapCount { get { return 1; } }
-        public Vector2 texelSize { get { return new Vector2(m_Width > 0 ? 1f / m_Width : 0f, m_Height > 0 ? 1f / m_Height : 0f); } }
     }
 
     public class Texture2D : Texture
@@ -64,18 +57,12 @@ namespace UnityEngine
             return p;
         }
 
-        public static Texture2D whiteTexture { get { Texture2D t = new Texture2D(4, 4); t.Fill(new Color32(255, 255, 255, 255)); return t; } }
-        public static Texture2D blackTexture { get { Texture2D t = new Texture2D(4, 4); t.Fill(new Color32(0, 0, 0, 255)); return t; } }
-
-        void Fill(Color32 c) { for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = c; }
-
         public TextureFormat format { get { return m_Format; } }
 
         // A copy made by Instantiate gets its own pixels.
         internal override void AfterClone() { m_Pixels = (Color32[])m_Pixels.Clone(); }
         public override int width { get { return m_Width; } set { throw new NotSupportedException("Texture2D width is read-only; use Resize"); } }
         public override int height { get { return m_Height; } set { throw new NotSupportedException("Texture2D height is read-only; use Resize"); } }
-        public bool isReadable { get { return true; } }
 
         public override int mipmapCount
         {
@@ -188,8 +175,6 @@ namespace UnityEngine
                     r[j * blockWidth + i] = src[(y + j) * w + x + i];
             return r;
         }
-
-        public Color32[] GetPixels32() { return GetPixels32(0); }
         public Color32[] GetPixels32(int miplevel) { return (Color32[])Level(miplevel).Clone(); }
 
         public void SetPixels(Color[] colors) { SetPixels(colors, 0); }
@@ -199,7 +184,6 @@ namespace UnityEngine
             MipSize(miplevel, out w, out h);
             SetPixels(0, 0, w, h, colors, miplevel);
         }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) { SetPixels(x, y, blockWidth, blockHeight, colors, 0); }
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel)
         {
             if (colors == null) throw new ArgumentNullException("colors");
@@ -218,39 +202,10 @@ namespace UnityEngine
             if (colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = Store(colors[i]);
         }
-        public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
-
-        public byte[] GetRawTextureData()
-        {
-            byte[] b = new byte[m_Pixels.Length * 4];
-            for (int i = 0; i < m_Pixels.Length; i++)
-            {
-                b[i * 4] = m_Pixels[i].r; b[i * 4 + 1] = m_Pixels[i].g; b[i * 4 + 2] = m_Pixels[i].b; b[i * 4 + 3] = m_Pixels[i].a;
-            }
-            return b;
-        }
 
         // Uploads to the GPU in Unity; there is no GPU here.
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public void Compress(bool highQuality) { }
-
-        public bool Resize(int width, int height) { return Resize(width, height, m_Format, m_MipChain); }
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            m_Width = Math.Max(0, width);
-            m_Height = Math.Max(0, height);
-            m_Format = format;
-            m_MipChain = hasMipMap;
-            m_Pixels = Blank(m_Width, m_Height);
-            return true;
-        }
 
         // Copies from RenderTexture.active (or the screen, which nothing draws to: its cleared black).
         public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, false); }
@@ -295,12 +250,6 @@ namespace UnityEngine
             return false;
         }
 
-        public void LoadRawTextureData(byte[] data)
-        {
-            for (int i = 0; i < m_Pixels.Length && i * 4 + 3 < data.Length; i++)
-                m_Pixels[i] = new Color32(data[i * 4], data[i * 4 + 1], data[i * 4 + 2], data[i * 4 + 3]);
-        }
-
         public byte[] EncodeToPNG() { return ImageCodec.EncodePng(m_Width, m_Height, m_Pixels); }
         public byte[] EncodeToJPG() { return EncodeToJPG(75); }
         public byte[] EncodeToJPG(int quality) { return JpegEncoder.Encode(m_Width, m_Height, m_Pixels, quality); }
@@ -326,17 +275,11 @@ namespace UnityEngine
 
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
-
-        public bool IsCreated() { return m_Pixels != null; }
         public bool Create()
         {
             if (m_Pixels == null) m_Pixels = new Color32[Math.Max(0, m_Width * m_Height)];
             return true;
         }
-        public void Release() { m_Pixels = null; }
-        public void DiscardContents() { }
 
         // Cameras render nothing: a render target holds what it was cleared to.
         internal void ClearTo(Color color)
@@ -351,11 +294,6 @@ namespace UnityEngine
             if (m_Pixels == null || x < 0 || y < 0 || x >= m_Width || y >= m_Height) return new Color32(0, 0, 0, 0);
             return m_Pixels[y * m_Width + x];
         }
-
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
-        public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
     }
 
     // PNG writing and reading (8-bit, non-interlaced) on zlib; JPEG size from its frame header.

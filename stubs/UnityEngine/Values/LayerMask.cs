@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        int m_Mask;
-
         static readonly string[] s_Names = new string[32];
 
         static LayerMask()
@@ -18,17 +16,6 @@ namespace UnityEngine
             s_Names[2] = "Ignore Raycast";
             s_Names[4] = "Water";
             s_Names[5] = "UI";
-        }
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer > 31) return "";
-            return s_Names[layer] ?? "";
         }
 
         public static int NameToLayer(string layerName)
@@ -48,17 +35,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Random): a seedable random source
-// (xorshift128, seeded like Unity's InitState) with Unity's range rules.
+// Stand-in for the Unity engine (UnityEngine.Random): a random source (xorshift128, seeded from the
+// clock the way Unity's InitState seeds) with Unity's range rules.
 using System;
 
 namespace UnityEngine
@@ -22,10 +22,6 @@ namespace UnityEngine
             st.s3 = st.s2 * 1812433253u + 1u;
             return st;
         }
-
-        public static void InitState(int seed) { s_State = Seeded(seed); }
-
-        public static State state { get { return s_State; } set { s_State = value; } }
 
         static uint NextUInt()
         {
@@ -61,32 +57,5 @@ namespace UnityEngine
             ulong back = (ulong)((long)minInclusive - maxExclusive);
             return (int)(minInclusive - (long)(NextUInt() % back));
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(r * Mathf.Cos(angle), r * Mathf.Sin(angle));
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float angle = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(r * Mathf.Cos(angle), r * Mathf.Sin(angle), z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); } }
-
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
-
-        public static Color ColorHSV() { return Color.HSVToRGB(value, value, value); }
     }
 }
