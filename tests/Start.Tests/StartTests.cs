@@ -5,11 +5,11 @@ using GameServerStandIn;
 using UnityEngine.Internal;
 using Xunit;
 
-namespace Game.Tests
+namespace Start.Tests
 {
 	// The start as its users run it: the player program opens the first scene against the server
 	// stand-in and a new player goes through sign-in, the prologue and account creation to Playing.
-	[Collection("Engine")]
+	// Its own test process, since the player quits the game at its end as the real one does.
 	public class StartTests
 	{
 		static string Repo([CallerFilePath] string thisFile = "")
