@@ -1,7 +1,7 @@
 // The game server's stand-in: answers to the game's own requests (myhome_game://, myhome_social://,
 // myhome_chat://, myhome_chat2://). Content is {utcNow, data}; data echoes the request's fields and,
 // for the requests below, what the player's record holds. No game rules: no prices are charged
-// and nothing is checked beyond the record existing.
+// and nothing is checked beyond the record existing. Store purchases (shop/iap/...) are refused: unpaid.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -23,6 +23,12 @@ namespace GameServerStandIn
         {
             JsonObject data = Echo(body);
             string path = uri.StartsWith(Game, StringComparison.Ordinal) ? uri.Substring(Game.Length) : null;
+
+            if (path != null && path.StartsWith("shop/iap/", StringComparison.Ordinal))
+            {
+                // no store stands behind this server: no purchase is ever paid
+                return Reply.Error(GameServer.BadRequest, "NOT_PAID");
+            }
 
             switch (path)
             {

@@ -27,7 +27,7 @@ namespace Start.Tests
 			string commands = data + ".txt";
 			File.WriteAllLines(commands, new[]
 			{
-				"wait 6",
+				"wait 10",
 				"click MainLogin/Camera/Window_LoginMain(Clone)/Button_Welvevio",
 				"wait 12",
 				"click PrologueManager(Clone)/UICamera/Window_Prologue(Clone)/Button_Skip",

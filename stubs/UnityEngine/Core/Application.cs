@@ -96,7 +96,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 		public static int loadedLevel { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
 
-		public static bool HasProLicense() { return true; }
+		// there is no engine licence here: the game sees a build without one
+		public static bool HasProLicense() { return false; }
 
 		public static NetworkReachability internetReachability
 		{
