@@ -38,7 +38,7 @@ namespace Start.Tests
 				"click UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/Button_Create",
 				"wait 3",
 				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 12",
+				"wait 25",
 				"show",
 				"quit",
 			});
