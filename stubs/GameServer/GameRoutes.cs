@@ -4,19 +4,71 @@
 // and nothing is checked beyond the record existing. Store purchases (shop/iap/...) are refused: unpaid.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-    public sealed class GameRoutes
+    /// <summary>
+    /// Marks a method of GameRoutes (in a job's own file, GameRoutes.Job.cs) that answers the game
+    /// request at this path below myhome_game://v1/: JsonObject Name(PlayerRecord record, JsonObject body),
+    /// returning the answer's data, or a Reply for an error.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class RouteAttribute : Attribute
+    {
+        public readonly string Path;
+
+        public RouteAttribute(string path)
+        {
+            Path = path;
+        }
+    }
+
+    /// <summary>
+    /// Marks a method of GameRoutes that adds a job's part to the login answer and its pushes:
+    /// void Name(PlayerRecord record, JsonObject login, List&lt;KeyValuePair&lt;string, JsonObject&gt;&gt; pushes).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class LoginPartAttribute : Attribute
+    {
+    }
+
+    public sealed partial class GameRoutes
     {
         const string Game = "myhome_game://v1/";
 
         readonly GameServer _server;
+        readonly Dictionary<string, MethodInfo> _routes = new Dictionary<string, MethodInfo>();
+        readonly List<MethodInfo> _loginParts = new List<MethodInfo>();
 
         public GameRoutes(GameServer server)
         {
             _server = server;
+            foreach (MethodInfo method in typeof(GameRoutes).GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                foreach (RouteAttribute route in method.GetCustomAttributes<RouteAttribute>())
+                {
+                    _routes[route.Path] = method;
+                }
+                if (method.GetCustomAttribute<LoginPartAttribute>() != null)
+                {
+                    _loginParts.Add(method);
+                }
+            }
+        }
+
+        object Call(MethodInfo method, params object[] args)
+        {
+            try
+            {
+                return method.Invoke(method.IsStatic ? null : this, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
         }
 
         public Reply Answer(PlayerRecord record, string uri, JsonObject body)
@@ -30,6 +82,17 @@ namespace GameServerStandIn
                 return Reply.Error(GameServer.BadRequest, "NOT_PAID");
             }
 
+            MethodInfo handler;
+            if (path != null && _routes.TryGetValue(path, out handler))
+            {
+                object answer = Call(handler, record, body);
+                if (answer is Reply)
+                {
+                    return (Reply)answer;
+                }
+                data = (JsonObject)answer ?? data;
+            }
+
             switch (path)
             {
                 case "session/login2":
@@ -37,8 +100,14 @@ namespace GameServerStandIn
                     {
                         return Reply.Error(GameServer.UnknownUser, "UNKNOWN_USER");
                     }
-                    Reply login = Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = Login(record) });
-                    login.Pushes = LoginPushes(record);
+                    JsonObject loginData = Login(record);
+                    List<KeyValuePair<string, JsonObject>> pushes = LoginPushes(record);
+                    foreach (MethodInfo part in _loginParts)
+                    {
+                        Call(part, record, loginData, pushes);
+                    }
+                    Reply login = Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = loginData });
+                    login.Pushes = pushes;
                     return login;
 
                 case "user/create":

@@ -9,7 +9,7 @@ namespace GameServerStandIn
     /// One player as the stand-in knows it: ids, the character made at account creation, money,
     /// the items bought into the inventory and the objects placed in the room.
     /// </summary>
-    public sealed class PlayerRecord
+    public sealed partial class PlayerRecord
     {
         public string PlayerId;
         public string DeviceId;
