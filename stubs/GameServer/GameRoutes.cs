@@ -1,7 +1,7 @@
 // The game server's stand-in: answers to the game's own requests (myhome_game://, myhome_social://,
 // myhome_chat://, myhome_chat2://). Content is {utcNow, data}; data echoes the request's fields and,
-// for the requests below, what the player's record holds. No game rules: no prices are charged
-// and nothing is checked beyond the record existing. Store purchases (shop/iap/...) are refused: unpaid.
+// for the requests below, what the player's record holds. No game rules: nothing is checked beyond
+// the record existing (the shops' file charges the price a request carries). Store purchases (shop/iap/...) are refused: unpaid.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -120,10 +120,6 @@ namespace GameServerStandIn
                     data = new JsonObject { ["errorCode"] = 0, ["bannedWord"] = string.Empty, ["money"] = record.Money() };
                     break;
 
-                case "shop/buy/goods2":
-                    data = BuyGoods(record, body);
-                    break;
-
                 case "field/edit":
                     data = FieldEdit(record, body);
                     break;
@@ -234,49 +230,6 @@ namespace GameServerStandIn
         static bool Bool(JsonObject body, string key)
         {
             return GameServer.Text(body, key) == "true";
-        }
-
-        /// <summary>
-        /// A bought item is placed in the room when the request names a zone, else it goes to the
-        /// inventory (itemValue pieces, at least one).
-        /// </summary>
-        static JsonObject BuyGoods(PlayerRecord record, JsonObject body)
-        {
-            int itemId = Int(body, "itemId");
-            JsonObject data = new JsonObject
-            {
-                ["shopId"] = Int(body, "shopId"),
-                ["money"] = record.Money(),
-                ["reason"] = string.Empty,
-            };
-
-            if (Int(body, "zoneSeq") > 0)
-            {
-                long id = record.NewObjectId();
-                JsonObject fieldObject = new JsonObject
-                {
-                    ["id"] = id,
-                    ["parentId"] = Long(body, "parentId"),
-                    ["zoneSeq"] = Int(body, "zoneSeq"),
-                    ["itemId"] = itemId,
-                    ["state"] = 0,
-                    ["upgradeTime"] = 0,
-                    ["isFlip"] = Bool(body, "isFlip"),
-                    ["posX"] = Int(body, "posX"),
-                    ["posY"] = Int(body, "posY"),
-                    ["remainedCount"] = 0,
-                };
-                record.FieldObjects[id] = fieldObject;
-                data["fieldObject"] = fieldObject.DeepClone();
-            }
-            else
-            {
-                int count;
-                record.StackItems.TryGetValue(itemId, out count);
-                record.StackItems[itemId] = count + Math.Max(1, Int(body, "itemValue"));
-                data["stackItemInventory"] = record.StackItem(itemId);
-            }
-            return data;
         }
 
         /// <summary>

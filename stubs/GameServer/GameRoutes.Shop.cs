@@ -1,0 +1,111 @@
+// The game server's stand-in: the shops' and lucky boxes' requests. Goods are charged the price the
+// request carries (gold); the shop's made-up set goods are kept here.
+using System;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class GameRoutes
+    {
+        const int ShopSetId = 21001;
+
+        /// <summary>The made-up set: (set item index, item id, count).</summary>
+        static readonly int[][] ShopSetItems = { new[] { 21001, 21001, 1 }, new[] { 21002, 1001, 1 } };
+
+        const int ShopSetPrice = 600;
+
+        static Reply NotEnoughMoney()
+        {
+            return Reply.Error(GameServer.BadRequest, "NOT_ENOUGH_MONEY");
+        }
+
+        /// <summary>
+        /// A bought item is placed in the room when the request names a zone, else it goes to the
+        /// inventory (itemValue pieces, at least one). The request's totalItemPrice is charged.
+        /// </summary>
+        [Route("shop/buy/goods2")]
+        object BuyGoods(PlayerRecord record, JsonObject body)
+        {
+            if (!record.Pay(Long(body, "totalItemPrice")))
+            {
+                return NotEnoughMoney();
+            }
+            int itemId = Int(body, "itemId");
+            JsonObject data = new JsonObject
+            {
+                ["shopId"] = Int(body, "shopId"),
+                ["money"] = record.Money(),
+                ["reason"] = string.Empty,
+            };
+
+            if (Int(body, "zoneSeq") > 0)
+            {
+                long id = record.NewObjectId();
+                JsonObject fieldObject = new JsonObject
+                {
+                    ["id"] = id,
+                    ["parentId"] = Long(body, "parentId"),
+                    ["zoneSeq"] = Int(body, "zoneSeq"),
+                    ["itemId"] = itemId,
+                    ["state"] = 0,
+                    ["upgradeTime"] = 0,
+                    ["isFlip"] = Bool(body, "isFlip"),
+                    ["posX"] = Int(body, "posX"),
+                    ["posY"] = Int(body, "posY"),
+                    ["remainedCount"] = 0,
+                };
+                record.FieldObjects[id] = fieldObject;
+                data["fieldObject"] = fieldObject.DeepClone();
+            }
+            else
+            {
+                record.AddStackItem(itemId, Math.Max(1, Int(body, "itemValue")));
+                data["stackItemInventory"] = record.StackItem(itemId);
+            }
+            return data;
+        }
+
+        [Route("shop/get/setgoods")]
+        JsonObject GetSetGoods(PlayerRecord record, JsonObject body)
+        {
+            JsonArray items = new JsonArray();
+            foreach (int[] item in ShopSetItems)
+            {
+                items.Add(new JsonObject { ["shopSetItemIndex"] = item[0], ["shopSetId"] = ShopSetId, ["itemId"] = item[1], ["itemValue"] = item[2] });
+            }
+            JsonObject info = new JsonObject
+            {
+                ["shopSetId"] = ShopSetId,
+                ["name_Kor"] = "침실 세트", ["name_Eng"] = "Bedroom set", ["name_Jpn"] = "寝室セット",
+                ["desc_Kor"] = string.Empty, ["desc_Eng"] = string.Empty, ["desc_Jpn"] = string.Empty,
+                ["bannerResName"] = string.Empty, ["iconResName"] = string.Empty, ["previewResName"] = string.Empty,
+                ["buyPriceType"] = 0,
+                ["buyPriceValue"] = ShopSetPrice,
+                ["saleRate"] = 0,
+                ["iconTag"] = 0,
+                ["sortIndex"] = 1,
+                ["startDate"] = 0,
+                ["endDate"] = 4102444800000L,
+                ["showSalesDay"] = false,
+            };
+            return new JsonObject { ["shopSetItems"] = items, ["shopSetInfos"] = new JsonArray(info) };
+        }
+
+        /// <summary>The whole set, at the set's price, into the inventory.</summary>
+        [Route("shop/buy/setgoods")]
+        object BuySetGoods(PlayerRecord record, JsonObject body)
+        {
+            if (Int(body, "shopSetId") != ShopSetId || !record.Pay(ShopSetPrice))
+            {
+                return NotEnoughMoney();
+            }
+            JsonArray items = new JsonArray();
+            foreach (int[] item in ShopSetItems)
+            {
+                record.AddStackItem(item[1], item[2]);
+                items.Add(record.StackItem(item[1]));
+            }
+            return new JsonObject { ["inventoryItems"] = items, ["money"] = record.Money() };
+        }
+    }
+}
