@@ -30,6 +30,30 @@ namespace GamePlayer
 
 		public static int Main(string[] args)
 		{
+			int rc = Start(args);
+			if (rc != 0)
+				return rc;
+			BlockingCollection<string> commands = StartReader();
+			Commands runner = NewCommands(Console.Out);
+			while (!EngineLoop.QuitRequested)
+			{
+				string line;
+				if (commands.TryTake(out line))
+				{
+					if (line == null)
+						break;                                          // end of input
+					if (!RunLine(runner, line, Console.Out))
+						break;
+				}
+				Frame();
+			}
+			Stop();
+			return 0;
+		}
+
+		// the settings, the first scene and its first frame; not 0: the exit code (bad arguments)
+		public static int Start(string[] args)
+		{
 			try
 			{
 				s_Settings = Settings.Parse(args);
@@ -49,26 +73,29 @@ namespace GamePlayer
 
 			SceneManager.LoadScene(s_Settings.FirstScene);
 			Frame();
+			return 0;
+		}
 
-			BlockingCollection<string> commands = StartReader();
-			Commands runner = new Commands(s_Settings, Frame, Console.Out);
-			while (!EngineLoop.QuitRequested)
-			{
-				string line;
-				if (commands.TryTake(out line))
-				{
-					if (line == null)
-						break;                                          // end of input
-					if (s_Settings.Echo)
-						Console.WriteLine("> " + line);
-					if (!runner.Run(line))
-						break;
-				}
-				Frame();
-			}
+		// the game's status as last printed (null before the status manager exists)
+		public static string Status { get { return s_Status == null ? null : s_Status.Current; } }
+
+		public static Commands NewCommands(TextWriter output)
+		{
+			return new Commands(s_Settings, Frame, output);
+		}
+
+		// one typed command, echoed; false: quit
+		public static bool RunLine(Commands runner, string line, TextWriter output)
+		{
+			if (s_Settings.Echo)
+				output.WriteLine("> " + line);
+			return runner.Run(line);
+		}
+
+		public static void Stop()
+		{
 			EngineLoop.Shutdown();
 			PlayerPrefs.Save();
-			return 0;
 		}
 
 		static void RegisterScenes()
@@ -100,7 +127,7 @@ namespace GamePlayer
 		}
 
 		// one frame, paced to the frame rate
-		static void Frame()
+		public static void Frame()
 		{
 			int fps = s_Settings.FrameRate > 0 ? s_Settings.FrameRate : Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 			double frame = 1.0 / fps;
