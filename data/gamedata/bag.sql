@@ -1,0 +1,6 @@
+-- Made-up bag rows: a treasure box (use tab) and the ribbon it holds (material tab).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,IsSell,IsStore,InvenTapType,BoxId,IsShow,SortIndex) VALUES
+ (17001,17001,'icon_box',0,'보물 상자','Treasure box','宝箱','열어 보자.','Open it.','開けてみよう。',0,0,0,30,99,1,1,0,8,1,1,4,17001,1,17001),
+ (17002,17002,'icon_ribbon',0,'리본','Ribbon','リボン','상자에서 나왔다.','Found in a box.','箱から出た。',0,0,0,15,99,1,0,0,0,1,1,3,0,1,17002);
+INSERT INTO BoxData(BoxId,BoxType,IsPreview,RanRew1ItemIdList,RanRew1RateList,RanRew1CntList,RanRew1CntRateList,SelRewItemCnt) VALUES
+ (17001,1,1,'17002','100','2','100',0);
