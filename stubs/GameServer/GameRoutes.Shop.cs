@@ -1,5 +1,5 @@
-// The game server's stand-in: the shops' and lucky boxes' requests. Goods are charged the price the
-// request carries (gold); the shop's made-up set goods are kept here.
+// The game server's stand-in: the shops' requests. Goods are charged the price the request carries;
+// the shop's made-up set goods are kept here.
 using System;
 using System.Text.Json.Nodes;
 
@@ -21,16 +21,17 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A bought item is placed in the room when the request names a zone, else it goes to the
-        /// inventory (itemValue pieces, at least one). The request's totalItemPrice is charged.
+        /// inventory (itemValue pieces, at least one). The request's totalItemPrice is charged in
+        /// the item's price type.
         /// </summary>
         [Route("shop/buy/goods2")]
         object BuyGoods(PlayerRecord record, JsonObject body)
         {
-            if (!record.Pay(Long(body, "totalItemPrice")))
+            int itemId = Int(body, "itemId");
+            if (!Pay(record, (int)Data("ItemData", "ItemId", itemId, "BuyPriceType"), Long(body, "totalItemPrice")))
             {
                 return NotEnoughMoney();
             }
-            int itemId = Int(body, "itemId");
             JsonObject data = new JsonObject
             {
                 ["shopId"] = Int(body, "shopId"),
@@ -59,7 +60,7 @@ namespace GameServerStandIn
             }
             else
             {
-                record.AddStackItem(itemId, Math.Max(1, Int(body, "itemValue")));
+                AddStack(record, itemId, Math.Max(1, Int(body, "itemValue")));
                 data["stackItemInventory"] = record.StackItem(itemId);
             }
             return data;
@@ -95,14 +96,14 @@ namespace GameServerStandIn
         [Route("shop/buy/setgoods")]
         object BuySetGoods(PlayerRecord record, JsonObject body)
         {
-            if (Int(body, "shopSetId") != ShopSetId || !record.Pay(ShopSetPrice))
+            if (Int(body, "shopSetId") != ShopSetId || !Pay(record, 0, ShopSetPrice))
             {
                 return NotEnoughMoney();
             }
             JsonArray items = new JsonArray();
             foreach (int[] item in ShopSetItems)
             {
-                record.AddStackItem(item[1], item[2]);
+                AddStack(record, item[1], item[2]);
                 items.Add(record.StackItem(item[1]));
             }
             return new JsonObject { ["inventoryItems"] = items, ["money"] = record.Money() };
