@@ -43,6 +43,8 @@ namespace GamePlayer
 			if (s_Settings.DataFolder != null)
 				Application.DataRoot = s_Settings.DataFolder;
 			ServerSetting.Apply(s_Settings);
+			if (s_Settings.Patch)
+				PatchSetting.Apply();
 			RegisterScenes();
 			s_Status = new StatusWatch(Console.Out);
 			Console.WriteLine("player: data " + Application.DataRoot + ", server " + s_Settings.Server + ":" + (s_Settings.Port > 0 ? s_Settings.Port : ServerSetting.DefaultPort) + ", first scene " + s_Settings.FirstScene);

@@ -15,9 +15,10 @@ namespace GamePlayer
 		public int FrameRate;                  // 0: the game's Application.targetFrameRate, else 60
 		public string CommandFile;             // null: commands from stdin
 		public bool Echo = true;
+		public bool Patch;                     // --patch: the build info's load type that patches from the CDN
 
 		public const string Usage =
-			"usage: Player [--server HOST[:PORT]] [--settings FILE] [--data DIR] [--fps N] [--scene NAME] [--commands FILE] [--no-echo]\n" +
+			"usage: Player [--server HOST[:PORT]] [--settings FILE] [--data DIR] [--fps N] [--scene NAME] [--commands FILE] [--no-echo] [--patch]\n" +
 			"settings file (default ./player.settings if present): key=value lines, keys server, port, data, fps, scene\n" +
 			"commands (stdin): click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit\n" +
 			"environment: UNITY_LOG=log|warning|error|none (engine log level, to stderr), UNITY_PLATFORM (Application.platform)";
@@ -56,6 +57,7 @@ namespace GamePlayer
 					case "--scene": s.Set("scene", next); i++; break;
 					case "--commands": s.CommandFile = next; i++; break;
 					case "--no-echo": s.Echo = false; break;
+					case "--patch": s.Patch = true; break;
 					case "--help":
 					case "-h": throw new FormatException("The game's player: runs the first scene and takes typed commands.");
 					default: throw new FormatException("unknown option " + a);

@@ -14,6 +14,7 @@ public class BaseLoader : MonoBehaviour
 	protected IEnumerator Initialize()
 	{
 		DontDestroyOnLoad(gameObject);
+		RsAssetBundlesMgr.BaseDownloadingURL = RsUtil.pathForDocuments();
 
 		AssetBundleLoadManifestOperation request = RsAssetBundlesMgr.Initialize(ManifestAssetBundleName);
 		if (request != null)

@@ -16,7 +16,7 @@ using WebSocketSharp.Server;
 
 namespace GameServerStandIn
 {
-    public sealed class GameServer
+    public sealed partial class GameServer
     {
         public const int Success = 200;
         public const int BadRequest = 400;
@@ -613,6 +613,7 @@ namespace GameServerStandIn
         {
             string path = e.Request.Url.AbsolutePath;
             WriteLog("GET " + e.Request.RawUrl);
+            if (ServeCdn(e)) return;
             if (path == InfodeskPath)
             {
                 string appVersion = e.Request.QueryString["appVer"];

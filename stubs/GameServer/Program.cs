@@ -1,7 +1,7 @@
 // The game server's stand-in, as a program: `dotnet run --project stubs/GameServer -- --port 9100`.
 // The port comes from --port N, else the GAMESERVER_PORT setting, else 9100. It prints the lines
 // of the client's server setting and reads commands: players, message PLAYERID TITLE, push URI
-// JSON, quit.
+// JSON, quit. --cdn DIR serves that folder below /cdn/ (the patch CDN).
 using System;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -22,6 +22,7 @@ namespace GameServerStandIn
                 return 2;
             }
             bool quiet = false;
+            string cdn = null;
             for (int i = 0; i < args.Length; ++i)
             {
                 if (args[i] == "--port" && i + 1 < args.Length)
@@ -32,18 +33,23 @@ namespace GameServerStandIn
                         return 2;
                     }
                 }
+                else if (args[i] == "--cdn" && i + 1 < args.Length)
+                {
+                    cdn = args[++i];
+                }
                 else if (args[i] == "--quiet")
                 {
                     quiet = true;
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--quiet]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--cdn DIR] [--quiet]");
                     return 2;
                 }
             }
 
             GameServer server = GameServer.Start(port);
+            server.CdnFolder = cdn;
             if (!quiet)
             {
                 server.Log = line => Console.WriteLine(line);

@@ -263,8 +263,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public Object asset { get { return m_All != null && m_All.Length > 0 ? m_All[0] : null; } }
-		public Object[] allAssets { get { return m_All ?? new Object[0]; } }
+		// reading the result finishes the load at once, as in the engine
+		public Object asset { get { Step(); return m_All.Length > 0 ? m_All[0] : null; } }
+		public Object[] allAssets { get { Step(); return m_All; } }
 	}
 
 	public class AssetBundleCreateRequest : AsyncOperation
