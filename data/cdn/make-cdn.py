@@ -4,17 +4,19 @@
 usage: python3 data/cdn/make-cdn.py RESOURCES OUTDIR [--without BUNDLE]
 
 One bundle per entry of the build info's BundlePaths (Prefabs/RsBuildInfo.prefab), in the engine
-stand-in's bundle format ({"assets": [Resources paths of that folder]}), plus the manifest bundle
-"assetbundles". Written:
+stand-in's bundle format ({"assets": [Resources paths of that folder]}), an empty one for each other
+bundle the game opens (eBundleNameType in src/Enums.cs but None, Shader, raw_*), plus the manifest
+bundle "assetbundles". Written:
   OUTDIR/android.<appVersion>.index, ios.<appVersion>.index   the patch folder's name (Patch_1)
   OUTDIR/Patch_1/Patch.xml          the file list RsPatcher reads (PatchInfo rows as JSON in XML)
   OUTDIR/Patch_1/<bundle>.lzma      each bundle, LZMA-alone compressed
 --without BUNDLE leaves that bundle's file out (Patch.xml still lists it).
 """
-import hashlib, json, lzma, os, shutil, sys
+import hashlib, json, lzma, os, re, shutil, sys
 from xml.sax.saxutils import escape
 
 PATCH = 'Patch_1'
+ENUMS = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'src', 'Enums.cs')
 
 
 def main():
@@ -31,11 +33,14 @@ def main():
     paths = info['components'][0]['fields']['BundlePaths']
     version = json.load(open(os.path.join(res, 'ValrinorConfiguration.asset'), encoding='utf-8'))['fields']['_appVersion']
 
-    bundles = {'assetbundles': {'manifest': {p['BundleName'].lower(): [] for p in paths}}}
+    body = re.search(r'enum eBundleNameType\s*{([^}]*)}', open(ENUMS, encoding='utf-8-sig').read()).group(1)
+    names = [n.lower() for n in re.findall(r'^\s*(\w+)', re.sub(r'//.*', '', body), re.M)]
+    bundles = {n: {'assets': []} for n in names if n not in ('none', 'shader') and not n.startswith('raw_')}
     for p in paths:
         folder = os.path.join(res, p['Path'])
         names = sorted(os.path.splitext(f)[0] for f in os.listdir(folder) if not f.endswith('.meta'))
         bundles[p['BundleName'].lower()] = {'assets': [p['Path'] + '/' + n for n in names]}
+    bundles['assetbundles'] = {'manifest': {n: [] for n in bundles}}
 
     shutil.rmtree(out, ignore_errors=True)
     os.makedirs(os.path.join(out, PATCH))
