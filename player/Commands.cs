@@ -1,4 +1,4 @@
-// The typed commands: click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit.
+// The typed commands: click PATH, type PATH TEXT, touch PATH [SECONDS], drag PATH X Y, show [PATH], wait SECONDS, quit.
 // PATH is an object's path in the hierarchy ("UI Root/Camera/Panel/Button"), or a name found anywhere.
 using System;
 using System.Collections.Generic;
@@ -35,6 +35,8 @@ namespace GamePlayer
 			{
 				case "click": Click(rest); return true;
 				case "type": Type(rest); return true;
+				case "touch": Touch(rest); return true;
+				case "drag": Drag(rest); return true;
 				case "show": Show(rest); return true;
 				case "wait": Wait(rest); return true;
 				case "quit":
@@ -42,7 +44,7 @@ namespace GamePlayer
 					Application.Quit();
 					return false;
 				default:
-					m_Out.WriteLine("unknown command: " + verb + " (click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit)");
+					m_Out.WriteLine("unknown command: " + verb + " (click PATH | type PATH TEXT | touch PATH [SECONDS] | drag PATH X Y | show [PATH] | wait SECONDS | quit)");
 					return true;
 			}
 		}
@@ -89,6 +91,114 @@ namespace GamePlayer
 				return;
 			}
 			m_Out.WriteLine("usage: type PATH TEXT (PATH an active object holding an input)");
+		}
+
+		// touch PATH [SECONDS]: a finger pressed where the main camera draws the object, held (default 0.1 s), lifted
+		void Touch(string rest)
+		{
+			float[] n;
+			GameObject go = FindWithNumbers(rest, 0, 1, out n);
+			Vector2 at;
+			if (go == null || !ScreenPoint(go, out at))
+			{
+				m_Out.WriteLine("usage: touch PATH [SECONDS] (PATH an active object the main camera draws)");
+				return;
+			}
+			m_Out.WriteLine("touch " + PathOf(go.transform) + " at screen " + at);
+			Press(at, TouchPhase.Began);
+			ReportPress();
+			Hold(n.Length > 0 ? n[0] : 0.1f);
+			Press(at, TouchPhase.Ended);
+		}
+
+		// drag PATH X Y: a finger pressed on the object, moved X, Y screen pixels over half a second, lifted
+		void Drag(string rest)
+		{
+			float[] n;
+			GameObject go = FindWithNumbers(rest, 2, 2, out n);
+			Vector2 at;
+			if (go == null || !ScreenPoint(go, out at))
+			{
+				m_Out.WriteLine("usage: drag PATH X Y (screen pixels; PATH an active object the main camera draws)");
+				return;
+			}
+			Vector2 to = at + new Vector2(n[0], n[1]);
+			m_Out.WriteLine("drag " + PathOf(go.transform) + " from screen " + at + " to " + to);
+			Press(at, TouchPhase.Began);
+			ReportPress();
+			const int steps = 10;
+			for (int i = 1; i <= steps; i++)
+			{
+				Press(Vector2.Lerp(at, to, i / (float)steps), TouchPhase.Moved);
+				Hold(0.05f);
+			}
+			Press(to, TouchPhase.Ended);
+		}
+
+		// the object named by the words before the last few numbers (min..max of them)
+		GameObject FindWithNumbers(string rest, int min, int max, out float[] numbers)
+		{
+			string[] words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int k = Math.Min(max, words.Length - 1); k >= min; k--)
+			{
+				numbers = new float[k];
+				bool ok = true;
+				for (int i = 0; i < k; i++)
+					ok &= float.TryParse(words[words.Length - k + i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]);
+				if (ok && words.Length > k)
+				{
+					GameObject go = Find(string.Join(" ", words, 0, words.Length - k));
+					if (go != null)
+						return go;
+				}
+			}
+			numbers = new float[0];
+			return null;
+		}
+
+		// where the main camera draws the object: its collider's centre, else its position
+		bool ScreenPoint(GameObject go, out Vector2 at)
+		{
+			at = Vector2.zero;
+			Camera cam = Camera.main;
+			if (cam == null)
+				return false;
+			Vector3 world = go.transform.position;
+			Collider c3 = go.GetComponentInChildren<Collider>();
+			Collider2D c2 = go.GetComponentInChildren<Collider2D>();
+			if (c3 != null)
+				world = c3.bounds.center;
+			else if (c2 != null)
+				world = c2.bounds.center;
+			Vector3 sp = cam.WorldToScreenPoint(world);
+			at = new Vector2(sp.x, sp.y);
+			return sp.z > 0f && cam.pixelRect.Contains(at);
+		}
+
+		// what the field's input (RsInputManager) took the press for
+		void ReportPress()
+		{
+			RsInputManager input = RsInputManager.instance;
+			if (input == null)
+				m_Out.WriteLine("field: no input manager");
+			else if (input.selectDepthChecker != null)
+				m_Out.WriteLine("field pressed " + PathOf(input.selectDepthChecker.transform) + " (" + input.selectDepthChecker.GetType().Name + ")");
+			else
+				m_Out.WriteLine(input.IsOverUI() ? "field: press over the UI" : "field pressed the ground");
+		}
+
+		void Press(Vector2 at, TouchPhase phase)
+		{
+			InputFeed.Finger(at, phase);
+			m_Frame();
+		}
+
+		void Hold(float seconds)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			do
+				m_Frame();
+			while (DateTime.UtcNow < end && !UnityEngine.Internal.EngineLoop.QuitRequested);
 		}
 
 		void Wait(string arg)

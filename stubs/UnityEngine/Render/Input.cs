@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine Input, Touch, TouchPhase, KeyCode): no device is read;
-// Input reads a per-frame snapshot of InputFeed, the device state, which stays at rest until something sets it.
+// Input reads a per-frame snapshot of InputFeed, the device state, which stays at rest until something sets it (InputFeed.Finger).
 using System;
 using System.Collections.Generic;
 
@@ -29,6 +29,19 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         internal static readonly List<Touch> Touches = new List<Touch>();
+
+        // One finger on the screen, in this phase from the next frame on; like Unity, the first finger is also the left mouse button.
+        public static void Finger(Vector2 position, TouchPhase phase)
+        {
+            lock (Gate)
+            {
+                Vector2 last = Touches.Count > 0 ? Touches[0].position : position;
+                Touches.Clear();
+                Touches.Add(new Touch { position = position, deltaPosition = position - last, phase = phase });
+                MousePosition = position;
+                MouseButtons[0] = phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
+            }
+        }
     }
 
     public sealed class Input

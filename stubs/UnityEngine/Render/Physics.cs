@@ -1,13 +1,15 @@
 // Stand-in for the Unity engine (UnityEngine colliders, rigidbodies, RaycastHit(2D), Physics, Physics2D):
-// colliders keep their shapes and report their world bounds; there is no physics world, so
-// queries hit nothing and no trigger or collision message is ever sent.
+// colliders keep their shapes and report their world bounds; rays hit the shapes (a 3D shape as its local box,
+// a 2D shape flat in x/y) of active, enabled colliders; there is no simulation: no trigger or collision message is sent.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
+        public float distance { get; set; }
         public Collider collider { get; internal set; }
     }
 
@@ -27,11 +29,21 @@ namespace UnityEngine
         // World-space box around the shape's local box.
         public Bounds bounds { get { return LocalBounds().ToWorld(transform); } }
 
-        // No physics world: a collider is never hit.
+        // The ray against the shape's local box, in the collider's own space.
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
-            return false;
+            if (!enabled || transform == null || !gameObject.activeInHierarchy) return false;
+            Bounds b = LocalBounds();
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            Vector3 d = transform.InverseTransformVector(ray.direction);
+            float near;
+            if (!Physics.Slab(o, d, b.min, b.max, out near)) return false;
+            Vector3 point = transform.TransformPoint(o + d * near);
+            float distance = Vector3.Distance(ray.origin, point);
+            if (distance > maxDistance) return false;
+            hitInfo = new RaycastHit { point = point, distance = distance, collider = this };
+            return true;
         }
     }
 
@@ -77,6 +89,18 @@ namespace UnityEngine
 
         internal virtual Bounds LocalBounds() { return new Bounds(offset, Vector3.zero); }
 
+        // Whether the shape holds a local point (x/y).
+        internal virtual bool HoldsLocal(Vector2 p)
+        {
+            Bounds b = LocalBounds();
+            return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
+        }
+
+        public bool OverlapPoint(Vector2 point)
+        {
+            return enabled && transform != null && gameObject.activeInHierarchy && HoldsLocal(transform.InverseTransformPoint(point));
+        }
+
         // World-space box around the shape's local box, flat at the object's depth.
         public Bounds bounds
         {
@@ -102,6 +126,7 @@ namespace UnityEngine
     {
         public float radius { get; set; } = 0.5f;
         internal override Bounds LocalBounds() { return new Bounds(offset, new Vector3(radius * 2f, radius * 2f, 0f)); }
+        internal override bool HoldsLocal(Vector2 p) { return (p - offset).sqrMagnitude <= radius * radius; }
     }
 
     public class PolygonCollider2D : Collider2D
@@ -123,17 +148,93 @@ namespace UnityEngine
                 }
             return any ? b : base.LocalBounds();
         }
+
+        // Even-odd rule over every path.
+        internal override bool HoldsLocal(Vector2 p)
+        {
+            bool inside = false;
+            foreach (Vector2[] path in m_Paths)
+                for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
+                {
+                    Vector2 a = path[i] + offset, c = path[j] + offset;
+                    if ((a.y > p.y) != (c.y > p.y) && p.x < (c.x - a.x) * (p.y - a.y) / (c.y - a.y) + a.x) inside = !inside;
+                }
+            return inside;
+        }
     }
 
     public class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Ray ray, float radius) { return new RaycastHit[0]; }
+        // Where the line o + d*t (t >= 0) enters the box min..max.
+        internal static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float near)
+        {
+            near = 0f;
+            float far = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1e-9f)
+                {
+                    if (o[i] < min[i] || o[i] > max[i]) return false;
+                    continue;
+                }
+                float t0 = (min[i] - o[i]) / d[i], t1 = (max[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(t0, t1));
+                far = Math.Min(far, Math.Max(t0, t1));
+                if (near > far) return false;
+            }
+            return true;
+        }
+
+        // Every collider the ray meets, nearest first.
+        public static RaycastHit[] RaycastAll(Ray ray)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                RaycastHit hit;
+                if (c.Raycast(ray, out hit, float.PositiveInfinity)) hits.Add(hit);
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+        // The ray against each shape grown by the radius.
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
+                Bounds b = c.bounds;
+                Vector3 r = Vector3.one * radius;
+                float d;
+                if (Slab(ray.origin, ray.direction, b.min - r, b.max + r, out d)) hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c });
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
     }
 
     public class Physics2D
     {
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return new RaycastHit2D(); }
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return new RaycastHit2D(); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
+
+        // The first 2D shape along the ray from origin (a shape holding the origin is hit at once).
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            Collider2D[] all = Object.FindObjectsOfType<Collider2D>();
+            foreach (Collider2D c in all)
+                if (c.OverlapPoint(origin)) return new RaycastHit2D { collider = c };
+            if (direction.sqrMagnitude < 1e-12f) return new RaycastHit2D();
+            Collider2D best = null;
+            float bestD = distance;
+            foreach (Collider2D c in all)
+            {
+                if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
+                Bounds b = c.bounds;
+                float d;
+                if (Physics.Slab(new Vector3(origin.x, origin.y, 0f), new Vector3(direction.x, direction.y, 0f).normalized, new Vector3(b.min.x, b.min.y, -1f), new Vector3(b.max.x, b.max.y, 1f), out d) && d <= bestD) { best = c; bestD = d; }
+            }
+            return new RaycastHit2D { collider = best };
+        }
     }
 }
