@@ -11,9 +11,9 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (3002,3002,'icon_carrot',0,'당근','Carrot','にんじん','밭에서 자랐다.','Grown in a field.','畑で育った。',0,0,0,20,99,1,0,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,7),
  (3101,3101,'icon_petfood',0,'펫 사료','Pet food','ペットフード','펫이 좋아한다.','Pets like it.','ペットの好物。',0,30,0,10,99,1,1,0,0,0,0,NULL,0,0,64,64,0,1,1,4,0,1,8);
 INSERT INTO WorldData(WorldId,WorldType,IconId,Name_Kor,Name_Eng,Name_Jpn,IsShow,SortIndex) VALUES (1,0,'icon_world_1','마을','Village','村',1,1);
-INSERT INTO FieldList(FieldId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,FieldIcon,FieldPrefabName,MaxLv,MaxDecoPointEachLevelList,StartX,StartY,EndX,EndY,XminusY_Min,XminusY_Max,SaveToServer,FieldType,ReqUserLv,isFirstSquare,BGMPrefabName,SortIndex,isShow) VALUES
- (1,'내 방','My room','マイルーム','나의 첫 방.','My first room.','はじめての部屋。','icon_room_1','Room_1',3,'100|200|300',0,0,12,12,-12,12,1,2,1,0,'bgm_room',1,1),
- (101,'광장','Square','広場','모두의 광장.','Everyone''s square.','みんなの広場。','icon_square_101','Square_101',1,'0',0,0,20,20,-20,20,0,1,1,1,'bgm_square',2,1);
+INSERT INTO FieldList(FieldId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,FieldIcon,FieldPrefabName,MaxLv,MaxDecoPointEachLevelList,StartX,StartY,EndX,EndY,XminusY_Min,XminusY_Max,SaveToServer,FieldType,ReqUserLv,isFirstSquare,BGMPrefabName,SortIndex,isShow,BuyPriceType) VALUES
+ (1,'내 방','My room','マイルーム','나의 첫 방.','My first room.','はじめての部屋。','icon_room_1','Room_1',3,'100|200|300',0,0,12,12,-12,12,1,1,1,0,'bgm_room',1,1,99),
+ (101,'광장','Square','広場','모두의 광장.','Everyone''s square.','みんなの広場。','icon_square_101','Square_101',1,'0',0,0,20,20,-20,20,0,1,1,1,'bgm_square',2,1,0);
 INSERT INTO ZoneList(ZoneId,FieldId,ItemId,ZoneGroupId,Name_Kor,Name_Eng,Name_Jpn,ZoneType,IconId,PlaceableTileCount,SortIndex) VALUES
  (1,1,0,1,'거실','Living room','リビング',0,'icon_zone_1',64,1),(2,1,0,1,'마당','Yard','庭',1,'icon_zone_2',64,2);
 INSERT INTO ZoneAreaInfo(ZoneId,AreaId,AreaKind,IsWall,StartX,StartY,EndX,EndY,PlaceableTileCount) VALUES (1,1,0,0,0,0,7,7,64),(2,2,0,0,8,0,12,12,64);
