@@ -132,13 +132,6 @@ namespace GameServerStandIn
                     data["seasonShopSetList"] = new JsonArray();
                     break;
 
-                case "promotion/checkInGamePromotion":
-                    data["month"] = DateTime.UtcNow.Month;
-                    data["rewards"] = new JsonArray();
-                    data["dailyRewardHistory"] = new JsonArray();
-                    data["dailyRewardMaster"] = new JsonObject();
-                    break;
-
                 case "field/objectList/get":
                     data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
                     break;

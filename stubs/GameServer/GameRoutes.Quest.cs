@@ -1,0 +1,194 @@
+// The game server's stand-in: quests, the login bonus, achievements and titles (answers from the
+// player's record; the quest and bonus rows below mirror data/gamedata/quest.sql).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class GameRoutes
+    {
+        const int StepShowCutScene = 30;
+        const int NotFoundQuest = 306001;
+        const int LoginBonusSeq = 25001;
+
+        /// <summary>Quest id: its steps (step id, step kind) and rewards (reward type, value).</summary>
+        static readonly Dictionary<int, int[][]> questSteps = new Dictionary<int, int[][]>
+        {
+            [25001] = new[] { new[] { 25001, StepShowCutScene } },
+        };
+        static readonly Dictionary<int, int[][]> questRewards = new Dictionary<int, int[][]>
+        {
+            [25001] = new[] { new[] { 1, 10 }, new[] { 2, 100 } },
+        };
+
+        /// <summary>The weekly login bonus: item id and amount for each of the seven days.</summary>
+        static readonly int[][] loginBonusDays =
+        {
+            new[] { 3001, 3 }, new[] { 3101, 1 }, new[] { 3001, 5 }, new[] { 3101, 2 }, new[] { 3001, 7 }, new[] { 3101, 3 }, new[] { 3001, 10 },
+        };
+
+        [LoginPart]
+        void QuestLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            foreach (KeyValuePair<int, int[][]> quest in questSteps)
+            {
+                if (record.QuestsGiven.Add(quest.Key))
+                {
+                    JsonArray steps = new JsonArray();
+                    foreach (int[] step in quest.Value)
+                    {
+                        steps.Add(new JsonObject { ["questId"] = quest.Key, ["stepId"] = step[0], ["stepType"] = step[1], ["state"] = 0, ["val"] = 0, ["modTime"] = GameServer.NowMilliseconds() });
+                    }
+                    record.Quests[quest.Key] = new JsonObject { ["questId"] = quest.Key, ["state"] = 0, ["userQuestSteps"] = steps, ["readState"] = 0 };
+                }
+            }
+            ((JsonObject)login["userInfo"])["quests"] = record.QuestsJson();
+        }
+
+        static Reply WithChanges(JsonObject data, JsonObject changeQuest)
+        {
+            return Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data, ["changeQuest"] = changeQuest });
+        }
+
+        /// <summary>
+        /// The quest is read; the client reads a new quest after its cut scene has played, so the
+        /// quest's cut-scene steps are done with it.
+        /// </summary>
+        [Route("quest/readQuest")]
+        object ReadQuest(PlayerRecord record, JsonObject body)
+        {
+            int questId = Int(body, "questId");
+            JsonObject quest;
+            if (!record.Quests.TryGetValue(questId, out quest))
+            {
+                return Reply.Error(NotFoundQuest, "NOT_FOUND_QUEST");
+            }
+            quest["readState"] = 1;
+            bool done = true;
+            foreach (JsonNode step in (JsonArray)quest["userQuestSteps"])
+            {
+                if (Int((JsonObject)step, "stepType") == StepShowCutScene)
+                {
+                    step["state"] = 1;
+                    step["val"] = 1;
+                }
+                done &= Int((JsonObject)step, "state") == 1;
+            }
+            quest["state"] = done ? 1 : 0;
+            return WithChanges(new JsonObject { ["questId"] = questId }, new JsonObject { [questId.ToString()] = quest.DeepClone() });
+        }
+
+        [Route("quest/finish")]
+        object FinishQuest(PlayerRecord record, JsonObject body)
+        {
+            int questId = Int(body, "questId");
+            if (!record.Quests.Remove(questId))
+            {
+                return Reply.Error(NotFoundQuest, "NOT_FOUND_QUEST");
+            }
+            JsonArray given = new JsonArray();
+            int[][] rewards;
+            questRewards.TryGetValue(questId, out rewards);
+            foreach (int[] reward in rewards ?? new int[0][])
+            {
+                given.Add(GiveReward(record, reward[0], reward[1], 0, 0));
+            }
+            return new JsonObject
+            {
+                ["finishedQuestId"] = questId,
+                ["userExp"] = record.Exp,
+                ["userLevel"] = record.Level,
+                ["givenRewards"] = given,
+                ["deletedDressroomItems"] = new JsonArray(),
+                ["subratedUserStackItems"] = new JsonObject(),
+                ["finishedQuestIdByQuestGroupId"] = new JsonArray(),
+                ["questGroupId"] = 0,
+            };
+        }
+
+        /// <summary>A reward (exp 1, gold 2, heart 3, cash 4, item 5) put in the record, as a GivenReward.</summary>
+        static JsonObject GiveReward(PlayerRecord record, int type, int value, int itemId, int itemCnt)
+        {
+            JsonObject resource = new JsonObject { ["deltaExp"] = 0 };
+            int priceType = -1;
+            switch (type)
+            {
+                case 1: record.Exp += value; resource["deltaExp"] = value; break;
+                case 2: record.Gold += value; priceType = 0; break;
+                case 3: record.Heart += value; priceType = 2; break;
+                case 4: record.CashFree += value; priceType = 1; break;
+                case 5:
+                    int count;
+                    record.StackItems.TryGetValue(itemId, out count);
+                    record.StackItems[itemId] = count + itemCnt;
+                    break;
+            }
+            if (priceType >= 0)
+            {
+                resource["changingMoneyInfoMap"] = new JsonObject { [priceType.ToString()] = new JsonObject { ["priceType"] = priceType, ["delta"] = value } };
+            }
+            return new JsonObject
+            {
+                ["reward"] = new JsonObject { ["rewardType"] = type, ["statusValue"] = value, ["itemId"] = itemId, ["itemCnt"] = itemCnt },
+                ["addingUserItemResult"] = new JsonObject { ["itemId"] = itemId, ["itemCnt"] = itemCnt, ["resourceResult"] = resource },
+            };
+        }
+
+        /// <summary>
+        /// The day's login bonus: given once a UTC day (a "daily" history with the day's place in the
+        /// week); asked again the same day, no history.
+        /// </summary>
+        [Route("promotion/checkInGamePromotion")]
+        JsonObject CheckInGamePromotion(PlayerRecord record, JsonObject body)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            JsonArray rewards = new JsonArray();
+            if (record.LoginBonusDay != today)
+            {
+                int day = record.LoginBonusCount % loginBonusDays.Length;
+                record.LoginBonusDay = today;
+                record.LoginBonusCount++;
+                int count;
+                record.StackItems.TryGetValue(loginBonusDays[day][0], out count);
+                record.StackItems[loginBonusDays[day][0]] = count + loginBonusDays[day][1];
+                rewards.Add(new JsonObject
+                {
+                    ["seq"] = record.LoginBonusCount,
+                    ["playerId"] = record.PlayerId,
+                    ["promotionSeq"] = LoginBonusSeq,
+                    ["rewardItemId"] = loginBonusDays[day][0],
+                    ["rewardAmount"] = loginBonusDays[day][1],
+                    ["rewardCondition"] = (day + 1).ToString(),
+                    ["resultText"] = "{\"dailyLoopCount\":" + day + "}",
+                    ["promotionType"] = "daily",
+                    ["regTime"] = GameServer.NowMilliseconds(),
+                });
+            }
+            JsonArray master = new JsonArray();
+            for (int i = 0; i < loginBonusDays.Length; i++)
+            {
+                master.Add(new JsonObject
+                {
+                    ["seq"] = i + 1,
+                    ["promotionSeq"] = LoginBonusSeq,
+                    ["rewardCondition"] = (i + 1).ToString(),
+                    ["senderId"] = "1",
+                    ["rewardItemId"] = loginBonusDays[i][0],
+                    ["rewardAmount"] = loginBonusDays[i][1],
+                    ["imageUrl"] = string.Empty,
+                    ["title_kor"] = string.Empty,
+                    ["title_eng"] = "Day " + (i + 1),
+                    ["title_jpn"] = string.Empty,
+                });
+            }
+            return new JsonObject
+            {
+                ["month"] = DateTime.UtcNow.Month,
+                ["rewards"] = rewards,
+                ["dailyRewardHistory"] = new JsonArray(),
+                ["dailyRewardMaster"] = new JsonObject { [LoginBonusSeq.ToString()] = master },
+            };
+        }
+    }
+}
