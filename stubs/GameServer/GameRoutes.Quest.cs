@@ -137,14 +137,15 @@ namespace GameServerStandIn
 
         /// <summary>
         /// The day's login bonus: given once a UTC day (a "daily" history with the day's place in the
-        /// week); asked again the same day, no history.
+        /// week); asked again the same day, no history. The game holds its start until the bonus
+        /// windows are closed, so the stand-in gives bonuses only when GAMESERVER_LOGIN_BONUS=1.
         /// </summary>
         [Route("promotion/checkInGamePromotion")]
         JsonObject CheckInGamePromotion(PlayerRecord record, JsonObject body)
         {
             string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
             JsonArray rewards = new JsonArray();
-            if (record.LoginBonusDay != today)
+            if (record.LoginBonusDay != today && Environment.GetEnvironmentVariable("GAMESERVER_LOGIN_BONUS") == "1")
             {
                 int day = record.LoginBonusCount % loginBonusDays.Length;
                 record.LoginBonusDay = today;

@@ -1,0 +1,50 @@
+using System.Linq;
+using Xunit;
+
+namespace Jobs.Tests
+{
+	[Collection("Game")]
+	public class QuestTests
+	{
+		const string Hud = "UI_Main(Clone)/HudCamera/";
+		readonly GameFixture m_Game;
+
+		public QuestTests(GameFixture game) { m_Game = game; }
+
+		[Fact]
+		public void QuestAcceptedCutSceneWatchedRewardTaken()
+		{
+			string cutScene = m_Game.Run("click " + Hud + "Window_RoomQuest(Clone)/Button_QuestList", "wait 1",
+				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestCutScene(Clone)");
+			Assert.Contains("Npc0/Dialogue/Text", cutScene);
+			string quest = m_Game.Run("click " + Hud + "Window_QuestCutScene(Clone)/Button_Next", "wait 2",
+				"click " + Hud + "Window_QuestMain(Clone)/Button_Close", "wait 1",
+				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestMain(Clone)");
+			Assert.Contains("Step1/Clear  \"Done\"", quest);
+			string result = m_Game.Run("click " + Hud + "Window_QuestMain(Clone)/Button_Complete", "wait 2", "show " + Hud + "Window_QuestResult(Clone)");
+			Assert.Contains("Rewards/Gold/Value  \"100\"", result);
+			string home = m_Game.Run("click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1", "show " + Hud);
+			Assert.Contains("Window_RoomQuest(Clone)/Button_QuestList", home);
+			Assert.DoesNotContain("Window_QuestResult(Clone)/Rewards", home);
+		}
+
+		[Fact]
+		public void LoginBonusTakenOnceADay()
+		{
+			string first, again;
+			System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", "1");
+			try
+			{
+				first = m_Game.RunSecondPlayer("mika", GameFixture.NewPlayerSession("Mika").Concat(new[] { "show " + Hud }).ToArray());
+				again = m_Game.RunSecondPlayer("mika", "wait 35", "show " + Hud);
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", null);
+			}
+			Assert.Contains("Window_LoginBonusResult(Clone)/Amount  \"3\"", first);
+			Assert.Contains("Window_RoomTop(Clone)", again);
+			Assert.DoesNotContain("Window_LoginBonusWeekly(Clone)/Button_Close", again);
+		}
+	}
+}
