@@ -27,3 +27,4 @@ INSERT INTO NpcData(NpcId,NpcIcon,NpcName_Kor,NpcName_Eng,NpcName_Jpn,NpcDesc_Ko
  (1,'icon_npc_1','상인','Merchant','しょうにん','물건을 판다.','Sells goods.','品物を売る。','npc_merchant',1,1,1,0,0,1);
 INSERT INTO FieldSpawnTileCoord(SpawnIndex,FromFieldId,ToFieldId,StartPosTileX,StartPosTileY,StartPosWidth,StartPosHeight) VALUES (1,1,101,10,10,2,2),(2,101,1,6,6,1,1);
 INSERT INTO StepType(StepType,StepTypeIconType,StepTypeIcon,IsGuest,ShortcutType,ToFarming,CheckType,StepValue1Type) VALUES (1,0,'icon_step_farm',1,0,1,0,0);
+UPDATE ItemData SET IsTrade=1 WHERE ItemId IN (3002,17001);
