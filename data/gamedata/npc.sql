@@ -1,0 +1,4 @@
+-- NPC requests (issue 20): the merchant asks for carrots (item 3002); the second asks more than a new bag holds
+INSERT INTO RequestData(RequestId,RequestType,RequestMinLv,RequestMaxLv,NpcGFMinLv,NpcGFMaxLv,NpcId,RequestItemId,RequestItemValue,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn,AnimName,NpcThankScript_Kor,NpcThankScript_Eng,NpcThankScript_Jpn,ThankAnimName,RewType1,RewStatusValue1,RewItemId1,RewItemCnt1,RewGfNpcId1,RewGfValue1,RewType2,RewStatusValue2,RewItemId2,RewItemCnt2,RewGfNpcId2,RewGfValue2,RewType3,RewStatusValue3,RewItemId3,RewItemCnt3,RewGfNpcId3,RewGfValue3,IsTestData,IsShow) VALUES
+ (20001,0,1,99,0,99,1,3002,5,'당근 5개 주세요.','Five carrots, please.','にんじん5本ください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1),
+ (20002,0,1,99,0,99,1,3002,20,'당근 20개 주세요.','Twenty carrots, please.','にんじん20本ください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,300,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1);

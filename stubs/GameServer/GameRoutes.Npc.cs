@@ -1,0 +1,94 @@
+// The game server's stand-in: NPC requests (issue 20). A player's board holds the NPC requests of
+// the RequestData rows; accomplishing one takes its items from the bag and gives its rewards.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class GameRoutes
+    {
+        static readonly int[] NpcRequestRows = { 20001, 20002 };
+
+        static JsonObject NpcRequest(PlayerRecord record, long id, int dataId, int state)
+        {
+            return new JsonObject { ["id"] = id, ["requestDataId"] = dataId, ["playerId"] = record.PlayerId, ["state"] = state, ["regTime"] = GameServer.NowMilliseconds(), ["modTime"] = GameServer.NowMilliseconds() };
+        }
+
+        static Dictionary<long, int> NpcRequests(PlayerRecord record)
+        {
+            if (record.NpcRequests == null)
+            {
+                record.NpcRequests = new Dictionary<long, int>();
+                foreach (int row in NpcRequestRows)
+                {
+                    record.NpcRequests[record.NewObjectId()] = row;
+                }
+            }
+            return record.NpcRequests;
+        }
+
+        [Route("request/getMyRequests")]
+        JsonObject GetMyRequests(PlayerRecord record, JsonObject body)
+        {
+            JsonArray npc = new JsonArray();
+            foreach (KeyValuePair<long, int> pair in NpcRequests(record))
+            {
+                npc.Add(NpcRequest(record, pair.Key, pair.Value, 0));
+            }
+            return new JsonObject { ["myRequests"] = new JsonArray(), ["friendRequests"] = new JsonArray(), ["npcRequests"] = npc };
+        }
+
+        [Route("request/accomplishUserNpcRequest")]
+        object AccomplishNpcRequest(PlayerRecord record, JsonObject body)
+        {
+            long id = Long(body, "npcRequestId");
+            int dataId;
+            if (!NpcRequests(record).TryGetValue(id, out dataId))
+            {
+                return Reply.Error(GameServer.BadRequest, "NO_REQUEST");
+            }
+            int itemId = (int)Data("RequestData", "RequestId", dataId, "RequestItemId");
+            int count = (int)Data("RequestData", "RequestId", dataId, "RequestItemValue");
+            int have;
+            record.StackItems.TryGetValue(itemId, out have);
+            if (have < count)
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            AddStack(record, itemId, -count);
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            if (record.StackItems.ContainsKey(itemId)) updated[itemId.ToString()] = record.StackItem(itemId); else removed.Add(itemId);
+            for (int i = 1; i <= 3; i++)
+            {
+                long type = Data("RequestData", "RequestId", dataId, "RewType" + i);
+                long value = Data("RequestData", "RequestId", dataId, "RewStatusValue" + i);
+                int rewItem = (int)Data("RequestData", "RequestId", dataId, "RewItemId" + i);
+                switch (type)
+                {
+                    case 1: record.Exp += value; break;
+                    case 2: record.Gold += value; break;
+                    case 3: record.Heart += (int)value; break;
+                    case 4: record.CashFree += (int)value; break;
+                    case 5:
+                        AddStack(record, rewItem, (int)Data("RequestData", "RequestId", dataId, "RewItemCnt" + i));
+                        updated[rewItem.ToString()] = record.StackItem(rewItem);
+                        break;
+                }
+            }
+            NpcRequests(record).Remove(id);
+            return new JsonObject
+            {
+                ["userExp"] = record.Exp,
+                ["userLevel"] = record.Level,
+                ["money"] = record.Money(),
+                ["completedNpcRequest"] = NpcRequest(record, id, dataId, 1),
+                ["newNpcRequests"] = new JsonArray(),
+                ["sendPostReward"] = false,
+                ["modifiedNpcGfInfos"] = new JsonObject(),
+                ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+            };
+        }
+    }
+}
