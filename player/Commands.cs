@@ -117,6 +117,12 @@ namespace GamePlayer
 			float[] n;
 			GameObject go = FindWithNumbers(rest, 2, 2, out n);
 			Vector2 at;
+			if (go != null && NGUITools.FindInParents<UIRoot>(go) != null)
+			{
+				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
+				m_Out.WriteLine("dragged " + PathOf(go.transform));
+				return;
+			}
 			if (go == null || !ScreenPoint(go, out at))
 			{
 				m_Out.WriteLine("usage: drag PATH X Y (screen pixels; PATH an active object the main camera draws)");

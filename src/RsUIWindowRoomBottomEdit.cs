@@ -77,6 +77,7 @@ public class RsUIWindowRoomBottomEdit : RsUIWindow
 		m_FocusedFieldObjectClientKey = 0;
 		m_IsShowEditUI = true;
 
+		CDEditMode.Get.Init(RsGlobalUserMgr.Get.MyData, CDEditMode.eKind.RoomEdit, Ref_ItemType.PLACEITEM);
 		UpdateInventoryUI(false);
 	}
 
