@@ -115,11 +115,6 @@ namespace GameServerStandIn
                     data = new JsonObject();
                     break;
 
-                case "user/change/nickname":
-                    record.Nickname = GameServer.Text(body, "nickname") ?? record.Nickname;
-                    data = new JsonObject { ["errorCode"] = 0, ["bannedWord"] = string.Empty, ["money"] = record.Money() };
-                    break;
-
                 case "shop/buy/goods2":
                     data = BuyGoods(record, body);
                     break;

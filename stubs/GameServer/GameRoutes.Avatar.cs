@@ -1,0 +1,96 @@
+// The game server's stand-in: the avatar's requests (dress room, presets, dye, perfume, nickname).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class GameRoutes
+    {
+        /// <summary>Words a nickname may not contain (answered with GS_WORD_NOTALLOW_INCLUDE).</summary>
+        public static readonly string[] BannedWords = { "badword", "cheat" };
+
+        const int WordNotAllowInclude = 100011;
+
+        /// <summary>A new player's starting wardrobe (made-up ItemData rows 16001-16003).</summary>
+        static readonly int[] StartingDressroomItems = { 16001, 16002, 16003 };
+
+        [LoginPart]
+        void AvatarLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (record.DressroomItems == null)
+            {
+                record.DressroomItems = new Dictionary<long, JsonObject>();
+                foreach (int itemId in StartingDressroomItems)
+                {
+                    long id = record.NewObjectId();
+                    record.DressroomItems[id] = new JsonObject
+                    {
+                        ["id"] = id, ["itemId"] = itemId, ["skinColorIdA"] = 0, ["skinColorIdB"] = 0,
+                        ["isEquip"] = false, ["avatarId"] = 0, ["equipType"] = 0, ["slot"] = 0,
+                    };
+                }
+            }
+            JsonObject userInfo = (JsonObject)login["userInfo"];
+            userInfo["dressroomItems"] = record.DressroomItemList(false);
+            userInfo["equipedDressroomItems"] = record.DressroomItemList(true);
+        }
+
+        [Route("character/change/equipment")]
+        JsonObject ChangeEquipment(PlayerRecord record, JsonObject body)
+        {
+            JsonArray changed = body["chagedEquipments"] as JsonArray ?? new JsonArray();
+            foreach (JsonNode node in changed)
+            {
+                JsonObject item;
+                if (node != null && record.DressroomItems.TryGetValue(Long((JsonObject)node, "oldItemId"), out item))
+                {
+                    item["isEquip"] = false;
+                    item["avatarId"] = 0;
+                    item["slot"] = 0;
+                }
+            }
+            foreach (JsonNode node in changed)
+            {
+                JsonObject item;
+                if (node != null && record.DressroomItems.TryGetValue(Long((JsonObject)node, "newItemId"), out item))
+                {
+                    item["isEquip"] = true;
+                    item["avatarId"] = record.AvatarInUse;
+                    item["slot"] = Int((JsonObject)node, "newSlot");
+                }
+            }
+            JsonArray sold = body["sellDressroomItemIds"] as JsonArray ?? new JsonArray();
+            foreach (JsonNode node in sold)
+            {
+                long id;
+                if (node != null && long.TryParse(node.ToString(), out id))
+                {
+                    record.DressroomItems.Remove(id);
+                }
+            }
+            return new JsonObject
+            {
+                ["decoInfo"] = new JsonObject(),
+                ["money"] = record.Money(),
+                ["chagedEquipments"] = changed.DeepClone(),
+                ["sellDressroomItemIds"] = sold.DeepClone(),
+            };
+        }
+
+        [Route("user/change/nickname")]
+        JsonObject ChangeNickname(PlayerRecord record, JsonObject body)
+        {
+            string nickname = GameServer.Text(body, "nickname") ?? string.Empty;
+            foreach (string word in BannedWords)
+            {
+                if (nickname.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    return new JsonObject { ["errorCode"] = WordNotAllowInclude, ["bannedWord"] = word, ["money"] = record.Money() };
+                }
+            }
+            record.Nickname = nickname;
+            return new JsonObject { ["errorCode"] = 0, ["bannedWord"] = string.Empty, ["money"] = record.Money() };
+        }
+    }
+}

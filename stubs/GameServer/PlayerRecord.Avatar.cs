@@ -1,0 +1,33 @@
+// The game server's stand-in: the avatar's part of a player's record (dress room items, presets, perfumes).
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class PlayerRecord
+    {
+        /// <summary>Dress room items by item id (UserDressroomItem fields); null until the first login gives the starting ones.</summary>
+        public Dictionary<long, JsonObject> DressroomItems;
+
+        /// <summary>Avatar presets by avatar id (UserAvatar fields).</summary>
+        public Dictionary<int, JsonObject> Avatars = new Dictionary<int, JsonObject>();
+
+        /// <summary>Perfumes worn, by slot index (UserItemConsumingBuff fields).</summary>
+        public Dictionary<int, JsonObject> Perfumes = new Dictionary<int, JsonObject>();
+
+        public int AvatarInUse = 1;
+
+        public JsonObject DressroomItemList(bool equipedOnly)
+        {
+            JsonObject items = new JsonObject();
+            foreach (KeyValuePair<long, JsonObject> pair in DressroomItems ?? new Dictionary<long, JsonObject>())
+            {
+                if (!equipedOnly || (bool)pair.Value["isEquip"])
+                {
+                    items[pair.Key.ToString()] = pair.Value.DeepClone();
+                }
+            }
+            return items;
+        }
+    }
+}
