@@ -55,6 +55,10 @@ namespace GamePlayer
 			GameObject go = GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);
+			foreach (GameObject root in go == null ? SceneRoots() : new List<GameObject>())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (go == null && PathOf(t) == path.TrimStart('/'))
+						go = t.gameObject; // a same-named sibling before it may be inactive
 			if (go == null)
 				m_Out.WriteLine("no active object " + path);
 			return go;

@@ -8,8 +8,8 @@ INSERT INTO CharChangeData(ChangeSetType,BuyPriceType,BuyPriceValue,IsSale,SaleV
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1430,'새 이름을 입력하세요','Enter a new name','新しい名前を入力');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7044,'바꾼 옷을 되돌릴까요?','Undo the outfit changes?','着替えを元に戻しますか？',1,'예','아니오','Yes','No','はい','いいえ'),
- (7244,'이름에 쓸 수 없는 글자가 있습니다.','The name has letters that cannot be used.','名前に使えない文字があります。',0,'확인',NULL,'OK',NULL,'OK',NULL),
- (7245,'새 이름을 입력해 주세요.','Please enter a new name.','新しい名前を入力してください。',0,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7244,'이름에 쓸 수 없는 글자가 있습니다.','The name has letters that cannot be used.','名前に使えない文字があります。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7245,'새 이름을 입력해 주세요.','Please enter a new name.','新しい名前を入力してください。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7249,'이름을 바꿀까요?','Change your name?','名前を変えますか？',1,'예','아니오','Yes','No','はい','いいえ'),
  (7250,'{0}(으)로 바꿀까요? ({1} 골드)','Change it to {0}? ({1} gold)','{0}に変えますか？（{1}ゴールド）',1,'예','아니오','Yes','No','はい','いいえ'),
- (7251,'이름이 바뀌었습니다.','Your name is changed.','名前が変わりました。',0,'확인',NULL,'OK',NULL,'OK',NULL);
+ (7251,'이름이 바뀌었습니다.','Your name is changed.','名前が変わりました。',1,'확인',NULL,'OK',NULL,'OK',NULL);
