@@ -1,15 +1,19 @@
--- Made-up avatar rows (issue 16): a new player's starting clothes (the server stand-in's wardrobe), the nickname change's
+-- Made-up avatar rows (issue 16): a new player's starting clothes and dye (the server stand-in's wardrobe), the nickname change's
 -- price, and the dress room's and nickname change's messages (Ref_MessageBox: Dressroom_Revert 7044, Change_Nickname_* 7244-7252).
-INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,SkinType,SkinName,IsDyeingHair,IsDyeingCloth,IsDyeingEye,ResId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
- (16001,16001,'icon_hair_16001',0,'리본 머리','Ribbon hair','リボンヘア',0,100,0,50,1,1,1,1,3,1,'hair_16001',1,0,0,'hair_16001',64,64,0,1,1,1,1,16001),
- (16002,16002,'icon_cloth_16002',0,'세일러 원피스','Sailor dress','セーラーワンピース',0,200,0,100,1,1,1,1,3,3,'cloth_16002',0,1,0,'cloth_16002',64,64,0,1,1,1,1,16002),
- (16003,16003,'icon_eye_16003',0,'반짝 눈','Sparkly eyes','キラキラの目',0,100,0,50,1,1,1,1,3,0,'eye_16003',0,0,1,'eye_16003',64,64,0,1,1,1,1,16003);
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseAloneType,SkinType,SkinName,IsSkinColorA,SkinColorAId,IsDyeingHair,IsDyeingCloth,IsDyeingEye,DyeColorIdList,ResId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
+ (16001,16001,'icon_hair_16001',0,'리본 머리','Ribbon hair','リボンヘア',0,100,0,50,1,1,1,1,3,NULL,1,'hair_16001',1,1,0,0,0,NULL,'hair_16001',64,64,0,1,1,1,1,16001),
+ (16002,16002,'icon_cloth_16002',0,'세일러 원피스','Sailor dress','セーラーワンピース',0,200,0,100,1,1,1,1,3,NULL,3,'cloth_16002',1,3,0,0,0,NULL,'cloth_16002',64,64,0,1,1,1,1,16002),
+ (16003,16003,'icon_eye_16003',0,'반짝 눈','Sparkly eyes','キラキラの目',0,100,0,50,1,1,1,1,3,NULL,0,'eye_16003',0,0,0,0,0,NULL,'eye_16003',64,64,0,1,1,1,1,16003),
+ (16011,16011,'icon_dye_16011',0,'염색약','Dye','染料',0,50,0,10,1,99,0,1,1,1,NULL,NULL,0,4,1,1,0,'1|2|4',NULL,64,64,0,1,1,4,1,16011);
 INSERT INTO CharChangeData(ChangeSetType,BuyPriceType,BuyPriceValue,IsSale,SaleValue,IsTestData) VALUES (1,1,5,0,0,0),(2,0,100,0,0,0);
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1430,'새 이름을 입력하세요','Enter a new name','新しい名前を入力');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
- (7044,'바꾼 옷을 되돌릴까요?','Undo the outfit changes?','着替えを元に戻しますか？',1,'예','아니오','Yes','No','はい','いいえ'),
+ (7044,'바꾼 옷을 되돌릴까요?','Undo the outfit changes?','着替えを元に戻しますか？',3,'예','아니오','Yes','No','はい','いいえ'),
  (7244,'이름에 쓸 수 없는 글자가 있습니다.','The name has letters that cannot be used.','名前に使えない文字があります。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7245,'새 이름을 입력해 주세요.','Please enter a new name.','新しい名前を入力してください。',1,'확인',NULL,'OK',NULL,'OK',NULL),
- (7249,'이름을 바꿀까요?','Change your name?','名前を変えますか？',1,'예','아니오','Yes','No','はい','いいえ'),
- (7250,'{0}(으)로 바꿀까요? ({1} 골드)','Change it to {0}? ({1} gold)','{0}に変えますか？（{1}ゴールド）',1,'예','아니오','Yes','No','はい','いいえ'),
+ (7249,'이름을 바꿀까요?','Change your name?','名前を変えますか？',3,'예','아니오','Yes','No','はい','いいえ'),
+ (7250,'{0}(으)로 바꿀까요? ({1} 골드)','Change it to {0}? ({1} gold)','{0}に変えますか？（{1}ゴールド）',3,'예','아니오','Yes','No','はい','いいえ'),
  (7251,'이름이 바뀌었습니다.','Your name is changed.','名前が変わりました。',1,'확인',NULL,'OK',NULL,'OK',NULL);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7045,'바꾼 옷을 저장할까요?','Save the outfit?','着替えを保存しますか？',3,'저장','취소','Save','Cancel','保存','キャンセル'),
+ (7150,'염색약이 없습니다.','You have no dye.','染料がありません。',1,'확인',NULL,'OK',NULL,'OK',NULL);

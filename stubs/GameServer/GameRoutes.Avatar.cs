@@ -12,8 +12,9 @@ namespace GameServerStandIn
 
         const int WordNotAllowInclude = 100011;
 
-        /// <summary>A new player's starting wardrobe (made-up ItemData rows 16001-16003).</summary>
+        /// <summary>A new player's starting wardrobe (made-up ItemData rows 16001-16003) and dye (16011).</summary>
         static readonly int[] StartingDressroomItems = { 16001, 16002, 16003 };
+        const int StartingDye = 16011;
 
         [LoginPart]
         void AvatarLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
@@ -30,6 +31,8 @@ namespace GameServerStandIn
                         ["isEquip"] = false, ["avatarId"] = 0, ["equipType"] = 0, ["slot"] = 0,
                     };
                 }
+                AddStack(record, StartingDye, 3);
+                ((JsonObject)login["userInfo"])["stackItemInventory"][StartingDye.ToString()] = record.StackItem(StartingDye);
             }
             JsonObject userInfo = (JsonObject)login["userInfo"];
             userInfo["dressroomItems"] = record.DressroomItemList(false);
@@ -76,6 +79,24 @@ namespace GameServerStandIn
                 ["chagedEquipments"] = changed.DeepClone(),
                 ["sellDressroomItemIds"] = sold.DeepClone(),
             };
+        }
+
+        /// <summary>A dye gives the first colour of its list (ItemData.DyeColorIdList) and is used up.</summary>
+        [Route("item/change/color")]
+        JsonObject ChangeColor(PlayerRecord record, JsonObject body)
+        {
+            int dyeItemId = Int(body, "dyeItemId");
+            string colors = DataText("ItemData", "ItemId", dyeItemId, "DyeColorIdList") ?? "0";
+            int colorId = int.Parse(colors.Split('|')[0]);
+            JsonObject item;
+            if (record.DressroomItems.TryGetValue(Long(body, "dressroomItemId"), out item))
+            {
+                item[Bool(body, "dyeColorA") ? "skinColorIdA" : "skinColorIdB"] = colorId;
+            }
+            AddStack(record, dyeItemId, -1);
+            JsonObject data = Echo(body);
+            data["colorId"] = colorId;
+            return data;
         }
 
         [Route("user/change/nickname")]
