@@ -5,7 +5,7 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (16002,16002,'icon_cloth_16002',0,'세일러 원피스','Sailor dress','セーラーワンピース',0,200,0,100,1,1,1,1,3,NULL,3,'cloth_16002',1,3,0,0,0,NULL,'cloth_16002',64,64,0,1,1,1,1,16002),
  (16003,16003,'icon_eye_16003',0,'반짝 눈','Sparkly eyes','キラキラの目',0,100,0,50,1,1,1,1,3,NULL,0,'eye_16003',0,0,0,0,0,NULL,'eye_16003',64,64,0,1,1,1,1,16003),
  (16011,16011,'icon_dye_16011',0,'염색약','Dye','染料',0,50,0,10,1,99,0,1,1,1,NULL,NULL,0,4,1,1,0,'1|2|4',NULL,64,64,0,1,1,4,1,16011);
-INSERT INTO CharChangeData(ChangeSetType,BuyPriceType,BuyPriceValue,IsSale,SaleValue,IsTestData) VALUES (1,1,5,0,0,0),(2,0,100,0,0,0);
+INSERT INTO CharChangeData(ChangeSetType,BuyPriceType,BuyPriceValue,IsSale,SaleValue,IsTestData) VALUES (1,1,5,0,0,0),(2,0,0,0,0,0);
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1430,'새 이름을 입력하세요','Enter a new name','新しい名前を入力');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7044,'바꾼 옷을 되돌릴까요?','Undo the outfit changes?','着替えを元に戻しますか？',3,'예','아니오','Yes','No','はい','いいえ'),
