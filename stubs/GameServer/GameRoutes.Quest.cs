@@ -94,7 +94,7 @@ namespace GameServerStandIn
             {
                 given.Add(GiveReward(record, reward[0], reward[1], 0, 0));
             }
-            return new JsonObject
+            Reply reply = WithChanges(new JsonObject
             {
                 ["finishedQuestId"] = questId,
                 ["userExp"] = record.Exp,
@@ -104,7 +104,9 @@ namespace GameServerStandIn
                 ["subratedUserStackItems"] = new JsonObject(),
                 ["finishedQuestIdByQuestGroupId"] = new JsonArray(),
                 ["questGroupId"] = 0,
-            };
+            }, null);
+            reply.Content["changeAchieve"] = ChangedAchievements(record);
+            return reply;
         }
 
         /// <summary>A reward (exp 1, gold 2, heart 3, cash 4, item 5) put in the record, as a GivenReward.</summary>

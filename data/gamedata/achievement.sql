@@ -1,0 +1,4 @@
+-- Made-up achievements and their titles, for the achievements job (ids 25500-25999).
+INSERT INTO AchieveInfoTable(AchieveId,SortIndex,ReqAchieveId,IsSecret,AchieveFilterType,IconId,Grade,AchieveName_Kor,AchieveName_Eng,AchieveName_Jpn,TitleName_Kor,TitleName_Eng,TitleName_Jpn,AchieveDescription_Kor,AchieveDescription_Eng,AchieveDescription_Jpn,StepType,Value1,Value2,Value3,Value4,Value5,RewType,RewStatusValue,RewItemId,RewItemCnt,UsePeriod,IsTestData,RegDate,LimitTimeStart,LimitTimeEnd) VALUES
+ (25501,25501,0,0,1,'icon_medal_bronze',0,'새 주민','New resident','新しい住人','새내기','Newcomer','しんまい','마을에 오기','Move into town','町に引っ越す',12,0,1,0,0,0,2,50,0,0,0,0,'','',''),
+ (25502,25502,0,0,1,'icon_medal_silver',1,'첫 퀘스트','First quest','はじめてのクエスト','해결사','Helper','おたすけ名人','퀘스트 1개 완료','Finish a quest','クエストを1つ終える',29,0,1,0,0,0,3,5,0,0,0,0,'','','');
