@@ -1,0 +1,29 @@
+using Xunit;
+
+namespace Jobs.Tests
+{
+	[Collection("Game")]
+	public class AchievementTests
+	{
+		const string Window = "UI_Main(Clone)/HudCamera/Window_Achievement(Clone)/";
+		readonly GameFixture m_Game;
+
+		public AchievementTests(GameFixture game) { m_Game = game; }
+
+		[Fact]
+		public void AchievementRewardTakenAndTitleUsed()
+		{
+			string reward = m_Game.Run("click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Achievement", "wait 2",
+				"click " + Window + "AchieveList/UseNode/Slot(Clone)/Complete/Button_GetReward", "wait 2", "show UI_Main(Clone)/HudCamera/Window_AchieveCompletePopup(Clone)");
+			Assert.Contains("Reward/Gold/Value  \"50\"", reward);
+			string title = m_Game.Run("click UI_Main(Clone)/HudCamera/Window_AchieveCompletePopup(Clone)/Button_Close", "wait 1",
+				"click " + Window + "TitleList/UseNode/Slot(Clone)/Button_Use", "wait 2", "show " + Window + "TitleList");
+			Assert.Contains("Slot(Clone)/Title  \"しんまい\"", title);
+			Assert.Contains("Slot(Clone)/InUse/Text  \"In use\"", title);
+			string unused = m_Game.Run("click " + Window + "TitleList/UseNode/Slot(Clone)/Button_UnUse", "wait 2", "show " + Window + "TitleList",
+				"click " + Window + "Button_Close", "wait 1");
+			Assert.Contains("Slot(Clone)/Button_Use  \"Use\"", unused);
+			Assert.DoesNotContain("InUse", unused);
+		}
+	}
+}
