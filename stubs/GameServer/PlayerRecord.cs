@@ -53,7 +53,7 @@ namespace GameServerStandIn
                 ["heart"] = Heart,
                 ["cashFree"] = CashFree,
                 ["cashPay"] = CashPay,
-                ["mPoint"] = 0,
+                ["mPoint"] = MPoint,
             };
         }
 
