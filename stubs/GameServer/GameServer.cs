@@ -157,7 +157,7 @@ namespace GameServerStandIn
         /// Puts a message into one of the player's message boxes ("system" unless named), unread;
         /// the client reads it through the SDK's message calls.
         /// </summary>
-        public string SendMessage(string playerId, string senderId, string title, string body, string messageBoxId = null)
+        public string SendMessage(string playerId, string senderId, string title, string body, string messageBoxId = null, JsonArray items = null)
         {
             lock (_lock)
             {
@@ -176,11 +176,24 @@ namespace GameServerStandIn
                     ["senderId"] = senderId ?? "system",
                     ["title"] = title ?? string.Empty,
                     ["body"] = body ?? string.Empty,
-                    ["items"] = new JsonArray(),
+                    ["items"] = items ?? new JsonArray(),
+                    ["resourceMap"] = new JsonObject(),
                     ["message"] = new JsonObject(),
                     ["expiredTime"] = NowMilliseconds() + 7L * 24 * 3600 * 1000,
                 });
                 return messageId;
+            }
+        }
+
+        /// <summary>A message of the player not yet deleted, marked deleted (taken); null if none.</summary>
+        public JsonObject TakeMessage(string playerId, string messageId)
+        {
+            lock (_lock)
+            {
+                List<JsonObject> box;
+                JsonObject found = playerId != null && _messages.TryGetValue(playerId, out box) ? box.Find(m => m["messageId"].ToString() == messageId && m["state"].ToString() != "deleted") : null;
+                if (found != null) { found["state"] = "deleted"; }
+                return found;
             }
         }
 
