@@ -56,6 +56,15 @@ namespace GameServerStandIn
             return new JsonObject { ["attachedBenefits"] = benefits, ["failedMessageIds"] = failed, ["userMoney"] = record.Money(), ["userExp"] = record.Exp, ["userLevel"] = record.Level };
         }
 
+        /// <summary>The notice bar's notice: one made-up notice, shown at once.</summary>
+        [Route("notice/simple/get")]
+        object SimpleNotice(PlayerRecord record, JsonObject body)
+        {
+            long now = GameServer.NowMilliseconds();
+            JsonObject notice = new JsonObject { ["seq"] = 26001, ["content"] = "Spring festival: flower seeds in the shop!", ["state"] = 1, ["beginTime"] = now, ["endTime"] = now + 24L * 3600 * 1000 };
+            return new JsonObject { ["immediatelyNotice"] = notice };
+        }
+
         /// <summary>Takes the mail and gives its first item; null when there is no such mail.</summary>
         JsonObject TakeBenefit(PlayerRecord record, string messageId)
         {
