@@ -271,6 +271,10 @@ namespace GamePlayer
 				line += "  [input \"" + (input.value ?? "") + "\"]";
 			else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIEventListener>() != null || t.GetComponent<Collider>() != null || t.GetComponent<Collider2D>() != null)
 				line += "  [click]";
+			RsUISwipeToggle swipe = t.GetComponent<RsUISwipeToggle>();
+			UIToggle toggle = t.GetComponent<UIToggle>();
+			if (swipe != null || toggle != null)
+				line += (swipe != null ? swipe.value : toggle.value) ? "  [on]" : "  [off]";
 			return line;
 		}
 	}

@@ -1,4 +1,4 @@
-// The game server's stand-in: the post box (issue 26). Mail is the SDK's messages (GameServer's
+// The game server's stand-in: the post box and the options' gift setting (issue 26). Mail is the SDK's messages (GameServer's
 // message boxes); taking a mail's items puts them in the player's record and deletes the mail.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -19,6 +19,14 @@ namespace GameServerStandIn
                 SendMail(record.PlayerId, "Welcome!", "A gift for your new home.", 26001, 3);
                 SendMail(record.PlayerId, "Welcome!", "Seeds for your garden.", 26002, 5);
             }
+            login["userInfo"]["profile"]["presentAllowType"] = record.PresentAllowType;
+        }
+
+        [Route("user/setPresentAllowType")]
+        object SetPresentAllowType(PlayerRecord record, JsonObject body)
+        {
+            record.PresentAllowType = Int(body, "presentAllowType");
+            return new JsonObject();
         }
 
         public string SendMail(string playerId, string title, string body, int itemId, int count)
