@@ -31,7 +31,7 @@ namespace Jobs.Tests
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Post", "wait 1",
 				"click " + Box + "Scroll/UseNode/PostSlot(Clone)/Button_Receive", "wait 1", "click " + Box + "Scroll/UseNode/PostSlot(Clone)/Button_Receive", "wait 1",
 				"show " + Box + "Scroll", "click " + Box + "Button_Close", "wait 1",
-				"click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Material",
+				"click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Use",
 				"show " + Hud + "Window_Inventory(Clone)/Scroll", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1");
 			Assert.DoesNotContain("PostSlot(Clone)", text.Split("> show")[1]);
 			Assert.Contains("Item/Name  \"便箋\"\n" + Hud + "Window_Inventory(Clone)/Scroll/UseNode/InventorySlot(Clone)/Item/Count  \"4\"", text.Replace("\r", ""));
