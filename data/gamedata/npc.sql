@@ -1,4 +1,5 @@
--- NPC requests (issue 20): the merchant asks for carrots (item 3002); the second asks more than a new bag holds
+-- NPC requests (issue 20): the merchant asks for seeds (3001), then for more carrots (3002) than a new bag holds
 INSERT INTO RequestData(RequestId,RequestType,RequestMinLv,RequestMaxLv,NpcGFMinLv,NpcGFMaxLv,NpcId,RequestItemId,RequestItemValue,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn,AnimName,NpcThankScript_Kor,NpcThankScript_Eng,NpcThankScript_Jpn,ThankAnimName,RewType1,RewStatusValue1,RewItemId1,RewItemCnt1,RewGfNpcId1,RewGfValue1,RewType2,RewStatusValue2,RewItemId2,RewItemCnt2,RewGfNpcId2,RewGfValue2,RewType3,RewStatusValue3,RewItemId3,RewItemCnt3,RewGfNpcId3,RewGfValue3,IsTestData,IsShow) VALUES
- (20001,0,1,99,0,99,1,3002,5,'당근 5개 주세요.','Five carrots, please.','にんじん5本ください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1),
+ (20001,0,1,99,0,99,1,3001,3,'씨앗 3개 주세요.','Three seeds, please.','たねを3つください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1),
  (20002,0,1,99,0,99,1,3002,20,'당근 20개 주세요.','Twenty carrots, please.','にんじん20本ください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,300,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1);
+INSERT INTO CmdResult(Result_ID,Name_Kor,ResultAction,Name_Eng,Name_Jpn) VALUES (304002,'아이템이 부족합니다.',1,'Not enough items.','アイテムが足りません。');

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameServerStandIn;
 using Xunit;
 
 namespace Jobs.Tests
@@ -6,6 +9,12 @@ namespace Jobs.Tests
 	public class NpcTests
 	{
 		const string Npc = "MainRoom/ObjectPoolManager/NPC_Handler/npc_merchant";
+		const string Hud = "UI_Main(Clone)/HudCamera/";
+		const string Info = Hud + "Window_RequestInfo(Clone)/";
+		static readonly string[] OpenTheFirstRequest = { "click " + Hud + "Window_MainMenu(Clone)/Button_Request", "wait 1",
+			"click RequestNpcSlot(Clone)/Item", "wait 1", "show " + Info };
+		static readonly string[] CloseTheRequests = { "click " + Info + "Button_Close", "click " + Hud + "Window_Request(Clone)/Button_Close", "wait 1" };
+
 		readonly GameFixture m_Game;
 
 		public NpcTests(GameFixture game) { m_Game = game; }
@@ -15,6 +24,37 @@ namespace Jobs.Tests
 		{
 			string text = m_Game.Run("show " + Npc, "touch " + Npc);
 			Assert.Contains("field pressed " + Npc + " (RsObjectChar)", text);
+		}
+
+		[Fact]
+		public void FulfilsTheMerchantsRequestWithSeedsFromTheBag()
+		{
+			string text;
+			System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", "1");
+			try
+			{
+				m_Game.RunSecondPlayer("nori", GameFixture.NewPlayerSession("Nori"));
+				text = m_Game.RunSecondPlayer("nori", new[] { "wait 35" }.Concat(OpenTheFirstRequest).Concat(new[] { "click " + Info + "Button_Accept", "wait 3", "show " + Hud + "Window_Request(Clone)/Scroll" }).ToArray());
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", null);
+			}
+			PlayerRecord nori = m_Game.Server.Players().First(p => p.Nickname == "Nori");
+			Assert.Contains("Window_RequestInfo(Clone)/Script  \"たねを3つください。\"", text);
+			Assert.DoesNotContain("Count  \"3/3\"", text.Substring(text.LastIndexOf("> show")));
+			Assert.Equal(0, nori.StackItems.GetValueOrDefault(3001));
+			Assert.Equal(1100, nori.Gold);
+		}
+
+		[Fact]
+		public void ARequestWithoutTheItemsOffersGettingThemInstead()
+		{
+			string text = m_Game.Run(OpenTheFirstRequest.Concat(new[] { "click " + Info + "Button_Ready", "wait 1",
+				"show " + Hud + "Window_ItemInfo(Clone)/Name", "click " + Hud + "Window_ItemInfo(Clone)/Button_Close" }).Concat(CloseTheRequests).ToArray());
+			Assert.Contains("Window_RequestInfo(Clone)/Script  \"たねを3つください。\"", text);
+			Assert.DoesNotContain("Button_Accept", text);
+			Assert.Contains("Window_ItemInfo(Clone)/Name  \"たね\"", text);
 		}
 	}
 }
