@@ -115,6 +115,7 @@ public class EventDelegate
 			}
 		}
 		int count = mMethod != null ? mMethod.GetParameters().Length : 0;
+		if (mParameters != null && mParameters.Length == count) return;
 		mParameters = new Parameter[count];
 		for (int i = 0; i < count; ++i) mParameters[i] = new Parameter();
 	}

@@ -1,0 +1,20 @@
+-- Made-up rows for the guest book and the timeline (issue 24): their titles, "... ago" times and messages.
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES
+ (1092,'{0}초 전','{0} s ago','{0}秒前'),(1093,'{0}분 전','{0} min ago','{0}分前'),(1094,'{0}시간 전','{0} h ago','{0}時間前'),
+ (1162,'내 방명록','My guest book','マイゲストブック'),(1161,'방명록','Guest book','ゲストブック'),(1164,'답글','Reply','返信'),(1165,'수정','Edit','編集');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextCancel_Kor,TextOkYes_Eng,TextCancel_Eng,TextOkYes_Jpn,TextCancel_Jpn) VALUES
+ (7065,'삭제할까요?','Delete it?','削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7066,'답글과 함께 삭제할까요?','Delete it with its reply?','返信ごと削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7154,'답글을 삭제할까요?','Delete the reply?','返信を削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7389,'쓰기를 그만둘까요?','Stop writing?','書くのをやめますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7390,'수정을 그만둘까요?','Stop editing?','編集をやめますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7082,'삭제할까요?','Delete it?','削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7067,'삭제했습니다.','Deleted.','削除しました。',1,'확인','OK','OK'),
+ (7075,'등록했습니다.','Written.','書き込みました。',1,'확인','OK','OK'),
+ (7076,'내용을 입력하세요.','Write something.','内容を入力してください。',1,'확인','OK','OK'),
+ (7266,'수정하지 못했습니다.','Could not edit.','編集できませんでした。',1,'확인','OK','OK'),
+ (7079,'등록했습니다.','Posted.','投稿しました。',1,'확인','OK','OK'),
+ (7080,'내용을 입력하세요.','Write something.','内容を入力してください。',1,'확인','OK','OK'),
+ (7084,'삭제했습니다.','Deleted.','削除しました。',1,'확인','OK','OK'),
+ (7331,'검색어와 일치하는 결과가 없습니다.','Nothing matches.','一致する結果がありません。',1,'확인','OK','OK');
