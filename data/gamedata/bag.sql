@@ -7,4 +7,4 @@ INSERT INTO BoxData(BoxId,BoxType,IsPreview,RanRew1ItemIdList,RanRew1RateList,Ra
 -- The next bag size after start.sql's two rows (the code offers a step while a later row exists).
 INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES (3,80,20,2,50,'확장','Expand',0);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
- (7009,'하트가 부족합니다.','Not enough hearts.','ハートが足りません。',1,'상점','닫기','Shop','Close','ショップ','閉じる');
+ (7009,'하트가 부족합니다.','Not enough hearts.','ハートが足りません。',3,'상점','닫기','Shop','Close','ショップ','閉じる');

@@ -26,7 +26,7 @@ namespace Jobs.Tests
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1",
 				"click " + Hud + "Window_Inventory(Clone)/Button_Extend", "click " + Hud + "Window_PopupExtend(Clone)/Button_Extend",
-				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
+				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Cancel",
 				"click " + Hud + "Window_PopupExtend(Clone)/Button_Close", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Window_MessageBox/Message  \"", text);
 			Assert.DoesNotContain("Window_MessageBox/Message  \"\"", text);
