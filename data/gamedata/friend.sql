@@ -1,0 +1,13 @@
+-- Made-up friend and profile messages (issue 23); {0} is the nickname.
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7171,'{0} 님을 찾을 수 없습니다.','No player named {0}.','{0}さんは見つかりません。',1,'확인','OK','OK'),
+ (7133,'두 글자 이상 입력하세요.','Type at least two letters.','2文字以上入力してください。',1,'확인','OK','OK'),
+ (7113,'{0} 님을 팔로우했습니다.','You follow {0}.','{0}さんをフォローしました。',1,'확인','OK','OK'),
+ (7109,'{0} 님을 언팔로우했습니다.','You unfollowed {0}.','{0}さんのフォローを外しました。',1,'확인','OK','OK'),
+ (7118,'{0} 님을 차단했습니다.','You blocked {0}.','{0}さんをブロックしました。',1,'확인','OK','OK'),
+ (7147,'{0} 님의 차단을 해제했습니다.','You unblocked {0}.','{0}さんのブロックを解除しました。',1,'확인','OK','OK'),
+ (7107,'방문할 수 없습니다.','You cannot visit.','訪問できません。',1,'확인','OK','OK');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7117,'{0} 님을 차단할까요?','Block {0}?','{0}さんをブロックしますか？',3,'차단','취소','Block','Cancel','ブロック','キャンセル'),
+ (7146,'{0} 님의 차단을 해제할까요?','Unblock {0}?','{0}さんのブロックを解除しますか？',3,'해제','취소','Unblock','Cancel','解除','キャンセル'),
+ (7108,'{0} 님을 언팔로우할까요?','Unfollow {0}?','{0}さんのフォローを外しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル');
