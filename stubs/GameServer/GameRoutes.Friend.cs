@@ -179,5 +179,27 @@ namespace GameServerStandIn
             }
             return new JsonObject { ["profile"] = FriendProfile(record) };
         }
+
+        /// <summary>A visit: the other player's profile and relation, and its room as it keeps it.</summary>
+        [Route("social/visit")]
+        object Visit(PlayerRecord record, JsonObject body)
+        {
+            PlayerRecord other = Other(body, "targetUserId");
+            if (other == null)
+                return Reply.Error(GameServer.UnknownUser, "UNKNOWN_USER");
+            return new JsonObject
+            {
+                ["info"] = FriendInfo(record, other),
+                ["visiteeMarketId"] = 1,
+                ["todayVisitCount"] = 0,
+                ["userFieldData"] = other.FieldData(),
+                ["equipments"] = new JsonArray(),
+                ["harvestedFriendHeart"] = new JsonArray(),
+                ["foodTable"] = new JsonArray(),
+                ["playerRequests"] = new JsonArray(),
+                ["sales"] = new JsonArray(),
+                ["greetings"] = new JsonArray(),
+            };
+        }
     }
 }
