@@ -57,6 +57,10 @@ namespace GamePlayer
 			GameObject go = GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);
+			foreach (GameObject root in go == null ? SceneRoots() : new List<GameObject>())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (go == null && PathOf(t) == path.TrimStart('/'))
+						go = t.gameObject; // a same-named sibling before it may be inactive
 			if (go == null)
 				m_Out.WriteLine("no active object " + path);
 			return go;
@@ -117,6 +121,12 @@ namespace GamePlayer
 			float[] n;
 			GameObject go = FindWithNumbers(rest, 2, 2, out n);
 			Vector2 at;
+			if (go != null && NGUITools.FindInParents<UIRoot>(go) != null)
+			{
+				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
+				m_Out.WriteLine("dragged " + PathOf(go.transform));
+				return;
+			}
 			if (go == null || !ScreenPoint(go, out at))
 			{
 				m_Out.WriteLine("usage: drag PATH X Y (screen pixels; PATH an active object the main camera draws)");
