@@ -1,0 +1,74 @@
+using System.Linq;
+using Xunit;
+
+namespace Jobs.Tests
+{
+	[Collection("Game")]
+	public class FriendTests
+	{
+		const string Hud = "UI_Main(Clone)/HudCamera/";
+		const string Box = "UI_Common(Clone)/MessageBoxPool/Window_MessageBox/";
+		const string Profile = Hud + "Window_PopupFriendProfile(Clone)/";
+		readonly GameFixture m_Game;
+
+		public FriendTests(GameFixture game) { m_Game = game; }
+
+		static readonly string[] Search = { "click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click " + Hud + "Window_Friend(Clone)/Button_Add", "wait 1" };
+
+		static string[] EditGreeting(string text)
+		{
+			return new[] { "click " + Hud + "Window_RoomTop(Clone)/Button_Profile", "wait 1", "click " + Hud + "Window_PopupProfile(Clone)/Button_EditMessage", "wait 1",
+				"type " + Hud + "Window_PopupEditMessage(Clone)/Input " + text, "click " + Hud + "Window_PopupEditMessage(Clone)/Button_Ok", "wait 1" };
+		}
+
+		// Mika places her sofa and writes her greeting; Hana adds her by nickname, sees her greeting, visits her room
+		// (the sofa shows), goes home, blocks her (gone from the list) and unblocks her from the block list.
+		[Fact]
+		public void FriendIsAddedVisitedBlockedAndUnblocked()
+		{
+			m_Game.RunSecondPlayer("mika", GameFixture.NewPlayerSession("Mika").Concat(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Edit", "wait 1",
+				"drag " + Hud + "Window_RoomBottomEdit(Clone)/Scroll/UseNode/InventorySlot(Clone) 0 400", "wait 0.5", "click " + Hud + "Window_ObjectCircleUI(Clone)/Button_Confirm",
+				"wait 0.5", "click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 2" }).Concat(EditGreeting("Hi from Mika")).ToArray());
+			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Mika", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
+				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "show " + Hud + "Window_Friend(Clone)/FriendList", "click Slot_Friend(Clone)", "wait 1",
+				"show " + Profile + "Message", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager/obj_sofa", "show " + Hud + "Window_FriendRoomTop(Clone)/Title",
+				"click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5", "show MainRoom/ObjectManager/obj_sofa" }).ToArray());
+			Assert.Contains("Message  \"Mikaさんをフォローしました。\"", text);
+			Assert.Contains("Slot_Friend(Clone)/Message  \"Hi from Mika\"", text);
+			Assert.Contains("Window_PopupFriendProfile(Clone)/Message  \"Hi from Mika\"", text);
+			Assert.Contains("Window_FriendRoomTop(Clone)/Title  \"Friend's home\"", text);
+			Assert.Single(text.Split('\n').Where(l => l.StartsWith("MainRoom/ObjectManager/obj_sofa  [click]")));
+			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click Slot_Friend(Clone)", "wait 1", "click " + Profile + "Button_Block",
+				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "show " + Hud + "Window_Friend(Clone)/FriendList",
+				"click " + Hud + "Window_Friend(Clone)/Button_Block", "wait 1", "show " + Hud + "Window_BlockFriend(Clone)/BlockList", "click Slot_BlockFriend(Clone)",
+				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"click " + Hud + "Window_BlockFriend(Clone)/Button_Close", "click " + Hud + "Window_Friend(Clone)/Button_Close", "wait 1");
+			Assert.Contains("Message  \"Mikaさんをブロックしました。\"", text);
+			Assert.DoesNotContain("Slot_Friend(Clone)  [click]", text);
+			Assert.Contains("Slot_BlockFriend(Clone)/Name  \"Mika\"", text);
+			Assert.Contains("Message  \"Mikaさんのブロックを解除しました。\"", text);
+		}
+
+		// Hana's word of the day, edited on her profile, is what the server keeps and the profile shows when opened again.
+		[Fact]
+		public void GreetingEditedOnTheProfileIsKept()
+		{
+			string text = m_Game.Run(EditGreeting("Hello from Hana").Concat(new[] { "click " + Hud + "Window_PopupProfile(Clone)/Button_Close", "wait 1",
+				"click " + Hud + "Window_RoomTop(Clone)/Button_Profile", "wait 1", "show " + Hud + "Window_PopupProfile(Clone)/Message",
+				"click " + Hud + "Window_PopupProfile(Clone)/Button_Close", "wait 1" }).ToArray());
+			Assert.Contains("Window_PopupProfile(Clone)/Message  \"Hello from Hana\"", text);
+			Assert.Equal("Hello from Hana", m_Game.Server.Players().First(p => p.Nickname == "Hana").TodayWord);
+		}
+
+		// A nickname nobody has gets the code's not-found message with the searched text.
+		[Fact]
+		public void SearchingANicknameNobodyHasShowsTheMessage()
+		{
+			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Nobody", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
+				"wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "click " + Hud + "Window_FriendAdd(Clone)/Button_Close",
+				"click " + Hud + "Window_Friend(Clone)/Button_Close", "wait 1" }).ToArray());
+			Assert.Contains("Message  \"Nobodyさんは見つかりません。\"", text);
+		}
+	}
+}
