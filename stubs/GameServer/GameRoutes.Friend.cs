@@ -167,19 +167,6 @@ namespace GameServerStandIn
             return new JsonObject { ["friendInfo"] = FriendInfo(record, other), ["todayVisitCount"] = 0, ["equipedDressroomItems"] = new JsonArray() };
         }
 
-        /// <summary>The profile's editable fields; the word of the day is kept.</summary>
-        [Route("user/profile/set")]
-        JsonObject SetProfile(PlayerRecord record, JsonObject body)
-        {
-            record.TodayWord = GameServer.Text(body, "todayWords") ?? record.TodayWord;
-            foreach (string key in new[] { "gender", "birthday", "showBirthDay", "titleId" })
-            {
-                if (body.ContainsKey(key))
-                    record.Appearance[key == "showBirthDay" ? "showBirthday" : key] = body[key] == null ? null : body[key].DeepClone();
-            }
-            return new JsonObject { ["profile"] = FriendProfile(record) };
-        }
-
         /// <summary>A visit: the other player's profile and relation, and its room as it keeps it.</summary>
         [Route("social/visit")]
         object Visit(PlayerRecord record, JsonObject body)

@@ -15,6 +15,11 @@ namespace Jobs.Tests
 
 		static readonly string[] Search = { "click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click " + Hud + "Window_Friend(Clone)/Button_Add", "wait 1" };
 
+		static int Sofas(string text)
+		{
+			return text.Split('\n').Count(l => l.StartsWith("MainRoom/ObjectManager/obj_sofa  [click]"));
+		}
+
 		static string[] EditGreeting(string text)
 		{
 			return new[] { "click " + Hud + "Window_RoomTop(Clone)/Button_Profile", "wait 1", "click " + Hud + "Window_PopupProfile(Clone)/Button_EditMessage", "wait 1",
@@ -32,13 +37,14 @@ namespace Jobs.Tests
 			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Mika", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
 				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
 				"click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "show " + Hud + "Window_Friend(Clone)/FriendList", "click Slot_Friend(Clone)", "wait 1",
-				"show " + Profile + "Message", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager/obj_sofa", "show " + Hud + "Window_FriendRoomTop(Clone)/Title",
-				"click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5", "show MainRoom/ObjectManager/obj_sofa" }).ToArray());
+				"show " + Profile + "Message", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager", "show " + Hud + "Window_FriendRoomTop(Clone)/Title" }).ToArray());
 			Assert.Contains("Message  \"Mikaさんをフォローしました。\"", text);
 			Assert.Contains("Slot_Friend(Clone)/Message  \"Hi from Mika\"", text);
 			Assert.Contains("Window_PopupFriendProfile(Clone)/Message  \"Hi from Mika\"", text);
 			Assert.Contains("Window_FriendRoomTop(Clone)/Title  \"Friend's home\"", text);
-			Assert.Single(text.Split('\n').Where(l => l.StartsWith("MainRoom/ObjectManager/obj_sofa  [click]")));
+			Assert.Equal(1, Sofas(text));
+			text = m_Game.Run("click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5", "show MainRoom/ObjectManager");
+			Assert.Equal(m_Game.Server.Players().First(p => p.Nickname == "Hana").FieldObjects.Values.Count(o => o["itemId"].GetValue<int>() == 15001), Sofas(text));
 			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click Slot_Friend(Clone)", "wait 1", "click " + Profile + "Button_Block",
 				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "show " + Hud + "Window_Friend(Clone)/FriendList",
 				"click " + Hud + "Window_Friend(Clone)/Button_Block", "wait 1", "show " + Hud + "Window_BlockFriend(Clone)/BlockList", "click Slot_BlockFriend(Clone)",
