@@ -11,7 +11,7 @@ namespace GameServerStandIn
 {
     /// <summary>
     /// Marks a method of GameRoutes (in a job's own file, GameRoutes.Job.cs) that answers the game
-    /// request at this path below myhome_game://v1/: JsonObject Name(PlayerRecord record, JsonObject body),
+    /// request at this path below myhome_game://v1/ (or at this full uri of another service): JsonObject Name(PlayerRecord record, JsonObject body),
     /// returning the answer's data, or a Reply for an error.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
@@ -83,7 +83,7 @@ namespace GameServerStandIn
             }
 
             MethodInfo handler;
-            if (path != null && _routes.TryGetValue(path, out handler))
+            if (_routes.TryGetValue(path ?? uri, out handler))
             {
                 object answer = Call(handler, record, body);
                 if (answer is Reply)

@@ -1,0 +1,4 @@
+-- Made-up emotions of the square's emoji window (Value is Ref_UserEmotion: HAPPY 1, HI 7).
+INSERT INTO UserEmotion(Value,Name_Kor,Name_Eng,Name_Jpn,AnimName,MediumIcon,EmotionTarget,ChatMsg,ChatMsg01_Kor,ChatMsg02_Kor,ChatMsg03_Kor,ChatMsg04_Kor,ChatMsg01_Eng,ChatMsg02_Eng,ChatMsg03_Eng,ChatMsg04_Eng,ChatMsg01_Jpn,ChatMsg02_Jpn,ChatMsg03_Jpn,ChatMsg04_Jpn,IsTestData,IsShow) VALUES
+ (1,'기쁨','Happy','うれしい','stand01','emotion_happy',0,'','{0}님이 기뻐합니다.','{0}님에게 기뻐했습니다.','{0}님이 나에게 기뻐합니다.','{0}님이 {1}님에게 기뻐합니다.','{0} is happy.','You are happy with {0}.','{0} is happy with you.','{0} is happy with {1}.','{0}さんはうれしい。','{0}さんにうれしい。','{0}さんがあなたにうれしい。','{0}さんが{1}さんにうれしい。',0,1),
+ (7,'인사','Hi','あいさつ','stand01','emotion_hi',0,'','{0}님이 인사합니다.','{0}님에게 인사했습니다.','{0}님이 나에게 인사합니다.','{0}님이 {1}님에게 인사합니다.','{0} says hi.','You say hi to {0}.','{0} says hi to you.','{0} says hi to {1}.','{0}さんがあいさつした。','{0}さんにあいさつした。','{0}さんがあなたにあいさつした。','{0}さんが{1}さんにあいさつした。',0,1);
