@@ -119,6 +119,11 @@ namespace GamePlayer
 			Vector2 at;
 			if (go != null && NGUITools.FindInParents<UIRoot>(go) != null)
 			{
+				// the engine's pointer (Input.mousePosition) follows the finger to where the drag ends
+				UIWidget w = go.GetComponent<UIWidget>();
+				Camera cam = NGUITools.FindCameraForLayer(go.layer);
+				Vector3 sp = cam.WorldToScreenPoint(w != null ? (w.worldCorners[0] + w.worldCorners[2]) * 0.5f : go.transform.position);
+				Press(new Vector2(sp.x + n[0], sp.y + n[1]), TouchPhase.Ended);
 				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
 				m_Out.WriteLine("dragged " + PathOf(go.transform));
 				return;
