@@ -20,5 +20,104 @@ namespace GameServerStandIn
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
             }
         }
+
+        /// <summary>
+        /// Room editing: new objects get ids and are placed (taken from the bag), moved ones take their
+        /// new place, stored ones go back to the bag, sold ones are removed and paid their sell price.
+        /// </summary>
+        [Route("field/edit")]
+        static JsonObject FieldEdit(PlayerRecord record, JsonObject body)
+        {
+            JsonObject added = new JsonObject();
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            JsonObject stackUpdated = new JsonObject();
+            HashSet<int> stackChanged = new HashSet<int>();
+
+            foreach (JsonNode node in body["deployNewFieldObjects"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
+                if (source == null)
+                {
+                    continue;
+                }
+                long id = record.NewObjectId();
+                JsonObject fieldObject = (JsonObject)source.DeepClone();
+                fieldObject["id"] = id;
+                record.FieldObjects[id] = fieldObject;
+                added[id.ToString()] = fieldObject.DeepClone();
+                int placed = Int(fieldObject, "itemId");
+                AddStack(record, placed, -1);
+                stackChanged.Add(placed);
+            }
+
+            foreach (JsonNode node in body["moveFieldObjects"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
+                long id = source == null ? 0 : Long(source, "id");
+                JsonObject fieldObject;
+                if (id == 0 || !record.FieldObjects.TryGetValue(id, out fieldObject))
+                {
+                    continue;
+                }
+                foreach (string key in new[] { "parentId", "zoneSeq", "posX", "posY", "isFlip" })
+                {
+                    if (source.ContainsKey(key))
+                    {
+                        fieldObject[key] = source[key] == null ? null : source[key].DeepClone();
+                    }
+                }
+                updated[id.ToString()] = fieldObject.DeepClone();
+            }
+
+            foreach (JsonNode node in body["storeFieldObjectIds"] as JsonArray ?? new JsonArray())
+            {
+                long id;
+                JsonObject fieldObject;
+                if (node == null || !long.TryParse(node.ToString(), out id) || !record.FieldObjects.TryGetValue(id, out fieldObject))
+                {
+                    continue;
+                }
+                record.FieldObjects.Remove(id);
+                removed.Add(id);
+                int itemId = Int(fieldObject, "itemId");
+                AddStack(record, itemId, 1);
+                stackChanged.Add(itemId);
+            }
+
+            foreach (JsonNode node in body["sellFieldObjectIds"] as JsonArray ?? new JsonArray())
+            {
+                long id;
+                JsonObject fieldObject;
+                if (node != null && long.TryParse(node.ToString(), out id) && record.FieldObjects.Remove(id, out fieldObject))
+                {
+                    removed.Add(id);
+                    int itemId = Int(fieldObject, "itemId");
+                    Pay(record, (int)Data("ItemData", "ItemId", itemId, "SellPriceType"), -Data("ItemData", "ItemId", itemId, "SellPriceValue"));
+                }
+            }
+
+            JsonArray stackRemoved = new JsonArray();
+            foreach (int itemId in stackChanged)
+            {
+                if (record.StackItems.ContainsKey(itemId))
+                {
+                    stackUpdated[itemId.ToString()] = record.StackItem(itemId);
+                }
+                else
+                {
+                    stackRemoved.Add(itemId);
+                }
+            }
+
+            return new JsonObject
+            {
+                ["fieldSeq"] = Int(body, "fieldSeq"),
+                ["money"] = record.Money(),
+                ["fieldObjects"] = new JsonObject { ["added"] = added, ["updated"] = updated, ["removed"] = removed },
+                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stackUpdated, ["removed"] = stackRemoved },
+                ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
+            };
+        }
     }
 }

@@ -120,10 +120,6 @@ namespace GameServerStandIn
                     data = new JsonObject { ["errorCode"] = 0, ["bannedWord"] = string.Empty, ["money"] = record.Money() };
                     break;
 
-                case "field/edit":
-                    data = FieldEdit(record, body);
-                    break;
-
                 case "shop/get/seasonshopset":
                     data["seasonShopSetList"] = new JsonArray();
                     break;
@@ -223,86 +219,6 @@ namespace GameServerStandIn
         static bool Bool(JsonObject body, string key)
         {
             return GameServer.Text(body, key) == "true";
-        }
-
-        /// <summary>
-        /// Room editing: new objects get ids and are placed, moved ones take their new place,
-        /// stored ones go back to the inventory, sold ones are removed.
-        /// </summary>
-        static JsonObject FieldEdit(PlayerRecord record, JsonObject body)
-        {
-            JsonObject added = new JsonObject();
-            JsonObject updated = new JsonObject();
-            JsonArray removed = new JsonArray();
-            JsonObject stackUpdated = new JsonObject();
-
-            foreach (JsonNode node in body["deployNewFieldObjects"] as JsonArray ?? new JsonArray())
-            {
-                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
-                if (source == null)
-                {
-                    continue;
-                }
-                long id = record.NewObjectId();
-                JsonObject fieldObject = (JsonObject)source.DeepClone();
-                fieldObject["id"] = id;
-                record.FieldObjects[id] = fieldObject;
-                added[id.ToString()] = fieldObject.DeepClone();
-            }
-
-            foreach (JsonNode node in body["moveFieldObjects"] as JsonArray ?? new JsonArray())
-            {
-                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
-                long id = source == null ? 0 : Long(source, "id");
-                JsonObject fieldObject;
-                if (id == 0 || !record.FieldObjects.TryGetValue(id, out fieldObject))
-                {
-                    continue;
-                }
-                foreach (string key in new[] { "parentId", "zoneSeq", "posX", "posY", "isFlip" })
-                {
-                    if (source.ContainsKey(key))
-                    {
-                        fieldObject[key] = source[key] == null ? null : source[key].DeepClone();
-                    }
-                }
-                updated[id.ToString()] = fieldObject.DeepClone();
-            }
-
-            foreach (JsonNode node in body["storeFieldObjectIds"] as JsonArray ?? new JsonArray())
-            {
-                long id;
-                JsonObject fieldObject;
-                if (node == null || !long.TryParse(node.ToString(), out id) || !record.FieldObjects.TryGetValue(id, out fieldObject))
-                {
-                    continue;
-                }
-                record.FieldObjects.Remove(id);
-                removed.Add(id);
-                int itemId = Int(fieldObject, "itemId");
-                int count;
-                record.StackItems.TryGetValue(itemId, out count);
-                record.StackItems[itemId] = count + 1;
-                stackUpdated[itemId.ToString()] = record.StackItem(itemId);
-            }
-
-            foreach (JsonNode node in body["sellFieldObjectIds"] as JsonArray ?? new JsonArray())
-            {
-                long id;
-                if (node != null && long.TryParse(node.ToString(), out id) && record.FieldObjects.Remove(id))
-                {
-                    removed.Add(id);
-                }
-            }
-
-            return new JsonObject
-            {
-                ["fieldSeq"] = Int(body, "fieldSeq"),
-                ["money"] = record.Money(),
-                ["fieldObjects"] = new JsonObject { ["added"] = added, ["updated"] = updated, ["removed"] = removed },
-                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stackUpdated, ["removed"] = new JsonArray() },
-                ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
-            };
         }
     }
 }
