@@ -1,3 +1,5 @@
+using System.Linq;
+using GameServerStandIn;
 using Xunit;
 
 namespace Jobs.Tests
@@ -11,18 +13,21 @@ namespace Jobs.Tests
 
 		public RoomTests(GameFixture game) { m_Game = game; }
 
-		// edit mode from the HUD: a piece dragged out of the edit bag stands on the field with the circle menu;
-		// cancelling it and finishing the edit brings back the home screen
+		// edit mode from the HUD: the sofa dragged out of the edit bag onto the room, OK, Done:
+		// the server keeps it on its tile and takes it from the bag; the home screen comes back
 		[Fact]
-		public void PlacesAPieceFromTheBagOnTheField()
+		public void PlacesAPieceFromTheBagInTheRoom()
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Edit", "wait 1",
-				"drag " + Slot + " 0 400", "wait 0.5", "show MainRoom/ObjectManager/obj_sofa", "show " + Hud + "Window_ObjectCircleUI(Clone)",
-				"click " + Hud + "Window_ObjectCircleUI(Clone)/Button_Cancel", "wait 0.5",
-				"click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 1", "show " + Hud);
-			Assert.Contains("MainRoom/ObjectManager/obj_sofa  [click]", text);
+				"drag " + Slot + " -80 -230", "wait 0.5", "show " + Hud + "Window_ObjectCircleUI(Clone)",
+				"click " + Hud + "Window_ObjectCircleUI(Clone)/Button_Confirm", "wait 0.5",
+				"click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 1.5", "show MainRoom/ObjectManager", "show " + Hud);
 			Assert.Contains("Window_ObjectCircleUI(Clone)/Button_Keep  \"Store\"  [click]", text);
+			Assert.Contains("MainRoom/ObjectManager/obj_sofa  [click]", text);
 			Assert.Contains("Window_MainMenu(Clone)/Button_Edit  \"Edit\"  [click]", text);
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			Assert.Contains(hana.FieldObjects.Values, o => (int)o["itemId"] == 15001 && (int)o["posX"] == 4 && (int)o["posY"] == 6);
+			Assert.False(hana.StackItems.ContainsKey(15001));
 		}
 	}
 }
