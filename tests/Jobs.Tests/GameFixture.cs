@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
@@ -12,6 +14,13 @@ using Xunit;
 
 namespace Jobs.Tests
 {
+	// before each test of the collection: the home screen, as the last test may have left it otherwise
+	public sealed class HomeFirstAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+	{
+		public override void Before(MethodInfo test) { GameFixture.Current.Home(); }
+	}
+
+	[HomeFirst]
 	[CollectionDefinition("Game")]
 	public class GameCollection : ICollectionFixture<GameFixture>
 	{
@@ -55,8 +64,11 @@ namespace Jobs.Tests
 			};
 		}
 
+		public static GameFixture Current { get; private set; }
+
 		public GameFixture()
 		{
+			Current = this;
 			EngineLoop.Reset();
 			Assert.NotNull(typeof(RsUIRootSplash).Assembly);     // the game's assembly loaded, for the player's look-ups by name
 			AssetFiles.AddRoot(Path.Combine(Repo, "Resources"));
@@ -78,6 +90,22 @@ namespace Jobs.Tests
 			Run("wait 1");
 			if (GamePlayer.Program.Status != "Playing")
 				throw new InvalidOperationException("the game did not reach Playing:\n" + Text(0));
+		}
+
+		// message boxes closed, the modes above the room ended, the camera back where the field started it
+		public void Home()
+		{
+			bool changed = false;
+			foreach (RsUIMessageBox box in new List<RsUIMessageBox>((IEnumerable<RsUIMessageBox>)RsUIGlobalCommon.Get.GetMsgBox()?.Values ?? new RsUIMessageBox[0]))
+			{
+				box.CloseMsgBox();
+				changed = true;
+			}
+			for (int i = 0; i < 10 && RsUIMode.Current != RsUIMode.Default && RsUIMode.Current != eRsUIMode.None; i++, changed = true)
+				RsUIMode.End(RsUIMode.Current);
+			CameraCtrl.instance.transform.position = CameraCtrl.instance.startingPosition;
+			if (changed)
+				Run("wait 0.5");
 		}
 
 		// the typed commands one after the other, frames between them; what they printed and the game logged meanwhile
