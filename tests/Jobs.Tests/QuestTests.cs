@@ -21,8 +21,10 @@ namespace Jobs.Tests
 				"click " + Hud + "Window_QuestMain(Clone)/Button_Close", "wait 1",
 				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestMain(Clone)");
 			Assert.Contains("Step1/Clear  \"Done\"", quest);
-			string result = m_Game.Run("click " + Hud + "Window_QuestMain(Clone)/Button_Complete", "wait 2", "show " + Hud + "Window_QuestResult(Clone)");
+			string result = m_Game.Run("click " + Hud + "Window_QuestMain(Clone)/Button_Complete", "wait 2", "show " + Hud + "Window_QuestResult(Clone)",
+				"show " + Hud + "Window_AchieveObtainPopup(Clone)");
 			Assert.Contains("Rewards/Gold/Value  \"100\"", result);
+			Assert.Contains("Window_AchieveObtainPopup(Clone)/Name  \"はじめてのクエスト\"", result);
 			string home = m_Game.Run("click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1", "show " + Hud);
 			Assert.Contains("Window_RoomQuest(Clone)/Button_QuestList", home);
 			Assert.DoesNotContain("Window_QuestResult(Clone)/Rewards", home);
