@@ -51,7 +51,13 @@ namespace Jobs.Tests
 				"click UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/Button_Create",
 				"wait 3",
 				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 25",
+				"wait 10",
+				"click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Bag",
+				"wait 2",
+				"click UI_Main(Clone)/HudCamera/Window_Inventory(Clone)/Button_Close",
+				"wait 3",
+				"click UI_Main(Clone)/HudCamera/Window_TutorialReward(Clone)/Buttons/Button_Ok",
+				"wait 5",
 			};
 		}
 
