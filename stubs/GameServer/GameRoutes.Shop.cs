@@ -66,6 +66,13 @@ namespace GameServerStandIn
             return data;
         }
 
+        /// <summary>The cash shop lists CashGoodsInfo rows of sale group 1; the gift shop, group 2.</summary>
+        [Route("shop/get/salegroup")]
+        JsonObject GetSaleGroup(PlayerRecord record, JsonObject body)
+        {
+            return new JsonObject { ["cashGoodsSaleGroup"] = 1, ["presentShopSaleGroup"] = 2 };
+        }
+
         [Route("shop/get/setgoods")]
         JsonObject GetSetGoods(PlayerRecord record, JsonObject body)
         {

@@ -42,5 +42,27 @@ namespace Jobs.Tests
 				"show " + Box + "Message", "click " + Box + "Type2/Button_Cancel" }).Concat(CloseTheShop).ToArray());
 			Assert.Contains("Message  \"ゴールドが足りません。\"", text);
 		}
+
+		[Fact]
+		public void TheCashPurchaseEndsOnTheUnpaidMessage()
+		{
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			int cash = hana.CashFree + hana.CashPay;
+			UnityEngine.RuntimePlatform platform = UnityEngine.Application.platform;
+			UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;   // as UNITY_PLATFORM=Android: the store's stand-in answers
+			float sinceLogin = UnityEngine.Time.realtimeSinceStartup - RsBillingMgr.Get.LastSaleGroupRefreshTime;
+			if (sinceLogin < 30)
+				m_Game.Run("wait " + (int)(31 - sinceLogin));   // the shop asks for its sale group 30 s after the login's
+			string text;
+			try
+			{
+				text = m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Cash", "wait 2", "click Slot_ShopCash(Clone)", "wait 1", "show " + Box + "Message",
+					"click " + Box + "Type2/Button_Cancel", "click " + Hud + "Window_ShopCash(Clone)/Button_Close", "wait 1");
+			}
+			finally { UnityEngine.Application.platform = platform; }
+			Assert.Contains("Message  \"購入に失敗しました。\"", text);
+			Assert.Equal(cash, hana.CashFree + hana.CashPay);
+			Assert.False(hana.StackItems.ContainsKey(21701));
+		}
 	}
 }
