@@ -151,9 +151,9 @@ namespace GameServerStandIn
             JsonObject push = new JsonObject { ["messages"] = new JsonArray(new JsonObject { ["type"] = type, ["jsonCsm"] = csm.ToJsonString() }) };
             foreach (PlayerRecord other in SquareMembers(sender.SquareChannel))
             {
-                if (toSender || other != sender)
+                if ((toSender || other != sender) && _server.Push(other.PlayerId, Chat + "ChatCsm", (JsonObject)push.DeepClone()) == 0)
                 {
-                    _server.Push(other.PlayerId, Chat + "ChatCsm", (JsonObject)push.DeepClone());
+                    other.SquareChannel = 0;    // gone offline: no longer in the channel
                 }
             }
             return id;
