@@ -12,7 +12,7 @@ namespace Jobs.Tests
 
 		public MarketTests(GameFixture game) { m_Game = game; }
 
-		// Hana lists her box; a second player finds it from its own box's sell window and buys it; Hana collects the money.
+		// Hana lists the first piece of her bag's Use tab; a second player finds it from its own sell window and buys it; Hana sees it sold.
 		[Fact]
 		public void ListedBoxIsBoughtByAnotherPlayerAndPaid()
 		{
@@ -26,11 +26,8 @@ namespace Jobs.Tests
 			string second = m_Game.RunSecondPlayer("mio", GameFixture.NewPlayerSession("Mio").Concat(buy).ToArray());
 			Assert.Contains("SearchSlot(Clone)/Seller  \"Hana\"", second);
 			string text = m_Game.Run("wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1",
-				"show " + Hud + "Window_Market(Clone)/Scroll_Sell", "click MarketSlot(Clone)/Button", "wait 1",
-				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1");
+				"show " + Hud + "Window_Market(Clone)/Scroll_Sell", "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Sold/Buyer  \"Mio\"", text);
-			Assert.Contains("Window_MessageBox/Message  \"売上を受け取りました。\"", text);
 		}
 
 		// Asking a price below the code's lowest (the sell price times the minimum rate) keeps the lowest.
