@@ -7,6 +7,7 @@ namespace Jobs.Tests
 	{
 		const string Hud = "UI_Main(Clone)/HudCamera/";
 		const string House = Hud + "Window_PetHouse(Clone)/";
+		const string Ready = Hud + "Window_PetReady(Clone)/";
 		const string MsgBox = "UI_Common(Clone)/MessageBoxPool/Window_MessageBox/";
 
 		readonly GameFixture m_Game;
@@ -20,6 +21,14 @@ namespace Jobs.Tests
 				"click " + House + "Button_Close", "wait 1", "show MainRoom/ObjectManager/obj_petnest");
 			Assert.Contains(House + "Scroll/UseNode/PetHouseSlot(Clone)/Empty", text);
 			Assert.Contains("MainRoom/ObjectManager/obj_petnest  [click]", text);
+		}
+
+		[Fact]
+		public void TouchingTheNestListsTheTreats()
+		{
+			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_petnest", "wait 1", "show " + Ready + "Scroll", "click " + Ready + "Button_Close", "wait 1", "show " + Ready);
+			Assert.Contains(Ready + "Scroll/UseNode/PetFoodSlot(Clone)/Count  \"3\"", text);
+			Assert.Contains("no active object " + Ready, text);
 		}
 
 		[Fact]
