@@ -28,7 +28,7 @@ namespace Jobs.Tests
 
 	// One started game for all job tests of the process: the server stand-in and the player in-process,
 	// a new player ("Hana") taken to Playing; tests run typed commands in it and leave the home screen as they found it.
-	public sealed class GameFixture : IDisposable
+	public sealed partial class GameFixture : IDisposable
 	{
 		readonly StringBuilder m_Log = new StringBuilder();
 		readonly TextWriter m_Out, m_Console, m_ConsoleError;
@@ -43,31 +43,6 @@ namespace Jobs.Tests
 		static string RepoOf([CallerFilePath] string thisFile = "")
 		{
 			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", ".."));
-		}
-
-		public static string[] NewPlayerSession(string nickname)
-		{
-			return new[]
-			{
-				"wait 10",
-				"click MainLogin/Camera/Window_LoginMain(Clone)/Button_Welvevio",
-				"wait 12",
-				"click PrologueManager(Clone)/UICamera/Window_Prologue(Clone)/Button_Skip",
-				"wait 2",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 3",
-				"type UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/InputNickName " + nickname,
-				"click UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/Button_Create",
-				"wait 3",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 10",
-				"click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Bag",
-				"wait 2",
-				"click UI_Main(Clone)/HudCamera/Window_Inventory(Clone)/Button_Close",
-				"wait 3",
-				"click UI_Main(Clone)/HudCamera/Window_TutorialReward(Clone)/Buttons/Button_Ok",
-				"wait 5",
-			};
 		}
 
 		public static GameFixture Current { get; private set; }

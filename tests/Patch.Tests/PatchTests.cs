@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -51,32 +53,11 @@ namespace Patch.Tests
 			Assert.NotNull(typeof(RsPatcher).Assembly);
 			AssetFiles.AddRoot(Path.Combine(Cdn.Repo(), "Resources"));
 			string data = Cdn.Temp("patch"), commands = data + ".txt";
-			File.WriteAllLines(commands, new[]
-			{
-				"wait 10",
-				"click MainLogin/Camera/Window_LoginMain(Clone)/Button_Welvevio",
-				"wait 3",
-				"show UI_Common(Clone)/MessageBoxPool",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 8",
-				"click PrologueManager(Clone)/UICamera/Window_Prologue(Clone)/Button_Skip",
-				"wait 2",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 3",
-				"type UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/InputNickName Hana",
-				"click UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/Button_Create",
-				"wait 3",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 10",
-				"click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Bag",
-				"wait 2",
-				"click UI_Main(Clone)/HudCamera/Window_Inventory(Clone)/Button_Close",
-				"wait 3",
-				"click UI_Main(Clone)/HudCamera/Window_TutorialReward(Clone)/Buttons/Button_Ok",
-				"wait 5",
-				"show UI_Main(Clone)",
-				"quit",
-			});
+			// the new player's session, with the patch question answered where the login goes on
+			List<string> session = Jobs.Tests.GameFixture.NewPlayerSession("Hana").ToList();
+			session.InsertRange(session.IndexOf("wait 12"), new[] { "wait 3", "show UI_Common(Clone)/MessageBoxPool", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok", "wait 8" });
+			session.Remove("wait 12");
+			File.WriteAllLines(commands, session.Concat(new[] { "show UI_Main(Clone)", "quit" }));
 			GameServer server = Cdn.Start(data + "-cdn");
 			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();

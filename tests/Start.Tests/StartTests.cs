@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Runtime.CompilerServices;
 using GameServerStandIn;
@@ -25,29 +26,7 @@ namespace Start.Tests
 			AssetFiles.AddRoot(Path.Combine(Repo(), "Resources"));
 			string data = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
 			string commands = data + ".txt";
-			File.WriteAllLines(commands, new[]
-			{
-				"wait 10",
-				"click MainLogin/Camera/Window_LoginMain(Clone)/Button_Welvevio",
-				"wait 12",
-				"click PrologueManager(Clone)/UICamera/Window_Prologue(Clone)/Button_Skip",
-				"wait 2",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 3",
-				"type UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/InputNickName Hana",
-				"click UI_Main(Clone)/HudCamera/Window_AccountCreate(Clone)/Button_Create",
-				"wait 3",
-				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"wait 10",
-				"click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Bag",
-				"wait 2",
-				"click UI_Main(Clone)/HudCamera/Window_Inventory(Clone)/Button_Close",
-				"wait 3",
-				"click UI_Main(Clone)/HudCamera/Window_TutorialReward(Clone)/Buttons/Button_Ok",
-				"wait 5",
-				"show",
-				"quit",
-			});
+			File.WriteAllLines(commands, Jobs.Tests.GameFixture.NewPlayerSession("Hana").Concat(new[] { "show", "quit" }));
 			GameServer server = GameServer.Start(0);
 			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();
