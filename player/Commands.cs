@@ -111,7 +111,7 @@ namespace GamePlayer
 			Press(at, TouchPhase.Ended);
 		}
 
-		// drag PATH X Y: a finger pressed on the object, moved X, Y screen pixels over half a second, lifted
+		// drag PATH X Y: a finger pressed on the object (a field object or a widget), moved X, Y screen pixels over half a second, lifted
 		void Drag(string rest)
 		{
 			float[] n;
@@ -160,7 +160,7 @@ namespace GamePlayer
 		bool ScreenPoint(GameObject go, out Vector2 at)
 		{
 			at = Vector2.zero;
-			Camera cam = Camera.main;
+			Camera cam = NGUITools.FindInParents<UIRoot>(go) != null ? NGUITools.FindCameraForLayer(go.layer) : Camera.main;   // a widget: where its UI camera draws it
 			if (cam == null)
 				return false;
 			Vector3 world = go.transform.position;

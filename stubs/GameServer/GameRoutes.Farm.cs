@@ -1,0 +1,166 @@
+// The game server's stand-in: farming (issue 18) - planting a seed on a plot, ampoules, harvest.
+// Growth times, seeds and harvests are read from the game data files (FarmData, FieldPreset).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    public sealed partial class GameRoutes
+    {
+        /// <summary>A new player's seeds and ampoule.</summary>
+        [LoginPart]
+        void FarmLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (!record.SeedsGiven)
+            {
+                record.SeedsGiven = true;
+                AddStack(record, 3001, 3);
+                AddStack(record, 18201, 1);
+                login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
+            }
+        }
+
+        /// <summary>Each picked plot takes one seed of its farm from the bag and starts growing now.</summary>
+        [Route("field/farming/select")]
+        object FarmSelect(PlayerRecord record, JsonObject body)
+        {
+            JsonObject updated = new JsonObject();
+            JsonObject stacks = new JsonObject();
+            JsonArray removed = new JsonArray();
+            foreach (JsonNode node in body["selectedFarmObjects"] as JsonArray ?? new JsonArray())
+            {
+                long id = Long((JsonObject)node, "fieldObjectId");
+                int farmId = Int((JsonObject)node, "selectedFarmDataId");
+                int seed = (int)Data("FarmData", "FarmId", farmId, "UseItemId");
+                int have;
+                record.StackItems.TryGetValue(seed, out have);
+                if (seed > 0 && have <= 0)
+                {
+                    return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+                }
+                if (seed > 0)
+                {
+                    AddStack(record, seed, -1);
+                    if (record.StackItems.ContainsKey(seed)) stacks[seed.ToString()] = record.StackItem(seed);
+                    else removed.Add(seed);
+                }
+                long now = GameServer.NowMilliseconds();
+                JsonObject plot = Plot(record, id, (int)Data("FarmData", "FarmId", farmId, "ItemId"));
+                plot["farmingDataId"] = farmId;
+                plot["seedTime"] = now;
+                plot["harvestTime"] = now + Data("FarmData", "FarmId", farmId, "GrowthTime") * 1000;
+                plot["regTime"] = now;
+                updated[id.ToString()] = plot.DeepClone();
+            }
+            return new JsonObject
+            {
+                ["fieldSeq"] = Int(body, "fieldSeq"),
+                ["money"] = record.Money(),
+                ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stacks, ["removed"] = removed },
+                ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+                ["updatedUserFieldObjects"] = updated,
+            };
+        }
+
+        /// <summary>An ampoule from the bag makes the plant ready at once.</summary>
+        [Route("field/farming/useAmpoule")]
+        object FarmUseAmpoule(PlayerRecord record, JsonObject body)
+        {
+            JsonObject updated = new JsonObject();
+            JsonObject stacks = new JsonObject();
+            JsonArray removed = new JsonArray();
+            foreach (JsonNode node in body["usedAmpouleFarmObjects"] as JsonArray ?? new JsonArray())
+            {
+                long id = Long((JsonObject)node, "fieldObjectId");
+                int ampoule = Int((JsonObject)node, "usedAmpouleItemId");
+                int have;
+                record.StackItems.TryGetValue(ampoule, out have);
+                JsonObject plot;
+                if (have <= 0 || !record.Plots.TryGetValue(id, out plot))
+                {
+                    return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+                }
+                AddStack(record, ampoule, -1);
+                if (record.StackItems.ContainsKey(ampoule)) stacks[ampoule.ToString()] = record.StackItem(ampoule);
+                else removed.Add(ampoule);
+                plot["ampouleItemId"] = ampoule;
+                plot["ampouleCount"] = 1;
+                plot["harvestTime"] = GameServer.NowMilliseconds();
+                updated[id.ToString()] = plot.DeepClone();
+            }
+            return new JsonObject
+            {
+                ["fieldSeq"] = Int(body, "fieldSeq"),
+                ["stackItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stacks, ["removed"] = removed },
+                ["updatedUserFieldObjects"] = updated,
+            };
+        }
+
+        /// <summary>A grown plant goes to the bag (its farm's harvest) and the plot is free again.</summary>
+        [Route("field/farming/harvest")]
+        object FarmHarvest(PlayerRecord record, JsonObject body)
+        {
+            JsonObject updated = new JsonObject();
+            JsonObject stacks = new JsonObject();
+            foreach (JsonNode node in body["harvestFarmObjects"] as JsonArray ?? new JsonArray())
+            {
+                long id = Long((JsonObject)node, "fieldObjectId");
+                JsonObject plot;
+                if (!record.Plots.TryGetValue(id, out plot) || (long)plot["harvestTime"] > GameServer.NowMilliseconds() + 2000 || (int)plot["farmingDataId"] == 0)
+                {
+                    return Reply.Error(GameServer.BadRequest, "NOT_GROWN");
+                }
+                int farmId = (int)plot["farmingDataId"];
+                string[] items = (DataText("FarmData", "FarmId", farmId, "GetItemId") ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries);
+                string[] counts = (DataText("FarmData", "FarmId", farmId, "GetItemValue") ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < items.Length && i < counts.Length; i++)
+                {
+                    int itemId = int.Parse(items[i]);
+                    AddStack(record, itemId, int.Parse(counts[i]));
+                    stacks[itemId.ToString()] = record.StackItem(itemId);
+                }
+                record.Exp += Data("FarmData", "FarmId", farmId, "UserExp");
+                plot["farmingDataId"] = 0;
+                plot["seedTime"] = 0;
+                plot["harvestTime"] = 0;
+                plot["ampouleItemId"] = 0;
+                plot["ampouleCount"] = 0;
+                updated[id.ToString()] = plot.DeepClone();
+            }
+            return new JsonObject
+            {
+                ["decoInfo"] = null,
+                ["fieldSeq"] = Int(body, "fieldSeq"),
+                ["userExp"] = record.Exp,
+                ["userLevel"] = record.Level,
+                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stacks, ["removed"] = new JsonArray() },
+                ["fieldObjects"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = new JsonArray() },
+            };
+        }
+
+        /// <summary>The plot's record; a plot first planted takes its place from the field's preset row.</summary>
+        static JsonObject Plot(PlayerRecord record, long id, int itemId)
+        {
+            JsonObject plot;
+            if (!record.Plots.TryGetValue(id, out plot))
+            {
+                plot = new JsonObject
+                {
+                    ["id"] = id,
+                    ["parentId"] = 0,
+                    ["zoneSeq"] = 1,
+                    ["itemId"] = itemId,
+                    ["state"] = 0,
+                    ["upgradeTime"] = 0,
+                    ["isFlip"] = false,
+                    ["posX"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordX"),
+                    ["posY"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordY"),
+                    ["remainedCount"] = 0,
+                };
+                record.Plots[id] = plot;
+            }
+            return plot;
+        }
+    }
+}
