@@ -160,7 +160,7 @@ namespace GamePlayer
 		bool ScreenPoint(GameObject go, out Vector2 at)
 		{
 			at = Vector2.zero;
-			Camera cam = NGUITools.FindInParents<UIRoot>(go) != null ? NGUITools.FindCameraForLayer(go.layer) : Camera.main;   // a widget: where its UI camera draws it
+			Camera cam = NGUITools.FindInParents<UIRoot>(go) != null ? UICamera.CameraOf(go) : Camera.main;   // a widget: where its UI camera draws it
 			if (cam == null)
 				return false;
 			Vector3 world = go.transform.position;
@@ -172,7 +172,7 @@ namespace GamePlayer
 				world = c2.bounds.center;
 			Vector3 sp = cam.WorldToScreenPoint(world);
 			at = new Vector2(sp.x, sp.y);
-			return sp.z > 0f && cam.pixelRect.Contains(at);
+			return (sp.z > 0f || cam != Camera.main) && cam.pixelRect.Contains(at);
 		}
 
 		// what the field's input (RsInputManager) took the press for

@@ -392,7 +392,7 @@ public class UICamera : MonoBehaviour
 			UIWidget w = widgets[i];
 			Collider col = w.GetComponent<Collider>();
 			if (col == null || !col.enabled) continue;
-			Camera cam = NGUITools.FindCameraForLayer(w.gameObject.layer);
+			Camera cam = CameraOf(w.gameObject);
 			if (cam == null) continue;
 			Vector3[] c = w.worldCorners;
 			Vector3 a = cam.WorldToScreenPoint(c[0]);
@@ -413,6 +413,14 @@ public class UICamera : MonoBehaviour
 	/// The touchable widget under a screen point: the one with an enabled collider and the highest
 	/// depth whose screen rectangle holds the point (the fall-through object when none).
 	/// </summary>
+	/// <summary>The camera under the widget's own UIRoot, else the one drawing its layer.</summary>
+	static public Camera CameraOf(GameObject go)
+	{
+		UIRoot root = NGUITools.FindInParents<UIRoot>(go);
+		Camera cam = root != null ? root.GetComponentInChildren<Camera>() : null;
+		return cam != null ? cam : NGUITools.FindCameraForLayer(go.layer);
+	}
+
 	static public GameObject Raycast(Vector3 inPos)
 	{
 		UIWidget best = null;
@@ -422,7 +430,7 @@ public class UICamera : MonoBehaviour
 			UIWidget w = widgets[i];
 			if (w.GetComponent<Collider>() == null && w.GetComponent<Collider2D>() == null) continue;
 			if (!IsTouchable(w.gameObject)) continue;
-			Camera cam = NGUITools.FindCameraForLayer(w.gameObject.layer);
+			Camera cam = CameraOf(w.gameObject);
 			if (cam == null) continue;
 			Vector3[] c = w.worldCorners;
 			Vector3 a = cam.WorldToScreenPoint(c[0]);

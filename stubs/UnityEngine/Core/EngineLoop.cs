@@ -78,6 +78,7 @@ namespace UnityEngine.Internal
 			}
 			if (steps == 5)
 				s_FixedAccumulator = 0f;
+			Physics.SendTriggers();
 
 			foreach (MonoBehaviour mb in Snapshot())
 				if (Runs(mb) && !mb.m_Started)

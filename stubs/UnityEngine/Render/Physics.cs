@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine colliders, rigidbodies, RaycastHit(2D), Physics, Physics2D):
 // colliders keep their shapes and report their world bounds; rays hit the shapes (a 3D shape as its local box,
-// a 2D shape flat in x/y) of active, enabled colliders; there is no simulation: no trigger or collision message is sent.
+// a 2D shape flat in x/y) of active, enabled colliders; there is no simulation: no collision message is sent, only
+// OnTriggerEnter to a 3D trigger when its world box comes to overlap another collider's (once a frame).
 using System;
 using System.Collections.Generic;
 
@@ -183,6 +184,26 @@ namespace UnityEngine
                 if (near > far) return false;
             }
             return true;
+        }
+
+        static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+
+        // Each frame: a trigger whose box has come to overlap another active collider's gets OnTriggerEnter(other).
+        internal static void SendTriggers()
+        {
+            Collider[] all = Object.FindObjectsOfType<Collider>();
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            foreach (Collider t in all)
+            {
+                if (!t.isTrigger || !t.enabled || !t.gameObject.activeInHierarchy) continue;
+                foreach (Collider c in all)
+                    if (c != t && c.enabled && c.gameObject.activeInHierarchy && t.bounds.Intersects(c.bounds))
+                        now.Add((t, c));
+            }
+            foreach ((Collider t, Collider c) in now)
+                if (!s_Touching.Contains((t, c)) && t != null && t.gameObject.activeInHierarchy)
+                    t.gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+            s_Touching = now;
         }
 
         // Every collider the ray meets, nearest first.

@@ -30,6 +30,11 @@ namespace UnityEngine
             Encapsulate(bounds.center + bounds.extents);
         }
 
+        public bool Intersects(Bounds b)
+        {
+            return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+        }
+
         // The world-space box around this local box's eight corners placed by t (or the box itself without t).
         internal Bounds ToWorld(Transform t)
         {
