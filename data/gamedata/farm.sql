@@ -1,7 +1,18 @@
--- Made-up farming rows (issue 18): a seed plot planted with seeds from the bag (use-item type), quick growth, an ampoule.
+-- Made-up farming rows (issue 18): a seed plot planted with seeds from the bag (use-item type), quick growth, an ampoule;
+-- the seeds and turnips sort after the bag's carrot.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
  (18101,18101,'icon_field_crop',0,'씨앗 밭','Seed plot','種の畑','씨앗을 심는다.','Plant seeds here.','種をまく。',0,300,0,0,1,1,2,0,0,1,5,18001,2,'obj_seedplot',2,2,64,64,1,0,1,2,0,1,18101),
+ (18011,18011,'icon_seed',0,'순무 씨앗','Turnip seed','かぶの種','밭에 심는다.','Plant it in a field.','畑にまく。',0,10,0,5,99,1,0,0,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18011),
+ (18302,18302,'icon_turnip',0,'순무','Turnip','かぶ','밭에서 자랐다.','Grown in a field.','畑で育った。',0,0,0,20,99,1,0,0,0,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18302),
  (18201,18201,'icon_ampoule',0,'성장 앰플','Growth ampoule','成長アンプル','작물이 바로 자란다.','Crops grow at once.','作物がすぐ育つ。',0,0,0,5,99,1,1,0,2,0,0,0,0,NULL,0,0,64,64,0,1,1,4,0,1,18201);
-INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,18001,0,18101,0,2,8);
+INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,18001,0,18101,0,2,8),(1,1,18002,0,18102,0,1,5);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
- (18001,5,1,18101,'farm_carrot','icon_carrot','당근','Carrot','にんじん',1,1,3001,0,0,20,10,1,'3002','3','18201',1,18001);
+ (18001,5,1,18101,'farm_turnip','icon_turnip','순무','Turnip','かぶ',1,1,18011,0,0,20,10,1,'18302','3','18201',1,18001);
+-- A pumpkin plot whose seed a new player does not own (its slot shows 0 and says so when tapped).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
+ (18102,18102,'icon_field_crop',0,'호박 밭','Pumpkin plot','かぼちゃ畑','호박을 심는다.','Plant pumpkins here.','かぼちゃをまく。',0,300,0,0,1,1,2,1,5,18002,2,'obj_pumpkinplot',2,2,64,64,1,0,1,2,0,1,18102),
+ (18301,18301,'icon_seed',0,'호박 씨앗','Pumpkin seed','かぼちゃの種','밭에 심는다.','Plant it in a field.','畑にまく。',0,10,0,5,99,1,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18301);
+INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
+ (18002,5,1,18102,'farm_turnip','icon_turnip','호박','Pumpkin','かぼちゃ',1,1,18301,0,0,20,10,1,'18302','1','18201',1,18002);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7342,'씨앗이 없습니다.','You have none of these seeds.','この種がありません。',0,'확인','OK','OK');

@@ -15,7 +15,7 @@ namespace GameServerStandIn
             if (!record.SeedsGiven)
             {
                 record.SeedsGiven = true;
-                AddStack(record, 3001, 3);
+                AddStack(record, 18011, 3);
                 AddStack(record, 18201, 1);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
             }
