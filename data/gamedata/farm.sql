@@ -15,4 +15,4 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
  (18002,5,1,18102,'farm_turnip','icon_turnip','호박','Pumpkin','かぼちゃ',1,1,18301,0,0,20,10,1,'18302','1','18201',1,18002);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
- (7342,'씨앗이 없습니다.','You have none of these seeds.','この種がありません。',0,'확인','OK','OK');
+ (7342,'씨앗이 없습니다.','You have none of these seeds.','この種がありません。',1,'확인','OK','OK');

@@ -33,7 +33,7 @@ namespace Jobs.Tests
 			string text = m_Game.Run("touch " + Field + "obj_pumpkinplot", "wait 1",
 				"click " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)",
 				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"click " + Hud + "Window_ItemInfo(Clone)/Button_Close", "click " + Hud + "Window_ItemFarmingBottomList(Clone)/Button_Close", "wait 1");
+				"click " + Hud + "Window_ItemFarmingBottomList(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Window_MessageBox/Message  \"この種がありません。\"", text);
 		}
 	}
