@@ -1,5 +1,5 @@
-// The game server's stand-in: farming (issue 18) - planting a seed on a plot, ampoules, harvest.
-// Growth times, seeds and harvests are read from the game data files (FarmData, FieldPreset).
+// The game server's stand-in: farming and crafting (issue 18) - planting a seed on a plot, ampoules, harvest,
+// crafting from a recipe. Growth times, seeds, harvests and recipes are read from the game data files.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -136,6 +136,50 @@ namespace GameServerStandIn
                 ["userLevel"] = record.Level,
                 ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stacks, ["removed"] = new JsonArray() },
                 ["fieldObjects"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = new JsonArray() },
+            };
+        }
+
+        /// <summary>A recipe takes its materials from the bag (count times) and gives its item.</summary>
+        [Route("field/object/craft")]
+        object Craft(PlayerRecord record, JsonObject body)
+        {
+            int craftId = Int(body, "craftingId");
+            int times = Math.Max(1, Int(body, "count"));
+            string[] need = (DataText("CraftingData", "CraftId", craftId, "ReqItemId") ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries);
+            string[] needCounts = (DataText("CraftingData", "CraftId", craftId, "ReqItemValue") ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < need.Length && i < needCounts.Length; i++)
+            {
+                int have;
+                record.StackItems.TryGetValue(int.Parse(need[i]), out have);
+                if (have < int.Parse(needCounts[i]) * times)
+                {
+                    return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+                }
+            }
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            for (int i = 0; i < need.Length && i < needCounts.Length; i++)
+            {
+                int itemId = int.Parse(need[i]);
+                AddStack(record, itemId, -int.Parse(needCounts[i]) * times);
+                if (record.StackItems.ContainsKey(itemId)) updated[itemId.ToString()] = record.StackItem(itemId);
+                else removed.Add(itemId);
+            }
+            int made = int.Parse(DataText("CraftingData", "CraftId", craftId, "GetItemId").Split('|')[0]);
+            AddStack(record, made, int.Parse(DataText("CraftingData", "CraftId", craftId, "GetItemValue").Split('|')[0]) * times);
+            updated[made.ToString()] = record.StackItem(made);
+            record.Exp += Data("CraftingData", "CraftId", craftId, "UserExp") * times;
+            return new JsonObject
+            {
+                ["craftingId"] = craftId,
+                ["userLevel"] = record.Level,
+                ["userExp"] = record.Exp,
+                ["money"] = record.Money(),
+                ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+                ["gachaRareItems"] = new JsonObject(),
+                ["buffedExp"] = 0,
+                ["buffedItemInfo"] = new JsonObject(),
             };
         }
 
