@@ -57,6 +57,10 @@ namespace GamePlayer
 			GameObject go = GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);
+			foreach (GameObject root in go == null ? SceneRoots() : new List<GameObject>())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (go == null && PathOf(t) == path.TrimStart('/'))
+						go = t.gameObject; // a same-named sibling before it may be inactive
 			if (go == null)
 				m_Out.WriteLine("no active object " + path);
 			return go;
@@ -111,15 +115,21 @@ namespace GamePlayer
 			Press(at, TouchPhase.Ended);
 		}
 
-		// drag PATH X Y: a finger pressed on the object (a field object or a widget), moved X, Y screen pixels over half a second, lifted
+		// drag PATH X Y [SECONDS]: a finger pressed on the object, moved X, Y screen pixels over SECONDS (0.5), lifted; a widget without SECONDS: dragged in one step
 		void Drag(string rest)
 		{
 			float[] n;
-			GameObject go = FindWithNumbers(rest, 2, 2, out n);
+			GameObject go = FindWithNumbers(rest, 2, 3, out n);
 			Vector2 at;
+			if (go != null && n.Length == 2 && NGUITools.FindInParents<UIRoot>(go) != null)
+			{
+				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
+				m_Out.WriteLine("dragged " + PathOf(go.transform));
+				return;
+			}
 			if (go == null || !ScreenPoint(go, out at))
 			{
-				m_Out.WriteLine("usage: drag PATH X Y (screen pixels; PATH an active object the main camera draws)");
+				m_Out.WriteLine("usage: drag PATH X Y [SECONDS] (screen pixels; PATH an active object a camera draws)");
 				return;
 			}
 			Vector2 to = at + new Vector2(n[0], n[1]);
@@ -130,7 +140,7 @@ namespace GamePlayer
 			for (int i = 1; i <= steps; i++)
 			{
 				Press(Vector2.Lerp(at, to, i / (float)steps), TouchPhase.Moved);
-				Hold(0.05f);
+				Hold(n.Length > 2 ? n[2] / steps : 0.05f);
 			}
 			Press(to, TouchPhase.Ended);
 		}

@@ -16,9 +16,9 @@ namespace Jobs.Tests
 		public void PlantsASeedUsesAnAmpouleAndHarvestsIntoTheBag()
 		{
 			string text = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
-				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450", "wait 2",
+				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
 				"touch " + Field + "farm_turnip", "wait 1",
-				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450", "wait 2",
+				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
 				"touch " + Field + "farm_turnip", "wait 2",
 				"click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Material",
 				"show " + Hud + "Window_Inventory(Clone)", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1");
