@@ -97,14 +97,16 @@ namespace GameServerStandIn
             return new JsonObject { ["userExp"] = record.Exp, ["userLevel"] = record.Level, ["givenReward"] = GiveReward(record, row[2], row[3], 0, 0) };
         }
 
-        /// <summary>The profile's editable fields: the nickname and the title in use.</summary>
+        /// <summary>The profile's editable fields: the nickname, the title in use and the word of the day.</summary>
         [Route("user/profile/set")]
         JsonObject SetProfile(PlayerRecord record, JsonObject body)
         {
             record.TitleId = Int(body, "titleId");
             record.Nickname = GameServer.Text(body, "nickname") ?? record.Nickname;
+            record.TodayWord = GameServer.Text(body, "todayWords") ?? record.TodayWord;
             JsonObject profile = record.Profile();
             profile["titleId"] = record.TitleId;
+            profile["todayWord"] = record.TodayWord;
             return new JsonObject { ["profile"] = profile };
         }
     }

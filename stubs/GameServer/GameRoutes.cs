@@ -11,7 +11,7 @@ namespace GameServerStandIn
 {
     /// <summary>
     /// Marks a method of GameRoutes (in a job's own file, GameRoutes.Job.cs) that answers the game
-    /// request at this path below myhome_game://v1/: JsonObject Name(PlayerRecord record, JsonObject body),
+    /// request at this path below myhome_game://v1/ (or at this whole uri, e.g. myhome_social://...): JsonObject Name(PlayerRecord record, JsonObject body),
     /// returning the answer's data, or a Reply for an error.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
@@ -83,7 +83,7 @@ namespace GameServerStandIn
             }
 
             MethodInfo handler;
-            if (path != null && _routes.TryGetValue(path, out handler))
+            if (_routes.TryGetValue(path ?? uri, out handler))
             {
                 object answer = Call(handler, record, body);
                 if (answer is Reply)
@@ -113,10 +113,6 @@ namespace GameServerStandIn
                 case "user/create":
                     CreateUser(record, body);
                     data = new JsonObject();
-                    break;
-
-                case "field/edit":
-                    data = FieldEdit(record, body);
                     break;
 
                 case "shop/get/seasonshopset":
@@ -218,86 +214,6 @@ namespace GameServerStandIn
         static bool Bool(JsonObject body, string key)
         {
             return GameServer.Text(body, key) == "true";
-        }
-
-        /// <summary>
-        /// Room editing: new objects get ids and are placed, moved ones take their new place,
-        /// stored ones go back to the inventory, sold ones are removed.
-        /// </summary>
-        static JsonObject FieldEdit(PlayerRecord record, JsonObject body)
-        {
-            JsonObject added = new JsonObject();
-            JsonObject updated = new JsonObject();
-            JsonArray removed = new JsonArray();
-            JsonObject stackUpdated = new JsonObject();
-
-            foreach (JsonNode node in body["deployNewFieldObjects"] as JsonArray ?? new JsonArray())
-            {
-                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
-                if (source == null)
-                {
-                    continue;
-                }
-                long id = record.NewObjectId();
-                JsonObject fieldObject = (JsonObject)source.DeepClone();
-                fieldObject["id"] = id;
-                record.FieldObjects[id] = fieldObject;
-                added[id.ToString()] = fieldObject.DeepClone();
-            }
-
-            foreach (JsonNode node in body["moveFieldObjects"] as JsonArray ?? new JsonArray())
-            {
-                JsonObject source = node == null ? null : node["fieldObject"] as JsonObject;
-                long id = source == null ? 0 : Long(source, "id");
-                JsonObject fieldObject;
-                if (id == 0 || !record.FieldObjects.TryGetValue(id, out fieldObject))
-                {
-                    continue;
-                }
-                foreach (string key in new[] { "parentId", "zoneSeq", "posX", "posY", "isFlip" })
-                {
-                    if (source.ContainsKey(key))
-                    {
-                        fieldObject[key] = source[key] == null ? null : source[key].DeepClone();
-                    }
-                }
-                updated[id.ToString()] = fieldObject.DeepClone();
-            }
-
-            foreach (JsonNode node in body["storeFieldObjectIds"] as JsonArray ?? new JsonArray())
-            {
-                long id;
-                JsonObject fieldObject;
-                if (node == null || !long.TryParse(node.ToString(), out id) || !record.FieldObjects.TryGetValue(id, out fieldObject))
-                {
-                    continue;
-                }
-                record.FieldObjects.Remove(id);
-                removed.Add(id);
-                int itemId = Int(fieldObject, "itemId");
-                int count;
-                record.StackItems.TryGetValue(itemId, out count);
-                record.StackItems[itemId] = count + 1;
-                stackUpdated[itemId.ToString()] = record.StackItem(itemId);
-            }
-
-            foreach (JsonNode node in body["sellFieldObjectIds"] as JsonArray ?? new JsonArray())
-            {
-                long id;
-                if (node != null && long.TryParse(node.ToString(), out id) && record.FieldObjects.Remove(id))
-                {
-                    removed.Add(id);
-                }
-            }
-
-            return new JsonObject
-            {
-                ["fieldSeq"] = Int(body, "fieldSeq"),
-                ["money"] = record.Money(),
-                ["fieldObjects"] = new JsonObject { ["added"] = added, ["updated"] = updated, ["removed"] = removed },
-                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stackUpdated, ["removed"] = new JsonArray() },
-                ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
-            };
         }
     }
 }
