@@ -125,7 +125,7 @@ namespace GamePlayer
 			{
 				// the engine's pointer (Input.mousePosition) follows the finger to where the drag ends
 				UIWidget w = go.GetComponent<UIWidget>();
-				Camera cam = NGUITools.FindCameraForLayer(go.layer);
+				Camera cam = UICamera.CameraOf(go);
 				Vector3 sp = cam.WorldToScreenPoint(w != null ? (w.worldCorners[0] + w.worldCorners[2]) * 0.5f : go.transform.position);
 				Press(new Vector2(sp.x + n[0], sp.y + n[1]), TouchPhase.Ended);
 				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
