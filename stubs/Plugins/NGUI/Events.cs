@@ -409,10 +409,6 @@ public class UICamera : MonoBehaviour
 		return result;
 	}
 
-	/// <summary>
-	/// The touchable widget under a screen point: the one with an enabled collider and the highest
-	/// depth whose screen rectangle holds the point (the fall-through object when none).
-	/// </summary>
 	/// <summary>The camera under the widget's own UIRoot, else the one drawing its layer.</summary>
 	static public Camera CameraOf(GameObject go)
 	{
@@ -421,6 +417,10 @@ public class UICamera : MonoBehaviour
 		return cam != null ? cam : NGUITools.FindCameraForLayer(go.layer);
 	}
 
+	/// <summary>
+	/// The touchable widget under a screen point: the one with an enabled collider and the highest
+	/// depth whose screen rectangle holds the point (the fall-through object when none).
+	/// </summary>
 	static public GameObject Raycast(Vector3 inPos)
 	{
 		UIWidget best = null;
