@@ -115,17 +115,17 @@ namespace GamePlayer
 			Press(at, TouchPhase.Ended);
 		}
 
-		// drag PATH X Y: a finger pressed on the object, moved X, Y screen pixels over half a second, lifted
+		// drag PATH X Y [SECONDS]: a finger pressed on the object, moved X, Y screen pixels over SECONDS (0.5), lifted; a widget without SECONDS: dragged in one step
 		void Drag(string rest)
 		{
 			float[] n;
-			GameObject go = FindWithNumbers(rest, 2, 2, out n);
+			GameObject go = FindWithNumbers(rest, 2, 3, out n);
 			Vector2 at;
-			if (go != null && NGUITools.FindInParents<UIRoot>(go) != null)
+			if (go != null && n.Length == 2 && NGUITools.FindInParents<UIRoot>(go) != null)
 			{
 				// the engine's pointer (Input.mousePosition) follows the finger to where the drag ends
 				UIWidget w = go.GetComponent<UIWidget>();
-				Camera cam = NGUITools.FindCameraForLayer(go.layer);
+				Camera cam = UICamera.CameraOf(go);
 				Vector3 sp = cam.WorldToScreenPoint(w != null ? (w.worldCorners[0] + w.worldCorners[2]) * 0.5f : go.transform.position);
 				Press(new Vector2(sp.x + n[0], sp.y + n[1]), TouchPhase.Ended);
 				UICamera.SimulateDrag(go, new Vector2(n[0], n[1]));
@@ -134,7 +134,7 @@ namespace GamePlayer
 			}
 			if (go == null || !ScreenPoint(go, out at))
 			{
-				m_Out.WriteLine("usage: drag PATH X Y (screen pixels; PATH an active object the main camera draws)");
+				m_Out.WriteLine("usage: drag PATH X Y [SECONDS] (screen pixels; PATH an active object a camera draws)");
 				return;
 			}
 			Vector2 to = at + new Vector2(n[0], n[1]);
@@ -145,7 +145,7 @@ namespace GamePlayer
 			for (int i = 1; i <= steps; i++)
 			{
 				Press(Vector2.Lerp(at, to, i / (float)steps), TouchPhase.Moved);
-				Hold(0.05f);
+				Hold(n.Length > 2 ? n[2] / steps : 0.05f);
 			}
 			Press(to, TouchPhase.Ended);
 		}
@@ -175,7 +175,7 @@ namespace GamePlayer
 		bool ScreenPoint(GameObject go, out Vector2 at)
 		{
 			at = Vector2.zero;
-			Camera cam = Camera.main;
+			Camera cam = NGUITools.FindInParents<UIRoot>(go) != null ? UICamera.CameraOf(go) : Camera.main;   // a widget: where its UI camera draws it
 			if (cam == null)
 				return false;
 			Vector3 world = go.transform.position;
@@ -187,7 +187,7 @@ namespace GamePlayer
 				world = c2.bounds.center;
 			Vector3 sp = cam.WorldToScreenPoint(world);
 			at = new Vector2(sp.x, sp.y);
-			return sp.z > 0f && cam.pixelRect.Contains(at);
+			return (sp.z > 0f || cam != Camera.main) && cam.pixelRect.Contains(at);
 		}
 
 		// what the field's input (RsInputManager) took the press for
