@@ -23,6 +23,7 @@ public class RsUIFieldBalloon : NguiDataContext, IPoolObject
 
 	private float mTweenCompleteTime = -1f;
 	private RsUITweenAnimPlayer.eTweenSelfState mTweenState = RsUITweenAnimPlayer.eTweenSelfState.None;
+	private bool mShown;
 
 	public Ref_BalloonIconType CurrentKind { get; protected set; }
 	public long CurrentUniqueKey { get; protected set; }
@@ -63,6 +64,11 @@ public class RsUIFieldBalloon : NguiDataContext, IPoolObject
 	/// </summary>
 	public void SetTweenSelfAnimation(RsUITweenAnimPlayer.eTweenSelfState state)
 	{
+		// Disable right after spawn shows the balloon without its action (AddBalloon, showAction false)
+		bool shown = mShown;
+		mShown = true;
+		if (!shown && state == RsUITweenAnimPlayer.eTweenSelfState.Disable)
+			return;
 		float duration = 0f;
 		if (TweenPlayer != null)
 		{
@@ -138,6 +144,7 @@ public class RsUIFieldBalloon : NguiDataContext, IPoolObject
 
 	public virtual void OnSpawned()
 	{
+		mShown = false;
 		mTweenCompleteTime = -1f;
 		mTweenState = RsUITweenAnimPlayer.eTweenSelfState.None;
 	}
