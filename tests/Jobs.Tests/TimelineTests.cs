@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Jobs.Tests
@@ -8,22 +9,49 @@ namespace Jobs.Tests
 		const string Hud = "UI_Main(Clone)/HudCamera/";
 		const string Main = Hud + "Window_TimelineMain(Clone)/";
 		const string Write = Hud + "Window_TimelineWrite(Clone)/";
+		const string Post = Hud + "Window_TimelinePost(Clone)/";
 		const string Box = "UI_Common(Clone)/MessageBoxPool/Window_MessageBox/";
 		readonly GameFixture m_Game;
 
 		public TimelineTests(GameFixture game) { m_Game = game; }
 
-		// Hana posts with a hashtag; the post is in the feed and takes her sympathy.
+		// Hana posts with a hashtag; the post is in the feed (opened again, newest first) and takes her sympathy.
 		[Fact]
 		public void PostWithHashtagTakesSympathy()
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Button_Write", "wait 1",
 				"type " + Write + "InputContent Spring is here #spring", "click " + Write + "Button_Post", "wait 2", "show " + Box + "Message",
-				"click " + Box + "Type1/Button_Ok", "click ArticleSlot(Clone)/FeedBack/Button_Like", "wait 1", "show " + Main + "Scroll",
+				"click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2",
+				"click ArticleSlot(Clone)/FeedBack/Button_Like", "wait 1", "show " + Main + "Scroll",
 				"click " + Main + "Button_Close", "wait 1");
 			Assert.Contains("Message  \"投稿しました。\"", text);
 			Assert.Contains("ArticleSlot(Clone)/Contents/Text  \"Spring is here #spring\"", text);
 			Assert.Contains("ArticleSlot(Clone)/FeedBack/LikeCount  \"1\"", text);
+			var hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			Assert.Contains(hana.PlayerId, hana.ArticleLoves[hana.Articles.Last(a => (string)a["content"] == "Spring is here #spring")["articleId"].ToString()]);
+		}
+
+		// Hana posts with a hashtag; Mio finds it by the hashtag, gives sympathy and comments; Hana sees both.
+		[Fact]
+		public void FriendFindsPostByHashtagCommentsAndGivesSympathy()
+		{
+			m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Button_Write", "wait 1",
+				"type " + Write + "InputContent Blossoms out #hanami", "click " + Write + "Button_Post", "wait 2", "click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1");
+			const string Found = Hud + "Window_TimelineHashTagResult(Clone)/Scroll/UseNode/ArticleSlot(Clone)/";
+			string mio = GuestBookTests.Mio(m_Game, "click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Button_HashTag", "wait 1",
+				"show " + Hud + "Window_TimelineHashTagList(Clone)/Tags", "click " + Hud + "Window_TimelineHashTagList(Clone)/Tags/Item(Clone)", "wait 2", "show " + Found + "Contents",
+				"click " + Found + "FeedBack/Button_Like", "wait 1", "click " + Found + "FeedBack/Button_Comment", "wait 2",
+				"type " + Post + "InputComment Lovely blossoms", "click " + Post + "Button_Write", "wait 2", "show " + Post + "Scroll");
+			Assert.Contains("Contents/Text  \"Blossoms out #hanami\"", mio);
+			Assert.Contains("CommentSlot(Clone)/Content  \"Lovely blossoms\"", mio);
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "show " + Main + "Scroll",
+				"click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2", "show " + Post + "Scroll",
+				"click " + Post + "Button_Close", "wait 1", "click " + Main + "Button_Close", "wait 1");
+			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/Contents/Text  \"Blossoms out #hanami\"", text);
+			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/LikeCount  \"1\"", text);
+			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/ReplyCount  \"1\"", text);
+			Assert.Contains("CommentSlot(Clone)/UserName  \"Mio\"", text);
+			Assert.Contains("CommentSlot(Clone)/Content  \"Lovely blossoms\"", text);
 		}
 
 		// An empty post is not sent: the write window stays open.
