@@ -1,7 +1,8 @@
 -- Made-up rows for the guest book and the timeline (issue 24): their titles, "... ago" times and messages.
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES
  (1092,'{0}초 전','{0} s ago','{0}秒前'),(1093,'{0}분 전','{0} min ago','{0}分前'),(1094,'{0}시간 전','{0} h ago','{0}時間前'),
- (1162,'내 방명록','My guest book','マイゲストブック'),(1161,'방명록','Guest book','ゲストブック'),(1164,'답글','Reply','返信'),(1165,'수정','Edit','編集');
+ (1162,'내 방명록','My guest book','マイゲストブック'),(1161,'방명록','Guest book','ゲストブック'),(1164,'답글','Reply','返信'),(1165,'수정','Edit','編集'),
+ (1053,'{0}님이 방명록에 글을 남겼습니다.','{0} wrote in your guest book.','{0}さんがゲストブックに書き込みました。');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextCancel_Kor,TextOkYes_Eng,TextCancel_Eng,TextOkYes_Jpn,TextCancel_Jpn) VALUES
  (7065,'삭제할까요?','Delete it?','削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
  (7066,'답글과 함께 삭제할까요?','Delete it with its reply?','返信ごと削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),

@@ -38,7 +38,7 @@ namespace GameServerStandIn
                     ["noticeSeq"] = now,
                     ["playerId"] = host.PlayerId,
                     ["noticeGroup"] = 1,
-                    ["noticeType"] = 0,
+                    ["noticeType"] = 1,
                     ["noticeState"] = 0,
                     ["contentId"] = book["guestBookId"].DeepClone(),
                     ["combinedCount"] = 1,

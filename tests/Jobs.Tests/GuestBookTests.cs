@@ -38,7 +38,7 @@ namespace Jobs.Tests
 			return game.RunSecondPlayer("mio", start.Concat(commands).ToArray());
 		}
 
-		// Mio visits Hana's room and writes in her guest book; Hana reads the entry, answers it, then removes it.
+		// Mio visits Hana's room and writes in her guest book; Hana reads the entry, answers it, sees it in her activity, then removes it.
 		[Fact]
 		public void FriendWritesAndHostAnswers()
 		{
@@ -52,10 +52,12 @@ namespace Jobs.Tests
 			Assert.Contains("Slot(Clone)/Top/Contents  \"Hi Hana, nice room\"", mio);
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_GuestBook", "wait 2", "show " + Main + "Scroll", "click Slot(Clone)/Top/Button_Reply", "wait 1",
 				"type " + Write + "InputMessage Thanks Mio", "click " + Write + "Button_Send", "wait 2", "click " + Box + "Type1/Button_Ok", "show " + Main + "Scroll",
+				"click " + Main + "Widget_Alarm/Button_Activity", "wait 2", "show " + Hud + "Window_GuestBookActivity(Clone)/List", "click " + Hud + "Window_GuestBookActivity(Clone)/Button_Close",
 				"click Slot(Clone)/Top/Button_Setting", "wait 1", "click " + Hud + "Window_GuestBookSetting(Clone)/Button_Delete", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 2",
 				"click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1");
 			Assert.Contains("Slot(Clone)/Top/Name  \"Mio\"", text);
 			Assert.Contains("Slot(Clone)/Bottom/Contents  \"Thanks Mio\"", text);
+			Assert.Contains("NoticeSlot(Clone)/Message  \"Mioさんがゲストブックに書き込みました。\"", text);
 		}
 
 		// An entry of spaces only leaves the send button off: nothing is written, the window stays.
