@@ -19,3 +19,4 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7080,'내용을 입력하세요.','Write something.','内容を入力してください。',1,'확인','OK','OK'),
  (7084,'삭제했습니다.','Deleted.','削除しました。',1,'확인','OK','OK'),
  (7331,'검색어와 일치하는 결과가 없습니다.','Nothing matches.','一致する結果がありません。',1,'확인','OK','OK');
+INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (2014,'{0}님의 방명록','{0}''s guest book','{0}さんのゲストブック');
