@@ -178,6 +178,7 @@ public class RsUIWindowGuideBookMain : RsUIWindow
 			data.BookId = book.BookId;
 			data.Collection_ItemId = book.CollectionItemId;
 			data.Collection_Name = book.CollectionName;
+			data.Collection_Desc = book.CollectionDesc;
 
 			if (string.IsNullOrEmpty(book.StartDate) == false)
 			{
@@ -193,6 +194,7 @@ public class RsUIWindowGuideBookMain : RsUIWindow
 						continue;
 
 					data.TargetValue++;
+					data.CollectionIds.Add(collections[j].ReqItemId);
 					if (RsGlobalUserMgr.Get.MyData.IsCollectedItem(collections[j].ReqItemId))
 						data.ProgressValue++;
 				}
