@@ -17,3 +17,7 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7045,'바꾼 옷을 저장할까요?','Save the outfit?','着替えを保存しますか？',3,'저장','취소','Save','Cancel','保存','キャンセル'),
  (7150,'염색약이 없습니다.','You have no dye.','染料がありません。',1,'확인',NULL,'OK',NULL,'OK',NULL);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7309,'이름을 입력해 주세요.','Please enter a name.','名前を入力してください。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7317,'프리셋을 바꿨습니다.','The preset is changed.','プリセットを替えました。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7321,'프리셋이 추가되었습니다.','A preset is added.','プリセットが増えました。',1,'확인',NULL,'OK',NULL,'OK',NULL);

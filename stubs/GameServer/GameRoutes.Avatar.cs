@@ -37,6 +37,72 @@ namespace GameServerStandIn
             JsonObject userInfo = (JsonObject)login["userInfo"];
             userInfo["dressroomItems"] = record.DressroomItemList(false);
             userInfo["equipedDressroomItems"] = record.DressroomItemList(true);
+            userInfo["userAvatar"] = AvatarList(record)[record.AvatarInUse - 1].DeepClone();
+            foreach (KeyValuePair<string, JsonNode> pair in (JsonObject)userInfo["userAvatar"])
+            {
+                if (pair.Key.EndsWith("Id") && pair.Key != "avatarId") userInfo["profile"][pair.Key] = pair.Value.DeepClone();
+            }
+        }
+
+        /// <summary>The presets in id order; the first is the account's own look.</summary>
+        static List<JsonObject> AvatarList(PlayerRecord record)
+        {
+            if (record.Avatars.Count == 0)
+            {
+                JsonObject first = new JsonObject { ["avatarId"] = 1, ["avatarName"] = "Avatar 1", ["isUse"] = true };
+                foreach (string key in new[] { "characterId", "eyeColorId", "hairSkinId", "hairColorId", "clothSkinId", "bodyColorId", "faceSkinId" })
+                {
+                    first[key] = record.Appearance[key] == null ? 0 : record.Appearance[key].DeepClone();
+                }
+                record.Avatars[1] = first;
+            }
+            List<JsonObject> list = new List<JsonObject>();
+            for (int id = 1; record.Avatars.ContainsKey(id); id++)
+            {
+                list.Add(record.Avatars[id]);
+            }
+            return list;
+        }
+
+        [Route("character/avatar/get/list")]
+        JsonObject AvatarPresets(PlayerRecord record, JsonObject body)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonObject avatar in AvatarList(record))
+            {
+                list.Add(avatar.DeepClone());
+            }
+            return new JsonObject { ["userAvatarList"] = list };
+        }
+
+        /// <summary>A new preset from the request's look, charged from the next AvatarInventoryExpandData row.</summary>
+        [Route("character/avatar/expand/slot")]
+        object AddAvatarPreset(PlayerRecord record, JsonObject body)
+        {
+            int id = AvatarList(record).Count + 1;
+            if (!Pay(record, (int)Data("AvatarInventoryExpandData", "AvatarId", id, "BuyPriceType"), Data("AvatarInventoryExpandData", "AvatarId", id, "BuyPriceValue")))
+            {
+                return NotEnoughMoney();
+            }
+            JsonObject avatar = (JsonObject)body["userAvatar"].DeepClone();
+            avatar["avatarId"] = id;
+            avatar["isUse"] = false;
+            record.Avatars[id] = avatar;
+            return new JsonObject { ["userAvatar"] = avatar.DeepClone(), ["userMoney"] = record.Money() };
+        }
+
+        /// <summary>Puts a preset in use: the look and the parts worn are that preset's.</summary>
+        [Route("character/change")]
+        JsonObject UseAvatarPreset(PlayerRecord record, JsonObject body)
+        {
+            JsonObject updated = new JsonObject();
+            foreach (JsonObject avatar in AvatarList(record))
+            {
+                avatar["isUse"] = Int(avatar, "avatarId") == Int(body, "avatarId");
+                if ((bool)avatar["isUse"]) record.AvatarInUse = Int(avatar, "avatarId");
+                updated[avatar["avatarId"].ToString()] = avatar.DeepClone();
+            }
+            return new JsonObject { ["modifiedUserAvatarInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = new JsonArray() } };
         }
 
         [Route("character/change/equipment")]

@@ -22,7 +22,7 @@ namespace GameServerStandIn
             JsonObject items = new JsonObject();
             foreach (KeyValuePair<long, JsonObject> pair in DressroomItems ?? new Dictionary<long, JsonObject>())
             {
-                if (!equipedOnly || (bool)pair.Value["isEquip"])
+                if (!equipedOnly || ((bool)pair.Value["isEquip"] && (int)pair.Value["avatarId"] == AvatarInUse))
                 {
                     items[pair.Key.ToString()] = pair.Value.DeepClone();
                 }

@@ -16,7 +16,7 @@ namespace ZenteDex.GameContext
 		public override object Clone()
 		{
 			CDEquipItem item = new CDEquipItem();
-			item.CopyTo(this);
+			CopyTo(item);
 			return item;
 		}
 

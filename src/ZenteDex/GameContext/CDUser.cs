@@ -130,6 +130,7 @@ namespace ZenteDex.GameContext
             Profile.SetByDB(userInfo);
             LevelInfo.SetByDB(userInfo.gameData);
             Char.SetByDB(userInfo.profile, userInfo.equipedDressroomItems);
+            Avatar.SetByDB(userInfo.userAvatar);
             Inventory.SetByDB(userInfo.stackItemInventory, userInfo.dressroomItems, userInfo.gameData, Char.EquipItems);
             if (userFieldData != null)
                 Home.SetByDB(userFieldData, null, false);
