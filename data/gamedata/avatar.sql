@@ -1,10 +1,10 @@
 -- Made-up avatar rows (issue 16): a new player's starting clothes and dye (the server stand-in's wardrobe), the nickname change's
 -- price, and the dress room's and nickname change's messages (Ref_MessageBox: Dressroom_Revert 7044, Change_Nickname_* 7244-7252).
-INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseAloneType,SkinType,SkinName,IsSkinColorA,SkinColorAId,IsDyeingHair,IsDyeingCloth,IsDyeingEye,DyeColorIdList,ResId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
- (16001,16001,'icon_hair_16001',0,'리본 머리','Ribbon hair','リボンヘア',0,100,0,50,1,1,1,1,3,NULL,1,'hair_16001',1,1,0,0,0,NULL,'hair_16001',64,64,0,1,1,1,1,16001),
- (16002,16002,'icon_cloth_16002',0,'세일러 원피스','Sailor dress','セーラーワンピース',0,200,0,100,1,1,1,1,3,NULL,3,'cloth_16002',1,3,0,0,0,NULL,'cloth_16002',64,64,0,1,1,1,1,16002),
- (16003,16003,'icon_eye_16003',0,'반짝 눈','Sparkly eyes','キラキラの目',0,100,0,50,1,1,1,1,3,NULL,0,'eye_16003',0,0,0,0,0,NULL,'eye_16003',64,64,0,1,1,1,1,16003),
- (16011,16011,'icon_dye_16011',0,'염색약','Dye','染料',0,50,0,10,1,99,0,1,1,1,NULL,NULL,0,4,1,1,0,'1|2|4',NULL,64,64,0,1,1,4,1,16011);
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseAloneType,SkinType,SkinName,IsSkinColorA,SkinColorAId,IsDyeingHair,IsDyeingCloth,IsDyeingEye,DyeColorIdList,ResId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex,ReqBodyType) VALUES
+ (16001,16001,'icon_hair_16001',0,'리본 머리','Ribbon hair','リボンヘア',0,100,0,50,1,1,1,1,3,NULL,1,'hair_16001',1,1,0,0,0,NULL,'hair_16001',64,64,0,1,1,1,1,16001,'100'),
+ (16002,16002,'icon_cloth_16002',0,'세일러 원피스','Sailor dress','セーラーワンピース',0,200,0,100,1,1,1,1,3,NULL,3,'cloth_16002',1,3,0,0,0,NULL,'cloth_16002',64,64,0,1,1,1,1,16002,'100'),
+ (16003,16003,'icon_eye_16003',0,'반짝 눈','Sparkly eyes','キラキラの目',0,100,0,50,1,1,1,1,3,NULL,0,'eye_16003',0,0,0,0,0,NULL,'eye_16003',64,64,0,1,1,1,1,16003,'100'),
+ (16011,16011,'icon_dye_16011',0,'염색약','Dye','染料',0,50,0,10,1,99,0,1,1,1,NULL,NULL,0,4,1,1,0,'1|2|4',NULL,64,64,0,1,1,4,1,16011,NULL);
 INSERT INTO CharChangeData(ChangeSetType,BuyPriceType,BuyPriceValue,IsSale,SaleValue,IsTestData) VALUES (1,1,5,0,0,0),(2,0,0,0,0,0);
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1430,'새 이름을 입력하세요','Enter a new name','新しい名前を入力');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
