@@ -109,6 +109,15 @@ public class RsNPCManager : MonoBehaviour
 	public void initNpcDatas()
 	{
 		NpcAIDataGroupDic.Clear();
+		foreach (DBC_NPCAIDataGroup row in DBC_NPCAIDataGroup.GetAll())
+		{
+			if (transform.Find("AIGroup_" + row.AIGroupId) != null)
+				continue;
+			RsNPCAIDataGroup dbGroup = new GameObject("AIGroup_" + row.AIGroupId).AddComponent<RsNPCAIDataGroup>();
+			dbGroup.transform.parent = transform;
+			dbGroup.SetByDB(row);
+			dbGroup.LoadAIData();
+		}
 		RsNPCAIDataGroup[] groups = GetComponentsInChildren<RsNPCAIDataGroup>(true);
 		for (int i = 0; i < groups.Length; ++i)
 		{
@@ -166,6 +175,7 @@ public class RsNPCManager : MonoBehaviour
 			ctrl.isSpwanByQuest = false;
 			ctrl.isSpwanBySummon = false;
 			ctrl.isOwnFriend = false;
+			handler.CharObj.OnClickNPC = ctrl.OnClickNPC;
 		}
 		return ctrl;
 	}
@@ -236,6 +246,29 @@ public class RsNPCManager : MonoBehaviour
 			{
 				SpawnedNPCList.Add(ctrl);
 				ctrl.StartNPCWandering();
+				StartVisitAI(ctrl, TempNpcIds[i]);
+			}
+		}
+	}
+
+	/// <summary>
+	/// 방문 NPC 의 AI 그룹(NPCVISIT)이 있으면 시작 AI 부터 진행한다
+	/// </summary>
+	private void StartVisitAI(RsNPCAICtrl ctrl, int npcId)
+	{
+		if (NpcAIDataGroupDic.Count == 0)
+			initNpcDatas();
+		foreach (RsNPCAIDataGroup group in NpcAIDataGroupDic.Values)
+		{
+			if (group.OwnerNPCId != npcId || group.AITargetType != Type_AITargetType.NPCVISIT)
+				continue;
+			foreach (RsNPCAIData data in group.NpcAIDataDic.Values)
+			{
+				if (data.IsStartType)
+				{
+					ctrl.StartNPCAI(group, data.AIID);
+					return;
+				}
 			}
 		}
 	}

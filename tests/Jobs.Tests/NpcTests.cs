@@ -20,10 +20,13 @@ namespace Jobs.Tests
 		public NpcTests(GameFixture game) { m_Game = game; }
 
 		[Fact]
-		public void MerchantVisitsTheRoomAndIsTouched()
+		public void TouchingTheMerchantOpensHisTalk()
 		{
-			string text = m_Game.Run("show " + Npc, "touch " + Npc);
+			string text = m_Game.Run("touch " + Npc, "wait 1", "click " + Hud + "Panel_NPC_Talk_Btn(Clone)/Button_Talk", "wait 1.5",
+				"show " + Hud + "Window_NPCTalk(Clone)", "click " + Hud + "Window_NPCTalk(Clone)/Replies/Button_Reply0", "wait 1");
 			Assert.Contains("field pressed " + Npc + " (RsObjectChar)", text);
+			Assert.Contains("Window_NPCTalk(Clone)/Text  \"なにか いるかい？\"", text);
+			Assert.Contains("Button_Reply0/Label  \"またね\"", text);
 		}
 
 		[Fact]
