@@ -8,3 +8,10 @@ INSERT INTO NPCAIDataGroup(AIGroupId,AITargetType,NPCId,NpcGFMinLv,NpcGFMaxLv,AI
 INSERT INTO NPCAIData(AIGroupID,AIID,IsStartType,AIDes,AIType,Move_Point_TileCoord_X,Move_Point_TileCoord_Y,Move_ArriveText_Kor,Move_ArriveText_Eng,Move_ArriveText_Jpn,Move_ArriveRestTime,Move_NextAIID,ToTarget_Obj_ItemID,ToTarget_ArriveText_Kor,ToTarget_ArriveText_Eng,ToTarget_ArriveText_Jpn,ToTarget_ArriveRestTime,ToTarget_NextAIID,NoTarget_NextAIID,Totarget_TouchLinkAIID,Talk_AskText_Kor,Talk_AskText_Eng,Talk_AskText_Jpn,ReplyCount,Talk_RestTime,Talk_NoReplyAIID,Move_TouchLinkAIID,IsAttatchCamera,CameraOffset_X,CameraOffset_Y,ZoomFactor,Talk_Reply_AI_Id_List,Move_Anim_Names,Talk_ReplyTextList_Kor,Talk_ReplyTextList_Eng,Talk_ReplyTextList_Jpn) VALUES
  (22001,22001,1,'wait',1,0,0,'','','',600,22001,0,'','','',0,0,0,22002,'','','',0,0,0,0,0,0,0,0,NULL,'stand01',NULL,NULL,NULL),
  (22001,22002,0,'talk',4,0,0,'','','',10,22001,0,'','','',0,0,0,22002,'뭐 필요한 거 있어?','Need anything?','なにか いるかい？',1,10,22001,0,0,0,0,0,'22001','stand01','또 봐요','See you','またね');
+-- The exchange machine (a new player's room has one): carrots (3002) are exchanged for seeds (3001), two a carrot
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseAloneType,UseAloneValue,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
+ (22101,22101,'icon_exchange',0,'교환기','Exchange machine','こうかんき','아이템을 교환한다.','Exchanges items.','アイテムをこうかんする。',0,100,0,50,1,1,2,0,0,'obj_exchange',1,1,64,64,1,1,1,2,1,22101);
+INSERT INTO ExchangeItemData(ItemId,ExchangePriceType,ExchangePriceValue,RewItemId,RewItemValue,RareItemCnt,RareItemId,RareItemValue,RareItemRate,RareItemRateMax,RareItemUIShow,IsTestData,IsShow) VALUES
+ (3002,0,0,'3001','2',0,NULL,NULL,NULL,0,NULL,0,1);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7234,'교환할까요?','Exchange?','こうかんしますか？',3,'예','아니오','Yes','No','はい','いいえ');

@@ -1,5 +1,7 @@
 // The game server's stand-in: NPC requests (issue 20). A player's board holds the NPC requests of
-// the RequestData rows; accomplishing one takes its items from the bag and gives its rewards.
+// the RequestData rows; accomplishing one takes its items from the bag and gives its rewards. The
+// exchange machine stands in a new player's room; an exchange takes the items and gives the
+// ExchangeItemData row's rewards.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -88,6 +90,58 @@ namespace GameServerStandIn
                 ["modifiedNpcGfInfos"] = new JsonObject(),
                 ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
                 ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+            };
+        }
+
+        const int ExchangeMachine = 22101;
+
+        [LoginPart]
+        void ExchangeMachineLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (!record.ExchangeMachineGiven)
+            {
+                record.ExchangeMachineGiven = true;
+                long id = record.NewObjectId();
+                record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = ExchangeMachine, ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = 6, ["posY"] = 1, ["isFlip"] = false };
+                login["userFieldData"] = record.FieldData();
+            }
+        }
+
+        [Route("item/exchange")]
+        object ExchangeItem(PlayerRecord record, JsonObject body)
+        {
+            int itemId = (int)Long(body, "itemId");
+            int count = (int)Long(body, "count");
+            string rewardIds = DataText("ExchangeItemData", "ItemId", itemId, "RewItemId");
+            int have;
+            record.StackItems.TryGetValue(itemId, out have);
+            if (rewardIds == null || count < 1 || have < count)
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            string[] rewardValues = DataText("ExchangeItemData", "ItemId", itemId, "RewItemValue").Split('|');
+            AddStack(record, itemId, -count);
+            JsonObject rewards = new JsonObject();
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            if (record.StackItems.ContainsKey(itemId)) updated[itemId.ToString()] = record.StackItem(itemId); else removed.Add(itemId);
+            string[] ids = rewardIds.Split('|');
+            for (int i = 0; i < ids.Length; i++)
+            {
+                int reward = int.Parse(ids[i]);
+                AddStack(record, reward, int.Parse(rewardValues[i]) * count);
+                rewards[ids[i]] = int.Parse(rewardValues[i]) * count;
+                updated[ids[i]] = record.StackItem(reward);
+            }
+            return new JsonObject
+            {
+                ["rewardItems"] = new JsonObject { ["itemEntryMap"] = rewards },
+                ["rareRewardItems"] = new JsonObject { ["itemEntryMap"] = new JsonObject() },
+                ["senedMail"] = false,
+                ["stackItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["dressroomItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+                ["usedMoney"] = new JsonObject { ["gold"] = 0, ["heart"] = 0, ["cashFree"] = 0, ["cashPay"] = 0, ["mPoint"] = 0 },
+                ["resultMoney"] = record.Money(),
             };
         }
     }

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for NPC requests (issue 20).
+// The game server's stand-in: what it keeps per player for NPC requests and the exchange machine (issue 20).
 using System.Collections.Generic;
 
 namespace GameServerStandIn
@@ -7,5 +7,8 @@ namespace GameServerStandIn
     {
         /// <summary>Open NPC requests: request id -> RequestData id.</summary>
         public Dictionary<long, int> NpcRequests;
+
+        /// <summary>A new player's exchange machine was placed.</summary>
+        public bool ExchangeMachineGiven;
     }
 }
