@@ -15,3 +15,5 @@ INSERT INTO ExchangeItemData(ItemId,ExchangePriceType,ExchangePriceValue,RewItem
  (3002,0,0,'3001','2',0,NULL,NULL,NULL,0,NULL,0,1);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7234,'교환할까요?','Exchange?','こうかんしますか？',3,'예','아니오','Yes','No','はい','いいえ');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7130,'{0} {1}로 부탁할까요?','Post the request for {0} {1}?','{0}{1}でおねがいしますか？',3,'예','아니오','Yes','No','はい','いいえ');

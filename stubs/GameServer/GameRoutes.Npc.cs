@@ -1,5 +1,6 @@
 // The game server's stand-in: NPC requests (issue 20). A player's board holds the NPC requests of
 // the RequestData rows; accomplishing one takes its items from the bag and gives its rewards. The
+// player's own requests are kept (their price paid); the
 // exchange machine stands in a new player's room; an exchange takes the items and gives the
 // ExchangeItemData row's rewards.
 using System.Collections.Generic;
@@ -37,7 +38,12 @@ namespace GameServerStandIn
             {
                 npc.Add(NpcRequest(record, pair.Key, pair.Value, 0));
             }
-            return new JsonObject { ["myRequests"] = new JsonArray(), ["friendRequests"] = new JsonArray(), ["npcRequests"] = npc };
+            JsonArray mine = new JsonArray();
+            foreach (JsonObject request in record.MyRequests)
+            {
+                mine.Add(request.DeepClone());
+            }
+            return new JsonObject { ["myRequests"] = mine, ["friendRequests"] = new JsonArray(), ["npcRequests"] = npc };
         }
 
         [Route("request/accomplishUserNpcRequest")]
@@ -91,6 +97,29 @@ namespace GameServerStandIn
                 ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
                 ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
             };
+        }
+
+        [Route("request/getRecentRequestSummary")]
+        JsonObject GetRecentRequestSummary(PlayerRecord record, JsonObject body)
+        {
+            return new JsonObject { ["itemId"] = Long(body, "itemId") };
+        }
+
+        [Route("request/registerUserPlayerRequest")]
+        object RegisterUserPlayerRequest(PlayerRecord record, JsonObject body)
+        {
+            long count = Long(body, "itemCount"), price = Long(body, "itemPrice");
+            if (!Pay(record, 0, count * price))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            JsonObject request = new JsonObject
+            {
+                ["id"] = record.NewObjectId().ToString(), ["requester"] = record.PlayerId, ["playerId"] = record.PlayerId, ["itemId"] = Long(body, "itemId"),
+                ["itemCount"] = count, ["unitPrice"] = price, ["fee"] = 0, ["shareTime"] = 0, ["state"] = 0, ["regTime"] = GameServer.NowMilliseconds(), ["modTime"] = GameServer.NowMilliseconds(),
+            };
+            record.MyRequests.Add(request);
+            return new JsonObject { ["money"] = record.Money(), ["playerRequest"] = request.DeepClone() };
         }
 
         const int ExchangeMachine = 22101;

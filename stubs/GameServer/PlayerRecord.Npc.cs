@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for NPC requests and the exchange machine (issue 20).
+// The game server's stand-in: what it keeps per player for NPC requests, the player's own requests and the exchange machine (issue 20).
 using System.Collections.Generic;
 
 namespace GameServerStandIn
@@ -7,6 +7,9 @@ namespace GameServerStandIn
     {
         /// <summary>Open NPC requests: request id -> RequestData id.</summary>
         public Dictionary<long, int> NpcRequests;
+
+        /// <summary>The player's own requests (UserPlayerRequest).</summary>
+        public List<System.Text.Json.Nodes.JsonObject> MyRequests = new List<System.Text.Json.Nodes.JsonObject>();
 
         /// <summary>A new player's exchange machine was placed.</summary>
         public bool ExchangeMachineGiven;
