@@ -67,6 +67,23 @@ namespace Jobs.Tests
 		}
 
 		[Fact]
+		public void PostsOwnRequestForACarrotFromTheBoardsEmptySlot()
+		{
+			const string Select = Hud + "Window_RequestSelect(Clone)/";
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			long gold = hana.Gold;
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Request", "wait 1", "click RequestUserSlot(Clone)/Item", "wait 1",
+				"type " + Select + "InputSearch にんじん", "click " + Select + "Button_Search", "click " + Select + "Scroll/UseNode/SearchItemSlot(Clone)", "wait 1",
+				"show " + Hud + "Window_RequestReady(Clone)", "click " + Hud + "Window_RequestReady(Clone)/Button_Signup", "wait 1",
+				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Ok", "wait 2", "show " + Info + "Item");
+			m_Game.Run(CloseTheRequests);
+			Assert.Contains("Window_RequestReady(Clone)/Price  \"40\"", text);
+			Assert.Contains(Info + "Item/Name  \"にんじん\"", text);
+			Assert.Equal(3002L, (long)hana.MyRequests.Single()["itemId"]);
+			Assert.Equal(gold - 40, hana.Gold);
+		}
+
+		[Fact]
 		public void ARequestWithoutTheItemsOffersGettingThemInstead()
 		{
 			string text = m_Game.Run(OpenTheFirstRequest.Concat(new[] { "click " + Info + "Button_Ready", "wait 1",
