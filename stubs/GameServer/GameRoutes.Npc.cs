@@ -1,5 +1,8 @@
 // The game server's stand-in: NPC requests (issue 20). A player's board holds the NPC requests of
-// the RequestData rows; accomplishing one takes its items from the bag and gives its rewards.
+// the RequestData rows; accomplishing one takes its items from the bag and gives its rewards. The
+// player's own requests are kept (their price paid); the
+// exchange machine stands in a new player's room; an exchange takes the items and gives the
+// ExchangeItemData row's rewards.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -35,7 +38,12 @@ namespace GameServerStandIn
             {
                 npc.Add(NpcRequest(record, pair.Key, pair.Value, 0));
             }
-            return new JsonObject { ["myRequests"] = new JsonArray(), ["friendRequests"] = new JsonArray(), ["npcRequests"] = npc };
+            JsonArray mine = new JsonArray();
+            foreach (JsonObject request in record.MyRequests)
+            {
+                mine.Add(request.DeepClone());
+            }
+            return new JsonObject { ["myRequests"] = mine, ["friendRequests"] = new JsonArray(), ["npcRequests"] = npc };
         }
 
         [Route("request/accomplishUserNpcRequest")]
@@ -88,6 +96,81 @@ namespace GameServerStandIn
                 ["modifiedNpcGfInfos"] = new JsonObject(),
                 ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
                 ["modifiedDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+            };
+        }
+
+        [Route("request/getRecentRequestSummary")]
+        JsonObject GetRecentRequestSummary(PlayerRecord record, JsonObject body)
+        {
+            return new JsonObject { ["itemId"] = Long(body, "itemId") };
+        }
+
+        [Route("request/registerUserPlayerRequest")]
+        object RegisterUserPlayerRequest(PlayerRecord record, JsonObject body)
+        {
+            long count = Long(body, "itemCount"), price = Long(body, "itemPrice");
+            if (!Pay(record, 0, count * price))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            JsonObject request = new JsonObject
+            {
+                ["id"] = record.NewObjectId().ToString(), ["requester"] = record.PlayerId, ["playerId"] = record.PlayerId, ["itemId"] = Long(body, "itemId"),
+                ["itemCount"] = count, ["unitPrice"] = price, ["fee"] = 0, ["shareTime"] = 0, ["state"] = 0, ["regTime"] = GameServer.NowMilliseconds(), ["modTime"] = GameServer.NowMilliseconds(),
+            };
+            record.MyRequests.Add(request);
+            return new JsonObject { ["money"] = record.Money(), ["playerRequest"] = request.DeepClone() };
+        }
+
+        const int ExchangeMachine = 22101;
+
+        [LoginPart]
+        void ExchangeMachineLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (!record.ExchangeMachineGiven)
+            {
+                record.ExchangeMachineGiven = true;
+                long id = record.NewObjectId();
+                record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = ExchangeMachine, ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = 6, ["posY"] = 1, ["isFlip"] = false };
+                login["userFieldData"] = record.FieldData();
+            }
+        }
+
+        [Route("item/exchange")]
+        object ExchangeItem(PlayerRecord record, JsonObject body)
+        {
+            int itemId = (int)Long(body, "itemId");
+            int count = (int)Long(body, "count");
+            string rewardIds = DataText("ExchangeItemData", "ItemId", itemId, "RewItemId");
+            int have;
+            record.StackItems.TryGetValue(itemId, out have);
+            if (rewardIds == null || count < 1 || have < count)
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            string[] rewardValues = DataText("ExchangeItemData", "ItemId", itemId, "RewItemValue").Split('|');
+            AddStack(record, itemId, -count);
+            JsonObject rewards = new JsonObject();
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            if (record.StackItems.ContainsKey(itemId)) updated[itemId.ToString()] = record.StackItem(itemId); else removed.Add(itemId);
+            string[] ids = rewardIds.Split('|');
+            for (int i = 0; i < ids.Length; i++)
+            {
+                int reward = int.Parse(ids[i]);
+                AddStack(record, reward, int.Parse(rewardValues[i]) * count);
+                rewards[ids[i]] = int.Parse(rewardValues[i]) * count;
+                updated[ids[i]] = record.StackItem(reward);
+            }
+            return new JsonObject
+            {
+                ["rewardItems"] = new JsonObject { ["itemEntryMap"] = rewards },
+                ["rareRewardItems"] = new JsonObject { ["itemEntryMap"] = new JsonObject() },
+                ["senedMail"] = false,
+                ["stackItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["dressroomItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+                ["usedMoney"] = new JsonObject { ["gold"] = 0, ["heart"] = 0, ["cashFree"] = 0, ["cashPay"] = 0, ["mPoint"] = 0 },
+                ["resultMoney"] = record.Money(),
             };
         }
     }

@@ -20,10 +20,29 @@ namespace Jobs.Tests
 		public NpcTests(GameFixture game) { m_Game = game; }
 
 		[Fact]
-		public void MerchantVisitsTheRoomAndIsTouched()
+		public void TouchingTheMerchantOpensHisTalk()
 		{
-			string text = m_Game.Run("show " + Npc, "touch " + Npc);
+			string text = m_Game.Run("touch " + Npc, "wait 1", "click " + Hud + "Panel_NPC_Talk_Btn(Clone)/Button_Talk", "wait 1.5",
+				"show " + Hud + "Window_NPCTalk(Clone)", "click " + Hud + "Window_NPCTalk(Clone)/Replies/Button_Reply0", "wait 1");
 			Assert.Contains("field pressed " + Npc + " (RsObjectChar)", text);
+			Assert.Contains("Window_NPCTalk(Clone)/Text  \"なにか いるかい？\"", text);
+			Assert.Contains("Button_Reply0/Label  \"またね\"", text);
+		}
+
+		[Fact]
+		public void TheExchangeMachineTradesACarrotForTwoSeeds()
+		{
+			const string Exchange = Hud + "Window_ExchangeItem(Clone)/";
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			int carrots = hana.StackItems.GetValueOrDefault(3002), seeds = hana.StackItems.GetValueOrDefault(3001);
+			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_exchange", "wait 1", "click " + Exchange + "Button_Select", "wait 1",
+				"click " + Hud + "Window_ExchangeItemSelect(Clone)/Scroll/UseNode/ExchangeItemSlot(Clone)", "wait 1", "show " + Exchange + "ItemName",
+				"click " + Exchange + "Button_Exchange", "wait 1", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Ok", "wait 3",
+				"show " + Hud + "Window_ExchangeResult(Clone)", "click " + Hud + "Window_ExchangeResult(Clone)/Button_Ok", "wait 1", "click " + Exchange + "Button_Close", "wait 1");
+			Assert.Contains("ItemName  \"にんじん\"", text);
+			Assert.Contains("Window_ExchangeResult(Clone)/Result0/Amount  \"2\"", text);
+			Assert.Equal(carrots - 1, hana.StackItems.GetValueOrDefault(3002));
+			Assert.Equal(seeds + 2, hana.StackItems.GetValueOrDefault(3001));
 		}
 
 		[Fact]
@@ -45,6 +64,23 @@ namespace Jobs.Tests
 			Assert.DoesNotContain("Count  \"3/3\"", text.Substring(text.LastIndexOf("> show")));
 			Assert.Equal(0, nori.StackItems.GetValueOrDefault(3001));
 			Assert.Equal(1100, nori.Gold);
+		}
+
+		[Fact]
+		public void PostsOwnRequestForACarrotFromTheBoardsEmptySlot()
+		{
+			const string Select = Hud + "Window_RequestSelect(Clone)/";
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			long gold = hana.Gold;
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Request", "wait 1", "click RequestUserSlot(Clone)/Item", "wait 1",
+				"type " + Select + "InputSearch にんじん", "click " + Select + "Button_Search", "click " + Select + "Scroll/UseNode/SearchItemSlot(Clone)", "wait 1",
+				"show " + Hud + "Window_RequestReady(Clone)", "click " + Hud + "Window_RequestReady(Clone)/Button_Signup", "wait 1",
+				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Ok", "wait 2", "show " + Info + "Item");
+			m_Game.Run(CloseTheRequests);
+			Assert.Contains("Window_RequestReady(Clone)/Price  \"40\"", text);
+			Assert.Contains(Info + "Item/Name  \"にんじん\"", text);
+			Assert.Equal(3002L, (long)hana.MyRequests.Single()["itemId"]);
+			Assert.Equal(gold - 40, hana.Gold);
 		}
 
 		[Fact]
