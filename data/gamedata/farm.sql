@@ -5,7 +5,7 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (18011,18011,'icon_seed',0,'순무 씨앗','Turnip seed','かぶの種','밭에 심는다.','Plant it in a field.','畑にまく。',0,10,0,5,99,1,0,0,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18011),
  (18302,18302,'icon_turnip',0,'순무','Turnip','かぶ','밭에서 자랐다.','Grown in a field.','畑で育った。',0,0,0,20,99,1,0,0,0,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18302),
  (18201,18201,'icon_ampoule',0,'성장 앰플','Growth ampoule','成長アンプル','작물이 바로 자란다.','Crops grow at once.','作物がすぐ育つ。',0,0,0,5,99,1,1,0,2,0,0,0,0,NULL,0,0,64,64,0,1,1,4,0,1,18201);
-INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,18001,0,18101,0,2,8),(1,1,18002,0,18102,0,1,5);
+INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,18001,0,18101,0,2,8),(1,1,18002,0,18102,0,1,5),(1,1,18003,0,18401,0,6,1);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
  (18001,5,1,18101,'farm_turnip','icon_turnip','순무','Turnip','かぶ',1,1,18011,0,0,20,10,1,'18302','3','18201',1,18001);
 -- A pumpkin plot whose seed a new player does not own (its slot shows 0 and says so when tapped).
@@ -17,10 +17,10 @@ INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7342,'씨앗이 없습니다.','You have none of these seeds.','この種がありません。',1,'확인','OK','OK');
 -- Made-up crafting rows: a cooking table and a recipe turning three turnips into a turnip soup.
-INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,CraftObjType,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
- (18401,18401,'icon_cooktable',0,'요리대','Cooking table','料理台','요리를 한다.','Cook here.','料理をする。',0,200,0,100,1,1,2,6,0,'obj_cooktable',2,2,64,64,1,1,1,2,5,1,18401),
- (18501,18501,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ','따뜻하다.','Warm.','あたたかい。',0,0,0,40,99,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18501);
-INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,IsShow,SortIndex) VALUES
- (18001,18401,18401,6,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ',1,'18302','3',1,'18501','1',0,0,10,2,1,18001);
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,CraftObjType,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,IsFloor,FloorType) VALUES
+ (18401,18401,'icon_cooktable',0,'요리대','Cooking table','料理台','요리를 한다.','Cook here.','料理をする。',0,200,0,100,1,1,2,6,0,'obj_cooktable',2,2,64,64,1,1,1,2,5,1,18401,1,1),
+ (18501,18501,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ','따뜻하다.','Warm.','あたたかい。',0,0,0,40,99,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18501,0,0);
+INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
+ (18001,18401,18401,6,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ',1,'18302','3',1,'18501','1',0,0,10,2,1,1,18001);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7174,'재료가 부족합니다.','Not enough materials.','材料が足りません。',1,'확인','OK','OK');
