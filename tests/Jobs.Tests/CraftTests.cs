@@ -1,0 +1,35 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Jobs.Tests
+{
+	[Collection("Game")]
+	public class CraftTests
+	{
+		const string Hud = "UI_Main(Clone)/HudCamera/";
+		const string Field = "MainRoom/ObjectManager/";
+		const string Make = Hud + "Window_CraftingMake(Clone)/";
+		readonly GameFixture m_Game;
+
+		public CraftTests(GameFixture game) { m_Game = game; }
+
+		// turnips harvested, then the cooking table makes a turnip soup from three of them
+		[Fact]
+		public void CooksATurnipSoupFromHarvestedTurnips()
+		{
+			string text = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
+				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
+				"touch " + Field + "farm_turnip", "wait 1",
+				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
+				"touch " + Field + "farm_turnip", "wait 2",
+				"touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)", "wait 1",
+				"show " + Make + "Material1/Count", "click " + Make + "Button_Make", "wait 4",
+				"show " + Hud + "Window_CraftingResult(Clone)/MainGetItem", "click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1",
+				"show " + Make + "Material1/Count", "click " + Make + "Button_Close", "wait 1");
+			Assert.Contains("MainGetItem/Name  \"かぶのスープ\"", text);
+			MatchCollection counts = Regex.Matches(text, "Material1/Count  \"(\\d+)/3\"");
+			Assert.Equal(2, counts.Count);
+			Assert.Equal(int.Parse(counts[0].Groups[1].Value) - 3, int.Parse(counts[1].Groups[1].Value));
+		}
+	}
+}
