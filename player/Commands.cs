@@ -1,5 +1,6 @@
 // The typed commands: click PATH, type PATH TEXT, touch PATH [SECONDS], drag PATH X Y, show [PATH], wait SECONDS, quit.
-// PATH is an object's path in the hierarchy ("UI Root/Camera/Panel/Button"), or a name found anywhere.
+// PATH is an object's path in the hierarchy ("UI Root/Camera/Panel/Button"), or a name found anywhere;
+// PATH=TEXT picks, of the same-named objects, the one holding a label showing TEXT.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,7 +55,13 @@ namespace GamePlayer
 		{
 			if (string.IsNullOrEmpty(path))
 				return null;
-			GameObject go = GameObject.Find(path);
+			int eq = path.IndexOf('=');	// PATH=TEXT: of the objects at PATH, the one holding a label showing TEXT
+			foreach (GameObject root in eq > 0 ? SceneRoots() : new List<GameObject>())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path.Substring(0, eq).TrimStart('/'))
+						&& Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == path.Substring(eq + 1)))
+						return t.gameObject;
+			GameObject go = eq > 0 ? null : GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);
 			foreach (GameObject root in go == null ? SceneRoots() : new List<GameObject>())

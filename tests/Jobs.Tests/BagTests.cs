@@ -1,5 +1,3 @@
-using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace Jobs.Tests
@@ -18,16 +16,14 @@ namespace Jobs.Tests
 		[Fact]
 		public void OpensTheBoxSellsItsRibbonsAndExtendsTheBag()
 		{
-			m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Bag + "Tab_Use", "wait 0.5");
-			ClickItem("宝箱");
-			string text = m_Game.Run("wait 1", "click " + Hud + "Window_TreasureBox(Clone)/Button_Open", "wait 2", "show " + Hud + "Window_TutorialReward(Clone)/Rewards",
-				"click " + Hud + "Window_TutorialReward(Clone)/Buttons/Button_Ok", "wait 1", "click " + Bag + "Tab_Material", "wait 0.5");
-			ClickItem("リボン");
-			text += m_Game.Run("wait 1", "click " + Hud + "Window_ItemInfo(Clone)/Button_Sell", "click " + Sell + "Button_Plus", "click " + Sell + "Button_Plus",
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Bag + "Tab_Use", "click InventorySlot(Clone)/Item=宝箱",
+				"wait 1", "click " + Hud + "Window_TreasureBox(Clone)/Button_Open", "wait 2", "show " + Hud + "Window_TutorialReward(Clone)/Rewards",
+				"click " + Hud + "Window_TutorialReward(Clone)/Buttons/Button_Ok", "wait 1", "click " + Bag + "Tab_Material",
+				"click InventorySlot(Clone)/Item=リボン", "wait 1", "click " + Hud + "Window_ItemInfo(Clone)/Button_Sell", "click " + Sell + "Button_Plus", "click " + Sell + "Button_Plus",
 				"click " + Sell + "Button_Plus", "show " + Sell + "Count", "click " + Sell + "Button_Sell", "wait 1", "click " + Bag + "Button_Extend", "wait 0.5",
 				"click " + Hud + "Window_PopupExtend(Clone)/Button_Extend", "wait 1", "show " + Hud + "Window_InvenExpandResult(Clone)",
 				"click " + Hud + "Window_InvenExpandResult(Clone)/Button_Close", "click " + Bag + "Button_Close", "wait 1");
-			Assert.Contains("Item/Name  \"リボン\"", text);
+			Assert.Contains("Rewards/UseNode/Slot(Clone)/Item/Name  \"リボン\"", text);
 			Assert.Contains("Window_PopupItemSell(Clone)/Count  \"2\"", text);
 			Assert.Contains("Window_InvenExpandResult(Clone)/Added  \"20\"", text);
 		}
@@ -40,14 +36,6 @@ namespace Jobs.Tests
 				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Cancel",
 				"click " + Hud + "Window_PopupExtend(Clone)/Button_Close", "click " + Bag + "Button_Close", "wait 1");
 			Assert.Contains("Window_MessageBox/Message  \"ハートが足りません。\"", text);
-		}
-
-		// a bag slot by the name it shows, tapped as the player's click does
-		static void ClickItem(string name)
-		{
-			UILabel label = Object.FindObjectsOfType<UILabel>().First(l => l.gameObject.activeInHierarchy && l.name == "Name" && l.text == name
-				&& l.transform.parent.parent.name == "InventorySlot(Clone)");
-			Assert.True(UICamera.SimulateClick(label.transform.parent.gameObject));
 		}
 	}
 }
