@@ -11,3 +11,13 @@ INSERT INTO CashGoodsInfo(CashId,ItemId,MarketType,ProductId,ProductIdAdhoc,Sale
 INSERT INTO PriceType(Value,Name_Kor,Name_Eng,Name_Jpn,AtlasType,SmallIcon,MediumIcon) VALUES (98,'현금','Money','現金',0,'icon_cash_s','icon_cash_m');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextCancel_Kor,TextOkYes_Eng,TextCancel_Eng,TextOkYes_Jpn,TextCancel_Jpn) VALUES
  (7039,'구매에 실패했습니다.','The purchase failed.','購入に失敗しました。',3,'문의','닫기','Contact','Close','お問い合わせ','閉じる');
+-- The gift shop (sale group 2, gift tab 401): a bouquet sent to a friend as mail.
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
+ (21101,0,'icon_bouquet',0,'꽃다발','Bouquet','花束','선물용.','For a friend.','贈り物用。',0,200,0,10,99,1,0,1,1,4,1,21101);
+INSERT INTO PresentShopInfo(PresentShopId,TabId,BuyPriceType,SaleRate,OriginalValue,BuyPriceValue,ProductId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,PresentItemId,PresentItemValue,BonusItemId,BonusItemValue,IconTag,ShowDetailPopUp,SaleGroup,IsTestData,IsShow,SortIndex,StartDate,EndDate) VALUES
+ (21101,401,0,0,200,200,'','꽃다발','Bouquet','花束','친구에게.','For a friend.','友だちに。',21101,1,0,0,0,0,2,0,1,1,'','');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7188,'선물을 보내지 못했습니다.','The gift was not sent.','プレゼントを送れませんでした。',1,'확인','OK','OK'),
+ (7189,'선물을 보냈습니다.','The gift was sent.','プレゼントを送りました。',1,'확인','OK','OK');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1142,'{0}님에게 {1}을(를) 선물했습니다.','Sent {1} to {0}.','{0}さんに{1}を贈りました。');
+INSERT INTO MailBox(Value,"Desc",Name_Kor,Name_Eng,Name_Jpn,IsExpire,ExpireTime,NpcId,IsTestData) VALUES (10,'friend present','친구의 선물입니다.','A gift from a friend.','友だちからのプレゼントです。',0,0,0,0);

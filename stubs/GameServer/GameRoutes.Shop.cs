@@ -1,6 +1,7 @@
 // The game server's stand-in: the shops' requests. Goods are charged the price the request carries;
 // the shop's made-up set goods are kept here.
 using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -115,5 +116,51 @@ namespace GameServerStandIn
             }
             return new JsonObject { ["inventoryItems"] = items, ["money"] = record.Money() };
         }
-    }
+    
+        /// <summary>
+        /// A gift of the gift shop, charged its data price, arrives as mail in the receiver's post box
+        /// (the friend's present mail type, with the sender's nickname); the sender's history keeps it.
+        /// </summary>
+        [Route("shop/buy/present")]
+        object BuyPresent(PlayerRecord record, JsonObject body)
+        {
+            int id = Int(body, "presentShopId");
+            int itemId = (int)Data("PresentShopInfo", "PresentShopId", id, "PresentItemId");
+            PlayerRecord receiver = Other(body, "receiverId");
+            if (itemId == 0 || receiver == null)
+            {
+                return Reply.Error(309005, "PRESENT_SHOP_BUY_FAILED");
+            }
+            if (!Pay(record, (int)Data("PresentShopInfo", "PresentShopId", id, "BuyPriceType"), Data("PresentShopInfo", "PresentShopId", id, "BuyPriceValue")))
+            {
+                return NotEnoughMoney();
+            }
+            string message = GameServer.Text(body, "presentMessage");
+            JsonArray items = new JsonArray(new JsonObject { ["itemId"] = itemId.ToString(), ["itemCode"] = itemId.ToString(), ["quantity"] = (int)Data("PresentShopInfo", "PresentShopId", id, "PresentItemValue") });
+            JsonObject map = new JsonObject { ["mailboxSendingType"] = 10, ["senderNickname"] = record.Nickname, ["senderProfile"] = string.Empty };
+            string mailId = _server.SendMessage(receiver.PlayerId, record.PlayerId, "Present", message, null, items, map);
+            record.PresentHistories.Add(new JsonObject
+            {
+                ["seq"] = record.PresentHistories.Count + 1, ["presentShopId"] = id, ["senderId"] = record.PlayerId, ["receiverId"] = receiver.PlayerId,
+                ["presentMessageId"] = mailId, ["message"] = message, ["regTime"] = GameServer.NowMilliseconds(),
+            });
+            return new JsonObject { ["presentShopId"] = id, ["userMoney"] = record.Money() };
+        }
+
+        /// <summary>The sender's gifts, newest first, a page at a time, with the receivers' profiles.</summary>
+        [Route("shop/get/presentHistories")]
+        JsonObject PresentHistories(PlayerRecord record, JsonObject body)
+        {
+            JsonArray histories = new JsonArray();
+            JsonObject profiles = new JsonObject();
+            foreach (JsonObject history in Enumerable.Reverse(record.PresentHistories).Skip(Int(body, "offset")).Take(Int(body, "limit")))
+            {
+                histories.Add(history.DeepClone());
+                PlayerRecord receiver = _server.FindPlayer(history["receiverId"].ToString());
+                if (receiver != null)
+                    profiles[receiver.PlayerId] = receiver.Profile();
+            }
+            return new JsonObject { ["histories"] = histories, ["receiverProfileInfo"] = profiles };
+        }
+}
 }

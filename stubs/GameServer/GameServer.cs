@@ -157,7 +157,7 @@ namespace GameServerStandIn
         /// Puts a message into one of the player's message boxes ("system" unless named), unread;
         /// the client reads it through the SDK's message calls.
         /// </summary>
-        public string SendMessage(string playerId, string senderId, string title, string body, string messageBoxId = null, JsonArray items = null)
+        public string SendMessage(string playerId, string senderId, string title, string body, string messageBoxId = null, JsonArray items = null, JsonObject resourceMap = null)
         {
             lock (_lock)
             {
@@ -177,7 +177,7 @@ namespace GameServerStandIn
                     ["title"] = title ?? string.Empty,
                     ["body"] = body ?? string.Empty,
                     ["items"] = items ?? new JsonArray(),
-                    ["resourceMap"] = new JsonObject(),
+                    ["resourceMap"] = resourceMap ?? new JsonObject(),
                     ["message"] = new JsonObject(),
                     ["expiredTime"] = NowMilliseconds() + 7L * 24 * 3600 * 1000,
                 });
