@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 로컬 알림 한 건
 /// </summary>
@@ -29,55 +25,32 @@ public abstract class RsLocalNotification
 }
 
 /// <summary>
-/// 안드로이드 로컬 알림 - 예약된 알림을 시각 순으로 보관한다
+/// 안드로이드 로컬 알림 - TsUnityNotification 플러그인에 맡긴다
 /// </summary>
 public class RsLocalNotificationAndroid : RsLocalNotification
 {
-	public class Scheduled
-	{
-		public DateTime fireTime;
-		public RsLocalNotificationData data;
-	}
-
-	private List<Scheduled> mScheduled = new List<Scheduled>();
-
-	public List<Scheduled> ScheduledList { get { return mScheduled; } }
-
 	public override void Init()
 	{
-		mScheduled.Clear();
+		TsUnityNotification.Init();
 	}
 
 	public override void Set(RsLocalNotificationData data)
 	{
-		if (data == null || data.delaySeconds <= 0)
-			return;
-
-		Scheduled item = new Scheduled();
-		item.fireTime = DateTime.Now.AddSeconds(data.delaySeconds);
-		item.data = data;
-
-		int pos = mScheduled.FindIndex(s => s.fireTime > item.fireTime);
-		if (pos < 0)
-			mScheduled.Add(item);
-		else
-			mScheduled.Insert(pos, item);
-
-		Debug.Log(string.Format("RsLocalNotification.Set [{0}] {1} : {2} (+{3}s)", data.index, data.title, data.message, data.delaySeconds));
+		TsUnityNotification.SetNotification(data.group, data.index, data.delaySeconds, data.title, data.message, data.ticker);
 	}
 
 	public override void RemoveAll()
 	{
-		mScheduled.Clear();
+		TsUnityNotification.CancelAll();
 	}
 
 	public override bool IsSupportedInboxStyle()
 	{
-		return true;
+		return TsUnityNotification.isSupportedInboxStyle;
 	}
 
 	public override bool IsSupportedStackNotification()
 	{
-		return true;
+		return TsUnityNotification.isSupportedStackNotification;
 	}
 }
