@@ -131,7 +131,7 @@ namespace GameServerStandIn
             {
                 record.ExchangeMachineGiven = true;
                 long id = record.NewObjectId();
-                record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = ExchangeMachine, ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = 8, ["posY"] = 5, ["isFlip"] = false };
+                record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = ExchangeMachine, ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = 5, ["posY"] = 9, ["isFlip"] = false };
                 login["userFieldData"] = record.FieldData();
             }
         }
