@@ -36,6 +36,8 @@ namespace GameServerStandIn
             constants["PET_HIT_COUNTDOWN"] = 10;
             constants["PET_START_RANDOM_EAT_FOOD_ANI_TIME"] = 2;
             constants["PET_END_RANDOM_EAT_FOOD_ANI_TIME"] = 3;
+            constants["PET_GF_POINT_DECREASE_TIME"] = 3600;
+            constants["PET_GF_POINT_DECREASE_POINT"] = 10;
             login["gmAdminCode"] = constants;
         }
 

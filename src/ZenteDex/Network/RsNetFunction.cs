@@ -126,7 +126,7 @@ namespace ZenteDex.Network
 
         /// <summary>
         /// Copies into dest every public field and writable property of source that dest has under
-        /// the same name with an assignable type. Objects of different types share what they have
+        /// the same name with an assignable type (a field into a field or property). Objects of different types share what they have
         /// in common. A null on either side copies nothing.
         /// </summary>
         public static void CopyTo(object dest, object source)
@@ -143,6 +143,11 @@ namespace ZenteDex.Network
             foreach (FieldInfo sourceField in sourceType.GetFields(flags))
             {
                 FieldInfo destField = destType.GetField(sourceField.Name, flags);
+                PropertyInfo destByName = destField == null ? destType.GetProperty(sourceField.Name, flags) : null;
+                if (destByName != null && destByName.GetSetMethod() != null && destByName.PropertyType.IsAssignableFrom(sourceField.FieldType))
+                {
+                    destByName.SetValue(dest, sourceField.GetValue(source), null);
+                }
                 if (destField == null || destField.IsInitOnly || destField.IsLiteral)
                 {
                     continue;
