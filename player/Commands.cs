@@ -54,6 +54,15 @@ namespace GamePlayer
 		{
 			if (string.IsNullOrEmpty(path))
 				return null;
+			int hash = path.LastIndexOf('#'), nth;
+			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth))   // PATH#N: the N-th active object the path names
+			{
+				string rest = path.Substring(0, hash);
+				foreach (GameObject root in SceneRoots())
+					foreach (Transform t in root.GetComponentsInChildren<Transform>())
+						if (t.gameObject.activeInHierarchy && (PathOf(t) == rest || PathOf(t).EndsWith("/" + rest)) && --nth == 0)
+							return t.gameObject;
+			}
 			GameObject go = GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);
