@@ -21,8 +21,8 @@ INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,Til
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,IsShow,SortIndex) VALUES
  (1,1,1,1101,'farm_carrot','icon_carrot','당근 밭','Carrot field','にんじん畑',1,1,3001,0,10,60,3,5,'3002','2',1,1);
 INSERT INTO FarmSlotData(FarmSlotIndex,FarmSlotId,SlotType,SlotOpenId,SlotOpenValue,SortIndex,FarmSlotCnt) VALUES (1,1,0,0,0,1,1),(2,1,0,1,2,2,1);
-INSERT INTO PetData(PetId,PetE1PrefabName,PetE1SkinId,PetName_Kor,PetName_Eng,PetName_Jpn,PetGrade,PetSpawnFieldIdList,PetRewItemIdList,PetRewItemValueList,PetSpawnUseFood,IsShow) VALUES
- (1,'pet_puppy',1,'강아지','Puppy','こいぬ',1,'1','3002','1',3101,1);
+INSERT INTO PetData(PetId,PetE1PrefabName,PetE2PrefabName,PetE1SkinId,PetName_Kor,PetName_Eng,PetName_Jpn,PetGrade,PetSpawnFieldIdList,PetRewItemIdList,PetRewItemValueList,PetSpawnUseFood,IsShow) VALUES
+ (1,'pet_puppy','pet_puppy',1,'강아지','Puppy','こいぬ',1,'1','3002','1',3101,1);
 INSERT INTO NpcData(NpcId,NpcIcon,NpcName_Kor,NpcName_Eng,NpcName_Jpn,NpcDesc_Kor,NpcDesc_Eng,NpcDesc_Jpn,NpcObjName,WorldId,IsGFTable,IsInvitable,VisitRoom,NpcOpenType,SortIndex) VALUES
  (1,'icon_npc_1','상인','Merchant','しょうにん','물건을 판다.','Sells goods.','品物を売る。','npc_merchant',1,1,1,0,0,1);
 INSERT INTO FieldSpawnTileCoord(SpawnIndex,FromFieldId,ToFieldId,StartPosTileX,StartPosTileY,StartPosWidth,StartPosHeight) VALUES (1,1,101,10,10,2,2),(2,101,1,6,6,1,1);
