@@ -257,8 +257,8 @@ public class UICamera : MonoBehaviour
 
 		if (click && touch.clickNotification != ClickNotification.None && pressed == touch.current)
 		{
-			Notify(pressed, "OnClick", null);
 			if (onClickEvent != null) onClickEvent(pressed);
+			Notify(pressed, "OnClick", null);
 		}
 		touch.pressed = null;
 	}
