@@ -126,7 +126,8 @@ namespace ZenteDex.Network
 
         /// <summary>
         /// Copies into dest every public field and writable property of source that dest has under
-        /// the same name with an assignable type (a field into a field or property). Objects of different types share what they have
+        /// the same name with an assignable type (a field into a property only when it holds a value, so the
+        /// property keeps its own default). Objects of different types share what they have
         /// in common. A null on either side copies nothing.
         /// </summary>
         public static void CopyTo(object dest, object source)
@@ -144,9 +145,11 @@ namespace ZenteDex.Network
             {
                 FieldInfo destField = destType.GetField(sourceField.Name, flags);
                 PropertyInfo destByName = destField == null ? destType.GetProperty(sourceField.Name, flags) : null;
-                if (destByName != null && destByName.GetSetMethod() != null && destByName.PropertyType.IsAssignableFrom(sourceField.FieldType))
+                object fieldValue = sourceField.GetValue(source);
+                if (destByName != null && destByName.GetSetMethod() != null && destByName.PropertyType.IsAssignableFrom(sourceField.FieldType)
+                    && fieldValue != null && !(sourceField.FieldType.IsValueType && fieldValue.Equals(System.Activator.CreateInstance(sourceField.FieldType))))
                 {
-                    destByName.SetValue(dest, sourceField.GetValue(source), null);
+                    destByName.SetValue(dest, fieldValue, null);
                 }
                 if (destField == null || destField.IsInitOnly || destField.IsLiteral)
                 {
