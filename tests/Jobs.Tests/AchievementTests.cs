@@ -17,13 +17,15 @@ namespace Jobs.Tests
 				"click " + Window + "AchieveList/UseNode/Slot(Clone)/Complete/Button_GetReward", "wait 2", "show UI_Main(Clone)/HudCamera/Window_AchieveCompletePopup(Clone)");
 			Assert.Contains("Reward/Gold/Value  \"50\"", reward);
 			string title = m_Game.Run("click UI_Main(Clone)/HudCamera/Window_AchieveCompletePopup(Clone)/Button_Close", "wait 1",
-				"click " + Window + "TitleList/UseNode/Slot(Clone)/Button_Use", "wait 2", "show " + Window + "TitleList");
+				"click " + Window + "TitleList/UseNode/Slot(Clone)/Button_Use", "wait 2", "show " + Window + "TitleList", "show UI_Dialog(Clone)");
 			Assert.Contains("Slot(Clone)/Title  \"しんまい\"", title);
 			Assert.Contains("Slot(Clone)/InUse/Text  \"In use\"", title);
+			Assert.Contains("Window_BalloonDialog/Align/Title  \"しんまい\"", title);
 			string unused = m_Game.Run("click " + Window + "TitleList/UseNode/Slot(Clone)/Button_UnUse", "wait 2", "show " + Window + "TitleList",
-				"click " + Window + "Button_Close", "wait 1");
+				"click " + Window + "Button_Close", "wait 1", "show UI_Dialog(Clone)");
 			Assert.Contains("Slot(Clone)/Button_Use  \"Use\"", unused);
 			Assert.DoesNotContain("InUse", unused);
+			Assert.DoesNotContain("Align/Title", unused);
 		}
 	}
 }
