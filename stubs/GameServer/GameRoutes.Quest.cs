@@ -9,18 +9,22 @@ namespace GameServerStandIn
     public sealed partial class GameRoutes
     {
         const int StepShowCutScene = 30;
+        const int StepGiveItem = 58;
         const int NotFoundQuest = 306001;
         const int LoginBonusSeq = 25001;
 
-        /// <summary>Quest id: its steps (step id, step kind) and rewards (reward type, value).</summary>
+        /// <summary>Quest id: its steps (step id, step kind, item, count), rewards (reward type, value, item, count) and the quest given after it.</summary>
         static readonly Dictionary<int, int[][]> questSteps = new Dictionary<int, int[][]>
         {
-            [25001] = new[] { new[] { 25001, StepShowCutScene } },
+            [25001] = new[] { new[] { 25001, StepShowCutScene, 0, 0 } },
+            [25002] = new[] { new[] { 25002, StepGiveItem, 18302, 3 } },
         };
         static readonly Dictionary<int, int[][]> questRewards = new Dictionary<int, int[][]>
         {
-            [25001] = new[] { new[] { 1, 10 }, new[] { 2, 100 } },
+            [25001] = new[] { new[] { 1, 10, 0, 0 }, new[] { 2, 100, 0, 0 }, new[] { 5, 0, 18201, 1 } },
+            [25002] = new[] { new[] { 1, 20, 0, 0 }, new[] { 2, 150, 0, 0 } },
         };
+        static readonly Dictionary<int, int> questNext = new Dictionary<int, int> { [25001] = 25002 };
 
         /// <summary>The weekly login bonus: item id and amount for each of the seven days.</summary>
         static readonly int[][] loginBonusDays =
@@ -31,19 +35,29 @@ namespace GameServerStandIn
         [LoginPart]
         void QuestLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
-            foreach (KeyValuePair<int, int[][]> quest in questSteps)
+            foreach (int questId in questSteps.Keys)
             {
-                if (record.QuestsGiven.Add(quest.Key))
+                if (!questNext.ContainsValue(questId))
                 {
-                    JsonArray steps = new JsonArray();
-                    foreach (int[] step in quest.Value)
-                    {
-                        steps.Add(new JsonObject { ["questId"] = quest.Key, ["stepId"] = step[0], ["stepType"] = step[1], ["state"] = 0, ["val"] = 0, ["modTime"] = GameServer.NowMilliseconds() });
-                    }
-                    record.Quests[quest.Key] = new JsonObject { ["questId"] = quest.Key, ["state"] = 0, ["userQuestSteps"] = steps, ["readState"] = 0 };
+                    GiveQuest(record, questId);
                 }
             }
             ((JsonObject)login["userInfo"])["quests"] = record.QuestsJson();
+        }
+
+        /// <summary>The quest put in the record, its steps not yet done (once only); null when it was given before.</summary>
+        static JsonObject GiveQuest(PlayerRecord record, int questId)
+        {
+            if (!record.QuestsGiven.Add(questId))
+            {
+                return null;
+            }
+            JsonArray steps = new JsonArray();
+            foreach (int[] step in questSteps[questId])
+            {
+                steps.Add(new JsonObject { ["questId"] = questId, ["stepId"] = step[0], ["stepType"] = step[1], ["state"] = 0, ["val"] = 0, ["modTime"] = GameServer.NowMilliseconds() });
+            }
+            return record.Quests[questId] = new JsonObject { ["questId"] = questId, ["state"] = 0, ["userQuestSteps"] = steps, ["readState"] = 0 };
         }
 
         static Reply WithChanges(JsonObject data, JsonObject changeQuest)
@@ -87,12 +101,26 @@ namespace GameServerStandIn
             {
                 return Reply.Error(NotFoundQuest, "NOT_FOUND_QUEST");
             }
-            JsonArray given = new JsonArray();
-            int[][] rewards;
-            questRewards.TryGetValue(questId, out rewards);
-            foreach (int[] reward in rewards ?? new int[0][])
+            JsonObject handedIn = new JsonObject();
+            foreach (int[] step in questSteps[questId])
             {
-                given.Add(GiveReward(record, reward[0], reward[1], 0, 0));
+                if (step[1] == StepGiveItem)
+                {
+                    AddStack(record, step[2], -step[3]);
+                    handedIn[step[2].ToString()] = step[3];
+                }
+            }
+            JsonArray given = new JsonArray();
+            foreach (int[] reward in questRewards[questId])
+            {
+                given.Add(GiveReward(record, reward[0], reward[1], reward[2], reward[3]));
+            }
+            JsonObject changeQuest = null;
+            int next;
+            JsonObject nextQuest;
+            if (questNext.TryGetValue(questId, out next) && (nextQuest = GiveQuest(record, next)) != null)
+            {
+                changeQuest = new JsonObject { [next.ToString()] = nextQuest.DeepClone() };
             }
             Reply reply = WithChanges(new JsonObject
             {
@@ -101,10 +129,10 @@ namespace GameServerStandIn
                 ["userLevel"] = record.Level,
                 ["givenRewards"] = given,
                 ["deletedDressroomItems"] = new JsonArray(),
-                ["subratedUserStackItems"] = new JsonObject(),
+                ["subratedUserStackItems"] = handedIn,
                 ["finishedQuestIdByQuestGroupId"] = new JsonArray(),
                 ["questGroupId"] = 0,
-            }, null);
+            }, changeQuest);
             reply.Content["changeAchieve"] = ChangedAchievements(record);
             return reply;
         }
