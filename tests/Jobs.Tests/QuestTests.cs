@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using GameServerStandIn;
 using Xunit;
 
 namespace Jobs.Tests
@@ -7,12 +9,13 @@ namespace Jobs.Tests
 	public class QuestTests
 	{
 		const string Hud = "UI_Main(Clone)/HudCamera/";
+		const string Field = "MainRoom/ObjectManager/";
 		readonly GameFixture m_Game;
 
 		public QuestTests(GameFixture game) { m_Game = game; }
 
 		[Fact]
-		public void QuestAcceptedCutSceneWatchedRewardTaken()
+		public void QuestsTakenToTheirRewardsTheSecondByAHarvest()
 		{
 			string cutScene = m_Game.Run("click " + Hud + "Window_RoomQuest(Clone)/Button_QuestList", "wait 1",
 				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestCutScene(Clone)");
@@ -28,6 +31,22 @@ namespace Jobs.Tests
 			string home = m_Game.Run("click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1", "show " + Hud);
 			Assert.Contains("Window_RoomQuest(Clone)/Button_QuestList", home);
 			Assert.DoesNotContain("Window_QuestResult(Clone)/Rewards", home);
+
+			// the next quest asks for three turnips: grown on the seed plot with the ampoule the first gave, handed in
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			string harvest = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
+				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
+				"touch " + Field + "farm_turnip", "wait 1",
+				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
+				"touch " + Field + "farm_turnip", "wait 2",
+				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestMain(Clone)");
+			Assert.Contains("Title  \"かぶの収穫\"", harvest);
+			Assert.Contains("Step1/Clear  \"Done\"", harvest);
+			int turnips = hana.StackItems[18302];
+			string handedIn = m_Game.Run("click " + Hud + "Window_QuestMain(Clone)/Button_Complete", "wait 2", "show " + Hud + "Window_QuestResult(Clone)",
+				"click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1");
+			Assert.Contains("Rewards/Gold/Value  \"150\"", handedIn);
+			Assert.Equal(turnips - 3, hana.StackItems.GetValueOrDefault(18302));
 		}
 
 		[Fact]
