@@ -2,3 +2,8 @@
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,IsFloor,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
  (15001,15001,'icon_sofa',0,'소파','Sofa','ソファ','푹신하다.','Soft.','ふかふか。',0,300,0,150,1,1,2,0,0,0,0,1,'obj_sofa',1,1,64,64,1,1,1,2,5,1,15001),
  (15002,15002,'icon_lamp',0,'램프','Lamp','ランプ','밝다.','Bright.','明るい。',0,100,0,50,1,1,2,0,0,0,0,1,'obj_lamp',1,1,64,64,1,1,1,2,5,1,15002);
+-- A second room (a Room-type field) a new player owns, for the room list and its rename; the blank-name message.
+INSERT INTO FieldList(FieldId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,FieldIcon,FieldPrefabName,MaxLv,MaxDecoPointEachLevelList,StartX,StartY,EndX,EndY,XminusY_Min,XminusY_Max,SaveToServer,FieldType,ReqUserLv,isFirstSquare,BGMPrefabName,SortIndex,isShow,BuyPriceType) VALUES
+ (15001,'작은 방','Small room','小さな部屋','두 번째 방.','A second room.','二つめの部屋。','icon_room_15001','Room_1',3,'100|200|300',0,0,12,12,-12,12,1,2,1,0,'bgm_room',3,1,99);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7309,'방 이름이 비어 있습니다.','The room name is empty.','部屋の名前が空です。',1,'확인',NULL,'OK',NULL,'OK',NULL);

@@ -119,5 +119,20 @@ namespace GameServerStandIn
                 ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
             };
         }
+
+        /// <summary>A room's new name, kept with the player's fields.</summary>
+        [Route("field/name/change")]
+        static JsonObject FieldNameChange(PlayerRecord record, JsonObject body)
+        {
+            int fieldSeq = Int(body, "fieldSeq");
+            foreach (JsonNode field in record.Fields)
+            {
+                if (Int((JsonObject)field, "fieldSeq") == fieldSeq)
+                {
+                    field["fieldName"] = (string)body["fieldName"];
+                }
+            }
+            return new JsonObject { ["fieldSeq"] = fieldSeq };
+        }
     }
 }

@@ -1,9 +1,19 @@
 // The game server's stand-in: what it keeps per player for the room (issue 15).
+using System.Text.Json.Nodes;
+
 namespace GameServerStandIn
 {
     public sealed partial class PlayerRecord
     {
         /// <summary>Set once the starting furniture has been given.</summary>
         public bool RoomGiven;
+
+        /// <summary>The player's fields (the home, field 1, and a small room) with their names.</summary>
+        public JsonArray Fields = new JsonArray(
+            new JsonObject { ["fieldSeq"] = 1, ["fieldId"] = 1, ["fieldName"] = string.Empty, ["level"] = 1 },
+            new JsonObject { ["fieldSeq"] = 15001, ["fieldId"] = 15001, ["fieldName"] = string.Empty, ["level"] = 1 });
+
+        /// <summary>The open zones.</summary>
+        public JsonArray Zones = new JsonArray(new JsonObject { ["zoneSeq"] = 1, ["fieldSeq"] = 1, ["zoneId"] = 1, ["zoneGroupId"] = 1 });
     }
 }

@@ -135,8 +135,8 @@ namespace GameServerStandIn
             return new JsonObject
             {
                 ["playerId"] = PlayerId,
-                ["fields"] = new JsonArray(new JsonObject { ["fieldSeq"] = 1, ["fieldId"] = 1, ["fieldName"] = string.Empty, ["level"] = 1 }),
-                ["zones"] = new JsonArray(new JsonObject { ["zoneSeq"] = 1, ["fieldSeq"] = 1, ["zoneId"] = 1, ["zoneGroupId"] = 1 }),
+                ["fields"] = Fields.DeepClone(),
+                ["zones"] = Zones.DeepClone(),
                 ["myhomeFieldObjects"] = objects,
                 ["userFarmSlotDataMap"] = new JsonObject(),
                 ["reservedFarmDataList"] = new JsonObject(),
