@@ -15,7 +15,7 @@ INSERT INTO FieldList(FieldId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_
  (1,'내 방','My room','マイルーム','나의 첫 방.','My first room.','はじめての部屋。','icon_room_1','Room_1',3,'100|200|300',0,0,12,12,-12,12,1,1,1,0,'bgm_room',1,1,99),
  (101,'광장','Square','広場','모두의 광장.','Everyone''s square.','みんなの広場。','icon_square_101','Square_101',1,'0',0,0,20,20,-20,20,0,1,1,1,'bgm_square',2,1,0);
 INSERT INTO ZoneList(ZoneId,FieldId,ItemId,ZoneGroupId,Name_Kor,Name_Eng,Name_Jpn,ZoneType,IconId,PlaceableTileCount,SortIndex) VALUES
- (1,1,0,1,'거실','Living room','リビング',0,'icon_zone_1',64,1),(2,1,0,1,'마당','Yard','庭',1,'icon_zone_2',64,2);
+ (1,1,0,1,'거실','Living room','リビング',0,'icon_zone_1',64,1),(2,1,0,2,'마당','Yard','庭',1,'icon_zone_2',64,2);
 INSERT INTO ZoneAreaInfo(ZoneId,AreaId,AreaKind,IsWall,StartX,StartY,EndX,EndY,PlaceableTileCount) VALUES (1,1,0,0,0,0,7,7,64),(2,2,0,0,8,0,12,12,64);
 INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,1,0,1002,0,3,3),(1,1,2,0,1001,0,5,3),(1,2,3,0,1101,0,9,2);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,IsShow,SortIndex) VALUES

@@ -134,5 +134,23 @@ namespace GameServerStandIn
             }
             return new JsonObject { ["fieldSeq"] = fieldSeq };
         }
+
+        /// <summary>A zone opened: paid its price in the asked currency and kept with the open zones.</summary>
+        [Route("field/zone/open")]
+        static object OpenZone(PlayerRecord record, JsonObject body)
+        {
+            int zoneId = Int(body, "zoneId");
+            if (!Pay(record, Int(body, "priceType"), Data("ZoneList", "ZoneId", zoneId, "BuyPriceValue")))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            JsonObject zone = new JsonObject
+            {
+                ["zoneSeq"] = zoneId, ["fieldSeq"] = Int(body, "fieldSeq"), ["zoneId"] = zoneId,
+                ["zoneGroupId"] = Data("ZoneList", "ZoneId", zoneId, "ZoneGroupId"),
+            };
+            record.Zones.Add(zone);
+            return new JsonObject { ["fieldSeq"] = Int(body, "fieldSeq"), ["money"] = record.Money(), ["zone"] = zone.DeepClone() };
+        }
     }
 }

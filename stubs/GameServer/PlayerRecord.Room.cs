@@ -13,7 +13,9 @@ namespace GameServerStandIn
             new JsonObject { ["fieldSeq"] = 1, ["fieldId"] = 1, ["fieldName"] = string.Empty, ["level"] = 1 },
             new JsonObject { ["fieldSeq"] = 15001, ["fieldId"] = 15001, ["fieldName"] = string.Empty, ["level"] = 1 });
 
-        /// <summary>The open zones.</summary>
-        public JsonArray Zones = new JsonArray(new JsonObject { ["zoneSeq"] = 1, ["fieldSeq"] = 1, ["zoneId"] = 1, ["zoneGroupId"] = 1 });
+        /// <summary>The open zones (the living room and the yard at first).</summary>
+        public JsonArray Zones = new JsonArray(
+            new JsonObject { ["zoneSeq"] = 1, ["fieldSeq"] = 1, ["zoneId"] = 1, ["zoneGroupId"] = 1 },
+            new JsonObject { ["zoneSeq"] = 2, ["fieldSeq"] = 1, ["zoneId"] = 2, ["zoneGroupId"] = 2 });
     }
 }
