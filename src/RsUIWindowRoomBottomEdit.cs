@@ -78,6 +78,7 @@ public class RsUIWindowRoomBottomEdit : RsUIWindow
 		m_IsShowEditUI = true;
 
 		CDEditMode.Get.Init(RsGlobalUserMgr.Get.MyData, CDEditMode.eKind.RoomEdit, Ref_ItemType.PLACEITEM);
+		ObjectManager.instance.SettingRoom(CDEditMode.Get.EditField, true, false, true);
 		UpdateInventoryUI(false);
 	}
 
