@@ -1,6 +1,7 @@
 // The game server's stand-in: the room (issue 15) - starting furniture, the room's name, zones.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -151,6 +152,23 @@ namespace GameServerStandIn
             };
             record.Zones.Add(zone);
             return new JsonObject { ["fieldSeq"] = Int(body, "fieldSeq"), ["money"] = record.Money(), ["zone"] = zone.DeepClone() };
+        }
+
+        /// <summary>A room one level up, paid the level's upgrade price.</summary>
+        [Route("field/upgrade")]
+        static object FieldUpgrade(PlayerRecord record, JsonObject body)
+        {
+            int fieldSeq = Int(body, "fieldSeq");
+            JsonObject field = (JsonObject)record.Fields.First(f => Int((JsonObject)f, "fieldSeq") == fieldSeq);
+            int fieldId = Int(field, "fieldId"), level = Int(field, "level");
+            string[] types = DataText("FieldList", "FieldId", fieldId, "UpgradePriceTypeList").Split('|');
+            string[] prices = DataText("FieldList", "FieldId", fieldId, "UpgradePriceValue").Split('|');
+            if (!Pay(record, int.Parse(types[level - 1]), long.Parse(prices[level - 1])))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            field["level"] = level + 1;
+            return new JsonObject { ["fieldSeq"] = fieldSeq, ["upgradedUserField"] = field.DeepClone(), ["money"] = record.Money() };
         }
     }
 }
