@@ -24,7 +24,7 @@ namespace Jobs.Tests
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Edit", "wait 1",
 				"drag " + Slot + " -80 -230", "wait 0.5", "show " + Hud + "Window_ObjectCircleUI(Clone)", "click " + Circle + "Button_Confirm", "wait 0.5",
-				"drag " + Slot + " 200 -200", "wait 0.5", "click " + Circle + "Button_Confirm", "wait 0.5",
+				"drag " + Slot + " 348 -200", "wait 0.5", "click " + Circle + "Button_Confirm", "wait 0.5",
 				"click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 1.5");
 			Assert.Contains("Window_ObjectCircleUI(Clone)/Button_Keep  \"Store\"  [click]", text);
 			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
@@ -55,6 +55,9 @@ namespace Jobs.Tests
 				"click " + Balloon, "wait 1", "show " + Hud + "Window_ZoneOpenReady(Clone)/ZoneName", "click " + Hud + "Window_ZoneOpenReady(Clone)/Button_Gold", "wait 0.5",
 				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
 				"click " + Hud + "Window_ZoneOpenReady(Clone)/Button_Close", "wait 0.5");
+			// the ready window turned the camera to the zone: back to the field's start, the balloons following, for the next test
+			m_Game.Home();
+			m_Game.Run("wait 0.5");
 			Assert.Contains("Title  \"玄関オープン！\"", text);
 			Assert.Contains("ZoneName  \"屋根裏\"", text);
 			Assert.Contains("Message  \"このエリアはまだ開けません。\"", text);
