@@ -1,6 +1,7 @@
 // The game server's stand-in: the room (issue 15) - starting furniture, the room's name, zones.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -118,6 +119,56 @@ namespace GameServerStandIn
                 ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stackUpdated, ["removed"] = stackRemoved },
                 ["changeSkin"] = body["changeSkin"] == null ? new JsonArray() : body["changeSkin"].DeepClone(),
             };
+        }
+
+        /// <summary>A room's new name, kept with the player's fields.</summary>
+        [Route("field/name/change")]
+        static JsonObject FieldNameChange(PlayerRecord record, JsonObject body)
+        {
+            int fieldSeq = Int(body, "fieldSeq");
+            foreach (JsonNode field in record.Fields)
+            {
+                if (Int((JsonObject)field, "fieldSeq") == fieldSeq)
+                {
+                    field["fieldName"] = (string)body["fieldName"];
+                }
+            }
+            return new JsonObject { ["fieldSeq"] = fieldSeq };
+        }
+
+        /// <summary>A zone opened: paid its price in the asked currency and kept with the open zones.</summary>
+        [Route("field/zone/open")]
+        static object OpenZone(PlayerRecord record, JsonObject body)
+        {
+            int zoneId = Int(body, "zoneId");
+            if (!Pay(record, Int(body, "priceType"), Data("ZoneList", "ZoneId", zoneId, "BuyPriceValue")))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            JsonObject zone = new JsonObject
+            {
+                ["zoneSeq"] = zoneId, ["fieldSeq"] = Int(body, "fieldSeq"), ["zoneId"] = zoneId,
+                ["zoneGroupId"] = Data("ZoneList", "ZoneId", zoneId, "ZoneGroupId"),
+            };
+            record.Zones.Add(zone);
+            return new JsonObject { ["fieldSeq"] = Int(body, "fieldSeq"), ["money"] = record.Money(), ["zone"] = zone.DeepClone() };
+        }
+
+        /// <summary>A room one level up, paid the level's upgrade price.</summary>
+        [Route("field/upgrade")]
+        static object FieldUpgrade(PlayerRecord record, JsonObject body)
+        {
+            int fieldSeq = Int(body, "fieldSeq");
+            JsonObject field = (JsonObject)record.Fields.First(f => Int((JsonObject)f, "fieldSeq") == fieldSeq);
+            int fieldId = Int(field, "fieldId"), level = Int(field, "level");
+            string[] types = DataText("FieldList", "FieldId", fieldId, "UpgradePriceTypeList").Split('|');
+            string[] prices = DataText("FieldList", "FieldId", fieldId, "UpgradePriceValue").Split('|');
+            if (!Pay(record, int.Parse(types[level - 1]), long.Parse(prices[level - 1])))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            field["level"] = level + 1;
+            return new JsonObject { ["fieldSeq"] = fieldSeq, ["upgradedUserField"] = field.DeepClone(), ["money"] = record.Money() };
         }
     }
 }

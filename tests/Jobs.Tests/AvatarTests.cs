@@ -56,7 +56,7 @@ namespace Jobs.Tests
 
 			string presets = m_Game.Run(new[] { Hud, "wait 2", "click " + Dress + "/Button_Preset", "wait 1",
 				"click " + Preset + "/Scroll/UseNode/Slot(Clone)/Lock/Button_Expand", "wait 1", "click " + Dress + "/Button_Save", "wait 1",
-				"type UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/Input Party", "click UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/Button_Change",
+				"type UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/InputName Party", "click UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/Button_Change",
 				"wait 2", "show " + Box + "/Message", "click " + Box + "/Type1/Button_Ok" }.Concat(UsePreset).Concat(UsePreset).Concat(new[] {
 				"show " + Preset + "/Scroll", "click " + Preset + "/Button_Close", "click " + Dress + "/Button_Close", "wait 1" }).ToArray());
 			ChangeNickname("Hana");
