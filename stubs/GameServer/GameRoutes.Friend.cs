@@ -179,13 +179,52 @@ namespace GameServerStandIn
                 ["info"] = FriendInfo(record, other),
                 ["visiteeMarketId"] = 1,
                 ["todayVisitCount"] = 0,
-                ["userFieldData"] = other.FieldData(),
+                ["userFieldData"] = FieldWithPlots(other),
                 ["equipments"] = new JsonArray(),
-                ["harvestedFriendHeart"] = new JsonArray(),
+                ["harvestedFriendHeart"] = new JsonArray(record.HeartsTaken.Where(h => (string)h["friendId"] == other.PlayerId).Select(h => h.DeepClone()).ToArray()),
                 ["foodTable"] = new JsonArray(),
                 ["playerRequests"] = new JsonArray(),
                 ["sales"] = new JsonArray(),
                 ["greetings"] = new JsonArray(),
+            };
+        }
+   
+        /// <summary>The other player's field with its planted plots, as a visitor sees it.</summary>
+        static JsonObject FieldWithPlots(PlayerRecord other)
+        {
+            JsonObject field = other.FieldData();
+            JsonArray objects = (JsonArray)field["myhomeFieldObjects"];
+            foreach (JsonObject plot in other.Plots.Values)
+                objects.Add(plot.DeepClone());
+            return field;
+        }
+
+        /// <summary>A heart taken from a friend's growing heart plant: the taker's hearts grow, the owner keeps who took them.</summary>
+        [Route("field/heart/harvest")]
+        object HarvestHeart(PlayerRecord record, JsonObject body)
+        {
+            PlayerRecord owner = Other(body, "ownerId");
+            long id = Long(body, "fieldObjectId");
+            JsonObject plot = null;
+            if (owner == null || !owner.Plots.TryGetValue(id, out plot) || Int(plot, "farmingDataId") == 0)
+                return Reply.Error(GameServer.BadRequest, "NO_HEART");
+            int hearts = int.Parse((DataText("FarmData", "FarmId", Int(plot, "farmingDataId"), "HBRewHeartCntList") ?? "0").Split('|')[0]);
+            record.Heart += hearts;
+            int given;
+            owner.HeartsFrom.TryGetValue(record.PlayerId, out given);
+            owner.HeartsFrom[record.PlayerId] = given + hearts;
+            JsonObject info = new JsonObject
+            {
+                ["friendId"] = owner.PlayerId, ["friendFieldObjectId"] = id, ["heartCnt"] = hearts,
+                ["itemIds"] = string.Empty, ["itemIdList"] = new JsonArray(), ["itemCounts"] = string.Empty, ["itemCountList"] = new JsonArray(),
+            };
+            record.HeartsTaken.Add(info);
+            return new JsonObject
+            {
+                ["heartCountOnToday"] = record.HeartsTaken.Count,
+                ["harvestHeartInfo"] = info.DeepClone(),
+                ["money"] = record.Money(),
+                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
             };
         }
     }

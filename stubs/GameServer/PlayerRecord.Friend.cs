@@ -1,5 +1,6 @@
 // The game server's stand-in: what it keeps per player for friends and profiles (issue 23).
 using System.Collections.Generic;
+using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
@@ -14,5 +15,8 @@ namespace GameServerStandIn
 
         /// <summary>Hearts given by friends, by the giver's id.</summary>
         public Dictionary<string, int> HeartsFrom = new Dictionary<string, int>();
+
+        /// <summary>Hearts this player took from friends' plants, in the form of UserHarvestFriendHeart.</summary>
+        public List<JsonObject> HeartsTaken = new List<JsonObject>();
     }
 }
