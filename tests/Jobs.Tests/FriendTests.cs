@@ -1,4 +1,5 @@
 using System.Linq;
+using GameServerStandIn;
 using Xunit;
 
 namespace Jobs.Tests
@@ -26,34 +27,42 @@ namespace Jobs.Tests
 				"type " + Hud + "Window_PopupEditMessage(Clone)/Input " + text, "click " + Hud + "Window_PopupEditMessage(Clone)/Button_Ok", "wait 1" };
 		}
 
-		// Mika places her sofa and writes her greeting; Hana adds her by nickname, sees her greeting, visits her room
-		// (the sofa shows), goes home, blocks her (gone from the list) and unblocks her from the block list.
+		// Riko places her sofa, plants her heart flower bed and writes her greeting; Hana adds her by nickname, sees her greeting,
+		// visits her room (the sofa shows), takes a heart from the bed's balloon (kept in both records), goes home, blocks her
+		// (gone from the list) and unblocks her from the block list.
 		[Fact]
 		public void FriendIsAddedVisitedBlockedAndUnblocked()
 		{
-			m_Game.RunSecondPlayer("mika", GameFixture.NewPlayerSession("Mika").Concat(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Edit", "wait 1",
+			m_Game.RunSecondPlayer("riko", GameFixture.NewPlayerSession("Riko").Concat(new[] { "touch MainRoom/ObjectManager/obj_heartbed", "wait 1",
+				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 125 450 0.5", "wait 2", "click " + Hud + "Window_MainMenu(Clone)/Button_Edit", "wait 1",
 				"drag " + Hud + "Window_RoomBottomEdit(Clone)/Scroll/UseNode/InventorySlot(Clone) 0 400", "wait 0.5", "click " + Hud + "Window_ObjectCircleUI(Clone)/Button_Confirm",
-				"wait 0.5", "click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 2" }).Concat(EditGreeting("Hi from Mika")).ToArray());
-			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Mika", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
+				"wait 0.5", "click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 2" }).Concat(EditGreeting("Hi from Riko")).ToArray());
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana"), riko = m_Game.Server.Players().First(p => p.Nickname == "Riko");
+			int hearts = hana.Heart;
+			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Riko", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
 				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
 				"click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "show " + Hud + "Window_Friend(Clone)/FriendList", "click Slot_Friend(Clone)", "wait 1",
-				"show " + Profile + "Message", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager", "show " + Hud + "Window_FriendRoomTop(Clone)/Title" }).ToArray());
-			Assert.Contains("Message  \"Mikaさんをフォローしました。\"", text);
-			Assert.Contains("Slot_Friend(Clone)/Message  \"Hi from Mika\"", text);
-			Assert.Contains("Window_PopupFriendProfile(Clone)/Message  \"Hi from Mika\"", text);
+				"show " + Profile + "Message", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager", "show " + Hud + "Window_FriendRoomTop(Clone)/Title", "show MainRoom/FieldBalloonPanel/UseNode",
+				"click MainRoom/FieldBalloonPanel/UseNode/Button_FriendHeartBalloon(Clone)", "wait 2", "show MainRoom/FieldBalloonPanel/UseNode" }).ToArray());
+			Assert.Contains("Message  \"Rikoさんをフォローしました。\"", text);
+			Assert.Contains("Slot_Friend(Clone)/Message  \"Hi from Riko\"", text);
+			Assert.Contains("Window_PopupFriendProfile(Clone)/Message  \"Hi from Riko\"", text);
 			Assert.Contains("Window_FriendRoomTop(Clone)/Title  \"Friend's home\"", text);
 			Assert.Equal(1, Sofas(text));
+			Assert.Equal(1, text.Split('\n').Count(l => l.StartsWith("MainRoom/FieldBalloonPanel/UseNode/Button_FriendHeartBalloon(Clone)  [click]")));
+			Assert.Equal(hearts + 2, hana.Heart);
+			Assert.Equal(2, riko.HeartsFrom[hana.PlayerId]);
 			text = m_Game.Run("click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5", "show MainRoom/ObjectManager");
-			Assert.Equal(m_Game.Server.Players().First(p => p.Nickname == "Hana").FieldObjects.Values.Count(o => o["itemId"].GetValue<int>() == 15001), Sofas(text));
+			Assert.Equal(hana.FieldObjects.Values.Count(o => o["itemId"].GetValue<int>() == 15001), Sofas(text));
 			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click Slot_Friend(Clone)", "wait 1", "click " + Profile + "Button_Block",
 				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "show " + Hud + "Window_Friend(Clone)/FriendList",
 				"click " + Hud + "Window_Friend(Clone)/Button_Block", "wait 1", "show " + Hud + "Window_BlockFriend(Clone)/BlockList", "click Slot_BlockFriend(Clone)",
 				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
 				"click " + Hud + "Window_BlockFriend(Clone)/Button_Close", "click " + Hud + "Window_Friend(Clone)/Button_Close", "wait 1");
-			Assert.Contains("Message  \"Mikaさんをブロックしました。\"", text);
+			Assert.Contains("Message  \"Rikoさんをブロックしました。\"", text);
 			Assert.DoesNotContain("Slot_Friend(Clone)  [click]", text);
-			Assert.Contains("Slot_BlockFriend(Clone)/Name  \"Mika\"", text);
-			Assert.Contains("Message  \"Mikaさんのブロックを解除しました。\"", text);
+			Assert.Contains("Slot_BlockFriend(Clone)/Name  \"Riko\"", text);
+			Assert.Contains("Message  \"Rikoさんのブロックを解除しました。\"", text);
 		}
 
 		// Hana's word of the day, edited on her profile, is what the server keeps and the profile shows when opened again.
