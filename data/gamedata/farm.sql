@@ -16,11 +16,14 @@ INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_
  (18002,5,1,18102,'farm_turnip','icon_turnip','호박','Pumpkin','かぼちゃ',1,1,18301,0,0,20,10,1,'18302','1','18201',1,18002);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7342,'씨앗이 없습니다.','You have none of these seeds.','この種がありません。',1,'확인','OK','OK');
--- Made-up crafting rows: a cooking table and a recipe turning three turnips into a turnip soup.
+-- Made-up crafting rows: a cooking table and a recipe turning three turnips into a turnip soup; roasted pumpkin seeds
+-- (listed first) need the pumpkin seeds no one is given.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,CraftObjType,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,IsFloor,FloorType) VALUES
  (18401,18401,'icon_cooktable',0,'요리대','Cooking table','料理台','요리를 한다.','Cook here.','料理をする。',0,200,0,100,1,1,2,6,0,'obj_cooktable',2,2,64,64,1,1,1,2,5,1,18401,1,1),
- (18501,18501,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ','따뜻하다.','Warm.','あたたかい。',0,0,0,40,99,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18501,0,0);
+ (18501,18501,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ','따뜻하다.','Warm.','あたたかい。',0,0,0,40,99,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18501,0,0),
+ (18502,18502,'icon_seed',0,'볶은 호박씨','Roasted pumpkin seeds','いったかぼちゃの種','고소하다.','Nutty.','こうばしい。',0,0,0,20,99,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18502,0,0);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
- (18001,18401,18401,6,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ',1,'18302','3',1,'18501','1',0,0,10,2,1,1,18001);
+ (18001,18401,18401,6,'icon_soup',0,'순무 수프','Turnip soup','かぶのスープ',1,'18302','3',1,'18501','1',0,0,10,2,1,1,18001),
+ (18002,18401,18401,6,'icon_seed',0,'볶은 호박씨','Roasted pumpkin seeds','いったかぼちゃの種',1,'18301','2',1,'18502','1',0,0,10,2,1,1,18000);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7174,'재료가 부족합니다.','Not enough materials.','材料が足りません。',1,'확인','OK','OK');

@@ -8,7 +8,7 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>A new player's seeds and ampoule.</summary>
+        /// <summary>A new player's seeds and two ampoules.</summary>
         [LoginPart]
         void FarmLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
@@ -16,7 +16,7 @@ namespace GameServerStandIn
             {
                 record.SeedsGiven = true;
                 AddStack(record, 18011, 3);
-                AddStack(record, 18201, 1);
+                AddStack(record, 18201, 2);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
             }
         }

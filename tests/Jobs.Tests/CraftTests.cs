@@ -9,11 +9,12 @@ namespace Jobs.Tests
 		const string Hud = "UI_Main(Clone)/HudCamera/";
 		const string Field = "MainRoom/ObjectManager/";
 		const string Make = Hud + "Window_CraftingMake(Clone)/";
+		const string Box = "UI_Common(Clone)/MessageBoxPool/Window_MessageBox/";
 		readonly GameFixture m_Game;
 
 		public CraftTests(GameFixture game) { m_Game = game; }
 
-		// turnips harvested, then the cooking table makes a turnip soup from three of them
+		// turnips harvested, then the cooking table's can-make list (the soup alone) makes a turnip soup from three of them
 		[Fact]
 		public void CooksATurnipSoupFromHarvestedTurnips()
 		{
@@ -22,7 +23,7 @@ namespace Jobs.Tests
 				"touch " + Field + "farm_turnip", "wait 1",
 				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
 				"touch " + Field + "farm_turnip", "wait 2",
-				"touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)", "wait 1",
+				"touch " + Field + "obj_cooktable", "wait 1", "click " + Hud + "Window_CraftingDetail(Clone)/Toggle_CanMake", "click Slot(Clone)", "wait 1",
 				"show " + Make + "Material1/Count", "click " + Make + "Button_Make", "wait 4",
 				"show " + Hud + "Window_CraftingResult(Clone)/MainGetItem", "click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1",
 				"show " + Make + "Material1/Count", "click " + Make + "Button_Close", "wait 1");
@@ -30,6 +31,17 @@ namespace Jobs.Tests
 			MatchCollection counts = Regex.Matches(text, "Material1/Count  \"(\\d+)/3\"");
 			Assert.Equal(2, counts.Count);
 			Assert.Equal(int.Parse(counts[0].Groups[1].Value) - 3, int.Parse(counts[1].Groups[1].Value));
+		}
+
+		// the table's first recipe needs pumpkin seeds, which no one is given: making it gets the code's message
+		[Fact]
+		public void CraftingWithoutTheMaterialsShowsTheMessage()
+		{
+			string text = m_Game.Run("touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)", "wait 1",
+				"show " + Make + "TopInfo/Name", "click " + Make + "Button_Make", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"click " + Make + "Button_Close", "wait 1");
+			Assert.Contains("TopInfo/Name  \"いったかぼちゃの種\"", text);
+			Assert.Contains("Window_MessageBox/Message  \"材料が足りません。\"", text);
 		}
 	}
 }
