@@ -1,38 +1,38 @@
 // The game server's stand-in: upgrading a placed object (issue 17). The next grade's materials
 // (ItemData ReqItemId/ReqItemValue) leave the bag, the object waits its GrowthTime, then becomes the next grade.
 using System;
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>The placed object's record; a preset object first upgraded takes its item and place from its preset row.</summary>
-        static JsonObject Upgraded(PlayerRecord record, long id)
+        const int CookingTable = 18401;
+
+        /// <summary>A new player's cooking table, placed in the record so that its grade stays.</summary>
+        [LoginPart]
+        void CookingTableLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (!record.CookingTableGiven)
+            {
+                record.CookingTableGiven = true;
+                long id = record.NewObjectId();
+                record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = CookingTable, ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = 6, ["posY"] = 1, ["isFlip"] = false, ["state"] = 0, ["upgradeTime"] = 0 };
+                login["userFieldData"] = record.FieldData();
+            }
+        }
+
+        static JsonObject PlacedObject(PlayerRecord record, long id)
         {
             JsonObject placed;
-            if (record.FieldObjects.TryGetValue(id, out placed) || record.Upgraded.TryGetValue(id, out placed))
-            {
-                return placed;
-            }
-            int itemId = (int)Data("FieldPreset", "CreateIndex", (int)id, "ItemId");
-            if (itemId <= 0)
-            {
-                return null;
-            }
-            placed = new JsonObject
-            {
-                ["id"] = id, ["parentId"] = 0, ["zoneSeq"] = 1, ["itemId"] = itemId, ["state"] = 0, ["upgradeTime"] = 0, ["isFlip"] = false,
-                ["posX"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordX"), ["posY"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordY"), ["remainedCount"] = 0,
-            };
-            record.Upgraded[id] = placed;
-            return placed;
+            return record.FieldObjects.TryGetValue(id, out placed) ? placed : null;
         }
 
         [Route("field/object/upgrade/begin")]
         object UpgradeBegin(PlayerRecord record, JsonObject body)
         {
-            JsonObject placed = Upgraded(record, Long(body, "fieldObjectId"));
+            JsonObject placed = PlacedObject(record, Long(body, "fieldObjectId"));
             int target = Int(body, "targetItemId");
             if (placed == null || target <= 0)
             {
@@ -72,7 +72,7 @@ namespace GameServerStandIn
         [Route("field/object/upgrade/complete")]
         object UpgradeComplete(PlayerRecord record, JsonObject body)
         {
-            JsonObject placed = Upgraded(record, Long(body, "fieldObjectId"));
+            JsonObject placed = PlacedObject(record, Long(body, "fieldObjectId"));
             if (placed == null || (int?)placed["state"] != 1
                 || (!Bool(body, "isPass") && (long)placed["upgradeTime"] > GameServer.NowMilliseconds() + 2000))
             {

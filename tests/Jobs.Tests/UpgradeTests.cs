@@ -17,8 +17,8 @@ namespace Jobs.Tests
 		public void UpgradesTheCookingTableWithANail()
 		{
 			string text = m_Game.Run(Table, "wait 1", "click Slot(Clone)=くぎ", "wait 1", "click " + Hud + "Window_CraftingMake(Clone)/Button_Make", "wait 4",
-				"click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1", "click " + Hud + "Window_CraftingMake(Clone)/Button_Close",
-				"click " + Hud + "Window_CraftingDetail(Clone)/Button_Upgrade", "wait 1", "click " + Hud + "Window_ItemUpgrade(Clone)/Button_Upgrade", "wait 4",
+				"click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1", "click " + Hud + "Window_CraftingMake(Clone)/Button_Close", "wait 1",
+				Table, "wait 1", "click " + Hud + "Window_CraftingDetail(Clone)/Button_Upgrade", "wait 1", "click " + Hud + "Window_ItemUpgrade(Clone)/Button_Upgrade", "wait 4",
 				Table, "wait 2", "show " + Hud + "Window_ItemUpgradeResult(Clone)/MainItem", "click " + Hud + "Window_ItemUpgradeResult(Clone)/Button_Ok", "wait 1",
 				Table, "wait 1", "show " + Hud + "Window_CraftingDetail(Clone)/Title", "click " + Hud + "Window_CraftingDetail(Clone)/Button_Close", "wait 1");
 			Assert.Contains("MainItem/Name  \"上等な料理台\"", text);
