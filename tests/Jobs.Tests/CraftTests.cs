@@ -22,7 +22,7 @@ namespace Jobs.Tests
 				"touch " + Field + "farm_turnip", "wait 1",
 				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
 				"touch " + Field + "farm_turnip", "wait 2",
-				"touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)", "wait 1",
+				"touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)=かぶのスープ", "wait 1",
 				"show " + Make + "Material1/Count", "click " + Make + "Button_Make", "wait 4",
 				"show " + Hud + "Window_CraftingResult(Clone)/MainGetItem", "click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1",
 				"show " + Make + "Material1/Count", "click " + Make + "Button_Close", "wait 1");
