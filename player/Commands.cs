@@ -193,6 +193,9 @@ namespace GamePlayer
 			else if (c2 != null)
 				world = c2.bounds.center;
 			Vector3 sp = cam.WorldToScreenPoint(world);
+			// a field object whose centre a UI widget covers (the HUD): pressed near its lower, else upper, edge where it shows
+			for (int i = 0; c3 != null && cam == Camera.main && i < 2 && UICamera.Raycast(sp) != UICamera.fallThrough; i++)
+				sp = cam.WorldToScreenPoint(world + new Vector3(0f, (i == 0 ? -0.9f : 0.9f) * c3.bounds.extents.y, 0f));
 			at = new Vector2(sp.x, sp.y);
 			return (sp.z > 0f || cam != Camera.main) && cam.pixelRect.Contains(at);
 		}
