@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -18,15 +19,10 @@ namespace Jobs.Tests
 		[Fact]
 		public void CooksATurnipSoupFromHarvestedTurnips()
 		{
-			string text = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
-				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 1",
-				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 2",
-				"touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)=かぶのスープ", "wait 1",
+			string text = m_Game.Run(FarmTests.GrowTurnips.Concat(new[] { "touch " + Field + "obj_cooktable", "wait 1", "click Slot(Clone)=かぶのスープ", "wait 1",
 				"show " + Make + "Material1/Count", "click " + Make + "Button_Make", "wait 4",
 				"show " + Hud + "Window_CraftingResult(Clone)/MainGetItem", "click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1",
-				"show " + Make + "Material1/Count", "click " + Make + "Button_Close", "wait 1");
+				"show " + Make + "Material1/Count", "click " + Make + "Button_Close", "wait 1" }).ToArray());
 			Assert.Contains("MainGetItem/Name  \"かぶのスープ\"", text);
 			MatchCollection counts = Regex.Matches(text, "Material1/Count  \"(\\d+)/3\"");
 			Assert.Equal(2, counts.Count);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Jobs.Tests
@@ -11,17 +12,22 @@ namespace Jobs.Tests
 
 		public FarmTests(GameFixture game) { m_Game = game; }
 
+		/// <summary>A turnip seed planted on the seed plot, an ampoule used on it, its three turnips harvested.</summary>
+		internal static readonly string[] GrowTurnips =
+		{
+			"touch " + Field + "obj_seedplot", "wait 1",
+			"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
+			"touch " + Field + "farm_turnip", "wait 1",
+			"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
+			"touch " + Field + "farm_turnip", "wait 2",
+		};
+
 		// a seed dragged from the plot's list onto it, an ampoule dragged onto the plant, the grown turnips harvested into the bag
 		[Fact]
 		public void PlantsASeedUsesAnAmpouleAndHarvestsIntoTheBag()
 		{
-			string text = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
-				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 1",
-				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 2",
-				"click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Material",
-				"show " + Hud + "Window_Inventory(Clone)", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1");
+			string text = m_Game.Run(GrowTurnips.Concat(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Material",
+				"show " + Hud + "Window_Inventory(Clone)", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1" }).ToArray());
 			Assert.Contains("Item/Name  \"かぶ\"", text);
 			Assert.Contains("Item/Count  \"3\"", text.Substring(text.IndexOf("\"かぶ\"")));
 		}

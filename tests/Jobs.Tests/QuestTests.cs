@@ -34,12 +34,7 @@ namespace Jobs.Tests
 
 			// the next quest asks for three turnips: grown on the seed plot with the ampoule the first gave, handed in
 			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
-			string harvest = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
-				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 1",
-				"drag " + Hud + "Window_AmpouleBottomList(Clone)/Scroll/UseNode/AmpouleSlot(Clone) 200 450 0.5", "wait 2",
-				"touch " + Field + "farm_turnip", "wait 2",
-				"click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestMain(Clone)");
+			string harvest = m_Game.Run(FarmTests.GrowTurnips.Concat(new[] { "click " + Hud + "Window_RoomQuest(Clone)/List/UseNode/Slot(Clone)", "wait 2", "show " + Hud + "Window_QuestMain(Clone)" }).ToArray());
 			Assert.Contains("Title  \"かぶの収穫\"", harvest);
 			Assert.Contains("Step1/Clear  \"Done\"", harvest);
 			int turnips = hana.StackItems[18302];
