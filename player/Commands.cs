@@ -55,12 +55,14 @@ namespace GamePlayer
 		{
 			if (string.IsNullOrEmpty(path))
 				return null;
-			int eq = path.IndexOf('=');	// PATH=TEXT: of the objects at PATH, the one holding a label showing TEXT
+			int eq = path.IndexOf('=');	// PATH=TEXT[/CHILD]: of the objects at PATH, the one holding a label showing TEXT (or its child)
+			int slash = eq > 0 ? path.IndexOf('/', eq) : -1;
+			string text = eq <= 0 ? null : slash > 0 ? path.Substring(eq + 1, slash - eq - 1) : path.Substring(eq + 1);
 			foreach (GameObject root in eq > 0 ? SceneRoots() : new List<GameObject>())
 				foreach (Transform t in root.GetComponentsInChildren<Transform>())
 					if (t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path.Substring(0, eq).TrimStart('/'))
-						&& Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == path.Substring(eq + 1)))
-						return t.gameObject;
+						&& Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text))
+						return slash > 0 ? t.Find(path.Substring(slash + 1))?.gameObject : t.gameObject;
 			GameObject go = eq > 0 ? null : GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))
 				go = GameObject.Find("/" + path);

@@ -15,4 +15,12 @@ public class RsCommonBtnCtrl : MonoBehaviour
 	{
         RsUIMode.WindowDailyMissionMain.Refresh();
 	}
+
+    /// <summary>
+    /// 도감 창 열기 버튼: the book is read and asked for as its link opens it
+    /// </summary>
+    public void OnClick_GuideBook()
+    {
+        RsUtil.ShortCutUILink(ZenteDex.GameData.Ref_UiLinkType.BOOK);
+    }
 }

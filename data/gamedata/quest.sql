@@ -5,3 +5,6 @@ INSERT INTO QuestInfoTable(QuestId,QuestTitle_Kor,QuestTitle_Eng,QuestTitle_Jpn,
 INSERT INTO QuestStepTable(StepId,QuestId,StepDesc_Kor,StepDesc_Eng,StepDesc_Jpn,StepType,Value1,Value2) VALUES (25001,25001,'상인의 이야기 듣기','Listen to the merchant','商人の話を聞く',30,0,1),
  (25002,25002,'순무 3개 주기','Give three turnips','かぶを3つわたす',58,18302,3);
 INSERT INTO QuestCutSceneTable(CutSceneId,QuestId,NpcId,NpcPos,NpcAction,NpcAnim,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn) VALUES (25001,25001,'1','1','1','stand01','안녕!','Hello, newcomer!','こんにちは！');
+-- The login bonus result: the day, and where the reward went (the post box).
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1113,'{0}일째 보상','Day {0} reward','{0}日目のごほうび');
+INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1259,'보상은 우편함으로 보냈습니다.','The reward was sent to your post box.','ごほうびはポストに送りました。');

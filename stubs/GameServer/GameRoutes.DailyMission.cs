@@ -11,13 +11,14 @@ namespace GameServerStandIn
         const int InvalidParam = 301001;
         const int MissionOpenLevel = 1;
         const int StepCollectProgress = 65;
+        const int StepHaveItem = 5;
 
-        /// <summary>Mission id: board id, step type, target value, reward type, reward value.</summary>
+        /// <summary>Mission id: board id, step type, target value, reward type, reward value (and the item a have-item step counts).</summary>
         static readonly Dictionary<int, int[]> dailyMissions = new Dictionary<int, int[]>
         {
             [25701] = new[] { 25701, StepLevelUp, 1, 2, 30 },
-            [25702] = new[] { 25702, StepFinishQuest, 1, 3, 2 },
-            [25803] = new[] { 25700, StepCollectProgress, 3, 2, 30 },
+            [25702] = new[] { 25702, StepHaveItem, 3, 3, 2, 18302 },
+            [25803] = new[] { 25700, StepCollectProgress, 2, 2, 30 },
         };
 
         /// <summary>The board reward (type, value) once every mission's reward is taken.</summary>
@@ -41,7 +42,7 @@ namespace GameServerStandIn
         static int DailyMissionState(PlayerRecord record, int missionId, out long progress)
         {
             int[] row = dailyMissions[missionId];
-            progress = Math.Min(row[1] == StepLevelUp ? record.Level : row[1] == StepCollectProgress ? record.StackItems.Keys.Count(id => Data("BookCollection", "ReqItemId", id, "BookId") != 0) : record.QuestsGiven.Count - record.Quests.Count, row[2]);
+            progress = Math.Min(row[1] == StepLevelUp ? record.Level : row[1] == StepHaveItem ? record.StackItems.GetValueOrDefault(row[5]) : record.StackItems.Count(item => item.Value > 0 && Data("BookCollection", "ReqItemId", item.Key, "BookId") != 0), row[2]);
             return record.DailyMissionsRewarded.Contains(missionId) ? 2 : progress >= row[2] ? 1 : 0;
         }
 

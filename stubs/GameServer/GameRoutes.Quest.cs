@@ -12,6 +12,7 @@ namespace GameServerStandIn
         const int StepGiveItem = 58;
         const int NotFoundQuest = 306001;
         const int LoginBonusSeq = 25001;
+        const int MonthlyBonusSeq = 25002;
 
         /// <summary>Quest id: its steps (step id, step kind, item, count), rewards (reward type, value, item, count) and the quest given after it.</summary>
         static readonly Dictionary<int, int[][]> questSteps = new Dictionary<int, int[][]>
@@ -31,6 +32,9 @@ namespace GameServerStandIn
         {
             new[] { 3001, 3 }, new[] { 3101, 1 }, new[] { 3001, 5 }, new[] { 3101, 2 }, new[] { 3001, 7 }, new[] { 3101, 3 }, new[] { 3001, 10 },
         };
+
+        /// <summary>The monthly login bonus: the same item and amount each day of the month.</summary>
+        static readonly int[] monthlyBonusDay = { 3101, 2 };
 
         [LoginPart]
         void QuestLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
@@ -166,9 +170,10 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The day's login bonus: given once a UTC day (a "daily" history with the day's place in the
-        /// week); asked again the same day, no history. The game holds its start until the bonus
-        /// windows are closed, so the stand-in gives bonuses only when GAMESERVER_LOGIN_BONUS=1.
+        /// The day's login bonuses: the week's and the month's, each given once a UTC day (a "daily" and a
+        /// "monthly" history with the day's place in its calendar) and sent to the post box as a mail, as
+        /// the result window says; asked again the same day, no history. The game holds its start until
+        /// the bonus windows are closed, so the stand-in gives bonuses only when GAMESERVER_LOGIN_BONUS=1.
         /// </summary>
         [Route("promotion/checkInGamePromotion")]
         JsonObject CheckInGamePromotion(PlayerRecord record, JsonObject body)
@@ -180,46 +185,64 @@ namespace GameServerStandIn
                 int day = record.LoginBonusCount % loginBonusDays.Length;
                 record.LoginBonusDay = today;
                 record.LoginBonusCount++;
-                int count;
-                record.StackItems.TryGetValue(loginBonusDays[day][0], out count);
-                record.StackItems[loginBonusDays[day][0]] = count + loginBonusDays[day][1];
-                rewards.Add(new JsonObject
-                {
-                    ["seq"] = record.LoginBonusCount,
-                    ["playerId"] = record.PlayerId,
-                    ["promotionSeq"] = LoginBonusSeq,
-                    ["rewardItemId"] = loginBonusDays[day][0],
-                    ["rewardAmount"] = loginBonusDays[day][1],
-                    ["rewardCondition"] = (day + 1).ToString(),
-                    ["resultText"] = "{\"dailyLoopCount\":" + day + "}",
-                    ["promotionType"] = "daily",
-                    ["regTime"] = GameServer.NowMilliseconds(),
-                });
+                string month = DateTime.UtcNow.ToString("yyyy-MM");
+                record.MonthlyBonusCount = record.MonthlyBonusMonth == month ? record.MonthlyBonusCount + 1 : 1;
+                record.MonthlyBonusMonth = month;
+                rewards.Add(LoginBonusReward(record, "daily", LoginBonusSeq, record.LoginBonusCount, day, loginBonusDays[day]));
+                rewards.Add(LoginBonusReward(record, "monthly", MonthlyBonusSeq, record.MonthlyBonusCount, record.MonthlyBonusCount - 1, monthlyBonusDay));
             }
+            JsonObject masters = new JsonObject { [LoginBonusSeq.ToString()] = LoginBonusMaster(LoginBonusSeq, loginBonusDays) };
+            int[][] monthDays = new int[DateTime.DaysInMonth(DateTime.UtcNow.Year, DateTime.UtcNow.Month)][];
+            Array.Fill(monthDays, monthlyBonusDay);
+            masters[MonthlyBonusSeq.ToString()] = LoginBonusMaster(MonthlyBonusSeq, monthDays);
+            return new JsonObject
+            {
+                ["month"] = DateTime.UtcNow.Month,
+                ["rewards"] = rewards,
+                ["dailyRewardHistory"] = new JsonArray(),
+                ["dailyRewardMaster"] = masters,
+            };
+        }
+
+        /// <summary>The day's bonus of one calendar, sent as a mail: its history row.</summary>
+        JsonObject LoginBonusReward(PlayerRecord record, string type, int promotionSeq, int seq, int day, int[] item)
+        {
+            SendMail(record.PlayerId, "Login bonus", "Day " + (day + 1), item[0], item[1]);
+            return new JsonObject
+            {
+                ["seq"] = seq,
+                ["playerId"] = record.PlayerId,
+                ["promotionSeq"] = promotionSeq,
+                ["rewardItemId"] = item[0],
+                ["rewardAmount"] = item[1],
+                ["rewardCondition"] = (day + 1).ToString(),
+                ["resultText"] = "{\"dailyLoopCount\":" + day + "}",
+                ["promotionType"] = type,
+                ["regTime"] = GameServer.NowMilliseconds(),
+            };
+        }
+
+        /// <summary>A calendar's days: the item and amount of each.</summary>
+        static JsonArray LoginBonusMaster(int promotionSeq, int[][] days)
+        {
             JsonArray master = new JsonArray();
-            for (int i = 0; i < loginBonusDays.Length; i++)
+            for (int i = 0; i < days.Length; i++)
             {
                 master.Add(new JsonObject
                 {
                     ["seq"] = i + 1,
-                    ["promotionSeq"] = LoginBonusSeq,
+                    ["promotionSeq"] = promotionSeq,
                     ["rewardCondition"] = (i + 1).ToString(),
                     ["senderId"] = "1",
-                    ["rewardItemId"] = loginBonusDays[i][0],
-                    ["rewardAmount"] = loginBonusDays[i][1],
+                    ["rewardItemId"] = days[i][0],
+                    ["rewardAmount"] = days[i][1],
                     ["imageUrl"] = string.Empty,
                     ["title_kor"] = string.Empty,
                     ["title_eng"] = "Day " + (i + 1),
                     ["title_jpn"] = string.Empty,
                 });
             }
-            return new JsonObject
-            {
-                ["month"] = DateTime.UtcNow.Month,
-                ["rewards"] = rewards,
-                ["dailyRewardHistory"] = new JsonArray(),
-                ["dailyRewardMaster"] = new JsonObject { [LoginBonusSeq.ToString()] = master },
-            };
+            return master;
         }
     }
 }

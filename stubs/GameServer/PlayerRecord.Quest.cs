@@ -16,6 +16,10 @@ namespace GameServerStandIn
         public string LoginBonusDay;
         public int LoginBonusCount;
 
+        /// <summary>The UTC month (yyyy-MM) of the last monthly bonus, and how many were taken in it.</summary>
+        public string MonthlyBonusMonth;
+        public int MonthlyBonusCount;
+
         public JsonObject QuestsJson()
         {
             JsonObject quests = new JsonObject();

@@ -24,5 +24,18 @@ namespace Jobs.Tests
 			Assert.Contains("Window_GuideBookDetail(Clone)/Desc  \"畑の野菜を集めよう。\"", text);
 			Assert.Contains("Items/UseNode/Slot(Clone)/Closed  \"Not yet\"", text);
 		}
+
+		// the HUD's book is read as the link reads it: the collection books, and a locked NPC page telling the quest that meets the NPC
+		[Fact]
+		public void HudBookListsTheBooksAndALockedNpcsQuest()
+		{
+			const string Book = Hud + "Window_GuideBookMain(Clone)/";
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Book", "wait 2", "show " + Book + "CollectionList",
+				"click " + Book + "NPCList/UseNode/Slot(Clone)/Lock", "wait 1", "show " + Hud + "Window_GuideBookLockInfo(Clone)",
+				"click " + Hud + "Window_GuideBookLockInfo(Clone)/Button_Close", "click " + Book + "Button_Close", "wait 1");
+			Assert.Contains("CollectionList/UseNode/Slot(Clone)/Name  \"野菜\"", text);
+			Assert.Contains("Window_GuideBookLockInfo(Clone)/Title  \"このクエストのあとで会える\"", text);
+			Assert.Contains("List/UseNode/Slot(Clone)/Info  \"かぶの収穫\"", text);
+		}
 	}
 }

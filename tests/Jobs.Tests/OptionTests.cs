@@ -11,7 +11,7 @@ namespace Jobs.Tests
 
 		public OptionTests(GameFixture game) { m_Game = game; }
 
-		// push turned off shows its notice; the cheat console shows the build, the console log opens; push back on
+		// push turned off shows its notice; the cheat console shows the build, the console log opens; the notices' address is opened; push back on
 		[Fact]
 		public void PushTurnedOffShowsItsNoticeAndTheToolsOpen()
 		{
@@ -20,11 +20,12 @@ namespace Jobs.Tests
 				"click " + Option + "Button_Cheat", "wait 0.5", "show " + Hud + "Window_CheatConsole(Clone)/Build",
 				"click " + Hud + "Window_CheatConsole(Clone)/Button_Close", "click " + Option + "Button_ConsoleLog", "wait 0.5",
 				"show " + Hud + "Window_ConsoleLog(Clone)/Title", "click " + Hud + "Window_ConsoleLog(Clone)/Button_Close",
-				"click " + Option + "Toggle_Push", "click " + Option + "Button_Close", "wait 1");
+				"click " + Option + "Button_Notice", "click " + Option + "Toggle_Push", "click " + Option + "Button_Close", "wait 1");
 			Assert.Contains("Window_CommonNotify(Clone)/Message  \"プッシュ通知OFF\"", text);
 			Assert.Contains("Toggle_Push  \"Push\"  [click]  [off]", text);
 			Assert.Contains("Window_CheatConsole(Clone)/Build  \"Build Version : ", text);
 			Assert.Contains("Window_ConsoleLog(Clone)/Title  \"Log\"", text);
+			Assert.Contains("Application.OpenURL: http", text);
 		}
 	}
 }

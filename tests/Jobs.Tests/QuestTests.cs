@@ -44,23 +44,40 @@ namespace Jobs.Tests
 			Assert.Equal(turnips - 3, hana.StackItems.GetValueOrDefault(18302));
 		}
 
+		// the week's and the month's bonuses sent to the post box; the day's missions (a have-item step's shortcut window,
+		// turnips grown) all done at the next login, and the board's reward
 		[Fact]
-		public void LoginBonusTakenOnceADay()
+		public void LoginBonusesMailedAndTheDaysMissionsDone()
 		{
+			const string Missions = Hud + "Window_DailyMission(Clone)/";
 			string first, again;
 			System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", "1");
 			try
 			{
-				first = m_Game.RunSecondPlayer("mika", GameFixture.NewPlayerSession("Mika").Concat(new[] { "show " + Hud }).ToArray());
-				again = m_Game.RunSecondPlayer("mika", "wait 35", "show " + Hud);
+				first = m_Game.RunSecondPlayer("mika", GameFixture.NewPlayerSession("Mika").Concat(new[] { "show " + Hud + "Window_LoginBonusResult(Clone)",
+					"click " + Hud + "Window_LoginBonusResult(Clone)/Button_Ok", "click " + Hud + "Window_LoginBonusWeekly(Clone)/Button_Close", "wait 3",
+					"show " + Hud + "Window_LoginBonusMonthly(Clone)/Month", "click " + Hud + "Window_LoginBonusResult(Clone)/Button_Ok",
+					"click " + Hud + "Window_LoginBonusMonthly(Clone)/Button_Close", "wait 3", "click " + Hud + "Window_MainMenu(Clone)/Button_DailyMission", "wait 2",
+					"click " + Missions + "MissionList/UseNode/Slot(Clone)=かぶを3つ持つ/Normal/Button_Goto", "wait 1", "show " + Hud + "Window_QuestStepShortcut(Clone)",
+					"click " + Hud + "Window_QuestStepShortcut(Clone)/Button_Close", "click " + Missions + "Button_Close", "wait 1" }).Concat(FarmTests.GrowTurnips).ToArray());
+				again = m_Game.RunSecondPlayer("mika", "wait 35", "show " + Hud, "click " + Hud + "Window_MainMenu(Clone)/Button_DailyMission", "wait 2",
+					"show " + Missions + "MissionList", "click " + Missions + "MissionList/UseNode/Slot(Clone)/Reward/Button_Reward", "wait 2",
+					"click " + Missions + "MissionList/UseNode/Slot(Clone)/Reward/Button_Reward", "wait 2", "click " + Missions + "MissionList/UseNode/Slot(Clone)/Reward/Button_Reward", "wait 2",
+					"click " + Missions + "Button_GetResult", "wait 2", "show " + Hud + "Window_DailyMissionResult(Clone)", "click " + Hud + "Window_DailyMissionResult(Clone)/Button_Close",
+					"click " + Missions + "Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Post", "wait 2", "show " + Hud + "Window_PostBox(Clone)/Scroll");
 			}
 			finally
 			{
 				System.Environment.SetEnvironmentVariable("GAMESERVER_LOGIN_BONUS", null);
 			}
-			Assert.Contains("Window_LoginBonusResult(Clone)/Amount  \"3\"", first);
-			Assert.Contains("Window_RoomTop(Clone)", again);
+			Assert.Contains("Window_LoginBonusResult(Clone)/Day  \"1日目のごほうび\"", first);
+			Assert.Contains("Window_LoginBonusResult(Clone)/Message  \"ごほうびはポストに送りました。\"", first);
+			Assert.Contains("Window_LoginBonusMonthly(Clone)/Month  \"" + System.DateTime.UtcNow.Month + "\"", first);
+			Assert.Contains("Window_QuestStepShortcut(Clone)/Button_Farm", first);
 			Assert.DoesNotContain("Window_LoginBonusWeekly(Clone)/Button_Close", again);
+			Assert.Contains("Reward/Value  \"2/2\"", again);
+			Assert.Contains("Window_DailyMissionResult(Clone)/RewardList", again);
+			Assert.Equal(2, again.Split("PostSlot(Clone)/Message  \"Day 1\"").Length - 1);
 		}
 	}
 }
