@@ -61,7 +61,7 @@ namespace GamePlayer
 			foreach (GameObject root in eq > 0 ? SceneRoots() : new List<GameObject>())
 				foreach (Transform t in root.GetComponentsInChildren<Transform>())
 					if (t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path.Substring(0, eq).TrimStart('/'))
-						&& Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text))
+						&& Array.Exists(t.GetComponentsInChildren<UILabel>(), l => UILabel.StripSymbols(l.text ?? "") == text))
 						return slash > 0 ? t.Find(path.Substring(slash + 1))?.gameObject : t.gameObject;
 			GameObject go = eq > 0 ? null : GameObject.Find(path);
 			if (go == null && !path.StartsWith("/"))

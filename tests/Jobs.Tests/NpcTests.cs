@@ -53,7 +53,8 @@ namespace Jobs.Tests
 			try
 			{
 				m_Game.RunSecondPlayer("nori", GameFixture.NewPlayerSession("Nori"));
-				text = m_Game.RunSecondPlayer("nori", new[] { "wait 35" }.Concat(OpenTheFirstRequest).Concat(new[] { "click " + Info + "Button_Accept", "wait 3", "show " + Hud + "Window_Request(Clone)/Scroll" }).ToArray());
+				text = m_Game.RunSecondPlayer("nori", new[] { "wait 35", "click " + Hud + "Window_MainMenu(Clone)/Button_Post", "wait 2",
+					"click " + Hud + "Window_PostBox(Clone)/Scroll/UseNode/PostSlot(Clone)=Day 1/Button_Receive", "wait 1", "click " + Hud + "Window_PostBox(Clone)/Button_Close", "wait 1" }.Concat(OpenTheFirstRequest).Concat(new[] { "click " + Info + "Button_Accept", "wait 3", "show " + Hud + "Window_Request(Clone)/Scroll" }).ToArray());
 			}
 			finally
 			{
