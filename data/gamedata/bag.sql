@@ -4,7 +4,7 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (17002,17002,'icon_ribbon',0,'리본','Ribbon','リボン','상자에서 나왔다.','Found in a box.','箱から出た。',0,0,2,25,99,1,0,0,0,1,1,3,0,1,17002);
 INSERT INTO BoxData(BoxId,BoxType,IsPreview,RanRew1ItemIdList,RanRew1RateList,RanRew1CntList,RanRew1CntRateList,SelRewItemCnt) VALUES
  (17001,1,0,'17002','100','2','100',0);
--- The next bag size after start.sql's two rows (the code offers a step while a later row exists).
-INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES (3,80,20,2,50,'확장','Expand',0);
+-- The next bag size after start.sql's two rows (ids are 0-based, as RsNetGameData.IsNextInventoryExpandData counts them).
+INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES (2,80,20,2,50,'확장','Expand',0);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7009,'하트가 부족합니다.','Not enough hearts.','ハートが足りません。',3,'상점','닫기','Shop','Close','ショップ','閉じる');

@@ -1,7 +1,7 @@
 -- Made-up rows the start path reads (issue 10): the slot-expansion tables RsNetGameData.InitGameData indexes by their
 -- last row, and the message box the prologue's skip asks (Ref_MessageBox.Opening_Skip_Confirm = 7343).
 INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES
- (1,40,0,0,0,'기본','Basic',0),(2,60,20,2,50,'확장','Expand',0);
+ (0,40,0,0,0,'기본','Basic',0),(1,60,20,2,50,'확장','Expand',0);
 INSERT INTO DressroomExpandData(DressroomId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES
  (1,40,0,0,0,'기본','Basic',0),(2,60,20,2,50,'확장','Expand',0);
 INSERT INTO PetHouseExpend(PetHouseId,PetHouseSlotNum,PetHouseBuyPriceType,PetHouseBuyPriceValue,IsTestData,IsShow) VALUES
