@@ -13,7 +13,7 @@ namespace GameServerStandIn
         const int NotEnoughItem = 304002;
         const int NotEnoughPrice = 302004;
 
-        /// <summary>A new player's bag: carrots and a treasure box.</summary>
+        /// <summary>A new player's bag: carrots, a treasure box and a select box.</summary>
         [LoginPart]
         void BagLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
@@ -22,6 +22,7 @@ namespace GameServerStandIn
                 record.BagGiven = true;
                 AddStack(record, 3002, 10);
                 AddStack(record, 17001, 1);
+                AddStack(record, 17003, 1);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
             }
             login["userInfo"]["gameData"]["inventoryId"] = record.InventoryId;
@@ -77,9 +78,50 @@ namespace GameServerStandIn
             int boxId = (int)Data("ItemData", "ItemId", boxItemId, "BoxId");
             int itemId = int.Parse(DataText("BoxData", "BoxId", boxId, "RanRew1ItemIdList").Split('|')[0]);
             int count = int.Parse(DataText("BoxData", "BoxId", boxId, "RanRew1CntList").Split('|')[0]);
+            return OpenBox(record, boxItemId, new[] { new KeyValuePair<int, int>(itemId, count) });
+        }
+
+        /// <summary>A select box gives each picked item of its list, with the count its list names.</summary>
+        [Route("item/selectBox")]
+        object SelectBox(PlayerRecord record, JsonObject body)
+        {
+            int boxItemId = Int(body, "boxItemId");
+            int have;
+            record.StackItems.TryGetValue(boxItemId, out have);
+            if (have <= 0)
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            int boxId = (int)Data("ItemData", "ItemId", boxItemId, "BoxId");
+            string[] ids = (DataText("BoxData", "BoxId", boxId, "SelRewItemIdList") ?? "").Split('|');
+            string[] counts = (DataText("BoxData", "BoxId", boxId, "SelRewCntList") ?? "").Split('|');
+            List<KeyValuePair<int, int>> picked = new List<KeyValuePair<int, int>>();
+            foreach (JsonNode node in body["selectItemIdList"] as JsonArray ?? new JsonArray())
+            {
+                int at = Array.IndexOf(ids, ((int)node).ToString());
+                if (at < 0)
+                {
+                    return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+                }
+                picked.Add(new KeyValuePair<int, int>((int)node, int.Parse(counts[at])));
+            }
+            return OpenBox(record, boxItemId, picked);
+        }
+
+        /// <summary>Takes one box from the bag and puts its rewards in: the rewards and the bag's changes.</summary>
+        JsonObject OpenBox(PlayerRecord record, int boxItemId, IEnumerable<KeyValuePair<int, int>> rewards)
+        {
             AddStack(record, boxItemId, -1);
-            AddStack(record, itemId, count);
-            JsonObject updated = new JsonObject { [itemId.ToString()] = record.StackItem(itemId) };
+            JsonObject updated = new JsonObject();
+            JsonArray given = new JsonArray();
+            foreach (KeyValuePair<int, int> item in rewards)
+            {
+                AddStack(record, item.Key, item.Value);
+                updated[item.Key.ToString()] = record.StackItem(item.Key);
+                JsonObject reward = new JsonObject { ["rewardType"] = 5, ["itemId"] = item.Key, ["itemCnt"] = item.Value };
+                JsonObject added = new JsonObject { ["itemId"] = item.Key, ["itemCnt"] = item.Value, ["ids"] = new JsonArray() };
+                given.Add(new JsonObject { ["reward"] = reward, ["addingUserItemResult"] = added });
+            }
             JsonArray removed = new JsonArray();
             if (record.StackItems.ContainsKey(boxItemId))
             {
@@ -89,11 +131,9 @@ namespace GameServerStandIn
             {
                 removed.Add(boxItemId);
             }
-            JsonObject reward = new JsonObject { ["rewardType"] = 5, ["itemId"] = itemId, ["itemCnt"] = count };
-            JsonObject added = new JsonObject { ["itemId"] = itemId, ["itemCnt"] = count, ["ids"] = new JsonArray() };
             return new JsonObject
             {
-                ["givenRewards"] = new JsonArray(new JsonObject { ["reward"] = reward, ["addingUserItemResult"] = added }),
+                ["givenRewards"] = given,
                 ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
                 ["modifiedUserDressroomItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
             };
