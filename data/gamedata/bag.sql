@@ -12,4 +12,4 @@ INSERT INTO BoxData(BoxId,BoxType,IsPreview,SelRewItemCnt,SelRewItemIdList,SelRe
 INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES (2,80,20,2,50,'확장','Expand',0);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7009,'하트가 부족합니다.','Not enough hearts.','ハートが足りません。',3,'상점','닫기','Shop','Close','ショップ','閉じる');
-INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES (7345,'{0}개까지 고를 수 있습니다.','Pick up to {0}.','選べるのは{0}個までです。',0,'확인','OK','OK');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES (7345,'{0}개까지 고를 수 있습니다.','Pick up to {0}.','選べるのは{0}個までです。',1,'확인','OK','OK');

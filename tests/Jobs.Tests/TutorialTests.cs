@@ -19,10 +19,12 @@ namespace Jobs.Tests
 		{
 			List<string> session = GameFixture.NewPlayerSession("Sora").ToList();
 			session.Insert(session.IndexOf("click " + Hud + "Window_MainMenu(Clone)/Button_Bag"), "show " + Hud + "Window_TutorialComment(Clone)/Comment");
+			session.Insert(session.IndexOf("click " + Hud + "Window_MainMenu(Clone)/Button_Bag"), "show TutorialManager(Clone)/Indicators/Indicator_Use");
 			session.Insert(session.IndexOf("click " + Hud + "Window_TutorialReward(Clone)/Buttons/Button_Ok"), "show " + Hud + "Window_TutorialReward(Clone)/Rewards");
 			string text = m_Game.RunSecondPlayer("sora", session.ToArray());
 			PlayerRecord sora = m_Game.Server.Players().First(p => p.Nickname == "Sora");
 			Assert.Contains("Comment  \"ようこそ！バッグを開けてみよう。\"", text);
+			Assert.Contains("Indicators/Indicator_Use/Touch(Clone)", text);	// the arrow on Button_Bag
 			Assert.Contains("Item/Name  \"小さな花\"\n" + Hud + "Window_TutorialReward(Clone)/Rewards/UseNode/Slot(Clone)/Item/Count  \"3\"", text.Replace("\r", ""));
 			Assert.Contains("PlayingTutorial -> Playing", text);
 			Assert.Equal(3, sora.StackItems.GetValueOrDefault(14001));
