@@ -21,3 +21,17 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7309,'이름을 입력해 주세요.','Please enter a name.','名前を入力してください。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7317,'프리셋을 바꿨습니다.','The preset is changed.','プリセットを替えました。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7321,'프리셋이 추가되었습니다.','A preset is added.','プリセットが増えました。',1,'확인',NULL,'OK',NULL,'OK',NULL);
+-- Perfumes (issue 33): four use-on-me items (UseAloneType 6) of four buff groups, a day each, in a new player's bag;
+-- their quest bonuses (BuffDesc 11, 13) and the perfume messages (Ref_MessageBox UseItem* 7275-7277, 7289).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseType,UseAloneType,BuffTime,BuffDesc,BuffDescValue,BuffItemGroupId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
+ (16021,16021,'icon_perfume_16021',0,'장미 향수','Rose perfume','バラの香水',0,100,0,10,1,99,0,1,1,0,6,86400,'11','5',1,64,64,0,1,1,4,1,16021),
+ (16022,16022,'icon_perfume_16022',0,'백합 향수','Lily perfume','ユリの香水',0,100,0,10,1,99,0,1,1,0,6,86400,'13','10',2,64,64,0,1,1,4,1,16022),
+ (16023,16023,'icon_perfume_16023',0,'라벤더 향수','Lavender perfume','ラベンダーの香水',0,100,0,10,1,99,0,1,1,0,6,86400,'11','10',3,64,64,0,1,1,4,1,16023),
+ (16024,16024,'icon_perfume_16024',0,'민트 향수','Mint perfume','ミントの香水',0,100,0,10,1,99,0,1,1,0,6,86400,'13','5',4,64,64,0,1,1,4,1,16024);
+INSERT INTO BuffDesc(Value,BuffType,Desc_Kor,Desc_Eng,Desc_Jpn,ValueInDesc,ValueFormat,IsAddRemoveType,IsShow) VALUES
+ (11,11,'퀘스트 경험치','Quest EXP','クエスト経験値',0,0,0,1),(13,13,'퀘스트 골드','Quest gold','クエストゴールド',0,0,0,1);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7275,'{0}을(를) 뿌렸습니다.','You put on {0}.','{0}をつけました。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7276,'{0}을(를) 쓰고 있습니다. {1}(으)로 바꿀까요?','{0} is on. Change it for {1}?','{0}をつけています。{1}に替えますか？',3,'예','아니오','Yes','No','はい','いいえ'),
+ (7277,'{0}을(를) 지울까요?','Take off {0}?','{0}を外しますか？',3,'예','아니오','Yes','No','はい','いいえ'),
+ (7289,'{0}이(가) 사라졌습니다.','{0} is gone.','{0}が消えました。',1,'확인',NULL,'OK',NULL,'OK',NULL);

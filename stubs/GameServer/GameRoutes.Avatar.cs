@@ -16,6 +16,9 @@ namespace GameServerStandIn
         static readonly int[] StartingDressroomItems = { 16001, 16002, 16003 };
         const int StartingDye = 16011;
 
+        /// <summary>A new player's perfumes (made-up ItemData rows 16021-16024), one of each.</summary>
+        static readonly int[] StartingPerfumes = { 16021, 16022, 16023, 16024 };
+
         [LoginPart]
         void AvatarLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
@@ -33,8 +36,15 @@ namespace GameServerStandIn
                 }
                 AddStack(record, StartingDye, 3);
                 ((JsonObject)login["userInfo"])["stackItemInventory"][StartingDye.ToString()] = record.StackItem(StartingDye);
+                foreach (int itemId in StartingPerfumes)
+                {
+                    AddStack(record, itemId, 1);
+                    ((JsonObject)login["userInfo"])["stackItemInventory"][itemId.ToString()] = record.StackItem(itemId);
+                }
             }
             JsonObject userInfo = (JsonObject)login["userInfo"];
+            userInfo["itemConsumingBuffs"] = record.PerfumeList();
+            userInfo["gameData"]["dressroomId"] = record.DressroomId;
             userInfo["dressroomItems"] = record.DressroomItemList(false);
             userInfo["equipedDressroomItems"] = record.DressroomItemList(true);
             userInfo["userAvatar"] = AvatarList(record)[record.AvatarInUse - 1].DeepClone();
@@ -163,6 +173,57 @@ namespace GameServerStandIn
             JsonObject data = Echo(body);
             data["colorId"] = colorId;
             return data;
+        }
+
+        /// <summary>A perfume is put on for its ItemData.BuffTime seconds (taking off the one the request names) and used up.</summary>
+        [Route("item/use/buff")]
+        object UsePerfume(PlayerRecord record, JsonObject body)
+        {
+            int itemId = Int(body, "itemId");
+            int have;
+            record.StackItems.TryGetValue(itemId, out have);
+            if (have <= 0)
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            record.Perfumes.Remove(Int(body, "removeItemId"));
+            long now = GameServer.NowMilliseconds();
+            record.Perfumes[itemId] = new JsonObject
+            {
+                ["playerId"] = record.PlayerId, ["itemGroupId"] = Data("ItemData", "ItemId", itemId, "BuffItemGroupId"), ["itemId"] = itemId,
+                ["startTime"] = now, ["endTime"] = now + Data("ItemData", "ItemId", itemId, "BuffTime") * 1000, ["isDisplayExpired"] = false,
+                ["regTime"] = now, ["modTime"] = now,
+            };
+            AddStack(record, itemId, -1);
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            if (record.StackItems.ContainsKey(itemId)) updated[itemId.ToString()] = record.StackItem(itemId);
+            else removed.Add(itemId);
+            return new JsonObject
+            {
+                ["stackItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["itemConsumingBuffInfo"] = record.PerfumeList(),
+            };
+        }
+
+        [Route("item/remove/buff")]
+        JsonObject RemovePerfume(PlayerRecord record, JsonObject body)
+        {
+            record.Perfumes.Remove(Int(body, "itemId"));
+            return new JsonObject { ["itemConsumingBuffInfo"] = record.PerfumeList() };
+        }
+
+        /// <summary>The dress room grows to the requested DressroomExpandData row, charged its price.</summary>
+        [Route("user/dressroomItemInventory/expand")]
+        object ExpandDressroom(PlayerRecord record, JsonObject body)
+        {
+            int id = Int(body, "dressroomId");
+            if (!Pay(record, (int)Data("DressroomExpandData", "DressroomId", id, "BuyPriceType"), Data("DressroomExpandData", "DressroomId", id, "BuyPriceValue")))
+            {
+                return NotEnoughMoney();
+            }
+            record.DressroomId = id;
+            return new JsonObject { ["money"] = record.Money(), ["dressroomId"] = id };
         }
 
         [Route("user/change/nickname")]

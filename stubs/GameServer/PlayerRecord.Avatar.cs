@@ -12,10 +12,23 @@ namespace GameServerStandIn
         /// <summary>Avatar presets by avatar id (UserAvatar fields).</summary>
         public Dictionary<int, JsonObject> Avatars = new Dictionary<int, JsonObject>();
 
-        /// <summary>Perfumes worn, by slot index (UserItemConsumingBuff fields).</summary>
+        /// <summary>Perfumes worn, by item id (UserItemConsumingBuff fields).</summary>
         public Dictionary<int, JsonObject> Perfumes = new Dictionary<int, JsonObject>();
 
         public int AvatarInUse = 1;
+
+        /// <summary>The dress room's DressroomExpandData row.</summary>
+        public int DressroomId = 1;
+
+        public JsonObject PerfumeList()
+        {
+            JsonObject perfumes = new JsonObject();
+            foreach (KeyValuePair<int, JsonObject> pair in Perfumes)
+            {
+                perfumes[pair.Key.ToString()] = pair.Value.DeepClone();
+            }
+            return perfumes;
+        }
 
         public JsonObject DressroomItemList(bool equipedOnly)
         {
