@@ -35,3 +35,7 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7276,'{0}을(를) 쓰고 있습니다. {1}(으)로 바꿀까요?','{0} is on. Change it for {1}?','{0}をつけています。{1}に替えますか？',3,'예','아니오','Yes','No','はい','いいえ'),
  (7277,'{0}을(를) 지울까요?','Take off {0}?','{0}を外しますか？',3,'예','아니오','Yes','No','はい','いいえ'),
  (7289,'{0}이(가) 사라졌습니다.','{0} is gone.','{0}が消えました。',1,'확인',NULL,'OK',NULL,'OK',NULL);
+-- The dye preview's notices (Ref_MessageBox.Preview_Dyeing_Fail 7351, Dyeing_Part_Fail 7353).
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7351,'염색할 수 있는 옷을 입고 있지 않습니다.','Nothing worn takes this dye.','この染料で染められる服を着ていません。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7353,'이 부위는 염색할 수 없습니다.','This part cannot be dyed.','この部分は染められません。',1,'확인',NULL,'OK',NULL,'OK',NULL);
