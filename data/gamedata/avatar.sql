@@ -39,3 +39,6 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7351,'염색할 수 있는 옷을 입고 있지 않습니다.','Nothing worn takes this dye.','この染料で染められる服を着ていません。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7353,'이 부위는 염색할 수 없습니다.','This part cannot be dyed.','この部分は染められません。',1,'확인',NULL,'OK',NULL,'OK',NULL);
+-- The dress room's extension popup (Ref_UIString.Title_Dressroom_Expand 2026, Ref_GameString.Expand_Dressroom_Ask 1046).
+INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (2026,'드레스룸 공간','Dress room space','ドレスルームの空き');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1046,'드레스룸을 넓힐까요?','Extend the dress room?','ドレスルームを広げますか？');

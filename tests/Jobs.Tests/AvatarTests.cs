@@ -13,6 +13,12 @@ namespace Jobs.Tests
 		const string Nick = "UI_Main(Clone)/HudCamera/Window_NickNameChange(Clone)";
 		const string Box = "UI_Common(Clone)/MessageBoxPool/Window_MessageBox";
 		const string Use = "click UI_Main(Clone)/HudCamera/Window_ItemInfo(Clone)/Button_Use";
+		const string Info = "UI_Main(Clone)/HudCamera/Window_ItemInfo(Clone)";
+		const string Colors = "UI_Main(Clone)/HudCamera/Window_PopupColorInfo(Clone)";
+		const string Preview = "UI_Main(Clone)/HudCamera/Window_DyePreview(Clone)";
+		const string Bag = "UI_Main(Clone)/HudCamera/Window_Inventory(Clone)";
+		const string Extend = "UI_Main(Clone)/HudCamera/Window_PopupExtend(Clone)";
+		const string Extended = "UI_Main(Clone)/HudCamera/Window_InvenExpandResult(Clone)";
 
 		readonly GameFixture m_Game;
 
@@ -38,9 +44,14 @@ namespace Jobs.Tests
 		public void TwoPartsPutOnDyedKeptInAPresetAndTheNicknameChanged()
 		{
 			string wear = "click " + Dress + "/Scroll/UseNode/Slot(Clone)";
-			string shown = m_Game.Run(Hud, "wait 2", wear, "wait 1", Use, wear, "wait 1", Use, "click " + Dress + "/Button_Save", "wait 2",
+			// the hair's colour info from its item info; the dye's colours, one's info and its preview on the worn hair
+			string shown = m_Game.Run(Hud, "wait 2", wear, "wait 1", "click " + Info + "/DyeColor/Button_ColorInfo", "wait 0.5", "show " + Colors + "/Tooltip",
+				"click " + Colors + "/Button_Close", Use, wear, "wait 1", Use, "click " + Dress + "/Button_Save", "wait 2",
 				"show " + Dress + "/Equip_Hair", "show " + Dress + "/Equip_Clothes",
-				"click " + Dress + "/Button_Dye", "wait 2", "click " + Dye + "/Dyes/UseNode/Slot(Clone)", "wait 1", Use, "wait 2",
+				"click " + Dress + "/Button_Dye", "wait 2", "click " + Dye + "/Dyes/UseNode/Slot(Clone)", "wait 1",
+				"click " + Info + "/DyeColor/ColorList/UseNode/Slot(Clone)=ブルー", "wait 0.5", "show " + Colors + "/Tooltip", "click " + Colors + "/Button_Close",
+				"click " + Info + "/DyeColor/Button_DyePreview", "wait 1", "show UI_Main(Clone)/HudCamera/Window_TooltipDyeColor(Clone)/Board",
+				"show " + Preview + "/Parts", "click " + Preview + "/Button_Close", "wait 0.5", Use, "wait 2",
 				"click " + Dye + "/Targets/UseNode/Slot(Clone)", "click " + Dye + "/Button_Dye", "wait 1",
 				"click UI_Main(Clone)/HudCamera/Window_DyeReady(Clone)/Button_Dye", "wait 6", "show UI_Main(Clone)/HudCamera/Window_DyeResult(Clone)",
 				"click UI_Main(Clone)/HudCamera/Window_DyeResult(Clone)/Button_Ok", "click " + Dye + "/Button_Close", "wait 1",
@@ -48,9 +59,14 @@ namespace Jobs.Tests
 			Assert.Contains("Equip_Hair/Item/Name  \"リボンヘア\"", shown);
 			Assert.Contains("Equip_Clothes/Item/Name  \"セーラーワンピース\"", shown);
 			Assert.Contains("Window_DyeResult(Clone)/Color  \"ブラウン\"", shown);
+			string[] popups = shown.Replace("\r", "").Split("> show " + Colors);
+			Assert.Contains("Tooltip/Color  \"ブラウン\"", popups[1]);
+			Assert.Contains("Tooltip/Color  \"ブルー\"", popups[2]);
+			Assert.Contains("Board/Name  \"ブラウン\"", shown);
+			Assert.Contains("Parts/Part_Hair/Selected  \"On\"", shown);
 
-			// A preset costs 50 hearts (a new player has 10); the nickname change's answer brings the money.
-			m_Game.Server.Players().First(p => p.Nickname == "Hana").Heart += 50;
+			// A preset and the dress room's next 20 slots cost 50 hearts each (a new player has 10); the nickname change's answer brings the money.
+			m_Game.Server.Players().First(p => p.Nickname == "Hana").Heart += 100;
 			Assert.Contains("名前が変わりました。", ChangeNickname("Yuna"));
 			Assert.Contains(m_Game.Server.Players(), p => p.Nickname == "Yuna");
 
@@ -58,13 +74,48 @@ namespace Jobs.Tests
 				"click " + Preset + "/Scroll/UseNode/Slot(Clone)/Lock/Button_Expand", "wait 1", "click " + Dress + "/Button_Save", "wait 1",
 				"type UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/InputName Party", "click UI_Main(Clone)/HudCamera/Window_RoomNameEdit(Clone)/Button_Change",
 				"wait 2", "show " + Box + "/Message", "click " + Box + "/Type1/Button_Ok" }.Concat(UsePreset).Concat(UsePreset).Concat(new[] {
-				"show " + Preset + "/Scroll", "click " + Preset + "/Button_Close", "click " + Dress + "/Button_Close", "wait 1" }).ToArray());
+				"show " + Preset + "/Scroll", "click " + Preset + "/Button_Close", "click " + Dress + "/Button_Extend", "wait 0.5", "show " + Extend,
+				"click " + Extend + "/Button_Extend", "wait 1.5", "show " + Extended, "click " + Extended + "/Button_Close", "click " + Dress + "/Button_Close", "wait 1" }).ToArray());
 			ChangeNickname("Hana");
 			string[] after = presets.Replace("\r", "").Split("> show " + Dress + "/Equip_Hair");
 			Assert.Contains("プリセットが増えました。", after[0]);
 			Assert.DoesNotContain("リボンヘア", after[1]);
 			Assert.Contains("Equip_Hair/Item/Name  \"リボンヘア\"", after[2]);
 			Assert.Contains("Preset/Name  \"Party\"", after[2]);
+			Assert.Contains(Extend + "/Title  \"ドレスルームの空き\"", presets);
+			Assert.Contains(Extended + "/Added  \"20\"", presets);
+			Assert.Equal(2, m_Game.Server.Players().First(p => p.Nickname == "Hana").DressroomId);
+		}
+
+		/// <summary>Puts on the bag's perfume named, then takes the code's notice away.</summary>
+		static string[] PutOn(string perfume)
+		{
+			return new[] { "click InventorySlot(Clone)/Item=" + perfume, "wait 0.5", Use, "wait 1.5" };
+		}
+
+		[Fact]
+		public void ThreePerfumesPutOnAFourthChangedForOneAndOneTakenOff()
+		{
+			string ok = "click " + Box + "/Type1/Button_Ok";
+			string change = "UI_Main(Clone)/HudCamera/Window_PerfumeChange(Clone)";
+			string slots = "UI_Main(Clone)/HudCamera/Window_RoomTop(Clone)/Perfume";
+			string text = m_Game.Run(new[] { "click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Bag + "/Tab_Use" }
+				.Concat(PutOn("バラの香水")).Concat(new[] { "show " + Box + "/Message", ok }).Concat(PutOn("ユリの香水")).Concat(new[] { ok })
+				.Concat(PutOn("ラベンダーの香水")).Concat(new[] { ok }).Concat(PutOn("ミントの香水")).Concat(new[] {
+				"click " + change + "/Slot2", "show " + change, "click " + change + "/Button_Change", "wait 1.5", ok, "click " + Bag + "/Button_Close", "wait 0.5",
+				"click " + slots + "/Slot1", "wait 0.5", "show UI_Main(Clone)/HudCamera/Window_PerfumeRemove(Clone)/Buffs",
+				"click UI_Main(Clone)/HudCamera/Window_PerfumeRemove(Clone)/Button_Remove", "wait 0.5", "show " + Box + "/Message", "click " + Box + "/Type2/Button_Ok",
+				"wait 1.5", ok, "show " + slots }).ToArray()).Replace("\r", "");
+			Assert.Contains("Message  \"バラの香水をつけました。\"", text);
+			Assert.Contains(change + "/Selected  \"ユリの香水\"", text);
+			Assert.Contains(change + "/New  \"ミントの香水\"", text);
+			Assert.Contains("Buffs/UseNode/Slot(Clone)/Title  \"クエスト経験値\"", text);
+			Assert.Contains("Message  \"バラの香水を外しますか？\"", text);
+			string left = text.Substring(text.LastIndexOf("> show " + slots));
+			Assert.Contains("/Slot2  \"ミントの香水\"", left);
+			Assert.Contains("/Slot3  \"ラベンダーの香水\"", left);
+			Assert.DoesNotContain("/Slot1", left);
+			Assert.Equal(new[] { 16023, 16024 }, m_Game.Server.Players().First(p => p.Nickname == "Hana").Perfumes.Keys.OrderBy(id => id));
 		}
 
 		[Fact]
