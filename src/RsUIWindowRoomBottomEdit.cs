@@ -460,6 +460,7 @@ public class RsUIWindowRoomBottomEdit : RsUIWindow
 		m_FocusedFieldObjectClientKey = 0;
 
 		ObjectManager.instance.EditModeComplete();
+		CDEditMode.Get.End(CDEditMode.eKind.RoomEdit);
 		RsUIMode.End(eRsUIMode.RoomEdit, RsUIMode.eOption.useWindowTask);
 		ObjectManager.instance.SettingRoom(RsGlobalUserMgr.Get.MyData.Home.CurrentField, false, false, false);
 	}

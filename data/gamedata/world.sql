@@ -17,7 +17,8 @@ INSERT INTO FieldList(FieldId,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_
 INSERT INTO ZoneList(ZoneId,FieldId,ItemId,ZoneGroupId,Name_Kor,Name_Eng,Name_Jpn,ZoneType,IconId,PlaceableTileCount,SortIndex) VALUES
  (1,1,0,1,'거실','Living room','リビング',0,'icon_zone_1',64,1),(2,1,0,2,'마당','Yard','庭',1,'icon_zone_2',64,2);
 INSERT INTO ZoneAreaInfo(ZoneId,AreaId,AreaKind,IsWall,StartX,StartY,EndX,EndY,PlaceableTileCount) VALUES (1,1,0,0,0,0,7,7,64),(2,2,0,0,8,0,12,12,64);
-INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,1,0,1002,0,3,3),(1,1,2,0,1001,0,5,3),(1,2,3,0,1101,0,9,2);
+-- The home's table and chair are placed in the player's record at the first login (GameRoutes.Room.cs); the field plot stays a preset.
+INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,2,3,0,1101,0,9,2);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,IsShow,SortIndex) VALUES
  (1,1,1,1101,'farm_carrot','icon_carrot','당근 밭','Carrot field','にんじん畑',1,1,3001,0,10,60,3,5,'3002','2',1,1);
 INSERT INTO FarmSlotData(FarmSlotIndex,FarmSlotId,SlotType,SlotOpenId,SlotOpenValue,SortIndex,FarmSlotCnt) VALUES (1,1,0,0,0,1,1),(2,1,0,1,2,2,1);

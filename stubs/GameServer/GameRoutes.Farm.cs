@@ -120,7 +120,7 @@ namespace GameServerStandIn
                     AddStack(record, itemId, int.Parse(counts[i]));
                     stacks[itemId.ToString()] = record.StackItem(itemId);
                 }
-                record.Exp += Data("FarmData", "FarmId", farmId, "UserExp");
+                AddExp(record, Data("FarmData", "FarmId", farmId, "UserExp"));
                 plot["farmingDataId"] = 0;
                 plot["seedTime"] = 0;
                 plot["harvestTime"] = 0;
@@ -168,7 +168,7 @@ namespace GameServerStandIn
             int made = int.Parse(DataText("CraftingData", "CraftId", craftId, "GetItemId").Split('|')[0]);
             AddStack(record, made, int.Parse(DataText("CraftingData", "CraftId", craftId, "GetItemValue").Split('|')[0]) * times);
             updated[made.ToString()] = record.StackItem(made);
-            record.Exp += Data("CraftingData", "CraftId", craftId, "UserExp") * times;
+            AddExp(record, Data("CraftingData", "CraftId", craftId, "UserExp") * times);
             return new JsonObject
             {
                 ["craftingId"] = craftId,

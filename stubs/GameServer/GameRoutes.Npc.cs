@@ -74,7 +74,7 @@ namespace GameServerStandIn
                 int rewItem = (int)Data("RequestData", "RequestId", dataId, "RewItemId" + i);
                 switch (type)
                 {
-                    case 1: record.Exp += value; break;
+                    case 1: AddExp(record, value); break;
                     case 2: record.Gold += value; break;
                     case 3: record.Heart += (int)value; break;
                     case 4: record.CashFree += (int)value; break;

@@ -144,7 +144,7 @@ namespace GameServerStandIn
             int priceType = -1;
             switch (type)
             {
-                case 1: record.Exp += value; resource["deltaExp"] = value; break;
+                case 1: AddExp(record, value); resource["deltaExp"] = value; break;
                 case 2: record.Gold += value; priceType = 0; break;
                 case 3: record.Heart += value; priceType = 2; break;
                 case 4: record.CashFree += value; priceType = 1; break;

@@ -8,7 +8,10 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>A new player's bag gets a sofa and a lamp; placed objects get ids above the field preset's.</summary>
+        /// <summary>
+        /// A new player's bag gets a sofa and a lamp, and the home's table and chair stand in the player's record
+        /// (so they can be moved, stored and sold); placed objects get ids above the field preset's.
+        /// </summary>
         [LoginPart]
         void RoomLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
@@ -19,6 +22,12 @@ namespace GameServerStandIn
                 AddStack(record, 15001, 1);
                 AddStack(record, 15002, 1);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
+                foreach (int[] piece in new[] { new[] { 1002, 3, 3 }, new[] { 1001, 5, 3 } })
+                {
+                    long id = record.NewObjectId();
+                    record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = piece[0], ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = piece[1], ["posY"] = piece[2], ["isFlip"] = false, ["state"] = 0, ["upgradeTime"] = 0 };
+                }
+                login["userFieldData"] = record.FieldData();
             }
         }
 

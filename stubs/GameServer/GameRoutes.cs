@@ -88,7 +88,7 @@ namespace GameServerStandIn
                 object answer = Call(handler, record, body);
                 if (answer is Reply)
                 {
-                    return (Reply)answer;
+                    return WithLevelUps(record, (Reply)answer);
                 }
                 data = (JsonObject)answer ?? data;
             }
@@ -124,7 +124,7 @@ namespace GameServerStandIn
                     break;
             }
 
-            return Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data });
+            return WithLevelUps(record, Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data }));
         }
 
         /// <summary>
