@@ -1,4 +1,4 @@
-// The game server's stand-in: the room (issue 15) - starting furniture, the room's name, zones.
+// The game server's stand-in: the room (issues 15, 32) - starting furniture, the room's name, zones, visiting and swapping a room.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,13 +22,82 @@ namespace GameServerStandIn
                 AddStack(record, 15001, 1);
                 AddStack(record, 15002, 1);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
-                foreach (int[] piece in new[] { new[] { 1002, 3, 3 }, new[] { 1001, 5, 3 } })
+                foreach (int[] piece in new[] { new[] { 1002, 1, 3, 3 }, new[] { 1001, 1, 5, 3 }, new[] { 32002, 15003, 10, 5 } })
                 {
                     long id = record.NewObjectId();
-                    record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = piece[0], ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = piece[1], ["posY"] = piece[2], ["isFlip"] = false, ["state"] = 0, ["upgradeTime"] = 0 };
+                    record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = piece[0], ["zoneSeq"] = piece[1], ["parentId"] = 0, ["posX"] = piece[2], ["posY"] = piece[3], ["isFlip"] = false, ["state"] = 0, ["upgradeTime"] = 0 };
                 }
                 login["userFieldData"] = record.FieldData();
             }
+            login["userInfo"]["decoInfo"] = new JsonObject();
+        }
+
+        /// <summary>A room visited: its zones and the objects standing in them.</summary>
+        [Route("field/objectList/get")]
+        static JsonObject FieldObjectList(PlayerRecord record, JsonObject body)
+        {
+            int fieldSeq = Int(body, "fieldSeq");
+            JsonArray zones = new JsonArray();
+            JsonArray objects = new JsonArray();
+            foreach (JsonObject zone in record.Zones.Where(z => Int((JsonObject)z, "fieldSeq") == fieldSeq))
+            {
+                zones.Add(zone.DeepClone());
+                foreach (JsonObject fieldObject in record.FieldObjects.Values.Where(o => Int(o, "zoneSeq") == Int(zone, "zoneSeq")))
+                {
+                    objects.Add(fieldObject.DeepClone());
+                }
+            }
+            return new JsonObject { ["fieldSeq"] = fieldSeq, ["userZones"] = zones, ["fieldObjects"] = objects };
+        }
+
+        /// <summary>
+        /// A room swapped into the home: for each zone of the room, the objects of the home's zone of the same group
+        /// and the room zone's objects change places (zones keep their fields), kept in the record.
+        /// </summary>
+        [Route("field/zone/swap")]
+        static object SwapZone(PlayerRecord record, JsonObject body)
+        {
+            int roomSeq = Int(body, "roomFieldSeq");
+            Func<int, JsonObject[]> zonesOf = seq => record.Zones.Select(z => (JsonObject)z).Where(z => Int(z, "fieldSeq") == seq).ToArray();
+            JsonObject homeField = (JsonObject)record.Fields.FirstOrDefault(f => Int((JsonObject)f, "fieldSeq") == 1);
+            JsonObject roomField = (JsonObject)record.Fields.FirstOrDefault(f => Int((JsonObject)f, "fieldSeq") == roomSeq);
+            Dictionary<int, int> moves = new Dictionary<int, int>();
+            foreach (JsonObject roomZone in zonesOf(roomSeq))
+            {
+                JsonObject homeZone = zonesOf(1).FirstOrDefault(z => Int(z, "zoneGroupId") == Int(roomZone, "zoneGroupId"));
+                if (homeZone == null)
+                {
+                    return Reply.Error(GameServer.BadRequest, "NO_ZONE");
+                }
+                moves[Int(roomZone, "zoneSeq")] = Int(homeZone, "zoneSeq");
+                moves[Int(homeZone, "zoneSeq")] = Int(roomZone, "zoneSeq");
+            }
+            if (roomField == null || homeField == null || moves.Count == 0)
+            {
+                return Reply.Error(GameServer.BadRequest, "NO_ROOM");
+            }
+            JsonObject homeAdded = new JsonObject(), roomAdded = new JsonObject();
+            JsonArray homeRemoved = new JsonArray(), roomRemoved = new JsonArray();
+            foreach (JsonObject fieldObject in record.FieldObjects.Values)
+            {
+                int to;
+                if (moves.TryGetValue(Int(fieldObject, "zoneSeq"), out to))
+                {
+                    bool toHome = zonesOf(1).Any(z => Int(z, "zoneSeq") == to);
+                    (toHome ? roomRemoved : homeRemoved).Add(Long(fieldObject, "id"));
+                    fieldObject["zoneSeq"] = to;
+                    (toHome ? homeAdded : roomAdded)[Long(fieldObject, "id").ToString()] = fieldObject.DeepClone();
+                }
+            }
+            Func<JsonObject[], JsonObject> zoneMap = list => { JsonObject map = new JsonObject(); foreach (JsonObject z in list) map[Int(z, "zoneSeq").ToString()] = z.DeepClone(); return map; };
+            return new JsonObject
+            {
+                ["myhomeFieldSeq"] = 1, ["roomFieldSeq"] = roomSeq, ["decoInfo"] = new JsonObject(),
+                ["myhomeField"] = homeField.DeepClone(), ["roomField"] = roomField.DeepClone(),
+                ["myhomeFieldZones"] = zoneMap(zonesOf(1)), ["roomFieldZones"] = zoneMap(zonesOf(roomSeq)),
+                ["myhomeFieldObjects"] = new JsonObject { ["added"] = homeAdded, ["updated"] = new JsonObject(), ["removed"] = homeRemoved },
+                ["roomFieldObjects"] = new JsonObject { ["added"] = roomAdded, ["updated"] = new JsonObject(), ["removed"] = roomRemoved },
+            };
         }
 
         /// <summary>

@@ -118,10 +118,6 @@ namespace GameServerStandIn
                 case "shop/get/seasonshopset":
                     data["seasonShopSetList"] = new JsonArray();
                     break;
-
-                case "field/objectList/get":
-                    data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
-                    break;
             }
 
             return WithLevelUps(record, Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data }));

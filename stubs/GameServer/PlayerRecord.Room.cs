@@ -13,9 +13,10 @@ namespace GameServerStandIn
             new JsonObject { ["fieldSeq"] = 1, ["fieldId"] = 1, ["fieldName"] = string.Empty, ["level"] = 1 },
             new JsonObject { ["fieldSeq"] = 15001, ["fieldId"] = 15001, ["fieldName"] = string.Empty, ["level"] = 1 });
 
-        /// <summary>The open zones (the living room and the yard at first).</summary>
+        /// <summary>The open zones (the home's living room and yard, the small room's back yard of the yard's group, at first).</summary>
         public JsonArray Zones = new JsonArray(
             new JsonObject { ["zoneSeq"] = 1, ["fieldSeq"] = 1, ["zoneId"] = 1, ["zoneGroupId"] = 1 },
-            new JsonObject { ["zoneSeq"] = 2, ["fieldSeq"] = 1, ["zoneId"] = 2, ["zoneGroupId"] = 2 });
+            new JsonObject { ["zoneSeq"] = 2, ["fieldSeq"] = 1, ["zoneId"] = 2, ["zoneGroupId"] = 2 },
+            new JsonObject { ["zoneSeq"] = 15003, ["fieldSeq"] = 15001, ["zoneId"] = 15003, ["zoneGroupId"] = 2 });
     }
 }
