@@ -38,8 +38,10 @@ namespace Jobs.Tests
 				"touch MainRoom/ObjectManager/obj_table 1", "wait 0.5", "click " + Circle + "Button_Sell", "wait 0.5",
 				"click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 1.5", "show MainRoom/ObjectManager", "show " + Hud, "show UI_Common(Clone)");
 			Assert.Equal(gold + 100, hana.Gold);
-			m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Rooms", "wait 1", "click Button_Upgrade", "wait 1",
-				"click " + Hud + "Window_RoomUpgrade(Clone)/Button_Upgrade", "wait 1.5");
+			string upgrade = m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Rooms", "wait 1", "click Button_Upgrade", "wait 1",
+				"click " + Hud + "Window_RoomUpgrade(Clone)/Button_Upgrade", "wait 2.5", "show " + Hud + "Window_ZoneOpenResult(Clone)/Title",
+				"click " + Hud + "Window_ZoneOpenResult(Clone)/Button_Ok", "wait 0.5", "click " + Hud + "Window_RoomList(Clone)/Button_Close", "wait 0.5");
+			Assert.Contains("Title  \"部屋をアップグレードしました！\"", upgrade);
 			Assert.Equal(gold, hana.Gold);
 			Assert.Contains(hana.Fields, f => (int)f["fieldSeq"] == 15001 && (int)f["level"] == 2);
 			Assert.Contains("MainRoom/ObjectManager/obj_lamp  [click]", text);
