@@ -88,7 +88,7 @@ namespace GameServerStandIn
                 object answer = Call(handler, record, body);
                 if (answer is Reply)
                 {
-                    return (Reply)answer;
+                    return WithLevelUps(record, (Reply)answer);
                 }
                 data = (JsonObject)answer ?? data;
             }
@@ -118,13 +118,9 @@ namespace GameServerStandIn
                 case "shop/get/seasonshopset":
                     data["seasonShopSetList"] = new JsonArray();
                     break;
-
-                case "field/objectList/get":
-                    data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
-                    break;
             }
 
-            return Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data });
+            return WithLevelUps(record, Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data }));
         }
 
         /// <summary>
