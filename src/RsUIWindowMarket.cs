@@ -53,6 +53,8 @@ public class RsUIWindowMarket : RsUIWindow
 		IsOpenMarket = false;
 		SetMarketMyList();
 		UpdateLayoutScrollView(true);
+		// the own sales with their buyers' profiles, which the login's sales lack; the answer redraws the list
+		RsTask.Get.Request(RsRequest._Get_Market_MyList());
 	}
 
 	protected override void OnHideAfter()

@@ -1,5 +1,5 @@
 // The game server's stand-in: lucky boxes (issue 21). The boxes, their goods and M-point values are
-// read from the game data files; a draw gives the box's first goods (by SortIndex).
+// read from the game data files; a draw gives the box's first goods (by SortIndex). Opened with a ticket or the box's price.
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -59,10 +59,30 @@ namespace GameServerStandIn
             {
                 return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
             }
-            long[] goods = DataRows("SELECT LBRewardId, ItemId, ItemValue FROM LBGoods WHERE LBId = @id ORDER BY SortIndex", "LBGoods", boxId)[0];
             AddStack(record, ticketId, -tickets);
+            return Draws(record, boxId, count, count * Data("LuckyBoxInfo", "LBId", boxId, "GetMPointValue_1"), ticketId);
+        }
+
+        /// <summary>Charges the box's price in its price type (its ten-price for ten); gives count draws and their M-points.</summary>
+        [Route("luckyBox/buyWithMoney")]
+        object BuyLuckyBoxWithMoney(PlayerRecord record, JsonObject body)
+        {
+            int boxId = Int(body, "luckyBoxId");
+            int count = Int(body, "count") == 10 ? 10 : 1;
+            long price = Data("LuckyBoxInfo", "LBId", boxId, count == 10 ? "LBBuyPriceValue_10" : "LBBuyPriceValue_1");
+            if (price <= 0 || !Pay(record, (int)Data("LuckyBoxInfo", "LBId", boxId, "LBBuyPriceType"), price))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            return Draws(record, boxId, count, Data("LuckyBoxInfo", "LBId", boxId, count == 10 ? "GetMPointValue" : "GetMPointValue_1"), 0);
+        }
+
+        /// <summary>count draws of the box's first goods and the M-points; the answer of both buy routes.</summary>
+        JsonObject Draws(PlayerRecord record, int boxId, int count, long mPoint, int ticketId)
+        {
+            long[] goods = DataRows("SELECT LBRewardId, ItemId, ItemValue FROM LBGoods WHERE LBId = @id ORDER BY SortIndex", "LBGoods", boxId)[0];
             AddStack(record, (int)goods[1], (int)goods[2] * count);
-            record.MPoint += count * Data("LuckyBoxInfo", "LBId", boxId, "GetMPointValue_1");
+            record.MPoint += mPoint;
             JsonArray rewardIds = new JsonArray();
             for (int i = 0; i < count; ++i)
             {
@@ -72,7 +92,7 @@ namespace GameServerStandIn
             {
                 ["money"] = record.Money(),
                 ["rewardIds"] = rewardIds,
-                ["stackItemInventory"] = StackChanges(record, ticketId, (int)goods[1]),
+                ["stackItemInventory"] = ticketId == 0 ? StackChanges(record, (int)goods[1]) : StackChanges(record, ticketId, (int)goods[1]),
             };
         }
 

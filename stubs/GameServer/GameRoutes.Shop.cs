@@ -138,7 +138,8 @@ namespace GameServerStandIn
             string message = GameServer.Text(body, "presentMessage");
             JsonArray items = new JsonArray(new JsonObject { ["itemId"] = itemId.ToString(), ["itemCode"] = itemId.ToString(), ["quantity"] = (int)Data("PresentShopInfo", "PresentShopId", id, "PresentItemValue") });
             JsonObject map = new JsonObject { ["mailboxSendingType"] = 10, ["senderNickname"] = record.Nickname, ["senderProfile"] = string.Empty };
-            string mailId = _server.SendMessage(receiver.PlayerId, record.PlayerId, "Present", message, null, items, map);
+            // in the admin box, where the post box shows a friend's present with its message
+            string mailId = _server.SendMessage(receiver.PlayerId, record.PlayerId, "Present", message, "admin", items, map);
             record.PresentHistories.Add(new JsonObject
             {
                 ["seq"] = record.PresentHistories.Count + 1, ["presentShopId"] = id, ["senderId"] = record.PlayerId, ["receiverId"] = receiver.PlayerId,

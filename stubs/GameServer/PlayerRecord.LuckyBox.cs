@@ -11,6 +11,9 @@ namespace GameServerStandIn
         /// <summary>Set once the starting lucky ticket has been given.</summary>
         public bool TicketGiven;
 
+        /// <summary>The coupon codes this player has used (coupon/useCoupon).</summary>
+        public HashSet<string> UsedCoupons = new HashSet<string>();
+
         /// <summary>The game's own key/value data (user/setEtcDatum): key1 -> key2 -> value.</summary>
         public Dictionary<string, Dictionary<string, string>> EtcData = new Dictionary<string, Dictionary<string, string>>();
     }
