@@ -19,7 +19,7 @@ namespace Jobs.Tests
 			"type " + Hud + "Window_FriendAdd(Clone)/InputNickName Rin", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search", "wait 1" };
 
 		// Hana follows Rin, visits her home from her profile and sends her a bouquet from the gift shop (200 gold); the sent-gift list
-		// shows it; she unfollows Rin again. Rin's post box holds it as Hana's mail; taking all her mails puts it in her bag.
+		// shows it; she unfollows Rin again. Rin's post box holds it as Hana's mail with her message; taking all her mails puts it in her bag.
 		[Fact]
 		public void GiftSentFromAFriendsHomeArrivesInHerBag()
 		{
@@ -42,7 +42,7 @@ namespace Jobs.Tests
 				"click " + Hud + "Window_PostBox(Clone)/Button_ReceiveAll", "wait 1", "click " + Hud + "Window_PostBox(Clone)/Button_Close", "wait 1",
 				"click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Use", "show " + Hud + "Window_Inventory(Clone)/Scroll");
 			Assert.Contains("PostSlot(Clone)/Sender  \"Hana\"", text);
-			Assert.Contains("PostSlot(Clone)/Message  \"友だちからのプレゼントです。\"", text);
+			Assert.Contains("PostSlot(Clone)/Message  \"For you\"", text);
 			Assert.Contains("InventorySlot(Clone)/Item/Name  \"花束\"", text);
 		}
 	}

@@ -12,6 +12,9 @@ namespace Jobs.Tests
 		const string Info = Hud + "Window_LuckyBoxInfo(Clone)/";
 		const string Loading = Hud + "Window_LuckyBoxLoading(Clone)/";
 		const string Result = Hud + "Window_LuckyBoxResult(Clone)/";
+		const string Notify = "UI_Common(Clone)/Camera/Window_CommonNotify(Clone)/Message";
+		const string Option = Hud + "Window_GameOption(Clone)/";
+		const string Coupon = Hud + "Window_PopupCouponInput(Clone)/";
 		readonly GameFixture m_Game;
 
 		public LuckyBoxTests(GameFixture game) { m_Game = game; }
@@ -22,26 +25,53 @@ namespace Jobs.Tests
 
 		static int Count(PlayerRecord record, int itemId) { int n; record.StackItems.TryGetValue(itemId, out n); return n; }
 
+		static readonly string[] OpenTheBox = { "wait 1", "click " + Loading + "Button_Open", "click " + Loading + "Button_Skip", "wait 1", "show " + Result + "Title",
+			"click " + Result + "Button_Ok", "wait 1" };
+
+		// The starting ticket opens the box (100 M-points); the star lamp's 300 M-points are too many, the bear's 100 are changed;
+		// then the box is opened for 50 gold. A coupon (a wrong code first) brings two tickets by mail: the ticket window opens, one
+		// ticket is used there and the last one at once.
 		[Fact]
 		public void OpensTheBoxWithTheTicketThenChangesTheMPoints()
 		{
 			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
 			int bears = Count(hana, 21502);
-			string text = m_Game.Run(OpenTheInfo.Concat(new[]
+			long gold = hana.Gold, mPoints = hana.MPoint;
+			string text = m_Game.Run(OpenTheInfo.Concat(new[] { "click " + Info + "Button_Ticket", "wait 1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok" })
+				.Concat(OpenTheBox).Concat(new[]
 			{
-				"click " + Info + "Button_Ticket", "wait 1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok", "wait 1",
-				"click " + Loading + "Button_Open", "click " + Loading + "Button_Skip", "wait 1", "show " + Result + "Title",
-				"click " + Result + "Button_Ok", "wait 1",
-				"click " + Info + "Button_MPoint", "wait 1", "click Slot_LuckyBoxMPointItem(Clone)/Result", "wait 1",
+				"click " + Info + "Button_MPoint", "wait 1", "click Slot_LuckyBoxMPointItem(Clone)/Result=300", "wait 0.5", "show " + Notify,
+				"click Slot_LuckyBoxMPointItem(Clone)/Result=100", "wait 1",
 				"click " + Hud + "Window_LuckyBoxMPointChange(Clone)/Button_Change", "wait 1", "show " + Result + "Title",
 				"click " + Result + "Button_Ok", "wait 1",
-			}).Concat(CloseTheInfo).ToArray());
+				"click " + Info + "Button_Buy1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok",
+			}).Concat(OpenTheBox).Concat(CloseTheInfo).ToArray());
 			Assert.Contains("Message  \"ラッキーチケットを使いますか？\"", text);
 			Assert.Contains("Title  \"ラッキーボックス\"", text);
+			Assert.Contains("Window_CommonNotify(Clone)/Message  \"Mポイントが足りません。\"", text);
 			Assert.Contains("Title  \"くまのぬいぐるみ\"", text);
+			Assert.Contains("Message  \"ラッキーボックスを開けますか？\"", text);
 			Assert.Equal(0, Count(hana, 21501));
-			Assert.Equal(bears + 2, Count(hana, 21502));
-			Assert.Equal(0, hana.MPoint);
+			Assert.Equal(bears + 3, Count(hana, 21502));
+			Assert.Equal(gold - 50, hana.Gold);
+			Assert.Equal(mPoints + 100, hana.MPoint);
+			text = m_Game.Run(new[]
+			{
+				"click " + Hud + "Window_MainMenu(Clone)/Button_Option", "wait 1", "click " + Option + "Button_Coupon", "wait 1",
+				"type " + Coupon + "InputCoupon WRONGCODE1", "click " + Coupon + "Button_Submit", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"type " + Coupon + "InputCoupon LUCKY2TICKETS", "click " + Coupon + "Button_Submit", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"click " + Option + "Button_Close", "wait 1",
+				"click " + Hud + "Window_MainMenu(Clone)/Button_Post", "wait 1", "click " + Hud + "Window_PostBox(Clone)/Button_ReceiveAll", "wait 1",
+				"click " + Hud + "Window_PostBox(Clone)/Button_Close", "wait 1",
+			}.Concat(OpenTheInfo).Concat(new[] { "click " + Info + "Button_Ticket", "wait 1", "show " + Hud + "Window_LuckyBoxTicket(Clone)/Desc",
+				"click " + Hud + "Window_LuckyBoxTicket(Clone)/Button_Buy1", "click " + Box + "Type2/Button_Ok" }).Concat(OpenTheBox)
+				.Concat(new[] { "click " + Info + "Button_Ticket", "wait 1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok" }).Concat(OpenTheBox)
+				.Concat(CloseTheInfo).ToArray());
+			Assert.Contains("Message  \"使えないコードです。\"", text);
+			Assert.Contains("Message  \"クーポンを使いました。ポストを見てください。\"", text);
+			Assert.Contains("Window_LuckyBoxTicket(Clone)/Desc  \"ラッキーチケットを使いますか？\"", text);
+			Assert.Equal(0, Count(hana, 21501));
+			Assert.Equal(bears + 5, Count(hana, 21502));
 		}
 
 		[Fact]
