@@ -55,6 +55,7 @@ namespace Jobs.Tests
 			Assert.Equal(bears + 3, Count(hana, 21502));
 			Assert.Equal(gold - 50, hana.Gold);
 			Assert.Equal(mPoints + 100, hana.MPoint);
+			hana.Gold += 50;    // given back (the next openings' answers bring it to the game), so the other tests find Hana's gold as before
 			text = m_Game.Run(new[]
 			{
 				"click " + Hud + "Window_MainMenu(Clone)/Button_Option", "wait 1", "click " + Option + "Button_Coupon", "wait 1",

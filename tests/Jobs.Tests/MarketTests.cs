@@ -13,26 +13,40 @@ namespace Jobs.Tests
 
 		public MarketTests(GameFixture game) { m_Game = game; }
 
-		// Mio lists one carrot and quits; Hana searches carrots by name and buys it; Mio, started again, sees Hana as its buyer (from
-		// her own sales fetched at opening, as the login's sales carry no names) and collects the money.
+		// Hana lists one carrot (its slot found by the item it holds); Mio lists one too and buys Hana's, found by name; Hana collects the
+		// money and buys Mio's. Mio, started again, sees Hana as its buyer (the market fetches its own sales with their buyers on
+		// opening: the login's sales carry no names) and collects.
 		[Fact]
 		public void ListedCarrotIsBoughtByAnotherPlayerAndPaid()
 		{
-			string listed = m_Game.RunSecondPlayer("mio", GameFixture.NewPlayerSession("Mio").Concat(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1",
-				"click MarketSlot(Clone)/SignUp", "wait 1", "click " + Hud + "Window_MarketSelect(Clone)/Tab_Material", "wait 0.5", "click SelectSlot(Clone)/Button", "wait 1",
-				"show " + Ready + "Name", "click " + Ready + "Button_Signup", "wait 1" }).ToArray());
+			m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "click MarketSlot(Clone)/SignUp", "wait 1",
+				"click " + Hud + "Window_MarketSelect(Clone)/Tab_Material", "wait 0.5");
+			ClickSelectSlotOf(3002);
+			string listed = m_Game.Run("wait 1", "show " + Ready + "Name", "click " + Ready + "Button_Signup", "wait 1", "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Window_MarketReady(Clone)/Name  \"にんじん\"", listed);
-			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "type " + Hud + "Window_Market(Clone)/InputSearch にんじん",
-				"click " + Hud + "Window_Market(Clone)/Button_Search", "wait 1", "click ProductSlot(Clone)/Button", "wait 1",
-				"show " + Hud + "Window_MarketSearch(Clone)/Scroll", "click SearchSlot(Clone)/Button", "wait 1",
-				"click " + Hud + "Window_MarketSearchDetail(Clone)/Button_Buy", "wait 1", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
-				"show " + Hud, "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1");
+			string[] list = { "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "click MarketSlot(Clone)/SignUp", "wait 1",
+				"click " + Hud + "Window_MarketSelect(Clone)/Tab_Material", "wait 0.5", "click SelectSlot(Clone)/Button", "wait 1", "click " + Ready + "Button_Signup", "wait 1" };
+			string second = m_Game.RunSecondPlayer("mio", GameFixture.NewPlayerSession("Mio").Concat(list).Concat(Buy).ToArray());
+			Assert.Contains("SearchSlot(Clone)/Seller  \"Hana\"", second);
+			string text = m_Game.Run(new[] { "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "show " + Hud + "Window_Market(Clone)/Scroll_Sell",
+				"click MarketSlot(Clone)/Normal/Sold", "wait 1", "show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message",
+				"click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok", "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1" }.Concat(Buy)
+				.Concat(new[] { "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok", "click " + Hud + "Window_MarketSearch(Clone)/Button_Close",
+				"click " + Hud + "Window_Market(Clone)/Button_Close", "wait 1" }).ToArray());
+			Assert.Contains("Sold/Buyer  \"Mio\"", text);
+			Assert.Contains("Message  \"売上を受け取りました。\"", text);
 			Assert.Contains("SearchSlot(Clone)/Seller  \"Mio\"", text);
 			string again = m_Game.RunSecondPlayer("mio", "wait 20", "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "show " + Hud + "Window_Market(Clone)/Scroll_Sell",
 				"click MarketSlot(Clone)/Normal/Sold", "wait 1", "show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message");
 			Assert.Contains("Sold/Buyer  \"Hana\"", again);
 			Assert.Contains("Message  \"売上を受け取りました。\"", again);
 		}
+
+		// carrots searched by name, the first sale on offer bought
+		static readonly string[] Buy = { "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1", "type " + Hud + "Window_Market(Clone)/InputSearch にんじん",
+			"click " + Hud + "Window_Market(Clone)/Button_Search", "wait 1", "click ProductSlot(Clone)/Button", "wait 1",
+			"show " + Hud + "Window_MarketSearch(Clone)/Scroll", "click SearchSlot(Clone)/Button", "wait 1",
+			"click " + Hud + "Window_MarketSearchDetail(Clone)/Button_Buy", "wait 1.5" };
 
 		// Asking a price below the code's lowest (the sell price times the minimum rate) keeps the lowest.
 		[Fact]
