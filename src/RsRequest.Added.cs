@@ -98,6 +98,15 @@ public static partial class RsRequest
         if (res.fieldObjectList != null && currentField != null)
         {
             currentField.SetByModifiedInfo(res.fieldObjectList, null, null);
+            // The bought pieces stand in the room; the shop's edit mode then goes on with the next
+            // piece, or ends with the reason it can't.
+            foreach (UserFieldObject bought in res.fieldObjectList)
+            {
+                CDFieldObject fieldObject = currentField.GetFieldObjectByFieldObjectUniqueKey(bought.id);
+                if (fieldObject != null)
+                    ObjectManager.instance.AddFurniture(fieldObject, false);
+            }
+            RsUIMode.WindowShopEditBottom.CheckContinueShopEditBuy(ReqGoodsBuyShopId, true);
         }
 
         return eCommonResponse.PassThrough;

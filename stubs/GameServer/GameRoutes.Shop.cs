@@ -42,22 +42,7 @@ namespace GameServerStandIn
 
             if (Int(body, "zoneSeq") > 0)
             {
-                long id = record.NewObjectId();
-                JsonObject fieldObject = new JsonObject
-                {
-                    ["id"] = id,
-                    ["parentId"] = Long(body, "parentId"),
-                    ["zoneSeq"] = Int(body, "zoneSeq"),
-                    ["itemId"] = itemId,
-                    ["state"] = 0,
-                    ["upgradeTime"] = 0,
-                    ["isFlip"] = Bool(body, "isFlip"),
-                    ["posX"] = Int(body, "posX"),
-                    ["posY"] = Int(body, "posY"),
-                    ["remainedCount"] = 0,
-                };
-                record.FieldObjects[id] = fieldObject;
-                data["fieldObject"] = fieldObject.DeepClone();
+                data["fieldObject"] = Place(record, itemId, body);
             }
             else
             {
@@ -65,6 +50,48 @@ namespace GameServerStandIn
                 data["stackItemInventory"] = record.StackItem(itemId);
             }
             return data;
+        }
+
+        /// <summary>A bought piece placed where the request puts it; kept in the player's room.</summary>
+        static JsonNode Place(PlayerRecord record, int itemId, JsonObject body)
+        {
+            long id = record.NewObjectId();
+            JsonObject fieldObject = new JsonObject
+            {
+                ["id"] = id,
+                ["parentId"] = Long(body, "parentId"),
+                ["zoneSeq"] = Int(body, "zoneSeq"),
+                ["itemId"] = itemId,
+                ["state"] = 0,
+                ["upgradeTime"] = 0,
+                ["isFlip"] = Bool(body, "isFlip"),
+                ["posX"] = Int(body, "posX"),
+                ["posY"] = Int(body, "posY"),
+                ["remainedCount"] = 0,
+            };
+            record.FieldObjects[id] = fieldObject;
+            return fieldObject.DeepClone();
+        }
+
+        /// <summary>
+        /// Pieces bought one after another in the shop's edit mode: each is charged the price its
+        /// entry carries, in the item's price type, and placed where it was put.
+        /// </summary>
+        [Route("shop/buy/continuous")]
+        object BuyContinuous(PlayerRecord record, JsonObject body)
+        {
+            JsonObject[] goods = (body["continuousBuyGoodsList"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToArray();
+            int priceType = goods.Length > 0 ? (int)Data("ItemData", "ItemId", Int(goods[0], "itemId"), "BuyPriceType") : 0;
+            if (goods.Length == 0 || !Pay(record, priceType, goods.Sum(g => Long(g, "totalItemPrice"))))
+            {
+                return NotEnoughMoney();
+            }
+            JsonArray placed = new JsonArray();
+            foreach (JsonObject g in goods)
+            {
+                placed.Add(Place(record, Int(g, "itemId"), g));
+            }
+            return new JsonObject { ["money"] = record.Money(), ["decoInfo"] = null, ["fieldObjectList"] = placed };
         }
 
         /// <summary>The cash shop lists CashGoodsInfo rows of sale group 1; the gift shop, group 2.</summary>
