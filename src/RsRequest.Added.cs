@@ -219,6 +219,7 @@ public static partial class RsRequest
 
         ReqGoodsBuyShopId = shopGoodsId;
         ReqGoodsBuyItemID = itemId;
+        ReqGoodsBuyPopupPromotionId = popupPromotionId;
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, true, false);
 
@@ -279,9 +280,17 @@ public static partial class RsRequest
         {
             CDShopNpc.Get.ChangeShopGoodsbyBuying(res.shopId, res.npcShopItem, RsNetwork.CalculateServerUtcNow);
         }
+        if (ReqGoodsBuyPopupPromotionId > 0)
+        {
+            // a promotion bought: its result message, and the promotion list pruned
+            RsCashPromotionMgr.Get.OnPurhcaseSuccess();
+        }
 
         return eCommonResponse.PassThrough;
     }
+
+    /// <summary>The promotion the last purchase was made from (0: none).</summary>
+    static int ReqGoodsBuyPopupPromotionId;
 
     /// <summary>
     /// Buys cash-shop goods; the answer's money and changed items go to the player's data.

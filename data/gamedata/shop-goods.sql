@@ -31,3 +31,11 @@ INSERT INTO OpenTooltipType(Value,"Desc",AtlasType,MediumIcon) VALUES (1,'開く
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES
  (1018,'보유 {0}/{1}','Owned {0}/{1}','持っている数 {0}/{1}'),(1019,'장식 포인트 {0}','Deco points {0}','デコポイント {0}'),
  (1128,'멋진 방이네!','What a nice room!','すてきな部屋だね！');
+-- Season-off goods (tab 107): a furniture set of the stool and the watering can, 20% off, paid in cash.
+INSERT INTO ShopInfo(TabID,ShopType,TapType,TabIcon,TabName_Kor,TabName_Eng,TabName_Jpn,NpcId,SortIndex) VALUES (107,1,0,'icon_tab_season','시즌 오프','Season off','シーズンオフ',1,3);
+INSERT INTO SeasonShopSetInfo(SeasonSetId,SetItemType,BannerResName,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,SaleRate,IconTag,IsTestData,IsShow,SortIndex) VALUES
+ (21301,2,'banner_winter','겨울 세트','Winter set','ふゆのセット','지난 계절의 가구.','Last season''s furniture.','前の季節の家具。',20,0,0,1,1);
+INSERT INTO SeasonShopSetItem(SetItemIndex,SeasonSetId,ItemId,IsTestData,IsShow,SortIndex) VALUES (21301,21301,21201,0,1,1),(21302,21301,21202,0,1,2);
+-- Promotions: a promotion bought in the shop's way is confirmed with the code's message.
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7254,'{0}을(를) 구매했습니다.','You bought {0}.','{0}を買いました。',1,'확인','OK','OK');

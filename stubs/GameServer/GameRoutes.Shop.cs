@@ -114,7 +114,7 @@ namespace GameServerStandIn
                 ["shopSetId"] = ShopSetId,
                 ["name_Kor"] = "침실 세트", ["name_Eng"] = "Bedroom set", ["name_Jpn"] = "寝室セット",
                 ["desc_Kor"] = string.Empty, ["desc_Eng"] = string.Empty, ["desc_Jpn"] = string.Empty,
-                ["bannerResName"] = string.Empty, ["iconResName"] = string.Empty, ["previewResName"] = string.Empty,
+                ["bannerResName"] = string.Empty, ["iconResName"] = string.Empty, ["previewResName"] = _server.ImageUrl("set_preview_21001.png"),
                 ["buyPriceType"] = 0,
                 ["buyPriceValue"] = ShopSetPrice,
                 ["saleRate"] = 0,
@@ -144,6 +144,39 @@ namespace GameServerStandIn
             return new JsonObject { ["inventoryItems"] = items, ["money"] = record.Money() };
         }
     
+        const int SeasonSetId = 21301;
+
+        /// <summary>The season-off sets on sale: the made-up one, as its data row has it.</summary>
+        [Route("shop/get/seasonshopset")]
+        JsonObject GetSeasonShopSet(PlayerRecord record, JsonObject body)
+        {
+            JsonObject set = new JsonObject { ["seasonSetId"] = SeasonSetId };
+            foreach (string column in new[] { "SetItemType", "SaleRate", "IconTag", "SortIndex" })
+            {
+                set[char.ToLowerInvariant(column[0]) + column.Substring(1)] = Data("SeasonShopSetInfo", "SeasonSetId", SeasonSetId, column);
+            }
+            return new JsonObject { ["seasonShopSetList"] = new JsonArray(set) };
+        }
+
+        /// <summary>The chosen season-off items, one each, into the bag, charged the price the request carries.</summary>
+        [Route("shop/buy/seasonshopSetItems")]
+        object BuySeasonShopSetItems(PlayerRecord record, JsonObject body)
+        {
+            JsonArray chosen = body["setItemIdList"] as JsonArray ?? new JsonArray();
+            if (chosen.Count == 0 || !Pay(record, Int(body, "priceType"), Long(body, "priceValue")))
+            {
+                return NotEnoughMoney();
+            }
+            JsonArray items = new JsonArray();
+            foreach (JsonNode index in chosen)
+            {
+                int itemId = (int)Data("SeasonShopSetItem", "SetItemIndex", index.GetValue<int>(), "ItemId");
+                AddStack(record, itemId, 1);
+                items.Add(record.StackItem(itemId));
+            }
+            return new JsonObject { ["userStackItems"] = items, ["money"] = record.Money() };
+        }
+
         /// <summary>
         /// A gift of the gift shop, charged its data price, arrives as mail in the receiver's post box
         /// (the friend's present mail type, with the sender's nickname); the sender's history keeps it.

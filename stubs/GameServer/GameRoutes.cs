@@ -115,10 +115,6 @@ namespace GameServerStandIn
                     data = new JsonObject();
                     break;
 
-                case "shop/get/seasonshopset":
-                    data["seasonShopSetList"] = new JsonArray();
-                    break;
-
                 case "field/objectList/get":
                     data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
                     break;

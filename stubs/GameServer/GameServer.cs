@@ -627,6 +627,7 @@ namespace GameServerStandIn
             string path = e.Request.Url.AbsolutePath;
             WriteLog("GET " + e.Request.RawUrl);
             if (ServeCdn(e)) return;
+            if (ServeImage(e)) return;
             if (path == InfodeskPath)
             {
                 string appVersion = e.Request.QueryString["appVer"];

@@ -1,7 +1,7 @@
 // The game server's stand-in, as a program: `dotnet run --project stubs/GameServer -- --port 9100`.
 // The port comes from --port N, else the GAMESERVER_PORT setting, else 9100. It prints the lines
 // of the client's server setting and reads commands: players, message PLAYERID TITLE, push URI
-// JSON, quit. --cdn DIR serves that folder below /cdn/ (the patch CDN).
+// JSON, quit. --cdn DIR serves that folder below /cdn/ (the patch CDN); --ad NAME lists an ad picture at loading.
 using System;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -23,6 +23,7 @@ namespace GameServerStandIn
             }
             bool quiet = false;
             string cdn = null;
+            System.Collections.Generic.List<string> ads = new System.Collections.Generic.List<string>();
             for (int i = 0; i < args.Length; ++i)
             {
                 if (args[i] == "--port" && i + 1 < args.Length)
@@ -37,19 +38,24 @@ namespace GameServerStandIn
                 {
                     cdn = args[++i];
                 }
+                else if (args[i] == "--ad" && i + 1 < args.Length)
+                {
+                    ads.Add(args[++i]);
+                }
                 else if (args[i] == "--quiet")
                 {
                     quiet = true;
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--cdn DIR] [--quiet]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--cdn DIR] [--ad NAME] [--quiet]");
                     return 2;
                 }
             }
 
             GameServer server = GameServer.Start(port);
             server.CdnFolder = cdn;
+            server.AdImages.AddRange(ads);
             if (!quiet)
             {
                 server.Log = line => Console.WriteLine(line);
