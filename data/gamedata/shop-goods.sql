@@ -39,3 +39,9 @@ INSERT INTO SeasonShopSetItem(SetItemIndex,SeasonSetId,ItemId,IsTestData,IsShow,
 -- Promotions: a promotion bought in the shop's way is confirmed with the code's message.
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7254,'{0}을(를) 구매했습니다.','You bought {0}.','{0}を買いました。',1,'확인','OK','OK');
+-- The NPC's shop counter and the market stall, standing in every home: touched, they open the NPC shop
+-- and the market (a friend's stall: the friend's market).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
+ (21601,21601,'icon_npcshop',0,'상점 카운터','Shop counter','おみせのカウンター','상인의 가게.','The merchant''s shop.','しょうにんのお店。',0,0,0,0,1,1,2,0,0,0,0,'obj_npcshop',1,1,1,1,0,0,0,2,0,1,21601),
+ (21602,21602,'icon_marketstall',0,'장터 노점','Market stall','マーケットの屋台','내 물건을 판다.','Sells my goods.','わたしの品を売る。',0,0,0,0,1,1,2,0,0,0,0,'obj_marketstall',1,1,1,1,0,0,0,2,0,1,21602);
+INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,21601,0,21601,0,7,4),(1,1,21602,0,21602,0,7,7);
