@@ -24,8 +24,8 @@ INSERT INTO MailBox(Value,"Desc",Name_Kor,Name_Eng,Name_Jpn,IsExpire,ExpireTime,
 -- Goods a new player can buy, listed first (one cell each): a stool placed from the shop (edit mode),
 -- a watering can into the bag.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
- (21201,0,'icon_chair',0,'둥근 의자','Stool','まるいす','작은 의자.','A small seat.','小さないす。',0,30,0,15,1,1,2,0,0,0,0,'obj_chair',1,1,1,1,1,1,1,2,1,1,21201),
- (21202,0,'icon_can',0,'물뿌리개','Watering can','じょうろ','물을 준다.','For watering.','水をやる。',0,10,0,5,99,1,0,0,0,0,0,NULL,0,0,1,1,0,1,1,3,0,1,21202);
+ (21201,0,'icon_chair',0,'둥근 의자','Stool','まるいす','작은 의자.','A small seat.','小さないす。',0,5,0,2,1,1,2,0,0,0,0,'obj_chair',1,1,1,1,1,1,1,2,1,1,21201),
+ (21202,0,'icon_can',0,'물뿌리개','Watering can','じょうろ','물을 준다.','For watering.','水をやる。',0,2,0,1,99,1,0,0,0,0,0,NULL,0,0,1,1,0,1,1,3,0,1,21202);
 INSERT INTO ShopGoods(ShopID,ShopType,TabID,ItemId,ItemValue,BuyMethodType,StockTime,IsPass,ShopSortIndex) VALUES (21201,1,101,21201,1,0,0,0,0),(21202,1,101,21202,1,1,0,0,0);
 INSERT INTO OpenTooltipType(Value,"Desc",AtlasType,MediumIcon) VALUES (1,'開く条件',0,'icon_lock'),(3,'買う条件',0,'icon_lock');
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES

@@ -43,6 +43,63 @@ namespace Jobs.Tests
 			Assert.Contains("Message  \"ゴールドが足りません。\"", text);
 		}
 
+		// a goods slot's buy condition, a watering can into the bag from its item info, a stool placed through the shop's edit mode
+		[Fact]
+		public void BuysAGoodsItemIntoTheBagAndAPiecePlacedInTheRoom()
+		{
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			long gold = hana.Gold;
+			int cans = hana.StackItems.ContainsKey(21202) ? hana.StackItem(21202)["count"].GetValue<int>() : 0;
+			int stools = hana.FieldObjects.Values.Count(o => (int)o["itemId"] == 21201);
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Shop", "wait 1", "click Slot_Shop(Clone)=木のいす", "wait 0.5",
+				"show " + Hud + "Window_OpenCondition(Clone)/Title", "click Slot_Shop(Clone)=じょうろ", "wait 0.5", "click " + Hud + "Window_ItemInfo(Clone)/Button_Buy", "wait 1",
+				"click " + Hud + "Window_ItemInfo(Clone)/Button_Close", "click Slot_Shop(Clone)=まるいす", "wait 0.5", "show " + Hud + "Window_ShopEditBottom(Clone)/Item/Name",
+				"click " + Hud + "Window_ShopEditCircle(Clone)/Button_Confirm", "wait 1", "click " + Hud + "Window_ShopEditCircle(Clone)/Button_Cancel", "wait 0.5",
+				"click " + Hud + "Window_Shop(Clone)/Button_Close", "wait 0.5");
+			Assert.Contains("Title  \"買う条件\"", text);
+			Assert.Contains("Name  \"まるいす\"", text);
+			Assert.Equal(cans + 1, hana.StackItem(21202)["count"].GetValue<int>());
+			Assert.Equal(stools + 1, hana.FieldObjects.Values.Count(o => (int)o["itemId"] == 21201));
+			Assert.Equal(gold - 2 - 5, hana.Gold);
+		}
+
+		// the set's preview, and the season-off tab's set with a chosen item at its sale price
+		[Fact]
+		public void ShowsTheSetPreviewAndTheSeasonOffSet()
+		{
+			string text = m_Game.Run(OpenTheSet.Concat(new[] { "wait 0.5", "click " + SetInfo + "Button_Preview", "wait 0.5", "show " + Hud + "Window_ShopSetPreview(Clone)",
+				"click " + Hud + "Window_ShopSetPreview(Clone)/Button_Close", "click " + SetInfo + "Button_Close", "click " + Hud + "Window_Shop(Clone)/Tab_SeasonOff", "wait 0.5",
+				"click Slot_ShopSeasonOffMain(Clone)", "wait 0.5", "click Slot_ShopSeasonOffItem(Clone)=2", "show " + Hud + "Window_ShopSeasonOffInfo(Clone)",
+				"click " + Hud + "Window_ShopSeasonOffInfo(Clone)/Button_Close", "click " + Hud + "Window_Shop(Clone)/Button_Close", "wait 0.5" }).ToArray());
+			Assert.Contains("Window_ShopSetPreview(Clone)/Image", text);
+			Assert.Contains("Window_ShopSeasonOffInfo(Clone)/Name  \"ふゆのセット\"", text);
+			Assert.Contains("Window_ShopSeasonOffInfo(Clone)/Count  \"1\"", text);
+		}
+
+		// the NPC's shop counter and the market stall in the room open their windows
+		[Fact]
+		public void TheShopCounterAndTheMarketStallOpenTheirShops()
+		{
+			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_npcshop", "wait 1", "show " + Hud + "Window_ShopNpc(Clone)/Button_Close",
+				"click " + Hud + "Window_ShopNpc(Clone)/Button_Close", "wait 0.5", "touch MainRoom/ObjectManager/obj_marketstall", "wait 1",
+				"show " + Hud + "Window_Market(Clone)/Title", "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 0.5");
+			Assert.Contains("Window_ShopNpc(Clone)/Button_Close  \"Close\"", text);
+			Assert.Contains("Window_Market(Clone)/Title  \"Market\"", text);
+		}
+
+		// the HUD's sale button lists the login's promotion; its popup buys the watering can
+		[Fact]
+		public void APromotionIsBoughtFromItsPopup()
+		{
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			long gold = hana.Gold;
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Promotion", "wait 0.5", "click Slot_ShopPromotion(Clone)", "wait 1",
+				"click " + Hud + "Window_CashPromotion(Clone)/Button_Buy", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
+				"click " + Hud + "Window_CashPromotion(Clone)/Button_Close", "wait 0.5", "click " + Hud + "Window_CashPromotionList(Clone)/Button_Close", "wait 0.5");
+			Assert.Contains("Message  \"じょうろを買いました。\"", text);
+			Assert.Equal(gold - 2, hana.Gold);
+		}
+
 		[Fact]
 		public void TheCashPurchaseEndsOnTheUnpaidMessage()
 		{
