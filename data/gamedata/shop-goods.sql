@@ -45,3 +45,5 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (21601,21601,'icon_npcshop',0,'상점 카운터','Shop counter','おみせのカウンター','상인의 가게.','The merchant''s shop.','しょうにんのお店。',0,0,0,0,1,1,2,0,0,0,0,'obj_npcshop',1,1,1,1,0,0,0,2,0,1,21601),
  (21602,21602,'icon_marketstall',0,'장터 노점','Market stall','マーケットの屋台','내 물건을 판다.','Sells my goods.','わたしの品を売る。',0,0,0,0,1,1,2,0,0,0,0,'obj_marketstall',1,1,1,1,0,0,0,2,0,1,21602);
 INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,21601,0,21601,0,7,4),(1,1,21602,0,21602,0,7,7);
+-- The NPC shop's goods: pet food, into the bag, back in stock a day after it is bought.
+INSERT INTO ShopGoods(ShopID,ShopType,TabID,ItemId,ItemValue,BuyMethodType,StockTime,IsPass,IsAppointed,ShopSortIndex) VALUES (21611,3,0,3101,1,1,86400,0,'0|0|0|0|0|0|0',1);

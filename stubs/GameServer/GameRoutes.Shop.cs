@@ -1,6 +1,7 @@
 // The game server's stand-in: the shops' requests. Goods are charged the price the request carries;
 // the shop's made-up set goods are kept here.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -40,6 +41,11 @@ namespace GameServerStandIn
                 ["reason"] = string.Empty,
             };
 
+            if (Data("ShopGoods", "ShopID", Int(body, "shopId"), "ShopType") == NpcShop)
+            {
+                NpcShopBuyTimes(record)[Int(body, "shopId")] = GameServer.NowMilliseconds();
+                data["npcShopItem"] = NpcShopItem(record, Int(body, "shopId"));
+            }
             if (Int(body, "zoneSeq") > 0)
             {
                 data["fieldObject"] = Place(record, itemId, body);
@@ -92,6 +98,44 @@ namespace GameServerStandIn
                 placed.Add(Place(record, Int(g, "itemId"), g));
             }
             return new JsonObject { ["money"] = record.Money(), ["decoInfo"] = null, ["fieldObjectList"] = placed };
+        }
+
+        const int NpcShop = 3;
+
+        /// <summary>The NPC shop's made-up goods (ShopGoods rows of shop type 3).</summary>
+        static readonly int[] NpcShopGoods = { 21611 };
+
+        /// <summary>When each player last bought each NPC shop goods (ms), kept while the server runs.</summary>
+        static readonly Dictionary<string, Dictionary<int, long>> s_NpcShopBuyTimes = new Dictionary<string, Dictionary<int, long>>();
+
+        static Dictionary<int, long> NpcShopBuyTimes(PlayerRecord record)
+        {
+            lock (s_NpcShopBuyTimes)
+            {
+                Dictionary<int, long> times;
+                if (!s_NpcShopBuyTimes.TryGetValue(record.PlayerId, out times))
+                    s_NpcShopBuyTimes[record.PlayerId] = times = new Dictionary<int, long>();
+                return times;
+            }
+        }
+
+        static JsonObject NpcShopItem(PlayerRecord record, int shopId)
+        {
+            long bought;
+            NpcShopBuyTimes(record).TryGetValue(shopId, out bought);
+            return new JsonObject { ["shopId"] = shopId, ["prevBuyTime"] = bought };
+        }
+
+        /// <summary>The NPC shop's goods with when the player last bought each.</summary>
+        [Route("shop/get/npcshopgoods")]
+        JsonObject GetNpcShopGoods(PlayerRecord record, JsonObject body)
+        {
+            JsonArray items = new JsonArray();
+            foreach (int shopId in NpcShopGoods)
+            {
+                items.Add(NpcShopItem(record, shopId));
+            }
+            return new JsonObject { ["money"] = record.Money(), ["npcShopItems"] = items };
         }
 
         /// <summary>The cash shop lists CashGoodsInfo rows of sale group 1; the gift shop, group 2.</summary>

@@ -76,14 +76,14 @@ namespace Jobs.Tests
 			Assert.Contains("Window_ShopSeasonOffInfo(Clone)/Count  \"1\"", text);
 		}
 
-		// the NPC's shop counter and the market stall in the room open their windows
+		// the NPC's shop counter opens the NPC shop with its goods, the market stall the market
 		[Fact]
 		public void TheShopCounterAndTheMarketStallOpenTheirShops()
 		{
-			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_npcshop", "wait 1", "show " + Hud + "Window_ShopNpc(Clone)/Button_Close",
+			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_npcshop", "wait 1", "show " + Hud + "Window_ShopNpc(Clone)/ItemLayout",
 				"click " + Hud + "Window_ShopNpc(Clone)/Button_Close", "wait 0.5", "touch MainRoom/ObjectManager/obj_marketstall", "wait 1",
 				"show " + Hud + "Window_Market(Clone)/Title", "click " + Hud + "Window_Market(Clone)/Button_Close", "wait 0.5");
-			Assert.Contains("Window_ShopNpc(Clone)/Button_Close  \"Close\"", text);
+			Assert.Contains("Slot_ShopNpc(Clone)/Name  \"ペットフード\"", text);
 			Assert.Contains("Window_Market(Clone)/Title  \"Market\"", text);
 		}
 
