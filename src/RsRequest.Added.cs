@@ -98,6 +98,15 @@ public static partial class RsRequest
         if (res.fieldObjectList != null && currentField != null)
         {
             currentField.SetByModifiedInfo(res.fieldObjectList, null, null);
+            // The bought pieces stand in the room; the shop's edit mode then goes on with the next
+            // piece, or ends with the reason it can't.
+            foreach (UserFieldObject bought in res.fieldObjectList)
+            {
+                CDFieldObject fieldObject = currentField.GetFieldObjectByFieldObjectUniqueKey(bought.id);
+                if (fieldObject != null)
+                    ObjectManager.instance.AddFurniture(fieldObject, false);
+            }
+            RsUIMode.WindowShopEditBottom.CheckContinueShopEditBuy(ReqGoodsBuyShopId, true);
         }
 
         return eCommonResponse.PassThrough;
@@ -210,6 +219,7 @@ public static partial class RsRequest
 
         ReqGoodsBuyShopId = shopGoodsId;
         ReqGoodsBuyItemID = itemId;
+        ReqGoodsBuyPopupPromotionId = popupPromotionId;
 
         RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, true, false);
 
@@ -270,9 +280,17 @@ public static partial class RsRequest
         {
             CDShopNpc.Get.ChangeShopGoodsbyBuying(res.shopId, res.npcShopItem, RsNetwork.CalculateServerUtcNow);
         }
+        if (ReqGoodsBuyPopupPromotionId > 0)
+        {
+            // a promotion bought: its result message, and the promotion list pruned
+            RsCashPromotionMgr.Get.OnPurhcaseSuccess();
+        }
 
         return eCommonResponse.PassThrough;
     }
+
+    /// <summary>The promotion the last purchase was made from (0: none).</summary>
+    static int ReqGoodsBuyPopupPromotionId;
 
     /// <summary>
     /// Buys cash-shop goods; the answer's money and changed items go to the player's data.

@@ -21,3 +21,29 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7189,'선물을 보냈습니다.','The gift was sent.','プレゼントを送りました。',1,'확인','OK','OK');
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1142,'{0}님에게 {1}을(를) 선물했습니다.','Sent {1} to {0}.','{0}さんに{1}を贈りました。');
 INSERT INTO MailBox(Value,"Desc",Name_Kor,Name_Eng,Name_Jpn,IsExpire,ExpireTime,NpcId,IsTestData) VALUES (10,'friend present','친구의 선물입니다.','A gift from a friend.','友だちからのプレゼントです。',0,0,0,0);
+-- Goods a new player can buy, listed first (one cell each): a stool placed from the shop (edit mode),
+-- a watering can into the bag.
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
+ (21201,0,'icon_chair',0,'둥근 의자','Stool','まるいす','작은 의자.','A small seat.','小さないす。',0,5,0,2,1,1,2,0,0,0,0,'obj_chair',1,1,1,1,1,1,1,2,1,1,21201),
+ (21202,0,'icon_can',0,'물뿌리개','Watering can','じょうろ','물을 준다.','For watering.','水をやる。',0,2,0,1,99,1,0,0,0,0,0,NULL,0,0,1,1,0,1,1,3,0,1,21202);
+INSERT INTO ShopGoods(ShopID,ShopType,TabID,ItemId,ItemValue,BuyMethodType,StockTime,IsPass,ShopSortIndex) VALUES (21201,1,101,21201,1,0,0,0,0),(21202,1,101,21202,1,1,0,0,0);
+INSERT INTO OpenTooltipType(Value,"Desc",AtlasType,MediumIcon) VALUES (1,'開く条件',0,'icon_lock'),(3,'買う条件',0,'icon_lock');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES
+ (1018,'보유 {0}/{1}','Owned {0}/{1}','持っている数 {0}/{1}'),(1019,'장식 포인트 {0}','Deco points {0}','デコポイント {0}'),
+ (1128,'멋진 방이네!','What a nice room!','すてきな部屋だね！');
+-- Season-off goods (tab 107): a furniture set of the stool and the watering can, 20% off, paid in cash.
+INSERT INTO ShopInfo(TabID,ShopType,TapType,TabIcon,TabName_Kor,TabName_Eng,TabName_Jpn,NpcId,SortIndex) VALUES (107,1,0,'icon_tab_season','시즌 오프','Season off','シーズンオフ',1,3);
+INSERT INTO SeasonShopSetInfo(SeasonSetId,SetItemType,BannerResName,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,SaleRate,IconTag,IsTestData,IsShow,SortIndex) VALUES
+ (21301,2,'banner_winter','겨울 세트','Winter set','ふゆのセット','지난 계절의 가구.','Last season''s furniture.','前の季節の家具。',20,0,0,1,1);
+INSERT INTO SeasonShopSetItem(SetItemIndex,SeasonSetId,ItemId,IsTestData,IsShow,SortIndex) VALUES (21301,21301,21201,0,1,1),(21302,21301,21202,0,1,2);
+-- Promotions: a promotion bought in the shop's way is confirmed with the code's message.
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7254,'{0}을(를) 구매했습니다.','You bought {0}.','{0}を買いました。',1,'확인','OK','OK');
+-- The NPC's shop counter and the market stall, standing in every home: touched, they open the NPC shop
+-- and the market (a friend's stall: the friend's market).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
+ (21601,21601,'icon_npcshop',0,'상점 카운터','Shop counter','おみせのカウンター','상인의 가게.','The merchant''s shop.','しょうにんのお店。',0,0,0,0,1,1,2,0,0,0,0,'obj_npcshop',1,1,1,1,0,0,0,2,0,1,21601),
+ (21602,21602,'icon_marketstall',0,'장터 노점','Market stall','マーケットの屋台','내 물건을 판다.','Sells my goods.','わたしの品を売る。',0,0,0,0,1,1,2,0,0,0,0,'obj_marketstall',1,1,1,1,0,0,0,2,0,1,21602);
+INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,21601,0,21601,0,7,4),(1,1,21602,0,21602,0,7,7);
+-- The NPC shop's goods: pet food, into the bag, back in stock a day after it is bought.
+INSERT INTO ShopGoods(ShopID,ShopType,TabID,ItemId,ItemValue,BuyMethodType,StockTime,IsPass,IsAppointed,ShopSortIndex) VALUES (21611,3,0,3101,1,1,86400,0,'0|0|0|0|0|0|0',1);

@@ -114,10 +114,6 @@ namespace GameServerStandIn
                     CreateUser(record, body);
                     data = new JsonObject();
                     break;
-
-                case "shop/get/seasonshopset":
-                    data["seasonShopSetList"] = new JsonArray();
-                    break;
             }
 
             return WithLevelUps(record, Reply.Ok(new JsonObject { ["utcNow"] = GameServer.NowMilliseconds(), ["data"] = data }));
