@@ -17,3 +17,9 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7234,'교환할까요?','Exchange?','こうかんしますか？',3,'예','아니오','Yes','No','はい','いいえ');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7130,'{0} {1}로 부탁할까요?','Post the request for {0} {1}?','{0}{1}でおねがいしますか？',3,'예','아니오','Yes','No','はい','いいえ');
+-- A plate's guest (issue 34): the merchant, once met, can be invited to a plate; he eats a piece and leaves a little flower
+INSERT INTO NpcInviteRewTable(NpcRewId,NpcId,NpcGFMinLv,NpcGFMaxLv,ReqLevel,RewItemId,RewItemValue,RewGFValue,IsTestData,IsShow) VALUES (22201,1,0,99,1,14001,1,10,0,1);
+INSERT INTO NpcInviteScriptTable(ScriptId,NpcId,NpcGFMinLv,NpcGFMaxLv,AnimName,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn,IsTestData,IsShow) VALUES (22201,1,0,99,'stand01','잘 먹을게!','Thanks for the meal!','いただきます！',0,1);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
+ (7261,'초대하시겠습니까?','Invite this guest?','しょうたいしますか？',3,'예','아니오','Yes','No','はい','いいえ'),
+ (7262,'지금은 올 수 없대요.','The guest cannot come now.','いまは来られないそうです。',1,'확인',NULL,'OK',NULL,'OK',NULL);

@@ -18,6 +18,6 @@ INSERT INTO PetGoodFeelingTable(PetGFId,PetGFName_Kor,PetGFName_Eng,PetGFName_Jp
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7322,'포획을 그만둘까요?','Stop catching?','つかまえるのをやめますか？',3,'예','아니오','Yes','No','はい','いいえ'),
  (7327,'펫이 최고 레벨이 되었습니다.','Your pet reached its top level.','ペットのレベルが最大になりました。',1,'확인',NULL,'OK',NULL,'OK',NULL),
- (7328,'펫을 보냈습니다. 선물은 가방에 있습니다.','The pet was sent away; its gift is in the bag.','ペットを送りました。おくりものはバッグにあります。',1,'확인',NULL,'OK',NULL,'OK',NULL),
+ (7328,'펫을 보냈습니다. 선물은 우편함으로 옵니다.','The pet was sent away; its gift comes to the post box.','ペットを送りました。おくりものはポストにとどきます。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7329,'최고 레벨의 펫만 진화할 수 있습니다.','Only a pet at its top level can evolve.','レベルが最大のペットだけが進化できます。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7330,'데리고 있는 펫이 없습니다.','No pet is with you.','つれているペットがいません。',1,'확인',NULL,'OK',NULL,'OK',NULL);

@@ -7,7 +7,7 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        const int CookiePlate = 19201, NoRemainedFood = 303503, UncorrectFoodPassword = 303508;
+        const int CookiePlate = 19201, NoRemainedFood = 303503, StillRemainedFood = 303506, UncorrectFoodPassword = 303508;
 
         /// <summary>A new player's cookie plate set out in the room; who ate from the plates (FoodInfosGsm).</summary>
         [LoginPart]
@@ -83,6 +83,25 @@ namespace GameServerStandIn
                 }
             }
             return new JsonObject { ["fieldObjects"] = changed };
+        }
+
+        /// <summary>Emptied plates are taken from the room; each gives its EatableCnt in hearts.</summary>
+        [Route("field/food/putAwayEmptyPlateList")]
+        object PutAwayEmptyPlates(PlayerRecord record, JsonObject body)
+        {
+            foreach (JsonNode node in body["fieldObjectIds"] as JsonArray ?? new JsonArray())
+            {
+                long id;
+                JsonObject plate;
+                if (node == null || !long.TryParse(node.ToString(), out id) || !record.FieldObjects.TryGetValue(id, out plate) || Int(plate, "remainedCount") > 0)
+                {
+                    return Reply.Error(StillRemainedFood, "STILL_REMAINED_FOOD_ON_PLATE");
+                }
+                record.FieldObjects.Remove(id);
+                record.FoodEaten.RemoveAll(e => Long(e, "userFieldObjectId") == id);
+                Pay(record, 2, -Data("ItemData", "ItemId", Int(plate, "itemId"), "EatableCnt"));
+            }
+            return new JsonObject { ["money"] = record.Money(), ["stackItemInventory"] = PetStacks(record) };
         }
 
         /// <summary>A friend eats from the owner's plate: the password must match unless ignored; the owner's record keeps the eater.</summary>

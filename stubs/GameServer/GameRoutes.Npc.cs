@@ -2,7 +2,8 @@
 // the RequestData rows; accomplishing one takes its items from the bag and gives its rewards. The
 // player's own requests are kept (their price paid); the
 // exchange machine stands in a new player's room; an exchange takes the items and gives the
-// ExchangeItemData row's rewards.
+// ExchangeItemData row's rewards. An NPC met (the visiting merchant) can be invited to a plate: he eats a
+// piece, his NpcInviteRewTable row's item arrives and his friendship grows.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -171,6 +172,60 @@ namespace GameServerStandIn
                 ["dressroomItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
                 ["usedMoney"] = new JsonObject { ["gold"] = 0, ["heart"] = 0, ["cashFree"] = 0, ["cashPay"] = 0, ["mPoint"] = 0 },
                 ["resultMoney"] = record.Money(),
+            };
+        }
+        const int Merchant = 1, InviteCoolSeconds = 3;
+
+        static JsonObject NpcGfInfo(int npcId, int exp) { return new JsonObject { ["npcId"] = npcId, ["gfExp"] = exp, ["haveGotten"] = true }; }
+
+        [LoginPart]
+        void NpcGfLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
+        {
+            if (record.NpcGfExp == null)
+            {
+                record.NpcGfExp = new Dictionary<int, int> { [Merchant] = 0 };
+            }
+            JsonObject infos = new JsonObject();
+            foreach (KeyValuePair<int, int> npc in record.NpcGfExp)
+            {
+                infos[npc.Key.ToString()] = NpcGfInfo(npc.Key, npc.Value);
+            }
+            login["userInfo"]["npcGoodFeelExps"] = infos;
+        }
+
+        /// <summary>A met NPC eats a piece of the plate ("npc." and his id, as the client reads eaters); his reward row's item goes to the bag.</summary>
+        [Route("field/food/invitenpc")]
+        object InviteNpcFood(PlayerRecord record, JsonObject body)
+        {
+            int npcId = Int(body, "npcId");
+            long plateId = Long(body, "fieldObjectId");
+            JsonObject plate;
+            if (record.NpcGfExp == null || !record.NpcGfExp.ContainsKey(npcId) || DataText("NpcInviteRewTable", "NpcId", npcId, "NpcRewId") == null)
+            {
+                return Reply.Error(GameServer.BadRequest, "NOT_INVITABLE_NPC");
+            }
+            if (!record.FieldObjects.TryGetValue(plateId, out plate) || Int(plate, "remainedCount") <= 0)
+            {
+                return Reply.Error(NoRemainedFood, "NO_REMAINED_FOOD");
+            }
+            plate["remainedCount"] = Int(plate, "remainedCount") - 1;
+            JsonObject piece = new JsonObject
+            {
+                ["userFieldObjectId"] = plateId, ["orderNo"] = record.FoodEaten.Count + 1, ["ownerId"] = record.PlayerId, ["eaterId"] = "npc." + npcId.ToString("000"), ["regTime"] = GameServer.NowMilliseconds(),
+            };
+            JsonObject eaten = (JsonObject)piece.DeepClone();
+            eaten["eaterNickName"] = string.Empty;
+            eaten["profileUrl"] = string.Empty;
+            record.FoodEaten.Add(eaten);
+            int rewId = (int)Data("NpcInviteRewTable", "NpcId", npcId, "NpcRewId"), itemId = (int)Data("NpcInviteRewTable", "NpcRewId", rewId, "RewItemId");
+            AddStack(record, itemId, (int)Data("NpcInviteRewTable", "NpcRewId", rewId, "RewItemValue"));
+            record.NpcGfExp[npcId] += (int)Data("NpcInviteRewTable", "NpcRewId", rewId, "RewGFValue");
+            return new JsonObject
+            {
+                ["remainCount"] = Int(plate, "remainedCount"), ["money"] = record.Money(), ["npcRewId"] = rewId, ["newAtePiece"] = piece,
+                ["userInviteNpcFood"] = new JsonObject { ["npcId"] = npcId, ["releaseCoolTime"] = GameServer.NowMilliseconds() + InviteCoolSeconds * 1000L },
+                ["modifiedInventoryStackItems"] = PetStacks(record, itemId),
+                ["modifiedNpcGfInfos"] = new JsonObject { [npcId.ToString()] = NpcGfInfo(npcId, record.NpcGfExp[npcId]) },
             };
         }
     }

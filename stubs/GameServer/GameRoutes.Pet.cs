@@ -1,5 +1,5 @@
 // The game server's stand-in: pets (issue 19). A treat put out draws the pet its PetFoodType row names;
-// the caught pet is kept (or taken along), fed, evolved and sent away; pets stay in the player's record.
+// the caught pet is kept (or taken along), fed, evolved and sent away (its gift mailed); pets stay in the player's record.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -179,7 +179,7 @@ namespace GameServerStandIn
             return new JsonObject { ["stackItemInventory"] = PetStacks(record, items.ToArray()), ["changedUserPetInfo"] = pet.DeepClone(), ["userMoney"] = record.Money() };
         }
 
-        /// <summary>Sending a pet away removes it; the PetData row's reward items go to the bag.</summary>
+        /// <summary>Sending a pet away removes it; the PetData row's reward items come as a mail to the post box (Pet_Mail_Noti).</summary>
         [Route("pet/release")]
         object PetRelease(PlayerRecord record, JsonObject body)
         {
@@ -194,7 +194,7 @@ namespace GameServerStandIn
             for (int i = 0; i < ids.Length; i++)
             {
                 int count = i < counts.Length ? int.Parse(counts[i]) : 1;
-                AddStack(record, int.Parse(ids[i]), count);
+                SendMail(record.PlayerId, "Pet", "A gift from " + DataText("PetData", "PetId", petId, "PetName_Eng") + ".", int.Parse(ids[i]), count);
                 rewards[ids[i]] = count;
             }
             return new JsonObject { ["removedPetUid"] = Long(body, "petUid"), ["removedPetId"] = petId, ["defaultRewardItemMap"] = rewards, ["rewardRareItemMap"] = new JsonObject() };

@@ -13,5 +13,8 @@ namespace GameServerStandIn
 
         /// <summary>A new player's exchange machine was placed.</summary>
         public bool ExchangeMachineGiven;
+
+        /// <summary>The NPCs met (npc id -> friendship exp); null until the first login, when the visiting merchant is met.</summary>
+        public Dictionary<int, int> NpcGfExp;
     }
 }
