@@ -128,6 +128,14 @@ public class RsUILayoutScrollView : RsUILayout
 		CalculateAutoLayoutItemCountForLine();
 	}
 
+	/// <summary>
+	/// 처음 보일 때 다시 배치 (보이기 전에 채운 아이템은 위젯을 찾지 못해 자리를 잡지 못했다)
+	/// </summary>
+	protected override void OnStartLayout()
+	{
+		RefreshScrollView(true);
+	}
+
 	protected UIPanel FindPanel()
 	{
 		if (mPanel == null)
