@@ -344,7 +344,9 @@ public class RsUIWindowItemFarmingBottomList : RsUIWindow
 
     /// <summary>
     /// Called while a slot is dragged. It tries to farm every placement object under the drag
-    /// position on the two furniture layers, and shows an effect for each success.
+    /// position on the two furniture layers, and shows an effect for each success. A failed try
+    /// has stopped the drag and sent its picks: the rest are left, or the next would start a new,
+    /// empty select that the delayed send would take instead.
     /// </summary>
     public void OnFarmingSlotDragging(RsUILayoutDrawItem drawItem, RsUILayoutItemFarmingSlot.SlotData slotData)
     {
@@ -368,6 +370,8 @@ public class RsUIWindowItemFarmingBottomList : RsUIWindow
                         effectHandler.Effect_Spawn();
                     }
                 }
+                else
+                    break;
             }
         }
     }

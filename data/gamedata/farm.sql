@@ -5,7 +5,6 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (18011,18011,'icon_seed',0,'순무 씨앗','Turnip seed','かぶの種','밭에 심는다.','Plant it in a field.','畑にまく。',0,10,0,5,99,1,0,0,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18011),
  (18302,18302,'icon_turnip',0,'순무','Turnip','かぶ','밭에서 자랐다.','Grown in a field.','畑で育った。',0,0,0,20,99,1,0,0,0,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18302),
  (18201,18201,'icon_ampoule',0,'성장 앰플','Growth ampoule','成長アンプル','작물이 바로 자란다.','Crops grow at once.','作物がすぐ育つ。',0,0,0,5,99,1,1,0,2,0,0,0,0,NULL,0,0,64,64,0,1,1,4,0,1,18201);
-INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,18001,0,18101,0,2,8),(1,1,18002,0,18102,0,1,5);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
  (18001,5,1,18101,'farm_turnip','icon_turnip','순무','Turnip','かぶ',1,1,18011,0,0,20,10,1,'18302','3','18201',1,18001);
 -- A pumpkin plot whose seed a new player does not own (its slot shows 0 and says so when tapped).

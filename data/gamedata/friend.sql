@@ -14,6 +14,5 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
 -- A heart flower bed in every home (planted with a turnip seed); a friend visiting while it grows takes a heart from its balloon.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
  (23101,23101,'icon_field_crop',0,'하트 화단','Heart flower bed','ハートの花壇','하트 꽃을 심는다.','Plant heart flowers here.','ハートの花をまく。',0,300,0,0,1,1,2,1,5,23001,2,'obj_heartbed',2,2,64,64,0,0,1,2,0,1,23101);
-INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,23001,0,23101,0,0,10);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,IsHeartBalloon,HBRewHeartCntList,AmpouleItemId,IsShow,SortIndex) VALUES
  (23001,5,1,23101,'farm_turnip','icon_turnip','하트 꽃','Heart flower','ハートの花',1,1,18011,0,0,3600,1800,1,'18302','1',1,'2','18201',1,23001);

@@ -8,10 +8,23 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>A new player's seeds and two ampoules.</summary>
+        /// <summary>The plots of a new home (item id, tile x, y): the seed plot, the pumpkin plot, the heart flower bed.</summary>
+        static readonly int[][] StartPlots = { new[] { 18101, 2, 8 }, new[] { 18102, 1, 5 }, new[] { 23101, 0, 10 } };
+
+        /// <summary>A new player's seeds and two ampoules; the home's plots placed in the record, so a plant stays after a new start.</summary>
         [LoginPart]
         void FarmLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
+            if (!record.PlotsPlaced)
+            {
+                record.PlotsPlaced = true;
+                foreach (int[] plot in StartPlots)
+                {
+                    long id = record.NewObjectId();
+                    record.FieldObjects[id] = new JsonObject { ["id"] = id, ["itemId"] = plot[0], ["zoneSeq"] = 1, ["parentId"] = 0, ["posX"] = plot[1], ["posY"] = plot[2], ["isFlip"] = false, ["state"] = 0, ["upgradeTime"] = 0 };
+                }
+                login["userFieldData"] = record.FieldData();
+            }
             if (!record.SeedsGiven)
             {
                 record.SeedsGiven = true;
@@ -46,7 +59,11 @@ namespace GameServerStandIn
                     else removed.Add(seed);
                 }
                 long now = GameServer.NowMilliseconds();
-                JsonObject plot = Plot(record, id, (int)Data("FarmData", "FarmId", farmId, "ItemId"));
+                JsonObject plot;
+                if (!record.FieldObjects.TryGetValue(id, out plot))
+                {
+                    return Reply.Error(GameServer.BadRequest, "NO_PLOT");
+                }
                 plot["farmingDataId"] = farmId;
                 plot["seedTime"] = now;
                 plot["harvestTime"] = now + Data("FarmData", "FarmId", farmId, "GrowthTime") * 1000;
@@ -77,7 +94,7 @@ namespace GameServerStandIn
                 int have;
                 record.StackItems.TryGetValue(ampoule, out have);
                 JsonObject plot;
-                if (have <= 0 || !record.Plots.TryGetValue(id, out plot))
+                if (have <= 0 || !record.FieldObjects.TryGetValue(id, out plot))
                 {
                     return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
                 }
@@ -107,7 +124,7 @@ namespace GameServerStandIn
             {
                 long id = Long((JsonObject)node, "fieldObjectId");
                 JsonObject plot;
-                if (!record.Plots.TryGetValue(id, out plot) || (long)plot["harvestTime"] > GameServer.NowMilliseconds() + 2000 || (int)plot["farmingDataId"] == 0)
+                if (!record.FieldObjects.TryGetValue(id, out plot) || (long)plot["harvestTime"] > GameServer.NowMilliseconds() + 2000 || (int)plot["farmingDataId"] == 0)
                 {
                     return Reply.Error(GameServer.BadRequest, "NOT_GROWN");
                 }
@@ -181,30 +198,6 @@ namespace GameServerStandIn
                 ["buffedExp"] = 0,
                 ["buffedItemInfo"] = new JsonObject(),
             };
-        }
-
-        /// <summary>The plot's record; a plot first planted takes its place from the field's preset row.</summary>
-        static JsonObject Plot(PlayerRecord record, long id, int itemId)
-        {
-            JsonObject plot;
-            if (!record.Plots.TryGetValue(id, out plot))
-            {
-                plot = new JsonObject
-                {
-                    ["id"] = id,
-                    ["parentId"] = 0,
-                    ["zoneSeq"] = 1,
-                    ["itemId"] = itemId,
-                    ["state"] = 0,
-                    ["upgradeTime"] = 0,
-                    ["isFlip"] = false,
-                    ["posX"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordX"),
-                    ["posY"] = Data("FieldPreset", "CreateIndex", (int)id, "TileCoordY"),
-                    ["remainedCount"] = 0,
-                };
-                record.Plots[id] = plot;
-            }
-            return plot;
         }
     }
 }

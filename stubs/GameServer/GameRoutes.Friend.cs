@@ -179,7 +179,7 @@ namespace GameServerStandIn
                 ["info"] = FriendInfo(record, other),
                 ["visiteeMarketId"] = 1,
                 ["todayVisitCount"] = 0,
-                ["userFieldData"] = FieldWithPlots(other),
+                ["userFieldData"] = other.FieldData(),
                 ["equipments"] = new JsonArray(),
                 ["harvestedFriendHeart"] = new JsonArray(record.HeartsTaken.Where(h => (string)h["friendId"] == other.PlayerId).Select(h => h.DeepClone()).ToArray()),
                 ["foodTable"] = new JsonArray(),
@@ -189,16 +189,6 @@ namespace GameServerStandIn
             };
         }
    
-        /// <summary>The other player's field with its planted plots, as a visitor sees it.</summary>
-        static JsonObject FieldWithPlots(PlayerRecord other)
-        {
-            JsonObject field = other.FieldData();
-            JsonArray objects = (JsonArray)field["myhomeFieldObjects"];
-            foreach (JsonObject plot in other.Plots.Values)
-                objects.Add(plot.DeepClone());
-            return field;
-        }
-
         /// <summary>A heart taken from a friend's growing heart plant: the taker's hearts grow, the owner keeps who took them.</summary>
         [Route("field/heart/harvest")]
         object HarvestHeart(PlayerRecord record, JsonObject body)
@@ -206,7 +196,7 @@ namespace GameServerStandIn
             PlayerRecord owner = Other(body, "ownerId");
             long id = Long(body, "fieldObjectId");
             JsonObject plot = null;
-            if (owner == null || !owner.Plots.TryGetValue(id, out plot) || Int(plot, "farmingDataId") == 0)
+            if (owner == null || !owner.FieldObjects.TryGetValue(id, out plot) || Int(plot, "farmingDataId") == 0)
                 return Reply.Error(GameServer.BadRequest, "NO_HEART");
             int hearts = int.Parse((DataText("FarmData", "FarmId", Int(plot, "farmingDataId"), "HBRewHeartCntList") ?? "0").Split('|')[0]);
             record.Heart += hearts;
