@@ -1,7 +1,8 @@
--- Made-up farming rows (issue 18): a seed plot planted with seeds from the bag (use-item type), quick growth, an ampoule;
+-- Made-up farming rows (issue 18): a seed plot planted with seeds from the bag (use-item type; it stays where it stands, at the
+-- edge of the living room's tiles), quick growth, an ampoule;
 -- the seeds and turnips sort after the bag's carrot.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
- (18101,18101,'icon_field_crop',0,'씨앗 밭','Seed plot','種の畑','씨앗을 심는다.','Plant seeds here.','種をまく。',0,300,0,0,1,1,2,0,0,1,5,18001,2,'obj_seedplot',2,2,64,64,1,0,1,2,0,1,18101),
+ (18101,18101,'icon_field_crop',0,'씨앗 밭','Seed plot','種の畑','씨앗을 심는다.','Plant seeds here.','種をまく。',0,300,0,0,1,1,2,0,0,1,5,18001,2,'obj_seedplot',2,2,64,64,0,0,1,2,0,1,18101),
  (18011,18011,'icon_seed',0,'순무 씨앗','Turnip seed','かぶの種','밭에 심는다.','Plant it in a field.','畑にまく。',0,10,0,5,99,1,0,0,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18011),
  (18302,18302,'icon_turnip',0,'순무','Turnip','かぶ','밭에서 자랐다.','Grown in a field.','畑で育った。',0,0,0,20,99,1,0,0,0,1,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18302),
  (18201,18201,'icon_ampoule',0,'성장 앰플','Growth ampoule','成長アンプル','작물이 바로 자란다.','Crops grow at once.','作物がすぐ育つ。',0,0,0,5,99,1,1,0,2,0,0,0,0,NULL,0,0,64,64,0,1,1,4,0,1,18201);
@@ -26,3 +27,10 @@ INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId
  (18002,18401,18401,6,'icon_seed',0,'볶은 호박씨','Roasted pumpkin seeds','いったかぼちゃの種',1,'18301','2',1,'18502','1',0,0,10,2,1,1,18000);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7174,'재료가 부족합니다.','Not enough materials.','材料が足りません。',1,'확인','OK','OK');
+-- A carrot crop on the seed plot (issue 33): planted with a carrot from the bag, ready in a second, harvested by
+-- dragging the gather tool (a scythe) onto it; the pumpkin plot's carrot crop opens at level 5, locked for a new player.
+INSERT INTO FarmData(FarmId,FarmType,MakeType,GatherUIType,GatherUIGroup,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,OpenDataId,OpenValue,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
+ (18004,5,1,1,1,18101,'farm_carrot','icon_carrot','당근','Carrot','にんじん',1,NULL,NULL,1,3002,0,0,1,1,0,'3002','1','18201',1,18004),
+ (18003,5,1,NULL,0,18102,'farm_carrot','icon_carrot','당근','Carrot','にんじん',1,'18601','5',1,3002,0,0,20,10,0,'3002','2','18201',1,18003);
+INSERT INTO GatherUIType(Value,IconSpriteName) VALUES (1,'icon_scythe');
+INSERT INTO OpenData(OpenDataId,OpenType,Desc_Kor,Desc_Eng,Desc_Jpn) VALUES (18601,1,'레벨 {0}부터','From level {0}','レベル{0}から');
