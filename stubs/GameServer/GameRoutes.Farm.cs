@@ -11,7 +11,7 @@ namespace GameServerStandIn
         /// <summary>The plots of a new home (item id, tile x, y): the seed plot, the pumpkin plot, the heart flower bed.</summary>
         static readonly int[][] StartPlots = { new[] { 18101, 2, 8 }, new[] { 18102, 1, 5 }, new[] { 23101, 0, 10 } };
 
-        /// <summary>A new player's seeds and two ampoules; the home's plots placed in the record, so a plant stays after a new start.</summary>
+        /// <summary>A new player's seeds, two ampoules and a recipe; the home's plots placed in the record, so a plant stays after a new start.</summary>
         [LoginPart]
         void FarmLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
@@ -30,6 +30,7 @@ namespace GameServerStandIn
                 record.SeedsGiven = true;
                 AddStack(record, 18011, 3);
                 AddStack(record, 18201, 2);
+                AddStack(record, 18503, 1);
                 login["userInfo"]["stackItemInventory"] = record.UserInfo()["stackItemInventory"].DeepClone();
             }
         }
