@@ -39,5 +39,18 @@ namespace Jobs.Tests
 			Assert.Contains("TopInfo/Name  \"いったかぼちゃの種\"", text);
 			Assert.Contains("Window_MessageBox/Message  \"材料が足りません。\"", text);
 		}
+
+		// the recipe in the bag opens its window; Make there crafts a carrot juice from two carrots
+		[Fact]
+		public void TheRecipeInTheBagMakesACarrotJuice()
+		{
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Use",
+				"click InventorySlot(Clone)/Item=にんじんジュースのレシピ", "wait 1", "show " + Hud + "Window_RecipeInfo(Clone)",
+				"click " + Hud + "Window_RecipeInfo(Clone)/Button_Use", "wait 1", "click " + Make + "Button_Make", "wait 4",
+				"show " + Hud + "Window_CraftingResult(Clone)/MainGetItem", "click " + Hud + "Window_CraftingResult(Clone)/Button_Ok", "wait 1",
+				"click " + Make + "Button_Close", "wait 1");
+			Assert.Contains("Window_RecipeInfo(Clone)/GetItem/Name  \"にんじんジュース\"", text);
+			Assert.Contains("MainGetItem/Name  \"にんじんジュース\"", text);
+		}
 	}
 }

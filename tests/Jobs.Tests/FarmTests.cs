@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using GameServerStandIn;
 using Xunit;
 
 namespace Jobs.Tests
@@ -22,7 +25,8 @@ namespace Jobs.Tests
 			"touch " + Field + "farm_turnip", "wait 2",
 		};
 
-		// a seed dragged from the plot's list onto it, an ampoule dragged onto the plant, the grown turnips harvested into the bag
+		// a seed dragged from the plot's list onto it, an ampoule dragged onto the plant, the grown turnips harvested into the bag;
+		// then a carrot planted on the plot, harvested by dragging the gather tool onto it
 		[Fact]
 		public void PlantsASeedUsesAnAmpouleAndHarvestsIntoTheBag()
 		{
@@ -30,17 +34,41 @@ namespace Jobs.Tests
 				"show " + Hud + "Window_Inventory(Clone)", "click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1" }).ToArray());
 			Assert.Contains("Item/Name  \"かぶ\"", text);
 			Assert.Contains("Item/Count  \"3\"", text.Substring(text.IndexOf("\"かぶ\"")));
+			string tool = m_Game.Run("touch " + Field + "obj_seedplot", "wait 1",
+				"drag " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)=にんじん 100 450 0.5", "wait 2",
+				"touch " + Field + "farm_carrot", "wait 1", "show " + Hud + "Window_MenuGatherTool(Clone)",
+				"drag " + Hud + "Window_MenuGatherTool(Clone)/Drag 0 600 1.5", "wait 2", "show " + Field + "obj_seedplot");
+			Assert.Contains("Window_MenuGatherTool(Clone)/Drag  [click]", tool);
+			Assert.Contains(Field + "obj_seedplot  [click]", tool);
 		}
 
-		// the pumpkin plot's seed is not in the bag: tapping it says so
+		// the pumpkin plot's seed is not in the bag: tapping it says so; its carrot crop is locked until level 5
 		[Fact]
 		public void PlantingWithoutTheSeedShowsTheMessage()
 		{
 			string text = m_Game.Run("touch " + Field + "obj_pumpkinplot", "wait 1",
 				"click " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)",
 				"show UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Message", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type1/Button_Ok",
+				"click " + Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)=にんじん", "wait 0.5",
+				"show " + Hud + "Window_FarmingOpenCondition(Clone)",
 				"click " + Hud + "Window_ItemFarmingBottomList(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Window_MessageBox/Message  \"この種がありません。\"", text);
+			Assert.Contains("Window_FarmingOpenCondition(Clone)/Condition  \"レベル5から\"", text);
+		}
+
+		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken,
+		// and after a new start both plants stand on their plots
+		[Fact]
+		public void TheLastSeedIsPlantedAndCropsStayAfterANewStart()
+		{
+			string seeds = Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)";
+			m_Game.RunSecondPlayer("kai", GameFixture.NewPlayerSession("Kai").Concat(GrowTurnips).Concat(new[] { "touch " + Field + "obj_heartbed", "wait 1",
+				"drag " + seeds + " 125 450 0.5", "wait 2", "touch " + Field + "obj_seedplot", "wait 1", "drag " + seeds + " 200 450 0.5", "wait 2" }).ToArray());
+			PlayerRecord kai = m_Game.Server.Players().First(p => p.Nickname == "Kai");
+			Assert.Equal(0, kai.StackItems.GetValueOrDefault(18011));
+			string text = m_Game.RunSecondPlayer("kai", "wait 20", "show " + Field);
+			Assert.Equal(2, Regex.Matches(text, Field + "farm_turnip  \\[click\\]").Count);
+			Assert.DoesNotContain(Field + "obj_seedplot  [click]", text);
 		}
 	}
 }
