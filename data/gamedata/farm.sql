@@ -41,3 +41,11 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (18504,18504,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース','상큼하다.','Fresh.','さわやか。',0,0,0,30,99,1,0,0,0,0,1,1,3,1,18504);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
  (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'18504','1',0,0,10,2,1,1,18003);
+-- A mine in the yard (issue 33): reserved farming (FarmType 6) in a two-slot window, the second slot opening at level 5;
+-- a stone is dug in a minute (an ampoule makes it ready at once).
+INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,FarmSlotId) VALUES
+ (18106,18106,'icon_mine',0,'광산','Mine','こうざん','돌을 캔다.','Dig stones here.','石をほる。',0,300,0,0,1,1,2,7,6,18005,2,'obj_mine',2,2,64,64,0,0,1,2,0,1,18106,18001),
+ (18505,18505,'icon_stone',0,'돌','Stone','いし','광산에서 캤다.','Dug in a mine.','こうざんでほった。',0,0,0,5,99,1,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18505,0);
+INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
+ (18005,6,7,18106,'obj_mine','icon_stone','돌','Stone','いし',1,1,0,0,0,60,60,0,'18505','1','18201',1,18005);
+INSERT INTO FarmSlotData(FarmSlotIndex,FarmSlotId,SlotType,SlotOpenId,SlotOpenValue,SortIndex,FarmSlotCnt) VALUES (18001,18001,0,0,0,1,1),(18002,18001,0,18601,5,2,2);

@@ -8,8 +8,8 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>The plots of a new home (item id, tile x, y): the seed plot, the pumpkin plot, the heart flower bed.</summary>
-        static readonly int[][] StartPlots = { new[] { 18101, 2, 8 }, new[] { 18102, 1, 5 }, new[] { 23101, 0, 10 } };
+        /// <summary>The plots of a new home (item id, tile x, y): the seed plot, the pumpkin plot, the heart flower bed, the mine.</summary>
+        static readonly int[][] StartPlots = { new[] { 18101, 2, 8 }, new[] { 18102, 1, 5 }, new[] { 23101, 0, 10 }, new[] { 18106, 11, 1 } };
 
         /// <summary>A new player's seeds, two ampoules and a recipe; the home's plots placed in the record, so a plant stays after a new start.</summary>
         [LoginPart]
@@ -154,6 +154,115 @@ namespace GameServerStandIn
                 ["userLevel"] = record.Level,
                 ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = stacks, ["removed"] = new JsonArray() },
                 ["fieldObjects"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = new JsonArray() },
+            };
+        }
+
+        /// <summary>Farms reserved on an object (a mine) queue up: each grows after the one before it.</summary>
+        [Route("field/farmingWithReservation/select")]
+        object FarmReserve(PlayerRecord record, JsonObject body)
+        {
+            long id = Long(body, "userFieldObjectId");
+            if (!record.FieldObjects.ContainsKey(id))
+            {
+                return Reply.Error(GameServer.BadRequest, "NO_OBJECT");
+            }
+            JsonArray list;
+            if (!record.Reservations.TryGetValue(id, out list))
+            {
+                record.Reservations[id] = list = new JsonArray();
+            }
+            long now = GameServer.NowMilliseconds();
+            long start = list.Count > 0 ? Math.Max(now, (long)list[list.Count - 1]["harvestTime"]) : now;
+            foreach (JsonNode node in body["reservedFarmIds"] as JsonArray ?? new JsonArray())
+            {
+                int farmId = (int)node;
+                long end = start + Data("FarmData", "FarmId", farmId, "GrowthTime") * 1000;
+                list.Add(new JsonObject
+                {
+                    ["userFieldObjectId"] = id, ["farmingDataId"] = farmId, ["seedTime"] = start, ["harvestTime"] = end,
+                    ["regTime"] = now + list.Count, ["ampouleItemId"] = 0, ["ampouleCount"] = 0,
+                });
+                start = end;
+            }
+            return new JsonObject
+            {
+                ["money"] = record.Money(),
+                ["userFieldObjectId"] = id,
+                ["reservedFarmData"] = list.DeepClone(),
+                ["modifiedStackItems"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject(), ["removed"] = new JsonArray() },
+            };
+        }
+
+        /// <summary>An ampoule makes the picked reservations ready at once.</summary>
+        [Route("field/farmingWithReservation/useAmpoule")]
+        object FarmReserveAmpoule(PlayerRecord record, JsonObject body)
+        {
+            long id = Long(body, "userFieldObjectId");
+            int ampoule = Int(body, "usedAmpouleItemId");
+            JsonArray times = body["targetFarmDataRegTimes"] as JsonArray ?? new JsonArray();
+            int have;
+            record.StackItems.TryGetValue(ampoule, out have);
+            JsonArray list;
+            if (have < times.Count || !record.Reservations.TryGetValue(id, out list))
+            {
+                return Reply.Error(NotEnoughItem, "NOT_ENOUGH_ITEM");
+            }
+            foreach (JsonObject farm in list)
+            {
+                foreach (JsonNode time in times)
+                {
+                    if ((long)farm["regTime"] == (long)time)
+                    {
+                        farm["ampouleItemId"] = ampoule;
+                        farm["ampouleCount"] = 1;
+                        farm["harvestTime"] = GameServer.NowMilliseconds();
+                    }
+                }
+            }
+            AddStack(record, ampoule, -times.Count);
+            JsonObject updated = new JsonObject();
+            JsonArray removed = new JsonArray();
+            if (record.StackItems.ContainsKey(ampoule)) updated[ampoule.ToString()] = record.StackItem(ampoule);
+            else removed.Add(ampoule);
+            return new JsonObject
+            {
+                ["stackItemInfo"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = updated, ["removed"] = removed },
+                ["userFieldObjectId"] = id,
+                ["reservedFarmData"] = list.DeepClone(),
+            };
+        }
+
+        /// <summary>A dug reservation goes to the bag (its farm's harvest) and leaves the queue.</summary>
+        [Route("field/farmingWithReservation/harvest")]
+        object FarmReserveHarvest(PlayerRecord record, JsonObject body)
+        {
+            long id = Long(body, "harvestFarmObjectId");
+            long regTime = Long(body, "reservedFarmRegTime");
+            JsonArray list;
+            JsonObject farm = null;
+            if (record.Reservations.TryGetValue(id, out list))
+            {
+                foreach (JsonObject one in list)
+                {
+                    if ((long)one["regTime"] == regTime) farm = one;
+                }
+            }
+            if (farm == null || (long)farm["harvestTime"] > GameServer.NowMilliseconds() + 2000)
+            {
+                return Reply.Error(GameServer.BadRequest, "NOT_GROWN");
+            }
+            list.Remove(farm);
+            int farmId = (int)farm["farmingDataId"];
+            int itemId = int.Parse(DataText("FarmData", "FarmId", farmId, "GetItemId").Split('|')[0]);
+            AddStack(record, itemId, int.Parse(DataText("FarmData", "FarmId", farmId, "GetItemValue").Split('|')[0]));
+            record.Exp += Data("FarmData", "FarmId", farmId, "UserExp");
+            return new JsonObject
+            {
+                ["userExp"] = record.Exp,
+                ["userLevel"] = record.Level,
+                ["money"] = record.Money(),
+                ["stackItemInventory"] = new JsonObject { ["added"] = new JsonObject(), ["updated"] = new JsonObject { [itemId.ToString()] = record.StackItem(itemId) }, ["removed"] = new JsonArray() },
+                ["removedFarmRegTime"] = regTime,
             };
         }
 

@@ -1,4 +1,7 @@
 // The game server's stand-in: what it keeps per player for farming and crafting (issue 18).
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
 namespace GameServerStandIn
 {
     public sealed partial class PlayerRecord
@@ -8,5 +11,19 @@ namespace GameServerStandIn
 
         /// <summary>Set once the starting seeds have been given.</summary>
         public bool SeedsGiven;
+
+        /// <summary>Reserved farmings (a mine's queue) by field object id, in the form of UserReservedFarmingData.</summary>
+        public Dictionary<long, JsonArray> Reservations = new Dictionary<long, JsonArray>();
+
+        /// <summary>The reserved farmings as the login's reservedFarmDataList.</summary>
+        public JsonObject ReservedFarmData()
+        {
+            JsonObject map = new JsonObject();
+            foreach (KeyValuePair<long, JsonArray> pair in Reservations)
+            {
+                map[pair.Key.ToString()] = pair.Value.DeepClone();
+            }
+            return map;
+        }
     }
 }

@@ -139,7 +139,7 @@ namespace GameServerStandIn
                 ["zones"] = Zones.DeepClone(),
                 ["myhomeFieldObjects"] = objects,
                 ["userFarmSlotDataMap"] = new JsonObject(),
-                ["reservedFarmDataList"] = new JsonObject(),
+                ["reservedFarmDataList"] = ReservedFarmData(),
             };
         }
     }

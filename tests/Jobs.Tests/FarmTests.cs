@@ -56,19 +56,26 @@ namespace Jobs.Tests
 			Assert.Contains("Window_FarmingOpenCondition(Clone)/Condition  \"レベル5から\"", text);
 		}
 
-		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken,
-		// and after a new start both plants stand on their plots
+		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken;
+		// she reserves a stone in the mine's first slot and makes it ready with an ampoule; after a new start both plants stand
+		// on their plots and the stone is dug from the kept reservation
 		[Fact]
 		public void TheLastSeedIsPlantedAndCropsStayAfterANewStart()
 		{
-			string seeds = Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)";
-			m_Game.RunSecondPlayer("kai", GameFixture.NewPlayerSession("Kai").Concat(GrowTurnips).Concat(new[] { "touch " + Field + "obj_heartbed", "wait 1",
-				"drag " + seeds + " 125 450 0.5", "wait 2", "touch " + Field + "obj_seedplot", "wait 1", "drag " + seeds + " 200 450 0.5", "wait 2" }).ToArray());
+			string seeds = Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)", mine = Hud + "Window_MineMultiSlot(Clone)/";
+			string reserve = "drag " + Hud + "Window_FarmingBottomList(Clone)/Scroll/UseNode/FarmSlot(Clone) 50 270 0.5";
+			string text = m_Game.RunSecondPlayer("kai", GameFixture.NewPlayerSession("Kai").Concat(GrowTurnips).Concat(new[] { "touch " + Field + "obj_heartbed", "wait 1",
+				"drag " + seeds + " 125 450 0.5", "wait 2", "touch " + Field + "obj_seedplot", "wait 1", "drag " + seeds + " 200 450 0.5", "wait 2",
+				"touch " + Field + "obj_mine", "wait 1", reserve, "wait 1", "click " + mine + "Slot1", "wait 1", "show " + Hud + "Window_ReserveFarmingProgress(Clone)",
+				reserve, "wait 2", "show " + mine + "Slot1" }).ToArray());
+			Assert.Contains("Window_ReserveFarmingProgress(Clone)/Name  \"いし\"", text);
+			Assert.Contains(mine + "Slot1/Complete", text);
 			PlayerRecord kai = m_Game.Server.Players().First(p => p.Nickname == "Kai");
 			Assert.Equal(0, kai.StackItems.GetValueOrDefault(18011));
-			string text = m_Game.RunSecondPlayer("kai", "wait 20", "show " + Field);
+			text = m_Game.RunSecondPlayer("kai", "wait 20", "show " + Field, "touch " + Field + "obj_mine", "wait 1", "click " + mine + "Slot1", "wait 2");
 			Assert.Equal(2, Regex.Matches(text, Field + "farm_turnip  \\[click\\]").Count);
 			Assert.DoesNotContain(Field + "obj_seedplot  [click]", text);
+			Assert.Equal(1, kai.StackItems.GetValueOrDefault(18505));
 		}
 	}
 }
