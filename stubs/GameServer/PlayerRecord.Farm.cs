@@ -6,10 +6,24 @@ namespace GameServerStandIn
 {
     public sealed partial class PlayerRecord
     {
-        /// <summary>Plots that hold or held a plant, by field object id, in the form of UserFieldObject.</summary>
-        public Dictionary<long, JsonObject> Plots = new Dictionary<long, JsonObject>();
+        /// <summary>Set once the home's plots are placed (they are field objects; a plant is kept on its plot's object).</summary>
+        public bool PlotsPlaced;
 
         /// <summary>Set once the starting seeds have been given.</summary>
         public bool SeedsGiven;
+
+        /// <summary>Reserved farmings (a mine's queue) by field object id, in the form of UserReservedFarmingData.</summary>
+        public Dictionary<long, JsonArray> Reservations = new Dictionary<long, JsonArray>();
+
+        /// <summary>The reserved farmings as the login's reservedFarmDataList.</summary>
+        public JsonObject ReservedFarmData()
+        {
+            JsonObject map = new JsonObject();
+            foreach (KeyValuePair<long, JsonArray> pair in Reservations)
+            {
+                map[pair.Key.ToString()] = pair.Value.DeepClone();
+            }
+            return map;
+        }
     }
 }
