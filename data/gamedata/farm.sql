@@ -35,12 +35,11 @@ INSERT INTO FarmData(FarmId,FarmType,MakeType,GatherUIType,GatherUIGroup,ItemId,
 INSERT INTO GatherUIType(Value,IconSpriteName) VALUES (1,'icon_scythe');
 INSERT INTO OpenData(OpenDataId,OpenType,Desc_Kor,Desc_Eng,Desc_Jpn) VALUES (18601,1,'레벨 {0}부터','From level {0}','レベル{0}から');
 -- A recipe in a new player's bag (issue 33): clicked in the bag it opens its window; Use makes a carrot juice from two carrots
--- (a recipe crafting, at no table).
+-- (a recipe crafting, at no table; the juice is the cooking table's, char.sql).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,UseAloneValue,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
- (18503,18503,'icon_recipe',0,'당근 주스 레시피','Carrot juice recipe','にんじんジュースのレシピ','당근 주스를 만든다.','Makes a carrot juice.','にんじんジュースを作る。',0,0,0,10,99,1,1,0,5,18003,1,1,4,1,18503),
- (18504,18504,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース','상큼하다.','Fresh.','さわやか。',0,0,0,30,99,1,0,0,0,0,1,1,3,1,18504);
+ (18503,18503,'icon_recipe',0,'당근 주스 레시피','Carrot juice recipe','にんじんジュースのレシピ','당근 주스를 만든다.','Makes a carrot juice.','にんじんジュースを作る。',0,0,0,10,99,1,1,0,5,18003,1,1,4,1,18503);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
- (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'18504','1',0,0,10,2,1,1,18003);
+ (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'32001','1',0,0,10,2,1,1,18003);
 -- A mine in the yard (issue 33): reserved farming (FarmType 6) in a two-slot window, the second slot opening at level 5;
 -- a stone is dug in a minute (an ampoule makes it ready at once).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,FarmSlotId) VALUES
