@@ -17,3 +17,9 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
 INSERT INTO FieldPreset(FieldId,ZoneId,CreateIndex,ParentIndex,ItemId,IsFlip,TileCoordX,TileCoordY) VALUES (1,1,23001,0,23101,0,0,10);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,IsHeartBalloon,HBRewHeartCntList,AmpouleItemId,IsShow,SortIndex) VALUES
  (23001,5,1,23101,'farm_turnip','icon_turnip','하트 꽃','Heart flower','ハートの花',1,1,18011,0,0,3600,1800,1,'18302','1',1,'2','18201',1,23001);
+-- The word-of-the-day editor (issue 36): its title and the question on closing with unsaved text.
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1158,'오늘의 한마디','Word of the day','今日のひとこと');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextCancel_Kor,TextOkYes_Eng,TextCancel_Eng,TextOkYes_Jpn,TextCancel_Jpn) VALUES
+ (7263,'저장하지 않고 닫을까요?','Close without saving?','保存せずに閉じますか？',3,'확인','취소','OK','Cancel','OK','キャンセル');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7196,'{0}(은)는 쓸 수 없는 말입니다.','You cannot write {0}.','「{0}」は使えない言葉です。',1,'확인','OK','OK');

@@ -20,3 +20,12 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7084,'삭제했습니다.','Deleted.','削除しました。',1,'확인','OK','OK'),
  (7331,'검색어와 일치하는 결과가 없습니다.','Nothing matches.','一致する結果がありません。',1,'확인','OK','OK');
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (2014,'{0}님의 방명록','{0}''s guest book','{0}さんのゲストブック');
+-- A post's and a comment's settings (issue 36): delete, report, hide.
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextCancel_Kor,TextOkYes_Eng,TextCancel_Eng,TextOkYes_Jpn,TextCancel_Jpn) VALUES
+ (7083,'댓글과 함께 삭제할까요?','Delete it with its comments?','コメントごと削除しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7085,'신고할까요?','Report it?','通報しますか？',3,'확인','취소','OK','Cancel','OK','キャンセル'),
+ (7088,'숨길까요?','Hide it?','非表示にしますか？',3,'확인','취소','OK','Cancel','OK','キャンセル');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7087,'숨겼습니다.','Hidden.','非表示にしました。',1,'확인','OK','OK'),
+ (7172,'신고하고 숨겼습니다.','Reported and hidden.','通報して非表示にしました。',1,'확인','OK','OK');
+INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1183,'공감','Sympathy','いいね');

@@ -2,6 +2,7 @@
 // every player the server holds: posting, the feed, hashtags found in the text (#word), comments and
 // sympathy (love).
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -145,7 +146,7 @@ namespace GameServerStandIn
             JsonObject comment = new JsonObject
             {
                 ["articleId"] = id,
-                ["commentNo"] = comments.Count + 1,
+                ["commentNo"] = comments.Count == 0 ? 1 : comments.Max(c => Int(c, "commentNo")) + 1,
                 ["state"] = 0,
                 ["commenterId"] = record.PlayerId,
                 ["playerId"] = record.PlayerId,
@@ -168,9 +169,47 @@ namespace GameServerStandIn
             JsonArray list = new JsonArray();
             for (int i = comments.Count - 1 - Int(body, "offset"); i >= 0; i--)
             {
-                list.Add(comments[i].DeepClone());
+                if (!((comments[i]["reporterIds"] as JsonArray) ?? new JsonArray()).Any(r => (string)r == record.PlayerId))
+                {
+                    list.Add(comments[i].DeepClone());
+                }
             }
             return new JsonObject { ["comments"] = list, ["commentCount"] = comments.Count };
+        }
+
+        /// <summary>The author's own post leaves the record, with its comments and sympathy.</summary>
+        [Route(ArticleUri + "removeArticle")]
+        object RemoveArticle(PlayerRecord record, JsonObject body)
+        {
+            string id = GameServer.Text(body, "articleId");
+            record.Articles.RemoveAll(a => GameServer.Text(a, "articleId") == id);
+            record.ArticleComments.Remove(id ?? string.Empty);
+            record.ArticleLoves.Remove(id ?? string.Empty);
+            return new JsonObject { ["removedArticleId"] = id };
+        }
+
+        /// <summary>The commenter's own comment leaves the post.</summary>
+        [Route(CommentUri + "deleteComment")]
+        object DeleteComment(PlayerRecord record, JsonObject body)
+        {
+            int no = Int(body, "commentNo");
+            Comments(GameServer.Text(body, "articleId")).RemoveAll(c => Int(c, "commentNo") == no && GameServer.Text(c, "commenterId") == record.PlayerId);
+            return new JsonObject();
+        }
+
+        /// <summary>The report is kept on the comment; the reporter no longer reads it.</summary>
+        [Route(CommentUri + "reportComment")]
+        object ReportComment(PlayerRecord record, JsonObject body)
+        {
+            int no = Int(body, "commentNo");
+            JsonObject comment = Comments(GameServer.Text(body, "articleId")).Find(c => Int(c, "commentNo") == no);
+            if (comment != null)
+            {
+                JsonArray reports = comment["reporterIds"] as JsonArray ?? new JsonArray();
+                reports.Add(record.PlayerId);
+                comment["reporterIds"] = reports;
+            }
+            return new JsonObject();
         }
 
         [Route("myhome_social://v1/timeline/playernotice/getPlayerNoticeCount")]

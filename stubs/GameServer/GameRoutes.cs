@@ -119,6 +119,10 @@ namespace GameServerStandIn
                     data["seasonShopSetList"] = new JsonArray();
                     break;
 
+                case "loading/getImages":
+                    data["bannedWordUrl"] = _server.FilesUrl + GameServer.BannedWordFile;
+                    break;
+
                 case "field/objectList/get":
                     data["fieldObjects"] = record.FieldData()["myhomeFieldObjects"];
                     break;

@@ -73,6 +73,7 @@ namespace GameServerStandIn
             server._http = new HttpServer(IPAddress.Loopback, port);
             server._http.OnGet += server.OnHttpGet;
             server._http.OnPost += server.OnHttpPost;
+            server._http.OnPut += server.OnHttpPut;
             server._http.AddWebSocketService<GameSession>(SessionPath, session => session.Server = server);
             server._http.Start();
             return server;
@@ -627,6 +628,7 @@ namespace GameServerStandIn
             string path = e.Request.Url.AbsolutePath;
             WriteLog("GET " + e.Request.RawUrl);
             if (ServeCdn(e)) return;
+            if (ServeFiles(e)) return;
             if (path == InfodeskPath)
             {
                 string appVersion = e.Request.QueryString["appVer"];
