@@ -143,8 +143,8 @@ public class RsResizeTextureThread
             yield return null;
         }
         // By this point the worker has already set m_isDone at its last step, so the thread is
-        // finishing anyway.
-        thread.Abort();
+        // finishing anyway: wait for its end (.NET has no Thread.Abort).
+        thread.Join();
 
         yield return new WaitForEndOfFrame();
 

@@ -23,3 +23,13 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7263,'저장하지 않고 닫을까요?','Close without saving?','保存せずに閉じますか？',3,'확인','취소','OK','Cancel','OK','キャンセル');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7196,'{0}(은)는 쓸 수 없는 말입니다.','You cannot write {0}.','「{0}」は使えない言葉です。',1,'확인','OK','OK');
+-- Profile greetings, photos and birthday (issue 36): the random greetings a new player's friends read, and the messages.
+INSERT INTO FriendScript(FsId,FsType,FsDesc_Kor,FsDesc_Eng,FsDesc_Jpn,FsRemoveTime,IsTestData) VALUES
+ (3601,1,'하트 고마워!','Thanks for the heart!','ハートありがとう！',0,0),(3602,1,'또 와줘!','Come again!','また来てね！',0,0),(3603,1,'꽃이 잘 자라요.','My flowers grow well.','花がよく育ってるよ。',0,0),
+ (3604,2,'맛있게 먹어!','Enjoy the food!','召し上がれ！',0,0),(3605,2,'배고프지?','Hungry?','おなかすいた？',0,0),(3606,2,'또 먹으러 와!','Come eat again!','また食べに来てね！',0,0);
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7104,'대표 사진을 바꿨습니다.','The main photo is changed.','メイン写真を変えました。',1,'확인','OK','OK'),
+ (7105,'사진을 삭제했습니다.','The photo is deleted.','写真を削除しました。',1,'확인','OK','OK'),
+ (7106,'날짜를 확인하세요.','Check the date.','日付を確認してください。',1,'확인','OK','OK'),
+ (7168,'사진을 올리지 못했습니다.','The photo could not be uploaded.','写真をアップロードできませんでした。',1,'확인','OK','OK');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1159,'하트 인사말','Heart greeting','ハートのあいさつ'),(1160,'음식 인사말','Food greeting','ごはんのあいさつ');

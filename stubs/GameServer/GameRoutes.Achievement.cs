@@ -107,6 +107,7 @@ namespace GameServerStandIn
             JsonObject profile = record.Profile();
             profile["titleId"] = record.TitleId;
             profile["todayWord"] = record.TodayWord;
+            SetProfileFields(record, body, profile);
             return new JsonObject { ["profile"] = profile };
         }
     }

@@ -16,7 +16,7 @@ namespace GameServerStandIn
         /// <summary>The other player's brief profile, with the word of the day kept here.</summary>
         static JsonObject FriendProfile(PlayerRecord other)
         {
-            JsonObject profile = other.Profile();
+            JsonObject profile = other.WithProfileFields(other.Profile());
             profile["todayWord"] = other.TodayWord;
             return profile;
         }
@@ -185,7 +185,7 @@ namespace GameServerStandIn
                 ["foodTable"] = new JsonArray(),
                 ["playerRequests"] = new JsonArray(),
                 ["sales"] = new JsonArray(),
-                ["greetings"] = new JsonArray(),
+                ["greetings"] = GreetingsOf(other),
             };
         }
    
