@@ -28,7 +28,33 @@ namespace Jobs.Tests
 			Assert.Contains("ArticleSlot(Clone)/Contents/Text  \"Spring is here #spring\"", text);
 			Assert.Contains("ArticleSlot(Clone)/FeedBack/LikeCount  \"1\"", text);
 			var hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
-			Assert.Contains(hana.PlayerId, hana.ArticleLoves[hana.Articles.Last(a => (string)a["content"] == "Spring is here #spring")["articleId"].ToString()]);
+			string id = hana.Articles.Last(a => (string)a["content"] == "Spring is here #spring")["articleId"].ToString();
+			Assert.Contains(hana.PlayerId, hana.ArticleLoves[id]);
+			// who gave sympathy, then the post's settings: Hana deletes it (the buttons of the slot showing this post, as the feed may hold others)
+			m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2");
+			text = ClickInSlot("Spring is here #spring", "FeedBack/Button_LikeUsers") + m_Game.Run("wait 1", "show " + Hud + "Window_TimelineSympathyList(Clone)",
+				"click " + Hud + "Window_TimelineSympathyList(Clone)/Button_Close") + ClickInSlot("Spring is here #spring", "Button_Setting") + m_Game.Run("wait 1",
+				"show " + Hud + "Window_TimelineSetting(Clone)", "click " + Hud + "Window_TimelineSetting(Clone)/Button_Delete", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1",
+				"show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1");
+			Assert.Contains("UserSlot(Clone)/Name  \"Hana\"", text);
+			Assert.Contains("Window_TimelineSetting(Clone)/Button_Delete", text);
+			Assert.DoesNotContain("Window_TimelineSetting(Clone)/Button_Report", text);
+			Assert.Contains("Message  \"削除しました。\"", text);
+			Assert.DoesNotContain(hana.Articles, a => a["articleId"].ToString() == id);
+		}
+
+		// a tap on a child of the feed's slot that shows the text (same-named slots: the typed path finds only the first)
+		string ClickInSlot(string content, string child)
+		{
+			foreach (RsUILayoutTimelineArticleSlot slot in UnityEngine.Object.FindObjectsOfType<RsUILayoutTimelineArticleSlot>())
+			{
+				if (slot.gameObject.activeInHierarchy && slot.WriteText != null && slot.WriteText.text == content)
+				{
+					Assert.True(UICamera.SimulateClick(slot.transform.Find(child).gameObject));
+					return m_Game.Run("wait 0.5");
+				}
+			}
+			throw new Xunit.Sdk.XunitException("no slot shows " + content);
 		}
 
 		// Hana posts with a hashtag; Mio finds it by the hashtag, gives sympathy and comments; Hana sees both.
@@ -52,16 +78,29 @@ namespace Jobs.Tests
 			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/ReplyCount  \"1\"", text);
 			Assert.Contains("CommentSlot(Clone)/UserName  \"Mio\"", text);
 			Assert.Contains("CommentSlot(Clone)/Content  \"Lovely blossoms\"", text);
+			// Hana reports Mio's comment from its settings: it leaves her view, the report is kept
+			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2",
+				"click CommentSlot(Clone)/Button_Setting", "wait 1", "click " + Hud + "Window_TimelineSetting(Clone)/Button_Report", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1",
+				"show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "show " + Post + "Scroll", "click " + Post + "Button_Close", "wait 1", "click " + Main + "Button_Close", "wait 1");
+			Assert.Contains("Message  \"通報して非表示にしました。\"", text);
+			Assert.DoesNotContain("CommentSlot(Clone)/Content  \"Lovely blossoms\"", text);
+			var hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			Assert.Contains(hana.ArticleComments.Values.SelectMany(c => c), c => (string)c["content"] == "Lovely blossoms" && c["reporterIds"] != null);
 		}
 
-		// An empty post is not sent: the write window stays open.
+		// An empty post is not sent: Button_Post stays off until something is typed, and the write window stays open.
 		[Fact]
 		public void EmptyPostIsNotSent()
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Button_Write", "wait 1",
-				"click " + Write + "Button_Post", "wait 1", "show " + Hud, "click " + Write + "Button_Close", "wait 1", "click " + Main + "Button_Close", "wait 1");
+				"click " + Write + "Button_Post", "wait 1", "show " + Hud);
 			Assert.Contains("Window_TimelineWrite(Clone)/Button_Post", text);
 			Assert.DoesNotContain("Window_MessageBox/Message", text);
+			UIButton post = UnityEngine.GameObject.Find(Write + "Button_Post").GetComponent<UIButton>();
+			Assert.False(post.isEnabled);
+			m_Game.Run("type " + Write + "InputContent x");
+			Assert.True(post.isEnabled);
+			m_Game.Run("click " + Write + "Button_Close", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1", "click " + Main + "Button_Close", "wait 1");
 		}
 	}
 }
