@@ -92,7 +92,7 @@ namespace Jobs.Tests
 
 		// Hana edits a greeting of her profile's greetings, sets her gender in the profile edit and puts a photo (picked from the
 		// photo library's stand-in, cropped, uploaded to the server's files) in her first slot; all kept by the server. Mio finds
-		// her and opens that photo from her profile.
+		// her (follows her unless an earlier test did) and opens that photo from her profile.
 		[Fact]
 		public void GreetingsProfileEditAndPhotoAreKeptAndAFriendSeesThePhoto()
 		{
@@ -124,7 +124,8 @@ namespace Jobs.Tests
 			Assert.NotNull(m_Game.Server.FindFile(hana.PhotoUrls[1].Substring(m_Game.Server.FilesUrl.Length)));
 			Assert.Equal(1, hana.MainPhoto);
 			string mio = GuestBookTests.Mio(m_Game, Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Hana", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
-				"wait 1", "click Slot_FriendAdd(Clone)/Button_Profile", "wait 2", "click " + Profile + "Picture1", "wait 2", "show " + Preview }).ToArray());
+				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "click " + Box + "Type1/Button_Ok", "click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "wait 1",
+				"click Slot_Friend(Clone)=Hana", "wait 2", "click " + Profile + "Picture1", "wait 2", "show " + Preview }).ToArray());
 			Assert.Contains("Window_PopupPhotoPreview(Clone)/Image", mio);
 		}
 
