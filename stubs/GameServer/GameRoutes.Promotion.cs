@@ -42,7 +42,7 @@ namespace GameServerStandIn
     {
         const int PromotionId = 21401;
 
-        /// <summary>The loading screen's data: the ad pictures the server was given, nothing else.</summary>
+        /// <summary>The loading screen's data: the ad pictures the server was given and where the banned words are served.</summary>
         [Route("loading/getImages")]
         JsonObject GetLoadingImages(PlayerRecord record, JsonObject body)
         {
@@ -54,7 +54,7 @@ namespace GameServerStandIn
             return new JsonObject
             {
                 ["loadingImages"] = new JsonArray(), ["loadingArticles"] = new JsonArray(), ["inducingImages"] = ads,
-                ["bannedWordUrl"] = string.Empty, ["luckyBoxGuideUrl"] = string.Empty, ["isTestData"] = false,
+                ["bannedWordUrl"] = _server.FilesUrl + GameServer.BannedWordFile, ["luckyBoxGuideUrl"] = string.Empty, ["isTestData"] = false,
             };
         }
 
