@@ -69,8 +69,6 @@ namespace Jobs.Tests
 			bool potHome = hana.FieldObjects.Values.Any(o => (int)o["itemId"] == 32002 && (int)o["zoneSeq"] == 2);
 			string back = m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Rooms", "wait 1", "click Button_Swap", "wait 0.5",
 				"click " + Hud + "Window_RoomSwap(Clone)/Button_Swap", "wait 3", "show MainRoom/ObjectManager");
-			// the room's camera set-up gave the main camera the 2D camera's own size: back to the home's, for the next test
-			UnityEngine.Camera.main.orthographicSize = size;
 			string inRoom = visit.Substring(0, visit.IndexOf("Button_RoomLeave")), home = visit.Substring(visit.IndexOf("Button_RoomLeave"));
 			Assert.Contains("MainRoom/ObjectManager/obj_pot  [click]", inRoom);
 			Assert.DoesNotContain("obj_cooktable", inRoom);
@@ -78,6 +76,7 @@ namespace Jobs.Tests
 			Assert.Contains("MainRoom/ObjectManager/obj_cooktable  [click]", home);
 			Assert.Contains("MainRoom/ObjectManager/obj_pot  [click]", home);
 			Assert.True(potHome);
+			Assert.Equal(size, UnityEngine.Camera.main.orthographicSize);   // the room's camera set-up keeps the home's view
 			Assert.DoesNotContain("obj_pot", back);
 			Assert.Contains(hana.FieldObjects.Values, o => (int)o["itemId"] == 32002 && (int)o["zoneSeq"] == 15003);
 		}
