@@ -39,7 +39,7 @@ INSERT INTO OpenData(OpenDataId,OpenType,Desc_Kor,Desc_Eng,Desc_Jpn) VALUES (186
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,UseAloneValue,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
  (18503,18503,'icon_recipe',0,'당근 주스 레시피','Carrot juice recipe','にんじんジュースのレシピ','당근 주스를 만든다.','Makes a carrot juice.','にんじんジュースを作る。',0,0,0,10,99,1,1,0,5,18003,1,1,4,1,18503);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
- (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'32001','1',0,0,10,2,1,1,18003);
+ (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'32001','1',0,0,10,2,0,1,18003);
 -- A mine in the yard (issue 33): reserved farming (FarmType 6) in a two-slot window, the second slot opening at level 5;
 -- a stone is dug in a minute (an ampoule makes it ready at once).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,FarmSlotId) VALUES
