@@ -29,3 +29,7 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7087,'숨겼습니다.','Hidden.','非表示にしました。',1,'확인','OK','OK'),
  (7172,'신고하고 숨겼습니다.','Reported and hidden.','通報して非表示にしました。',1,'확인','OK','OK');
 INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1183,'공감','Sympathy','いいね');
+-- A shared craft on the timeline (issue 36): the game feed's text and hashtag ({0} is the item's name), the write window's title.
+INSERT INTO GameFeed(Value,TemplateType,Desc_Kor,Desc_Eng,Desc_Jpn,SharePriceType,SharePriceValue,Tag) VALUES
+ (4,0,'{0}을(를) 만들었습니다!','Made {0}!','{0}を作りました！',0,0,'{0}');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1096,'게시','Post','投稿');

@@ -1,6 +1,6 @@
 // The game server's stand-in: the timeline (issue 24) - posts kept in the author's record and read by
 // every player the server holds: posting, the feed, hashtags found in the text (#word), comments and
-// sympathy (love).
+// sympathy (love); game-feed posts (issue 36), whose feed tags count as hashtags.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -49,6 +49,48 @@ namespace GameServerStandIn
             };
             record.Articles.Add(article);
             return new JsonObject { ["article"] = ArticleFor(record, article) };
+        }
+
+        /// <summary>A game-feed post (a shared craft, level up, ...): kept like a user post, with its feed's
+        /// type, tags and values; the feed's share price (GameFeed table) is taken.</summary>
+        [Route("timeline/writeGameFeedArticle")]
+        object WriteGameFeedArticle(PlayerRecord record, JsonObject body)
+        {
+            int type = Int(body, "gameFeedType");
+            int priceType = (int)Data("GameFeed", "Value", type, "SharePriceType");
+            long price = Data("GameFeed", "Value", type, "SharePriceValue");
+            if (price != 0 && !Pay(record, priceType, price))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            long now = GameServer.NowMilliseconds();
+            JsonObject article = new JsonObject
+            {
+                ["articleId"] = record.PlayerId + "-a" + record.NextArticleNo++,
+                ["authorId"] = record.PlayerId,
+                ["nickname"] = record.Nickname ?? string.Empty,
+                ["profileUrl"] = string.Empty,
+                ["level"] = record.Level,
+                ["state"] = 0,
+                ["type"] = 1,
+                ["content"] = GameServer.Text(body, "content") ?? string.Empty,
+                ["imageUrl"] = GameServer.Text(body, "imageUrl") ?? string.Empty,
+                ["regTime"] = now,
+                ["modTime"] = now,
+                ["openLevel"] = Int(body, "openLevel"),
+                ["lang"] = GameServer.Text(body, "lang") ?? string.Empty,
+                ["canComment"] = true,
+                ["canLove"] = true,
+                ["gameFeed"] = new JsonObject
+                {
+                    ["type"] = type,
+                    ["tags"] = GameServer.Text(body, "gameFeedTags") ?? string.Empty,
+                    ["value1"] = GameServer.Text(body, "gameFeedValue1"),
+                    ["value2"] = GameServer.Text(body, "gameFeedValue2"),
+                },
+            };
+            record.Articles.Add(article);
+            return new JsonObject { ["article"] = ArticleFor(record, article), ["sharePriceType"] = priceType, ["sharePriceValue"] = price };
         }
 
         [Route(ArticleUri + "getArticleIds")]
@@ -265,6 +307,10 @@ namespace GameServerStandIn
             foreach (Match m in Regex.Matches(GameServer.Text(article, "content") ?? string.Empty, @"#[^\s#]+"))
             {
                 tags.Add(m.Value.ToLowerInvariant());
+            }
+            foreach (string tag in (GameServer.Text(article["gameFeed"] as JsonObject, "tags") ?? string.Empty).Split(',', System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                tags.Add("#" + tag.ToLowerInvariant());
             }
             return tags;
         }

@@ -5,7 +5,7 @@
 // was built from), searched in order.
 // Resources.Load("A/B") looks for A/B.<ext> under each root:
 //   A/B.prefab  a GameObject prefab, JSON:
-//       {"name":"B", "active":true, "layer":0, "tag":"Untagged", "position":[x,y,z], "rotation":[x,y,z] (euler), "scale":[x,y,z],
+//       {"name":"B", "active":true, "layer":0 (or the layer's name), "tag":"Untagged", "position":[x,y,z], "rotation":[x,y,z] (euler), "scale":[x,y,z],
 //        "components":[{"type":"ScriptClass", "enabled":true, "fields":{"m_Field": VALUE, ...}}, ...],
 //        "children":[ {same form}, ... ]}
 //   A/B.asset   a ScriptableObject, JSON: {"type":"ScriptClass", "fields":{...}}
@@ -209,7 +209,7 @@ namespace UnityEngine.Internal
 			GameObject go = new GameObject(name, true);
 			JsonElement v;
 			if (e.TryGetProperty("active", out v)) go.m_ActiveSelf = v.GetBoolean();
-			if (e.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
+			if (e.TryGetProperty("layer", out v)) go.layer = v.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(v.GetString()) : v.GetInt32();
 			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
 			if (parent != null)
 			{
