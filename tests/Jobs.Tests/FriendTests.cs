@@ -122,6 +122,7 @@ namespace Jobs.Tests
 			Assert.Contains("Button_Female/Selected", text);
 			Assert.Equal(2, hana.Gender);
 			Assert.NotNull(m_Game.Server.FindFile(hana.PhotoUrls[1].Substring(m_Game.Server.FilesUrl.Length)));
+			Assert.DoesNotContain("NullReferenceException", text);     // the preview's refresh reaches the room's own character (on the Character layer)
 			Assert.Equal(1, hana.MainPhoto);
 			string mio = GuestBookTests.Mio(m_Game, Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Hana", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
 				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "click " + Box + "Type1/Button_Ok", "click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "wait 1",

@@ -88,6 +88,34 @@ namespace Jobs.Tests
 			Assert.Contains(hana.ArticleComments.Values.SelectMany(c => c), c => (string)c["content"] == "Lovely blossoms" && c["reporterIds"] != null);
 		}
 
+		// Hana shares a carrot juice made from the bag's recipe: the craft's result window opens the write window's game feed;
+		// the post is in the timeline with its tag, which opens the hashtag popup, whose tag finds the post.
+		[Fact]
+		public void SharedCraftIsPostedAndItsTagOpensThePopup()
+		{
+			const string Result = Hud + "Window_CraftingResult(Clone)/", Make = Hud + "Window_CraftingMake(Clone)/", Popup = Hud + "Window_TimelinePopupHashTag(Clone)/";
+			const string Slot = Post + "Scroll/UseNode/ArticleSlot(Clone)/GameFeed/";
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Use",
+				"click InventorySlot(Clone)/Item=にんじんジュースのレシピ", "wait 1", "click " + Hud + "Window_RecipeInfo(Clone)/Button_Use", "wait 1",
+				"click " + Make + "Button_Make", "wait 3", "click " + Result + "Button_Share", "wait 1", "show " + Write + "GameFeed/Desc",
+				"type " + Write + "GameFeed/InputGameFeedContent Fresh juice!", "click " + Write + "Button_Post", "wait 2", "show " + Box + "Message",
+				"click " + Box + "Type1/Button_Ok", "show " + Result, "click " + Result + "Button_Ok", "wait 1", "click " + Make + "Button_Close", "wait 1",
+				"click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2",
+				"click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2", "show " + Slot, "click " + Slot + "Tags", "wait 0.5",
+				"show " + Popup, "click " + Popup + "Tags/Item(Clone)", "wait 2", "show " + Hud + "Window_TimelineHashTagResult(Clone)/Tag",
+				"click " + Hud + "Window_TimelineHashTagResult(Clone)/Button_Close", "click " + Popup + "Button_Close", "click " + Post + "Button_Close", "wait 1",
+				"click " + Main + "Button_Close", "wait 1");
+			Assert.Contains("GameFeed/Desc  \"にんじんジュースを作りました！\"", text);
+			Assert.Contains("Message  \"投稿しました。\"", text);
+			Assert.DoesNotContain(Result + "Button_Share", text.Substring(text.IndexOf("> show " + Result)));
+			Assert.Contains(Slot + "Text  \"Fresh juice!\"", text);
+			Assert.Contains(Slot + "Tags/Tag0  \"#にんじんジュース\"", text);
+			Assert.Contains(Popup + "Tags/Item(Clone)  \"にんじんジュース\"", text);
+			Assert.Contains("Window_TimelineHashTagResult(Clone)/Tag  \"にんじんジュース\"", text);
+			var hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			Assert.Contains(hana.Articles, a => (string)a["content"] == "Fresh juice!" && (int)a["gameFeed"]["type"] == 4 && (string)a["gameFeed"]["tags"] == "にんじんジュース");
+		}
+
 		// An empty post is not sent: Button_Post stays off until something is typed, and the write window stays open.
 		[Fact]
 		public void EmptyPostIsNotSent()
