@@ -177,14 +177,14 @@ namespace GameServerStandIn
             return new JsonObject
             {
                 ["info"] = FriendInfo(record, other),
-                ["visiteeMarketId"] = 1,
+                ["visiteeMarketId"] = other.MarketId,
                 ["todayVisitCount"] = 0,
                 ["userFieldData"] = other.FieldData(),
                 ["equipments"] = new JsonArray(),
                 ["harvestedFriendHeart"] = new JsonArray(record.HeartsTaken.Where(h => (string)h["friendId"] == other.PlayerId).Select(h => h.DeepClone()).ToArray()),
                 ["foodTable"] = new JsonArray(),
                 ["playerRequests"] = new JsonArray(),
-                ["sales"] = new JsonArray(),
+                ["sales"] = Copy(other.Sales),
                 ["greetings"] = GreetingsOf(other),
             };
         }

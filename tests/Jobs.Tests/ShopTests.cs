@@ -87,6 +87,47 @@ namespace Jobs.Tests
 			Assert.Contains("Window_Market(Clone)/Title  \"Market\"", text);
 		}
 
+		// Mio lists a carrot (her start, with the server's ad picture, shows the ad window); Hana visits her: the sale balloon over Mio's
+		// stall opens her market with the carrot, which Hana buys (so no carrot of this test stays on offer).
+		[Fact]
+		public void AFriendsSaleBalloonOpensHerMarket()
+		{
+			const string Ad = Hud + "Window_AdPromotion(Clone)/", Friend = Hud + "Window_MarketFriend(Clone)/", Detail = Hud + "Window_MarketSearchDetail(Clone)/";
+			m_Game.Server.AdImages.Add("ad_21901.png");
+			string mio;
+			try
+			{
+				mio = GuestBookTests.Mio(m_Game, "show " + Ad.TrimEnd('/'), "click " + Ad + "Button_Close", "click " + Hud + "Window_MainMenu(Clone)/Button_Market", "wait 1",
+					"click MarketSlot(Clone)/SignUp", "wait 1", "click " + Hud + "Window_MarketSelect(Clone)/Tab_Material", "wait 0.5", "click SelectSlot(Clone)/Button", "wait 1",
+					"click " + Hud + "Window_MarketReady(Clone)/Button_Signup", "wait 1");
+			}
+			finally { m_Game.Server.AdImages.Remove("ad_21901.png"); }
+			Assert.Contains(Ad + "Image", mio);
+			Assert.Contains(Ad + "Button_ShowOnce  \"Not today\"", mio);
+			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
+			string[] follow = hana.Follows.Contains(m_Game.Server.Players().First(p => p.Nickname == "Mio").PlayerId) ? new string[0] : new[] {
+				"click " + Hud + "Window_Friend(Clone)/Button_Add", "wait 1", "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Mio", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
+				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "click " + Box + "Type1/Button_Ok", "click " + Hud + "Window_FriendAdd(Clone)/Button_Close" };
+			m_Game.Run(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2" }.Concat(follow).Concat(new[] { "click Slot_Friend(Clone)=Mio", "wait 1",
+				"click " + Hud + "Window_PopupFriendProfile(Clone)/Button_Visit", "wait 5" }).ToArray());
+			string text;
+			try
+			{
+				// the stall's balloon is found by its kind: the plate's food balloon is the same clone beside it
+				RsUIFieldBalloon sale = UnityEngine.Object.FindObjectsOfType<RsUIFieldBalloon>().FirstOrDefault(b => b.gameObject.activeInHierarchy
+					&& b.CurrentKind == ZenteDex.GameData.Ref_BalloonIconType.MARKETSALE);
+				Assert.NotNull(sale);
+				Assert.True(UICamera.SimulateClick(sale.gameObject));
+				text = m_Game.Run("wait 1", "show " + Friend + "Title", "show " + Friend + "Scroll", "click FriendSlot(Clone)/Button", "wait 1", "show " + Detail + "Seller",
+					"click " + Detail + "Button_Buy", "wait 1.5", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "click " + Friend + "Button_Close");
+			}
+			finally { m_Game.Run("click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5"); }
+			Assert.Contains(Friend + "Title  \"Friend market\"", text);
+			Assert.Contains("FriendSlot(Clone)/Normal/Count  \"x1\"", text);
+			Assert.Contains(Detail + "Seller  \"Mio\"", text);
+			Assert.Contains("Message  \"にんじんをバッグに入れました。\"", text);
+		}
+
 		// the HUD's sale button lists the login's promotion; its popup buys the watering can
 		[Fact]
 		public void APromotionIsBoughtFromItsPopup()
