@@ -56,6 +56,6 @@ public class RsUIWindowMarketFriend : RsUIWindow
 
 	public void OnButton_Close()
 	{
-		CloseWindow();
+		RsUIMode.End(eRsUIMode.Market_Friend, RsUIMode.eOption.useWindowTask);
 	}
 }

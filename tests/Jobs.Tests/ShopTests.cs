@@ -119,17 +119,19 @@ namespace Jobs.Tests
 				Assert.NotNull(sale);
 				Assert.True(UICamera.SimulateClick(sale.gameObject));
 				text = m_Game.Run("wait 1", "show " + Friend + "Title", "show " + Friend + "Scroll", "click FriendSlot(Clone)/Button", "wait 1", "show " + Detail + "Seller",
-					"click " + Detail + "Button_Buy", "wait 1.5", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok");
+					"click " + Detail + "Button_Buy", "wait 1.5", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "wait 0.5",
+					"click " + Friend + "Button_Close", "wait 1", "show " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom");
 			}
 			finally
 			{
-				m_Game.Home();   // the friend market's Button_Close closes its window but leaves its mode on, the friend home's HUD hidden
+				m_Game.Home();
 				m_Game.Run("click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5");
 			}
 			Assert.Contains(Friend + "Title  \"Friend market\"", text);
 			Assert.Contains("FriendSlot(Clone)/Normal/Count  \"x1\"", text);
 			Assert.Contains(Detail + "Seller  \"Mio\"", text);
 			Assert.Contains("Message  \"にんじんをバッグに入れました。\"", text);
+			Assert.Contains("Window_FriendRoomTop(Clone)/Button_MyRoom  ", text);   // the market's Close ends its mode: the friend home's HUD is back
 		}
 
 		// the HUD's sale button lists the login's promotion; its popup buys the watering can
