@@ -33,3 +33,6 @@ INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1183,'공감'
 INSERT INTO GameFeed(Value,TemplateType,Desc_Kor,Desc_Eng,Desc_Jpn,SharePriceType,SharePriceValue,Tag) VALUES
  (4,0,'{0}을(를) 만들었습니다!','Made {0}!','{0}を作りました！',0,0,'{0}');
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1096,'게시','Post','投稿');
+-- A shared lucky box on the timeline (issue 36): the game feed's text ({0} is the box's name), its hashtags (the box, then each goods' item).
+INSERT INTO GameFeed(Value,TemplateType,Desc_Kor,Desc_Eng,Desc_Jpn,SharePriceType,SharePriceValue,Tag) VALUES
+ (14,0,'{0}을(를) 열었습니다!','Opened a {0}!','{0}を開けました！',0,0,'ラッキーボックス|{0}');

@@ -15,6 +15,11 @@ namespace Jobs.Tests
 		const string Notify = "UI_Common(Clone)/Camera/Window_CommonNotify(Clone)/Message";
 		const string Option = Hud + "Window_GameOption(Clone)/";
 		const string Coupon = Hud + "Window_PopupCouponInput(Clone)/";
+		const string Write = Hud + "Window_TimelineWrite(Clone)/";
+		const string Main = Hud + "Window_TimelineMain(Clone)/";
+		const string Post = Hud + "Window_TimelinePost(Clone)/";
+		const string Slot = Post + "Scroll/UseNode/ArticleSlot(Clone)/GameFeed/";
+		const string Items = Hud + "Window_TimelinePopupItem(Clone)/";
 		readonly GameFixture m_Game;
 
 		public LuckyBoxTests(GameFixture game) { m_Game = game; }
@@ -28,25 +33,38 @@ namespace Jobs.Tests
 		static readonly string[] OpenTheBox = { "wait 1", "click " + Loading + "Button_Open", "click " + Loading + "Button_Skip", "wait 1", "show " + Result + "Title",
 			"click " + Result + "Button_Ok", "wait 1" };
 
-		// The starting ticket opens the box (100 M-points); the star lamp's 300 M-points are too many, the bear's 100 are changed;
-		// then the box is opened for 50 gold. A coupon (a wrong code first) brings two tickets by mail: the ticket window opens, one
-		// ticket is used there and the last one at once.
+		// The starting ticket opens the box (100 M-points), whose result is shared to the timeline; the star lamp's 300 M-points are
+		// too many, the bear's 100 are changed; then the box is opened for 50 gold. The shared post's contents open the item popup.
+		// A coupon (a wrong code first) brings two tickets by mail: the ticket window opens, one ticket is used there and the last one at once.
 		[Fact]
 		public void OpensTheBoxWithTheTicketThenChangesTheMPoints()
 		{
 			PlayerRecord hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
 			int bears = Count(hana, 21502);
 			long gold = hana.Gold, mPoints = hana.MPoint;
-			string text = m_Game.Run(OpenTheInfo.Concat(new[] { "click " + Info + "Button_Ticket", "wait 1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok" })
-				.Concat(OpenTheBox).Concat(new[]
-			{
+			string text = m_Game.Run(OpenTheInfo.Concat(new[] { "click " + Info + "Button_Ticket", "wait 1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok",
+				"wait 1", "click " + Loading + "Button_Open", "click " + Loading + "Button_Skip", "wait 1", "click " + Result + "Button_Share", "wait 1",
+				"type " + Write + "GameFeed/InputGameFeedContent My first box!", "click " + Write + "Button_Post", "wait 2", "click " + Box + "Type1/Button_Ok",
+				"show " + Result, "click " + Result + "Button_Ok", "wait 1",
 				"click " + Info + "Button_MPoint", "wait 1", "click Slot_LuckyBoxMPointItem(Clone)/Result=300", "wait 0.5", "show " + Notify,
 				"click Slot_LuckyBoxMPointItem(Clone)/Result=100", "wait 1",
 				"click " + Hud + "Window_LuckyBoxMPointChange(Clone)/Button_Change", "wait 1", "show " + Result + "Title",
 				"click " + Result + "Button_Ok", "wait 1",
 				"click " + Info + "Button_Buy1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok",
-			}).Concat(OpenTheBox).Concat(CloseTheInfo).ToArray());
+			}).Concat(OpenTheBox).Concat(CloseTheInfo).Concat(new[]
+			{
+				"click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2",
+				"show " + Slot, "click " + Slot + "Contents", "wait 0.5", "show " + Items, "click " + Items + "Button_Close", "click " + Post + "Button_Close", "wait 1",
+				"click " + Main + "Button_Close", "wait 1",
+			}).ToArray());
 			Assert.Contains("Message  \"ラッキーチケットを使いますか？\"", text);
+			Assert.DoesNotContain(Result + "Button_Share", text.Substring(text.IndexOf("> show " + Result)));
+			Assert.Contains(Slot + "Desc  \"ラッキーボックスを開けました！\"", text);
+			Assert.Contains(Slot + "Text  \"My first box!\"", text);
+			Assert.Contains(Slot + "Tags/Tag1  \"#くまのぬいぐるみ\"", text);
+			Assert.Contains(Slot + "LB0/Item", text);     // the drawn goods in the post's contents row
+			Assert.Single(text.Split('\n'), l => l.StartsWith(Items + "Scroll/UseNode/Slot(Clone) "));
+			Assert.Contains(hana.Articles, a => (string)a["content"] == "My first box!" && (int)a["gameFeed"]["type"] == 14 && (string)a["gameFeed"]["value1"] == "21501" && ((string)a["gameFeed"]["value2"]).Contains("21501"));
 			Assert.Contains("Title  \"ラッキーボックス\"", text);
 			Assert.Contains("Window_CommonNotify(Clone)/Message  \"Mポイントが足りません。\"", text);
 			Assert.Contains("Title  \"くまのぬいぐるみ\"", text);
