@@ -54,7 +54,8 @@ namespace Jobs.Tests
 			}).Concat(OpenTheBox).Concat(CloseTheInfo).Concat(new[]
 			{
 				"click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2",
-				"show " + Slot, "click " + Slot + "Contents", "wait 0.5", "show " + Items, "click " + Items + "Button_Close", "click " + Post + "Button_Close", "wait 1",
+				"show " + Slot, "click " + Slot + "Contents", "wait 0.5", "show " + Items, "click " + Items + "Scroll/UseNode/Slot(Clone)", "wait 0.5",
+				"show " + Hud + "Window_TooltipString(Clone)/Text", "click " + Items + "Button_Close", "click " + Post + "Button_Close", "wait 1",
 				"click " + Main + "Button_Close", "wait 1",
 			}).ToArray());
 			Assert.Contains("Message  \"ラッキーチケットを使いますか？\"", text);
@@ -64,6 +65,7 @@ namespace Jobs.Tests
 			Assert.Contains(Slot + "Tags/Tag1  \"#くまのぬいぐるみ\"", text);
 			Assert.Contains(Slot + "LB0/Item", text);     // the drawn goods in the post's contents row
 			Assert.Single(text.Split('\n'), l => l.StartsWith(Items + "Scroll/UseNode/Slot(Clone) "));
+			Assert.Contains("Window_TooltipString(Clone)/Text  \"くまのぬいぐるみ\"", text);   // the goods' name
 			Assert.Contains(hana.Articles, a => (string)a["content"] == "My first box!" && (int)a["gameFeed"]["type"] == 14 && (string)a["gameFeed"]["value1"] == "21501" && ((string)a["gameFeed"]["value2"]).Contains("21501"));
 			Assert.Contains("Title  \"ラッキーボックス\"", text);
 			Assert.Contains("Window_CommonNotify(Clone)/Message  \"Mポイントが足りません。\"", text);
