@@ -35,10 +35,10 @@ namespace Jobs.Tests
 			Assert.Contains(House + "EquipPet/Name  \"こいぬ\"", text);
 
 			int carrots = hana.StackItems.GetValueOrDefault(3002);
-			// the pet touched opens its care (the bag's treat the same, while its slot is in view)
-			text = m_Game.Run("touch PetManager/Pet_1/pet_puppy", "wait 1", "drag " + Hud + "Window_PetCare(Clone)/Scroll/UseNode/PetFoodSlot(Clone) 250 250 0.5", "wait 2",
+			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "click " + Hud + "Window_Inventory(Clone)/Tab_Use", "click InventorySlot(Clone)/Item=ペットのおやつ",
+				"wait 1", "click " + Hud + "Window_ItemInfo(Clone)/Button_Use", "wait 1", "drag " + Hud + "Window_PetCare(Clone)/Scroll/UseNode/PetFoodSlot(Clone) 250 250 0.5", "wait 2",
 				"show " + Hud + "Window_PetCare(Clone)/Level", "click " + MsgBox + "Type1/Button_Ok", "click " + Hud + "Window_PetCare(Clone)/Button_Close",
-				"wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Pet", "wait 1", "click " + House + "Button_Evolution", "wait 1",
+				"click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Pet", "wait 1", "click " + House + "Button_Evolution", "wait 1",
 				"click " + Hud + "Window_PetEvolutionReady(Clone)/Button_Evolution", "wait 2", "click " + Hud + "Window_PetEvolutionResult(Clone)/Button_Confirm", "wait 1",
 				"show " + House + "EquipPet/Evolution", "click " + House + "EquipPet", "click " + Hud + "Window_PetHouseTooltip(Clone)/Button_Send", "wait 1",
 				"click " + Hud + "Window_PetSend(Clone)/Button_Send", "wait 1", "show UI_Common(Clone)/Camera/Window_CommonNotify(Clone)/Message", "show " + House,
