@@ -41,7 +41,7 @@ namespace Jobs.Tests
 			int hearts = hana.Heart;
 			string text = m_Game.Run(Search.Concat(new[] { "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Riko", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
 				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
-				"click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "show " + Hud + "Window_Friend(Clone)/FriendList", "click Slot_Friend(Clone)", "wait 1",
+				"click " + Hud + "Window_FriendAdd(Clone)/Button_Close", "show " + Hud + "Window_Friend(Clone)/FriendList", "click Slot_Friend(Clone)=Riko", "wait 1",
 				"show " + Profile + "Message", "show " + Profile + "Button_Friend", "click " + Profile + "Button_Visit", "wait 5", "show MainRoom/ObjectManager", "show " + Hud + "Window_FriendRoomTop(Clone)/Title", "show MainRoom/FieldBalloonPanel/UseNode",
 				"click MainRoom/FieldBalloonPanel/UseNode/Button_FriendHeartBalloon(Clone)", "wait 2", "show MainRoom/FieldBalloonPanel/UseNode" }).ToArray());
 			Assert.Contains("Message  \"Rikoさんをフォローしました。\"", text);
@@ -56,13 +56,13 @@ namespace Jobs.Tests
 			Assert.Equal(2, riko.HeartsFrom[hana.PlayerId]);
 			text = m_Game.Run("click " + Hud + "Window_FriendRoomTop(Clone)/Button_MyRoom", "wait 5", "show MainRoom/ObjectManager");
 			Assert.Equal(hana.FieldObjects.Values.Count(o => o["itemId"].GetValue<int>() == 15001), Sofas(text));
-			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click Slot_Friend(Clone)", "wait 1", "click " + Profile + "Button_Block",
+			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2", "click Slot_Friend(Clone)=Riko", "wait 1", "click " + Profile + "Button_Block",
 				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "show " + Hud + "Window_Friend(Clone)/FriendList",
 				"click " + Hud + "Window_Friend(Clone)/Button_Block", "wait 1", "show " + Hud + "Window_BlockFriend(Clone)/BlockList", "click Slot_BlockFriend(Clone)",
 				"click " + Box + "Type2/Button_Ok", "wait 1", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok",
 				"click " + Hud + "Window_BlockFriend(Clone)/Button_Close", "click " + Hud + "Window_Friend(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Message  \"Rikoさんをブロックしました。\"", text);
-			Assert.DoesNotContain("Slot_Friend(Clone)  [click]", text);
+			Assert.DoesNotContain("Slot_Friend(Clone)/Name  \"Riko\"", text);
 			Assert.Contains("Slot_BlockFriend(Clone)/Name  \"Riko\"", text);
 			Assert.Contains("Message  \"Rikoさんのブロックを解除しました。\"", text);
 		}
