@@ -31,16 +31,17 @@ namespace Jobs.Tests
 				.Concat(new[] { "click " + Keypad + "Button_Confirm", "wait 1", "click " + Info + "Button_Close", "wait 1" }).ToArray());
 		}
 
-		// Mio (following Hana once) visits Hana's room, clicks the plate's balloon, types a wrong password, then the right one.
+		// Mio (following Hana once; no pet taken along) opens her pet house, visits Hana's room, clicks the plate's balloon, types a wrong password, then the right one.
 		string MioEats()
 		{
+			string[] house = { "click " + Hud + "Window_MainMenu(Clone)/Button_Pet", "wait 1", "show " + Hud + "Window_PetHouse(Clone)", "click " + Hud + "Window_PetHouse(Clone)/Button_Close", "wait 1" };
 			string[] follow = m_Game.Server.Players().Any(p => p.Nickname == "Mio" && p.Follows.Contains(Hana.PlayerId)) ? new string[0] : new[] {
 				"click " + Hud + "Window_Friend(Clone)/Button_Add", "wait 1", "type " + Hud + "Window_FriendAdd(Clone)/InputNickName Hana", "click " + Hud + "Window_FriendAdd(Clone)/Button_Search",
 				"wait 1", "click Slot_FriendAdd(Clone)/Button_Add", "wait 1", "click " + Box + "Type1/Button_Ok", "click " + Hud + "Window_FriendAdd(Clone)/Button_Close" };
 			string[] visit = { "click Slot_Friend(Clone)", "wait 1", "click " + Hud + "Window_PopupFriendProfile(Clone)/Button_Visit", "wait 5",
 				"click MainRoom/FieldBalloonPanel/UseNode/Button_DefaultBalloonIcon(Clone)", "wait 1" };
-			return GuestBookTests.Mio(m_Game, new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2" }.Concat(follow).Concat(visit).Concat(Keys(4, 3, 2, 1))
-				.Concat(new[] { "click " + Keypad + "Button_Confirm", "wait 2", "show " + Notify }).Concat(Keys(1, 2, 3, 4))
+			return GuestBookTests.Mio(m_Game, house.Concat(new[] { "click " + Hud + "Window_MainMenu(Clone)/Button_Friend", "wait 2" }).Concat(follow).Concat(visit).Concat(Keys(4, 3, 2, 1))
+				.Concat(new[] { "click " + Keypad + "Button_Confirm", "wait 2", "show " + Notify, "show " + Keypad }).Concat(Keys(1, 2, 3, 4))
 				.Concat(new[] { "click " + Keypad + "Button_Confirm", "wait 2", "show " + Notify }).ToArray());
 		}
 
@@ -62,6 +63,12 @@ namespace Jobs.Tests
 			int before = (int)plate["remainedCount"];
 			string mio = MioEats();
 			Assert.Contains("Message  \"あんしょうばんごうがちがいます。\"", mio);
+			int keypad = mio.IndexOf("> show " + Keypad);
+			string wrong = mio.Substring(keypad, mio.IndexOf("> click", keypad) - keypad);
+			Assert.Contains(Keypad + "Button_Confirm", wrong);
+			Assert.DoesNotContain("Numbers/Number_0", wrong);     // the wrong digits are cleared from the keypad
+			Assert.Contains(Hud + "Window_PetHouse(Clone)/Title", mio);
+			Assert.DoesNotContain("Window_PetHouse(Clone)/EquipPet", mio);     // no pet along: no pet frame
 			Assert.Contains("Message  \"せいかい！\"", mio);
 			Assert.Equal(before - 1, (int)plate["remainedCount"]);
 			Assert.Contains(Hana.FoodEaten, e => (string)e["eaterNickName"] == "Mio");

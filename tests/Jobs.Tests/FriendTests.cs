@@ -106,7 +106,7 @@ namespace Jobs.Tests
 				text = m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Profile", "wait 1", "click " + Own + "Button_Greeting", "wait 1",
 					"click " + Hud + "Window_ProfileGreeting(Clone)/Heart01", "wait 1", "type " + Hud + "Window_PopupEditMessage(Clone)/Input Thank you, friend",
 					"click " + Hud + "Window_PopupEditMessage(Clone)/Button_Ok", "wait 1", "show " + Hud + "Window_ProfileGreeting(Clone)", "click " + Hud + "Window_ProfileGreeting(Clone)/Button_Close",
-					"click " + Own + "Button_EditProfile", "wait 1", "click " + Hud + "Window_PopupEdit(Clone)/Button_Female", "click " + Hud + "Window_PopupEdit(Clone)/Button_Edit", "wait 1",
+					"click " + Own + "Button_EditProfile", "wait 1", "show " + Hud + "Window_PopupEdit(Clone)", "click " + Hud + "Window_PopupEdit(Clone)/Button_Female", "click " + Hud + "Window_PopupEdit(Clone)/Button_Edit", "wait 1",
 					"click " + Own + "Button_EditProfile", "wait 1", "show " + Hud + "Window_PopupEdit(Clone)/Button_Female", "click " + Hud + "Window_PopupEdit(Clone)/Button_Close",
 					"click " + Own + "Photo1", "wait 1", "click " + Preview + "Buttons/Button_ChangePicture", "wait 1", "click " + Hud + "Window_PopupPhotoSelect(Clone)/Button_Album", "wait 1",
 					"click " + Hud + "Window_PopupImageCrop(Clone)/Button_Crop", "wait 3", "click " + Preview + "Button_Close", "click " + Own + "Button_Close", "wait 1");
@@ -120,6 +120,8 @@ namespace Jobs.Tests
 			Assert.Contains("Heart01  \"Thank you, friend\"", text);
 			Assert.Equal("Thank you, friend", (string)hana.Greetings[1]["greeting1"]);
 			Assert.Contains("Button_Female/Selected", text);
+			foreach (string row in new[] { "Year", "Month", "Day" })     // the birthday rows' texts (greyed while the birthday is hidden)
+				Assert.Matches("Window_PopupEdit\\(Clone\\)/" + row + "/UseNode/TextSlot\\(Clone\\)/Text(_Disable)?  \"[0-9]+\"", text);
 			Assert.Equal(2, hana.Gender);
 			Assert.NotNull(m_Game.Server.FindFile(hana.PhotoUrls[1].Substring(m_Game.Server.FilesUrl.Length)));
 			Assert.DoesNotContain("NullReferenceException", text);     // the preview's refresh reaches the room's own character (on the Character layer)
