@@ -47,4 +47,12 @@ INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_
  (18505,18505,'icon_stone',0,'돌','Stone','いし','광산에서 캤다.','Dug in a mine.','こうざんでほった。',0,0,0,5,99,1,0,0,0,0,0,NULL,0,0,64,64,0,1,1,3,0,1,18505,0);
 INSERT INTO FarmData(FarmId,FarmType,MakeType,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
  (18005,6,7,18106,'obj_mine','icon_stone','돌','Stone','いし',1,1,0,0,0,60,60,0,'18505','1','18201',1,18005);
-INSERT INTO FarmSlotData(FarmSlotIndex,FarmSlotId,SlotType,SlotOpenId,SlotOpenValue,SortIndex,FarmSlotCnt) VALUES (18001,18001,0,0,0,1,1),(18002,18001,0,18601,5,2,2);
+-- The second slot opens from its notice (below level 5) or its extension popup (100 gold).
+INSERT INTO FarmSlotData(FarmSlotIndex,FarmSlotId,SlotType,SlotOpenId,SlotOpenValue,SlotOpenPriceType,SlotOpenPriceValue,SortIndex,FarmSlotCnt) VALUES
+ (18001,18001,0,0,0,NULL,NULL,1,1),(18002,18001,0,18601,5,'0','100',2,2);
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES
+ (1208,'슬롯을 늘릴까요?','Open another slot?','スロットをふやしますか？'),(1211,'슬롯 확장','Extend slots','スロットの拡張');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
+ (7354,'슬롯이 열렸습니다.','A slot is open.','スロットが開きました。',1,'확인','OK','OK');
+INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind) VALUES
+ (7356,'레벨 {0}부터 열 수 있습니다.','Opens at level {0}.','レベル{0}から開けます。',0);

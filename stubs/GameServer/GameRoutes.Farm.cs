@@ -266,6 +266,29 @@ namespace GameServerStandIn
             };
         }
 
+        /// <summary>A mine's next slot row (farmSlotIndex) is paid in the price type asked, at that row's price for it, and kept.</summary>
+        [Route("field/farmingWithReservation/slot/size/expand")]
+        object FarmSlotExpand(PlayerRecord record, JsonObject body)
+        {
+            long id = Long(body, "userFieldObjectId");
+            int index = Int(body, "farmSlotIndex"), priceType = Int(body, "priceType");
+            if (!record.FieldObjects.ContainsKey(id) || DataText("FarmSlotData", "FarmSlotIndex", index, "FarmSlotId") == null)
+            {
+                return Reply.Error(GameServer.BadRequest, "NO_SLOT");
+            }
+            int at = Array.IndexOf((DataText("FarmSlotData", "FarmSlotIndex", index, "SlotOpenPriceType") ?? "").Split('|'), priceType.ToString());
+            if (at < 0 || !Pay(record, priceType, long.Parse(DataText("FarmSlotData", "FarmSlotIndex", index, "SlotOpenPriceValue").Split('|')[at])))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
+            record.FarmSlots[id] = new JsonObject
+            {
+                ["userFieldObjectId"] = id, ["farmSlotId"] = Data("FarmSlotData", "FarmSlotIndex", index, "FarmSlotId"),
+                ["farmSlotIndex"] = index, ["slotSize"] = Data("FarmSlotData", "FarmSlotIndex", index, "FarmSlotCnt"),
+            };
+            return new JsonObject { ["money"] = record.Money(), ["userFarmSlotData"] = record.FarmSlots[id].DeepClone() };
+        }
+
         /// <summary>A recipe takes its materials from the bag (count times) and gives its item.</summary>
         [Route("field/object/craft")]
         object Craft(PlayerRecord record, JsonObject body)

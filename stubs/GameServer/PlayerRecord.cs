@@ -138,7 +138,7 @@ namespace GameServerStandIn
                 ["fields"] = Fields.DeepClone(),
                 ["zones"] = Zones.DeepClone(),
                 ["myhomeFieldObjects"] = objects,
-                ["userFarmSlotDataMap"] = new JsonObject(),
+                ["userFarmSlotDataMap"] = FarmSlotData(),
                 ["reservedFarmDataList"] = ReservedFarmData(),
             };
         }
