@@ -57,17 +57,23 @@ namespace Jobs.Tests
 		}
 
 		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken;
-		// she reserves a stone in the mine's first slot and makes it ready with an ampoule; after a new start both plants stand
+		// she reserves a stone (its list slot shows its price, the ampoule's its name) in the mine's first slot, the locked second
+		// slot tells the level it opens at, and makes the stone ready with an ampoule; after a new start both plants stand
 		// on their plots and the stone is dug from the kept reservation
 		[Fact]
 		public void TheLastSeedIsPlantedAndCropsStayAfterANewStart()
 		{
 			string seeds = Hud + "Window_ItemFarmingBottomList(Clone)/Scroll/UseNode/SeedSlot(Clone)", mine = Hud + "Window_MineMultiSlot(Clone)/";
-			string reserve = "drag " + Hud + "Window_FarmingBottomList(Clone)/Scroll/UseNode/FarmSlot(Clone) 50 270 0.5";
+			string list = Hud + "Window_FarmingBottomList(Clone)/Scroll/UseNode", reserve = "drag " + list + "/FarmSlot(Clone) 50 270 0.5";
 			string text = m_Game.RunSecondPlayer("kai", GameFixture.NewPlayerSession("Kai").Concat(GrowTurnips).Concat(new[] { "touch " + Field + "obj_heartbed", "wait 1",
 				"drag " + seeds + " 125 450 0.5", "wait 2", "touch " + Field + "obj_seedplot", "wait 1", "drag " + seeds + " 200 450 0.5", "wait 2",
-				"touch " + Field + "obj_mine", "wait 1", reserve, "wait 1", "click " + mine + "Slot1", "wait 1", "show " + Hud + "Window_ReserveFarmingProgress(Clone)",
-				reserve, "wait 2", "show " + mine + "Slot1" }).ToArray());
+				"touch " + Field + "obj_mine", "wait 1", "show " + list, reserve, "wait 1", "click " + mine + "Slot2", "click " + mine + "Slot2/Open",
+				"show UI_Common(Clone)/Camera/Window_CommonNotify(Clone)/Message", "click " + mine + "Slot1", "wait 1", "show " + Hud + "Window_ReserveFarmingProgress(Clone)",
+				"show " + list, reserve, "wait 2", "show " + mine + "Slot1" }).ToArray());
+			Assert.Contains("FarmSlot(Clone)/Farming/Price  \"0\"", text);
+			Assert.Contains("FarmSlot(Clone)/Ampoule/Name  \"成長アンプル\"", text);
+			Assert.DoesNotContain("NullReferenceException", text);
+			Assert.Contains("Window_CommonNotify(Clone)/Message  \"レベル5から開けます。\"", text);
 			Assert.Contains("Window_ReserveFarmingProgress(Clone)/Name  \"いし\"", text);
 			Assert.Contains(mine + "Slot1/Complete", text);
 			PlayerRecord kai = m_Game.Server.Players().First(p => p.Nickname == "Kai");
