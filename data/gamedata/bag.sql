@@ -13,3 +13,6 @@ INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7009,'하트가 부족합니다.','Not enough hearts.','ハートが足りません。',3,'상점','닫기','Shop','Close','ショップ','閉じる');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES (7345,'{0}개까지 고를 수 있습니다.','Pick up to {0}.','選べるのは{0}個までです。',1,'확인','OK','OK');
+-- The bag's extension popup and its result's title (Ref_UIString.Title_Inventory_Expand 2027, Ref_GameString.Expand_Inventory_Ask 1045).
+INSERT INTO UIString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (2027,'가방 공간','Bag space','バッグの空き');
+INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1045,'가방을 넓힐까요?','Extend the bag?','バッグを広げますか？');
