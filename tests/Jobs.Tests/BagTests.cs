@@ -16,7 +16,8 @@ namespace Jobs.Tests
 
 		public BagTests(GameFixture game) { m_Game = game; }
 
-		// The treasure box opened, its two ribbons sold for hearts (Plus stops at the stack's count), the bag extended with them.
+		// The treasure box opened, its two ribbons sold for hearts (Plus stops at the stack's count), the bag extended with them
+		// (the popup and the result titled for the bag).
 		[Fact]
 		public void OpensTheBoxSellsItsRibbonsAndExtendsTheBag()
 		{
@@ -25,12 +26,16 @@ namespace Jobs.Tests
 				"click " + Hud + "Window_TutorialReward(Clone)/Buttons/Button_Ok", "wait 1", "click " + Bag + "Tab_Material",
 				"click InventorySlot(Clone)/Item=リボン", "wait 1", "click " + Hud + "Window_ItemInfo(Clone)/Button_Sell", "click " + Sell + "Button_Plus", "click " + Sell + "Button_Plus",
 				"click " + Sell + "Button_Plus", "show " + Sell + "Count", "click " + Sell + "Button_Sell", "wait 1", "click " + Bag + "Button_Extend", "wait 0.5",
-				"click " + Hud + "Window_PopupExtend(Clone)/Button_Extend", "wait 1", "show " + Hud + "Window_InvenExpandResult(Clone)",
+				"show " + Hud + "Window_PopupExtend(Clone)", "click " + Hud + "Window_PopupExtend(Clone)/Button_Extend", "wait 1", "show " + Hud + "Window_InvenExpandResult(Clone)",
 				"click " + Hud + "Window_InvenExpandResult(Clone)/Button_Close", "click " + Bag + "Button_Extend", "wait 0.5",
 				"click " + Hud + "Window_PopupExtend(Clone)/Button_Extend", "show " + Box + "Message", "click " + Box + "Type2/Button_Cancel",
 				"click " + Hud + "Window_PopupExtend(Clone)/Button_Close", "click " + Bag + "Button_Close", "wait 1");
 			Assert.Contains("Rewards/UseNode/Slot(Clone)/Item/Name  \"リボン\"", text);
 			Assert.Contains("Window_PopupItemSell(Clone)/Count  \"2\"", text);
+			Assert.Contains("Window_PopupExtend(Clone)/Title  \"バッグの空き\"", text);
+			Assert.Contains("Window_PopupExtend(Clone)/Notice  \"バッグを広げますか？\"", text);
+			Assert.Contains("Window_InvenExpandResult(Clone)/Title/Bag  \"バッグの空き\"", text);
+			Assert.DoesNotContain("Title/DressRoom", text);
 			Assert.Contains("Window_InvenExpandResult(Clone)/Added  \"20\"", text);
 			Assert.Contains("Window_MessageBox/Message  \"ハートが足りません。\"", text);	// the next step is offered
 		}

@@ -58,7 +58,7 @@ namespace Jobs.Tests
 
 		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken;
 		// she reserves a stone in the mine's first slot and makes it ready with an ampoule; after a new start both plants stand
-		// on their plots and the stone is dug from the kept reservation
+		// on their plots, the first bag open lists all her items and the stone is dug from the kept reservation
 		[Fact]
 		public void TheLastSeedIsPlantedAndCropsStayAfterANewStart()
 		{
@@ -72,7 +72,9 @@ namespace Jobs.Tests
 			Assert.Contains(mine + "Slot1/Complete", text);
 			PlayerRecord kai = m_Game.Server.Players().First(p => p.Nickname == "Kai");
 			Assert.Equal(0, kai.StackItems.GetValueOrDefault(18011));
-			text = m_Game.RunSecondPlayer("kai", "wait 20", "show " + Field, "touch " + Field + "obj_mine", "wait 1", "click " + mine + "Slot1", "wait 2");
+			text = m_Game.RunSecondPlayer("kai", "wait 20", "click " + Hud + "Window_MainMenu(Clone)/Button_Bag", "wait 1", "show " + Hud + "Window_Inventory(Clone)/Scroll",
+				"click " + Hud + "Window_Inventory(Clone)/Button_Close", "wait 1", "show " + Field, "touch " + Field + "obj_mine", "wait 1", "click " + mine + "Slot1", "wait 2");
+			Assert.Contains("InventorySlot(Clone)/Item/Name  \"ソファ\"", text);	// the first bag open after the start lists all tabs' items
 			Assert.Equal(2, Regex.Matches(text, Field + "farm_turnip  \\[click\\]").Count);
 			Assert.DoesNotContain(Field + "obj_seedplot  [click]", text);
 			Assert.Equal(1, kai.StackItems.GetValueOrDefault(18505));

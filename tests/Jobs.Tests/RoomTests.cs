@@ -18,7 +18,8 @@ namespace Jobs.Tests
 
 		// edit mode from the HUD: the sofa and the lamp dragged out of the edit bag onto the room, Done; in a second edit
 		// the lamp picked up and dragged a tile on, the sofa stored, the home's table sold, Done: the server keeps the lamp
-		// on its new tile, the sofa back in the bag, the table's price paid; after the edit the room list's upgrade is sent
+		// on its new tile, the sofa back in the bag, the table's price paid; after the edit the room list's upgrade is sent,
+		// twice: at the room's top level its slot shows the max mark and no upgrade button
 		[Fact]
 		public void PlacesMovesAndStoresFurniture()
 		{
@@ -38,12 +39,17 @@ namespace Jobs.Tests
 				"touch MainRoom/ObjectManager/obj_table 1", "wait 0.5", "click " + Circle + "Button_Sell", "wait 0.5",
 				"click " + Hud + "Window_RoomBottomEdit(Clone)/Button_Complete", "wait 1.5", "show MainRoom/ObjectManager", "show " + Hud, "show UI_Common(Clone)");
 			Assert.Equal(gold + 100, hana.Gold);
-			string upgrade = m_Game.Run("click " + Hud + "Window_RoomTop(Clone)/Button_Rooms", "wait 1", "click Button_Upgrade", "wait 1",
-				"click " + Hud + "Window_RoomUpgrade(Clone)/Button_Upgrade", "wait 2.5", "show " + Hud + "Window_ZoneOpenResult(Clone)/Title",
-				"click " + Hud + "Window_ZoneOpenResult(Clone)/Button_Ok", "wait 0.5", "click " + Hud + "Window_RoomList(Clone)/Button_Close", "wait 0.5");
+			hana.Gold += 200;	// the second upgrade's price, brought to the game by the first one's answer, whatever gold earlier tests left
+			string[] upgradeOnce = { "click Button_Upgrade", "wait 1", "click " + Hud + "Window_RoomUpgrade(Clone)/Button_Upgrade", "wait 2.5",
+				"show " + Hud + "Window_ZoneOpenResult(Clone)/Title", "click " + Hud + "Window_ZoneOpenResult(Clone)/Button_Ok", "wait 0.5" };
+			string upgrade = m_Game.Run(new[] { "click " + Hud + "Window_RoomTop(Clone)/Button_Rooms", "wait 1" }.Concat(upgradeOnce).Concat(upgradeOnce).Concat(new[] {
+				"show " + Hud + "Window_RoomList(Clone)/Rooms", "click " + Hud + "Window_RoomList(Clone)/Button_Close", "wait 0.5" }).ToArray());
+			string top = upgrade.Substring(upgrade.IndexOf("> show " + Hud + "Window_RoomList(Clone)/Rooms"));
 			Assert.Contains("Title  \"部屋をアップグレードしました！\"", upgrade);
 			Assert.Equal(gold, hana.Gold);
-			Assert.Contains(hana.Fields, f => (int)f["fieldSeq"] == 15001 && (int)f["level"] == 2);
+			Assert.Contains(hana.Fields, f => (int)f["fieldSeq"] == 15001 && (int)f["level"] == 3);
+			Assert.Contains("RoomSlot(Clone)/UpgradeMaxRoot", top);
+			Assert.DoesNotContain("Button_Upgrade", top);
 			Assert.Contains("MainRoom/ObjectManager/obj_lamp  [click]", text);
 			Assert.DoesNotContain("MainRoom/ObjectManager/obj_sofa  [click]", text);
 			Assert.Contains("Window_MainMenu(Clone)/Button_Edit  \"Edit\"  [click]", text);
