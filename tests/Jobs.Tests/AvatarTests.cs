@@ -84,6 +84,7 @@ namespace Jobs.Tests
 			Assert.Contains("Preset/Name  \"Party\"", after[2]);
 			Assert.Contains(Extend + "/Title  \"ドレスルームの空き\"", presets);
 			Assert.Contains(Extended + "/Added  \"20\"", presets);
+			Assert.Contains(Extended + "/Title/DressRoom  \"ドレスルームの空き\"", presets);	// the dress room's title, not the bag's
 			Assert.Equal(2, m_Game.Server.Players().First(p => p.Nickname == "Hana").DressroomId);
 		}
 
