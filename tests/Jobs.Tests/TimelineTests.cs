@@ -15,13 +15,16 @@ namespace Jobs.Tests
 
 		public TimelineTests(GameFixture game) { m_Game = game; }
 
-		// Hana posts with a hashtag; the post is in the feed (opened again, newest first) and takes her sympathy.
+		// Hana posts with a hashtag; the post is on top of the feed at once and again when it is opened again (newest first), and takes her sympathy.
 		[Fact]
 		public void PostWithHashtagTakesSympathy()
 		{
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Button_Write", "wait 1",
-				"type " + Write + "InputContent Spring is here #spring", "click " + Write + "Button_Post", "wait 2", "show " + Box + "Message",
-				"click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2",
+				"type " + Write + "InputContent Spring is here #spring", "click " + Write + "Button_Post", "wait 2", "show " + Box + "Message", "click " + Box + "Type1/Button_Ok");
+			RsUILayoutItem top = UnityEngine.GameObject.Find(Main + "Scroll").GetComponent<RsUILayoutScrollView>().GetLayoutItems()
+				.Where(i => i.mDrawData is RsUILayoutTimelineArticleSlot.ArticleSlotData).OrderBy(i => i.mViewRect.y).First();
+			Assert.Equal("Spring is here #spring", ((RsUILayoutTimelineArticleSlot.ArticleSlotData)top.mDrawData).mArticle.content);
+			text += m_Game.Run("click " + Main + "Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2",
 				"click ArticleSlot(Clone)/FeedBack/Button_Like", "wait 1", "show " + Main + "Scroll",
 				"click " + Main + "Button_Close", "wait 1");
 			Assert.Contains("Message  \"投稿しました。\"", text);
@@ -30,13 +33,19 @@ namespace Jobs.Tests
 			var hana = m_Game.Server.Players().First(p => p.Nickname == "Hana");
 			string id = hana.Articles.Last(a => (string)a["content"] == "Spring is here #spring")["articleId"].ToString();
 			Assert.Contains(hana.PlayerId, hana.ArticleLoves[id]);
-			// who gave sympathy, then the post's settings: Hana deletes it (the buttons of the slot showing this post, as the feed may hold others)
+			// who gave sympathy; a comment of Hana's, deleted, leaves the count the post shows when opened again;
+			// then the post's settings: Hana deletes it (the buttons of the slot showing this post, as the feed may hold others)
 			m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2");
 			text = ClickInSlot("Spring is here #spring", "FeedBack/Button_LikeUsers") + m_Game.Run("wait 1", "show " + Hud + "Window_TimelineSympathyList(Clone)",
-				"click " + Hud + "Window_TimelineSympathyList(Clone)/Button_Close") + ClickInSlot("Spring is here #spring", "Button_Setting") + m_Game.Run("wait 1",
+				"click " + Hud + "Window_TimelineSympathyList(Clone)/Button_Close") + ClickInSlot("Spring is here #spring", "FeedBack/Button_Comment") + m_Game.Run("wait 2",
+				"type " + Post + "InputComment Mine", "click " + Post + "Button_Write", "wait 2", "click CommentSlot(Clone)/Button_Setting", "wait 1",
+				"click " + Hud + "Window_TimelineSetting(Clone)/Button_Delete", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1", "click " + Box + "Type1/Button_Ok",
+				"click " + Post + "Button_Close", "wait 1") + ClickInSlot("Spring is here #spring", "FeedBack/Button_Comment") + m_Game.Run("wait 2",
+				"show " + Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/ReplyCount", "click " + Post + "Button_Close", "wait 1") + ClickInSlot("Spring is here #spring", "Button_Setting") + m_Game.Run("wait 1",
 				"show " + Hud + "Window_TimelineSetting(Clone)", "click " + Hud + "Window_TimelineSetting(Clone)/Button_Delete", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1",
 				"show " + Box + "Message", "click " + Box + "Type1/Button_Ok", "click " + Main + "Button_Close", "wait 1");
 			Assert.Contains("UserSlot(Clone)/Name  \"Hana\"", text);
+			Assert.Contains("FeedBack/ReplyCount  \"0\"", text);
 			Assert.Contains("Window_TimelineSetting(Clone)/Button_Delete", text);
 			Assert.DoesNotContain("Window_TimelineSetting(Clone)/Button_Report", text);
 			Assert.Contains("Message  \"削除しました。\"", text);
@@ -57,7 +66,7 @@ namespace Jobs.Tests
 			throw new Xunit.Sdk.XunitException("no slot shows " + content);
 		}
 
-		// Hana posts with a hashtag; Mio finds it by the hashtag, gives sympathy and comments; Hana sees both.
+		// Hana posts with a hashtag; Mio finds it by the hashtag, gives sympathy and comments; Hana sees both, gives hers and finds both listed.
 		[Fact]
 		public void FriendFindsPostByHashtagCommentsAndGivesSympathy()
 		{
@@ -72,12 +81,16 @@ namespace Jobs.Tests
 			Assert.Contains("CommentSlot(Clone)/Content  \"Lovely blossoms\"", mio);
 			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "show " + Main + "Scroll",
 				"click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2", "show " + Post + "Scroll",
+				"click " + Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Like", "wait 1", "click " + Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_LikeUsers",
+				"wait 1", "show " + Hud + "Window_TimelineSympathyList(Clone)/Scroll", "click " + Hud + "Window_TimelineSympathyList(Clone)/Button_Close",
 				"click " + Post + "Button_Close", "wait 1", "click " + Main + "Button_Close", "wait 1");
 			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/Contents/Text  \"Blossoms out #hanami\"", text);
 			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/LikeCount  \"1\"", text);
 			Assert.Contains(Post + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/ReplyCount  \"1\"", text);
 			Assert.Contains("CommentSlot(Clone)/UserName  \"Mio\"", text);
 			Assert.Contains("CommentSlot(Clone)/Content  \"Lovely blossoms\"", text);
+			Assert.Contains("UserSlot(Clone)/Name  \"Mio\"", text);
+			Assert.Contains("UserSlot(Clone)/Name  \"Hana\"", text);
 			// Hana reports Mio's comment from its settings: it leaves her view, the report is kept
 			text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2",
 				"click CommentSlot(Clone)/Button_Setting", "wait 1", "click " + Hud + "Window_TimelineSetting(Clone)/Button_Report", "wait 1", "click " + Box + "Type2/Button_Ok", "wait 1",
