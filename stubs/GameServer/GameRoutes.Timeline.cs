@@ -29,26 +29,7 @@ namespace GameServerStandIn
         [Route("timeline/writeUserArticle")]
         object WriteUserArticle(PlayerRecord record, JsonObject body)
         {
-            long now = GameServer.NowMilliseconds();
-            JsonObject article = new JsonObject
-            {
-                ["articleId"] = record.PlayerId + "-a" + record.NextArticleNo++,
-                ["authorId"] = record.PlayerId,
-                ["nickname"] = record.Nickname ?? string.Empty,
-                ["profileUrl"] = string.Empty,
-                ["level"] = record.Level,
-                ["state"] = 0,
-                ["type"] = 0,
-                ["content"] = GameServer.Text(body, "content") ?? string.Empty,
-                ["regTime"] = now,
-                ["modTime"] = now,
-                ["openLevel"] = Int(body, "openLevel"),
-                ["lang"] = GameServer.Text(body, "lang") ?? string.Empty,
-                ["canComment"] = true,
-                ["canLove"] = true,
-            };
-            record.Articles.Add(article);
-            return new JsonObject { ["article"] = ArticleFor(record, article) };
+            return new JsonObject { ["article"] = ArticleFor(record, NewArticle(record, body, 0)) };
         }
 
         /// <summary>A game-feed post (a shared craft, level up, ...): kept like a user post, with its feed's
@@ -63,6 +44,21 @@ namespace GameServerStandIn
             {
                 return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
             }
+            JsonObject article = NewArticle(record, body, 1);
+            article["imageUrl"] = GameServer.Text(body, "imageUrl") ?? string.Empty;
+            article["gameFeed"] = new JsonObject
+            {
+                ["type"] = type,
+                ["tags"] = GameServer.Text(body, "gameFeedTags") ?? string.Empty,
+                ["value1"] = GameServer.Text(body, "gameFeedValue1"),
+                ["value2"] = GameServer.Text(body, "gameFeedValue2"),
+            };
+            return new JsonObject { ["article"] = ArticleFor(record, article), ["sharePriceType"] = priceType, ["sharePriceValue"] = price };
+        }
+
+        /// <summary>A new post of the player (Article fields, of the given type) from the write request, kept in her record.</summary>
+        JsonObject NewArticle(PlayerRecord record, JsonObject body, int type)
+        {
             long now = GameServer.NowMilliseconds();
             JsonObject article = new JsonObject
             {
@@ -72,25 +68,17 @@ namespace GameServerStandIn
                 ["profileUrl"] = string.Empty,
                 ["level"] = record.Level,
                 ["state"] = 0,
-                ["type"] = 1,
+                ["type"] = type,
                 ["content"] = GameServer.Text(body, "content") ?? string.Empty,
-                ["imageUrl"] = GameServer.Text(body, "imageUrl") ?? string.Empty,
                 ["regTime"] = now,
                 ["modTime"] = now,
                 ["openLevel"] = Int(body, "openLevel"),
                 ["lang"] = GameServer.Text(body, "lang") ?? string.Empty,
                 ["canComment"] = true,
                 ["canLove"] = true,
-                ["gameFeed"] = new JsonObject
-                {
-                    ["type"] = type,
-                    ["tags"] = GameServer.Text(body, "gameFeedTags") ?? string.Empty,
-                    ["value1"] = GameServer.Text(body, "gameFeedValue1"),
-                    ["value2"] = GameServer.Text(body, "gameFeedValue2"),
-                },
             };
             record.Articles.Add(article);
-            return new JsonObject { ["article"] = ArticleFor(record, article), ["sharePriceType"] = priceType, ["sharePriceValue"] = price };
+            return article;
         }
 
         [Route(ArticleUri + "getArticleIds")]
