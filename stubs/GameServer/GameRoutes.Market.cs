@@ -1,5 +1,6 @@
 // The game server's stand-in: the market (issue 22) - the sales of all players the server holds:
-// listing from the bag, search, buying (the seller gets a push), cancelling and collecting the money.
+// listing from the bag, search, buying (the seller gets a push), cancelling and collecting the money,
+// less the fees that the login's server constants tell the client (its windows show their rates).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -9,12 +10,17 @@ namespace GameServerStandIn
     {
         const int AlreadyCompleteSale = 590014;
         const int MarketPushId = 6;
+        const double MarketCommisionRate = 0.1, MarketCancelRate = 0.05;
 
         [LoginPart]
         void MarketLogin(PlayerRecord record, JsonObject login, List<KeyValuePair<string, JsonObject>> pushes)
         {
             login["userInfo"]["marketUseLimitCount"] = record.MarketUseLimit;
             login["userInfo"]["gameData"]["userMarketId"] = record.MarketId;
+            JsonObject constants = login["gmAdminCode"] as JsonObject ?? new JsonObject();
+            constants["MARKET_COMMISION_RATE"] = MarketCommisionRate;
+            constants["MARKET_CANCEL_RATE"] = MarketCancelRate;
+            login["gmAdminCode"] = constants;
             for (int i = 0; i < pushes.Count; i++)
             {
                 if (pushes[i].Key.EndsWith("login/UserMarketSalesGsm"))
@@ -128,7 +134,7 @@ namespace GameServerStandIn
             };
         }
 
-        /// <summary>A sale still on offer is taken back: its items return to the bag.</summary>
+        /// <summary>A sale still on offer is taken back for the cancel fee in gold: its items return to the bag.</summary>
         [Route("market/cancelmySale")]
         object CancelMySale(PlayerRecord record, JsonObject body)
         {
@@ -137,13 +143,17 @@ namespace GameServerStandIn
             {
                 return Reply.Error(AlreadyCompleteSale, "ALREADY_COMPLETE_SALE");
             }
+            if (!Pay(record, 0, Fee(sale, MarketCancelRate)))
+            {
+                return Reply.Error(NotEnoughPrice, "NOT_ENOUGH_PRICE");
+            }
             record.Sales.Remove(sale);
             int itemId = Int(sale, "itemId");
             AddStack(record, itemId, Int(sale, "itemCount"));
             return new JsonObject { ["money"] = record.Money(), ["sendPost"] = false, ["addedStackItem"] = record.StackItem(itemId) };
         }
 
-        /// <summary>The money of a sold sale goes to the seller.</summary>
+        /// <summary>The money of a sold sale, less the market's fee, goes to the seller.</summary>
         [Route("market/completeSale")]
         object CompleteSale(PlayerRecord record, JsonObject body)
         {
@@ -153,7 +163,7 @@ namespace GameServerStandIn
                 return Reply.Error(AlreadyCompleteSale, "ALREADY_COMPLETE_SALE");
             }
             record.Sales.Remove(sale);
-            Pay(record, 0, -Long(sale, "itemPrice") * Int(sale, "itemCount"));
+            Pay(record, 0, Fee(sale, MarketCommisionRate) - Long(sale, "itemPrice") * Int(sale, "itemCount"));
             return new JsonObject { ["money"] = record.Money(), ["sale"] = sale.DeepClone() };
         }
 
@@ -162,6 +172,12 @@ namespace GameServerStandIn
         {
             PlayerRecord target = _server.FindPlayer(GameServer.Text(body, "targetPlayerId")) ?? record;
             return new JsonObject { ["profile"] = target.Profile(), ["equipedDressroomItems"] = new JsonArray() };
+        }
+
+        /// <summary>The sale's total times the rate, rounded down (66 gold at 10%: 6).</summary>
+        static long Fee(JsonObject sale, double rate)
+        {
+            return (long)(Long(sale, "itemPrice") * Int(sale, "itemCount") * rate);
         }
 
         List<JsonObject> OnSale(int itemId, int minCount)
