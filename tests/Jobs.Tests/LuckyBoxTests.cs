@@ -34,8 +34,9 @@ namespace Jobs.Tests
 			"click " + Result + "Button_Ok", "wait 1" };
 
 		// The starting ticket opens the box (100 M-points), whose result is shared to the timeline; the star lamp's 300 M-points are
-		// too many, the bear's 100 are changed; then the box is opened for 50 gold. The shared post's contents open the item popup.
-		// A coupon (a wrong code first) brings two tickets by mail: the ticket window opens, one ticket is used there and the last one at once.
+		// too many (a notice, gone by the next box), the bear's 100 are changed; then the box is opened for 50 gold. The shared post's
+		// contents open the item popup. A coupon (a wrong code first) brings two tickets by mail: the ticket window opens, one ticket is
+		// used there and the last one at once.
 		[Fact]
 		public void OpensTheBoxWithTheTicketThenChangesTheMPoints()
 		{
@@ -51,7 +52,7 @@ namespace Jobs.Tests
 				"click " + Hud + "Window_LuckyBoxMPointChange(Clone)/Button_Change", "wait 1", "show " + Result + "Title",
 				"click " + Result + "Button_Ok", "wait 1",
 				"click " + Info + "Button_Buy1", "show " + Box + "Message", "click " + Box + "Type2/Button_Ok",
-			}).Concat(OpenTheBox).Concat(CloseTheInfo).Concat(new[]
+			}).Concat(OpenTheBox).Concat(new[] { "show " + Notify }).Concat(CloseTheInfo).Concat(new[]
 			{
 				"click " + Hud + "Window_MainMenu(Clone)/Button_Timeline", "wait 2", "click " + Main + "Scroll/UseNode/ArticleSlot(Clone)/FeedBack/Button_Comment", "wait 2",
 				"show " + Slot, "click " + Slot + "Contents", "wait 0.5", "show " + Items, "click " + Items + "Scroll/UseNode/Slot(Clone)", "wait 0.5",
@@ -69,6 +70,7 @@ namespace Jobs.Tests
 			Assert.Contains(hana.Articles, a => (string)a["content"] == "My first box!" && (int)a["gameFeed"]["type"] == 14 && (string)a["gameFeed"]["value1"] == "21501" && ((string)a["gameFeed"]["value2"]).Contains("21501"));
 			Assert.Contains("Title  \"ラッキーボックス\"", text);
 			Assert.Contains("Window_CommonNotify(Clone)/Message  \"Mポイントが足りません。\"", text);
+			Assert.Contains("no active object " + Notify, text);    // the notice gone some seconds later
 			Assert.Contains("Title  \"くまのぬいぐるみ\"", text);
 			Assert.Contains("Message  \"ラッキーボックスを開けますか？\"", text);
 			Assert.Equal(0, Count(hana, 21501));
