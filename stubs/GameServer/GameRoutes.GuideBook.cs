@@ -6,11 +6,16 @@ namespace GameServerStandIn
 {
     public sealed partial class GameRoutes
     {
-        /// <summary>No NPC friendship is kept yet: every NPC page of the book is locked.</summary>
+        /// <summary>The NPCs met and their friendship: a met NPC's page of the book is open.</summary>
         [Route("user/gfinfos/get")]
         JsonObject GetGFInfos(PlayerRecord record, JsonObject body)
         {
-            return new JsonObject { ["npcGoodFeelExps"] = new JsonObject() };
+            JsonObject infos = new JsonObject();
+            foreach (KeyValuePair<int, int> npc in record.NpcGfExp)
+            {
+                infos[npc.Key.ToString()] = NpcGfInfo(npc.Key, npc.Value);
+            }
+            return new JsonObject { ["npcGoodFeelExps"] = infos };
         }
 
         /// <summary>An item counts as collected once the player holds it.</summary>

@@ -119,6 +119,11 @@ namespace GameServerStandIn
             {
                 given.Add(GiveReward(record, reward[0], reward[1], reward[2], reward[3]));
             }
+            // The NPCs met after this quest (NpcData: open type 1, the quest among its open values) are met now.
+            foreach (long[] npc in DataRows("SELECT NpcId FROM NpcData WHERE NpcOpenType = 1 AND '|' || NpcOpenValue || '|' LIKE '%|' || @id || '|%'", "NpcData", questId))
+            {
+                record.NpcGfExp.TryAdd((int)npc[0], 0);
+            }
             JsonObject changeQuest = null;
             int next;
             JsonObject nextQuest;
