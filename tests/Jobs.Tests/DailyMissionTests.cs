@@ -25,7 +25,8 @@ namespace Jobs.Tests
 			string text = m_Game.Run("click UI_Main(Clone)/HudCamera/Window_MainMenu(Clone)/Button_DailyMission", "wait 2",
 				"click " + Window + "Button_GetResult", "wait 1", "show UI_Common(Clone)/Camera/Window_CommonNotify(Clone)",
 				"show UI_Main(Clone)/HudCamera/Window_DailyMissionResult(Clone)", "click " + Window + "Button_Close", "wait 1");
-			Assert.Contains("Window_CommonNotify(Clone)/Message  \"サーバーエラーです。\"", text);
+			Assert.Contains("not clickable (no enabled collider): " + Window + "Button_GetResult", text);
+			Assert.Contains("no active object UI_Common(Clone)/Camera/Window_CommonNotify(Clone)", text);
 			Assert.Contains("no active object UI_Main(Clone)/HudCamera/Window_DailyMissionResult(Clone)", text);
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Jobs.Tests
@@ -26,16 +27,18 @@ namespace Jobs.Tests
 		}
 
 		// the HUD's book is read as the link reads it: the collection books, and a locked NPC page telling the quest that meets the NPC
+		// (open once Hana has finished that quest, in QuestTests)
 		[Fact]
 		public void HudBookListsTheBooksAndALockedNpcsQuest()
 		{
 			const string Book = Hud + "Window_GuideBookMain(Clone)/";
-			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Book", "wait 2", "show " + Book + "CollectionList",
+			bool met = m_Game.Server.Players().First(p => p.Nickname == "Hana").NpcGfExp.ContainsKey(25850);
+			string text = m_Game.Run("click " + Hud + "Window_MainMenu(Clone)/Button_Book", "wait 2", "show " + Book + "CollectionList", "show " + Book + "NPCList",
 				"click " + Book + "NPCList/UseNode/Slot(Clone)/Lock", "wait 1", "show " + Hud + "Window_GuideBookLockInfo(Clone)",
 				"click " + Hud + "Window_GuideBookLockInfo(Clone)/Button_Close", "click " + Book + "Button_Close", "wait 1");
 			Assert.Contains("CollectionList/UseNode/Slot(Clone)/Name  \"野菜\"", text);
-			Assert.Contains("Window_GuideBookLockInfo(Clone)/Title  \"このクエストのあとで会える\"", text);
-			Assert.Contains("List/UseNode/Slot(Clone)/Info  \"かぶの収穫\"", text);
+			Assert.Contains(met ? "NPCList/UseNode/Slot(Clone)/Open" : "Window_GuideBookLockInfo(Clone)/Title  \"このクエストのあとで会える\"", text);
+			Assert.Contains(met ? "NPCList/UseNode/Slot(Clone)/Name  \"パン屋\"" : "List/UseNode/Slot(Clone)/Info  \"かぶの収穫\"", text);
 		}
 	}
 }

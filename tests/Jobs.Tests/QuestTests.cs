@@ -39,8 +39,11 @@ namespace Jobs.Tests
 			Assert.Contains("Step1/Clear  \"Done\"", harvest);
 			int turnips = hana.StackItems[18302];
 			string handedIn = m_Game.Run("click " + Hud + "Window_QuestMain(Clone)/Button_Complete", "wait 2", "show " + Hud + "Window_QuestResult(Clone)",
-				"click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1");
+				"click " + Hud + "Window_QuestResult(Clone)/Button_Close", "wait 1", "click " + Hud + "Window_MainMenu(Clone)/Button_Book", "wait 2",
+				"click " + Hud + "Window_GuideBookMain(Clone)/NPCList/UseNode/Slot(Clone)/Open", "wait 1", "show " + Hud + "Window_GuideBookDetail(Clone)/NPC",
+				"click " + Hud + "Window_GuideBookDetail(Clone)/Button_Close", "click " + Hud + "Window_GuideBookMain(Clone)/Button_Close", "wait 1");
 			Assert.Contains("Rewards/Gold/Value  \"150\"", handedIn);
+			Assert.Contains("Window_GuideBookDetail(Clone)/NPC/Name  \"パン屋\"", handedIn);     // the NPC met after this quest: the book's page opens
 			Assert.Equal(turnips - 3, hana.StackItems.GetValueOrDefault(18302));
 		}
 
