@@ -31,7 +31,7 @@ namespace GameServerStandIn
             {
                 if (record.SquareChannel != 0 && record.SquareChannel != channel)
                 {
-                    SquareLeave(record, body);
+                    SquareLeave(record, new JsonObject());
                 }
                 record.SquareChannel = channel == 0 ? 1 : channel;
                 JsonObject location = new JsonObject { ["locationX"] = Int(body, "locationX"), ["locationY"] = Int(body, "locationY") };
@@ -51,11 +51,17 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>Leaves the channel named (none named: the one she is in); after a change the client leaves the old one, already left at the join.</summary>
         [Route(Chat + "channel/leave")]
         JsonObject SquareLeave(PlayerRecord record, JsonObject body)
         {
+            int channel = Int(body, "channelId");
             lock (squareLock)
             {
+                if (channel != 0 && channel != record.SquareChannel)
+                {
+                    return new JsonObject();
+                }
                 if (record.SquareChannel != 0)
                 {
                     SquarePush(record, 2, new JsonObject { ["leavePlayerId"] = record.PlayerId }, false);
