@@ -996,7 +996,9 @@ public class RsAESUtil {
         // Padded ciphertext is never shorter than its plaintext, so a buffer the size of the input
         // is large enough. Only the first DecryptedCount bytes are turned back into text.
         byte[] PlainText               = new byte[EncryptedData.Length];
-        int DecryptedCount             = cryptoStream.Read( PlainText, 0, PlainText.Length );
+        int DecryptedCount             = 0, ReadCount;
+        while ( ( ReadCount = cryptoStream.Read( PlainText, DecryptedCount, PlainText.Length - DecryptedCount ) ) > 0 )
+            DecryptedCount += ReadCount;
 
         memoryStream.Close();
         cryptoStream.Close();
