@@ -347,6 +347,8 @@ public class RsUIWindowRoomBottomEdit : RsUIWindow
 			CDEditMode.Get.EditMode_CalculateDecoPoint();
 			ObjectManager.instance.RemoveFurniture(fieldObjectClientKey, true);
 			ObjectManager.instance.ClearAttatchObject();
+			if (ObjectManager.instance.EditArea != null)
+				ObjectManager.instance.EditArea.SetActive(false);
 			m_FocusedFieldObjectClientKey = 0;
 			SetSubState(eRsUISubState.Window_Show);
 		}

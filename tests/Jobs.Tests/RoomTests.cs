@@ -17,7 +17,7 @@ namespace Jobs.Tests
 		public RoomTests(GameFixture game) { m_Game = game; }
 
 		// edit mode from the HUD: the sofa and the lamp dragged out of the edit bag onto the room, Done; in a second edit
-		// the lamp picked up and dragged a tile on, the sofa stored, the home's table sold, Done: the server keeps the lamp
+		// the lamp picked up and dragged a tile on, the sofa stored, the home's table sold (its edit arrows gone), Done: the server keeps the lamp
 		// on its new tile, the sofa back in the bag, the table's price paid; after the edit the room list's upgrade is sent,
 		// twice: at the room's top level its slot shows the max mark and no upgrade button
 		[Fact]
@@ -59,6 +59,7 @@ namespace Jobs.Tests
 			Assert.DoesNotContain(hana.FieldObjects.Values, o => (int)o["itemId"] == 15001);
 			Assert.True(hana.StackItems.ContainsKey(15001));
 			Assert.DoesNotContain("MainRoom/ObjectManager/obj_table  [click]", text);
+			Assert.DoesNotContain("MainRoom/ObjectManager/EditArea", text);	// the sold table's edit arrows are gone with it
 			Assert.DoesNotContain(hana.FieldObjects.Values, o => (int)o["itemId"] == 1002);
 		}
 
