@@ -125,6 +125,7 @@ public class CameraCtrl : MonoBehaviour
     private float originScale;
     private Vector3 originPosition;
     private bool isRollBackCameraStarted;
+    private bool isAutoZoomSnapshotTaken;
 
     // --------------------Focus-----------------------------------------------
     public bool isStartFocusConer;
@@ -899,11 +900,15 @@ public class CameraCtrl : MonoBehaviour
     {
         float speed = cameraMove_Speed * 0.01f * delta;
 
-        // The current state is recorded every frame this runs. The rollback therefore returns to
-        // the state from just before the final step, not the state when auto zoom began.
-        originZoomFactor = m_tk2dCamera.ZoomFactor;
-        originScale = m_ZoomScale;
-        originPosition = m_Transform.localPosition;
+        // The state is recorded once when auto zoom begins, so the rollback returns to the view
+        // from before auto zoom.
+        if (isAutoZoomSnapshotTaken == false)
+        {
+            originZoomFactor = m_tk2dCamera.ZoomFactor;
+            originScale = m_ZoomScale;
+            originPosition = m_Transform.localPosition;
+            isAutoZoomSnapshotTaken = true;
+        }
 
         // Sprite animation is paused globally at or below m_PauseZoomFactor and resumed above it.
         // The same check is repeated in every zoom path.
@@ -982,6 +987,7 @@ public class CameraCtrl : MonoBehaviour
         originZoomFactor = 0;
         originScale = 0;
         isRollBackCameraStarted = false;
+        isAutoZoomSnapshotTaken = false;
     }
 
     public bool ConstrainToCustomBounds(bool immediate, Vector3 topLeftPos, Vector3 bottomRightPos)
@@ -1019,10 +1025,14 @@ public class CameraCtrl : MonoBehaviour
         // Any pending cancel is removed first, so a second focus gets its own full second.
         CancelInvoke("CancelFocusTarget");
 
+        if (followCam == null)
+        {
+            followCam = new FollowCamera();
+        }
+
         if (followCam != null)
         {
-            // The zoom cap is saved here and restored in CancelFocusTarget. Nothing happens if
-            // followCam has not been created by a follow check yet.
+            // The zoom cap is saved here and restored in CancelFocusTarget.
             OrignfollowTargetZoomfactorMax = followTargetZoomfactorMax;
             if (followFocusTargetZoomfactorMax != 0)
             {
@@ -1339,8 +1349,8 @@ public class CameraCtrl : MonoBehaviour
 
     public Vector3 GetCenterPosition()
     {
-        // Fixed screen point (400,240). It is the centre only on an 800x480 screen.
-        return m_tk2dCamera.ScreenCamera.ScreenToWorldPoint(new Vector3(400, 240, 0));
+        // The centre point of the current screen.
+        return m_tk2dCamera.ScreenCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0));
     }
 
     /// <summary>
