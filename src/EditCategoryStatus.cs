@@ -77,7 +77,7 @@ public class EditCategoryStatus
 			if (Toggle_WALL) inum |= EditSelectType.WALL;
 
 			if (inum != EditSelectType.NONE)
-				inum &= ~EditSelectType.INDOOR;
+				inum &= ~EditSelectType.NONE;
 
 			return inum;
 		}
