@@ -46,7 +46,11 @@ public class GSMDelegate<T> : IGSMDelegate where T : Gsm_Valrinor
 			return;
 
 		if (m_JsonValue == null)
+		{
+			if (kindChange)
+				m_ExecuteKind = nextKind;
 			return;
+		}
 
 		// The handler runs before the value is cleared, so if it throws, the stored value stays
 		// and can run again.
