@@ -162,6 +162,10 @@ public class NGUIDrawRectSettingMgr : MonoBehaviour
 
         if (null == MyCamera)
         {
+            MyCamera = GetComponentInChildren<Camera>();
+        }
+        if (null == MyCamera)
+        {
             return;
         }
         IsRegisterDoing = true;
