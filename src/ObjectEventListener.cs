@@ -11,6 +11,8 @@ public class ObjectEventListener : ObjectBase {
 	
 	protected override void Awake ()
 	{
+		base.Awake();
+		
 		// Falls back to a sprite on the same GameObject; if there is none, the subscriptions below
 		// throw.
 		if( m_SpriteObject == null )
