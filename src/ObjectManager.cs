@@ -471,7 +471,7 @@ public class ObjectManager : MonoBehaviour
         {
             RsPlacementObject mFurniture = etor.Value as RsPlacementObject;
             // Returns the first match in dictionary enumeration order, which is not defined.
-            if(mFurniture.contextData.ItemData.CraftObjType == craftType)
+            if(mFurniture != null && mFurniture.contextData != null && mFurniture.contextData.ItemData.CraftObjType == craftType)
             {
                 placementObj = mFurniture;
                 break;
