@@ -198,6 +198,7 @@ public class RsUIWindowRoomUpgrade : RsUIWindow
     public void OnClick_MaterialA()
     {
         if (m_roominfo == null || m_roominfo.FieldData == null || null == m_IconA) return;
+        if (m_roominfo.FieldData.MaxLv <= m_roominfo.m_Level) return;
 
         ShowMaterialTooltip(m_roominfo.FieldData.UpgradeMat1ItemIdListArray[m_roominfo.m_Level - 1], m_IconA.gameObject);
     }
@@ -205,6 +206,7 @@ public class RsUIWindowRoomUpgrade : RsUIWindow
     public void OnClick_MaterialB()
     {
         if (m_roominfo == null || m_roominfo.FieldData == null || null == m_IconB) return;
+        if (m_roominfo.FieldData.MaxLv <= m_roominfo.m_Level) return;
 
         ShowMaterialTooltip(m_roominfo.FieldData.UpgradeMat2ItemIdListArray[m_roominfo.m_Level - 1], m_IconB.gameObject);
     }
