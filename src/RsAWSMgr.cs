@@ -238,9 +238,10 @@ public class RsAWSMgr : MonoBehaviour
 			if (webRequest.isNetworkError)
 			{
 				IsCurrentProcessSuccess = false;
+				RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.HttpPutImage, false, false);
 				yield break;
 			}
-			else if (webRequest.isDone)
+			else if (webRequest.isDone && !webRequest.isHttpError)
 			{
 				IsCurrentProcessSuccess = true;
 			}
