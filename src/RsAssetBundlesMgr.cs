@@ -213,7 +213,7 @@ public class RsAssetBundlesMgr : MonoBehaviour
 		}
 
 		// save dependencies
-		m_Dependencies.Add(assetBundleName, dependencies);
+		m_Dependencies[assetBundleName] = dependencies;
 
 		// load dependencies
 		for (int i=0; i<dependencies.Length; i++)
