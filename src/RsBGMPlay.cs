@@ -186,6 +186,11 @@ public class RsBGMPlay : MonoBehaviour {
                 m_maxVolume = audioSource.volume;
                 currentSource.clip = audioSource.clip;
                 currentSource.loop = IsLoop;
+                if (CurrentStatus == eStatus.Playing)
+                {
+                    currentSource.enabled = true;
+                    currentSource.Play();
+                }
                 CurrentStatus = eStatus.Playing;
 
                 for (int i2 = 0; i2 < CurrentPlayList.Count; i2++)
@@ -279,7 +284,7 @@ public class RsBGMPlay : MonoBehaviour {
                     }
                 }
 
-                if (!hitFlg)
+                if (!hitFlg && CurrentStatus != eStatus.Playing)
                 {
                     for (int i = 0; i < CurrentPlayList.Count; i++)
                     {
@@ -312,6 +317,16 @@ public class RsBGMPlay : MonoBehaviour {
             {
                 if (!currentSource.isPlaying)
                 {
+                    for (int i = 0; i < CurrentPlayList.Count; i++)
+                    {
+                        RsBGMPlay communication = CurrentPlayList[i];
+                        if (communication != this &&
+                            communication.CurrentStatus == eStatus.Waiting)
+                        {
+                            communication.Play();
+                            break;
+                        }
+                    }
                     CurrentStatus = eStatus.Remove;
                 }
             }
