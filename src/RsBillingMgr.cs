@@ -308,12 +308,16 @@ public class RsBillingMgr : MonoBehaviour
 	public static double ConvertPriceToDouble(string price, string currencyCode)
 	{
 		// Takes the first run of digits, commas and dots, for example "NT$1,290.00" gives
-		// "1,290.00". The parse then depends on the current culture, and currencyCode is not used.
+		// "1,290.00". The parse tries the current culture first and then the invariant culture, and
+		// currencyCode is not used.
 		Regex regex = new Regex("([\\d,.]+)");
 		Match match = regex.Match(price);
 		if (match.Success)
 		{
-			return Convert.ToDouble(match.Groups[1].Value);
+			double value;
+			if (double.TryParse(match.Groups[1].Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture, out value))
+				return value;
+			return Convert.ToDouble(match.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return 0.0;
 	}
