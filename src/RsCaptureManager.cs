@@ -305,9 +305,8 @@ public class RsCaptureManager : RsUIWindow
 		
 		Texture2D tex = new Texture2D(rWidth, rHeight, TextureFormat.RGB24, false);
 
-		// The source rect is full-screen but the texture holds only rHeight rows; rows past the
-		// band are not stored.
-		tex.ReadPixels(new Rect(0, startHeight, Screen.width, Screen.height), 0, 0, false);
+		// The source rect covers only the band, matching the texture's rWidth x rHeight size.
+		tex.ReadPixels(new Rect(0, startHeight, rWidth, rHeight), 0, 0, false);
 
 
 		tex.Apply();
@@ -468,7 +467,7 @@ public class RsCaptureManager : RsUIWindow
                     Valrinor.Common.NZDebug.Debug(string.Format("File.Exists"));
                 }
 
-                if (fileData.Length <= 0)
+                if (fileData.Exists && fileData.Length <= 0)
                 {
                     Debug.Log(string.Format("fileData.Length"));
                     Valrinor.Common.NZDebug.Debug(string.Format("fileData.Length"));
@@ -483,6 +482,10 @@ public class RsCaptureManager : RsUIWindow
 				if (Application.platform != RuntimePlatform.IPhonePlayer)
 				{
 					OnSaveFail();
+				}
+				else
+				{
+					RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock._RsCaptureManager, false);
 				}
 
 			}
