@@ -429,6 +429,7 @@ public class RsEffectControl : MonoBehaviour
 
     AttachTrans = null;
     AttachType = RsEffect.eAttachType.None;
+    MyOwner = null;
     if (m_RenderQueueSetting != null)
     {
       m_RenderQueueSetting.m_SettingType = RsUIRenderQueueSetting.eSettingType.None;
