@@ -669,9 +669,9 @@ public class RsFieldActionCtrl : MonoBehaviour
                     ParentOwner.SetSpriteDepth(ParentOwner.MyLastSortingLayerName, ref parentDepth);
                 }
 
-				if (handler.OnMoveDirectly != null)
+				if (handler.OnMoveDirectly != null && parentFieldObject != null)
 				{
-					// parentFieldObject is used without a null test here, unlike above.
+					// The move callback is only given a coordinate when the owner is a field object.
 					TileCoord coord = parentFieldObject.AreaInfo.StartCoord;
 					handler.OnMoveDirectly(coord);
 				}
@@ -740,7 +740,7 @@ public class RsFieldActionCtrl : MonoBehaviour
         if (animName.Equals(Ref_AnimationLists.sitchairstart01.ToString()))
         {
             // On a multi-seat chair the NPC sit reaction is skipped.
-            if(parentFieldObject.isMultiChair == false)
+            if(parentFieldObject == null || parentFieldObject.isMultiChair == false)
                 RsNPCManager.Get.SetRandomSummonNPCAction(Type_SummonNpcActionType.SIT1);
         }
         else if (animName.Equals(Ref_AnimationLists.liebedstart01.ToString()))
