@@ -1274,7 +1274,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 								}
 								int newDepth = useDepth;
 								setDepthRT.MyStartSortingOrder = newDepth;
-								setDepthRT.SetSpriteZPos(CurrentApplySortingLayerName, currentDepth, ref temp);
+								setDepthRT.SetSpriteZPos(CurrentApplySortingLayerName, newDepth, ref temp);
 								setDepthRT.MyLastSortingOrder = newDepth;
 								setDepthRT.MyLastSortingLayerName = CurrentApplySortingLayerName;
 								
