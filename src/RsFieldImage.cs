@@ -145,6 +145,6 @@ public class RsFieldImage : RsFieldDepthChecker
             mActionCtrl.DoAction (RsObjectHandler.UniqueRoomCharHandler);
             return true;
         }
-        return false;
+        return ret;
     }
 }
