@@ -135,11 +135,12 @@ public class RsFieldSkinManager : MonoBehaviour
                     {
                         // Floor entries reuse the wall slot, so both dictionaries hold the same
                         // objects.
-                        if (areasDic_Wall.TryGetValue(zoneId, out RsUIRoomSkinSlot slot))
+                        if (!areasDic_Floor.ContainsKey(zoneId) &&
+                            areasDic_Wall.TryGetValue(zoneId, out RsUIRoomSkinSlot slot))
                         {
                             slot.SetArea(zoneId, area);
-                            // Dictionary.Add throws on a duplicate key. A zone with two floor
-                            // areas will throw here, because this loop has no first-only guard.
+                            // Only the first floor area of each zone is registered, so the Add
+                            // below never sees a duplicate zone id.
                             areasDic_Floor.Add(zoneId, slot);
                         }
                     }
