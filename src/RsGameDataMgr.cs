@@ -82,7 +82,7 @@ public class RsGameDataMgr : MonoBehaviour
             ClearData();
 
         //2021.05.15 sqlite 종료.
-        if (RsSqliteDBMgr.Instance != null)
+        if ((m_Instance == null || m_Instance == this) && RsSqliteDBMgr.Instance != null)
             RsSqliteDBMgr.Instance.Clear();
 
         // Only the registered instance resets the static reference, so destroying a second copy
