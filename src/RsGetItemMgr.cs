@@ -944,7 +944,7 @@ public static class RsGetItemMgr
 		for (int i = 0; i < fieldObjectList.Count; i++)
 		{
 			ZenteDex.GameContext.CDFieldObject cDFieldObject2 = fieldObjectList[i];
-			if (cDFieldObject2 == null || cDFieldObject2.ItemData.ItemType != ZenteDex.GameData.Ref_ItemType.PLACEITEM || cDFieldObject2.ItemData.PlaceType != ZenteDex.GameData.Type_ItemPlaceType.PRODUCETYPE || (cDFieldObject2.FarmingKind == ZenteDex.GameContext.CDFieldObject.eFarmingKind.CollectFarming && cDFieldObject2.CurrentFarm.CurrentStatus != ZenteDex.GameContext.CDFarm.eStatus.Complete))
+			if (cDFieldObject2 == null || cDFieldObject2.ItemData.ItemType != ZenteDex.GameData.Ref_ItemType.PLACEITEM || cDFieldObject2.ItemData.PlaceType != ZenteDex.GameData.Type_ItemPlaceType.PRODUCETYPE || (cDFieldObject2.FarmingKind == ZenteDex.GameContext.CDFieldObject.eFarmingKind.CollectFarming && cDFieldObject2.CurrentFarm != null && cDFieldObject2.CurrentFarm.CurrentStatus != ZenteDex.GameContext.CDFarm.eStatus.Complete))
 			{
 				continue;
 			}
