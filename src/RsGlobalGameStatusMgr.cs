@@ -2178,7 +2178,7 @@ public class RsGlobalGameStatusMgr : MonoBehaviour
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaClass intentObj = new AndroidJavaClass("android.content.intent");
+        AndroidJavaClass intentObj = new AndroidJavaClass("android.content.Intent");
         AndroidJavaClass pendingIntentObj = new AndroidJavaClass("android.app.PendingIntent");
 
         AndroidJavaObject execIntent;
