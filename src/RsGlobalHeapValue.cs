@@ -109,9 +109,9 @@ class Int64EncryptionAlgorithm : EncryptionAlgorithm<long>
 	
 	public byte[] Encryption(byte[] encryptedVal, byte[] key)
 	{
-		// The 4-byte float key is widened to a double so its 8-byte pattern can mask all 64 bits.
-		var k = BitConverter.GetBytes((double)BitConverter.ToSingle(key, 0));
-		var value64 = BitConverter.ToUInt64(k, 0);
+		// The 4-byte key is repeated in both 32-bit halves so its pattern can mask all 64 bits.
+		var k = BitConverter.ToUInt32(key, 0);
+		var value64 = ((ulong)k << 32) | k;
 		return BitConverter.GetBytes(BitConverter.ToUInt64(encryptedVal, 0) ^ value64);
 	}
 	
