@@ -735,7 +735,11 @@ public class RsGlobalLocalDBMgr : MonoBehaviour {
         if ( File.Exists( filename ) == true ) {
             RsLocalUserConfigData datas = RsNetConstants.LoadXml<RsLocalUserConfigData>( filename );
             // A missing file yields an empty timeline rather than null.
-            time = RsNetFunction.ToObject<RsDBTimeline>( datas.userInfoDB_json );
+            if ( datas != null ) {
+                time = RsNetFunction.ToObject<RsDBTimeline>( datas.userInfoDB_json );
+            } else {
+                time = new RsDBTimeline();
+            }
         } else {
             time = new RsDBTimeline();
         }
