@@ -115,10 +115,11 @@ public class RsImageUrlLoadInfo
 
     public void OnLoadFinished(WWW wwwPhoto)
     {
-        if (wwwPhoto != null && wwwPhoto.error == null && wwwPhoto.texture != null)
+        Texture2D loadedTex = (wwwPhoto != null && wwwPhoto.error == null) ? wwwPhoto.texture : null;
+        if (loadedTex != null)
         {
-            wwwPhoto.texture.name = string.Format("WWWImage.{0}", System.IO.Path.GetFileName(wwwPhoto.url));
-            TempTex = wwwPhoto.texture;
+            loadedTex.name = string.Format("WWWImage.{0}", System.IO.Path.GetFileName(wwwPhoto.url));
+            TempTex = loadedTex;
             OnSettingTexture(TempTex);
             TempTex = null;
         }
@@ -173,7 +174,7 @@ public class RsImageUrlLoadInfo
         {
             CurrentState = eState.Failed;
 
-            // On failure the loaders are notified but kept, and queued callbacks are never called.
+            // On failure the loaders are notified but kept, and queued callbacks are called once with null.
             List<RsUIUrlImageLoader> loaderList = UILoaderDic.Values.ToList();
             for (int index = 0; index < loaderList.Count; index++)
             {
@@ -182,6 +183,13 @@ public class RsImageUrlLoadInfo
                     continue;
 
                 loader.SetProfileTexture(null, true);
+            }
+
+            if (OnEvent_LoadFinish != null)
+            {
+                _OnLoadFinish finishEvent = OnEvent_LoadFinish;
+                OnEvent_LoadFinish = null;
+                finishEvent(null);
             }
         }
     }
