@@ -310,6 +310,12 @@ public class RsInputManager : MonoBehaviour
             phase = TouchPhase.Ended;
 
             lastTouchCount = 2;
+            if (selectDepthChecker != null && !Constants.IsStartTutorial)
+            {
+                selectDepthChecker.OnReleaseObject(true);
+            }
+            selectDepthChecker = null;
+            selectDepthCheckerCanceled = true;
             EventControll(phase, Vector2.zero);
         }
 
