@@ -357,7 +357,7 @@ public class RsLoadAsset : BaseLoader
         LoadedAssetBundle _cbund = null;
         RsAssetBundlesMgr.m_LoadedAssetBundles.TryGetValue(assetBundleName, out _cbund);
 
-        if (_cbund.m_AssetBundle != null)
+        if (_cbund != null && _cbund.m_AssetBundle != null)
         {
             AssetBundleRequest request = _cbund.m_AssetBundle.LoadAssetAsync(assetName);
             // Reading asset on the request makes the load finish at once, so the result is ready
@@ -392,7 +392,7 @@ public class RsLoadAsset : BaseLoader
         LoadedAssetBundle _cbund = null;
         RsAssetBundlesMgr.m_LoadedAssetBundles.TryGetValue(assetBundleName, out _cbund);
 
-        if (_cbund.m_AssetBundle != null)
+        if (_cbund != null && _cbund.m_AssetBundle != null)
         {
             objs = _cbund.m_AssetBundle.LoadAllAssets();
 
@@ -452,7 +452,7 @@ public class RsLoadAsset : BaseLoader
         LoadedAssetBundle _cbund = null;
         RsAssetBundlesMgr.m_LoadedAssetBundles.TryGetValue(assetBundleName, out _cbund);
 
-        if (_cbund.m_AssetBundle != null)
+        if (_cbund != null && _cbund.m_AssetBundle != null)
         {
             request = _cbund.m_AssetBundle.LoadAllAssetsAsync();
         }
