@@ -159,6 +159,7 @@ public static class RsLocalFarming
 
         // Runs after the wait, so the tutorial check and the animation choice above still saw the
         // farm data.
+        DBC_FarmData farmData = cdFarm.FarmData;
         cdFarm.Clear();
 
         if (placementObject.IsSameResourceName(cdFieldObject) == false)
@@ -203,7 +204,7 @@ public static class RsLocalFarming
         //내방 캐릭터도 움직여야하니 체크
         if (placementObject.contextData != null && placementObject.contextData.CurrentFarm != null)
         {
-            DBC_FarmData farmItem = (placementObject.contextData.CurrentFarm).FarmData;
+            DBC_FarmData farmItem = farmData;
             if (farmItem != null)
             {
                 if (farmItem.FarmType == Type_FarmType.COLLECTTYPE
