@@ -64,10 +64,15 @@ public class RsLuckyBoxBtnCtrl : MonoBehaviour {
                     m_effect.Effect_Despawn();
                 }
             }
+            else
+            {
+                // Force the free state below to refresh now that new has cleared.
+                m_isActivated = !RsLuckyBoxMgr.Get.IsAvailableFreeLuckyBox;
+            }
         }
 
         // While new is showing, free-state changes are not tracked; m_isActivated stays stale
-        // until new clears, then the next mismatch refreshes it.
+        // until new clears, then it is refreshed.
         if (m_isNew) return;
 
         if (m_isActivated != RsLuckyBoxMgr.Get.IsAvailableFreeLuckyBox)
