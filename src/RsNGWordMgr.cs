@@ -118,7 +118,7 @@ public class RsNGWordMgr : MonoBehaviour {
             // Downloads when the URL has changed from the saved one; otherwise it uses the saved
             // file and downloads only when that file is missing. An empty URL never downloads.
             if (lastUrl == string.Empty && currentUrl != string.Empty ||
-                !currentUrl.Equals(lastUrl))
+                currentUrl != string.Empty && !currentUrl.Equals(lastUrl))
                 loadFromServer = true;
             else if (currentUrl == string.Empty)
             {
