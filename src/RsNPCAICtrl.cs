@@ -931,6 +931,8 @@ public class RsNPCAICtrl : MonoBehaviour
                     if (actionType == Type_SummonNpcActionType.SIT2)
                     {
                         objHandler.SkelAnimControl.OnAniComplete -= OnAnimationComplete;
+                        objHandler.SkelAnimControl.OnAniComplete += OnAnimationComplete;
+                        objHandler.SkelAnimControl.OnAniStateChanged -= OnAniStateChanged;
                         objHandler.SkelAnimControl.OnAniStateChanged += OnAniStateChanged;
                     }
                     else
@@ -947,6 +949,7 @@ public class RsNPCAICtrl : MonoBehaviour
                         objHandler.SkelAnimControl.SetAniState(tempData.AnimName);
 
                         // The next action is chosen when this animation completes.
+                        objHandler.SkelAnimControl.OnAniComplete -= OnAnimationComplete;
                         objHandler.SkelAnimControl.OnAniComplete += OnAnimationComplete;
                     }
                 }
