@@ -1493,11 +1493,21 @@ public class RsNetGameData
             MinDecoPoint = UnityEngine.Mathf.Min(MinDecoPoint, deco.MinDeco, deco.MaxDeco);
             MaxDecoPoint = UnityEngine.Mathf.Max(MaxDecoPoint, deco.MinDeco, deco.MaxDeco);
         }
-        // GetDecoBonusRate reads MinDecoPoint_BonusRate, which is still 0 here, so for currentDeco
-        // at MinDecoPoint it returns that 0 rather than scanning the bands. The same holds for the
-        // max call on the next line.
-        MinDecoPoint_BonusRate = GetDecoBonusRate(MinDecoPoint);
-        MaxDecoPoint_BonusRate = GetDecoBonusRate(MaxDecoPoint);
+        // The edge rates are read straight from the bands, since GetDecoBonusRate returns these
+        // cached values at the edges.
+        MinDecoPoint_BonusRate = FindDecoBandRate(MinDecoPoint);
+        MaxDecoPoint_BonusRate = FindDecoBandRate(MaxDecoPoint);
+    }
+
+    private int FindDecoBandRate(int currentDeco)
+    {
+        for (int i = 0; i < SortedDecoBonus.Count; ++i)
+        {
+            DBC_DecoBonus deco = SortedDecoBonus[i];
+            if (deco.MinDeco <= currentDeco && currentDeco <= deco.MaxDeco)
+                return deco.DecoRate;
+        }
+        return 0;
     }
     public int GetDecoPenaltyByTileCount(int currentTileCount, int totalTileCount , DecoInfo decoInfo)
     {
