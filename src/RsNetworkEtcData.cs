@@ -216,6 +216,11 @@ public class RsNetworkEtcData : MonoBehaviour
 		{
 			if (cmdResult == Ref_CmdResult.SUCCESS)
 			{
+				Dictionary<string, string> cachedDic = null;
+				if (m_dic.TryGetValue(key1, out cachedDic))
+				{
+					cachedDic.Clear();
+				}
 				foreach (KeyValuePair<string, string> pair in key2Values)
 				{
 					SetValue(key1, pair.Key, pair.Value, etcType.ToString());
