@@ -59,14 +59,13 @@ public class RsNguiProgressBarBinding : NguiBinding
     {
         base.Unbind();
         RsUtil.BeginSample("OnChange+-");
-        foreach(var item in _properties)
+        foreach(var item in new List<KeyValuePair<Type, RsNguiProgressPropertyBindingData>>(_properties))
         {
             if (item.Value != null)
             {
                 item.Value.CurProp.OnChange -= OnChange;
                 item.Value.MaxProp.OnChange -= OnChange;
                 _properties[item.Key] = null;
-                break;
             }
         }
         RsUtil.EndSample();
