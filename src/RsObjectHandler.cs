@@ -935,6 +935,7 @@ public class RsObjectHandler : MonoBehaviour
                 // Only the own room character swaps costume skins when its animation changes.
                 if (DisplayType == eDisplay.MyChar && IsUniqueRoomChar)
                 {
+                    SkelAnimControl.OnAniStateChanged -= OnAniStateChanged;
                     SkelAnimControl.OnAniStateChanged += OnAniStateChanged;
                 }
             }
@@ -1349,6 +1350,9 @@ public class RsObjectHandler : MonoBehaviour
             {
                 DestroyImmediate(OuterBallon.gameObject);
             }
+
+            if (mCharObject.SkelAnimControl != null)
+                mCharObject.SkelAnimControl.OnAniStateChanged -= OnAniStateChanged;
 
             if (RsGlobalUserMgr.IsInstancing)
             {
@@ -2596,7 +2600,7 @@ public class RsObjectHandler : MonoBehaviour
             // When leaving an animation that used its own skins, the look's normal skins are
             // restored and the attached skin is cleared.
             State = DBC_AnimationLists.GetData(prevStateName);
-            if (State.UseAnimationSkin)
+            if (State != null && State.UseAnimationSkin)
             {
                 SkelAnimControl.SetAnimationPartsSkin(SkeletonRenderer.eParts.hair, ObjectLook.GetSkinName(SkeletonRenderer.eParts.hair));
                 SkelAnimControl.SetAnimationPartsSkin(SkeletonRenderer.eParts.clothes, ObjectLook.GetSkinName(SkeletonRenderer.eParts.clothes));
@@ -2897,7 +2901,7 @@ public class RsObjectHandler : MonoBehaviour
         {
             // Only the own pet reacts. A touch also moves the camera in and opens pet care unless
             // it is already open.
-            if (RsPetManager.MyPetAICtrl.PetHandler == this)
+            if (RsPetManager.MyPetAICtrl != null && RsPetManager.MyPetAICtrl.PetHandler == this)
             {
                 RsPetManager.MyPetAICtrl.TouchAnimation();
 
