@@ -209,10 +209,12 @@ public static class RsOnlinePush
                     //타임라인 도착
                     else if(pushDataId == 13)
                     {
-                        // A new timeline article raises TimelineAlarmCount but does not recompute
-                        // SocialAlarmCount here, unlike ids 14 to 16.
+                        // A new timeline article raises TimelineAlarmCount and recomputes
+                        // SocialAlarmCount, like ids 14 to 16.
                         CDTimeline.Get.NewArticleCount++;
                         CDMainMenu.Get.TimelineAlarmCount++;
+                        CDMainMenu.Get.SocialAlarmCount = CDGuestBook.Get.UnreadCount
+                                                            + CDMainMenu.Get.TimelineAlarmCount;
                     }
                     //타임라인 알림
                     else if(pushDataId == 15 || pushDataId == 14 || pushDataId == 16)
