@@ -154,7 +154,7 @@ public class RsPatcher : MonoBehaviour
         free = i_disk.info(pathDoc, 1);
         used = i_disk.info(pathDoc, 2);
                
-        i32Size = total;
+        i32Size = free;
         if (RsServerConstants.Get.DEVICE_SPARE_DISC > i32Size)
         {                     
             return false;
