@@ -2188,7 +2188,7 @@ public class RsPlatformMgr : MonoBehaviour
         // 조건 : 디바이스의 api level 이 23 이상일 경우
         // 각 기능별 사용권을 사용자가 요청해야함.
 
-        if (API_VERSION == 0)
+        if (API_VERSION == 0 && Application.platform == RuntimePlatform.Android)
         {
             using (AndroidJavaClass clazz = new AndroidJavaClass("android.os.Build$VERSION"))
             {
