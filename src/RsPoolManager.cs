@@ -76,7 +76,7 @@ public class TeltavikObjectPool
 
     public GameObject Pop(Vector3 position, Transform parent)
     {
-        GameObject temp = clonePool.Pop();
+        GameObject temp = clonePool.Count > 0 ? clonePool.Pop() : Object.Instantiate(prefab) as GameObject;
         temp.transform.position = position;
         temp.transform.parent = parent;
         temp.SetActive(true);
