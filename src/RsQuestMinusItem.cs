@@ -19,8 +19,8 @@ public class RsQuestMinusItem : MonoBehaviour, IPoolObject
     }
 
     /// <summary>
-    /// Despawns itself after the tween's enable duration; tweenPlayer must be assigned, as the
-    /// Invoke uses it even when the null check above fails.
+    /// Despawns itself after the tween's enable duration, or after WaitTime when no
+    /// tweenPlayer is assigned.
     /// </summary>
     public void OnSpawned()
     {
@@ -31,7 +31,7 @@ public class RsQuestMinusItem : MonoBehaviour, IPoolObject
             tweenPlayer.SetActiveWithTween(true, false, false);
         }
 
-        Invoke("OnDespawned", tweenPlayer.GetTweenSelfDuration(RsUITweenAnimPlayer.eTweenSelfState.Enable));
+        Invoke("OnDespawned", tweenPlayer != null ? tweenPlayer.GetTweenSelfDuration(RsUITweenAnimPlayer.eTweenSelfState.Enable) : WaitTime);
     }
 
     public void SetItem(int ItemID)
