@@ -354,9 +354,9 @@ public static partial class RsRequest
             RsNPCManager.Get.SetRandomSummonNPCAction(Type_SummonNpcActionType.GATHERING);
 
             bool isSuccess = false;
-            // Loops each frame until the Valrinor response arrives with a SUCCESS result; if the
-            // result is not SUCCESS the condition stays false and this loop keeps waiting.
-            while (!(isSuccess = IsRecvHarvestResponseSuccess()))
+            // Loops each frame until the Valrinor response arrives; a failed result also ends the
+            // wait and is filtered just below.
+            while (!(isSuccess = RsNetwork.Get.IsRecvResponse(typeof(HarvestFarmedObjectRes))))
                 yield return null;
 
             IRsFunction function = RsNetwork.Get.GetRecvResponseFunc(typeof(HarvestFarmedObjectRes));
@@ -396,7 +396,7 @@ public static partial class RsRequest
             RsNPCManager.Get.SetRandomSummonNPCAction(Type_SummonNpcActionType.GATHERING);
 
             bool isSuccess = false;
-            // Unlike the Valrinor branch, this waits only for arrival, so a failed result still
+            // Like the Valrinor branch, this waits only for arrival, so a failed result still
             // ends the wait and is filtered just below.
             while (!(isSuccess = RsNetwork.Get.IsRecvResponse(typeof(RES_FARMING_HARVEST))))
                 yield return null;
