@@ -394,9 +394,8 @@ public static partial class RsRequest
 			req.noticeSeq = noticeSeq;
 			yield return RsNetwork.Get.RequestValrinor<ReadPlayerNoticeRes>(req, new RsValrinorEvent<ReadPlayerNoticeRes, EventArgs>(RsRequest.OnRes_ReadPlayerNotice_Valrinor), 0f, true, 0f, true, true);
 		}
-		// This coroutine never lowers the wait overlay itself. The response handler does it, so on
-		// failure (NextExecute) the overlay stays up unless the caller or the network layer clears
-		// it.
+		// The wait overlay is lowered here after the yield, whatever the result or network kind.
+		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false, false);
 		yield break;
 	}
 
@@ -413,9 +412,8 @@ public static partial class RsRequest
 		else
 		{
 			// Reading a notice from outside the guestbook screens reopens the article that notice
-			// points to. The wait overlay raised by the request is left up here and the following
-			// article fetch is relied on to clear it. In the guestbook branch it is cleared at
-			// once.
+			// points to. The following article fetch raises and clears its own wait overlay. In
+			// the guestbook branch the overlay is cleared at once.
 			RsTask.Get.Request(RsRequest._Timeline_GetArticle(CDTimeline.Get.SelectNoticeContentId), false, null, 100, 0);
 		}
 		return eCommonResponse.PassThrough;
@@ -430,8 +428,8 @@ public static partial class RsRequest
 			req.noticeSeq = noticeSeq;
 			yield return RsNetwork.Get.RequestValrinor<ReadPlayerNoticeRes>(req, new RsValrinorEvent<ReadPlayerNoticeRes, EventArgs>(RsRequest.OnRes_ReadGuestbookPlayerNotice_Valrinor), 0f, true, 0f, true, true);
 		}
-		// Like the timeline variant, the overlay is lowered only in the success handler, not after
-		// the yield.
+		// Like the timeline variant, the overlay is also lowered after the yield.
+		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false, false);
 		yield break;
 	}
 
@@ -454,8 +452,9 @@ public static partial class RsRequest
 			req.noticeSeq = noticeSeq;
 			yield return RsNetwork.Get.RequestValrinor<DeletePlayerNoticeRes>(req, new RsValrinorEvent<DeletePlayerNoticeRes, EventArgs>(RsRequest.OnRes_DeletePlayerNotice_Valrinor), 0f, true, 0f, true, true);
 		}
-		// The overlay is not lowered here. The handler then queues an article reload, and that
-		// reload owns the overlay from then on.
+		// The overlay is lowered here. On success the handler queues an article reload, and that
+		// reload raises its own overlay.
+		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false, false);
 		yield break;
 	}
 
