@@ -123,6 +123,8 @@ public static partial class RsRequest
 
 			yield return RsNetwork.Get.RequestValrinor<GetArticleIdsByHashTagRes>(req, OnRes_GetArticleIdsByHash_Valrinor, 0, true, 0.0f, true, true);
 		}
+
+		RsUIGlobalCommon.Get.SetActivePacketWaitWindow(eRsLock.CheckOnce, false);
 	}
 
 	private static eCommonResponse OnRes_GetArticleIdsByHash_Valrinor(Ref_CmdResult cmdResult, GetArticleIdsByHashTagRes data, EventArgs args, Res_ValrinorSubInfo subInfo)
