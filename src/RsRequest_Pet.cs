@@ -182,9 +182,11 @@ public static partial class RsRequest
 		// updated.
 		RsUIMode.WindowTutorialReward.ShowPetExploreResult(res);
 
-		// The flag is cleared on the pet currently returned as equipped, before ChangePet applies
+		// The flag is cleared on the pet returned from exploring, before ChangePet applies
 		// the server's record.
-		RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().isCompleteExplore = false;
+		var explorePet = RsGlobalUserMgr.Get.MyData.PetHouse.GetPet(res.changedUserPetInfo.petUid);
+		if (explorePet != null)
+			explorePet.isCompleteExplore = false;
 		RsGlobalUserMgr.Get.MyData.PetHouse.ChangePet(res.changedUserPetInfo);
 		RsGlobalUserMgr.Get.MyData.Inventory.SetByModifiedInfo(res.stackItemInventory);
 		RsGlobalUserMgr.Get.MyData.LateUpdateInfo();
@@ -199,7 +201,9 @@ public static partial class RsRequest
 
 		RsUIMode.WindowTutorialReward.ShowPetExploreResult(res);
 
-		RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().isCompleteExplore = false;
+		var explorePet = RsGlobalUserMgr.Get.MyData.PetHouse.GetPet(res.changedUserPetInfo.PetUid);
+		if (explorePet != null)
+			explorePet.isCompleteExplore = false;
 		RsGlobalUserMgr.Get.MyData.PetHouse.ChangePet(res.changedUserPetInfo);
 		// The client reply's inventory update also receives the post box and the equipped items.
 		RsGlobalUserMgr.Get.MyData.Inventory.SetByModifiedInfo(res.stackItemInventory, RsGlobalUserMgr.Get.MyData.PostBox, RsGlobalUserMgr.Get.MyData.Char.EquipItems);
