@@ -613,8 +613,8 @@ internal static class RsCamera
 
             // Try the main camera first...
             Camera candidate = Camera.main;
-            // Camera.main is picked first but any later enabled match in the full scan overrides
-            // it, so the last enabled matching camera wins.
+            // Camera.main is picked first; only when it does not match does the full scan run, and
+            // then the last enabled matching camera wins.
             if (candidate && (candidate.cullingMask & layerMask) != 0)
             {
                 cam = candidate;
@@ -623,6 +623,7 @@ internal static class RsCamera
             // Brute force...
             Camera[] cameras = new Camera[Camera.allCamerasCount];
             int camCount = Camera.GetAllCameras(cameras);
+            if (cam == null)
             for (int i = 0; i < camCount; i++)
             {
                 candidate = cameras[i];
