@@ -780,6 +780,9 @@ public class RsSquareMgr : MonoBehaviour
         {
             info.bFriend = CDFriend.Get.IsValrinorFriend(playerId);
 
+            if (info.ObjectHandler == null)
+                return;
+
             if (info.bFriend)
             {
                 if (info.ObjectHandler.OuterBallon == null)
@@ -979,7 +982,7 @@ public class RsSquareMgr : MonoBehaviour
                         PetAICtrl.PetHandler.DisplayPetEvolutionLv = sqpdata.petInfo.EvolutionLv;
                         PetAICtrl.PetHandler.InitPetObject();
                     }
-                    else
+                    else if (info.ObjectHandler != null)
                     {
                         RsPetManager.Get.Spawn(res.player.playerId, sqpdata.petInfo.PetId, sqpdata.petInfo.EvolutionLv, info.ObjectHandler, info.ObjectHandler.CharObj.MyCoord);
                     }
@@ -1321,7 +1324,7 @@ public class RsSquareMgr : MonoBehaviour
                         PetAICtrl.PetHandler.DisplayPetEvolutionLv = sqpdata.petInfo.EvolutionLv;
                         PetAICtrl.PetHandler.InitPetObject();
                     }
-                    else
+                    else if (_redInfo.ObjectHandler != null)
                     {
 						RsPetManager.Get.Spawn( Csm.player.playerId, sqpdata.petInfo.PetId, sqpdata.petInfo.EvolutionLv, _redInfo.ObjectHandler, _redInfo.ObjectHandler.CharObj.MyCoord);
                     }
