@@ -116,7 +116,7 @@ public class RsStringFormat : IFormatProvider, ICustomFormatter
             }
             else
             {
-                return arg.ToString ();
+                return arg == null ? string.Empty : arg.ToString ();
             }
         }
         catch (FormatException e)
