@@ -33,6 +33,7 @@ public class RsTask_TutorialStep_CompleteCheck : RsTask_TutorialStep
         if (RsTutorialManager.GET.ignoreUntilNextSavePoint)
         {
             yield return new UnityEngine.WaitForEndOfFrame();
+            yield return StartCoroutine(CheckComplete());
         }
         else
         {
