@@ -57,14 +57,16 @@ public class RsTask_TutorialStep_Drag : RsTask_TutorialStep
                     else if (DragTypeList[i] == TDragPostionType.UIButtonName)
                     {
                         UIWidget item = GetUIItem(TargetUI_Names[i]);
-                        // No null check: if no active button has this name, GetUIItem returns null
-                        // and this line throws.
-                        targetPos = item.transform.position;
+                        // If no active button has this name, GetUIItem returns null
+                        // and the position stays at the zero vector.
+                        if (item != null)
+                            targetPos = item.transform.position;
                     }
                     else if (DragTypeList[i] == TDragPostionType.UISpriteName)
                     {
                         UIWidget item = GetUISprite(TargetUI_Names[i]);
-                        targetPos = item.transform.position;
+                        if (item != null)
+                            targetPos = item.transform.position;
                     }
 
                     positions.Add(targetPos);
