@@ -61,9 +61,9 @@ public class RsTk2dMeshInfo
 		}
 
 		{
-			// Normals are copied only when there are none yet or the count changed; with null
-			// sprite normals and no existing array this still reads sprite.normals.Length.
-			if (meshNormals == null || (sprite.normals != null && meshNormals.Length != sprite.normals.Length))
+			// Normals are copied only when there are none yet or the count changed; null
+			// sprite normals give an empty array.
+			if (sprite.normals != null && (meshNormals == null || meshNormals.Length != sprite.normals.Length))
 			{
 				meshNormals = new Vector3[sprite.normals.Length];
 			
@@ -76,7 +76,7 @@ public class RsTk2dMeshInfo
 			}
 		
 			// Tangents follow the same rule as normals.
-			if (meshTangents == null || (sprite.tangents != null && meshTangents.Length != sprite.tangents.Length))
+			if (sprite.tangents != null && (meshTangents == null || meshTangents.Length != sprite.tangents.Length))
 			{
 				meshTangents = new Vector4[sprite.tangents.Length];
 				
