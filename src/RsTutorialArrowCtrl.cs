@@ -49,11 +49,11 @@ public class RsTutorialArrowCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The offset is stored already converted to NGUI space, but SetPosition adds it to the world
+	/// The offset is stored in world space, and SetPosition adds it to the world
 	/// position before converting.
 	/// </summary>
 	public void SetOffset(Vector2 mOffset) {
-		offset = RsUtil.CalcWorldToNgui( mOffset );
+		offset = mOffset;
 	}
 	
 	public void SetDirection(TArrowDirection direction) {
