@@ -675,7 +675,7 @@ public class RsTutorialManager : MonoBehaviour
 		Vector3 pos2 = RsUtil.CalcWorldToNgui(pos);
 		GameObject value = this.AddArrow(pos2, gameObject, gameObject2);
 		// Dictionary.Add throws if an arrow with this name is still registered; ClearArrow
-		// destroys the object but keeps the key.
+		// destroys the object and removes its key.
 		this.ArrowObjectList.Add(name, value);
 		return value;
 	}
@@ -712,6 +712,7 @@ public class RsTutorialManager : MonoBehaviour
 				if (this.ArrowObjectList.TryGetValue(name, out gameObject))
 				{
 					UnityEngine.Object.DestroyImmediate(gameObject);
+					this.ArrowObjectList.Remove(name);
 				}
 				break;
 			}
@@ -729,13 +730,14 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public void ClearAllArrows()
 	{
-		// Destroys the objects but leaves their keys in ArrowObjectList, so ShowArrow with the
-		// same name afterwards throws on Add.
+		// Destroys the objects and empties ArrowObjectList, so ShowArrow can reuse the same
+		// names afterwards.
 		List<string> list = new List<string>(this.ArrowObjectList.Keys);
 		for (int i = 0; i < this.ArrowObjectList.Count; i++)
 		{
 			UnityEngine.Object.DestroyImmediate(this.ArrowObjectList[list[i]]);
 		}
+		this.ArrowObjectList.Clear();
 	}
 
 	
