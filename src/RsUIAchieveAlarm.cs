@@ -32,6 +32,7 @@ public class RsUIAchieveAlarm : MonoBehaviour
 			//UI 떴을 때는 팝업 뜨지 말아야 함. UI가 모두 닫힌 상태가 되면 업적팝업을 띄움.
 			if(ExModeList.Contains(RsUIMode.Current))
 			{
+				bool exWaiting = TempList_Ex.Count > 0;
 				for(int i=0;i<idList.Count;i++)
 				{
 					int idNum = idList[i];
@@ -39,7 +40,8 @@ public class RsUIAchieveAlarm : MonoBehaviour
 				}
 
 				// Ids go into TempList_Ex and are shown once the excluded mode ends.
-				RsTask.StartCoroutine(SetAlarmAfterUIClose(TempList_Ex));
+				if (!exWaiting)
+					RsTask.StartCoroutine(SetAlarmAfterUIClose(TempList_Ex));
 			}
 			else
 			{
@@ -81,9 +83,10 @@ public class RsUIAchieveAlarm : MonoBehaviour
 			}
 
 		}
-		// Both hold lists are cleared after any run, including ids added while it was running.
+		// TempList is cleared after any run; TempList_Ex only after a run over it.
 		TempList.Clear();
-		TempList_Ex.Clear();
+		if (idList == TempList_Ex)
+			TempList_Ex.Clear();
 		yield return new WaitForEndOfFrame();
 	}
 
