@@ -115,7 +115,7 @@ public class RsUIAtlasMaterialInfo
 					myMainTexture = null;
 				}
 
-				Resources.UnloadAsset(LoadedMaterial);
+				UnityEngine.Object.Destroy(LoadedMaterial);
 				LoadedMaterial = null;
 			}
 			else if (LoadType == eLoadType.AssetBundle)
