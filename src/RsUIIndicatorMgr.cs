@@ -282,7 +282,7 @@ public class RsUIPanelIndicatorMgr : MonoBehaviour
 			if (info.mIndicator != null)
 			{
 				info.mIndicator.Clear();
-				IndicatorPool.UnUseItem<RsUIIndicator>(info.mIndicator);
+				IndicatorPool.UnUseItem<RsUIIndicator>(info.mIndicator, info.mIndicator.indicatorKind);
 			}
 
 			CurrentIndicatorDic.Remove(id);
