@@ -250,7 +250,7 @@ public class RsUILayoutAchieveMainSlot : RsUILayoutDrawItem
         if (0 <= timeRemain && timeRemain <= 3600)
         {
             Label_TimeInfo.color = ColorTimeAlarm;
-            StartCoroutine(UpdateExpireTime(endTime));
+            StartCoroutine(UpdateExpireTime(endTime.ToUniversalTime()));
         }
         else
         {
