@@ -466,7 +466,8 @@ public class RsUILayoutCraftingDetailSlot : RsUILayoutDrawItem
     {
         base.OnDespawnedDrawItem();
 
-        m_ObjectHandler.DespawnObject(false);
+        if (m_ObjectHandler != null)
+            m_ObjectHandler.DespawnObject(false);
         // The toggle is reset both on screen and on the item, so a reused slot starts unselected.
         SetToggle(false, true);
 
