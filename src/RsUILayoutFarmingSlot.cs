@@ -38,12 +38,11 @@ public class RsUILayoutFarmingSlot : RsUILayoutDrawItem
 
             FarmData = farmData;
             ItemData = null;
-            // farmData is dereferenced here and below, so the IsEmpty null test that follows never
-            // sees a null farmData.
-            IsLock = !ContextUtills.IsCheckOpenCondition(farmData.OpenDataIdArray, farmData.OpenValueArray);
+            // farmData may be null for an empty slot, so it is tested before each use.
+            IsLock = farmData != null && !ContextUtills.IsCheckOpenCondition(farmData.OpenDataIdArray, farmData.OpenValueArray);
             IsEmpty = farmData == null ? true : false;
-            IsReserveUseItemType = farmData.FarmType == Type_FarmType.RESERVEUSEITEMTYPE;
-            UseItemId = farmData.UseItemId;
+            IsReserveUseItemType = farmData != null && farmData.FarmType == Type_FarmType.RESERVEUSEITEMTYPE;
+            UseItemId = farmData != null ? farmData.UseItemId : 0;
         }
 
         /// <summary>
@@ -698,8 +697,8 @@ public class RsUILayoutFarmingSlot : RsUILayoutDrawItem
             {
                 if (slotData.IsReserveUseItemType == true)
                 {
-                    // Counts the farm's first output item here, while spawning counts UseItemId.
-                    slotData.ItemCount = slotData.FarmData.GetItemIdArray.Length > 0 ? RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(slotData.FarmData.GetItemIdArray[0]) : 0;
+                    // Counts the consumed item (UseItemId), as spawning does.
+                    slotData.ItemCount = RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(slotData.UseItemId);
 
                     RsUtil.SetLabelText(m_ReservItemHaveItemCount, slotData.ItemCount > 999 ? "999+" : slotData.ItemCount.ToString());
                 }
