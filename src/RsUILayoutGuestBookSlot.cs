@@ -268,8 +268,8 @@ public class RsUILayoutGuestBookSlot : RsUILayoutDrawItem
                         Btn_Setting_Bottom.gameObject.SetActive( false );
                     }
 
-                    // Only the private case recolours the bottom background; a public reply keeps
-                    // whatever colour the bottom widgets already have.
+                    // Both cases recolour the bottom background, since pooled slots may still carry
+                    // the private tint from earlier data.
                     if ( gbSchema.type == ZenteDex.Network.GuestBook.Type.PRIVATE )
                     {
                         Icon_Secret_Bottom.gameObject.SetActive( true );
@@ -279,6 +279,8 @@ public class RsUILayoutGuestBookSlot : RsUILayoutDrawItem
                     else
                     {
                         Icon_Secret_Bottom.gameObject.SetActive( false );
+                        BG_Bottom.color = RsUIMode.WindowGuestBookMain.SlotColor_Normal;
+                        BG_Tail_Bottom.color = RsUIMode.WindowGuestBookMain.SlotColor_Normal;
                     }
                 }
                 else
