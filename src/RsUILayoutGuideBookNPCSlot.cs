@@ -191,6 +191,7 @@ public class RsUILayoutGuideBookNPCSlot : RsUILayoutDrawItem
                         {
                             showTime = true;
                             isClosed = false;
+                            RsUtil.SetActive(Widget_TimeLimit, false);
 
                             var compareTime = endDate - RsNetwork.CalculateServerUtcNow;
 
