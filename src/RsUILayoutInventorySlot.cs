@@ -76,7 +76,7 @@ public class RsUILayoutInventorySlot : RsUILayoutDrawItem
                     // 인디케이터 생성 및 값 초기화.
 
                     m_ItemSlotInfo.SpawnIndicator(itemSlotData.IndicatorOption);
-                    isShowIndicator = true;
+                    isShowIndicator = itemSlotData.IndicatorOption != eRsIndicatorOption.None;
 
                     // 외형 및 데이터 설정.
                     if (itemSlotData.Item != null)
