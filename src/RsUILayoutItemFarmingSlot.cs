@@ -141,9 +141,8 @@ public class RsUILayoutItemFarmingSlot : RsUILayoutDrawItem
         var slot = MySlotData;
         if (slot != null)
         {
-            // Assumes UseItemData is not null; a slot built from an unknown item id would throw
-            // here.
-            int count = RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(slot.UseItemData.ItemId);
+            // A slot built from an unknown item id has no UseItemData and counts as zero.
+            int count = slot.UseItemData == null ? 0 : RsGlobalUserMgr.Get.MyData.GetItemCurrentCount(slot.UseItemData.ItemId);
             SetCount(count);
         }
     }
