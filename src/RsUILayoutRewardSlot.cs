@@ -168,9 +168,9 @@ public class RsUILayoutRewardSlot : RsUILayoutDrawItem
 						{
 								RsUtil.SetActive( Group_Item, true );
 								RsUtil.SetActive( Group_NPC, false );
-								// m_ObjectHandler is used here without a null check, unlike in the
+								// m_ObjectHandler is optional, so it is checked for null as in the
 								// item branch.
-								m_ObjectHandler.DespawnObject();
+								if(m_ObjectHandler != null) m_ObjectHandler.DespawnObject();
 
 								RsUtil.SetActive( Obejct_Gold, true );
 								RsUtil.SetActive( Label_Item_Amount.gameObject, false );
@@ -189,7 +189,7 @@ public class RsUILayoutRewardSlot : RsUILayoutDrawItem
 						{
 								RsUtil.SetActive( Group_Item, true );
 								RsUtil.SetActive( Group_NPC, false );
-								m_ObjectHandler.DespawnObject();
+								if(m_ObjectHandler != null) m_ObjectHandler.DespawnObject();
 
 								RsUtil.SetActive( Obejct_Gold, false );
 								RsUtil.SetActive( Label_Item_Amount.gameObject, true );
@@ -202,7 +202,7 @@ public class RsUILayoutRewardSlot : RsUILayoutDrawItem
 								RsUtil.SetActive(Group_Item, false);
 								RsUtil.SetActive(Group_NPC, true);
 
-								m_ObjectHandler.DespawnObject();
+								if(m_ObjectHandler != null) m_ObjectHandler.DespawnObject();
 
 								if (Label_GF_Amount != null)
 								{
