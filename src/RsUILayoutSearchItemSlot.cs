@@ -83,9 +83,9 @@ public class RsUILayoutSearchItemSlot : RsUILayoutDrawItem
 										m_BaseItemInfo.SetItemSlot(slot.ItemId, 1);
 								}
 
-								// m_BaseItemInfo is dereferenced here even when the earlier null
-								// check skipped it.
-								if(m_ObjectHandler != null && m_BaseItemInfo.m_ItemIconSprite != null)
+								// m_BaseItemInfo is checked here too, since the earlier null
+								// check may have skipped it.
+								if(m_ObjectHandler != null && m_BaseItemInfo != null && m_BaseItemInfo.m_ItemIconSprite != null)
 								{		
 										// Anchors are updated before the sprite is passed on so
 										// its position is current.
