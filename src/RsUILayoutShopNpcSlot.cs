@@ -30,7 +30,7 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
             DBC_ItemData TempItemInfo = DBC_ItemData.GetData(ShopNpcItem.Item_ID);
 
             // With no item row the slot keeps null ItemData and ShopGoodsData and keeps its
-            // default size; the draw code below reads ItemData without a check.
+            // default size; the draw code below checks ItemData for null.
             if (TempItemInfo == null)
             {
                 return;
@@ -103,7 +103,7 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
                         // Only placeable items with no place type or a produce place type get a 3D
                         // field object; others despawn any object left over from the previous use
                         // of this pooled slot.
-                        if (TempDrawData.ItemData.ItemType == Ref_ItemType.PLACEITEM && (TempDrawData.ItemData.PlaceType == Type_ItemPlaceType.NONE || TempDrawData.ItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE))
+                        if (TempDrawData.ItemData != null && TempDrawData.ItemData.ItemType == Ref_ItemType.PLACEITEM && (TempDrawData.ItemData.PlaceType == Type_ItemPlaceType.NONE || TempDrawData.ItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE))
                         {
                             //필드오브젝트 - Bg에 적용하기 위함
                             RsUISortingOrderSetting TempSorting = m_ObjectHandler.GetComponent<RsUISortingOrderSetting>();
@@ -128,7 +128,8 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
                     }
                 }
 
-                RsUtil.SetCustomColor(m_CustomColor, TempDrawData.ItemData.SkinColorAId, TempDrawData.ItemData.SkinColorBId);
+                if (TempDrawData.ItemData != null)
+                    RsUtil.SetCustomColor(m_CustomColor, TempDrawData.ItemData.SkinColorAId, TempDrawData.ItemData.SkinColorBId);
 
                 // The goods state is refreshed before it is read, so the progress bar and price
                 // shown match the current restock timer.
@@ -199,7 +200,7 @@ public class RsUILayoutShopNpcSlot : RsUILayoutDrawItem
                     }
                     RsUtil.SetLabelText(m_StockRemainLabel, TempDrawData.ShopNpcItem.RemainTimeText);
 
-                    if (m_ShopSlotInfo != null && TempDrawData.ShopNpcItem.GetShopGoodsData() != null)
+                    if (m_ShopSlotInfo != null && TempDrawData.ShopNpcItem.GetShopGoodsData() != null && TempDrawData.ShopNpcItem.GetShopGoodsData().IsPass)
                     {
                         m_ShopSlotInfo.SetPricePassGoodsStockTime((Ref_PriceType)TempDrawData.ShopNpcItem.GetShopGoodsData().PassPriceType, TempDrawData.ShopNpcItem.CurrentPassPrice);
                     }
