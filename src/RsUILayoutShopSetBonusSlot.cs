@@ -55,7 +55,7 @@ public class RsUILayoutShopSetBonusSlot : RsUILayoutDrawItem
                 {
                     // Only placeable items of these two place types get a spawned preview; all
                     // others clear any preview left from earlier use.
-                    if (itemData.ItemData.ItemType == Ref_ItemType.PLACEITEM &&
+                    if (itemData.ItemData != null && itemData.ItemData.ItemType == Ref_ItemType.PLACEITEM &&
                         (itemData.ItemData.PlaceType == Type_ItemPlaceType.DEKOTEXTURE ||
                         itemData.ItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE))
                     {
