@@ -42,7 +42,7 @@ public class RsUILayoutShopSetBuySlot : RsUILayoutDrawItem
                 {
                     // Only placeable items of these two place types get a spawned preview; any
                     // other clears a preview from earlier use.
-                    if (itemData.ItemData.ItemType == Ref_ItemType.PLACEITEM &&
+                    if (itemData.ItemData != null && itemData.ItemData.ItemType == Ref_ItemType.PLACEITEM &&
                         (itemData.ItemData.PlaceType == Type_ItemPlaceType.DEKOTEXTURE ||
                         itemData.ItemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE))
                     {
