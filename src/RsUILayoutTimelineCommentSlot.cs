@@ -19,6 +19,7 @@ public class RsUILayoutTimelineCommentSlot : RsUILayoutDrawItem
 	{
 		private ZenteDex.Network.Comment mComment;
 		private UIRect						mRect;
+		private ArticleComment				mArticleComment;
 
 		public CommentSlotData()
 		{
@@ -32,7 +33,13 @@ public class RsUILayoutTimelineCommentSlot : RsUILayoutDrawItem
 		
 		public CommentSlotData(ArticleComment com, UIRect uRect)
 		{
+			mArticleComment = com;
 			mRect = uRect;
+		}
+		
+		public ArticleComment StoredArticleComment
+		{
+			get{ return mArticleComment; }
 		}
 		
 		public ZenteDex.Network.Comment Comment
@@ -214,7 +221,10 @@ public class RsUILayoutTimelineCommentSlot : RsUILayoutDrawItem
 			CommentSlotData param = owner.mDrawData as CommentSlotData;
 			if (param != null)
 			{
-				UpdateSlotInfo(param.Comment, param.Rect);
+				if (param.StoredArticleComment != null)
+					UpdateSlotInfo(param.StoredArticleComment, param.Rect);
+				else
+					UpdateSlotInfo(param.Comment, param.Rect);
 				EventExecuteUpdateInfo();
 			}
 		}
