@@ -130,7 +130,7 @@ public class RsUILayoutTimelinePlayerNoticeSlot : RsUILayoutDrawItem
 		if(OwnerDrawData != null)
 		{
 			SlotData DataSet = OwnerDrawData as SlotData;
-			if (DataSet != null)
+			if (DataSet != null && DataSet.Notice != null)
 			{
 				// Timeline notices record which content to open and are marked read both on the
 				// server and locally before redrawing.
