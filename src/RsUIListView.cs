@@ -549,8 +549,20 @@ public class RsUIListView : NguiBinding
 
     public T[] GetListItems<T>() where T : RsUIListViewItem
     {
-        // Yields null unless the found array's element type is compatible with T.
-        return m_Items as T[];
+        // Each found item is cast to T; items that are not a T come back as null entries.
+        if (m_Items == null)
+        {
+            return null;
+        }
+
+        T[] items = new T[m_Items.Length];
+
+        for (int i = 0; i < m_Items.Length; i++)
+        {
+            items[i] = m_Items[i] as T;
+        }
+
+        return items;
     }
 
     void OnDestroy()
@@ -1112,9 +1124,11 @@ public class RsUIListView : NguiBinding
         {
             if (m_FocusMoveSeconds <= 0f)
             {
-                // A zero or negative duration only stores the target position. The transform and
-                // items are not updated here.
-                m_showPosition = m_FocusMoveTargetPosition;
+                // A zero or negative duration jumps straight to the target position.
+                float x = (m_maxPosition.x > 0) ? (m_FocusMoveTargetPosition.x / m_maxPosition.x) : 0f;
+                float y = (m_maxPosition.y > 0) ? (m_FocusMoveTargetPosition.y / m_maxPosition.y) : 0f;
+
+                SetDragAmount(x, y, true);
                 m_FocusMove = false;
             }
             else
