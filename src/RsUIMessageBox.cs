@@ -369,8 +369,7 @@ public class RsUIMessageBox : RsUIWindow
         }
 
         // 버턴이벤트 발생 대리자
-        if (ReceiveFun != null)
-            DelegateFunc = new OnDelegateEvenHandler(ReceiveFun.Invoke);
+        DelegateFunc = ReceiveFun != null ? new OnDelegateEvenHandler(ReceiveFun.Invoke) : null;
 
         EventExecuteUpdateInfo();
 
@@ -411,8 +410,8 @@ public class RsUIMessageBox : RsUIWindow
 
     /// <summary>
     /// The callback runs first. It is cleared only if the callback did not install a new one, which
-    /// lets a handler reuse this box for a follow-up Show. The state is reset and the box is closed
-    /// after that.
+    /// lets a handler reuse this box for a follow-up Show. When it was cleared, the state is reset
+    /// and the box is closed after that.
     /// </summary>
     void SendResult(Type_MessageBoxResult result)
     {
@@ -426,6 +425,10 @@ public class RsUIMessageBox : RsUIWindow
         if (nullDelegate == DelegateFunc)
         {
             DelegateFunc = null;
+        }
+        else
+        {
+            return;
         }
 
         m_CurrentMessageBoxID = Ref_MessageBox.Max;
