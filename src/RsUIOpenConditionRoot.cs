@@ -44,8 +44,8 @@ public class RsUIOpenConditionRoot : NguiBinding
 			_collection.OnItemRemove -= OnItemRemove;
 			_collection.OnItemsClear -= OnItemClear;
 			_collection = null;
-			// Clearing after detaching deactivates every view. The null collection skips the fill
-			// loop, but the layout is still realigned.
+			// Clearing after detaching deactivates every view. With a null collection every view is
+			// hidden, and the layout is still realigned.
 			OnItemClear();
 		}
 	}
@@ -75,11 +75,11 @@ public class RsUIOpenConditionRoot : NguiBinding
 	/// </summary>
 	protected virtual void OnItemChanged()
 	{
-		if (_collection != null)
+		if (Items != null)
 		{
 			for (int i = 0; i < Items.Length; ++i)
 			{
-				if (i < _collection.ItemsCount)
+				if (_collection != null && i < _collection.ItemsCount)
 				{
 					RsUtil.SetActive(Items[i], true);
 					Items[i].SetContext(_collection.GetBaseItem(i));
