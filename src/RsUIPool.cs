@@ -179,12 +179,27 @@ public class RsUIPool
                     // 사용 아이템에는 넣어주고, 사용하지 않은 아이템은 지우자.
                     poolData.RemainItemDic.Remove(newComponent.gameObject.GetInstanceID());
                 }
+                else
+                {
+                    poolData.RemainItemDic.Remove((int)enumerator.Key);
+                }
 
                 // 지워주고, 리매이닝에서 대기중인 Item을 가져온다.
             }
 
             // UseSpawnPool 인 경우 그냥 Reset을 시켜준다.
-            RsUtil.SetParentTransform(newComponent.gameObject, UseAttachNode);
+            if (newComponent != null)
+            {
+                RsUtil.SetParentTransform(newComponent.gameObject, UseAttachNode);
+            }
+            else
+            {
+                newComponent = MakeItem<TItem>(prefabGO, true);
+                if (makeFunc != null)
+                {
+                    makeFunc(newComponent);
+                }
+            }
         }
         else
         {
