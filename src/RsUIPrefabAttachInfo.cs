@@ -114,6 +114,7 @@ public class RsUIPrefabAttachInfo
         this.Spawn();
         if (InstancePanel != null && tweenPlayers != null)
         {
+            CurrentState = eState.Spawn;
             for (int i = 0; i < tweenPlayers.Length; ++i)
             {
                 RsUtil.SetActiveWithTweenPlayer(tweenPlayers[i].gameObject, true);
