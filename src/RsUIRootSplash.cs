@@ -197,7 +197,9 @@ public class RsUIRootSplash : MonoBehaviour {
 
 
 	void OnDestroy() {          
-		instance = null; 
+		if (instance == this) {
+			instance = null; 
+		}
 	}  
 
 
