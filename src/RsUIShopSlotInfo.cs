@@ -121,17 +121,17 @@ public class RsUIShopSlotInfo : MonoBehaviour
 
 
     // 아이템 구매 상태별 텍스트 색깔 처리
-    public Color SHOP_COLOR_BUY_IMPOSSIBLE = new Color(178, 166, 165);                // B2A6A5
+    public Color SHOP_COLOR_BUY_IMPOSSIBLE = new Color32(178, 166, 165, 255);         // B2A6A5
 
-    public Color SHOP_LEVEL_COLOR_BUY_POSSIBLE = new Color(107, 77, 62);              // 6B4D3E
+    public Color SHOP_LEVEL_COLOR_BUY_POSSIBLE = new Color32(107, 77, 62, 255);       // 6B4D3E
 
-    public Color SHOP_DECO_COLOR_BUY_POSSIBLE_PLUS = new Color(230, 103, 103);        // E66767
+    public Color SHOP_DECO_COLOR_BUY_POSSIBLE_PLUS = new Color32(230, 103, 103, 255); // E66767
 
-    public Color SHOP_DECO_COLOR_BUY_POSSIBLE_MINUS = new Color(53, 128, 172);        // 3580AC
+    public Color SHOP_DECO_COLOR_BUY_POSSIBLE_MINUS = new Color32(53, 128, 172, 255); // 3580AC
 
-    public Color SHOP_COUNT_BG_COLOR_BUY_IMPOSSIBLE = new Color(255, 82, 78);         // FF524E
+    public Color SHOP_COUNT_BG_COLOR_BUY_IMPOSSIBLE = new Color32(255, 82, 78, 255);  // FF524E
 
-    public Color SHOP_COUNT_BG_COLOR_BUY_POSSIBLE = new Color(116, 75, 65);           // 744B41
+    public Color SHOP_COUNT_BG_COLOR_BUY_POSSIBLE = new Color32(116, 75, 65, 255);    // 744B41
 
 
     // 묶음 보상 정보
@@ -213,6 +213,8 @@ public class RsUIShopSlotInfo : MonoBehaviour
             if (countryPriceData != null)
                 PriceValue = countryPriceData.price;
             PriceType = dbcItemData.BuyPriceType;
+            OpenDataIdArray = dbcItemData.OpenDataIdArray;
+            OpenValueArray = dbcItemData.OpenValueArray;
             RsUtil.SetShopPriceInfo(eTagType, PriceType, PriceValue, SaleRateValue, m_PriceValueLabel, m_PriceTypeIconSprite, m_PriceAlign, m_SalePriceValueLabel, m_SaleLineSprite, countryPriceData);
         }
         else
