@@ -44,12 +44,13 @@ public class RsUISkinSlotHandler : MonoBehaviour
 
   /// <summary>
   /// defaultIconName is never assigned here, so the reset uses an empty sprite name.
-  /// isItemInstalled is set to false first, then SetSprite sets it back to true whenever the sprite
-  /// exists.
+  /// SetSprite is applied first, then isItemInstalled is set to false so the slot reports no
+  /// installed item.
   /// </summary>
   public bool ResetSprite()
   {
+    bool result = SetSprite(defaultIconName);
     isItemInstalled = false;
-    return SetSprite(defaultIconName);
+    return result;
   }
 }
