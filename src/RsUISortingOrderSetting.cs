@@ -153,9 +153,13 @@ public class RsUISortingOrderSetting : MonoBehaviour
             }
             else
             {
-                // Clearing does not unsubscribe, so a widget cleared here can still call
-                // OnDrawCallChanged later.
+                // Clearing also unsubscribes, so a widget cleared here no longer calls
+                // OnDrawCallChanged.
                 UIWidget target = Current_Widget;
+                if (null != target)
+                {
+                    EventDelegate.Remove(target.onDrawCallChanged, OnDrawCallChanged);
+                }
                 m_Current_Widget = null;
             }
         }
