@@ -248,6 +248,8 @@ public class RsUISubState : MonoBehaviour
 			// reports completion.
 			if( toCompleteDelay <= 0f )
 			{
+				CancelInvoke();
+				invokeWaitData = null;
 				mCurrent = this;
 				EventDelegate.Execute( stateData.onStateChangeComplete );
 				mCurrent = null;
