@@ -52,25 +52,26 @@ public class RsUISubStateHandler : MonoBehaviour
   /// </summary>
   public void OnClick()
   {
+    bool ignoreClick = IgnoreOnClick;
     if (Constants.IsStartTutorial && RsTutorialManager.GET != null)
     {
       if (RsTutorialManager.GET.OnCameraMoving || Input.touchCount > 1)
       {
-        // The tutorial overwrites IgnoreOnClick, so its inspector value only applies outside the
-        // tutorial.
-        IgnoreOnClick = true;
+        // The tutorial decides whether this click is ignored, so the inspector value of
+        // IgnoreOnClick only applies outside the tutorial.
+        ignoreClick = true;
       }
       else if (Constants.TUTO_Target_ButtonName.Equals(gameObject.name) || RsTutorialManager.GET.Click_Target_Button_Name.Equals(gameObject.name))
       {
-        IgnoreOnClick = false;
+        ignoreClick = false;
       }
       else
       {
-        IgnoreOnClick = true;
+        ignoreClick = true;
       }
     }
 
-    if (!IgnoreOnClick)
+    if (!ignoreClick)
     {
       OnSettingSubState();
     }
