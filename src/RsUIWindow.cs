@@ -1339,10 +1339,10 @@ public class RsUIWindow : NguiDataContext
 			{
 				bounds2 = NGUIMath.CalculateRelativeWidgetBounds(targetTrans, targetTrans, false, true);
 			}
-			// The widget bounds are relative to targetTrans but are taken to world space through
-			// this window's transform.
-			Vector3 point = base.transform.localToWorldMatrix.MultiplyPoint(bounds2.min);
-			Vector3 point2 = base.transform.localToWorldMatrix.MultiplyPoint(bounds2.max);
+			// The widget bounds are relative to targetTrans and are taken to world space through
+			// targetTrans.
+			Vector3 point = targetTrans.localToWorldMatrix.MultiplyPoint(bounds2.min);
+			Vector3 point2 = targetTrans.localToWorldMatrix.MultiplyPoint(bounds2.max);
 			Vector2 minimum = new Vector2(point.x, point.y);
 			Vector2 maximum = new Vector2(point2.x, point2.y);
 			Vector2 minimum2 = new Vector2(bounds.min.x, bounds.min.y);
