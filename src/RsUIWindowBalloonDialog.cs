@@ -264,6 +264,7 @@ public class RsUIWindowBalloonDialog : RsUIWindow
 	            }
 	            else
 	            {
+	                CancelInvoke();
 	                CurrentDialogStatus = eDialogStatus.Show;
 	            }
 	        }
