@@ -171,6 +171,7 @@ public class RsUIWindowCashPromotion : RsUIWindow
 
         RsUrlImageLoadManager.Get.ReleaseImage(m_ImageUrl);
         m_ImageUrl = string.Empty;
+        m_LoadedTexture = null;
     }
 
 
