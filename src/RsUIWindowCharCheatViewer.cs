@@ -782,6 +782,13 @@ public class RsUIWindowCharCheatViewer : RsUIWindow
             {
                 cdCharAccList.CurrSelectName = accData.Name;
 
+                List<DBC_ItemData> previousDbcItemDatas = null;
+                if (m_playSkinTypeDic.TryGetValue(playSkinType, out previousDbcItemDatas))
+                {
+                    previousDbcItemDatas.Clear();
+                }
+                m_currIndex[(int)playSkinType] = -1;
+
 
                 List<DBC_ItemData> dbcItemDatas = null;
 
@@ -800,8 +807,8 @@ public class RsUIWindowCharCheatViewer : RsUIWindow
                                 {
                                     if (m_playSkinTypeDic.TryGetValue(playSkinType, out addDbcItemDatas))
                                     {
-                                        // These items are added to whatever the slot list already
-                                        // holds. The list is only cleared by GetCharSkinByGender.
+                                        // These items are added to the slot list, which is emptied
+                                        // above when a part is accepted.
                                         addDbcItemDatas.Add(dbcItemData);
                                     }
                                     else
