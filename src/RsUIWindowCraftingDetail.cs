@@ -263,7 +263,7 @@ public class RsUIWindowCraftingDetail : RsUIWindow
 
     /// <summary>
     /// Returns the icon of the slot with this craft id and turns on its indicator, or null if no
-    /// slot has that id.
+    /// drawn slot has that id.
     /// </summary>
     public UIWidget GetFocusWiget(int focusId)
     {
@@ -276,6 +276,8 @@ public class RsUIWindowCraftingDetail : RsUIWindow
             if (ItemData != null && ItemData.CraftingData.CraftId == focusId)
             {
                 RsUILayoutCraftingDetailSlot SlotComponent = crafting_Item.GetDrawItem<RsUILayoutCraftingDetailSlot>();
+                if (SlotComponent == null)
+                    return null;
                 SlotComponent.isShowIndicator = true;
                 return SlotComponent.m_ItemIconSprite;
             }
