@@ -357,6 +357,11 @@ public partial class RsUIWindowDailyMission : RsUIWindow
     public void SetTotalRewardData(List<Reward> givenRewards)
     {
         // RewardItems must have at least seven entries, or the indexing below throws.
+        foreach (var item in RewardItems)
+        {
+            item.hasReward = false;
+        }
+
         for (int i = 0; i < givenRewards.Count; i++)
         {
             Reward r = givenRewards[i];
@@ -387,8 +392,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
                 case (int)Ref_RewardType.ITEM:
                     for (int j = 4; j <= 6; j++)
                     {
-                        // hasReward is never reset here, so slots filled by an earlier call stay
-                        // occupied.
+                        // Takes the first slot not yet filled during this call.
                         if (RewardItems[j].hasReward == false)
                         {
                             RewardItems[j].SetActive(true);
