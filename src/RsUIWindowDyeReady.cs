@@ -95,8 +95,8 @@ public class RsUIWindowDyeReady : RsUIWindow
 			List<RsUILayoutItem.DrawData> sendDrawDatas = new List<RsUILayoutItem.DrawData>();
 
 			// Entries are added in index order so that a random index into DyeColorIdListArray
-			// picks the matching color here. ColorListData is dereferenced even when GetData
-			// returns null, so every id must resolve.
+			// picks the matching color here. An id with no table entry gets a white placeholder
+			// so the indices stay aligned.
 			for (int i = 0; i < DyeItem.ItemData.DyeColorIdListArray.Length; i++)
 			{
 				DBC_ColorListData ColorListData = DBC_ColorListData.GetData(DyeItem.ItemData.DyeColorIdListArray[i]);
@@ -105,7 +105,7 @@ public class RsUIWindowDyeReady : RsUIWindow
 
 				// Table channels are 0..255 and are scaled to Unity's 0..1 range; for example
 				// 255,128,0,255 becomes 1, ~0.502, 0, 1.
-				Color SlotColor = new Color(ColorListData.ColorR / 255.0f, ColorListData.ColorG / 255.0f, ColorListData.ColorB / 255.0f, ColorListData.ColorA/255.0f);
+				Color SlotColor = (ColorListData != null) ? new Color(ColorListData.ColorR / 255.0f, ColorListData.ColorG / 255.0f, ColorListData.ColorB / 255.0f, ColorListData.ColorA/255.0f) : Color.white;
 				DyeColorList.Add(SlotColor);
 
 
