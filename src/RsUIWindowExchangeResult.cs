@@ -196,9 +196,8 @@ public class RsUIWindowExchangeResult : RsUIWindow
 		int num = -1;
 		for (int num2 = 0; num2 < m_results.Length; num2++)
 		{
-			// go is compared with the slot root object, while the click listener is registered on
-			// the icon's object. The tooltip only opens when these are the same object.
-			if (m_results[num2] != null && go == m_results[num2].m_RootObj)
+			// go is compared with the icon's object, on which the click listener is registered.
+			if (m_results[num2] != null && null != m_results[num2].m_icon && go == m_results[num2].m_icon.gameObject)
 			{
 				num = num2;
 				break;
