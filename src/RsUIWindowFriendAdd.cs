@@ -324,6 +324,7 @@ public class RsUIWindowFriendAdd : RsUIWindow
     {
         if (RsNetwork.Kind == eRsNetworkKind.Valrinor && RsPlatformMgr.Get.IsIdpKakao2)
         {
+            IsRequest = true;
             RsPlatformMgr.Get.SetKaKaoFriendInfos();
         }
     }
