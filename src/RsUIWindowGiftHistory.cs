@@ -90,6 +90,7 @@ public class RsUIWindowGiftHistory : RsUIWindow
 			// The offset advances by one page before the request, e.g. 0 then 20 then 40 with the
 			// limit of 20.
 			this.offset = this.offset + this.limit;
+			bPaging = false;
 
 			RsTask.Get.Request(RsRequest._GetPresentHistoryReq(this.offset, this.limit), true);
 		}
