@@ -149,6 +149,7 @@ public class RsUIWindowGuestBookMain : RsUIWindow
 		offset = 0;
 		hasNotice = false;
 		hasInit = false;
+		bPaging = false;
 
 		mGuestBookList.Clear();
 		currnetNotice = null;
@@ -844,9 +845,10 @@ public class RsUIWindowGuestBookMain : RsUIWindow
 						mGuestBookList.Remove(currnetNotice);
 						hasNotice = false;
 						currnetNotice = null;
-						// The layout item is detached but stays in GuestBookLayoutItemDatas, so
-						// later count checks on that list still include it.
+						// The layout item is detached and taken out of GuestBookLayoutItemDatas, so
+						// later count checks on that list no longer include it.
 						layoutItem.Detach();
+						GuestBookLayoutItemDatas.RemoveAt(i);
 						GuestBookScrollView.RefreshScrollView(true);
 						bRemove = true;
 						break;
@@ -863,6 +865,7 @@ public class RsUIWindowGuestBookMain : RsUIWindow
                         dd.cdMainContent = null;
                         dd.cdComment = null;
 						layoutItem.Detach();
+						GuestBookLayoutItemDatas.RemoveAt(i);
 						GuestBookScrollView.RefreshScrollView(true);
 						bRemove = true;
 						break;
@@ -961,14 +964,17 @@ public class RsUIWindowGuestBookMain : RsUIWindow
 
     private List<GuestBook> SortArticle(List<GuestBook> ArticleList)
     {
-        // Notices come first and the rest are newest first by regTime. When right is the notice,
-        // the comparer gives 1 only through the time checks, so the result is not symmetric, and
-        // List.Sort makes no promise of stable order for equal times.
+        // Notices come first and the rest are newest first by regTime. List.Sort makes no promise
+        // of stable order for equal times.
         ArticleList.Sort(delegate (GuestBook left, GuestBook right)
         {
-            if (left.type == GuestBook.Type.NOTICE)
+            if (left.type == GuestBook.Type.NOTICE && right.type != GuestBook.Type.NOTICE)
             {
                 return -1;
+            }
+            else if (right.type == GuestBook.Type.NOTICE && left.type != GuestBook.Type.NOTICE)
+            {
+                return 1;
             }
             else if (left.regTime == right.regTime)
             {
