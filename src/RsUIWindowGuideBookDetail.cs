@@ -288,6 +288,10 @@ public class RsUIWindowGuideBookDetail : RsUIWindow
 				}
 			}
 		}
+		else
+		{
+			Invoke("SetAbleClick", 0.5f);
+		}
 
 		// Realigned again at the end so the layout is correct even when there is no character data
 		// or book entry.
