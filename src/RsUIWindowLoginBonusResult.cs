@@ -67,6 +67,7 @@ public class RsUIWindowLoginBonusResult : RsUIWindow
 
 		RsUtil.SetActive( m_RewardAmountLabel, false );
 		RsUtil.SetActive( m_RewardPriceLabel, false );
+		RsUtil.SetActive( m_RewardPriceIcon, false );
 
 		RsUtil.SetActive( m_RewardIcon, false );
 		RsUtil.SetActive( m_RewardIconColorA, false );
