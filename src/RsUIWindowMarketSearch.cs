@@ -558,6 +558,7 @@ public class RsUIWindowMarketSearch : RsUIWindow
         {
             return;
         }
+        this.ItemId = res.ItemId;
 
         // 아이템 정보 갱신
         if (m_BaseItemInfo != null)
