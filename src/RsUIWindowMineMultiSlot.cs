@@ -234,7 +234,7 @@ public class RsUIWindowMineMultiSlot : RsUIWindow
                 bool isOpenCondition = RsGlobalUserMgr.Get.MyData.IsOpenCondition(data.SlotOpenId, data.SlotOpenValue);
 
                 // 슬롯이 비활성화 상태이면 잠금 표시를 한다.
-                m_mineSlots[count].SetMineSlot(m_currFarmSlotData.FarmSlotCnt == count ? false : true, isOpenCondition, data);
+                m_mineSlots[count].SetMineSlot((m_currFarmSlotData != null && m_currFarmSlotData.FarmSlotCnt == count) ? false : true, isOpenCondition, data);
                 count += 1;
             }
         }
