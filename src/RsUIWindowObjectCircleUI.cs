@@ -214,7 +214,7 @@ public class RsUIWindowObjectCircleUI : RsUIWindow
 									SellButton.isEnabled = true;
 								}
 
-								if (!KeepButton.isEnabled)
+								if (ObjectManager.instance.attachObject.isKeep && !KeepButton.isEnabled)
 								{
 									KeepButton.isEnabled = true;
 								}
