@@ -200,8 +200,11 @@ public class RsUIWindowPopupEdit : RsUIWindow
 	private bool IsValidDate(int year, int month, int day)
 	{
 		int[] array = new int[12] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
-		// Month must be 1 to 12. GetCenterDateValue returns 0 on failure, which would index -1 and
-		// throw.
+		// Month must be 1 to 12. GetCenterDateValue returns 0 on failure, which is rejected here.
+		if (year <= 0 || month < 1 || month > 12)
+		{
+			return false;
+		}
 		int num = array[month - 1];
 		// Gregorian leap rule: 2000 is a leap year, 1900 is not.
 		if (month == 2 && ((year % 4 == 0 && year % 100 != 0) || year % 400 == 0))
