@@ -206,7 +206,7 @@ public class RsUIWindowPopupFriendProfile : RsUIWindow
 			RsUtil.SetProfileImage(friendInfo.profile.profile3Url, m_MainUrlLoader3);
 			RsUtil.SetProfileImage(friendInfo.profile.profile3Url, m_UrlLoader3);
 		}
-		if(string.IsNullOrEmpty(friendInfo.profile.profile3Url) == false)
+		if(string.IsNullOrEmpty(friendInfo.profile.profile4Url) == false)
 		{
 			// 재사용 이슈 리셋
 			RsUtil.SetProfileImage(string.Empty, m_MainUrlLoader4);
@@ -215,7 +215,7 @@ public class RsUIWindowPopupFriendProfile : RsUIWindow
 			RsUtil.SetProfileImage(friendInfo.profile.profile4Url, m_MainUrlLoader4);
 			RsUtil.SetProfileImage(friendInfo.profile.profile4Url, m_UrlLoader4);
 		}
-		if(string.IsNullOrEmpty(friendInfo.profile.profile3Url) == false)
+		if(string.IsNullOrEmpty(friendInfo.profile.profile5Url) == false)
 		{
 			// 재사용 이슈 리셋
 			RsUtil.SetProfileImage(string.Empty, m_MainUrlLoader5);
