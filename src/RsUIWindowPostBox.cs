@@ -428,8 +428,8 @@ public class RsUIWindowPostBox : RsUIWindow
 	{
 		if (IsEnableReceivePost(Post, true) == true)
 		{
-			// PostReceiveList is not cleared here, so keys from earlier receives are sent again
-			// with this one.
+			// PostReceiveList is cleared here, so only this post's key is sent.
+			PostReceiveList.Clear();
 			PostReceiveList.Add(Post.Post_UniqueKey);				//우편 값 수령 요청
 
 			RsTask.Get.Request(_ReceivePost(PostReceiveList));		//우편 받기 쿼리
