@@ -351,7 +351,7 @@ public class RsUIWindowRequestReady : RsUIWindow
             {
                 // Slider position is set from the price, then PriceValue is written back so
                 // truncation does not drift the stored price.
-                m_PriceSlider.value = (float)(CurrentPrice - CDRequestReady.Get.PriceMinValue) / (float)CDRequestReady.Get.PriceMaxValue;
+                m_PriceSlider.value = (float)(CurrentPrice - CDRequestReady.Get.PriceMinValue) / (float)(CDRequestReady.Get.PriceMaxValue - CDRequestReady.Get.PriceMinValue);
                 CDRequestReady.Get.PriceValue = CurrentPrice;
             }
         }
