@@ -146,7 +146,7 @@ public class RsUIWindowShopCash : RsUIWindow
                 }
             }
 
-            ShopItemLayout.OverlaySpace = 0;
+            ShopItemLayout.OverlaySpace = OverlaySpaveValue;
         }
 
         LayoutItemList = ShopItemLayout.AutoSettingLayout(false, drawDatas.Count, drawDatas);
