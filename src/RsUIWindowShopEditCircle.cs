@@ -50,6 +50,9 @@ public class RsUIWindowShopEditCircle : RsUIWindow
 			}
 			else
 			{
+				InfoButton.isEnabled = true;
+				ConfirmButton.isEnabled = true;
+				CancelButton.isEnabled = true;
 				if (null != ObjectManager.instance.attachObject )
 				{
 					// Wall furniture cannot be flipped.
