@@ -407,7 +407,12 @@ public class RsUIWindowSquareChat : RsUIWindow
         }
         RsUILayoutItem aItem = m_SlotLayout.AttachItem(VerticalGroup, prefabType, drawData, insertPosition);
         if (aItem != null)
-            m_ItemDatas.Add(aItem);
+        {
+            if (insertPosition >= 0 && insertPosition < m_ItemDatas.Count)
+                m_ItemDatas.Insert(insertPosition, aItem);
+            else
+                m_ItemDatas.Add(aItem);
+        }
 
 
         // Trims from the front. A null first entry is never removed, so this loop would not end.
@@ -625,8 +630,8 @@ public class RsUIWindowSquareChat : RsUIWindow
             return true;
         }
         bChatBlock = true;
-        // The end time uses the device clock, while the check above compares it with server time.
-        fChatBlockEndTime = DateTime.Now.AddSeconds(fChatBlockDurTime);
+        // The end time uses server time, matching the check above.
+        fChatBlockEndTime = RsNetwork.CalculateServerLocalNow.AddSeconds(fChatBlockDurTime);
 
         AddChatMessage(RsString.Get(Ref_GameString.Chat_Too_Tired));
 
@@ -705,12 +710,12 @@ public class RsUIWindowSquareChat : RsUIWindow
     }
 
     /// <summary>
-    /// Each frame while the keyboard is open, lifts the window by the keyboard height in UI units
+    /// Each frame while the keyboard is open on Android, lifts the window by the keyboard height in UI units
     /// and re-anchors; when it closes, drops back to 0.
     /// </summary>
     private void Update()
     {
-        if (chatInput != null && chatInput.Keyboard != null && chatInput.Keyboard.active)
+        if (Application.platform == RuntimePlatform.Android && chatInput != null && chatInput.Keyboard != null && chatInput.Keyboard.active)
         {
             int VKPositionY = 0;
             int VKHeight = 0;
@@ -765,8 +770,7 @@ public class RsUIWindowSquareChat : RsUIWindow
     }
 
     /// <summary>
-    /// Also stores the height in HeightPixels. Off Android it returns 0, and Update then divides by
-    /// zero.
+    /// Also stores the height in HeightPixels. Off Android it returns 0.
     /// </summary>
     int DisplayAndroidScreenHeight()
     {
