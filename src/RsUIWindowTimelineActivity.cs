@@ -87,10 +87,10 @@ public class RsUIWindowTimelineActivity : RsUIWindow
 		// 처음 상태일 경우(시스템 알림 데이터가 없을 경우)
 		if (LayoutItems.Count == 0)
 		{
-			// The first page builds the scroll layout and turns paging on; later pages only
-			// append.
+			// The first page builds the scroll layout and turns paging on unless it is empty;
+			// later pages only append.
 			InitLayoutScroll();
-			bPaging = true;
+			bPaging = Notices.Count > 0;
 		}
 
 		//현재 캐싱한 게시글 하단에 새로운 게시글을 추가(Notice 보이기)
