@@ -35,8 +35,8 @@ public class RsUIWindowTimelineCommentWrite : RsUIWindow
 		WriteComment writeComment = new WriteComment();
 		writeComment.authorId = RsGlobalUserMgr.Get.MyData.Profile.UserID;
 		writeComment.articleId = articleId;
-		// Text is read from the label rather than the input value.
-		writeComment.content = CommentInput.label.text;
+		// Text is read from the input value.
+		writeComment.content = CommentInput.value;
 		writeComment.commenterLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
 		writeComment.commenterNickname = RsGlobalUserMgr.Get.MyData.Profile.NickName;
 		writeComment.tagPlayerIds = null;
