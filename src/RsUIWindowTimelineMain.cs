@@ -436,6 +436,9 @@ public class RsUIWindowTimelineMain : RsUIWindow
 			RsUILayoutTimelineAdminBannerSlot.AdminBannerSlot adminBannerSlot = drawData as RsUILayoutTimelineAdminBannerSlot.AdminBannerSlot;
 			if (adminBannerSlot != null)
 				return typeof(RsUILayoutTimelineAdminBannerSlot);
+			RsUILayoutTimelineCommentSlot.CommentSlotData commentSlotData = drawData as RsUILayoutTimelineCommentSlot.CommentSlotData;
+			if (commentSlotData != null)
+				return typeof(RsUILayoutTimelineCommentSlot);
 
 
 			RsUILayoutPagingSlot.SlotData pageMoreSlot	= drawData as RsUILayoutPagingSlot.SlotData;
@@ -770,7 +773,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
         if (article == null) return;
 
         // Removing a share lowers the target's share count by one. Every type-12 slot in the list
-        // then shows that new count, whichever post it shares.
+        // that shares the same target then shows that new count.
         if (article.gameFeed != null && article.gameFeed.type == 12)
         {
             ZenteDex.Network.Article ShareArticle = GetShareArticle(article.gameFeed.value1);
@@ -786,7 +789,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
                 RsUILayoutTimelineArticleSlot.ArticleSlotData articleSlotData = item.mDrawData as RsUILayoutTimelineArticleSlot.ArticleSlotData;
                 if (articleSlotData == null) continue;
 
-                if (articleSlotData.mArticle.gameFeed != null && articleSlotData.mArticle.gameFeed.type == 12)
+                if (articleSlotData.mArticle.gameFeed != null && articleSlotData.mArticle.gameFeed.type == 12 && articleSlotData.mArticle.gameFeed.value1 == ShareArticle.articleId)
                 {
                     RsUILayoutTimelineArticleSlot drawItem = item.GetDrawItem<RsUILayoutTimelineArticleSlot>();
                     if (drawItem != null)
@@ -898,15 +901,15 @@ public class RsUIWindowTimelineMain : RsUIWindow
 			return;
 		
 		// The callback is cleared here and reattached by AddLayoutItem once the new tab's data
-		// arrives. On the non-empty path below it is not reattached here.
+		// arrives. On the cached path below it is reattached here.
 		ArticleScrollView.onLayoutEvent = null;
 		VerticalGroupAll.Active = IsArticleAllShow;
 		VerticalGroupAuthor.Active = !IsArticleAllShow;
 
-        // Both offsets are reset here, but only a tab with no items refetches. A tab that keeps
-        // its items pages from 0 again on its next scroll-end event.
-        NextoffsetAll = 0;
-        NextoffsetAuthor = 0;
+        // An offset is reset only for a tab with no items, which refetches. A tab that keeps
+        // its items continues paging from its saved offset on its next scroll-end event.
+        if (VerticalGroupAll.mChildRect.Count == 0) NextoffsetAll = 0;
+        if (VerticalGroupAuthor.mChildRect.Count == 0) NextoffsetAuthor = 0;
 
         ArticleScrollView.ClearStartPosition();
         ArticleScrollView.ApplyStartPosition();
@@ -933,6 +936,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
 			ArticleScrollView.RefreshScrollView();
 
 			CDTimeline.Get.IsArticleEmpty = LayoutItemDatas.Count == 0;
+			ArticleScrollView.onLayoutEvent = OnLayoutEvent;
 		}
 	}
 
