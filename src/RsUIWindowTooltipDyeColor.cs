@@ -60,6 +60,7 @@ public class RsUIWindowTooltipDyeColor : RsUIWindowToolTip
             CustomColor.SetCustomColor(dbcColorData);
         }
         RsUtil.SetActive(DyeColor, !ZenteDex.GameContext.CDTooltipString.Get.IsCustomColor);
+        DyeColorIds = null;
         RsUtil.SetWidgetColor(DyeColor, RsUtil.GetColorById(dbcColorData.ColorId));
         
         UpdateArrowTransPosition();
