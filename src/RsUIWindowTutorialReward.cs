@@ -176,6 +176,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 		// Always runs, even without the result manager, to close the HUD update that the Show
 		// methods opened.
 		CDHudDisplay.SettingEnd();
+		RewardResult = null;
+		TreasureReward = new List<GivenReward>();
 	}
 	protected override void OnHideAfter()
 	{
