@@ -534,10 +534,14 @@ public class RsUIWindowZoneEdit : RsUIWindow
 
     public void OnClick_Prev()
     {
+        if (ZoneIdList.Count == 0)
+        {
+            return;
+        }
         ResetBallonMode();
         int lastIndex = ZoneIdList.IndexOf(CurrentZoneId);
         // Wraps around. With zones [1, 3, 5], Prev from 1 goes to 5 and Next from 5 goes to 1.
-        int newZoneId = lastIndex == 0 ? ZoneIdList[ZoneIdList.Count - 1] : ZoneIdList[lastIndex - 1];
+        int newZoneId = lastIndex <= 0 ? ZoneIdList[ZoneIdList.Count - 1] : ZoneIdList[lastIndex - 1];
         UpdateInventoryOnlyZoneItem(newZoneId);
         SetFocusZone(newZoneId);
     }
