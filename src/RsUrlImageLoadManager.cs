@@ -394,6 +394,14 @@ public class RsUrlImageLoadManager : MonoBehaviour
                 reservedLoading = reservedLoadInfo;
                 break;
             }
+            RsImageUrlLoadInfo currentInfo = null;
+            if ((reservedLoadInfo != null)
+                && LoadInfoDic.TryGetValue(reservedLoadInfo.ProfileImageURL, out currentInfo)
+                && (currentInfo == reservedLoadInfo))
+            {
+                RemoveLoadedTexture(reservedLoadInfo);
+                LoadInfoDic.Remove(reservedLoadInfo.ProfileImageURL);
+            }
         }
         if (reservedLoading != null)
         {
