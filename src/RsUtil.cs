@@ -1393,7 +1393,7 @@ public static partial class RsUtil
                 // Adds _thumb before the extension, e.g. a/b.png becomes a/b_thumb.png. Replace
                 // hits every copy of the extension text, so a path that repeats it elsewhere is
                 // changed there too.
-                ProfileUrl = ProfileUrl.Replace(exten, "_thumb" + exten);
+                if (!string.IsNullOrEmpty(exten)) ProfileUrl = ProfileUrl.Replace(exten, "_thumb" + exten);
             }
 
             if (UrlLoader != null)
@@ -1448,7 +1448,7 @@ public static partial class RsUtil
             if (IsthumbnailImage)
             {
                 string exten = System.IO.Path.GetExtension(ProfileUrl);
-                ProfileUrl = ProfileUrl.Replace(exten, "_thumb" + exten);
+                if (!string.IsNullOrEmpty(exten)) ProfileUrl = ProfileUrl.Replace(exten, "_thumb" + exten);
             }
 
 
@@ -1481,7 +1481,7 @@ public static partial class RsUtil
         if (!string.IsNullOrEmpty(FieldImageUrl) && IsthumbnailImage)
         {
             string exten = System.IO.Path.GetExtension(FieldImageUrl);
-            FieldImageUrl = FieldImageUrl.Replace(exten, "_thumb" + exten);
+            if (!string.IsNullOrEmpty(exten)) FieldImageUrl = FieldImageUrl.Replace(exten, "_thumb" + exten);
         }
 
         // A null or empty URL still gives the bare domain, which is passed to the loader.
@@ -4735,7 +4735,7 @@ public static partial class RsUtil
     /// <param name="removeinfo"></param>
     public static void DestroyMaterial(ref Material mat, bool allowDestroyingAssets = false, bool removeinfo = true)
     {
-        if (removeinfo)
+        if (removeinfo && mat != null)
         {
             RsRendererClippingByNGUI.RemoveInfo(mat.GetInstanceID());
         }
