@@ -25,8 +25,10 @@ public class ShopItemListManager : MonoBehaviour
     /// </summary>
     void SetItemData(GameObject go, int wrapIndex, int realIndex)
     {
-        // An empty list makes count zero, and the division or modulo below throws.
+        // An empty list makes count zero, so there is nothing to map and it returns before the division or modulo below.
         count = items.Count;
+        if (count == 0)
+            return;
         int openNum = 0;
         if (realIndex > 0)
         {
