@@ -2184,8 +2184,8 @@ public class SkeletonRenderer : MonoBehaviour, ITk2dMaterialUser
 							tempSlotCenterPos.y += tempVertices[vi + 1];
 						}
 
-						tempSlotCenterPos.x /= vertexCount;
-						tempSlotCenterPos.y /= vertexCount;
+						tempSlotCenterPos.x /= vertexCount * 0.5f;
+						tempSlotCenterPos.y /= vertexCount * 0.5f;
 						tempSlotCenterPos.z = zspace * SlotVertIndex;
 					}
 				}
@@ -2209,8 +2209,8 @@ public class SkeletonRenderer : MonoBehaviour, ITk2dMaterialUser
 							tempSlotCenterPos.y += tempVertices[vi + 1];
 						}
 
-						tempSlotCenterPos.x /= vertexCount;
-						tempSlotCenterPos.y /= vertexCount;
+						tempSlotCenterPos.x /= vertexCount * 0.5f;
+						tempSlotCenterPos.y /= vertexCount * 0.5f;
 						tempSlotCenterPos.z = zspace * SlotVertIndex;
 					}
 				}
