@@ -553,6 +553,8 @@ namespace Valrinor.Internal
                         // Only the final result of the chain is passed on; the settings result is
                         // logged through it but not returned separately.
                         ConnectAndUpdateInfodeskAndLogin( _account, _authData, delegate( NZResult infodeskResult, NZResult result ) {
+                            if( result == null )
+                                result = infodeskResult;
                             if( result.isSuccess )
                                 NZDebug.Debug("NZCore::Resume result : " + result.ToString() );
                             else
@@ -585,6 +587,8 @@ namespace Valrinor.Internal
             else
             {
                 ConnectAndUpdateInfodeskAndLogin( _account, _authData, delegate( NZResult infodeskResult, NZResult result ) {
+                    if( result == null )
+                        result = infodeskResult;
                     if( result.isSuccess )
                         NZDebug.Debug("NZCore::Resume result : " + result.ToString() );
                     else
@@ -786,8 +790,8 @@ namespace Valrinor.Internal
         }
 
         /// <summary>
-        /// The ping only checks whether the socket is open. If it is closed, it reconnects on the
-        /// main thread with the game server id and token stored by ConnectGameServer, and the
+        /// The ping only checks whether the socket is open. If it is closed and ConnectGameServer
+        /// stored a game server id and token, it reconnects with them on the main thread, and the
         /// result is ignored.
         /// </summary>
         internal void SendPing()
@@ -803,7 +807,10 @@ namespace Valrinor.Internal
                 if( _sessionConnection.IsOpen() == false )
                 {
                     RunOnMainThread( () => {
-                        ConnectGameServer( _gameServerPlayerId, _gameServerAccessToken, null );
+                        if( _gameServerPlayerId != null && _gameServerAccessToken != null )
+                        {
+                            ConnectGameServer( _gameServerPlayerId, _gameServerAccessToken, null );
+                        }
                     } );
                 }
             });
