@@ -12,6 +12,8 @@ namespace Valrinor.Internal
     public sealed class NZTransaction
     {
         private int _transactionNo;
+        private static readonly Random _random = new Random();
+        private static readonly object _randomLock = new object();
         private NZSessionRequest _request;
         private Action<NZResult, Dictionary<string, object>> _callback;
         
@@ -20,9 +22,12 @@ namespace Valrinor.Internal
 
         internal NZTransaction(NZSessionRequest request, Action<NZResult, Dictionary<string, object>> callback)
         {
-            // The seed comes from the clock ticks reduced below int.MaxValue, so two transactions
-            // made within the same tick get the same number.
-            _transactionNo = new Random(Convert.ToInt32(DateTime.Now.Ticks % int.MaxValue)).Next();
+            // One shared generator is used, so transactions made within the same tick still get
+            // different numbers.
+            lock (_randomLock)
+            {
+                _transactionNo = _random.Next();
+            }
             // Next() returns 0 to int.MaxValue - 1, so after the increment the number is 1 to
             // int.MaxValue and never 0.
             ++_transactionNo;
