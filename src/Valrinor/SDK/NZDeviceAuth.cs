@@ -49,11 +49,20 @@ namespace Valrinor.SDK
                 {
                     if (res) {
                         NZDebug.Debug("NZDeviceAuth::DeviceLoginViaHTTP Success.");
-                        Dictionary<string, object> response = NZJson.JsonToObject<Dictionary<string, object>>(text);
+                        string accessToken = null;
+                        try {
+                            Dictionary<string, object> response = NZJson.JsonToObject<Dictionary<string, object>>(text);
 
-                        // A response without "accessToken" throws here, and the callback is then
-                        // never called.
-                        string accessToken = (string)response["accessToken"];
+                            // A response without "accessToken" throws here and is reported as a
+                            // failure.
+                            accessToken = (string)response["accessToken"];
+                        } catch (Exception e) {
+                            NZDebug.Error("NZDeviceAuth::DeviceLoginViaHTTP Fail. error : " + e.Message);
+                            if (callback != null) {
+                                callback(false, null, null);
+                            }
+                            return;
+                        }
                         if (callback != null) {
                             callback(true, NZSystemInternal.instance.deviceId, accessToken);
                         }
@@ -103,6 +112,10 @@ namespace Valrinor.SDK
                     return t;
                 }
                 catch (InvalidCastException)
+                {
+                    return defaultValue;
+                }
+                catch (NullReferenceException)
                 {
                     return defaultValue;
                 }
