@@ -110,14 +110,15 @@ namespace Valrinor.SDK
             }
 
             /// <summary>
-            /// Read through the typed lookup, not the string parser below. Always is the default
-            /// passed to the lookup.
+            /// Read as a string and passed to the string parser below. A missing value gives
+            /// Always.
             /// </summary>
             public NZDisplayRule displayRule
             {
                 get
                 {
-                    return this.GetValueOrDefault<string, NZDisplayRule>(keyDisplayRule, NZDisplayRule.Always);
+                    string displayRuleStr = this.GetValueOrDefault<string, string>(keyDisplayRule, null);
+                    return displayRuleStr == null ? NZDisplayRule.Always : GetDisplayRuleFromString(displayRuleStr);
                 }
             }
 
