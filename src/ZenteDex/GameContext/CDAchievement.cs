@@ -209,9 +209,8 @@ namespace ZenteDex.GameContext
 					{
 						DateTime tempTime = RsUtil.UnixTimeStampToDateTime(info.mEndLimitTime);
 					
-						// The current server time is worked out as the last packet's server time
-						// plus the client time passed since then.
-						if(tempTime > RsNetwork.PacketRecvServerTime + (RsNetwork.CalculateServerUtcNow - RsNetwork.PacketRecvClientTime))
+						// Compared against the current server time, as in the other branch.
+						if(tempTime > RsNetwork.CalculateServerUtcNow)
 						{
 							// Keeps the earliest limit end that is still in the future; MinValue
 							// means none was found yet.
@@ -309,9 +308,9 @@ namespace ZenteDex.GameContext
 			{
 				CDAchievementInfo info = iter.Current.Value as CDAchievementInfo;
 
-				// Entries with no table data would throw here; only the Client path can add them.
+				// Entries with no table data are skipped; only the Client path can add them.
 				DBC_AchieveInfoTable achieveInfoData = info.AchievementData;
-				if(achieveInfoData.StepType == Ref_StepType.COLLECT_PROGRESS)
+				if(achieveInfoData != null && achieveInfoData.StepType == Ref_StepType.COLLECT_PROGRESS)
 				{
                     if(achieveInfoData.Value1 == bookId)
                     {
