@@ -31,7 +31,7 @@ namespace ZenteDex.GameContext
 
         public void CopyTo(CDAvatar avatar)
         {
-            Network.RsNetFunction.CopyTo(this, avatar);
+            Network.RsNetFunction.CopyTo(avatar, this);
         }
 
         #region Set_함수
