@@ -863,9 +863,8 @@ namespace ZenteDex.GameContext
 			// recipe's UserExp.
 			IsReduceGetExp = m_CurrentCraftingData.UserExp > userExp;
 			// CraftingMaxMakeCount is measured in output items (crafts times GetItemValuePerOnce),
-			// while makeCount is in crafts. For recipes yielding more than one item, this flag
-			// trips later than the craft limit would.
-			IsMaxCount = (makeCount >= CraftingMaxMakeCount) ? true : false;
+			// so it is compared with CraftingSetMakeCount, which is in output items too.
+			IsMaxCount = (CraftingSetMakeCount >= CraftingMaxMakeCount) ? true : false;
 			IsMinCount = ((makeCount <= 1) ? true : false);
 			// The tooltip appears if either note applies. The dot line that separates the two
 			// notes appears only when both are present.
