@@ -337,6 +337,7 @@ public CDEditModeField()
                                     compareCTB.baseTileCoord_Y);
 
                                 RsNetFunction.CopyTo(tmpCTB, compareCTB);
+                                itemIDMatchingList[itemIDMatchingList.Count - 1] = new KeyValuePair<CDFieldObject, CDFieldObject>(newCTB, tmpCTB);
                             }
                         }
                     }
@@ -532,6 +533,7 @@ public CDEditModeField()
             // Redraws every zone's areas from originalField's skins. A missing skin or an Item_ID
             // of 0 or less falls back to the default floor or wall sprite and icon.
             IEnumerator<KeyValuePair<int, CDZone>> zoneDicEnum = originalField.ZoneDic.GetEnumerator();
+            bool skinDicCleared = false;
             while (zoneDicEnum.MoveNext())
             {
                 CDZone originZone = zoneDicEnum.Current.Value;
@@ -539,9 +541,13 @@ public CDEditModeField()
                 RsFieldZone tempField;
                 if (RsFieldTileMgr.Get.GetFieldZone(originZone.Zone_ID, out tempField))
                 {
-                    // This clears the whole SkinObjectDic on every zone that is found, so when
-                    // several zones are found only the last zone's skins remain.
-                    SkinObjectDic.Clear();
+                    // The whole SkinObjectDic is cleared once, on the first zone that is found,
+                    // so every found zone's skins remain.
+                    if (!skinDicCleared)
+                    {
+                        SkinObjectDic.Clear();
+                        skinDicCleared = true;
+                    }
 
                     for (int i = 0; i < tempField.MyAreaList.Count; ++i)
                     {
