@@ -370,7 +370,11 @@ namespace ZenteDex.GameContext
             }
             else
             {
-                var uniqItem = GetUniqItemByClientKey(itemId);
+                CDInventoryUniqItem uniqItem = null;
+                foreach (CDInventoryUniqItem item in GetUniqItemList())
+                {
+                    if (item.Item_ID == itemId) { uniqItem = item; break; }
+                }
                 if (uniqItem != null)
                 {
                     return this.RemoveUniqItemByUniqueKey(uniqItem.Item_UniqueKey, uniqItem.Item_ID);
