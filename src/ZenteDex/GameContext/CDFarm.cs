@@ -926,9 +926,11 @@ namespace ZenteDex.GameContext
             StartTime = RsTimeSystem.UtcNow;
             IsPause = isPause;
             IsPayFree = isPayFree;
-            // This local hides the property of the same name. The property itself is not updated
-            // here, so the pass price uses whatever total time was set earlier.
+            // This local hides the property of the same name, so the properties are assigned
+            // explicitly through this.
             int GrowthTotalSeconds = Mathf.Max(0, dbcFarmData.GrowthTime);
+            this.GrowthTotalSeconds = GrowthTotalSeconds;
+            this.GrowthDivideSeconds = dbcFarmData.GrowthDivideTime;
             // Negative growth times are clamped to 0, which makes CompleteTime equal StartTime.
             CompleteTime = StartTime + new TimeSpan(0, 0, GrowthTotalSeconds);
 
