@@ -610,9 +610,9 @@ namespace ZenteDex.GameContext
             if (parentData != null)
             {
                 fieldObject.Parent_ClientKey = parentClientKey;
-                // The new object takes the parent's own Parent_UniqueKey, not the parent's unique
-                // key; SettingParent later resolves links from Parent_UniqueKey.
-                fieldObject.Parent_UniqueKey = parentData.Parent_UniqueKey;
+                // The new object takes the parent's unique key; SettingParent later resolves links
+                // from Parent_UniqueKey.
+                fieldObject.Parent_UniqueKey = parentData.FieldObject_UniqueKey;
             }
             fieldObject.isFlip = isFlip;
             fieldObject.baseTileCoord_X = tileCoordX;
@@ -650,7 +650,7 @@ namespace ZenteDex.GameContext
             if (parentData != null)
             {
                 fieldObject.Parent_ClientKey = parentClientKey;
-                fieldObject.Parent_UniqueKey = parentData.Parent_UniqueKey;
+                fieldObject.Parent_UniqueKey = parentData.FieldObject_UniqueKey;
             }
             fieldObject.isFlip = isFlip;
             fieldObject.baseTileCoord_X = tileCoordX;
