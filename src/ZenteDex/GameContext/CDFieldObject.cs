@@ -443,6 +443,8 @@ namespace ZenteDex.GameContext
       var otherFarm = other.CurrentFarm;
 
       RsNetFunction.CopyTo( this, other );
+      if (currentFarm == null && otherFarm != null)
+        currentFarm = new CDFarm();
       this.CurrentFarm = currentFarm;
 
       if (currentFarm != null && otherFarm != null)
