@@ -288,7 +288,7 @@ namespace  ZenteDex.GameContext
 			{
 				foreach(ValrinorFriendInfo info in ValrinorFriends)
 				{
-					if(info!=null&&info.briefProfile!=null&&info.briefProfile.playerId==RemoveFavoriteFriendId)
+					if(info!=null&&info.briefProfile!=null&&info.briefProfile.playerId==RemoveFavoriteFriendId&&info.socialInfo!=null)
 					{
 						if(info.socialInfo.contents==null)
 						{
