@@ -84,9 +84,10 @@ namespace ZenteDex.GameContext
                 Char.SetByDB(res.info.profile, res.equipments);
             }
             Home.SetByDB(res.userFieldData, null);
-            // The level is always read from briefProfile, even when the full profile was used
-            // above.
-            LevelInfo.UserLevel = res.info.briefProfile.level;
+            // The level is read from briefProfile, or from the full profile when there is none.
+            UserBriefProfile levelProfile = res.info.briefProfile ?? res.info.profile;
+            if (levelProfile != null)
+                LevelInfo.UserLevel = levelProfile.level;
 
             SetValrinorFriendSales(res.sales, res.visiteeMarketId);
             SetValrinorFriendRequest(Profile.UserID, res.playerRequests);
@@ -323,9 +324,9 @@ namespace ZenteDex.GameContext
         /// <returns></returns>
         public bool IsRemainRequestItem()
         {
-            // ValrinorFriendRequests is created at field initialisation, so whenever it is not null,
-            // the Friend bucket is never consulted here.
-            if (ValrinorFriendRequests != null)
+            // On the Valrinor network the Valrinor requests are counted; otherwise the Friend
+            // bucket is consulted.
+            if (RsNetwork.Kind == eRsNetworkKind.Valrinor && ValrinorFriendRequests != null)
             {
                 return ValrinorFriendRequests.Count > 0 ? true : false;
             }
