@@ -314,7 +314,8 @@ namespace ZenteDex.GameContext
         public static void SetCraftingRareSlot(RsUIItemMaterialSlot[] CraftingRareSlots, ZenteDex.GameData.DBC_CraftingData CraftingData,
             ref List<CDItemMaterialSlot> CraftingRareSlotList)
         {
-            if (CraftingData.RareItemIdArray.Length != CraftingData.RareItemUIShowArray.Length) { return; }
+            if (null != CraftingData.RareItemIdArray && null != CraftingData.RareItemUIShowArray &&
+                CraftingData.RareItemIdArray.Length != CraftingData.RareItemUIShowArray.Length) { return; }
             if (null == CraftingRareSlotList) { return; }
 
             CraftingRareSlotList.Clear();
@@ -344,8 +345,9 @@ namespace ZenteDex.GameContext
                     }
                 }
 
-                for (int i = index; i < CraftingRareSlots.Length; i++)
+                for (int i = 0; i < CraftingRareSlots.Length; i++)
                 {
+                    if (CraftingData.RareItemUIShowArray.Length > i && CraftingData.RareItemUIShowArray[i]) { continue; }
                     RsUtil.SetActive(CraftingRareSlots[i], false);
                 }
             }
