@@ -333,8 +333,10 @@ namespace ZenteDex.GameContext
             }
             else
             {
-                // The MAX branch never calls SetIsPossibleUpgrade, so IsPossibleUpgrade keeps
-                // whatever value it had.
+                // The MAX branch never calls SetIsPossibleUpgrade; it clears the next grade and
+                // marks the upgrade as not possible.
+                nextItemData = null;
+                IsPossibleUpgrade = false;
                 ItemNextGrade = "MAX";
                 ItemNextDecoPoint = string.Empty;
                 ItemName = CraftingObject.ItemData.Name;
