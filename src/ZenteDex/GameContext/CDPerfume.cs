@@ -391,6 +391,7 @@ namespace ZenteDex.GameContext
             {
                 List<int> usedSlotList = new List<int>();
                 List<int> expiredSlotList = new List<int>();
+                List<RsDBPerfumeSlot> pendingSlotList = new List<RsDBPerfumeSlot>();
 
                 foreach (RsDBPerfumeSlot dbSlot in dbPerfume.Slots.Values)
                 {
@@ -417,12 +418,16 @@ namespace ZenteDex.GameContext
                             else
                             {
                                 int i = GetEmptySlot();
-                                // If all three slots are taken, further valid server slots are
-                                // silently dropped.
+                                // If all three slots are taken, further valid server slots wait
+                                // until unclaimed slots are reset.
                                 if (i >= 0 && i < PerfumeSlots.Length)
                                 {
                                     PerfumeSlots[i].SetByDB(dbSlot);
                                     usedSlotList.Add(i);
+                                }
+                                else
+                                {
+                                    pendingSlotList.Add(dbSlot);
                                 }
 
                             }
@@ -436,6 +441,16 @@ namespace ZenteDex.GameContext
                 {
                     if (usedSlotList.Contains(i) == false)
                         PerfumeSlots[i].Init();
+                }
+
+                for (int p = 0; p < pendingSlotList.Count; p++)
+                {
+                    int slot = GetEmptySlot();
+                    if (slot >= 0 && slot < PerfumeSlots.Length)
+                    {
+                        PerfumeSlots[slot].SetByDB(pendingSlotList[p]);
+                        usedSlotList.Add(slot);
+                    }
                 }
 
                 // Expired items get notice indices that follow the first free slot. For example,
@@ -467,6 +482,7 @@ namespace ZenteDex.GameContext
             {
                 List<int> usedSlotList = new List<int>();
                 List<int> expiredSlotList = new List<int>();
+                List<UserItemConsumingBuff> pendingBuffList = new List<UserItemConsumingBuff>();
 
                 foreach (UserItemConsumingBuff itemConsumingBuff in itemConsumingBuffInfo.Values)
                 {
@@ -497,6 +513,10 @@ namespace ZenteDex.GameContext
                                     PerfumeSlots[i].SetByDB(itemConsumingBuff);
                                     usedSlotList.Add(i);
                                 }
+                                else
+                                {
+                                    pendingBuffList.Add(itemConsumingBuff);
+                                }
 
                             }
                         }
@@ -507,6 +527,16 @@ namespace ZenteDex.GameContext
                 {
                     if (usedSlotList.Contains(i) == false)
                         PerfumeSlots[i].Init();
+                }
+
+                for (int p = 0; p < pendingBuffList.Count; p++)
+                {
+                    int slot = GetEmptySlot();
+                    if (slot >= 0 && slot < PerfumeSlots.Length)
+                    {
+                        PerfumeSlots[slot].SetByDB(pendingBuffList[p]);
+                        usedSlotList.Add(slot);
+                    }
                 }
 
                 // Same numbering rule as above: first free slot plus the item's position in the
