@@ -75,7 +75,7 @@ namespace ZenteDex.GameContext
 				UpdatePetBuffInfo( cdPet.GetPetBuffPresetId( 0 ) );
 
 				//진화 버튼
-				EnableEvolution = cdPet.IsTemp ? false : (cdPet.IsMaxLv || cdPet.IsMaxEvolution);
+				EnableEvolution = cdPet.IsTemp ? false : (cdPet.IsMaxLv && !cdPet.IsMaxEvolution);
 
 				//보관 버튼
 				EnableKeep = cdPet.IsTemp ? false : cdPet.IsEquip;
