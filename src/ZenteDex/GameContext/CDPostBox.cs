@@ -180,6 +180,9 @@ namespace ZenteDex.GameContext
 
             if (placementObject == null)
             {
+                if (RsGlobalUserMgr.Get.MyData.Home.CurrentField == null)
+                    return;
+
                 CDFieldObject cdfieldObject = RsGlobalUserMgr.Get.MyData.Home.CurrentField.GetFieldObjectsByUILinkeType(ZenteDex.GameData.Ref_UiLinkType.MAILBOX);
                 if (cdfieldObject == null)
                     return;
