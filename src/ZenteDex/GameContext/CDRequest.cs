@@ -191,6 +191,18 @@ namespace ZenteDex.GameContext
                 else
                     this.ValrinorSquareRequests.Clear();
 
+                if (this.ValrinorFriendRequests != null)
+                {
+                    var oldSquareIds = new List<String>();
+                    foreach (var pair in this.ValrinorFriendRequests)
+                    {
+                        if (pair.Value != null && pair.Value.RequestPlaceType == eRequestPlaceType.Square)
+                            oldSquareIds.Add(pair.Key);
+                    }
+                    for (int i = 0; i < oldSquareIds.Count; i++)
+                        this.ValrinorFriendRequests.Remove(oldSquareIds[i]);
+                }
+
                 for (int i = 0; i < squareRequests.Count; i++)
                 {
                     var item = squareRequests[i];
@@ -516,8 +528,8 @@ namespace ZenteDex.GameContext
             }
             else  if (RsNetwork.Kind == eRsNetworkKind.Client)
             {
-                if (this.RequestItems != null && this.RequestItems.ContainsKey(eRequestType.Me))
-                    return (this.RequestItems[eRequestType.Me].Count < RsServerConstants.Get.REQUEST_MY_LIMIT_COUNT);
+                if (this.RequestItems != null)
+                    return ((this.RequestItems.ContainsKey(eRequestType.Me) ? this.RequestItems[eRequestType.Me].Count : 0) < RsServerConstants.Get.REQUEST_MY_LIMIT_COUNT);
             }
             return false;
         }
