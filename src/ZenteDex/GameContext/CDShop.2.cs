@@ -144,9 +144,9 @@ namespace ZenteDex.GameContext
 						for (int i = 0; i < CheckItems.Count; i++) {
 							string CheckItemSetID = CheckItems [i];
 							if (int.TryParse (CheckItemSetID, out ShopSetID)) {
-								// Dictionary.Add throws on a repeated ID in one saved list, or if
-								// this runs again without clearing ShopItemByTabInfos.
-								ShopItemByTabInfos [ShopTabID].Add (ShopSetID, ShopSetID);
+								// A repeated ID in one saved list, or a second run without clearing
+								// ShopItemByTabInfos, just overwrites the existing entry.
+								ShopItemByTabInfos [ShopTabID] [ShopSetID] = ShopSetID;
 							}
 						}
 					}
@@ -582,7 +582,7 @@ namespace ZenteDex.GameContext
 			// changes made to it also change the baseline.
 			PrevDisCountInfos[UserID] = CurrentInfo;
 
-			if (NewItemInfo.Count < 0)
+			if (NewItemInfo.Count <= 0)
 			{
 				return false;
 			}
