@@ -234,6 +234,13 @@ namespace ZenteDex.GameContext
                 this.SetUnScaledTime = Time.unscaledTime;
                 this.SetRealtimeSinceStartUp = Time.realtimeSinceStartup;
             }
+            else if (IsPause)
+            {
+                // While paused, the baselines follow the clocks, so the pause is not counted later.
+                this.SetTime = RsTimeSystem.UtcNow;
+                this.SetUnScaledTime = Time.unscaledTime;
+                this.SetRealtimeSinceStartUp = Time.realtimeSinceStartup;
+            }
         }
 
         public void UpdateTimeText()
