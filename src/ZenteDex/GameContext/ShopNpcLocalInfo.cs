@@ -96,7 +96,7 @@ namespace ZenteDex.GameContext
 				}
 
 				//남은 상품 재고 시간 갱신
-				if (NewShopNpcGoods.Count > 0)
+				if (NewShopNpcGoods.ContainsKey(userId) && NewShopNpcGoods[userId].Count > 0)
 				{
 					return true;
 				}
