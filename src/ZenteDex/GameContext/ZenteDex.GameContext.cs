@@ -301,7 +301,7 @@ namespace ZenteDex.GameContext
 				DBC_FieldList fieldData = fieldList[i];
 				if (fieldData.FieldType == Type_FieldType.Square)
 				{
-					if (FieldDic.ContainsKey(fieldData.FieldId) == false)
+					if (GetFieldByFieldID(fieldData.FieldId) == null)
 					{
 						CDField field = new CDField();
 						field.MakePresetFieldObjects(fieldData.FieldId);
@@ -310,7 +310,7 @@ namespace ZenteDex.GameContext
 					else
 					{
 						CDField field = null;
-						FieldDic.TryGetValue(fieldData.FieldId, out field);
+						field = GetFieldByFieldID(fieldData.FieldId);
 						if (field != null)
 							field.MakePresetFieldObjects(fieldData.FieldId);
 					}
@@ -812,7 +812,7 @@ namespace ZenteDex.GameContext
 			if (field != null && res.fieldObjects != null)
 				field.SetByModifiedInfo(res.fieldObjects, eModifiedOption.IgnoreFoodRemainCount);
 
-			if (res.changeSkin != null)
+			if (res.changeSkin != null && field != null)
 			{
 				for (int i = 0; i < res.changeSkin.Count; ++i)
 				{
@@ -821,7 +821,8 @@ namespace ZenteDex.GameContext
 				}
 			}
 
-			field.UpdateZoneData();
+			if (field != null)
+				field.UpdateZoneData();
 
 			// The deco values are copied the same way as in UpdateRoominfoDeco.
 			CDRoomInfo roomInfo = GetRoomInfoByUniqueKey(res.userField.fieldSeq);
