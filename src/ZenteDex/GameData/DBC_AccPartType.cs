@@ -285,6 +285,7 @@ namespace ZenteDex.GameData
 			// The cache was filled by GetAll above, so rows stay readable after the database is
 			// disposed.
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
 		}
 	}
 }
