@@ -287,12 +287,12 @@ namespace ZenteDex.GameData
             else
             {
                HideAccPartType = (System.String)dataReader.GetString( 15 );
-               string[] split = HideAccPartType.Split( '|' );
+               string[] split = HideAccPartType.Split( new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries );
                int bufCnt = split.Length;
                value.HideAccPartTypeArray = new Int32[bufCnt];
                for( int i = 0; i < bufCnt; ++i )
                {
-                  // int.Parse throws on any part that is not an integer, including an empty part.
+                  // Empty parts are skipped; int.Parse throws on any other part that is not an integer.
                   // "1|3" gives {1,3}.
                   var Value = int.Parse(split[i]);  
                   value.HideAccPartTypeArray[i] = Value;
