@@ -360,6 +360,7 @@ namespace ZenteDex.GameData
 			}
 			// Released after loading on both the success and failure paths.
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
 		}
 		
 
