@@ -274,6 +274,8 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_CraftingAnimData ResisterDB Failed!!!");
             }
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
+            ms_InitDB = false;
         }
 
         private static bool                                         ms_InitDB;
