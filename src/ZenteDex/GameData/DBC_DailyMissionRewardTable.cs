@@ -369,6 +369,7 @@ namespace ZenteDex.GameData
             }
             // CleanUP
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
         }
 
     }
