@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -723,10 +724,10 @@ namespace ZenteDex.GameData
 				data.HBRewHeartCntRateListArray = new float[numArray40];
 				for (int index = 0; index < numArray40; ++index)
 				{
-					// float.Parse uses the current culture, so a decimal written as "0.5" depends
-					// on the device's decimal separator; any piece that fails to parse throws and
+					// float.Parse uses the invariant culture, so a decimal is written as "0.5"
+					// whatever the device's decimal separator; any piece that fails to parse throws and
 					// aborts the load.
-					float	tempValue = float.Parse( stringArray40[index] );
+					float	tempValue = float.Parse( stringArray40[index], CultureInfo.InvariantCulture );
 					data.HBRewHeartCntRateListArray[index] = tempValue;
 				}
 			}
@@ -768,7 +769,7 @@ namespace ZenteDex.GameData
 				data.HBRewItemRateListArray = new float[numArray43];
 				for (int index = 0; index < numArray43; ++index)
 				{
-					float	tempValue = float.Parse( stringArray43[index] );
+					float	tempValue = float.Parse( stringArray43[index], CultureInfo.InvariantCulture );
 					data.HBRewItemRateListArray[index] = tempValue;
 				}
 			}
