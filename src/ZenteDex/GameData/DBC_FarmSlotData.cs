@@ -110,6 +110,12 @@ namespace ZenteDex.GameData
             }
             if (ms_CashedDic.ContainsKey(key_FarmSlotIndex) == false)
             {
+                if (ms_CashedList != null)
+                {
+                    List<DBC_FarmSlotData> emptyList = new List<DBC_FarmSlotData>();
+                    ms_CashedDic.Add(key_FarmSlotIndex, emptyList);
+                    return emptyList;
+                }
                 DBC_FarmSlotData.InitDB();
                 if (ms_DB != null)
                 {
@@ -306,6 +312,7 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_FarmSlotData ResisterDB Failed!!!");
             }
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
         }
     }
 }
