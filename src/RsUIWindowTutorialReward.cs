@@ -322,8 +322,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 		RsUtil.SetActive(Button_Share, false);
 		ButtonAlign.ReAlign();
 		PetHandler.DisplayType = RsObjectHandler.eDisplay.Pet;
-		PetHandler.DisplayPetID = RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().PetId;
-		PetHandler.DisplayPetEvolutionLv = RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().PetEvolutionStep;
+		PetHandler.DisplayPetID = res.changedUserPetInfo.petId;
+		PetHandler.DisplayPetEvolutionLv = res.changedUserPetInfo.evolutionStep;
 		PetHandler.SpawnObject();
 		PetHandler.SettingStartAnimInfo(Ref_AnimationLists.Pet_happy01, string.Empty, RsSkelAnimControl.ePlayType.AutoSetting, false, Ref_AnimationLists.Max);
 		RsUtil.SetLabelText(Label_Title, RsString.Get(Ref_GameString.PetBuffGetItemResult_Title));
@@ -444,8 +444,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 		RsUtil.SetActive(Button_Share, false);
 		ButtonAlign.ReAlign();
 		PetHandler.DisplayType = RsObjectHandler.eDisplay.Pet;
-		PetHandler.DisplayPetID = RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().PetId;
-		PetHandler.DisplayPetEvolutionLv = RsGlobalUserMgr.Get.MyData.PetHouse.GetEquipPet().PetEvolutionStep;
+		PetHandler.DisplayPetID = res.changedUserPetInfo.PetId;
+		PetHandler.DisplayPetEvolutionLv = res.changedUserPetInfo.PetEvolutionStep;
 		PetHandler.SpawnObject();
 		PetHandler.SettingStartAnimInfo(Ref_AnimationLists.Pet_happy01, string.Empty, RsSkelAnimControl.ePlayType.AutoSetting, false, Ref_AnimationLists.Max);
 		RsUtil.SetLabelText(Label_Title, RsString.Get(Ref_GameString.PetBuffGetItemResult_Title));
