@@ -332,9 +332,9 @@ public class RsUIWindowGuideBookDetail : RsUIWindow
 				{
 					if (achiveInfo.mStartLimitTime > 0)
 					{
-						// Current server time is the last packet's server time plus the time that
-						// has passed since that packet arrived.
-						DateTime curDateTimeGMT = RsNetwork.PacketRecvServerTime + (RsNetwork.CalculateServerUtcNow - RsNetwork.PacketRecvClientTime);
+						// Current server time: the client clock plus the offset taken from the last
+						// packet.
+						DateTime curDateTimeGMT = RsNetwork.CalculateServerUtcNow;
 						DateTime startTime = RsUtil.UnixTimeStampToDateTime(achiveInfo.mStartLimitTime);
 						DateTime endTime = RsUtil.UnixTimeStampToDateTime(achiveInfo.mEndLimitTime);
 
