@@ -319,7 +319,7 @@ public class RsUIWindowAchievement : RsUIWindow
                         //  01-2> Limit Time
                         // 서버의 시간
 
-                        DateTime nowTime = RsNetwork.PacketRecvServerTime + (RsNetwork.CalculateServerUtcNow - RsNetwork.PacketRecvClientTime);
+                        DateTime nowTime = RsNetwork.CalculateServerUtcNow;
 
 
                         DateTime startTime = RsUtil.UnixTimeStampToDateTime(achieveInfo.mStartLimitTime);
