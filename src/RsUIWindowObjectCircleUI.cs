@@ -48,6 +48,9 @@ public class RsUIWindowObjectCircleUI : RsUIWindow
 		}
 		else
 		{
+			CancelButton.isEnabled = true;
+			InfoButton.isEnabled = true;
+			ComfirmButton.isEnabled = true;
             if (ObjectManager.instance.attachObject.ObjectKind == eRsFieldObjectKind.Furniture_Wall)
             {
                 FlipButton.isEnabled = false;
