@@ -674,7 +674,7 @@ public class RsUIWindowTimelinePost : RsUIWindow
             var write = new ZenteDex.Network.WriteComment();
             write.authorId = RsNetwork.Get.UserID;
             write.articleId = mCurArticle.articleId;
-            write.content = CommentInput.label.text;
+            write.content = CommentInput.value;
             write.commenterLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
             write.commenterNickname = RsGlobalUserMgr.Get.MyData.Profile.NickName;
             write.tagPlayerIds = null;
@@ -686,7 +686,7 @@ public class RsUIWindowTimelinePost : RsUIWindow
             var write = new ZenteDex.Network.WriteComment();
             write.authorId = RsGlobalUserMgr.Get.MyData.Profile.UserID;
             write.articleId = CurArticle.articleId;
-            write.content = CommentInput.label.text;
+            write.content = CommentInput.value;
             write.tagPlayerIds = null;
 
             RsTask.Get.Request(RsRequest._Timeline_WriteComment(write));
