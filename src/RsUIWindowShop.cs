@@ -664,6 +664,8 @@ public class RsUIWindowShop : RsUIWindow
                 if (shopSlot.ShopGoodsData.ShopID == focusShopId)
                 {
                     RsUILayoutShopSlot slot = layoutItem.GetDrawItem<RsUILayoutShopSlot>();
+                    if (slot == null)
+                        return null;
                     slot.isShowIndicator = true;
                     return slot.m_ShopSlotInfo.m_ItemBGSprite;
                 }
