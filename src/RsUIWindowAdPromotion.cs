@@ -107,6 +107,7 @@ public class RsUIWindowAdPromotion : RsUIWindow
 		RsUrlImageLoadManager.Get.ReleaseImage(m_ImageUrl);
 
 		m_ImageUrl = string.Empty;
+		m_LoadedTexture = null;
 		// After removal the id is 0 rather than -1.
 		m_ImageId = 0;
 	}
