@@ -352,7 +352,7 @@ public class RsUrlImageLoadManager : MonoBehaviour
                 {
                     yield return wwwPhoto;
 
-                    if (wwwPhoto.error == null && wwwPhoto.texture != null)
+                    if (wwwPhoto.error == null)
                     {
                         isTry = false;
                         loadInfo.OnLoadFinished(wwwPhoto);
