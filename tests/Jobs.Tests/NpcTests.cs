@@ -38,9 +38,11 @@ namespace Jobs.Tests
 			string text = m_Game.Run("touch MainRoom/ObjectManager/obj_exchange", "wait 1", "click " + Exchange + "Button_Select", "wait 1",
 				"click " + Hud + "Window_ExchangeItemSelect(Clone)/Scroll/UseNode/ExchangeItemSlot(Clone)", "wait 1", "show " + Exchange + "ItemName",
 				"click " + Exchange + "Button_Exchange", "wait 1", "click UI_Common(Clone)/MessageBoxPool/Window_MessageBox/Type2/Button_Ok", "wait 3",
-				"show " + Hud + "Window_ExchangeResult(Clone)", "click " + Hud + "Window_ExchangeResult(Clone)/Button_Ok", "wait 1", "click " + Exchange + "Button_Close", "wait 1");
+				"show " + Hud + "Window_ExchangeResult(Clone)", "click " + Hud + "Window_ExchangeResult(Clone)/Result0/Item", "wait 0.5", "show " + Hud + "Window_TooltipString(Clone)/Text",
+				"click " + Hud + "Window_ExchangeResult(Clone)/Button_Ok", "wait 1", "click " + Exchange + "Button_Close", "wait 1");
 			Assert.Contains("ItemName  \"にんじん\"", text);
 			Assert.Contains("Window_ExchangeResult(Clone)/Result0/Amount  \"2\"", text);
+			Assert.Contains("Window_TooltipString(Clone)/Text  \"たね\"", text);   // the result icon's tooltip
 			Assert.Equal(carrots - 1, hana.StackItems.GetValueOrDefault(3002));
 			Assert.Equal(seeds + 2, hana.StackItems.GetValueOrDefault(3001));
 		}
