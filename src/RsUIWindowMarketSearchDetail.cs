@@ -121,9 +121,8 @@ public class RsUIWindowMarketSearchDetail : RsUIWindow
             ItemId = CurrentSale.itemId;
             ItemCount = CurrentSale.itemCount;
             SaleId = CurrentSale.saleId;
-            // The unit price is cast to int before multiplying, and the product is in int, so a
-            // large total can overflow.
-            Price = CurrentSale.itemCount * (int)CurrentSale.itemPrice;
+            // The total is computed in long and capped at int.MaxValue for the gold check.
+            Price = (int)System.Math.Min((long)int.MaxValue, (long)CurrentSale.itemCount * (long)CurrentSale.itemPrice);
         }
         else if (CurrentMarketItem != null)
         {
