@@ -114,6 +114,12 @@ namespace ZenteDex.GameData
 
 			if( ms_CashedDic.ContainsKey(key_MinigameId) == false )
 			{
+				if( ms_CashedList != null )
+				{
+					List<DBC_FishingData> emptyData = new List<DBC_FishingData>();
+					ms_CashedDic.Add(key_MinigameId, emptyData);
+					return emptyData;
+				}
 				InitDB();
 				if( ms_DB != null )
 				{
@@ -274,7 +280,7 @@ namespace ZenteDex.GameData
 				RsSqliteDBMgr.Instance.Log("DBC_FishingData ResisterDB Failed!!!");
 
 			// Released after the full load; ms_DB keeps the disposed handle and ms_InitDB stays
-			// true, so later cache misses use it.
+			// true, so later cache misses are answered from the full list instead.
 			RsSqliteDBMgr.Instance.DisposeDB( DBC_FishingData._QuotedTableName );
 		}//static public void LoadByEditor(byte[] bytes, bool force = true)
 
