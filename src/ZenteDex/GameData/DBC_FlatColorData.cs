@@ -422,6 +422,7 @@ namespace ZenteDex.GameData
             // From here on, lookups are served only from the cache. A key absent from the loaded
             // rows returns null, because InitDB has already run and will not reopen the table.
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
         }
 
 	    /// <summary>
