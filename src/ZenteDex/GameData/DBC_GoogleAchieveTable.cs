@@ -267,6 +267,8 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_GoogleAchieveTable ResisterDB Failed!!!");
             }
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
+            ms_InitDB = false;
         }
 
     }
