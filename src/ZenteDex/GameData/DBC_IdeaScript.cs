@@ -280,6 +280,8 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_IdeaScript ResisterDB Failed!!!");
             }
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
+            ms_InitDB = false;
         }
 
     }
