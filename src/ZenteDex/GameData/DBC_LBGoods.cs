@@ -187,10 +187,10 @@ public class DBC_LBGoods : DBC_Base {
         if (!dataReader.IsDBNull(4)) { Entity.LBItemGrade = (Ref_LBCapsuleType)dataReader.GetInt32(4); }
         if (!dataReader.IsDBNull(5)) { Entity.LBItemLimit = dataReader.GetInt32(5); }
         // Parses a '|' separated list of integers, for example "10|20|30" gives {10, 20, 30}.
-        // Int32.Parse throws on an empty piece or non-number, so an empty string or a trailing '|'
-        // fails the whole load.
+        // An empty string gives an empty array. Int32.Parse throws on an empty piece or non-number,
+        // so a trailing '|' fails the whole load.
         string strLBItemLimitTime = string.Empty;
-        if ( dataReader.IsDBNull(6) )      { strLBItemLimitTime = string.Empty; }
+        if ( dataReader.IsDBNull(6) || dataReader.GetString(6).Length == 0 ) { strLBItemLimitTime = string.Empty; }
         else                               { strLBItemLimitTime = dataReader.GetString(6);
                                             string[] bufLBItemLimitTime = strLBItemLimitTime.Split('|');
                                             int arrayLength = bufLBItemLimitTime.Length;
