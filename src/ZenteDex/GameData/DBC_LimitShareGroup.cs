@@ -336,9 +336,11 @@ namespace ZenteDex.GameData
 			else
 				RsSqliteDBMgr.Instance.Log("DBC_LimitShareGroup ResisterDB Failed!!!");
 			
-			// The database is released right after loading, but ms_DB still refers to it, so only
-			// keys already cached can be served afterwards.
+			// The database is released right after loading and the handle is dropped, so a key not
+			// already cached makes the next lookup ask GetDB again, not query the disposed one.
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
+			ms_InitDB = false;
 		}
 	}
 }
