@@ -480,9 +480,11 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_MonthlyReward ResisterDB Failed!!!");
             }
 
-            // Runs on failure too, and ms_DB still refers to the disposed database, so a key not
-            // yet cached afterwards is queried against that disposed database.
+            // Runs on failure too; the handle is dropped so a key not yet cached afterwards runs
+            // InitDB again instead of using the disposed database.
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
+            ms_InitDB = false;
         }
 
     }
