@@ -292,9 +292,11 @@ namespace ZenteDex.GameData
                 RsSqliteDBMgr.Instance.Log("DBC_NgWord ResisterDB Failed!!!");
             }
 
-            // Also runs when registration failed; ms_DB still points at the disposed database, so
-            // an id not already cached is queried against it.
+            // Also runs when registration failed; the handle is reset afterwards, so an id not
+            // already cached makes the next query ask GetDB again, not query the disposed one.
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
+            ms_InitDB = false;
         }
 
     }
