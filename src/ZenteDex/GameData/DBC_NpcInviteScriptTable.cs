@@ -345,6 +345,8 @@ namespace ZenteDex.GameData
 				RsSqliteDBMgr.Instance.Log("DBC_NpcInviteScriptTable ResisterDB Failed!!!");
 			}
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
+			ms_InitDB = false;
 		}
 
 	/// <summary>
