@@ -388,6 +388,8 @@ namespace ZenteDex.GameData
 				RsSqliteDBMgr.Instance.Log("DBC_NpcScriptData ResisterDB Failed!!!");
 			}
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
+			ms_InitDB = false;
 		}
 
 	    /// <summary>
