@@ -556,6 +556,8 @@ namespace ZenteDex.GameData
 
 			// Later lookups rely on the caches filled by GetAll above.
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB			= null;
+			ms_InitDB		= false;
 		}
 
 
