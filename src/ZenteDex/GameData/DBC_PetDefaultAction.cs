@@ -282,6 +282,7 @@ namespace ZenteDex.GameData {
 				RsSqliteDBMgr.Instance.Log("DBC_PetDefaultAction ResisterDB Failed!!!");
 			}
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
 		}
 		#region column define
 		/// <summary>
