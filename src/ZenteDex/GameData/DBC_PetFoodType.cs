@@ -318,8 +318,8 @@ namespace ZenteDex.GameData
             if (!dataReader.IsDBNull(1)) instance.PetFoodGroupId = dataReader.GetInt32(1);
             if (!dataReader.IsDBNull(2)) instance.PetSpawnUsePetID = dataReader.GetBoolean(2);
 			string itemList = string.Empty;
-			// A NULL id list keeps the empty array, so callers never get null.
-			if (dataReader.IsDBNull(3))
+			// A NULL or empty id list keeps the empty array, so callers never get null.
+			if (dataReader.IsDBNull(3) || dataReader.GetString(3).Length == 0)
 				itemList = string.Empty;
 			else
 			{
