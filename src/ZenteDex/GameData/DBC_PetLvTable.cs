@@ -352,7 +352,7 @@ namespace ZenteDex.GameData
         /// </summary>
         public static void LoadByEditor(byte[] bytes, bool force = true)
         {
-            if (!force && ms_CashedDic != null)
+            if (!force && ms_CashedList != null)
             {
                 return;
             }
