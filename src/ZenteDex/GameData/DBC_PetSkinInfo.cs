@@ -278,6 +278,8 @@ namespace ZenteDex.GameData
 			}
 
 			RsSqliteDBMgr.Instance.DisposeDB(DBC_PetSkinInfo._QuotedTableName);
+			ms_DB = null;
+			ms_InitDB = false;
 		}
 	}
 
