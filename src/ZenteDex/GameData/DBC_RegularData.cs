@@ -283,9 +283,9 @@ public string Desc { get { switch(RsLanguage.CurrentLanguage) {
         else
         {
             GetItemId_AllData = dataReader.GetString(7);
-            // Pipe-separated ids, e.g. "101|205" gives {101,205}. Any non-integer part, including
-            // an empty one, throws from int.Parse.
-            string[] GetItemId_Data = GetItemId_AllData.Split('|');
+            // Pipe-separated ids, e.g. "101|205" gives {101,205}. An empty text gives no ids. Any
+            // other non-integer part, including an empty one, throws from int.Parse.
+            string[] GetItemId_Data = GetItemId_AllData.Length == 0 ? new string[0] : GetItemId_AllData.Split('|');
             int len = GetItemId_Data.Length;
             item.GetItemIdArray = new int[len];
             for (int i = 0; i < len; i++) {
@@ -302,7 +302,7 @@ public string Desc { get { switch(RsLanguage.CurrentLanguage) {
         else
         {
             GetItemValue_AllData = dataReader.GetString(8);
-            string[] GetItemValue_Data = GetItemValue_AllData.Split('|');
+            string[] GetItemValue_Data = GetItemValue_AllData.Length == 0 ? new string[0] : GetItemValue_AllData.Split('|');
             int len = GetItemValue_Data.Length;
             item.GetItemValueArray = new int[len];
             for (int i = 0; i < len; i++) {
