@@ -322,6 +322,7 @@ namespace ZenteDex.GameData
             }
 
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
         }
 
         #endregion
