@@ -236,10 +236,10 @@ namespace ZenteDex.GameData
                 } else {
                     _string = dataReader.GetString(5);
 
-                        // For example "101|205" gives {101, 205}. int.Parse throws on any piece
-                        // that is not a number, including the empty piece an empty string or a
-                        // trailing pipe produces, and the exception ends the whole load.
-                        string[] _array = _string.Split('|');
+                        // For example "101|205" gives {101, 205}. Empty pieces, such as those an
+                        // empty string or a trailing pipe produces, are skipped; int.Parse throws
+                        // on any other piece that is not a number, and the exception ends the whole load.
+                        string[] _array = _string.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
                         int _len = _array.Length;
                         _DBData.Reward_ItemsArray = new int[_len];
                         for(int i = 0; i < _len; i++)
@@ -260,7 +260,7 @@ namespace ZenteDex.GameData
                         // This is parsed the same way as Reward_Items, and its entries are
                         // expected to line up by index with Reward_ItemsArray; the code does not
                         // check that the two lengths match.
-                        string[] _array = _string.Split('|');
+                        string[] _array = _string.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
                         int _len = _array.Length;
                         _DBData.Reward_Item_AmountArray = new int[_len];
                         for(int i = 0; i < _len; i++)
