@@ -256,6 +256,7 @@ namespace ZenteDex.GameData
             }
 
             RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+            ms_DB = null;
         }
     }
 }
