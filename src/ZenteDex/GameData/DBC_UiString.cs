@@ -294,6 +294,8 @@ namespace ZenteDex.GameData
 				RsSqliteDBMgr.Instance.Log("DBC_UIString ResisterDB Failed!!!");
 			}
 			RsSqliteDBMgr.Instance.DisposeDB(_QuotedTableName);
+			ms_DB = null;
+			ms_InitDB = false;
 		}
 	}
 }
