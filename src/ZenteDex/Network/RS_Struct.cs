@@ -606,9 +606,9 @@ namespace ZenteDex.Network
         public object Clone()
         {
             RsDBEater copy = (RsDBEater)MemberwiseClone();
-            // The two strings are copied into new instances so the clone holds its own references.
-            copy.UserID = string.Copy(UserID);
-            copy.ProfileUrl = string.Copy(ProfileUrl);
+            // Non-null strings are copied into new instances so the clone holds its own references.
+            copy.UserID = UserID == null ? null : string.Copy(UserID);
+            copy.ProfileUrl = ProfileUrl == null ? null : string.Copy(ProfileUrl);
             return copy;
         }
     }
