@@ -41,9 +41,20 @@ namespace ZenteDex.Network
 
 		public void InitByServer(RsDBUser dbUser)
 		{
-			// The step index is cleared before the search, and FindEnableAchievement indexes only
-			// the achievements it adds during this call.
+			// The step index is rebuilt from the in-progress achievements before the search, and
+			// FindEnableAchievement indexes only the achievements it adds during this call.
 			StepTypeIDDict = new Dictionary<Ref_StepType, List<int>>();
+			foreach (RsDBAchievementInfo progressInfo in AchieveInfoProgressDict.Values)
+			{
+				List<int> progressList = null;
+				if (StepTypeIDDict.TryGetValue(progressInfo.StepInfo.dbcAchieveData.StepType, out progressList) != true)
+				{
+					progressList = new List<int>();
+					StepTypeIDDict.Add(progressInfo.StepInfo.dbcAchieveData.StepType, progressList);
+				}
+				if (progressList.Contains(progressInfo.StepInfo.AchieveId) != true)
+					progressList.Add(progressInfo.StepInfo.AchieveId);
+			}
 
 			FindEnableAchievement(dbUser);
 		}
@@ -140,7 +151,7 @@ namespace ZenteDex.Network
 
 				AchieveInfoCompleteDict.Add(CompleteID, dbInfo);
 				AchieveInfoProgressDict.Remove(CompleteID);
-				StepTypeIDDict.Remove(dbInfo.StepInfo.dbcAchieveData.StepType);
+				RemoveAchievementStep(dbInfo.StepInfo.dbcAchieveData.StepType, CompleteID);
 			}
 			return true;
 		}
