@@ -319,6 +319,9 @@ namespace ZenteDex.Network
             if (tableData == null)
                 return eFarmResult.NotFarmingObject;
 
+            if (this.FarmState == eRsFarmState.Complete)
+                return eFarmResult.AlreadyComplete;
+
             if (passPriceType != tableData.PassPriceType)
                 return eFarmResult.MissmathPassPrice;
 
@@ -401,11 +404,13 @@ namespace ZenteDex.Network
 				if (tableDesc == null)
 					continue;
 				
+	            totalBuffPercent = 0;
+
 	            // 버프 서술 배열 수만큼 반복한다
 	            for (int i = 0; i < buffParamValueList.Count; i++)
 	            {
-			        // totalBuffPercent is declared outside the desc loop, so it keeps summing
-			        // across every desc of the item.
+			        // totalBuffPercent is reset for each desc, so it sums only this desc's
+			        // values.
 			        int t_BuffValue = buffParamValueList[i];
 
 	                // 버프 종합하기

@@ -928,6 +928,10 @@ namespace ZenteDex.Network
                         {
                             return RES_FARMING_COMPLETE.eResult.NotFarmingObject;
                         }
+                        else if (RsDBFarm.eFarmResult.AlreadyComplete == result)
+                        {
+                            return RES_FARMING_COMPLETE.eResult.AlreadyFarmingComplete;
+                        }
                         else if (RsDBFarm.eFarmResult.MissmathPassPrice == result)
                         {
                             return RES_FARMING_COMPLETE.eResult.MissmathPassPrice;
