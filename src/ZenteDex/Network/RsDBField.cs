@@ -1107,6 +1107,10 @@ namespace ZenteDex.Network
         {
             item = new RsDBSkinItem(skinType);
             RsDBZone zone = GetZoneByUniqueKey(uniqueKey);
+            if (null == zone)
+            {
+                return false;
+            }
 
             if (skinType == Type_ItemPlaceSkinType.FLOORSKIN)
             {
