@@ -322,16 +322,15 @@ namespace ZenteDex.Network
 
         public void CheckDailyInit()
         {
-            // The reset fires once local DateTime.Now is more than 3 minutes past the last reset
-            // mark, rather than on a calendar-day change. For example, ToDay 10:00 clears at
-            // 10:03:01.
-            if(ToDay.AddMinutes(3) < DateTime.Now)
+            // The reset fires once RsTimeSystem.UtcNow reaches ToDay, which holds the next daily
+            // reset time, the same way as the visit and recommend resets.
+            if(ToDay <= RsTimeSystem.UtcNow)
             {
                 if(HeartAcquireInfoDic != null)
                     HeartAcquireInfoDic.Clear();
                 if(EatFoodInfoDic != null)
                     EatFoodInfoDic.Clear();
-                ToDay = DateTime.Now;
+                ToDay = RsUtil.GetNextDailyResetTime(eStandardTime.Kst);
             }
         }
 
