@@ -27,9 +27,9 @@ namespace ZenteDex.Network
 		{
 			RsDBGFInfo obj = (RsDBGFInfo)base.MemberwiseClone();
 
-			// Shares the same dictionary with the copy, so experience added through either
-			// instance shows in both.
-			obj.GF_Dic = GF_Dic;
+			// Gives the copy its own dictionary, so experience added through either
+			// instance does not show in the other.
+			obj.GF_Dic = new Dictionary<int, int>(GF_Dic);
 
 			return obj;
 		}
