@@ -639,6 +639,8 @@ namespace ZenteDex.Network
                         // The remainder is how full the last partial stack is. Example: MaxStack
                         // 10, holding 23, adding 9: remainder 3, and 3+9=12 gives 1 extra slot.
                         int subStackCount = item.ItemStackCount % MaxStack;
+                        if (subStackCount == 0 && item.ItemStackCount > 0)
+                            subStackCount = MaxStack;
 
                         if (subStackCount + Count > MaxStack)
                         {
@@ -649,7 +651,7 @@ namespace ZenteDex.Network
                             left = left - (((subStackCount + Count) % MaxStack) == 0 ? 1 : 0);
 
                             //남는 Slot이 충분한지.
-                            if (this.InventorySlotCount >= (this.InventoryItemDict.Count + left))
+                            if (this.InventorySlotCount >= (GetStackItemTotalSlotCount() + left))
                                 return true;
                             else
                                 return false;
@@ -659,11 +661,11 @@ namespace ZenteDex.Network
                     }
                     else
                     {
-                        // With no existing stack, Count 10 and MaxStack 10 needs 0 extra under
-                        // this formula, Count 11 needs 1.
+                        // With no existing stack, Count 10 and MaxStack 10 needs 1 slot under
+                        // this formula, Count 11 needs 2.
                         int left = (Count) / MaxStack;
 
-                        left = left - (((Count) % MaxStack) == 0 ? 1 : 0);
+                        left = left + (((Count) % MaxStack) == 0 ? 0 : 1);
 
                         //남는 Slot이 충분한지.
                         if (this.InventorySlotCount >= (GetStackItemTotalSlotCount() + left))
