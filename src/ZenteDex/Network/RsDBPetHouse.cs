@@ -331,6 +331,7 @@ namespace ZenteDex.Network
                 // The caught pet is stored as temporary until KeepPet confirms it.
                 if (AddPet(TempPetUid, TammingPetInfo.PetId, TammingPetInfo.PetBuffId, true))
                 {
+                    TammingPetInfo.isSucces = false;
                     return RES_CATCH_PET.eResult.Success;
                 }
             }
@@ -446,10 +447,17 @@ namespace ZenteDex.Network
                 }
 
                 // The pet is removed only after the rewards have been filled in; an earlier error
-                // return keeps the pet.
-                if (DelPet(petUid) == false)
+                // return keeps the pet. A locked pet is kept; releasing the equipped pet clears
+                // the equip fields.
+                if (pet.IsLocked || DelPet(petUid) == false)
                 {
                     return RES_RELEASE_PET.eResult.DelPetError;
+                }
+                if (EquipPetUid == petUid)
+                {
+                    EquipPetUid = 0;
+                    EquipPetId = 0;
+                    EquipPetEvolutionStep = 0;
                 }
 
                 return RES_RELEASE_PET.eResult.Success;
@@ -642,6 +650,10 @@ namespace ZenteDex.Network
                 // is looked up per step.
                 pet.PetExp = 0;
                 pet.PetEvolutionStep++;
+                if (EquipPetUid == petUid)
+                {
+                    EquipPetEvolutionStep = pet.PetEvolutionStep;
+                }
 
                 return RES_EVOLVE_PET.eResult.Success;
             }
@@ -1064,12 +1076,12 @@ namespace ZenteDex.Network
         public void UpdateExploreStackCount()
         {
             // Whole terms elapsed since ExploreStartTime become stacks. With a 60 second term, 250
-            // seconds add 4 stacks, and the total is capped at OriginStackCount.
+            // seconds give 4 stacks, and the total is capped at OriginStackCount.
             float sec = (float)(RsTimeSystem.UtcNow - ExploreStartTime).TotalSeconds;
             // ExploreTermSec must be above zero; float division by zero gives infinity, and the
             // int cast of that is not a usable count.
             int plusStackCount = (int)(sec / ExploreTermSec);
-            ExploreStackCount += plusStackCount;
+            ExploreStackCount = plusStackCount;
 
             if (ExploreStackCount > OriginStackCount)
             {
