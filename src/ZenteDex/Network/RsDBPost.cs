@@ -95,14 +95,22 @@ namespace ZenteDex.Network
 
 		public object Clone()
 		{
-			// MemberwiseClone shares the Safe wrapper objects with the source, so later Set calls
-			// on either copy reach both.
+			// MemberwiseClone shares the Safe wrapper objects with the source, so the copy gets
+			// its own wrappers holding the same values.
 			RsDBPost _RsDBPost = (RsDBPost)base.MemberwiseClone();
+			_RsDBPost.m_UniqueKey = new SafeInt64();
+			_RsDBPost.m_UniqueKey.Set(Post_UniqueKey);
+			_RsDBPost.m_Value = new SafeInt();
+			_RsDBPost.m_Value.Set(Post_Value);
+			_RsDBPost.m_SubValue = new SafeInt();
+			_RsDBPost.m_SubValue.Set(Post_SubValue);
+			_RsDBPost.m_DailyRewardDay = new SafeInt();
+			_RsDBPost.m_DailyRewardDay.Set(Post_DailyRewardDay);
             _RsDBPost.Post_SenderName = string.Copy(Post_SenderName);
             _RsDBPost.Post_Message = string.Copy(Post_Message);
-			// CreateDate is null when the default or InitPost constructor was used, so cloning
-			// such a post passes null to string.Copy.
-			_RsDBPost.CreateDate = string.Copy (CreateDate);
+			// CreateDate is null when the default or InitPost constructor was used, so it is
+			// copied only when set.
+			_RsDBPost.CreateDate = CreateDate != null ? string.Copy (CreateDate) : null;
 			
 			if (m_Stackitem != null) {
 				_RsDBPost.m_Stackitem = (RsDBItem)m_Stackitem.Clone ();
