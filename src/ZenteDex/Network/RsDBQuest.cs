@@ -53,6 +53,20 @@ namespace ZenteDex.Network
         public void InitByServer(RsDBUser dbUser)
 		{
             StepTypeIDDcit = new Dictionary<Ref_StepType, Dictionary<int, int>>();
+
+            foreach (KeyValuePair<int, RsDBQuestInfo> kvQuest in QuestInfoProgressDict)
+            {
+                foreach (RsDBQuestStepInfo nowStepInfo in kvQuest.Value.StepInfoDict.Values)
+                {
+                    Dictionary<int, int> dictIDtype = null;
+                    if (!StepTypeIDDcit.TryGetValue(nowStepInfo.dbcQuestStepData.StepType, out dictIDtype))
+                    {
+                        dictIDtype = new Dictionary<int, int>();
+                        StepTypeIDDcit.Add(nowStepInfo.dbcQuestStepData.StepType, dictIDtype);
+                    }
+                    dictIDtype[nowStepInfo.StepId] = kvQuest.Key;
+                }
+            }
         }
 
         /// <summary>
