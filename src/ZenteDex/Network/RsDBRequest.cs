@@ -120,7 +120,16 @@ namespace ZenteDex.Network
                 RemoveRequestItems();
             }
 
+            Dictionary<long, RsDBRequestItem> myRequests = null;
+            if (RequestItems != null && RequestItems.ContainsKey(eRequestType.Me))
+            {
+                myRequests = RequestItems[eRequestType.Me];
+            }
             RequestItems = new Dictionary<eRequestType, Dictionary<long, RsDBRequestItem>>();
+            if (myRequests != null)
+            {
+                RequestItems.Add(eRequestType.Me, myRequests);
+            }
             RsNetFunction.GetSearchFriendRequest(dbUser, ref RequestItems);
 
             List<DBC_RequestData> requestDataList = DBC_RequestData.GetAll();
@@ -251,6 +260,10 @@ namespace ZenteDex.Network
         /// </summary>
         public bool RequestAcceptByVisitHome(RsDBUser dbUser, RsDBRequestItem dbRequestItem, ref RES_REQUEST_ACCEPT sendData)
         {
+            if (dbRequestItem != null && !dbUser.Inventory.IsEnoughItemCount(dbRequestItem.ItemId, dbRequestItem.ItemCount))
+            {
+                return false;
+            }
             // Failure here means the friend request was already handled, so the client is told it
             // is already done.
             if (!RsNetFunction.FriendRequestAccept(dbUser, dbRequestItem))
@@ -271,13 +284,17 @@ namespace ZenteDex.Network
         }
 
         /// <summary>
-        /// Steps run in order: check friend state, take items, grant reward, fill NPC info, then
-        /// remove the request.
+        /// Steps run in order: check items held, check friend state, take items, grant reward,
+        /// fill NPC info, then remove the request.
         /// </summary>
         public bool RequestAccept(RsDBUser dbUser, eRequestType RequestType, long RequestUniqueKey, ref RES_REQUEST_ACCEPT sendData)
         {
             RsDBRequestItem requestItem = FindRequest(RequestType, RequestUniqueKey);
             if (requestItem == null)
+            {
+                return false;
+            }
+            if (RequestType == eRequestType.Friend && !dbUser.Inventory.IsEnoughItemCount(requestItem.ItemId, requestItem.ItemCount))
             {
                 return false;
             }
