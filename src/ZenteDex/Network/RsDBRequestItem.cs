@@ -103,9 +103,21 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            // Shallow copy. The SafeInt fields are reference types, so the clone shares them with
+            // Shallow copy, then fresh SafeInt wrappers so the clone does not share them with
             // this object.
             var result = (RsDBRequestItem)this.MemberwiseClone();
+            result.m_UniqueKey = new SafeInt64();
+            result.m_ItemId = new SafeInt();
+            result.m_ItemCount = new SafeInt();
+            result.m_RewardValue = new SafeInt();
+            result.m_CommissionValue = new SafeInt();
+            result.m_RequestDataId = new SafeInt();
+            result.UniqueKey = UniqueKey;
+            result.ItemId = ItemId;
+            result.ItemCount = ItemCount;
+            result.RewardValue = RewardValue;
+            result.CommissionValue = CommissionValue;
+            result.RequestDataId = RequestDataId;
             return result;
         }
     }
