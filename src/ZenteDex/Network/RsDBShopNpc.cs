@@ -32,7 +32,8 @@ namespace ZenteDex.Network
                 if (CheatDayofWeek == -1)
                 {
                     // Sunday is 0, matching the index into IsAppointedArray and DailyRateArray.
-                    return (int)RsTimeSystem.UtcNow.DayOfWeek;
+                    // The weekday is the KST date on which the current daily reset period began.
+                    return (int)RsUtil.GetNextDailyResetTime(eStandardTime.Kst).AddDays(-1).DayOfWeek;
                 }
 
                 return CheatDayofWeek;
@@ -292,7 +293,7 @@ namespace ZenteDex.Network
             {
                 // Weighted draw without replacement: each pick removes its weight and entry so
                 // later draws can't repeat it.
-                while (Key < RsServerConstants.Get.SHOPNPC_MAX_GOODS_COUNT)
+                while ((Key < RsServerConstants.Get.SHOPNPC_MAX_GOODS_COUNT) && (RateAmount > 0))
                 {
                     int RateSum = 0;
                     int random = RsNetRandom.CreateRandomNumber(0, RateAmount);
@@ -323,6 +324,10 @@ namespace ZenteDex.Network
                     {
                         // 한번 추가된 상품은 추가되지 않는다.
                         tempGoodsList.Remove(removeGoods);
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
