@@ -37,11 +37,11 @@ namespace ZenteDex.Network
             }
         }
 
-        public int ShopGoodsID { get { return m_ShopGoodsID.Get(); } set { m_ShopGoodsID.Set(value); } }
+        public int ShopGoodsID { get { return m_ShopGoodsID.Get(); } set { m_ShopGoodsID.Set(value); mDbcInit = false; } }
 
         public DBC_ShopGoods GetShopGoodsData()
         {
-            // The first lookup is cached even when it is null, and is not redone after ShopGoodsID
+            // The lookup is cached even when it is null, and is redone after ShopGoodsID
             // changes; that includes the reset to 0 when a slot is replaced.
             if (!mDbcInit)
             {
