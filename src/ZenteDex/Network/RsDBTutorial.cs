@@ -28,8 +28,11 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            // Shallow copy: the clone shares all three lists with this object.
+            // The clone gets its own copies of all three lists.
             RsDBTutorial result = (RsDBTutorial)this.MemberwiseClone();
+            result.Complete_TutorialBaseList = Complete_TutorialBaseList?.ToList();
+            result.RewardedDic = RewardedDic?.ToList();
+            result.Complete_SavePointList = Complete_SavePointList?.ToList();
             return result;
         }
 
