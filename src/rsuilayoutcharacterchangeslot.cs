@@ -81,8 +81,11 @@ public class RsUILayoutCharacterChangeSlot : RsUILayoutDrawItem
         {
             ItemSlotData itemData = owner.mDrawData as ItemSlotData;
 
-            // This passes CharPartData without a null check, unlike the click handler.
-            SetCahrPartDataSlot(itemData.CharPartData);
+            // CharPartData is checked for null, as in the click handler.
+            if (itemData.CharPartData != null)
+                SetCahrPartDataSlot(itemData.CharPartData);
+            else
+                EmptySlot();
         }
 
         return eRsLayoutSpawnResult.None;
