@@ -1,4 +1,4 @@
--- Made-up avatar rows (issue 16): a new player's starting clothes and dye (the server stand-in's wardrobe), the nickname change's
+-- Made-up avatar rows: a new player's starting clothes and dye (the server stand-in's wardrobe), the nickname change's
 -- price, and the dress room's and nickname change's messages (Ref_MessageBox: Dressroom_Revert 7044, Change_Nickname_* 7244-7252).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseAloneType,SkinType,SkinName,IsSkinColorA,SkinColorAId,IsDyeingHair,IsDyeingCloth,IsDyeingEye,DyeColorIdList,ResId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex,ReqBodyType) VALUES
  (16001,16001,'icon_hair_16001',0,'리본 머리','Ribbon hair','リボンヘア',0,100,0,50,1,1,1,1,3,NULL,1,'hair_16001',1,1,0,0,0,NULL,'hair_16001',64,64,0,1,1,1,1,16001,'100'),
@@ -21,7 +21,7 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7309,'이름을 입력해 주세요.','Please enter a name.','名前を入力してください。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7317,'프리셋을 바꿨습니다.','The preset is changed.','プリセットを替えました。',1,'확인',NULL,'OK',NULL,'OK',NULL),
  (7321,'프리셋이 추가되었습니다.','A preset is added.','プリセットが増えました。',1,'확인',NULL,'OK',NULL,'OK',NULL);
--- Perfumes (issue 33): four use-on-me items (UseAloneType 6) of four buff groups, a day each, in a new player's bag;
+-- Perfumes: four use-on-me items (UseAloneType 6) of four buff groups, a day each, in a new player's bag;
 -- their quest bonuses (BuffDesc 11, 13) and the perfume messages (Ref_MessageBox UseItem* 7275-7277, 7289).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,UseSlot,MaxStack,IsUnique,Grade,ItemType,UseType,UseAloneType,BuffTime,BuffDesc,BuffDescValue,BuffItemGroupId,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
  (16021,16021,'icon_perfume_16021',0,'장미 향수','Rose perfume','バラの香水',0,100,0,10,1,99,0,1,1,0,6,86400,'11','5',1,64,64,0,1,1,4,1,16021),

@@ -17,7 +17,7 @@ INSERT INTO ColorListData(ColorId,Name_Kor,Name_Eng,Name_Jpn,ColorR,ColorG,Color
 INSERT INTO CharHairColorSet(HairColorID,ColorName_Kor,ColorName_Eng,ColorName_Jpn,ColorId,SortIndex,ColorR,ColorG,ColorB,ColorA) VALUES (1,'갈색','Brown','ブラウン',1,1,120,80,40,255),(2,'검정','Black','ブラック',2,2,20,20,20,255);
 INSERT INTO CharBodyColorSet(BodyColorID,ColorName_Kor,ColorName_Eng,ColorName_Jpn,ColorId,SortIndex,ColorR,ColorG,ColorB,ColorA) VALUES (1,'살구','Peach','ピーチ',3,1,250,210,180,255);
 INSERT INTO CharEyeColorSet(EyeColorID,ColorName_Kor,ColorName_Eng,ColorName_Jpn,ColorId,SortIndex,ColorR,ColorG,ColorB,ColorA) VALUES (1,'파랑','Blue','ブルー',4,1,40,90,200,255),(2,'갈색','Brown','ブラウン',1,2,120,80,40,255);
--- Level up (issue 32): a carrot juice made at the cooking table from a carrot gives 100 exp, the level 2 threshold (LevelTable).
+-- Level up: a carrot juice made at the cooking table from a carrot gives 100 exp, the level 2 threshold (LevelTable).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,PlaceType,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
  (32001,32001,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース','달콤하다.','Sweet.','あまい。',0,0,0,30,99,1,0,0,0,0,64,64,0,1,1,3,0,1,32001);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES

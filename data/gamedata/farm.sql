@@ -1,4 +1,4 @@
--- Made-up farming rows (issue 18): a seed plot planted with seeds from the bag (use-item type; it stays where it stands, at the
+-- Made-up farming rows: a seed plot planted with seeds from the bag (use-item type; it stays where it stands, at the
 -- edge of the living room's tiles), quick growth, an ampoule;
 -- the seeds and turnips sort after the bag's carrot.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
@@ -27,20 +27,20 @@ INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId
  (18002,18401,18401,6,'icon_seed',0,'볶은 호박씨','Roasted pumpkin seeds','いったかぼちゃの種',1,'18301','2',1,'18502','1',0,0,10,2,1,1,18000);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7174,'재료가 부족합니다.','Not enough materials.','材料が足りません。',1,'확인','OK','OK');
--- A carrot crop on the seed plot (issue 33): planted with a carrot from the bag, ready in a second, harvested by
+-- A carrot crop on the seed plot: planted with a carrot from the bag, ready in a second, harvested by
 -- dragging the gather tool (a scythe) onto it; the pumpkin plot's carrot crop opens at level 5, locked for a new player.
 INSERT INTO FarmData(FarmId,FarmType,MakeType,GatherUIType,GatherUIGroup,ItemId,ResId,IconId,Name_Kor,Name_Eng,Name_Jpn,FarmCnt,OpenDataId,OpenValue,LifeCnt,UseItemId,BuyPriceType,BuyPriceValue,GrowthTime,GrowthDivideTime,UserExp,GetItemId,GetItemValue,AmpouleItemId,IsShow,SortIndex) VALUES
  (18004,5,1,1,1,18101,'farm_carrot','icon_carrot','당근','Carrot','にんじん',1,NULL,NULL,1,3002,0,0,1,1,0,'3002','1','18201',1,18004),
  (18003,5,1,NULL,0,18102,'farm_carrot','icon_carrot','당근','Carrot','にんじん',1,'18601','5',1,3002,0,0,20,10,0,'3002','2','18201',1,18003);
 INSERT INTO GatherUIType(Value,IconSpriteName) VALUES (1,'icon_scythe');
 INSERT INTO OpenData(OpenDataId,OpenType,Desc_Kor,Desc_Eng,Desc_Jpn) VALUES (18601,1,'레벨 {0}부터','From level {0}','レベル{0}から');
--- A recipe in a new player's bag (issue 33): clicked in the bag it opens its window; Use makes a carrot juice from two carrots
+-- A recipe in a new player's bag: clicked in the bag it opens its window; Use makes a carrot juice from two carrots
 -- (a recipe crafting, at no table; the juice is the cooking table's, char.sql).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,UseAloneValue,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
  (18503,18503,'icon_recipe',0,'당근 주스 레시피','Carrot juice recipe','にんじんジュースのレシピ','당근 주스를 만든다.','Makes a carrot juice.','にんじんジュースを作る。',0,0,0,10,99,1,1,0,5,18003,1,1,4,1,18503);
 INSERT INTO CraftingData(CraftId,CraftObjItemId,CraftObjGroupId,CraftType,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,CraftCount,ReqItemId,ReqItemValue,UserExp,GetItemId,GetItemValue,CraftPriceType,CraftPriceValue,CraftMax,AnimTime,ShowItemInfoShotcut,IsShow,SortIndex) VALUES
  (18003,0,0,6,'icon_juice',0,'당근 주스','Carrot juice','にんじんジュース',1,'3002','2',0,'32001','1',0,0,10,2,0,1,18003);
--- A mine in the yard (issue 33): reserved farming (FarmType 6) in a two-slot window, the second slot opening at level 5;
+-- A mine in the yard: reserved farming (FarmType 6) in a two-slot window, the second slot opening at level 5;
 -- a stone is dug in a minute (an ampoule makes it ready at once).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,FarmSlotId) VALUES
  (18106,18106,'icon_mine',0,'광산','Mine','こうざん','돌을 캔다.','Dig stones here.','石をほる。',0,300,0,0,1,1,2,7,6,18005,2,'obj_mine',2,2,64,64,0,0,1,2,0,1,18106,18001),

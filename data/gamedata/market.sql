@@ -1,4 +1,4 @@
--- Made-up market rows (issue 22): its messages, the fee and search texts, and the push telling a seller a sale was bought.
+-- Made-up market rows: its messages, the fee and search texts, and the push telling a seller a sale was bought.
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn) VALUES
  (7035,'{0}을(를) 가방에 넣었습니다.','{0} is in your bag.','{0}をバッグに入れました。',1,'확인','OK','OK'),
  (7093,'이미 팔린 물건입니다.','Already sold.','もう売れました。',1,'확인','OK','OK'),

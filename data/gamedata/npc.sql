@@ -1,4 +1,4 @@
--- NPC requests (issue 20): the merchant asks for seeds (3001), then for more carrots (3002) than a new bag holds
+-- NPC requests: the merchant asks for seeds (3001), then for more carrots (3002) than a new bag holds
 INSERT INTO RequestData(RequestId,RequestType,RequestMinLv,RequestMaxLv,NpcGFMinLv,NpcGFMaxLv,NpcId,RequestItemId,RequestItemValue,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn,AnimName,NpcThankScript_Kor,NpcThankScript_Eng,NpcThankScript_Jpn,ThankAnimName,RewType1,RewStatusValue1,RewItemId1,RewItemCnt1,RewGfNpcId1,RewGfValue1,RewType2,RewStatusValue2,RewItemId2,RewItemCnt2,RewGfNpcId2,RewGfValue2,RewType3,RewStatusValue3,RewItemId3,RewItemCnt3,RewGfNpcId3,RewGfValue3,IsTestData,IsShow) VALUES
  (20001,0,1,99,0,99,1,3001,3,'씨앗 3개 주세요.','Three seeds, please.','たねを3つください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1),
  (20002,0,1,99,0,99,1,3002,20,'당근 20개 주세요.','Twenty carrots, please.','にんじん20本ください。','stand01','고마워요!','Thank you!','ありがとう！','stand01',2,300,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,1);
@@ -17,7 +17,7 @@ INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextO
  (7234,'교환할까요?','Exchange?','こうかんしますか？',3,'예','아니오','Yes','No','はい','いいえ');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7130,'{0} {1}로 부탁할까요?','Post the request for {0} {1}?','{0}{1}でおねがいしますか？',3,'예','아니오','Yes','No','はい','いいえ');
--- A plate's guest (issue 34): the merchant, once met, can be invited to a plate; he eats a piece and leaves a little flower
+-- A plate's guest: the merchant, once met, can be invited to a plate; he eats a piece and leaves a little flower
 INSERT INTO NpcInviteRewTable(NpcRewId,NpcId,NpcGFMinLv,NpcGFMaxLv,ReqLevel,RewItemId,RewItemValue,RewGFValue,IsTestData,IsShow) VALUES (22201,1,0,99,1,14001,1,10,0,1);
 INSERT INTO NpcInviteScriptTable(ScriptId,NpcId,NpcGFMinLv,NpcGFMaxLv,AnimName,NpcScript_Kor,NpcScript_Eng,NpcScript_Jpn,IsTestData,IsShow) VALUES (22201,1,0,99,'stand01','잘 먹을게!','Thanks for the meal!','いただきます！',0,1);
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES

@@ -1,4 +1,4 @@
--- Patching (issue 28): the patch question, check and failure messages.
+-- Patching: the patch question, check and failure messages.
 INSERT INTO FreeBundleString(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxType,TextOkYes_Kor,TextOkYes_Eng,TextOkYes_Jpn,TextCancel_Kor,TextCancel_Eng,TextCancel_Jpn) VALUES
  (108,'저장 공간이 부족합니다.','Not enough storage.','容量が不足しています。',1,'확인','OK','OK',NULL,NULL,NULL),
  (109,'패치에 실패했습니다.','Patch failed.','パッチに失敗しました。',1,'확인','OK','OK',NULL,NULL,NULL),

@@ -1,4 +1,4 @@
--- Made-up pet rows (issue 19): a treat that draws the puppy (PetData 1) and feeds it, a pet nest to catch it at,
+-- Made-up pet rows: a treat that draws the puppy (PetData 1) and feeds it, a pet nest to catch it at,
 -- its buff, two pet levels, evolution by carrots, and the pet job's messages.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseAloneType,UseAloneValue,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,IsShow,SortIndex) VALUES
  (19001,19001,'icon_pettreat',0,'펫 간식','Pet treat','ペットのおやつ','펫을 부른다.','Calls a pet.','ペットをよぶ。',0,30,0,10,99,1,1,7,19001,NULL,0,0,64,64,0,1,1,4,1,19001),

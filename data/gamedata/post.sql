@@ -1,4 +1,4 @@
--- Made-up post box rows (issue 26): the two items the welcome mails bring (use tab), the
+-- Made-up post box rows: the two items the welcome mails bring (use tab), the
 -- result of a claim of no mail (shown as a popup only).
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,UseType,UseAloneType,IsSell,IsStore,InvenTapType,BoxId,IsShow,SortIndex) VALUES
  (26001,26001,'icon_letter',0,'편지지','Letter paper','便箋','선물로 받았다.','A welcome gift.','贈り物。',0,0,0,5,99,1,0,0,0,1,1,4,0,1,26001),

@@ -1,4 +1,4 @@
--- Made-up furniture of the room job (issue 15): a new player's two starting pieces.
+-- Made-up furniture of the room job: a new player's two starting pieces.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,MakeType,FarmType,FarmId,PlaceType,IsFloor,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex) VALUES
  (15001,15001,'icon_sofa',0,'소파','Sofa','ソファ','푹신하다.','Soft.','ふかふか。',0,300,0,150,1,1,2,0,0,0,0,1,'obj_sofa',1,1,64,64,1,1,1,2,5,1,15001),
  (15002,15002,'icon_lamp',0,'램프','Lamp','ランプ','밝다.','Bright.','明るい。',0,100,0,50,1,1,2,0,0,0,0,1,'obj_lamp',1,1,64,64,1,1,1,2,5,1,15002);
@@ -15,7 +15,7 @@ INSERT INTO ZoneList(ZoneId,FieldId,ItemId,ZoneGroupId,Name_Kor,Name_Eng,Name_Jp
 INSERT INTO GameString(String_ID,Name_Kor,Name_Eng,Name_Jpn) VALUES (1173,'방을 업그레이드했습니다!','The room is upgraded!','部屋をアップグレードしました！'),(1174,'최대 인테리어 {0} → {1}','Max deco {0} → {1}','最大インテリア {0} → {1}'),(1177,'방 이름 바꾸기','Rename the room','部屋の名前を変える'),(1008,'구역이 열렸습니다.','The zone is open.','エリアが開きました。'),(1026,'{0} 오픈!','{0} is open!','{0}オープン！');
 INSERT INTO MessageBox(String_ID,Name_Kor,Name_Eng,Name_Jpn,MessageBoxKind,TextOkYes_Kor,TextNo_Kor,TextOkYes_Eng,TextNo_Eng,TextOkYes_Jpn,TextNo_Jpn) VALUES
  (7059,'아직 열 수 없는 구역입니다.','This zone cannot be opened yet.','このエリアはまだ開けません。',1,'확인',NULL,'OK',NULL,'OK',NULL);
--- The small room's back yard (issue 32): a zone of the yard's group, so the room can be visited and swapped with the home's yard; a potted plant stands in it.
+-- The small room's back yard: a zone of the yard's group, so the room can be visited and swapped with the home's yard; a potted plant stands in it.
 INSERT INTO ZoneList(ZoneId,FieldId,ItemId,ZoneGroupId,Name_Kor,Name_Eng,Name_Jpn,ZoneType,IconId,PlaceableTileCount,SortIndex) VALUES
  (15003,15001,0,2,'뒷마당','Back yard','裏庭',1,'icon_zone_15003',65,15003);
 INSERT INTO ZoneAreaInfo(ZoneId,AreaId,AreaKind,IsWall,StartX,StartY,EndX,EndY,PlaceableTileCount) VALUES (15003,15003,0,0,8,0,12,12,65);

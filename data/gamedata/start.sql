@@ -1,4 +1,4 @@
--- Made-up rows the start path reads (issue 10): the slot-expansion tables RsNetGameData.InitGameData indexes by their
+-- Made-up rows the start path reads: the slot-expansion tables RsNetGameData.InitGameData indexes by their
 -- last row, and the message box the prologue's skip asks (Ref_MessageBox.Opening_Skip_Confirm = 7343).
 INSERT INTO InventoryExpandData(InvenId,MaxCnt,AddCnt,BuyPriceType,BuyPriceValue,BuyLabel_Kor,BuyLabel_Eng,IsTestData) VALUES
  (0,40,0,0,0,'기본','Basic',0),(1,60,20,2,50,'확장','Expand',0);

@@ -1,4 +1,4 @@
--- The main-room tutorial (issue 14): base 1 starts in the MainRoom scene; its steps are in Resources/Singleton/TutorialManager.prefab
+-- The main-room tutorial: base 1 starts in the MainRoom scene; its steps are in Resources/Singleton/TutorialManager.prefab
 INSERT INTO TutorialData(TutorialId,TutorialStartType,TutorialStartValue,IsTestData) VALUES (1,0,'MainRoom',0);
 INSERT INTO TutorialString(TutorialStringId,Name_Kor,Name_Eng,Name_Jpn,IsTestData) VALUES
  (14001,'어서 와요! 가방을 열어 봐요.','Welcome! Open your bag.','ようこそ！バッグを開けてみよう。',0),

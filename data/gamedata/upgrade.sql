@@ -1,4 +1,4 @@
--- Made-up upgrade rows (issue 17): the cooking table's grades (group 18401), each next grade taking a nail;
+-- Made-up upgrade rows: the cooking table's grades (group 18401), each next grade taking a nail;
 -- the nail is made from a carrot at the table (its recipe sorts after the soup); the code's no-materials message.
 INSERT INTO ItemData(ItemId,ItemGroupId,IconId,AtlasType,Name_Kor,Name_Eng,Name_Jpn,Desc_Kor,Desc_Eng,Desc_Jpn,BuyPriceType,BuyPriceValue,SellPriceType,SellPriceValue,MaxStack,Grade,ItemType,CraftObjType,PlaceType,ResId,PlaceWidth,PlaceHeight,IconWidth,IconHeight,IsMove,IsSell,IsStore,InvenTapType,DecoPoint,IsShow,SortIndex,IsFloor,FloorType,Upgradeable,ReqItemId,ReqItemValue,GrowthTime) VALUES
  (17401,18401,'icon_cooktable',0,'좋은 요리대','Fine cooking table','上等な料理台','요리를 한다.','Cook here.','料理をする。',0,0,0,100,1,2,2,6,0,'obj_cooktable',2,2,64,64,1,1,1,2,5,1,17401,1,1,1,'17601','1',3),

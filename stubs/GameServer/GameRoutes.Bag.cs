@@ -1,4 +1,4 @@
-// The game server's stand-in: the bag (issue 17) - selling stack items, extending the bag, opening
+// The game server's stand-in: the bag - selling stack items, extending the bag, opening
 // random boxes. Prices and box contents are read from the game data files (Resources/GameData).
 using System;
 using System.Collections.Generic;

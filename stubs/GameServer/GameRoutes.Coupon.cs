@@ -1,4 +1,4 @@
-// The game server's stand-in: coupons (issue 35). A made-up coupon code's items arrive as mail in the
+// The game server's stand-in: coupons. A made-up coupon code's items arrive as mail in the
 // player's post box; the codes a player has used are kept in the record.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

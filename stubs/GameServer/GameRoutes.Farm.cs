@@ -1,4 +1,4 @@
-// The game server's stand-in: farming and crafting (issue 18) - planting a seed on a plot, ampoules, harvest,
+// The game server's stand-in: farming and crafting - planting a seed on a plot, ampoules, harvest,
 // crafting from a recipe. Growth times, seeds, harvests and recipes are read from the game data files.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The game server's stand-in: food (issue 19). Plates in the room keep their remaining count and password
+// The game server's stand-in: food. Plates in the room keep their remaining count and password
 // in the field object; a friend eats with the right password; the owner's record keeps who ate.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// The game server's stand-in: the guest book (issue 24) - entries kept in the host's record, written by
+// The game server's stand-in: the guest book - entries kept in the host's record, written by
 // the host or another player, edited, removed, answered (comment); the host's activity (entries by others).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// The game server's stand-in: the player's level (issue 32). Exp added by crafting, harvests, requests and
+// The game server's stand-in: the player's level. Exp added by crafting, harvests, requests and
 // quest rewards raises the level past each LevelTable threshold (UserExp) reached; each new level pays its
 // RewCashValue and is told to the client in the answer's levelUpInfos.
 using System.Text.Json.Nodes;

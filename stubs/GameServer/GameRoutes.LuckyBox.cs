@@ -1,4 +1,4 @@
-// The game server's stand-in: lucky boxes (issue 21). The boxes, their goods and M-point values are
+// The game server's stand-in: lucky boxes. The boxes, their goods and M-point values are
 // read from the game data files; a draw gives the box's first goods (by SortIndex). Opened with a ticket or the box's price.
 using System;
 using System.Collections.Generic;

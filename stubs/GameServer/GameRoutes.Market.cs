@@ -1,4 +1,4 @@
-// The game server's stand-in: the market (issue 22) - the sales of all players the server holds:
+// The game server's stand-in: the market - the sales of all players the server holds:
 // listing from the bag, search, buying (the seller gets a push), cancelling and collecting the money,
 // less the fees that the login's server constants tell the client (its windows show their rates).
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The game server's stand-in: NPC requests (issue 20). A player's board holds the NPC requests of
+// The game server's stand-in: NPC requests. A player's board holds the NPC requests of
 // the RequestData rows; accomplishing one takes its items from the bag and gives its rewards. The
 // player's own requests are kept (their price paid); the
 // exchange machine stands in a new player's room; an exchange takes the items and gives the

@@ -1,4 +1,4 @@
-// The game server's stand-in: pets (issue 19). A treat put out draws the pet its PetFoodType row names;
+// The game server's stand-in: pets. A treat put out draws the pet its PetFoodType row names;
 // the caught pet is kept (or taken along), fed, evolved and sent away (its gift mailed); pets stay in the player's record.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

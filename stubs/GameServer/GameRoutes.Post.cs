@@ -1,4 +1,4 @@
-// The game server's stand-in: the post box and the options' gift setting (issue 26). Mail is the SDK's messages (GameServer's
+// The game server's stand-in: the post box and the options' gift setting. Mail is the SDK's messages (GameServer's
 // message boxes); taking a mail's items puts them in the player's record and deletes the mail.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

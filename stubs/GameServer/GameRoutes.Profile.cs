@@ -1,4 +1,4 @@
-// The game server's stand-in: the profile (issue 36) - gender and birthday, the greetings a visitor
+// The game server's stand-in: the profile - gender and birthday, the greetings a visitor
 // reads, and the profile photos: the upload URLs name the server's own /files/ (GameServer.Files.cs),
 // where the client puts the picture and anyone gets it back.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The game server's stand-in: the room (issues 15, 32) - starting furniture, the room's name, zones, visiting and swapping a room.
+// The game server's stand-in: the room - starting furniture, the room's name, zones, visiting and swapping a room.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The game server's stand-in: the square's chat session (issue 27) - who is in which channel; each
+// The game server's stand-in: the square's chat session - who is in which channel; each
 // join, leave, chat line and action is handed to the others in the channel as a ChatCsm push.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

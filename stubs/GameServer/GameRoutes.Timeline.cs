@@ -1,6 +1,6 @@
-// The game server's stand-in: the timeline (issue 24) - posts kept in the author's record and read by
+// The game server's stand-in: the timeline - posts kept in the author's record and read by
 // every player the server holds: posting, the feed, hashtags found in the text (#word), comments and
-// sympathy (love); game-feed posts (issue 36), whose feed tags count as hashtags.
+// sympathy (love); game-feed posts, whose feed tags count as hashtags.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

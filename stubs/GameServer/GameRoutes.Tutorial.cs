@@ -1,5 +1,5 @@
-// The game server's stand-in: a new player's nickname check and the tutorial's save points and rewards
-// (issue 14). Save points and rewards are read from the game data files (TutorialSavePoint, TutorialReward).
+// The game server's stand-in: a new player's nickname check and the tutorial's save points and rewards.
+// Save points and rewards are read from the game data files (TutorialSavePoint, TutorialReward).
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

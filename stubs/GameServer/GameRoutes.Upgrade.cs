@@ -1,4 +1,4 @@
-// The game server's stand-in: upgrading a placed object (issue 17). The next grade's materials
+// The game server's stand-in: upgrading a placed object. The next grade's materials
 // (ItemData ReqItemId/ReqItemValue) leave the bag, the object waits its GrowthTime, then becomes the next grade.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the bag (issue 17).
+// The game server's stand-in: what it keeps per player for the bag.
 namespace GameServerStandIn
 {
     public sealed partial class PlayerRecord

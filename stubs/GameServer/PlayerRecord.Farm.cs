@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for farming and crafting (issue 18).
+// The game server's stand-in: what it keeps per player for farming and crafting.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

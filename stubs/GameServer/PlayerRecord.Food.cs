@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for food (issue 19).
+// The game server's stand-in: what it keeps per player for food.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

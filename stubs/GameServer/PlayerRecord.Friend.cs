@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for friends and profiles (issue 23).
+// The game server's stand-in: what it keeps per player for friends and profiles.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

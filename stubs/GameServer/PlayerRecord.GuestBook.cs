@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the guest book (issue 24).
+// The game server's stand-in: what it keeps per player for the guest book.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the level (issue 32).
+// The game server's stand-in: what it keeps per player for the level.
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn

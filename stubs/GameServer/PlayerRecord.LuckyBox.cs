@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the lucky boxes (issue 21).
+// The game server's stand-in: what it keeps per player for the lucky boxes.
 using System.Collections.Generic;
 
 namespace GameServerStandIn

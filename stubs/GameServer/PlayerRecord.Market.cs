@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the market (issue 22).
+// The game server's stand-in: what it keeps per player for the market.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for NPC requests, the player's own requests and the exchange machine (issue 20).
+// The game server's stand-in: what it keeps per player for NPC requests, the player's own requests and the exchange machine.
 using System.Collections.Generic;
 
 namespace GameServerStandIn

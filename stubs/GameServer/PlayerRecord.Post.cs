@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the post box and the options (issue 26).
+// The game server's stand-in: what it keeps per player for the post box and the options.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the profile (issue 36): gender and birthday,
+// The game server's stand-in: what it keeps per player for the profile: gender and birthday,
 // greetings, and the profile photos (URLs of files put below the server's /files/).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

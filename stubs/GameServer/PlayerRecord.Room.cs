@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the room (issue 15).
+// The game server's stand-in: what it keeps per player for the room.
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn

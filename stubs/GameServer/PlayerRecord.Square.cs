@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the square (issue 27).
+// The game server's stand-in: what it keeps per player for the square.
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the timeline (issue 24).
+// The game server's stand-in: what it keeps per player for the timeline.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for the tutorial and account creation (issue 14).
+// The game server's stand-in: what it keeps per player for the tutorial and account creation.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 

@@ -1,4 +1,4 @@
-// The game server's stand-in: what it keeps per player for upgrading placed objects (issue 17).
+// The game server's stand-in: what it keeps per player for upgrading placed objects.
 namespace GameServerStandIn
 {
     public sealed partial class PlayerRecord
