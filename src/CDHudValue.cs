@@ -636,7 +636,7 @@ public class CDHudInventoryGageInfo : CDHudValue
 		int inventoryMaxSlot = (RsGlobalUserMgr.Get.MyData != null && RsGlobalUserMgr.Get.MyData.Inventory != null) ? RsGlobalUserMgr.Get.MyData.Inventory.InventorySlotCount : 0 ;
 		// Float division, so zero capacity gives infinity or NaN, not an exception; 30 of 40 slots
 		// gives 75.
-		CurrentInventorySlotPercent = (int)((float)CurrentInventorySlotCount / (float)inventoryMaxSlot * 100f);
+		CurrentInventorySlotPercent = (int)(CurrentInventorySlotCount / (float)inventoryMaxSlot * 100f);
 
 		RemainInventorySlotCount = inventoryMaxSlot - CurrentInventorySlotCount;
 		// Five or fewer free slots count as lacking space; six or more count as enough.

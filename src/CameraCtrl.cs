@@ -297,8 +297,8 @@ public class CameraCtrl : MonoBehaviour
 
     private void CheckScreenComparePercent()
     {
-        float nWScale = (float)Camera.main.pixelWidth / baseScreenSize_W;
-        float nHScale = (float)Camera.main.pixelHeight / baseScreenSize_H;
+        float nWScale = Camera.main.pixelWidth / baseScreenSize_W;
+        float nHScale = Camera.main.pixelHeight / baseScreenSize_H;
         // The average of the width and height ratios against an 800x1280 base. Example: a
         // 1080x1920 screen gives (1.35+1.5)/2 = 1.425. Drag speed is divided by this value and
         // zoom speed is multiplied by it.
@@ -1411,7 +1411,7 @@ public class CameraCtrl : MonoBehaviour
     public Bounds OrthographicBounds(Camera camera)
     {
         // Orthographic size is half the height, so the width is height times the aspect ratio.
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = Screen.width / (float)Screen.height;
         float cameraHeight = camera.orthographicSize * 2;
         Bounds bounds = new Bounds(
             camera.transform.position,

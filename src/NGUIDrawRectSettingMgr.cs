@@ -109,7 +109,7 @@ public class NGUIDrawRectSettingMgr : MonoBehaviour
 
             // The clone is moved onto the manager's layer and under its camera so only the preview
             // camera renders it.
-            GameObject cloneGO = GameObject.Instantiate(orig.gameObject) as GameObject;
+            GameObject cloneGO = GameObject.Instantiate(orig.gameObject);
             Clone = cloneGO.GetComponent<RsFieldDepthChecker>();
             RsUtil.SetLayerRecursively(cloneGO, layer);
             cloneGO.transform.parent = parent;

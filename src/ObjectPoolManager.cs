@@ -56,7 +56,7 @@ public class ObjectPoolManager : MonoBehaviour {
             if (resoure == null) {
                 return null;
             }
-            GameObject prefab = Instantiate(resoure) as GameObject;
+            GameObject prefab = Instantiate(resoure);
             if (prefab == null) return null;
             // Sends OnSpawned by hand so components see the same callback a pooled spawn would
             // give them.

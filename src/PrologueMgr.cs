@@ -343,7 +343,7 @@ public class RsPrologueMgr : MonoBehaviour
 			if(null == m_instance && m_IsAllowMake)
 			{
 				GameObject prefab = (GameObject)RsUtil.ResourcesLoad("Singleton/PrologueManager", eBundleNameType.Singleton_Prologue);
-				GameObject objdata = GameObject.Instantiate(prefab) as GameObject;
+				GameObject objdata = GameObject.Instantiate(prefab);
 				DontDestroyOnLoad(objdata);
 				m_instance = objdata.GetComponent<RsPrologueMgr>();
 			}
@@ -395,7 +395,7 @@ public class RsPrologueMgr : MonoBehaviour
 				// m_StepList, since PlayPrologueStep indexes both by the same step number.
 				if (m_StepList[i] != null)
 				{
-					GameObject objdata = GameObject.Instantiate(m_StepList[i].m_PrologueAnim.gameObject) as GameObject;
+					GameObject objdata = GameObject.Instantiate(m_StepList[i].m_PrologueAnim.gameObject);
 					Transform trans = objdata.transform;
 					trans.parent = (null != m_tk2dCamera) ? m_tk2dCamera.transform : null;
 					trans.localPosition = Vector3.zero;

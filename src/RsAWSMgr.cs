@@ -297,7 +297,7 @@ public class RsAWSMgr : MonoBehaviour
 
     private int XY(int x, int y, int desiredSize)
     {
-        return (int)(x + y * desiredSize);
+        return x + y * desiredSize;
     }
     #endregion Methods
     //원본 사이즈에서 maxPixelSize인 부분 나눠주기
@@ -308,7 +308,7 @@ public class RsAWSMgr : MonoBehaviour
     public bool GetResizeValue(int OrignWidth, int OrignHeight, int maxPixelSize, int resizePixelSize, ref int ReSizeX, ref int ReSizeY)
     {
         // 현재 width와 height 비율을 구해준다.
-        float ResizeRatioWH = (float)OrignWidth / (float)OrignHeight;
+        float ResizeRatioWH = OrignWidth / (float)OrignHeight;
         ReSizeX = OrignWidth;
         ReSizeY = OrignHeight;
 

@@ -296,7 +296,7 @@ public class RsCaptureManager : RsUIWindow
 		
 		// Takes a centred band across the full screen width at the feed's aspect ratio. For
 		// example, 690x380 on a 1080x1920 screen gives 1080x594 starting at row 663.
-		float tHeightRate = (float)tHeight / (float)tWidth;
+		float tHeightRate = tHeight / (float)tWidth;
 		
 		int rWidth  = Screen.width;
 		int rHeight = (int)(Screen.width * tHeightRate);
@@ -738,8 +738,8 @@ public class RsCaptureManager : RsUIWindow
 	private Texture2D ScaleTexture(Texture2D source,int targetWidth,int targetHeight) {
 		Texture2D result=new Texture2D(targetWidth,targetHeight,source.format,true);
 		Color[] rpixels=result.GetPixels(0);
-		float incX=(1.0f / (float)targetWidth);
-		float incY=(1.0f / (float)targetHeight);
+		float incX=(1.0f / targetWidth);
+		float incY=(1.0f / targetHeight);
 		for(int px=0; px<rpixels.Length; px++) {
 			rpixels[px] = source.GetPixelBilinear(incX*((float)px%targetWidth),incY*Mathf.Floor(px/targetWidth));
 		}

@@ -200,7 +200,7 @@ public class RsCharColorTable : MonoBehaviour
 		if(ColorSetDic.TryGetValue(colorKind, out colorset))
 		{
 			Vector3 targetColorVec = new Vector4();
-			Vector3 selectColorVec = (Vector4)new Vector4(selectColor.r, selectColor.g, selectColor.b);
+			Vector3 selectColorVec = new Vector4(selectColor.r, selectColor.g, selectColor.b);
 			float colorDist = float.MaxValue;
 			RsCharColor characterColor = null;
 			Color compareColor = new Color();

@@ -325,7 +325,7 @@ public class RsCraftingStepMgr
 					int NeedCraftOnceCount		= Mathf.Max(PrevStepInfo.RequireCount - PrevStepInfo.CurrentCount, 0);
 					// At least one craft is always counted, so a finished previous step still asks
 					// for one craft's worth of ingredients.
-					NeedCraftOnceCount			= (int)Mathf.Max((float)Mathf.Ceil((float)NeedCraftOnceCount / (float)ItemValuePerCraftOnce), 1f);
+					NeedCraftOnceCount			= (int)Mathf.Max((float)Mathf.Ceil(NeedCraftOnceCount / (float)ItemValuePerCraftOnce), 1f);
 
 					if (NeedCraftOnceCount != 0)
 					{

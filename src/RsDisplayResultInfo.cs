@@ -70,7 +70,7 @@ public class RsDisplayResultInfo
             {
                 foreach (var item in modifiedInfo.added.Values)
                 {
-                    var stackItem = item as UserStackItem;
+                    var stackItem = item;
                     if (stackItem != null)
                     {
                         int tempCount = 0;
@@ -85,7 +85,7 @@ public class RsDisplayResultInfo
             {
                 foreach (var item in modifiedInfo.updated.Values)
                 {
-                    var stackItem = item as UserStackItem;
+                    var stackItem = item;
                     if (stackItem != null)
                     {
                         var oldCount = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(stackItem.itemId);
@@ -125,7 +125,7 @@ public class RsDisplayResultInfo
             {
                 foreach (int key in modifiedInfo.UpdateStackList.Keys)
                 {
-                    var modifiedStack = modifiedInfo.UpdateStackList[key] as RsPacketModifiedStack;
+                    var modifiedStack = modifiedInfo.UpdateStackList[key];
                     var oldCount = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(key);
 
                     if (oldCount < modifiedStack.NewStack)

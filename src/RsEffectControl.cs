@@ -149,7 +149,7 @@ public class RsEffectControl : MonoBehaviour
   // Use this for initialization
   void Awake()
   {
-    ParticleSystem[] particles = (ParticleSystem[])GetComponentsInChildren<ParticleSystem>();
+    ParticleSystem[] particles = GetComponentsInChildren<ParticleSystem>();
 
     List<ParticleInfo> ParticleInfoList = new List<ParticleInfo>();
 

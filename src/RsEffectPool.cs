@@ -12,7 +12,7 @@ public class RsEffectPool : RsMonoSingleton {
 				GameObject pref = (GameObject)RsUtil.ResourcesLoad("Singleton/RsEffectPool", eBundleNameType.Singleton_EffectPool);
 				if (pref != null)
 				{
-					GameObject go = GameObject.Instantiate(pref) as GameObject;
+					GameObject go = GameObject.Instantiate(pref);
 					m_Instance = (RsEffectPool)go.GetComponent(typeof(RsEffectPool));
 					DontDestroyOnLoad(go);
 				}

@@ -443,7 +443,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
         get
         {
             List<RsFieldDepthChecker> result = new List<RsFieldDepthChecker>();
-            IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+            IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
             while (dicEnu.MoveNext())
             {
                 WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -460,7 +460,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 
     public void ClearStayTriggerByDespawn()
     {
-        IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+        IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
         while (dicEnu.MoveNext())
         {
             WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -577,7 +577,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 			RsFieldDepthChecker myParentChecker = GetParentDepthChecker();
 			if (myParentChecker == null)
 			{
-				IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+				IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
 				while (dicEnu.MoveNext())
 				{
 					WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -596,7 +596,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 			}
 			else
 			{
-				IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+				IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
 				while (dicEnu.MoveNext())
 				{
 					WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -621,7 +621,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 		else
 		{
 			TileCoord.eWallKind MyWallKind = GetWallKind();
-			IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+			IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
 			while (dicEnu.MoveNext())
 			{
 				WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -652,7 +652,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 		CollectBackObject(ref totalBackObjectDic, ref totalFrontObjectDic, true);
         if (totalBackObjectDic.Count > 0)
         {
-            IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)totalBackObjectDic.GetEnumerator();
+            IDictionaryEnumerator dicEnu = totalBackObjectDic.GetEnumerator();
             while (dicEnu.MoveNext())
             {
                 RsFieldDepthChecker backChecker = (RsFieldDepthChecker)dicEnu.Value;
@@ -699,7 +699,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 			RsFieldDepthChecker myParentChecker = GetParentDepthChecker();
 			if (myParentChecker == null)
 			{
-				IDictionaryEnumerator dicEnu = (IDictionaryEnumerator)StayTriggerDic.GetEnumerator();
+				IDictionaryEnumerator dicEnu = StayTriggerDic.GetEnumerator();
 				while (dicEnu.MoveNext())
 				{
 					WeakReference wrTarget = dicEnu.Value as WeakReference;
@@ -1014,13 +1014,13 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
             IDictionaryEnumerator enumer;
             if ((SettingDepthOption & eSettingDepthOption.CalculateLayerKind) == eSettingDepthOption.CalculateLayerKind)
             {
-                enumer = (IDictionaryEnumerator)SettingDepthDic.GetEnumerator();
+                enumer = SettingDepthDic.GetEnumerator();
                 while (enumer.MoveNext())
                 {
                     List<RsFieldDepthChecker> getList = enumer.Value as List<RsFieldDepthChecker>;
                     getList.Clear();
                 }
-                enumer = (IDictionaryEnumerator)RegistryDic.GetEnumerator();
+                enumer = RegistryDic.GetEnumerator();
                 while (enumer.MoveNext())
                 {
                     RsFieldDepthChecker child = enumer.Value as RsFieldDepthChecker;
@@ -1064,7 +1064,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 				eRsSortingLayer CurrentApplySortingLayer = eRsSortingLayer.Default;
 				string CurrentApplySortingLayerName = "Default";
 
-				enumer = (IDictionaryEnumerator)SettingDepthDic.GetEnumerator();
+				enumer = SettingDepthDic.GetEnumerator();
 				while (enumer.MoveNext())
 				{
 					eLayerKind layerKind = (eLayerKind)enumer.Key;
@@ -1160,7 +1160,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 					}
 					// SortFunc compares priority arrays in ascending order, so the farthest object
 					// is first and gets the lowest order number.
-					getList.Sort((Comparison<RsFieldDepthChecker>)SortFunc);
+					getList.Sort(SortFunc);
 					if (Constants.UseSortingOrder)
 					{
 						// Puton objects are sorted and picked by touch but get no order number
@@ -1216,7 +1216,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
 						}
 					}
 					
-					getList.Sort((Comparison<RsFieldDepthChecker>)SortFunc);
+					getList.Sort(SortFunc);
 					if (Constants.UseSortingOrder)
 					{
 						// Static objects keep the order they received in the last full pass, and
@@ -1295,7 +1295,7 @@ public class RsFieldDepthChecker : MonoBehaviour, IClippingByNGUI
     {
         int balloonDepth = 0;
 
-        IDictionaryEnumerator enumer = (IDictionaryEnumerator)SettingDepthDic.GetEnumerator();
+        IDictionaryEnumerator enumer = SettingDepthDic.GetEnumerator();
         while (enumer.MoveNext())
         {
             eLayerKind layerKind = (eLayerKind)enumer.Key;
