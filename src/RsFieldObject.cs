@@ -436,7 +436,7 @@ public class RsFieldObject : RsFieldDepthTrigger, IFieldPlane , IPoolObject
 			return true;
 		}
 
-		SkeletonAnimation skela = obj.GetComponent<SkeletonAnimation>() as SkeletonAnimation;
+		SkeletonAnimation skela = obj.GetComponent<SkeletonAnimation>();
 		if (skela != null)
 		{
 			if (skela == SkelFront)

@@ -637,7 +637,7 @@ public class RsFieldTamingMgr : MonoBehaviour
                 // be a valid index.
                 int objectArrayIdx = ZenteDex.Network.RsNetRandom.CreateRandomNumber(0, maxCount);
                 GameObject resourceObj = (GameObject)RsUtil.ResourcesLoad(m_tamingObjects[objectArrayIdx], eBundleNameType.FarmingObjs);
-                GameObject obj = Instantiate(resourceObj) as GameObject;
+                GameObject obj = Instantiate(resourceObj);
                 obj.transform.SetParent(transform, false);
 
                 RsPlacementObject placementObj = obj.GetComponent<RsPlacementObject>();

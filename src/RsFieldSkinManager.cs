@@ -176,7 +176,7 @@ public class RsFieldSkinManager : MonoBehaviour
             isShowSkinEdit = true;
 
             IDictionaryEnumerator enumerator
-                = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+                = areasDic_Wall.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;
@@ -196,7 +196,7 @@ public class RsFieldSkinManager : MonoBehaviour
             isShowSkinEdit = false;
 
             IDictionaryEnumerator enumerator
-                = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+                = areasDic_Wall.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;
@@ -215,7 +215,7 @@ public class RsFieldSkinManager : MonoBehaviour
 
         {
             IDictionaryEnumerator enumerator
-                = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+                = areasDic_Wall.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;
@@ -228,7 +228,7 @@ public class RsFieldSkinManager : MonoBehaviour
         if (areasDic_Floor == null) return;
         {
             IDictionaryEnumerator enumerator
-                = (IDictionaryEnumerator)areasDic_Floor.GetEnumerator();
+                = areasDic_Floor.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;
@@ -265,7 +265,7 @@ public class RsFieldSkinManager : MonoBehaviour
         if( type == Type_ItemPlaceSkinType.FLOORSKIN)
         {
             IDictionaryEnumerator enumerator
-                    = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+                    = areasDic_Wall.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;
@@ -279,7 +279,7 @@ public class RsFieldSkinManager : MonoBehaviour
         else if( type == Type_ItemPlaceSkinType.CEILINGSKIN)
         {
             IDictionaryEnumerator enumerator
-                            = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+                            = areasDic_Wall.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 RsUIRoomSkinSlot slot = (enumerator.Value as RsUIRoomSkinSlot);
@@ -294,7 +294,7 @@ public class RsFieldSkinManager : MonoBehaviour
     public void CloseAllIndicator()
     {
         IDictionaryEnumerator enumerator
-            = (IDictionaryEnumerator)areasDic_Wall.GetEnumerator();
+            = areasDic_Wall.GetEnumerator();
         while (enumerator.MoveNext())
         {
             RsUIRoomSkinSlot slot = enumerator.Value as RsUIRoomSkinSlot;

@@ -333,7 +333,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 			if(PlayingFieldObjectsWithZone == null || IsChanged_FieldObjects)
 			{
 				List<RsFieldObject> tmpList = new List<RsFieldObject>();
-				IDictionaryEnumerator de = (IDictionaryEnumerator)FieldObjectDic.GetEnumerator();
+				IDictionaryEnumerator de = FieldObjectDic.GetEnumerator();
 				while (de.MoveNext())
 				{
 					RsFieldObject target = de.Value as RsFieldObject;
@@ -2055,7 +2055,7 @@ public class RsFieldTileMgr : MonoBehaviour, IFieldPlane
 		Visibles = gameObject.GetComponentsInChildren<RsFieldVisible>(true);
 		for (int i = 0; i < Visibles.Length; ++i)
 		{
-			RsFieldVisible visible = Visibles[i] as RsFieldVisible;
+			RsFieldVisible visible = Visibles[i];
 			int uniqueID = visible.GetUniqueZoneID();
 			RsFieldZone zone = null;
 			if (uniqueID > 0 && mZoneDic.TryGetValue(uniqueID, out zone))

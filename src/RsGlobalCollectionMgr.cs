@@ -14,7 +14,7 @@ public class RsGlobalCollectionMgr : MonoBehaviour {
 				if (prefab == null) {
 					return null;
 				}
-				GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+				GameObject obj = GameObject.Instantiate(prefab);
 				m_instance = obj.GetComponent<RsGlobalCollectionMgr>();
 				// Keeps the instance across scene changes.
 				DontDestroyOnLoad(obj);

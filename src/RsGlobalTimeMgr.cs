@@ -207,7 +207,7 @@ public class RsTimeScaleInfo
     public bool IsComplete()
     {
         // Elapsed time must exceed the duration, e.g. 2 seconds ends after 2000 ms have passed.
-        if( ( (float)this.m_Stopwatch.ElapsedMilliseconds / 1000f ) > this.m_Seconds ) {
+        if( ( this.m_Stopwatch.ElapsedMilliseconds / 1000f ) > this.m_Seconds ) {
             return true;
         }
 

@@ -24,7 +24,7 @@ public class RsIndicatorCharMoveMgr : MonoBehaviour
             if (m_Instance == null && m_IsAllowMake)
             {
                 GameObject resGo = (GameObject)RsUtil.ResourcesLoad("Etc/Indicator_Chr_move", eBundleNameType.Etc, false, false);
-                GameObject go = (GameObject)MonoBehaviour.Instantiate(resGo);
+                GameObject go = MonoBehaviour.Instantiate(resGo);
                 MonoBehaviour.DontDestroyOnLoad(go);
 
                 m_Instance = go.GetComponent<RsIndicatorCharMoveMgr>();

@@ -15,7 +15,7 @@ public class RsLanguageTextureControl : MonoBehaviour {
 		ParticleSystem prtSys = this.gameObject.GetComponent<ParticleSystem>();
 		if(prtSys != null)
 		{
-			rdr = (Renderer)prtSys.GetComponent<Renderer>();
+			rdr = prtSys.GetComponent<Renderer>();
 		}
 		else
 		{

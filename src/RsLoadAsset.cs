@@ -113,7 +113,7 @@ public class RsLoadAsset : BaseLoader
                 if (pool != null)
                 {
                     //load한 game object를 프리팹처럼 붙인다
-                    GameObject info = (GameObject)GameObject.Instantiate(pool);
+                    GameObject info = GameObject.Instantiate(pool);
                     if (info != null)
                     {
                         mbuildinfo = info.GetComponent<BuildInfo>();

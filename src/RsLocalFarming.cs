@@ -184,7 +184,7 @@ public static class RsLocalFarming
 
             // Walks BaseItemDic after Clear, so the rewards shown are only the ones Clear leaves
             // in place. createIndex is shared, so each popup gets its own slot.
-            IDictionaryEnumerator itr = (IDictionaryEnumerator)cdFarm.BaseItemDic.GetEnumerator();
+            IDictionaryEnumerator itr = cdFarm.BaseItemDic.GetEnumerator();
             while (itr.MoveNext())
             {
                 int idItem = (int)itr.Key;

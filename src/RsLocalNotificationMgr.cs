@@ -219,7 +219,7 @@ public class RsLocalNotificationMgr
 
         foreach (KeyValuePair<int, CDField> pair in RsGlobalUserMgr.Get.MyData.Home.FieldDic)
 		{
-			CDField field = pair.Value as CDField;
+			CDField field = pair.Value;
 			
             if (field == null)
 			{

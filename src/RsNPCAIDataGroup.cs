@@ -561,8 +561,8 @@ public class RsNPCAIDataGroup : RsNpcBase
             // With fewer than two points no line is drawn.
             for (int i = 0; i < points.Count - 1; i++)
             {
-                Vector2 p1 = (Vector2)points[i];
-                Vector2 p2 = (Vector2)points[i + 1];
+                Vector2 p1 = points[i];
+                Vector2 p2 = points[i + 1];
 
                 Gizmos.color = color;
                 Gizmos.DrawLine(p1, p2);
@@ -654,10 +654,10 @@ public class RsNPCAIDataGroup : RsNpcBase
         // sections.
         int numSections = pts.Length - 3;
         // Clamped so t = 1 falls in the last section instead of past the array end.
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
         // Local position inside the section, e.g. t = 0.5 over 4 sections gives section 2 and u =
         // 0.
-        float u = t * (float)numSections - (float)currPt;
+        float u = t * numSections - currPt;
 
         Vector2 a = pts[currPt];
         Vector2 b = pts[currPt + 1];

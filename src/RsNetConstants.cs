@@ -148,7 +148,7 @@ public static class RsNetConstants
     {
 		RsNetFunction.LogWarning("RsNetConstants.SaveXml [ path = {0}, type = {1}]", fileName, typeof(T).ToString());
 
-        if ( (object)data == null )
+        if ( data == null )
         {
             RsNetFunction.LogError( "SaveXml data is null" );
             return;
@@ -172,7 +172,7 @@ public static class RsNetConstants
     {
 		RsNetFunction.LogWarning("RsNetConstants.SaveXml [ path = {0}, type = {1}]", fileName, typeof(T).ToString());
 
-        if ( (object)data == null )
+        if ( data == null )
         {
             RsNetFunction.LogError( "SaveXml data is null" );
             return;

@@ -234,7 +234,7 @@ public class RsNetGameData
             for (int i = 0; i < ItemDatas.Count; i++)
             {
                 DBC_LimitShareGroup ItemData = ItemDatas[i];
-                if ((int)ItemData.LsgItemId == ItemId)
+                if (ItemData.LsgItemId == ItemId)
                 {
                     return ItemData;
                 }
