@@ -26,7 +26,7 @@ public static class RsNetPacketProcess
 
 		// 숫자 제한 체크
 		int limitCheckCounter = 0;
-		IDictionaryEnumerator iter = (IDictionaryEnumerator)oUser.Home.RoomDic.GetEnumerator();
+		IDictionaryEnumerator iter = oUser.Home.RoomDic.GetEnumerator();
 		while(iter.MoveNext()) {
 			ZenteDex.Network.RsDBRoomInfo roomInfo = iter.Value as ZenteDex.Network.RsDBRoomInfo;
 			if( data.m_fieldID == roomInfo.Field_ID )limitCheckCounter++;
@@ -39,7 +39,7 @@ public static class RsNetPacketProcess
 		// 그래서 현재 방의 겹치는 부분이 있는지 체크
 		Dictionary<int, DBC_ZoneList> fieldZoneListDic = RsNetGameData.Get.GetZoneList( data.m_fieldID );
 		if(null != fieldZoneListDic) {
-			IDictionaryEnumerator listIter = (IDictionaryEnumerator)fieldZoneListDic.GetEnumerator();
+			IDictionaryEnumerator listIter = fieldZoneListDic.GetEnumerator();
 			while(listIter.MoveNext()) {
 				DBC_ZoneList dbData = listIter.Value as DBC_ZoneList;
 				if(oUser.Home.HasSameZoneGroup(dbData.ZoneGroupId) == false){
@@ -62,7 +62,7 @@ public static class RsNetPacketProcess
 		
 		// 생성된 필드를 세팅해준다..
 		Dictionary<int, DBC_ZoneList> listDic = RsNetGameData.Get.GetZoneList(dbField.Field_ID);
-		IDictionaryEnumerator listIter2 = (IDictionaryEnumerator)listDic.GetEnumerator();
+		IDictionaryEnumerator listIter2 = listDic.GetEnumerator();
 		while(listIter2.MoveNext()) {
 			DBC_ZoneList dbData = listIter2.Value as DBC_ZoneList;
 			if( dbField.HasZoneByGroupID( dbData.ZoneGroupId ) == false ) {
@@ -99,7 +99,7 @@ public static class RsNetPacketProcess
 		}
 		
 		Dictionary<int, DBC_ZoneList> listDic = RsNetGameData.Get.GetZoneList(dbFriendField.Field_ID);
-		IDictionaryEnumerator listIter = (IDictionaryEnumerator)listDic.GetEnumerator();
+		IDictionaryEnumerator listIter = listDic.GetEnumerator();
 		while(listIter.MoveNext()) {
 			DBC_ZoneList dbData = listIter.Value as DBC_ZoneList;
 			if( dbFriendField.HasZoneByGroupID( dbData.ZoneGroupId ) == false ) {
@@ -133,7 +133,7 @@ public static class RsNetPacketProcess
 		// 양쪽 공간을 스왑함
 		Dictionary<int,int> swapZoneGroupIDDic = new Dictionary<int, int>();
 		bool bSuccess = true;
-		IDictionaryEnumerator iter = (IDictionaryEnumerator)Room.ZoneDic.GetEnumerator();
+		IDictionaryEnumerator iter = Room.ZoneDic.GetEnumerator();
 		while(iter.MoveNext()) {
 			ZenteDex.Network.RsDBZone RoomZone = iter.Value as ZenteDex.Network.RsDBZone;
 			ZenteDex.Network.RsDBZone MyhomeZone = Myhome.GetZoneByGroupID(RoomZone.Zone_GroupID);
@@ -154,7 +154,7 @@ public static class RsNetPacketProcess
 		Myhome.ModifiedInfo = oMsg.myhomeFieldModifiedInfo;
 		Room.ModifiedInfo = oMsg.roomFieldModifiedInfo;
 		
-		IDictionaryEnumerator swapZoneIter = (IDictionaryEnumerator)swapZoneGroupIDDic.GetEnumerator();
+		IDictionaryEnumerator swapZoneIter = swapZoneGroupIDDic.GetEnumerator();
 		while(swapZoneIter.MoveNext()) {
 			ZenteDex.Network.RsDBZone RoomZone = Room.GetZoneByUniqueKey((int)swapZoneIter.Key);
 			ZenteDex.Network.RsDBZone MyhomeZone = Myhome.GetZoneByUniqueKey((int)swapZoneIter.Value);
@@ -166,7 +166,7 @@ public static class RsNetPacketProcess
 			List<ZenteDex.Network.RsDBFieldObject> myList = new List<ZenteDex.Network.RsDBFieldObject>();
 			List<ZenteDex.Network.RsDBFieldObject> RoomList = new List<ZenteDex.Network.RsDBFieldObject>();
 			
-			IDictionaryEnumerator FieldObjectList = (IDictionaryEnumerator)Myhome.FieldObjectDic.GetEnumerator();
+			IDictionaryEnumerator FieldObjectList = Myhome.FieldObjectDic.GetEnumerator();
 			while(FieldObjectList.MoveNext()) {
 				ZenteDex.Network.RsDBFieldObject info = FieldObjectList.Value as ZenteDex.Network.RsDBFieldObject;
 				if(MyhomeZone.Zone_UniqueKey == info.Zone_UniqueKey) {
@@ -174,7 +174,7 @@ public static class RsNetPacketProcess
 				}
 			}
 			
-			FieldObjectList = (IDictionaryEnumerator)Room.FieldObjectDic.GetEnumerator();
+			FieldObjectList = Room.FieldObjectDic.GetEnumerator();
 			while(FieldObjectList.MoveNext()) {
 				ZenteDex.Network.RsDBFieldObject info = FieldObjectList.Value as ZenteDex.Network.RsDBFieldObject;
 				if(RoomZone.Zone_UniqueKey == info.Zone_UniqueKey) {

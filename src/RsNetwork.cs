@@ -460,7 +460,7 @@ public class RsNetwork : MonoBehaviour
                 {
                     if (waitElapsedSeconds > RequestConnectionWaitSeconds)
                     {
-                        RsUtil.Fabric_Exception("RsNetwork.IsCanRequestValrinor = false", ((object)packet.GetType()).ToString());
+                        RsUtil.Fabric_Exception("RsNetwork.IsCanRequestValrinor = false", packet.GetType().ToString());
                         if (CurrentReqestTypeDic.ContainsKey(currentRequestUniqueIndex))
                         {
                             CurrentReqestTypeDic.Remove(currentRequestUniqueIndex);

@@ -322,9 +322,8 @@ public class RsNetworkEtcData : MonoBehaviour
 				{
 					foreach (var pair in res.userEtcDataMap)
 					{
-						// A value that is not a List<UserEtcData> becomes null here and Count then
-						// throws.
-						List<UserEtcData> datas = pair.Value as List<UserEtcData>;
+						// A null list in the map makes Count throw.
+						List<UserEtcData> datas = pair.Value;
 						for (int i = 0; i < datas.Count; i++)
 						{
 							UserEtcData data = datas[i];
@@ -569,7 +568,7 @@ public class RsNetworkEtcData : MonoBehaviour
 		for (int idx = 0; idx < list.Count; idx++)
 		{
 			eEtcDataType etcType = list[idx];
-			yield return StartCoroutine(_RequestGetEtcData_Client(etcType, (Action<RsEtcDataResultGroup>)null));
+			yield return StartCoroutine(_RequestGetEtcData_Client(etcType, null));
 		}
 	}
 
@@ -590,7 +589,7 @@ public class RsNetworkEtcData : MonoBehaviour
 				{
 					// Fills the cache for this key from its own PlayerPrefs entry before its value
 					// is read back below.
-					yield return StartCoroutine(_RequestGetEtcData_Client(etcType, key2, (Action<RsEtcDataResultData>)null));
+					yield return StartCoroutine(_RequestGetEtcData_Client(etcType, key2, null));
 					RsEtcDataResultData resData = new RsEtcDataResultData();
 					resData.m_type = etcType;
 					resData.m_key = key2;

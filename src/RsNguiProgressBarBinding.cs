@@ -150,7 +150,7 @@ public class RsNguiProgressBarBinding : NguiBinding
             {
                 // The division is done in float so ints do not truncate. For example, 3 / 4 gives
                 // 0.75, not 0.
-                perc = (float)curVal / (float)maxVal;
+                perc = curVal / (float)maxVal;
             }
             else if (MaxZeroIsProgressFull)
             {
@@ -186,7 +186,7 @@ public class RsNguiProgressBarBinding : NguiBinding
             Int64 maxVal = (outData.MaxProp as Property<Int64>).GetValue();
             if (maxVal != 0)
             {
-                perc = (float)curVal / (float)maxVal;
+                perc = curVal / (float)maxVal;
             }
             else if (MaxZeroIsProgressFull)
             {

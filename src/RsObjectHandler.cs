@@ -3019,7 +3019,7 @@ public class RsObjectHandler : MonoBehaviour
                     bool useRot = buffData.BuffAddEffUseRot == 1;
                     // The table value is in hundredths of a second, so 150 gives 1.5 s. When an
                     // item has several bone effects, the last one's interval is kept.
-                    interval = (float)buffData.BuffAddEffInterval / (float)100;
+                    interval = buffData.BuffAddEffInterval / (float)100;
 
                     if (SkelAnimControl != null)
                     {

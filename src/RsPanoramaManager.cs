@@ -50,7 +50,7 @@ public class RsPanoramaManager : MonoBehaviour
         {
             // The capture camera is optional. A missing resource or a failed instantiate leaves
             // CaptureCamera null.
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(RsUtil.ResourcesLoad("Etc/Capture_Camera", eBundleNameType.Etc, false, false) as GameObject) as GameObject;
+            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(RsUtil.ResourcesLoad("Etc/Capture_Camera", eBundleNameType.Etc, false, false) as GameObject);
             if (gameObject != null)
             {
                 this.CaptureCamera = gameObject.GetComponent<Camera>();

@@ -49,7 +49,7 @@ public class RsPetAICtrl : MonoBehaviour
         {
             // The reference is only replaced when the value changes, so setting the same balloon
             // again does no allocation.
-            if (mWeakBalloon == null || mWeakBalloon.Target != (object)value)
+            if (mWeakBalloon == null || mWeakBalloon.Target != value)
                 mWeakBalloon = new WeakReference(value);
         }
     }

@@ -248,7 +248,7 @@ public class RsPetManager : MonoBehaviour
         // them.
         yield return new WaitForEndOfFrame();
 
-        IDictionaryEnumerator e = (IDictionaryEnumerator)StarPetDic.GetEnumerator();
+        IDictionaryEnumerator e = StarPetDic.GetEnumerator();
         while (e.MoveNext()) { RsPetAICtrl mAI = e.Value as RsPetAICtrl; mAI.InitPostion(); }
 
         yield return new WaitForEndOfFrame();

@@ -34,7 +34,7 @@ public class TeltavikObjectPool
             
             for (int i = 0; i < newObjects.Count; i++)
             {
-                GameObject temp = Object.Instantiate((GameObject)newObjects[i]) as GameObject;
+                GameObject temp = Object.Instantiate((GameObject)newObjects[i]);
                 temp.transform.parent = defaultParent;
                 temp.name = temp.name.Replace("(Clone)", string.Empty);
                 temp.SetActive(false);
@@ -53,7 +53,7 @@ public class TeltavikObjectPool
 
         for (int i = 0; i < poolSize; i++)
         {
-            GameObject temp = Object.Instantiate(prefab) as GameObject;
+            GameObject temp = Object.Instantiate(prefab);
             temp.transform.parent = defaultParent;
             temp.SetActive(false);
             
@@ -76,7 +76,7 @@ public class TeltavikObjectPool
 
     public GameObject Pop(Vector3 position, Transform parent)
     {
-        GameObject temp = clonePool.Count > 0 ? clonePool.Pop() : Object.Instantiate(prefab) as GameObject;
+        GameObject temp = clonePool.Count > 0 ? clonePool.Pop() : Object.Instantiate(prefab);
         temp.transform.position = position;
         temp.transform.parent = parent;
         temp.SetActive(true);

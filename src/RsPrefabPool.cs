@@ -67,7 +67,7 @@ public class RsPrefabPool : MonoBehaviour
                 }
                 else
                 {
-                    GameObject Clone = GameObject.Instantiate(Wk) as GameObject;
+                    GameObject Clone = GameObject.Instantiate(Wk);
                     m_Instance = Clone.GetComponent<RsPrefabPool>();
                     // The cloned prefab takes the current static flag, because a serialized pool
                     // setting could differ from it.

@@ -153,7 +153,7 @@ public class RsRendererClippingByNGUI : MonoBehaviour
 			// Reads the char code, so the comparison below is against '0' (48), not the digit
 			// value; e.g. 'Foo 2' gives 50 - 48 = 2.
 			int clipCount = shaderName[shaderName.Length - 1];
-			const int zero = (int)'0';
+			const int zero = '0';
 			if (clipCount > zero && clipCount <= zero + 9)
 			{
 				return clipCount - zero;
@@ -171,7 +171,7 @@ public class RsRendererClippingByNGUI : MonoBehaviour
 		if (shaderName.Length > 2 && shaderName[shaderName.Length - 2] == ' ')
 		{
 			int clipCount = shaderName[shaderName.Length - 1];
-			const int zero = (int)'0';
+			const int zero = '0';
 			if (clipCount > zero && clipCount <= zero + 9)
 			{
 				shaderName = shaderName.Substring(0, shaderName.Length - 2);
@@ -476,7 +476,7 @@ public class RsRendererClippingByNGUI : MonoBehaviour
 		
 		if (tempShader != null)
 		{
-			Material tempMaterial = (Material)Instantiate(current);
+			Material tempMaterial = Instantiate(current);
 			tempMaterial.name = matName;
 			// Runtime-only copy, never written to a scene or asset.
 			tempMaterial.hideFlags = HideFlags.DontSave | HideFlags.NotEditable;

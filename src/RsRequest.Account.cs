@@ -454,8 +454,8 @@ public static partial class RsRequest
 
                     foreach (var pair in CDAccountCreate.Get.EquipItems)
                     {
-                        var key = (RsDBChar.eEquip)pair.Key;
-                        var value = pair.Value as CDEquipItem;
+                        var key = pair.Key;
+                        var value = pair.Value;
 
                         if (value != null)
                         {

@@ -283,7 +283,7 @@ public static partial class RsRequest
             var dicEnum = ReqUseAmpouleInfo.AddEntityDic.GetEnumerator();
             while (dicEnum.MoveNext())
             {
-                RsRequestUseAmpouleEntity value = dicEnum.Current.Value as RsRequestUseAmpouleEntity;
+                RsRequestUseAmpouleEntity value = dicEnum.Current.Value;
                 var entity = new UsedAmpouleFarmObject();
                 entity.fieldObjectId = value.FieldObject_UniqueKey;
                 entity.usedAmpouleItemId = ReqUseAmpouleInfo.AmpouleItemId;

@@ -32,7 +32,7 @@ public static partial class RsRequest
 					var enumerator = RsSquareMgr.Get.ChannelPlayerInfos.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
-						string key = enumerator.Current.Key as string;
+						string key = enumerator.Current.Key;
 						// The player's own id is skipped, because the player's requests come back
 						// separately in myRequests.
 						if (key != RsNetwork.Get.UserID)
