@@ -406,7 +406,7 @@ public static partial class RsRequest
                 {
                     for (int i = 0; i < cdUser.Inventory.UniqueItemList.Count; i++)
                     {
-                        if (cdUser.Inventory.UniqueItemList[i].AvatarId == (int)cdUser.Avatar.AvatarId)
+                        if (cdUser.Inventory.UniqueItemList[i].AvatarId == cdUser.Avatar.AvatarId)
                         {
                             randomList.Add(cdUser.Inventory.UniqueItemList[i]);
                         }
@@ -474,7 +474,7 @@ public static partial class RsRequest
 				{
 					for (int i = 0; i < cdUser.Inventory.UniqueItemList.Count; i++)
 					{
-						if (cdUser.Inventory.UniqueItemList[i].AvatarId == (int)cdUser.Avatar.AvatarId)
+						if (cdUser.Inventory.UniqueItemList[i].AvatarId == cdUser.Avatar.AvatarId)
 						{
 							randomList.Add(cdUser.Inventory.UniqueItemList[i]);
 						}
@@ -566,7 +566,7 @@ public static partial class RsRequest
             {
                 for (int i = 0; i < cdUser.Inventory.UniqueItemList.Count; i++)
                 {
-                    if (cdUser.Inventory.UniqueItemList[i].AvatarId == (int)cdUser.Avatar.AvatarId)
+                    if (cdUser.Inventory.UniqueItemList[i].AvatarId == cdUser.Avatar.AvatarId)
                     {
                         randomList.Add(cdUser.Inventory.UniqueItemList[i]);
                     }
@@ -630,7 +630,7 @@ public static partial class RsRequest
 			{
 				for (int i = 0; i < cdUser.Inventory.UniqueItemList.Count; i++)
 				{
-					if (cdUser.Inventory.UniqueItemList[i].AvatarId == (int)cdUser.Avatar.AvatarId)
+					if (cdUser.Inventory.UniqueItemList[i].AvatarId == cdUser.Avatar.AvatarId)
 					{
 						randomList.Add(cdUser.Inventory.UniqueItemList[i]);
 					}

@@ -17,7 +17,7 @@ public class RsRoomBgCameraCtrl : MonoBehaviour
             if ((null == m_instance) && m_IsAllowMake)
             {
                 GameObject loadobj = (GameObject)RsUtil.ResourcesLoad("Singleton/RsRoomBgCamera", eBundleNameType.Singleton_RoomBGCamera, false, false);
-                GameObject obj     = GameObject.Instantiate( (GameObject)loadobj );
+                GameObject obj     = GameObject.Instantiate( loadobj );
                 DontDestroyOnLoad( obj );
                 m_instance = obj.GetComponent<RsRoomBgCameraCtrl>();
             }

@@ -184,7 +184,7 @@ public class RsRoomGridMaker : RsFieldDepthChecker
             if (this.MyCamera != null)
             {
                 // Vectrosity draws against this camera, so it is set before each grid is built.
-                VectorLine.SetUserCamera((this.MyCamera as Component).GetComponent<Camera>());
+                VectorLine.SetUserCamera(this.MyCamera.GetComponent<Camera>());
             }
             else
             {
@@ -739,6 +739,6 @@ public class RsRoomGridMaker : RsFieldDepthChecker
     public Color ConvertColor(int r, int g, int b, int a)
     {
         // Channels 0–255 map to 0–1. For example, 128 becomes about 0.502.
-        return new Color((float)r / 255f, (float)g / 255f, (float)b / 255f, (float)a / 255f);
+        return new Color(r / 255f, g / 255f, b / 255f, a / 255f);
     }
 }

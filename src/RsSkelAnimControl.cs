@@ -840,7 +840,7 @@ public class RsSkelAnimControl
     {
         while (true)
         {
-            float waitSeconds = Mathf.Lerp(dbcAnimation.RndMinTime, dbcAnimation.RndMaxTime, (float)RsNetRandom.CreateRandomNumber(0, 10000) / 10000f);
+            float waitSeconds = Mathf.Lerp(dbcAnimation.RndMinTime, dbcAnimation.RndMaxTime, RsNetRandom.CreateRandomNumber(0, 10000) / 10000f);
             if (waitSeconds > 0)
                 yield return new WaitForSeconds(waitSeconds);
 

@@ -187,7 +187,7 @@ public static class RsSkeletonDataMgr //spine화 잘된 스켈레톤의 데이�
 
 		if (LoadInfoDic.Count > 0)
 		{
-			IDictionaryEnumerator itr = (IDictionaryEnumerator)LoadInfoDic.GetEnumerator();
+			IDictionaryEnumerator itr = LoadInfoDic.GetEnumerator();
 			while (itr.MoveNext())
 			{
 				LoadInfo info = itr.Value as LoadInfo;
@@ -307,7 +307,7 @@ public static class RsSkeletonDataMgr //spine화 잘된 스켈레톤의 데이�
 			{
 				if (LoadInfoDic.Count > 0)
 				{
-					IDictionaryEnumerator itr = (IDictionaryEnumerator)LoadInfoDic.GetEnumerator();
+					IDictionaryEnumerator itr = LoadInfoDic.GetEnumerator();
 					while (itr.MoveNext())
 					{
 						LoadInfo info = itr.Value as LoadInfo;

@@ -162,7 +162,7 @@ public class RsTaskGroupManager : MonoBehaviour
         if (UnUsedTaskGroupDic.Count > 0)
         {
             List<int> disableIDList = null;
-            IDictionaryEnumerator enumerator = (IDictionaryEnumerator)UnUsedTaskGroupDic.GetEnumerator();
+            IDictionaryEnumerator enumerator = UnUsedTaskGroupDic.GetEnumerator();
             RsTaskGroup taskGroup = null;
             while (enumerator.MoveNext())
             {
@@ -220,7 +220,7 @@ public class RsTaskGroupManager : MonoBehaviour
     /// </summary>
     public void StopAllTaskGroup()
     {
-        IDictionaryEnumerator enumerator = (IDictionaryEnumerator)TaskGroupDic.GetEnumerator();
+        IDictionaryEnumerator enumerator = TaskGroupDic.GetEnumerator();
         List<RsTaskGroup> removeTaskGroupList = null;
         while (enumerator.MoveNext())
         {

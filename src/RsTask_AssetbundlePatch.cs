@@ -31,12 +31,12 @@ public class RsTask_AssetbundlePatch : RsTask_Base
 					// Completed files as a fraction, plus the current file's share. For example, 2
 					// of 4 done with the current file at 0.5 and fFilePercentage 4 gives 0.5 +
 					// 0.125 = 0.625.
-					fTotalDownprogress = ((float)(Patch.fDownCompleteCount) / (float)Patch.nDownNeedFileCount) + (Patch.fCurDownprogress / Patch.fFilePercentage);
+					fTotalDownprogress = (Patch.fDownCompleteCount / (float)Patch.nDownNeedFileCount) + (Patch.fCurDownprogress / Patch.fFilePercentage);
 				}
 				else
 				{
 					// With no active request, progress counts only whole files that succeeded.
-					fTotalDownprogress = ((float)(Patch.downSuccessCount) / (float)Patch.nDownNeedFileCount);
+					fTotalDownprogress = (Patch.downSuccessCount / (float)Patch.nDownNeedFileCount);
 				}
 			}
 

@@ -511,7 +511,7 @@ public class RsTask_SettingField : RsTask_Base
             // reached only inside these loops, so it is never zero there.
             if (print_obj != null)
             {
-                print_obj.Output((float)count / (float)TotalCount, false);
+                print_obj.Output(count / (float)TotalCount, false);
                 count++;
                 returnCount++;
                 if (returnCount > yieldCount)
@@ -562,7 +562,7 @@ public class RsTask_SettingField : RsTask_Base
             RsFieldLoadingDebug.FunctionBegin("YieldReturnOutput");
             if (print_obj != null)
             {
-                print_obj.Output((float)count / (float)TotalCount, false);
+                print_obj.Output(count / (float)TotalCount, false);
                 count++;
                 returnCount++;
                 if (returnCount > yieldCount)

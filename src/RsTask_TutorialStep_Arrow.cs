@@ -69,7 +69,7 @@ public class RsTask_TutorialStep_Arrow : RsTask_TutorialStep
 		{
 			ArrowType		= this.ArrowType,
 			Arrowdirection	= this.Arrowdirection,
-			ArrowOffset		= new Vector2((float)this.ArrowOffset_X, (float)this.ArrowOffset_Y),
+			ArrowOffset		= new Vector2(this.ArrowOffset_X, this.ArrowOffset_Y),
 			ArrowAngle		= this.ArrowAngle,
 			AniState		= this.AniState
 		};

@@ -68,7 +68,7 @@ public class RsTk2dCollectionMgr
 	{
         if (RegisterDic.Count > 0)
         {
-            IDictionaryEnumerator enumerator = (IDictionaryEnumerator)RegisterDic.GetEnumerator();
+            IDictionaryEnumerator enumerator = RegisterDic.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 WeakReference dataReference = enumerator.Value as WeakReference;

@@ -264,7 +264,7 @@ public class RsUIAtlasMaterialMgr : MonoBehaviour
         if (null == mat) { return null; }
 
         //복사
-        Material NewMaterial = GameObject.Instantiate(mat) as Material;
+        Material NewMaterial = GameObject.Instantiate(mat);
         // DontSave keeps the runtime copy out of scenes and assets.
         NewMaterial.hideFlags = HideFlags.NotEditable | HideFlags.DontSave;
         NewMaterial.CopyPropertiesFromMaterial(mat);

@@ -47,7 +47,7 @@ public class RsUIDragDropItem : MonoBehaviour
 				clone = drawItem.MakeDraggingCloneObject(transform.parent != null ? transform.parent.gameObject : gameObject, gameObject);
 			if (clone == null)
 			{
-				clone = (GameObject)Instantiate(gameObject);
+				clone = Instantiate(gameObject);
 				clone.transform.parent = transform.parent;
 				clone.transform.localPosition = transform.localPosition;
 				clone.transform.localRotation = transform.localRotation;

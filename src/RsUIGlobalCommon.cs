@@ -65,7 +65,7 @@ public class RsUIGlobalCommon : MonoBehaviour
 				GameObject uiCommon = Resources.Load(PrefabPath) as GameObject;
 				if (uiCommon != null)
 				{
-					GameObject go = Instantiate(uiCommon) as GameObject;
+					GameObject go = Instantiate(uiCommon);
 
 					m_instance = go.GetComponent<RsUIGlobalCommon>();
 					m_instance.Init();
@@ -422,7 +422,7 @@ public class RsUIGlobalCommon : MonoBehaviour
 				{
 					// Format arguments are applied only when some were given. Without them
 					// outputString is used as is.
-					outputString = RsString.GetWithFormat((object)null, outputString, insertStrings);
+					outputString = RsString.GetWithFormat(null, outputString, insertStrings);
 				}
 
 				if (!string.IsNullOrEmpty(addString))
