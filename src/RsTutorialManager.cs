@@ -37,9 +37,9 @@ public class RsTutorialManager : MonoBehaviour
 				}
 				else if (Application.isPlaying && null == RsTutorialManager.m_instance && RsTutorialManager.m_IsAllowMake && RsGlobalGameStatusMgr.Get.CurrentStatusIsAssetBundleAfter)
 				{
-					GameObject gameObject2 = (GameObject)RsUtil.ResourcesLoad(Constants.PREFABS + "TutorialManager", eBundleNameType.Singleton_TutorialManager, false, false);
-					GameObject obj = UnityEngine.Object.Instantiate<GameObject>(gameObject2);
-					RsTutorialManager.m_instance = obj.GetComponent<RsTutorialManager>();
+					GameObject prefab = (GameObject)RsUtil.ResourcesLoad(Constants.PREFABS + "TutorialManager", eBundleNameType.Singleton_TutorialManager, false, false);
+					GameObject instanceObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
+					RsTutorialManager.m_instance = instanceObject.GetComponent<RsTutorialManager>();
 				}
 			}
 			return RsTutorialManager.m_instance;
@@ -303,14 +303,14 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public bool CheckSavedTutorial()
 	{
-		int num = this.IsCorrectSavePoint(RsGlobalUserMgr.Get.MyData.Tutorial.Saved_SavePointId);
-		if (num != 0)
+		int savePointId = this.IsCorrectSavePoint(RsGlobalUserMgr.Get.MyData.Tutorial.Saved_SavePointId);
+		if (savePointId != 0)
 		{
 			// When IsCorrectSavePoint moved past the saved point, the step that owns the new point
 			// is played as is; otherwise the step after the saved one is played.
-			if (num != RsGlobalUserMgr.Get.MyData.Tutorial.Saved_SavePointId)
+			if (savePointId != RsGlobalUserMgr.Get.MyData.Tutorial.Saved_SavePointId)
 			{
-				if (this.GetTutorialInfoBySavePointId(num, out this.PlayTutorialID, out this.PlayTutorialStepID))
+				if (this.GetTutorialInfoBySavePointId(savePointId, out this.PlayTutorialID, out this.PlayTutorialStepID))
 				{
 					if (this.PlayTutorialID == 0)
 					{
@@ -327,23 +327,23 @@ public class RsTutorialManager : MonoBehaviour
 			}
 			else
 			{
-				if (this.GetTutorialInfoBySavePointId(num, out this.PlayTutorialID, out this.PlayTutorialStepID))
+				if (this.GetTutorialInfoBySavePointId(savePointId, out this.PlayTutorialID, out this.PlayTutorialStepID))
 				{
 					if (this.PlayTutorialID == 0)
 					{
 						return false;
 					}
-					int num5 = this.GetNextStepId(this.PlayTutorialStepID);
+					int nextStepId = this.GetNextStepId(this.PlayTutorialStepID);
 					// Tutorial ids are multiples of 100 and the first step is id + 1; if the next
 					// step comes out as id + 2 it is pulled back to id + 1, e.g. tutorial 1000
 					// with next 1002 replays 1001.
-					if (num5 - this.PlayTutorialID == 2)
+					if (nextStepId - this.PlayTutorialID == 2)
 					{
-						num5--;
+						nextStepId--;
 					}
-					if (this.CheckPlayNextStepPossible(num5))
+					if (this.CheckPlayNextStepPossible(nextStepId))
 					{
-						this.PlayTutorialStepID = num5;
+						this.PlayTutorialStepID = nextStepId;
 						this.PlayTutorialTask();
 					}
 					return true;
@@ -385,29 +385,29 @@ public class RsTutorialManager : MonoBehaviour
 		TutorialOpenCondition tutorialOpenCondition;
 		if (this.TutorialCondition_OpenUI.ContainsKey(type) && this.TutorialCondition_OpenUI.TryGetValue(type, out tutorialOpenCondition))
 		{
-			bool flag = false;
+			bool isStartable = false;
 			// Friend-home lessons start only while visiting a friend, all other UI lessons only in
 			// the player's own home.
 			if (tutorialOpenCondition.isFriendTutorial)
 			{
 				if (ObjectManager.instance.isFriendHome)
 				{
-					flag = true;
+					isStartable = true;
 				}
 				else
 				{
-					flag = false;
+					isStartable = false;
 				}
 			}
 			else if (ObjectManager.instance.isFriendHome)
 			{
-				flag = false;
+				isStartable = false;
 			}
 			else
 			{
-				flag = true;
+				isStartable = true;
 			}
-			if (flag)
+			if (isStartable)
 			{
 				base.StartCoroutine(this.CheckStartTutorial_UI(tutorialOpenCondition.BaseTutorialID));
 			}
@@ -458,16 +458,16 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public bool CheckPostion(List<TileCoord> coords)
 	{
-		int num = 0;
+		int foundCount = 0;
 		for (int i = 0; i < coords.Count; i++)
 		{
 			if (this.Field_FarmCoords.Contains(coords[i]))
 			{
-				num++;
+				foundCount++;
 			}
 			// True only once every listed coord appears in Field_FarmCoords; an empty list never
 			// returns true.
-			if (num == coords.Count)
+			if (foundCount == coords.Count)
 			{
 				return true;
 			}
@@ -498,12 +498,12 @@ public class RsTutorialManager : MonoBehaviour
 	{
 		// New tutorial ids start at 1000 and step by 100 so that id / 100 * 100 recovers the
 		// tutorial from any of its up to 99 step ids.
-		int num = 1000;
-		while (this.TutorialDict.ContainsKey(num))
+		int tutorialId = 1000;
+		while (this.TutorialDict.ContainsKey(tutorialId))
 		{
-			num += 100;
+			tutorialId += 100;
 		}
-		return num;
+		return tutorialId;
 	}
 
 	
@@ -511,12 +511,12 @@ public class RsTutorialManager : MonoBehaviour
 	{
 		// Steps are numbered tutorialID + 1, + 2, ... and the first free number is returned, e.g.
 		// 1001 and 1002 taken gives 1003.
-		int num = 1;
-		while (this.TutorialDict[tutorialID].TutorialStepDic.ContainsKey(tutorialID + num))
+		int stepOffset = 1;
+		while (this.TutorialDict[tutorialID].TutorialStepDic.ContainsKey(tutorialID + stepOffset))
 		{
-			num++;
+			stepOffset++;
 		}
-		return tutorialID + num;
+		return tutorialID + stepOffset;
 	}
 
 	
@@ -657,27 +657,27 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public GameObject ShowArrow(Vector3 pos, string name, TArrowType arrowType)
 	{
-		GameObject gameObject = null;
-		GameObject gameObject2 = CameraCtrl.instance.mUIRoot.gameObject;
+		GameObject arrowPrefab = null;
+		GameObject arrowParent = CameraCtrl.instance.mUIRoot.gameObject;
 		switch (arrowType)
 		{
 		case TArrowType.TAP:
-			gameObject = this.Indicator_Touch.gameObject;
+			arrowPrefab = this.Indicator_Touch.gameObject;
 			break;
 		case TArrowType.HOLD:
-			gameObject = this.Indicator_Hold.gameObject;
+			arrowPrefab = this.Indicator_Hold.gameObject;
 			break;
 		case TArrowType.ARROW:
-			gameObject = this.Indicator_Arrow_Prefab;
-			gameObject2 = CameraCtrl.instance.mUIRoot.gameObject;
+			arrowPrefab = this.Indicator_Arrow_Prefab;
+			arrowParent = CameraCtrl.instance.mUIRoot.gameObject;
 			break;
 		}
-		Vector3 pos2 = RsUtil.CalcWorldToNgui(pos);
-		GameObject value = this.AddArrow(pos2, gameObject, gameObject2);
+		Vector3 nguiPos = RsUtil.CalcWorldToNgui(pos);
+		GameObject arrowObject = this.AddArrow(nguiPos, arrowPrefab, arrowParent);
 		// Dictionary.Add throws if an arrow with this name is still registered; ClearArrow
 		// destroys the object and removes its key.
-		this.ArrowObjectList.Add(name, value);
-		return value;
+		this.ArrowObjectList.Add(name, arrowObject);
+		return arrowObject;
 	}
 
 	
@@ -732,10 +732,10 @@ public class RsTutorialManager : MonoBehaviour
 	{
 		// Destroys the objects and empties ArrowObjectList, so ShowArrow can reuse the same
 		// names afterwards.
-		List<string> list = new List<string>(this.ArrowObjectList.Keys);
+		List<string> arrowNames = new List<string>(this.ArrowObjectList.Keys);
 		for (int i = 0; i < this.ArrowObjectList.Count; i++)
 		{
-			UnityEngine.Object.DestroyImmediate(this.ArrowObjectList[list[i]]);
+			UnityEngine.Object.DestroyImmediate(this.ArrowObjectList[arrowNames[i]]);
 		}
 		this.ArrowObjectList.Clear();
 	}
@@ -743,7 +743,7 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public List<string> GetArrowKeys(int tutorialId)
 	{
-		List<string> list = new List<string>();
+		List<string> arrowNames = new List<string>();
 		RsTutorialData rsTutorialData;
 		if (this.TutorialDict.TryGetValue(tutorialId, out rsTutorialData))
 		{
@@ -754,11 +754,11 @@ public class RsTutorialManager : MonoBehaviour
 				if (value.TutorialType.Equals("RsTask_TutorialStep_Arrow"))
 				{
 					RsTask_TutorialStep_Arrow rsTask_TutorialStep_Arrow = value as RsTask_TutorialStep_Arrow;
-					list.Add(rsTask_TutorialStep_Arrow.ArrowName);
+					arrowNames.Add(rsTask_TutorialStep_Arrow.ArrowName);
 				}
 			}
 		}
-		return list;
+		return arrowNames;
 	}
 
 	
@@ -885,10 +885,10 @@ public class RsTutorialManager : MonoBehaviour
 		this.StartDrag = true;
 		float delay = duration;
 		ParticleSystem[] particle = this.mDragIndicator.gameObject.GetComponentsInChildren<ParticleSystem>();
-		int num = 1;
+		int posIndex = 1;
 		while (this.StartDrag)
 		{
-			if (num == 1)
+			if (posIndex == 1)
 			{
 				delay = duration;
 				for (int j = 0; j < particle.Length; j++)
@@ -896,15 +896,15 @@ public class RsTutorialManager : MonoBehaviour
 					particle[j].gameObject.SetActive(true);
 				}
 			}
-			iTween.MoveTo(this.mDragIndicator.gameObject, posList[num], delay);
+			iTween.MoveTo(this.mDragIndicator.gameObject, posList[posIndex], delay);
 			yield return new WaitForSeconds(duration);
-			num++;
+			posIndex++;
 			// After the last point the guide snaps back to the start with zero delay and particles
 			// off, then restarts the loop with particles on.
-			if (num == posList.Count)
+			if (posIndex == posList.Count)
 			{
 				delay = 0f;
-				num = 0;
+				posIndex = 0;
 				for (int k = 0; k < particle.Length; k++)
 				{
 					particle[k].gameObject.SetActive(false);
@@ -962,7 +962,7 @@ public class RsTutorialManager : MonoBehaviour
 				{
 					this.PlayTutorialID = tutorialOpenCondition.StartTutorialId;
 					this.PlayTutorialStepID = this.PlayTutorialID + 1;
-					int num = 0;
+					int completedSavePointId = 0;
 					RsTutorialData rsTutorialData;
 					if (this.TutorialDict.TryGetValue(this.PlayTutorialID, out rsTutorialData))
 					{
@@ -981,7 +981,7 @@ public class RsTutorialManager : MonoBehaviour
 									if (RsGlobalUserMgr.Get.MyData.Tutorial.CheckSavePointComplete(rsTask_TutorialStep_SavePoint.SavePointId))
 									{
 										startFlag = false;
-										num = rsTask_TutorialStep_SavePoint.SavePointId;
+										completedSavePointId = rsTask_TutorialStep_SavePoint.SavePointId;
 									}
 									else
 									{
@@ -997,7 +997,7 @@ public class RsTutorialManager : MonoBehaviour
 					}
 					else
 					{
-						this.SaveFinishSavePoint(num);
+						this.SaveFinishSavePoint(completedSavePointId);
 					}
 				}
 			}
@@ -1021,13 +1021,13 @@ public class RsTutorialManager : MonoBehaviour
 			Debug.LogError(cmdResult);
 			return eCommonResponse.NextExecute;
 		}
-		bool flag = true;
+		bool startFlag = true;
 		TutorialOpenCondition tutorialOpenCondition;
 		if (this.TutorialConditions.TryGetValue(data.TutorialBaseID, out tutorialOpenCondition))
 		{
 			this.PlayTutorialID = tutorialOpenCondition.StartTutorialId;
 			this.PlayTutorialStepID = this.PlayTutorialID + 1;
-			int num = 0;
+			int completedSavePointId = 0;
 			RsTutorialData rsTutorialData;
 			if (this.TutorialDict.TryGetValue(this.PlayTutorialID, out rsTutorialData))
 			{
@@ -1042,24 +1042,24 @@ public class RsTutorialManager : MonoBehaviour
 						{
 							if (RsGlobalUserMgr.Get.MyData.Tutorial.CheckSavePointComplete(rsTask_TutorialStep_SavePoint.SavePointId))
 							{
-								flag = false;
-								num = rsTask_TutorialStep_SavePoint.SavePointId;
+								startFlag = false;
+								completedSavePointId = rsTask_TutorialStep_SavePoint.SavePointId;
 							}
 							else
 							{
-								flag = true;
+								startFlag = true;
 							}
 						}
 					}
 				}
 			}
-			if (flag)
+			if (startFlag)
 			{
 				this.PlayTutorialTask();
 			}
 			else
 			{
-				this.SaveFinishSavePoint(num);
+				this.SaveFinishSavePoint(completedSavePointId);
 			}
 		}
 		return eCommonResponse.PassThrough;
@@ -1081,8 +1081,8 @@ public class RsTutorialManager : MonoBehaviour
 				{
 					// The save point table is re-sorted by id on every match, so "next" means the
 					// next larger id in the table, not the next step in the lesson.
-					List<DBC_TutorialSavePoint> list = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
-					list.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
+					List<DBC_TutorialSavePoint> savePoints = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
+					savePoints.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
 					{
 						if (left.SavePointId < right.SavePointId)
 						{
@@ -1094,13 +1094,13 @@ public class RsTutorialManager : MonoBehaviour
 						}
 						return 0;
 					});
-					for (int i = 0; i < list.Count; i++)
+					for (int i = 0; i < savePoints.Count; i++)
 					{
-						if (list[i].SavePointId == spid)
+						if (savePoints[i].SavePointId == spid)
 						{
-							// Throws when spid is the highest save point, since there is no list[i
+							// Throws when spid is the highest save point, since there is no savePoints[i
 							// + 1]; callers only reach here for a step flagged IgnoreNextSteps.
-							return list[i + 1].SavePointId;
+							return savePoints[i + 1].SavePointId;
 						}
 					}
 				}
@@ -1123,8 +1123,8 @@ public class RsTutorialManager : MonoBehaviour
 				RsTask_TutorialStep value2 = enumerator2.Current.Value;
 				if (value2.SavePointId == spid)
 				{
-					List<DBC_TutorialSavePoint> list = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
-					list.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
+					List<DBC_TutorialSavePoint> savePoints = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
+					savePoints.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
 					{
 						if (left.SavePointId < right.SavePointId)
 						{
@@ -1136,14 +1136,14 @@ public class RsTutorialManager : MonoBehaviour
 						}
 						return 0;
 					});
-					for (int i = 0; i < list.Count; i++)
+					for (int i = 0; i < savePoints.Count; i++)
 					{
-						if (list[i].SavePointId == spid)
+						if (savePoints[i].SavePointId == spid)
 						{
 							// The loop keeps scanning after a match; as in IsCorrectSavePoint, the
 							// highest save point id has no successor and indexing past the end
 							// throws.
-							savePointID = list[i + 1].SavePointId;
+							savePointID = savePoints[i + 1].SavePointId;
 						}
 					}
 				}
@@ -1288,7 +1288,7 @@ public class RsTutorialManager : MonoBehaviour
 	{
 		// Returns 0 when the tutorial or step is missing; 0 never matches a tutorial key, so
 		// CheckPlayNextStepPossible then reports the missing step.
-		int num = 0;
+		int nextStepId = 0;
 		int key = currentStepID / 100 * 100;
 		RsTutorialData rsTutorialData;
 		RsTask_TutorialStep rsTask_TutorialStep;
@@ -1299,25 +1299,25 @@ public class RsTutorialManager : MonoBehaviour
 			{
 				// A save point step may jump to any Next_StepId; ordinary steps simply advance by
 				// one.
-				return num = rsTask_TutorialStep_SavePoint.Next_StepId;
+				return nextStepId = rsTask_TutorialStep_SavePoint.Next_StepId;
 			}
-			return num = currentStepID + 1;
+			return nextStepId = currentStepID + 1;
 		}
 		else
 		{
 			Constants.Assert(false, "해당 스텝아이디의 SavePoint Step이 없음");
 		}
-		return num;
+		return nextStepId;
 	}
 
 	
 	private int GetNextSavePoint(int spid)
 	{
 		int result = spid;
-		List<DBC_TutorialSavePoint> list = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
-		if (list != null)
+		List<DBC_TutorialSavePoint> savePoints = new List<DBC_TutorialSavePoint>(this.SavePointIdDic.Values);
+		if (savePoints != null)
 		{
-			list.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
+			savePoints.Sort(delegate(DBC_TutorialSavePoint left, DBC_TutorialSavePoint right)
 			{
 				if (left.SavePointId < right.SavePointId)
 				{
@@ -1329,11 +1329,11 @@ public class RsTutorialManager : MonoBehaviour
 				}
 				return 0;
 			});
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < savePoints.Count; i++)
 			{
-				if (list[i].SavePointId == spid)
+				if (savePoints[i].SavePointId == spid)
 				{
-					result = list[i + 1].SavePointId;
+					result = savePoints[i + 1].SavePointId;
 				}
 			}
 			return result;
@@ -1373,12 +1373,12 @@ public class RsTutorialManager : MonoBehaviour
 			saveTutorialRes.stackItemInventory = new ModifiedInfo<int, UserStackItem>();
 			saveTutorialRes.stackItemInventory.added = new Dictionary<int, UserStackItem>();
 			saveTutorialRes.dressroom = new List<UserDressroomItem>();
-			foreach (int num in data.Reward_Items.Keys)
+			foreach (int rewardItemId in data.Reward_Items.Keys)
 			{
 				UserStackItem userStackItem = new UserStackItem();
-				userStackItem.itemId = num;
-				userStackItem.count = data.Reward_Items[num];
-				saveTutorialRes.stackItemInventory.added.Add(num, userStackItem);
+				userStackItem.itemId = rewardItemId;
+				userStackItem.count = data.Reward_Items[rewardItemId];
+				saveTutorialRes.stackItemInventory.added.Add(rewardItemId, userStackItem);
 			}
 			RsUIMode.WindowTutorialReward.ShowTutorialRewardWindow(saveTutorialRes);
 		}
@@ -1564,15 +1564,15 @@ public class RsTutorialManager : MonoBehaviour
 	
 	public void SetDisableButtons()
 	{
-		RsUIButton[] array = NGUITools.FindActive<RsUIButton>();
-		for (int i = 0; i < array.Length; i++)
+		RsUIButton[] activeButtons = NGUITools.FindActive<RsUIButton>();
+		for (int i = 0; i < activeButtons.Length; i++)
 		{
-			array[i].isEnabled = false;
+			activeButtons[i].isEnabled = false;
 			// Each button is recorded once so ResetButtons can re-enable exactly the buttons
 			// disabled here.
-			if (!RsTutorialManager.GET.disabledButtons.Contains(array[i]))
+			if (!RsTutorialManager.GET.disabledButtons.Contains(activeButtons[i]))
 			{
-				RsTutorialManager.GET.disabledButtons.Add(array[i]);
+				RsTutorialManager.GET.disabledButtons.Add(activeButtons[i]);
 			}
 		}
 	}
