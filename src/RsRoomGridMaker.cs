@@ -85,9 +85,9 @@ public class RsRoomGridMaker : RsFieldDepthChecker
 
     public void CreateGrid(int zoneId)
     {
-        // array and array2 pair by index, for example Floor with IsFloor and Wall with IsWall. A
+        // placeOptions and areaKinds pair by index, for example Floor with IsFloor and Wall with IsWall. A
         // new kind needs an entry at the same index in both.
-        eRsPlaceOption[] array = new eRsPlaceOption[]
+        eRsPlaceOption[] placeOptions = new eRsPlaceOption[]
 		{
 			eRsPlaceOption.IsFloor,
 			eRsPlaceOption.IsBeach,
@@ -95,7 +95,7 @@ public class RsRoomGridMaker : RsFieldDepthChecker
 			eRsPlaceOption.IsWall,
 			eRsPlaceOption.IsGround
 		};
-        eRsFieldAreaKind[] array2 = new eRsFieldAreaKind[]
+        eRsFieldAreaKind[] areaKinds = new eRsFieldAreaKind[]
 		{
 			eRsFieldAreaKind.Floor,
 			eRsFieldAreaKind.BeachFloor,
@@ -107,13 +107,13 @@ public class RsRoomGridMaker : RsFieldDepthChecker
         for (int i = 0; i < zoneAreaList.Count; i++)
         {
             RsFieldArea rsFieldArea = zoneAreaList[i];
-            for (int j = 0; j < array2.Length; j++)
+            for (int j = 0; j < areaKinds.Length; j++)
             {
-                if (rsFieldArea.Info.AreaKind == array2[j])
+                if (rsFieldArea.Info.AreaKind == areaKinds[j])
                 {
                     // IsCanMove is added, so CheckProper shows these zone grids only for items
                     // whose option also contains IsCanMove.
-                    this.MakeGrid(rsFieldArea, array[j] | eRsPlaceOption.IsCanMove);
+                    this.MakeGrid(rsFieldArea, placeOptions[j] | eRsPlaceOption.IsCanMove);
                 }
             }
         }
@@ -127,33 +127,33 @@ public class RsRoomGridMaker : RsFieldDepthChecker
     /// </summary>
     public bool CreateObjectGrid(RsPlacementObject obj)
     {
-        List<RsFieldArea> list = new List<RsFieldArea>();
+        List<RsFieldArea> areaList = new List<RsFieldArea>();
         eRsPlaceOption placeOption = obj.PlaceOption;
-        List<eRsFieldAreaKind> list2 = new List<eRsFieldAreaKind>();
+        List<eRsFieldAreaKind> areaKinds = new List<eRsFieldAreaKind>();
         if ((placeOption & eRsPlaceOption.IsFloor) == eRsPlaceOption.IsFloor)
         {
-            list2.Add(eRsFieldAreaKind.Floor);
+            areaKinds.Add(eRsFieldAreaKind.Floor);
         }
         if ((placeOption & eRsPlaceOption.IsBeach) == eRsPlaceOption.IsBeach)
         {
-            list2.Add(eRsFieldAreaKind.BeachFloor);
+            areaKinds.Add(eRsFieldAreaKind.BeachFloor);
         }
         if ((placeOption & eRsPlaceOption.IsFishery) == eRsPlaceOption.IsFishery)
         {
-            list2.Add(eRsFieldAreaKind.Fishery);
+            areaKinds.Add(eRsFieldAreaKind.Fishery);
         }
         if ((placeOption & eRsPlaceOption.IsWall) == eRsPlaceOption.IsWall)
         {
-            list2.Add(eRsFieldAreaKind.Wall);
+            areaKinds.Add(eRsFieldAreaKind.Wall);
         }
         if ((placeOption & eRsPlaceOption.IsGround) == eRsPlaceOption.IsGround)
         {
-            list2.Add(eRsFieldAreaKind.RegionFloor);
+            areaKinds.Add(eRsFieldAreaKind.RegionFloor);
         }
-        list = RsFieldTileMgr.Get.GetAreaList(true, list2.ToArray());
-        for (int i = 0; i < list.Count; i++)
+        areaList = RsFieldTileMgr.Get.GetAreaList(true, areaKinds.ToArray());
+        for (int i = 0; i < areaList.Count; i++)
         {
-            RsFieldArea area = list[i];
+            RsFieldArea area = areaList[i];
             this.MakeGrid(area, placeOption);
         }
         RsFieldDepthChecker.SettingDepth(RsFieldDepthChecker.eSettingDepthOption.Field, "RsRoomGridMaker.CreateObjectGrid", false);
@@ -222,28 +222,28 @@ public class RsRoomGridMaker : RsFieldDepthChecker
         int gridXCount = info.GridXCount;
         int gridYCount = info.GridYCount;
         TileCoord startCoord = info.StartCoord;
-        Vector2[] array = new Vector2[gridXCount * gridYCount * 2 * 2 * 2];
-        Color[] array2 = new Color[array.Length / 2];
+        Vector2[] points = new Vector2[gridXCount * gridYCount * 2 * 2 * 2];
+        Color[] lineColors = new Color[points.Length / 2];
 
 
-        for (int i = 0; i < array2.Length; i++)
+        for (int i = 0; i < lineColors.Length; i++)
         {
-            array2[i] = this.floorColor;
+            lineColors[i] = this.floorColor;
         }
         // Reached only when either count is zero. The floor path then returns null.
-        if (array.Length < 2)
+        if (points.Length < 2)
         {
             return null;
         }
         string name = string.Format("Zone{0}_{1}", area.MyControlZoneID, placeOption);
-        VectorLine vectorLine = new VectorLine(name, array, array2, this.lineMat, this.lineWidth, LineType.Discrete);
+        VectorLine vectorLine = new VectorLine(name, points, lineColors, this.lineMat, this.lineWidth, LineType.Discrete);
         vectorLine.vectorObject.transform.parent = base.transform;
         VectorManager.ObjectSetup(base.gameObject, vectorLine, Visibility.Dynamic, Brightness.None, false);
-        int num = 0;
-        int num2 = gridXCount * gridYCount;
-        int num3 = 0;
+        int pointIndex = 0;
+        int tileCount = gridXCount * gridYCount;
+        int segmentCount = 0;
         // Corner index pairs for the tile's four edges, walking the corners 0-1-2-3 and back to 0.
-        int[,] array3 = new int[,]
+        int[,] edgeCorners = new int[,]
 		{
 			{
 				0,
@@ -272,22 +272,22 @@ public class RsRoomGridMaker : RsFieldDepthChecker
                 bool checkPlaceOption = tileInfo.IsCheckPlaceOption(placeOption, TileCoord.eWallKind.None, false);
                 if (checkPlaceOption)
                 {
-                    for (int l = 0; l < array3.Length / 2; l++)
+                    for (int l = 0; l < edgeCorners.Length / 2; l++)
                     {
-                        vectorLine.points2[num++] = tileInfo.RectPosUnUseZ[array3[l, 0]];
-                        vectorLine.points2[num++] = tileInfo.RectPosUnUseZ[array3[l, 1]];
-                        num3++;
+                        vectorLine.points2[pointIndex++] = tileInfo.RectPosUnUseZ[edgeCorners[l, 0]];
+                        vectorLine.points2[pointIndex++] = tileInfo.RectPosUnUseZ[edgeCorners[l, 1]];
+                        segmentCount++;
                     }
                 }
                 else
                 {
-                    num += 8;
-                    num3 += 4;
+                    pointIndex += 8;
+                    segmentCount += 4;
                 }
             }
         }
 
-        vectorLine.SetColors(array2);
+        vectorLine.SetColors(lineColors);
         vectorLine.layer = RsGameLayer.BuildObject;
         vectorLine.sortingLayerName = RsSortingLayer.Field;
         // Initial order only. SetSpriteDepth later overwrites it on every renderer.
@@ -312,28 +312,28 @@ public class RsRoomGridMaker : RsFieldDepthChecker
         int gridXCount = info.GridXCount;
         int gridYCount = info.GridYCount;
         TileCoord startCoord = info.StartCoord;
-        Vector2[] array = new Vector2[gridXCount * gridYCount * 2 * 2 * 2];
-        Color[] array2 = new Color[array.Length / 2];
-        for (int i = 0; i < array2.Length; i++)
+        Vector2[] points = new Vector2[gridXCount * gridYCount * 2 * 2 * 2];
+        Color[] lineColors = new Color[points.Length / 2];
+        for (int i = 0; i < lineColors.Length; i++)
         {
-            array2[i] = this.wallColor;
+            lineColors[i] = this.wallColor;
         }
-        if (array.Length < 2)
+        if (points.Length < 2)
         {
             return;
         }
         // The zone id appears twice. For example, zone 3 gives "Zone3_<option>3".
         string name = string.Format("Zone{0}_{1}{0}", area.MyControlZoneID,  placeOption);
-        VectorLine vectorLine = new VectorLine(name, array, array2, this.lineMat, this.lineWidth, LineType.Discrete);
+        VectorLine vectorLine = new VectorLine(name, points, lineColors, this.lineMat, this.lineWidth, LineType.Discrete);
         vectorLine.vectorObject.transform.parent = base.transform;
         VectorManager.ObjectSetup(base.gameObject, vectorLine, Visibility.Dynamic, Brightness.None, false);
-        int num = 0;
-        int num2 = gridXCount * gridYCount;
-        int num3 = 0;
+        int pointIndex = 0;
+        int tileCount = gridXCount * gridYCount;
+        int segmentCount = 0;
         // Only Left and Right walls get points. Any other wall kind leaves every segment at (0,0).
         if (info.WallKind == TileCoord.eWallKind.Left)
         {
-            int[,] array3 = new int[,]
+            int[,] tilePicks = new int[,]
 			{
 				{
 					0,
@@ -352,9 +352,9 @@ public class RsRoomGridMaker : RsFieldDepthChecker
 					0
 				}
 			};
-            // With the tile picks in array3, this draws a closed quad: tile corner 0, tile corner
+            // With the tile picks in tilePicks, this draws a closed quad: tile corner 0, tile corner
             // 2, neighbour corner 2, neighbour corner 0.
-            int[,] array4 = new int[,]
+            int[,] cornerPicks = new int[,]
 			{
 				{
 					0,
@@ -381,31 +381,31 @@ public class RsRoomGridMaker : RsFieldDepthChecker
                     // paired with its neighbour one step further in x.
                     TileCoord coord = new TileCoord(startCoord.x + j + k, startCoord.y + k);
                     TileCoord coord2 = new TileCoord(startCoord.x + 1 + j + k, startCoord.y + k);
-                    RsFieldTileInfo[] array5 = new RsFieldTileInfo[2];
-                    array5[0] = RsFieldTileMgr.Get.GetTileInfo(coord);
-                    array5[1] = RsFieldTileMgr.Get.GetTileInfo(coord2);
+                    RsFieldTileInfo[] tilePair = new RsFieldTileInfo[2];
+                    tilePair[0] = RsFieldTileMgr.Get.GetTileInfo(coord);
+                    tilePair[1] = RsFieldTileMgr.Get.GetTileInfo(coord2);
                     // Only the first tile of the pair decides whether the cell is drawn.
-                    bool flag = array5[0].IsCheckPlaceOption(placeOption, info.WallKind, false);
-                    if (flag)
+                    bool isPlaceable = tilePair[0].IsCheckPlaceOption(placeOption, info.WallKind, false);
+                    if (isPlaceable)
                     {
-                        for (int l = 0; l < array4.Length / 2; l++)
+                        for (int l = 0; l < cornerPicks.Length / 2; l++)
                         {
-                            vectorLine.points2[num++] = array5[array3[l, 0]].RectPosUnUseZ[array4[l, 0]];
-                            vectorLine.points2[num++] = array5[array3[l, 1]].RectPosUnUseZ[array4[l, 1]];
-                            num3++;
+                            vectorLine.points2[pointIndex++] = tilePair[tilePicks[l, 0]].RectPosUnUseZ[cornerPicks[l, 0]];
+                            vectorLine.points2[pointIndex++] = tilePair[tilePicks[l, 1]].RectPosUnUseZ[cornerPicks[l, 1]];
+                            segmentCount++;
                         }
                     }
                     else
                     {
-                        num += 8;
-                        num3 += 4;
+                        pointIndex += 8;
+                        segmentCount += 4;
                     }
                 }
             }
         }
         else if (info.WallKind == TileCoord.eWallKind.Right)
         {
-            int[,] array3 = new int[,]
+            int[,] tilePicks = new int[,]
 			{
 				{
 					0,
@@ -425,7 +425,7 @@ public class RsRoomGridMaker : RsFieldDepthChecker
 				}
 			};
             // The same quad as the left wall, traced from the neighbour's corner 0 instead.
-            int[,] array4 = new int[,]
+            int[,] cornerPicks = new int[,]
 			{
 				{
 					0,
@@ -452,28 +452,28 @@ public class RsRoomGridMaker : RsFieldDepthChecker
                     // neighbour one step further in y.
                     TileCoord coord3 = new TileCoord(startCoord.x + m, startCoord.y + n + m);
                     TileCoord coord4 = new TileCoord(startCoord.x + m, startCoord.y + n + 1 + m);
-                    RsFieldTileInfo[] array6 = new RsFieldTileInfo[2];
-                    array6[0] = RsFieldTileMgr.Get.GetTileInfo(coord3);
-                    array6[1] = RsFieldTileMgr.Get.GetTileInfo(coord4);
-                    bool flag2 = array6[0].IsCheckPlaceOption(placeOption, info.WallKind, false);
-                    if (flag2)
+                    RsFieldTileInfo[] tilePair = new RsFieldTileInfo[2];
+                    tilePair[0] = RsFieldTileMgr.Get.GetTileInfo(coord3);
+                    tilePair[1] = RsFieldTileMgr.Get.GetTileInfo(coord4);
+                    bool isPlaceable = tilePair[0].IsCheckPlaceOption(placeOption, info.WallKind, false);
+                    if (isPlaceable)
                     {
-                        for (int num4 = 0; num4 < array4.Length / 2; num4++)
+                        for (int l = 0; l < cornerPicks.Length / 2; l++)
                         {
-                            vectorLine.points2[num++] = array6[array3[num4, 0]].RectPosUnUseZ[array4[num4, 0]];
-                            vectorLine.points2[num++] = array6[array3[num4, 1]].RectPosUnUseZ[array4[num4, 1]];
-                            num3++;
+                            vectorLine.points2[pointIndex++] = tilePair[tilePicks[l, 0]].RectPosUnUseZ[cornerPicks[l, 0]];
+                            vectorLine.points2[pointIndex++] = tilePair[tilePicks[l, 1]].RectPosUnUseZ[cornerPicks[l, 1]];
+                            segmentCount++;
                         }
                     }
                     else
                     {
-                        num += 8;
-                        num3 += 4;
+                        pointIndex += 8;
+                        segmentCount += 4;
                     }
                 }
             }
         }
-        vectorLine.SetColors(array2);
+        vectorLine.SetColors(lineColors);
         vectorLine.layer = RsGameLayer.BuildObject;
         vectorLine.sortingLayerName = RsSortingLayer.Field;
         vectorLine.sortingOrder = 1600;
@@ -572,8 +572,8 @@ public class RsRoomGridMaker : RsFieldDepthChecker
                 List<int> openZoneIdList = RsFieldTileMgr.Get.GetOpenZoneIdList();
                 for (int i = 0; i < this.floorGrids.Count; i++)
                 {
-                    bool flag = openZoneIdList.Contains(this.floorGrids[i].ZoneId);//공개된 구역 id인가
-                    if (flag)
+                    bool isOpenZone = openZoneIdList.Contains(this.floorGrids[i].ZoneId);//공개된 구역 id인가
+                    if (isOpenZone)
                     {
                         if (this.floorGrids[i].CheckProper(obj.PlaceOption))
                         {
