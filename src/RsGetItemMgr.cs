@@ -115,14 +115,14 @@ public static class RsGetItemMgr
 		}
 		// Gender-checked steps use Value6 for characters who are not girls and Value1 otherwise,
 		// so both columns must hold the same kind of id.
-		int num = ((data.IsGenderCheck && !RsGlobalUserMgr.Get.MyData.Char.IsGenderGirl()) ? data.Value6 : data.Value1);
-		eQuickMove questItemQuickMove = GetQuestItemQuickMove(GetQuickItemIds(data.StepType, num), data.StepType);
+		int targetItemId = ((data.IsGenderCheck && !RsGlobalUserMgr.Get.MyData.Char.IsGenderGirl()) ? data.Value6 : data.Value1);
+		eQuickMove questItemQuickMove = GetQuestItemQuickMove(GetQuickItemIds(data.StepType, targetItemId), data.StepType);
 		return questItemQuickMove != eQuickMove.None;
 	}
 
 	public static System.Collections.Generic.List<int> GetQuickItemIds(ZenteDex.GameData.Ref_StepType StepType, int Value)
 	{
-		System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+		System.Collections.Generic.List<int> itemIds = new System.Collections.Generic.List<int>();
 		switch (StepType)
 		{
 		case ZenteDex.GameData.Ref_StepType.START_FARMING:
@@ -133,7 +133,7 @@ public static class RsGetItemMgr
 			ZenteDex.GameData.DBC_FarmData data2 = ZenteDex.GameData.DBC_FarmData.GetData(Value, false);
 			if (data2.GetItemIdArray.Length > 0)
 			{
-				list.Add(data2.ItemId);
+				itemIds.Add(data2.ItemId);
 			}
 			break;
 		}
@@ -150,16 +150,16 @@ public static class RsGetItemMgr
 				ZenteDex.GameData.DBC_ItemData dBC_ItemData = all[i];
 				if (dBC_ItemData != null && data.ItemId != dBC_ItemData.ItemId && data.ItemGroupId == dBC_ItemData.ItemGroupId && data.Grade > dBC_ItemData.Grade)
 				{
-					list.Add(dBC_ItemData.ItemId);
+					itemIds.Add(dBC_ItemData.ItemId);
 				}
 			}
 			break;
 		}
 		default:
-			list.Add(Value);
+			itemIds.Add(Value);
 			break;
 		}
-		return list;
+		return itemIds;
 	}
 
 	public static eQuickMove GetQuestItemQuickMove(System.Collections.Generic.List<int> ItemIds, ZenteDex.GameData.Ref_StepType StepType)
@@ -325,21 +325,21 @@ public static class RsGetItemMgr
 			return false;
 		}
 		ZenteDex.GameData.DBC_ItemData data = ZenteDex.GameData.DBC_ItemData.GetData(ItemId, true);
-		bool flag = false;
+		bool isInInventory = false;
 		if (!IsParent)
 		{
 			// Outside parent mode an item counts as being in the inventory when the player holds
 			// at least one stacked copy or owns a unique copy of it.
-			flag = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(ItemId) > 0 || RsGlobalUserMgr.Get.MyData.Inventory.IsHaveUniqItem(ItemId);
+			isInInventory = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(ItemId) > 0 || RsGlobalUserMgr.Get.MyData.Inventory.IsHaveUniqItem(ItemId);
 		}
 		// In parent mode the item itself is not checked. Instead the search looks for something in
 		// the inventory that produces or crafts it, and the first match found becomes the focus
 		// target.
-		if (!flag && IsParent)
+		if (!isInInventory && IsParent)
 		{
-			bool flag2 = false;
-			bool flag3 = false;
-			int num = 0;
+			bool isRecipe = false;
+			bool isCraftResult = false;
+			int craftResultItemId = 0;
 			ZenteDex.GameData.DBC_CraftingData dBC_CraftingData = null;
 			dBC_CraftingData = RsNetGameData.Get.InContainItemInCraftingReward(ItemId, 0);
 			if (dBC_CraftingData != null)
@@ -347,12 +347,12 @@ public static class RsGetItemMgr
 				ZenteDex.GameData.DBC_ItemData data2 = ZenteDex.GameData.DBC_ItemData.GetData(dBC_CraftingData.CraftObjGroupId, false);
 				if (RsUtil.IsRecipeItem(data2))
 				{
-					flag2 = true;
+					isRecipe = true;
 				}
-				num = RsNetGameData.Get.IsCraftingResultItem(dBC_CraftingData, ItemId);
-				if (num != 0)
+				craftResultItemId = RsNetGameData.Get.IsCraftingResultItem(dBC_CraftingData, ItemId);
+				if (craftResultItemId != 0)
 				{
-					flag3 = true;
+					isCraftResult = true;
 				}
 			}
 			for (int i = 0; i < RsGlobalUserMgr.Get.MyData.Inventory.StackItemList.Count; i++)
@@ -364,9 +364,9 @@ public static class RsGetItemMgr
 					if (data3 != null)
 					{
 						int[] getItemIdArray = data3.GetItemIdArray;
-						foreach (int num2 in getItemIdArray)
+						foreach (int getItemId in getItemIdArray)
 						{
-							if (ItemId == num2)
+							if (ItemId == getItemId)
 							{
 								FocusItemId = cDInventoryStackItem.ItemData.ItemId;
 								return true;
@@ -393,9 +393,9 @@ public static class RsGetItemMgr
 								continue;
 							}
 							int[] getItemIdArray = dBC_FarmData.GetItemIdArray;
-							foreach (int num3 in getItemIdArray)
+							foreach (int getItemId in getItemIdArray)
 							{
-								if (ItemId == num3)
+								if (ItemId == getItemId)
 								{
 									FocusItemId = cDInventoryStackItem.ItemData.ItemId;
 									return true;
@@ -409,23 +409,23 @@ public static class RsGetItemMgr
 					FocusItemId = cDInventoryStackItem.ItemData.ItemId;
 					return true;
 				}
-				if (flag2 && dBC_CraftingData != null && dBC_CraftingData.CraftObjGroupId == cDInventoryStackItem.ItemData.ItemId)
+				if (isRecipe && dBC_CraftingData != null && dBC_CraftingData.CraftObjGroupId == cDInventoryStackItem.ItemData.ItemId)
 				{
 					FocusItemId = dBC_CraftingData.CraftObjGroupId;
 					return true;
 				}
-				if (flag3 && num == cDInventoryStackItem.ItemData.ItemId)
+				if (isCraftResult && craftResultItemId == cDInventoryStackItem.ItemData.ItemId)
 				{
-					FocusItemId = num;
+					FocusItemId = craftResultItemId;
 					return true;
 				}
 			}
 		}
-		else if (flag)
+		else if (isInInventory)
 		{
 			FocusItemId = ItemId;
 		}
-		return flag;
+		return isInInventory;
 	}
 
 	private static bool IsShop(int ItemId)
@@ -512,11 +512,11 @@ public static class RsGetItemMgr
 		if (cDFieldObject != null)
 		{
 			RsUIMode.Begin(eRsUIMode.Room, RsUIMode.eOption.useWindowTask);
-			System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = FindFarmFieldObjecs(dbcItemData.ItemId);
-			RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(list);
-			if (list.Count > 0)
+			System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = FindFarmFieldObjecs(dbcItemData.ItemId);
+			RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(fieldObjects);
+			if (fieldObjects.Count > 0)
 			{
-				RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(list[0].FieldObject_ClientKey, true);
+				RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(fieldObjects[0].FieldObject_ClientKey, true);
 				if (furnitureByClientKey != null)
 				{
 					CameraCtrl.instance.FocusTarget(furnitureByClientKey.gameObject);
@@ -533,12 +533,12 @@ public static class RsGetItemMgr
 	private static void MoveFieldObject(ZenteDex.GameData.DBC_ItemData dbcItemData)
 	{
 		RsUIMode.Begin(eRsUIMode.Room, RsUIMode.eOption.useWindowTask);
-		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
-		RsGlobalUserMgr.Get.MyData.Home.CurrentField.FindFieldObjectsByItemID(dbcItemData.ItemId, ref list);
-		RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(list);
-		if (list.Count > 0)
+		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
+		RsGlobalUserMgr.Get.MyData.Home.CurrentField.FindFieldObjectsByItemID(dbcItemData.ItemId, ref fieldObjects);
+		RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(fieldObjects);
+		if (fieldObjects.Count > 0)
 		{
-			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(list[0].FieldObject_ClientKey, true);
+			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(fieldObjects[0].FieldObject_ClientKey, true);
 			if (furnitureByClientKey != null)
 			{
 				CameraCtrl.instance.FocusTarget(furnitureByClientKey.gameObject);
@@ -558,16 +558,16 @@ public static class RsGetItemMgr
 	private static void MoveFieldObject(System.Collections.Generic.List<int> itemIdlist)
 	{
 		RsUIMode.Begin(eRsUIMode.Room, RsUIMode.eOption.useWindowTask);
-		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
+		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
 		for (int i = 0; i < itemIdlist.Count; i++)
 		{
 			int itemID = itemIdlist[i];
-			RsGlobalUserMgr.Get.MyData.Home.CurrentField.FindFieldObjectsByItemID(itemID, ref list);
+			RsGlobalUserMgr.Get.MyData.Home.CurrentField.FindFieldObjectsByItemID(itemID, ref fieldObjects);
 		}
-		RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(list);
-		if (list.Count > 0)
+		RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(fieldObjects);
+		if (fieldObjects.Count > 0)
 		{
-			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(list[0].FieldObject_ClientKey, true);
+			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(fieldObjects[0].FieldObject_ClientKey, true);
 			if (furnitureByClientKey != null)
 			{
 				CameraCtrl.instance.FocusTarget(furnitureByClientKey.gameObject);
@@ -582,8 +582,8 @@ public static class RsGetItemMgr
 
 	private static void MoveAmpouleAbleOjbect(ZenteDex.GameData.DBC_ItemData dbcItemData)
 	{
-		bool flag = false;
-		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
+		bool isReserveFarmFound = false;
+		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
 		for (int i = 0; i < ObjectManager.instance.furnitures.Count; i++)
 		{
 			RsPlacementObject rsPlacementObject = ObjectManager.instance.furnitures[i];
@@ -597,20 +597,20 @@ public static class RsGetItemMgr
 			{
 				if (rsPlacementObject.IsPossibleUseAmpouleWithReservedFarm(dbcItemData.ItemId))
 				{
-					list.Add(rsPlacementObject.contextData);
-					flag = true;
+					fieldObjects.Add(rsPlacementObject.contextData);
+					isReserveFarmFound = true;
 				}
 			}
 			else if (rsPlacementObject.IsPossibleUseAmpoule(dbcItemData.ItemId))
 			{
-				list.Add(rsPlacementObject.contextData);
+				fieldObjects.Add(rsPlacementObject.contextData);
 			}
 		}
-		if (list.Count > 0)
+		if (fieldObjects.Count > 0)
 		{
 			RsUIMode.Begin(eRsUIMode.Room, RsUIMode.eOption.useWindowTask);
-			RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(list);
-			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(list[0].FieldObject_ClientKey, true);
+			RsUIPanelFieldBalloon.Get.SettingShortCutBalloon(fieldObjects);
+			RsPlacementObject furnitureByClientKey = ObjectManager.instance.GetFurnitureByClientKey(fieldObjects[0].FieldObject_ClientKey, true);
 			if (furnitureByClientKey != null)
 			{
 				CameraCtrl.instance.FocusTarget(furnitureByClientKey.gameObject);
@@ -626,7 +626,7 @@ public static class RsGetItemMgr
 			RsUIWindow.CloseWindow(RsUIMode.WindowQuestMain);
 			RsUIWindow.CloseWindow(RsUIMode.WindowQuestStepShortcut);
 		}
-		if (flag)
+		if (isReserveFarmFound)
 		{
 			RsUIMode.WindowFarmingBottomList.FocusIndicatorByFarmID(dbcItemData.ItemId, eRsIndicatorOption.DespawnByTouch);
 		}
@@ -754,10 +754,10 @@ public static class RsGetItemMgr
 		}
 		else
 		{
-			int num = RsNetGameData.Get.IsCraftingResultItem(dBC_CraftingData, dbcItemData.ItemId);
-			if (num != 0)
+			int craftResultItemId = RsNetGameData.Get.IsCraftingResultItem(dBC_CraftingData, dbcItemData.ItemId);
+			if (craftResultItemId != 0)
 			{
-				RsUIMode.WindowItemInfo.SetShowItemInfo(num, ZenteDex.Network.eItemState.IsGetItem, false, false, 1, default(System.DateTime), 0, 0, false, true, true, false);
+				RsUIMode.WindowItemInfo.SetShowItemInfo(craftResultItemId, ZenteDex.Network.eItemState.IsGetItem, false, false, 1, default(System.DateTime), 0, 0, false, true, true, false);
 			}
 		}
 	}
@@ -818,10 +818,10 @@ public static class RsGetItemMgr
 	{
 		// Objects placed in the field are searched first. The tile manager is only asked when none
 		// is found, which covers UI objects that are not field objects.
-		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = ((!IsFriendHome) ? RsGlobalUserMgr.Get.MyData.Home.CurrentField.FieldObjectList : RsGlobalUserMgr.Get.FriendData.Home.CurrentField.FieldObjectList);
-		for (int i = 0; i < list.Count; i++)
+		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = ((!IsFriendHome) ? RsGlobalUserMgr.Get.MyData.Home.CurrentField.FieldObjectList : RsGlobalUserMgr.Get.FriendData.Home.CurrentField.FieldObjectList);
+		for (int i = 0; i < fieldObjects.Count; i++)
 		{
-			ZenteDex.GameContext.CDFieldObject cDFieldObject = list[i];
+			ZenteDex.GameContext.CDFieldObject cDFieldObject = fieldObjects[i];
 			if (cDFieldObject != null && cDFieldObject.ItemData.UiLinkType == UILinkType)
 			{
 				return true;
@@ -887,9 +887,9 @@ public static class RsGetItemMgr
 					continue;
 				}
 				int[] getItemIdArray = cDFieldObject2.CurrentFarm.FarmData.GetItemIdArray;
-				foreach (int num in getItemIdArray)
+				foreach (int getItemId in getItemIdArray)
 				{
-					if (ItemId == num)
+					if (ItemId == getItemId)
 					{
 						return cDFieldObject2;
 					}
@@ -914,9 +914,9 @@ public static class RsGetItemMgr
 					continue;
 				}
 				int[] getItemIdArray = dBC_FarmData.GetItemIdArray;
-				foreach (int num2 in getItemIdArray)
+				foreach (int getItemId in getItemIdArray)
 				{
-					if (ItemId == num2)
+					if (ItemId == getItemId)
 					{
 						cDFieldObject = cDFieldObject2;
 						break;
@@ -939,7 +939,7 @@ public static class RsGetItemMgr
 	private static System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> FindFarmFieldObjecs(int ItemId)
 	{
 		ZenteDex.GameContext.CDFieldObject cDFieldObject = null;
-		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> list = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
+		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjects = new System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject>();
 		System.Collections.Generic.List<ZenteDex.GameContext.CDFieldObject> fieldObjectList = RsGlobalUserMgr.Get.MyData.Home.CurrentField.FieldObjectList;
 		for (int i = 0; i < fieldObjectList.Count; i++)
 		{
@@ -961,9 +961,9 @@ public static class RsGetItemMgr
 					continue;
 				}
 				int[] getItemIdArray = dBC_FarmData.GetItemIdArray;
-				foreach (int num in getItemIdArray)
+				foreach (int getItemId in getItemIdArray)
 				{
-					if (ItemId == num)
+					if (ItemId == getItemId)
 					{
 						cDFieldObject = cDFieldObject2;
 						break;
@@ -983,11 +983,11 @@ public static class RsGetItemMgr
 				}
 				if (cDFieldObject != null)
 				{
-					list.Add(cDFieldObject2);
+					fieldObjects.Add(cDFieldObject2);
 				}
 			}
 		}
-		return list;
+		return fieldObjects;
 	}
 
 	private static bool IsFieldObject(int ItemId)
