@@ -58,13 +58,13 @@ public class RsFarmingCollisionChecker : MonoBehaviour
         {
             this.SetSize(this.colliderSize);
         }
-        float num = 1f - CameraCtrl.instance.m_tk2dCamera.ZoomFactor;
-        if (this.originZoomfactor != num)
+        float zoomfactor = 1f - CameraCtrl.instance.m_tk2dCamera.ZoomFactor;
+        if (this.originZoomfactor != zoomfactor)
         {
             // Scale follows the zoom ratio. For example, ZoomFactor 0.5 at Awake and 0.75 now
             // gives 0.25 / 0.5, which halves originScale.
-            this.gameObject.transform.localScale = this.originScale * num / this.originZoomfactor;
-            this.currentZoomfactor = num;
+            this.gameObject.transform.localScale = this.originScale * zoomfactor / this.originZoomfactor;
+            this.currentZoomfactor = zoomfactor;
         }
     }
 
@@ -108,15 +108,15 @@ public class RsFarmingCollisionChecker : MonoBehaviour
     {
         if (this.SelectObject != null && this.SelectObject.CheckRayCastKind(rKind))
         {
-            bool flag = false;
+            bool isLayerMatched = false;
             for (int i = 0; i < layerKinds.Length; i++)
             {
                 if (this.SelectObject.CurrentRoomLayerKind == layerKinds[i])
                 {
-                    flag = true;
+                    isLayerMatched = true;
                 }
             }
-            if (flag)
+            if (isLayerMatched)
             {
                 return this.SelectObject;
             }
@@ -130,27 +130,27 @@ public class RsFarmingCollisionChecker : MonoBehaviour
     /// </summary>
     public List<RsFieldObject> GetSelectObjectList(eRsRayCastKind rKind, params RsFieldDepthChecker.eLayerKind[] layerKinds)
     {
-        List<RsFieldObject> list = new List<RsFieldObject>();
+        List<RsFieldObject> selectObjects = new List<RsFieldObject>();
         for (int i = 0; i < this.SelectObjectList.Count; i++)
         {
             RsFieldObject rsFieldObject = this.SelectObjectList[i];
             if (rsFieldObject != null && rsFieldObject.CheckRayCastKind(rKind))
             {
-                bool flag = false;
+                bool isLayerMatched = false;
                 for (int j = 0; j < layerKinds.Length; j++)
                 {
                     if (rsFieldObject.CurrentRoomLayerKind == layerKinds[j])
                     {
-                        flag = true;
+                        isLayerMatched = true;
                     }
                 }
-                if (flag)
+                if (isLayerMatched)
                 {
-                    list.Add(rsFieldObject);
+                    selectObjects.Add(rsFieldObject);
                 }
             }
         }
-        return list;
+        return selectObjects;
     }
 
     /// <summary>

@@ -937,14 +937,14 @@ public class RsPlacementObject : RsFieldObject
                 RsFieldSkinManager.instance.isShowSkinEdit == true)
                 return false;
 
-            bool flag = true;
+            bool isPressable = true;
 
             // Collect farms can always be pressed. Other items need at least one of move, sell or
             // keep, and must fit the current view mode: carpet mode allows only carpet floor
             // items, and flat mode leaves out carpet floor items.
             if (contextData.ItemData.FarmType == Type_FarmType.COLLECTTYPE)
             {
-                flag = true;
+                isPressable = true;
             }
             else
             {
@@ -952,7 +952,7 @@ public class RsPlacementObject : RsFieldObject
                     isSell == false &&
                     isKeep == false)
                 {
-                    flag = false;
+                    isPressable = false;
                 }
 
                 if (CurrentObjectViewMode == ViewModeType.CARPET)
@@ -962,7 +962,7 @@ public class RsPlacementObject : RsFieldObject
                         (contextData.ItemData.PlaceLocate == Type_ItemPlaceLocateType.NONE &&
                             contextData.ItemData.FloorType != Type_ItemFloorType.CARPETTYPE))
                     {
-                        flag = false;
+                        isPressable = false;
                     }
                 }
                 else if (CurrentObjectViewMode == ViewModeType.FLAT)
@@ -970,13 +970,13 @@ public class RsPlacementObject : RsFieldObject
                     if (contextData.ItemData.PlaceLocate == Type_ItemPlaceLocateType.NONE &&
                         contextData.ItemData.FloorType == Type_ItemFloorType.CARPETTYPE)
                     {
-                        flag = false;
+                        isPressable = false;
                     }
                 }
             }
 
 
-            if (flag == true)
+            if (isPressable == true)
             {
                 isClickThisItem = true;
                 isHoldThisItem = true;
@@ -1015,7 +1015,7 @@ public class RsPlacementObject : RsFieldObject
                 }
             }
 
-            return flag;
+            return isPressable;
         }
 
         return false;
@@ -1165,13 +1165,13 @@ public class RsPlacementObject : RsFieldObject
             RsFieldSkinManager.instance.isShowSkinEdit == true)
             return false;
 
-        bool flag = true;
+        bool isReleasable = true;
 
         // The same view-mode rules as DownObject apply on release, except that move, sell and keep
         // are not checked here.
         if (contextData.ItemData.FarmType == Type_FarmType.COLLECTTYPE)
         {
-            flag = true;
+            isReleasable = true;
         }
         else if (CurrentObjectViewMode == ViewModeType.CARPET)
         {
@@ -1179,7 +1179,7 @@ public class RsPlacementObject : RsFieldObject
                 (contextData.ItemData.PlaceLocate == Type_ItemPlaceLocateType.NONE &&
                 contextData.ItemData.FloorType != Type_ItemFloorType.CARPETTYPE))
             {
-                flag = false;
+                isReleasable = false;
             }
         }
         else if (CurrentObjectViewMode == ViewModeType.FLAT)
@@ -1187,11 +1187,11 @@ public class RsPlacementObject : RsFieldObject
             if (contextData.ItemData.PlaceLocate == Type_ItemPlaceLocateType.NONE &&
                 contextData.ItemData.FloorType == Type_ItemFloorType.CARPETTYPE)
             {
-                flag = false;
+                isReleasable = false;
             }
         }
 
-        if (flag == false)
+        if (isReleasable == false)
         {
             return false;
         }
