@@ -436,30 +436,30 @@ public static partial class RsRequest
             while (enumerator.MoveNext())
             {
                 int key = enumerator.Current.Key;
-                int num = enumerator.Current.Value;
+                int count = enumerator.Current.Value;
                 int delta = 0;
                 actualDropItemDic.TryGetValue(key, out delta);
-                actualDropItemDic[key] = delta + num;
+                actualDropItemDic[key] = delta + count;
             }
 
             enumerator = cdFarm.RareItemDic.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 int key = enumerator.Current.Key;
-                int num = enumerator.Current.Value;
+                int count = enumerator.Current.Value;
                 int delta = 0;
                 actualDropItemDic.TryGetValue(key, out delta);
-                actualDropItemDic[key] = delta + num;
+                actualDropItemDic[key] = delta + count;
             }
 
             enumerator = cdFarm.QuestItemDic.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 int key = enumerator.Current.Key;
-                int num = enumerator.Current.Value;
+                int count = enumerator.Current.Value;
                 int delta = 0;
                 actualDropItemDic.TryGetValue(key, out delta);
-                actualDropItemDic[key] = delta + num;
+                actualDropItemDic[key] = delta + count;
             }
 
             int useStack = 0;
