@@ -170,7 +170,7 @@ public class CDUIZoneOpen : CDUIOpenConditionRoot
         this.ZoneIconName = dbcZoneList.IconId;
         // Cleared first so a previously shown zone does not leave its slots behind.
         this.ReqItemCollection.Clear();
-        bool flag = true;
+        bool isReqItemAllOk = true;
         List<int> havingCountList = new List<int>();
         // Only indices present in both the id and value arrays are used. With 3 ids and 2 values,
         // the third id is ignored. If either array is empty, no slots are added and the flag stays
@@ -186,11 +186,11 @@ public class CDUIZoneOpen : CDUIOpenConditionRoot
                 // One short item is enough to clear the flag. A later item with enough count does
                 // not set it back.
                 if (currentCount < dbcZoneList.ReqItemValueArray[index])
-                    flag = false;
+                    isReqItemAllOk = false;
                 this.ReqItemCollection.Add(new CDItemMaterialSlot(dbcZoneList.ReqItemIdArray[index], dbcZoneList.ReqItemValueArray[index]));
             }
         }
-        this.IsReqItemAllOk = flag;
+        this.IsReqItemAllOk = isReqItemAllOk;
         RsNetZoneOpenPayInfo info;
         // The call's result only picks the flag. The cost fields are read from the out value on
         // both paths.

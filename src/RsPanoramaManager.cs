@@ -96,10 +96,10 @@ public class RsPanoramaManager : MonoBehaviour
                 {
                     this.lastTouchTime = Time.time;
                 }
-                float num = Time.time - this.lastTouchTime;
+                float idleTime = Time.time - this.lastTouchTime;
                 // Never enters on Square fields. lastTouchTime stays 0 until armed. For example,
                 // PanoramaDelay 10 and a last touch at t=5 enter once Time.time passes 15.
-                if (!(ObjectManager.instance == null) && ObjectManager.instance.CurFieldType != FieldType.Square && this.lastTouchTime > 0f && num > this.PanoramaDelay)
+                if (!(ObjectManager.instance == null) && ObjectManager.instance.CurFieldType != FieldType.Square && this.lastTouchTime > 0f && idleTime > this.PanoramaDelay)
                 {
                     this.PanoramaOn(false);
                 }
@@ -235,16 +235,16 @@ public class RsPanoramaManager : MonoBehaviour
                     }
                 }
             }
-            bool flag = true;
+            bool isOnlyDefaultShown = true;
             List<eRsWindowType> showWindowList = RsUIGlobalWindowMgr.Get.GetShowWindowList();
             for (int j = 0; j < showWindowList.Count; j++)
             {
                 if (!this.defaultWindows.Contains(showWindowList[j]))
                 {
-                    flag = false;
+                    isOnlyDefaultShown = false;
                 }
             }
-            if (!flag)
+            if (!isOnlyDefaultShown)
             {
                 return;
             }
