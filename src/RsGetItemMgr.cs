@@ -92,24 +92,24 @@ public static class RsGetItemMgr
 	public static bool IsQuestQuickkMove(ZenteDex.GameContext.CDQuestStepInfo StepInfo)
 	{
 		ZenteDex.GameData.DBC_QuestStepTable data = ZenteDex.GameData.DBC_QuestStepTable.GetData(StepInfo.StepId, false);
-		ZenteDex.GameData.DBC_StepType data2 = ZenteDex.GameData.DBC_StepType.GetData((int)data.StepType, true);
+		ZenteDex.GameData.DBC_StepType stepTypeData = ZenteDex.GameData.DBC_StepType.GetData((int)data.StepType, true);
 		// OPENUI steps are usable whenever the linked UI exists, unless the link is marked
 		// FieldCheck. In that case a matching object must also be placed in the home.
-		if (data2.ShortcutType == ZenteDex.GameData.Type_ShortcutType.OPENUI)
+		if (stepTypeData.ShortcutType == ZenteDex.GameData.Type_ShortcutType.OPENUI)
 		{
-			ZenteDex.GameData.DBC_UiLinkType data3 = ZenteDex.GameData.DBC_UiLinkType.GetData((int)data2.UILink, false);
-			if (data3 != null)
+			ZenteDex.GameData.DBC_UiLinkType uiLinkData = ZenteDex.GameData.DBC_UiLinkType.GetData((int)stepTypeData.UILink, false);
+			if (uiLinkData != null)
 			{
-				if (data3.FieldCheck)
+				if (uiLinkData.FieldCheck)
 				{
-					return IsPlaceByUILinkTypeObject(data2.UILink);
+					return IsPlaceByUILinkTypeObject(stepTypeData.UILink);
 				}
 				return true;
 			}
 			return false;
 		}
 		// These shortcut types need no item lookup and are always offered.
-		if (data2.ShortcutType == ZenteDex.GameData.Type_ShortcutType.ZONEOPENUI || data2.ShortcutType == ZenteDex.GameData.Type_ShortcutType.EXTERNALLINK || data2.ShortcutType == ZenteDex.GameData.Type_ShortcutType.GAMEFEEDUI || data2.ShortcutType == ZenteDex.GameData.Type_ShortcutType.MOVEFIELD)
+		if (stepTypeData.ShortcutType == ZenteDex.GameData.Type_ShortcutType.ZONEOPENUI || stepTypeData.ShortcutType == ZenteDex.GameData.Type_ShortcutType.EXTERNALLINK || stepTypeData.ShortcutType == ZenteDex.GameData.Type_ShortcutType.GAMEFEEDUI || stepTypeData.ShortcutType == ZenteDex.GameData.Type_ShortcutType.MOVEFIELD)
 		{
 			return true;
 		}
@@ -130,10 +130,10 @@ public static class RsGetItemMgr
 			// This adds the farm row's ItemId rather than Value, so the quick move points at the
 			// farm object and not at its yield. The id is added only when the farm yields
 			// something.
-			ZenteDex.GameData.DBC_FarmData data2 = ZenteDex.GameData.DBC_FarmData.GetData(Value, false);
-			if (data2.GetItemIdArray.Length > 0)
+			ZenteDex.GameData.DBC_FarmData farmData = ZenteDex.GameData.DBC_FarmData.GetData(Value, false);
+			if (farmData.GetItemIdArray.Length > 0)
 			{
-				itemIds.Add(data2.ItemId);
+				itemIds.Add(farmData.ItemId);
 			}
 			break;
 		}
@@ -212,8 +212,8 @@ public static class RsGetItemMgr
 			// items found directly add no flag, because the dressroom destination covers them.
 			if (data.ToInven && IsInven(itemId, ref InvenFocusItemId, false))
 			{
-				ZenteDex.GameData.DBC_ItemData data2 = ZenteDex.GameData.DBC_ItemData.GetData(itemId, true);
-				if (!data2.IsUnique)
+				ZenteDex.GameData.DBC_ItemData itemData = ZenteDex.GameData.DBC_ItemData.GetData(itemId, true);
+				if (!itemData.IsUnique)
 				{
 					eQuickMove |= eQuickMove.Inven;
 				}
@@ -344,8 +344,8 @@ public static class RsGetItemMgr
 			dBC_CraftingData = RsNetGameData.Get.InContainItemInCraftingReward(ItemId, 0);
 			if (dBC_CraftingData != null)
 			{
-				ZenteDex.GameData.DBC_ItemData data2 = ZenteDex.GameData.DBC_ItemData.GetData(dBC_CraftingData.CraftObjGroupId, false);
-				if (RsUtil.IsRecipeItem(data2))
+				ZenteDex.GameData.DBC_ItemData craftObjData = ZenteDex.GameData.DBC_ItemData.GetData(dBC_CraftingData.CraftObjGroupId, false);
+				if (RsUtil.IsRecipeItem(craftObjData))
 				{
 					isRecipe = true;
 				}
@@ -360,10 +360,10 @@ public static class RsGetItemMgr
 				ZenteDex.GameContext.CDInventoryStackItem cDInventoryStackItem = RsGlobalUserMgr.Get.MyData.Inventory.StackItemList[i];
 				if (cDInventoryStackItem != null && cDInventoryStackItem.ItemData.ItemType == ZenteDex.GameData.Ref_ItemType.PLACEITEM && cDInventoryStackItem.ItemData.PlaceType == ZenteDex.GameData.Type_ItemPlaceType.PRODUCETYPE)
 				{
-					ZenteDex.GameData.DBC_FarmData data3 = ZenteDex.GameData.DBC_FarmData.GetData(cDInventoryStackItem.ItemData.FarmId, false);
-					if (data3 != null)
+					ZenteDex.GameData.DBC_FarmData farmData = ZenteDex.GameData.DBC_FarmData.GetData(cDInventoryStackItem.ItemData.FarmId, false);
+					if (farmData != null)
 					{
-						int[] getItemIdArray = data3.GetItemIdArray;
+						int[] getItemIdArray = farmData.GetItemIdArray;
 						foreach (int getItemId in getItemIdArray)
 						{
 							if (ItemId == getItemId)
@@ -372,7 +372,7 @@ public static class RsGetItemMgr
 								return true;
 							}
 						}
-						getItemIdArray = data3.RareItemIdArray;
+						getItemIdArray = farmData.RareItemIdArray;
 						for (int j = 0; j < getItemIdArray.Length; j++)
 						{
 							if (ItemId == getItemIdArray[j])
