@@ -46,9 +46,9 @@ public class CDProfileImageSlot : Context, ICloneable, IRsCopy
 
     public void CopyTo(object destObject)
     {
-        // If destObject is not a CDProfileImageSlot, obj is null and that null is passed on to
+        // If destObject is not a CDProfileImageSlot, destSlot is null and that null is passed on to
         // CopyTo.
-        CDProfileImageSlot obj = destObject as CDProfileImageSlot;
-        RsNetFunction.CopyTo(obj, this);
+        CDProfileImageSlot destSlot = destObject as CDProfileImageSlot;
+        RsNetFunction.CopyTo(destSlot, this);
     }
 }

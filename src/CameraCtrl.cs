@@ -223,10 +223,10 @@ public class CameraCtrl : MonoBehaviour
         }
         if (Application.isPlaying)
         {
-            UICamera temp = this.gameObject.GetComponent<UICamera>();
-            if (temp != null)
+            UICamera uiCamera = this.gameObject.GetComponent<UICamera>();
+            if (uiCamera != null)
             {
-                UICamera.fallThrough = temp.gameObject;
+                UICamera.fallThrough = uiCamera.gameObject;
             }
         }
         
@@ -896,7 +896,7 @@ public class CameraCtrl : MonoBehaviour
         SetZoomByConer(delta, topLeftPos, bottomRightPos, ref isStartAutoZoomIn);
     }
 
-    private void SetZoomByConer(float delta, Vector3 topLeftPos, Vector3 bottomRightPos, ref bool isRunning, bool needRollBack = true, float targetZoomFactor = 0)
+    private void SetZoomByConer(float delta, Vector3 topLeftPos, Vector3 bottomRightPos, ref bool flag, bool needRollBack = true, float targetZoomFactor = 0)
     {
         float speed = cameraMove_Speed * 0.01f * delta;
 
@@ -960,7 +960,7 @@ public class CameraCtrl : MonoBehaviour
         {
             if ((int)cornerDis == (int)screenDis)
             {
-                isRunning = false;
+                flag = false;
             }
 
             // isRollBackCameraStarted stops more coroutines from being queued while one is waiting
@@ -1149,7 +1149,7 @@ public class CameraCtrl : MonoBehaviour
         iTween.MoveTo(gameObject, moveTarget, FocusSpeed * 0.01f);
     }
 
-    private void StartFocusMoveByCorners(float delta, Vector3 topLeftPos, Vector3 bottomRightPos, ref bool isRunning, bool needRollBack = true, float targetZoomFactor = 0)
+    private void StartFocusMoveByCorners(float delta, Vector3 topLeftPos, Vector3 bottomRightPos, ref bool flag, bool needRollBack = true, float targetZoomFactor = 0)
     {
         float speed = FocusSpeed * 0.01f;
 
@@ -1168,7 +1168,7 @@ public class CameraCtrl : MonoBehaviour
         // overshoots.
         if (m_tk2dCamera.ZoomFactor == FocusZoomfactor)
         {
-            isRunning = false;
+            flag = false;
             return;
         }
     }

@@ -24,11 +24,11 @@ public class RsAWSMgr : MonoBehaviour
         {
             if (m_Instance == null && m_IsAllowMake == true)
             {
-                GameObject obj = new GameObject();
-                obj.name = "RsAWSMgr";
+                GameObject go = new GameObject();
+                go.name = "RsAWSMgr";
 
-                m_Instance = obj.AddComponent<RsAWSMgr>();
-                GameObject.DontDestroyOnLoad(obj);
+                m_Instance = go.AddComponent<RsAWSMgr>();
+                GameObject.DontDestroyOnLoad(go);
             }
 
             return m_Instance;

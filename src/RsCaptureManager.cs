@@ -562,8 +562,8 @@ public class RsCaptureManager : RsUIWindow
 
 		try 
 		{
-			bool b = false;
-			b = true;
+			bool isHalfSize = false;
+			isHalfSize = true;
 			
 			// Renders the capture camera into a fixed 2048x2048 target with a square aspect.
 			RenderTexture renderTexture = new RenderTexture(2048, 2048, 24);
@@ -576,7 +576,7 @@ public class RsCaptureManager : RsUIWindow
 			sizeW = (int)RsFieldTileMgr.Get.Capture_Size.x;
 			sizeH = (int)RsFieldTileMgr.Get.Capture_Size.y;
 		
-			if (b)
+			if (isHalfSize)
 			{
 				// The tile manager's capture rect is halved before the read. For example, a
 				// position of (800,600) with size 1600x1200 becomes (400,300) with 800x600.

@@ -371,12 +371,12 @@ public class RsFieldSharedObject : RsFieldStaticObject
                 // Finds a tile next to the object and whether the character can walk there.
                 this.FindNearSurroundCoord(handler.CharObj.MyWalkableKind, handler.CharObj.MyCoord, ref newCoord, ref IsWalkable);
 
-                RsFieldActionCtrl[] array = this.GetUsableActionCtrls();
-                if (array.Length > 0)
+                RsFieldActionCtrl[] usableActionCtrls = this.GetUsableActionCtrls();
+                if (usableActionCtrls.Length > 0)
                 {
                     // Only the first usable action controller is started; it receives the near
                     // tile and walkability.
-                    array[0].DoActionStart(handler, newCoord, IsWalkable);
+                    usableActionCtrls[0].DoActionStart(handler, newCoord, IsWalkable);
                 }
                 else
                 {
@@ -637,10 +637,10 @@ public class RsFieldTamingMgr : MonoBehaviour
                 // be a valid index.
                 int objectArrayIdx = ZenteDex.Network.RsNetRandom.CreateRandomNumber(0, maxCount);
                 GameObject resourceObj = (GameObject)RsUtil.ResourcesLoad(m_tamingObjects[objectArrayIdx], eBundleNameType.FarmingObjs);
-                GameObject obj = Instantiate(resourceObj);
-                obj.transform.SetParent(transform, false);
+                GameObject tamingObject = Instantiate(resourceObj);
+                tamingObject.transform.SetParent(transform, false);
 
-                RsPlacementObject placementObj = obj.GetComponent<RsPlacementObject>();
+                RsPlacementObject placementObj = tamingObject.GetComponent<RsPlacementObject>();
                 if (placementObj != null)
                 {
                     ZenteDex.GameContext.CDFieldObject fieldObject = new ZenteDex.GameContext.CDFieldObject();

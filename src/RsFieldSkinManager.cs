@@ -108,20 +108,20 @@ public class RsFieldSkinManager : MonoBehaviour
                         // the two. For example, (0,0,0) and (4,2,0) give (2,1,0).
                         Vector3 mid = (pos2 + pos1) * 0.5f;
                         Vector3 nguiPos = RsUtil.CalcWorldToNgui(mid);
-                        GameObject obj = AddSkinSlots(nguiPos);
+                        GameObject slotObject = AddSkinSlots(nguiPos);
                         // With no prefab, slot creation stops entirely, including for the
                         // remaining zones.
-                        if (obj == null) return;
+                        if (slotObject == null) return;
 
                         if (area.GetWallKind() == TileCoord.eWallKind.Left)
                         {
-                            Vector3 scale = obj.transform.localScale;
+                            Vector3 scale = slotObject.transform.localScale;
                             // Negative x scale mirrors the slot for left walls.
                             scale.x *= -1;
-                            obj.transform.localScale = scale;
+                            slotObject.transform.localScale = scale;
                         }
 
-                        RsUIRoomSkinSlot skinSlot = obj.GetComponent<RsUIRoomSkinSlot>();
+                        RsUIRoomSkinSlot skinSlot = slotObject.GetComponent<RsUIRoomSkinSlot>();
                         skinSlot.SetArea(zoneId, area);
                         areasDic_Wall.Add(zoneId, skinSlot);
                     }
@@ -152,9 +152,9 @@ public class RsFieldSkinManager : MonoBehaviour
     {
         if (slotPrefab == null) return null;
 
-        GameObject obj = NGUITools.AddChild(gameObject, slotPrefab);
-        obj.transform.position = pos;
-        return obj;
+        GameObject slotObject = NGUITools.AddChild(gameObject, slotPrefab);
+        slotObject.transform.position = pos;
+        return slotObject;
     }
 
     public Vector3 GetSlotPos(TileCoord coord1, TileCoord coord2)

@@ -615,9 +615,9 @@ public class RsTaskGroup : MonoBehaviour
 		}
 		if (taskGroup == null)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.AddComponent<RsTaskGroup>();
-			taskGroup = gameObject.GetComponent<RsTaskGroup>();
+			GameObject taskGroupObject = new GameObject();
+			taskGroupObject.AddComponent<RsTaskGroup>();
+			taskGroup = taskGroupObject.GetComponent<RsTaskGroup>();
 		}
 
 		if (!string.IsNullOrEmpty(name))

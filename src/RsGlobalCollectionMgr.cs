@@ -14,10 +14,10 @@ public class RsGlobalCollectionMgr : MonoBehaviour {
 				if (prefab == null) {
 					return null;
 				}
-				GameObject obj = GameObject.Instantiate(prefab);
-				m_instance = obj.GetComponent<RsGlobalCollectionMgr>();
+				GameObject go = GameObject.Instantiate(prefab);
+				m_instance = go.GetComponent<RsGlobalCollectionMgr>();
 				// Keeps the instance across scene changes.
-				DontDestroyOnLoad(obj);
+				DontDestroyOnLoad(go);
 			}
 			return m_instance;
 		}

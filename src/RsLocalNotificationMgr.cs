@@ -228,18 +228,18 @@ public class RsLocalNotificationMgr
 
 			for (int j = 0; j < field.FieldObjectList.Count; j++)
 			{
-				CDFieldObject obj = field.FieldObjectList[j];
+				CDFieldObject fieldObject = field.FieldObjectList[j];
 				
-                if (obj == null)
+                if (fieldObject == null)
 				{
 					continue;
 				}
 
-				if (obj.CurrentFarm != null && obj.FarmingKind == CDFieldObject.eFarmingKind.BaseFarming)
+				if (fieldObject.CurrentFarm != null && fieldObject.FarmingKind == CDFieldObject.eFarmingKind.BaseFarming)
 				{
 					bool bProduce = false;
 
-					switch (obj.CurrentFarm.CurrentStatus)
+					switch (fieldObject.CurrentFarm.CurrentStatus)
 					{
 					case CDFarm.eStatus.Produce1:
 					case CDFarm.eStatus.Produce2:
@@ -254,34 +254,34 @@ public class RsLocalNotificationMgr
 					{
 						farm_notification notify = null;
 
-						if (farm_dic.TryGetValue(obj.CurrentFarm.Farm_ID, out notify))
+						if (farm_dic.TryGetValue(fieldObject.CurrentFarm.Farm_ID, out notify))
 						{
-							notify.m_remain = Mathf.Min(notify.m_remain, obj.CurrentFarm.RemainSeconds);
+							notify.m_remain = Mathf.Min(notify.m_remain, fieldObject.CurrentFarm.RemainSeconds);
 						}
 						else
 						{
 							notify = new farm_notification();
 
-							notify.m_remain = obj.CurrentFarm.RemainSeconds;
+							notify.m_remain = fieldObject.CurrentFarm.RemainSeconds;
 						}
 
-						notify.m_dbcFarm = obj.CurrentFarm.FarmData;
+						notify.m_dbcFarm = fieldObject.CurrentFarm.FarmData;
 
-						farm_dic[obj.CurrentFarm.Farm_ID] = notify;
+						farm_dic[fieldObject.CurrentFarm.Farm_ID] = notify;
 					}
 				}
 
-				if (obj.UpgradeState == eFieldObjectState.UpgradeProgress)
+				if (fieldObject.UpgradeState == eFieldObjectState.UpgradeProgress)
 				{
 					upgrade_notification notify = new upgrade_notification();
 
-					notify.m_remain = (float)(obj.UpgradeTime - RsTimeSystem.UtcNow).TotalSeconds;
+					notify.m_remain = (float)(fieldObject.UpgradeTime - RsTimeSystem.UtcNow).TotalSeconds;
 
-					notify.m_grade = obj.ItemData.Grade + 1;
+					notify.m_grade = fieldObject.ItemData.Grade + 1;
 
-					notify.m_dbcItem = obj.ItemData;
+					notify.m_dbcItem = fieldObject.ItemData;
 
-					upgrade_dic[obj.Item_ID] = notify;
+					upgrade_dic[fieldObject.Item_ID] = notify;
 				}
 			}
 		}

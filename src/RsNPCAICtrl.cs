@@ -523,13 +523,13 @@ public class RsNPCAICtrl : MonoBehaviour
             int count = NpcAnim.Count;
             // Random.Range with int bounds excludes the top value. On an empty list it returns 0,
             // so the Count check must come before indexing.
-            int temp = UnityEngine.Random.Range(0, count);
+            int animIndex = UnityEngine.Random.Range(0, count);
             if (NpcAnim.Count > 0)
             {
                 // An empty animation name keeps the current animation.
-                if (NpcAnim[temp].Length != 0)
+                if (NpcAnim[animIndex].Length != 0)
                 {
-                    objHandler.SettingStartAnimInfo(NpcAnim[temp]);
+                    objHandler.SettingStartAnimInfo(NpcAnim[animIndex]);
                 }
             }
         }
@@ -579,28 +579,28 @@ public class RsNPCAICtrl : MonoBehaviour
 
     public GameObject AddTalkButton(Vector3 pos)
     {
-        GameObject obj = null;
+        GameObject buttonObject = null;
         // Reuses an existing button object instead of adding a second one under the room top
         // window's parent.
         if (TalkButtonObj == null)
         {
             // 대화 버튼
-            obj = NGUITools.AddChild(RsUIMode.WindowRoomTop.gameObject.transform.parent.gameObject, Prefab_TalkButton);
+            buttonObject = NGUITools.AddChild(RsUIMode.WindowRoomTop.gameObject.transform.parent.gameObject, Prefab_TalkButton);
         }
         else
         {
-            obj = TalkButtonObj;
-            obj.SetActive(true);
+            buttonObject = TalkButtonObj;
+            buttonObject.SetActive(true);
         }
         
-        talkButton = obj.GetComponentInChildren<RsUIButton>();
-        obj.transform.position = pos;
+        talkButton = buttonObject.GetComponentInChildren<RsUIButton>();
+        buttonObject.transform.position = pos;
 
         // The handler is bound by method name, so renaming OnTalkButtonClick breaks the click.
         EventDelegate dele = new EventDelegate(this, "OnTalkButtonClick");
 
         EventDelegate.Add(talkButton.onClick, dele);
-        return obj;
+        return buttonObject;
     }
 
     public void RemoveTalkButton()
