@@ -68,8 +68,7 @@ public class RsFieldDepthTrigger : RsFieldDepthChecker, ISkelAnimOwner
 	public bool IsAllowWaitState{
 		get{
 			// Pooled objects are the only ones not allowed into the wait state.
-			bool result = (SpawnType != eRsSpawnType.Pool);
-			return result;
+			return (SpawnType != eRsSpawnType.Pool);
 		}
 	}
 	
@@ -93,13 +92,11 @@ public class RsFieldDepthTrigger : RsFieldDepthChecker, ISkelAnimOwner
 		return SkelAnimControl;
 	}
 	public GameObject MyObject(){
-		GameObject result = gameObject;
-		return result;
+		return gameObject;
 	}
 	
 	public MonoBehaviour MyMonoBehaviour(){
-		MonoBehaviour result = this;
-		return result;
+		return this;
 	}
 	
 	
@@ -188,8 +185,7 @@ public class RsFieldDepthTrigger : RsFieldDepthChecker, ISkelAnimOwner
 			// The owner is held through a weak reference so this object does not keep its handler
 			// alive. Once the handler is collected, this returns null.
 			if(mWeakOwnerHandler != null && mWeakOwnerHandler.Target != null){
-				RsObjectHandler handler = mWeakOwnerHandler.Target as RsObjectHandler;
-				return handler;
+				return mWeakOwnerHandler.Target as RsObjectHandler;
 			}
 			return null;
 		}
@@ -207,8 +203,7 @@ public class RsFieldDepthTrigger : RsFieldDepthChecker, ISkelAnimOwner
 
 	public	Vector3 RayPosition{
 		get{
-			Vector3 result = transform.position;
-			return result;
+			return transform.position;
 			
 		}
 		set{
@@ -220,8 +215,7 @@ public class RsFieldDepthTrigger : RsFieldDepthChecker, ISkelAnimOwner
 
 	public	Vector3 GridCenterPosition{
 		get{
-			Vector3 result = RayPosition + CenterAddPos;
-			return result;
+			return RayPosition + CenterAddPos;
 		}
 	}
 

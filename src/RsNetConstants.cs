@@ -110,8 +110,7 @@ public static class RsNetConstants
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
             using (System.IO.StreamReader reader = new System.IO.StreamReader(path))
             {
-                T t = (T)xmlSerializer.Deserialize(reader);
-                return t;
+                return (T)xmlSerializer.Deserialize(reader);
             }
         }
         catch ( Exception e )
@@ -130,8 +129,7 @@ public static class RsNetConstants
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), extraTypes);
             using (System.IO.StreamReader reader = new System.IO.StreamReader(path))
             {
-                T t = (T)xmlSerializer.Deserialize(reader);
-                return t;
+                return (T)xmlSerializer.Deserialize(reader);
             }
         }
         catch ( Exception e )
@@ -250,8 +248,7 @@ public static class RsNetConstants
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
         ms.Write(arrBytes, 0, arrBytes.Length);
         ms.Seek(0, SeekOrigin.Begin);
-        object obj = bf.Deserialize(ms);
-        return obj;
+        return bf.Deserialize(ms);
     }
 
     public static bool StringToFile(string path, string text)
