@@ -127,7 +127,7 @@ namespace ZenteDex.GameContext
 				var iter = ProgressDict.GetEnumerator ();
 				while(iter.MoveNext())
 				{
-					UserAchievement DBInfo = iter.Current.Value as UserAchievement;
+					UserAchievement DBInfo = iter.Current.Value;
 
 					CDAchievementInfo info = null;
 					if (AchievementInfoDict.TryGetValue (DBInfo.achieveId, out info))
@@ -196,7 +196,7 @@ namespace ZenteDex.GameContext
 			var iter = AchievementInfoDict.GetEnumerator ();
 			while(iter.MoveNext())
 			{
-				CDAchievementInfo info = iter.Current.Value as CDAchievementInfo;
+				CDAchievementInfo info = iter.Current.Value;
 				if (info.IsEnableComplete)
 				{
 					NotRewardedCount++;
@@ -268,7 +268,7 @@ namespace ZenteDex.GameContext
 			var iter = AchievementInfoDict.GetEnumerator ();
 			while(iter.MoveNext())
 			{
-				CDAchievementInfo info = iter.Current.Value as CDAchievementInfo;
+				CDAchievementInfo info = iter.Current.Value;
 				if(info.RewardComplete)
 				{
 					return true;
@@ -306,7 +306,7 @@ namespace ZenteDex.GameContext
 			var iter = AchievementInfoDict.GetEnumerator ();
 			while(iter.MoveNext())
 			{
-				CDAchievementInfo info = iter.Current.Value as CDAchievementInfo;
+				CDAchievementInfo info = iter.Current.Value;
 
 				// Entries with no table data are skipped; only the Client path can add them.
 				DBC_AchieveInfoTable achieveInfoData = info.AchievementData;

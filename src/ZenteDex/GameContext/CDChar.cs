@@ -186,13 +186,13 @@ namespace ZenteDex.GameContext {
             ClearEquip();
 
             foreach (var dic in dbChar.EquipItemDic) {
-                RsDBEquipItem dbEquipItem = dic.Value as RsDBEquipItem;
+                RsDBEquipItem dbEquipItem = dic.Value;
                 CDEquipItem equipItem = new CDEquipItem();
                 equipItem.SetByDB(dbEquipItem);
 
                 SetDyeingColor(equipItem);
 
-                EquipItems.Add((RsDBChar.eEquip)dic.Key, equipItem);
+                EquipItems.Add(dic.Key, equipItem);
             }    
 
             CheckCharData();
@@ -340,8 +340,8 @@ namespace ZenteDex.GameContext {
             SetEquipDirtyAll();
 
             foreach (var dic in AvatarInfo.Equips) {
-                RsDBChar.eEquip equip = (RsDBChar.eEquip)dic.Key;
-                GameFeed_Equip equipItem = dic.Value as GameFeed_Equip;
+                RsDBChar.eEquip equip = dic.Key;
+                GameFeed_Equip equipItem = dic.Value;
 
                 CDEquipItem Item = new CDEquipItem();
                 Item.SetByDB(equipItem.ID, equipItem.CA, equipItem.CB);
@@ -1026,9 +1026,9 @@ namespace ZenteDex.GameContext {
 
 
             foreach (var dic in m_EquipItems) {
-                CDEquipItem item = dic.Value as CDEquipItem;
+                CDEquipItem item = dic.Value;
                 if (item != null && item.Item_UniqueKey == uniqueKey) {
-                    delItem = (RsDBChar.eEquip)dic.Key;
+                    delItem = dic.Key;
                 }
             }
 
@@ -1105,7 +1105,7 @@ namespace ZenteDex.GameContext {
 
         public CDEquipItem GetEquipItem(CDInventoryUniqItem UniqueItem) {
             foreach (var dic in EquipItems) {
-                CDEquipItem item = dic.Value as CDEquipItem;
+                CDEquipItem item = dic.Value;
                 if (item != null && item.Item_UniqueKey == UniqueItem.Item_UniqueKey) {
                     return item;
                 }
@@ -1123,7 +1123,7 @@ namespace ZenteDex.GameContext {
 
         public bool IsEquipItem(CDInventoryUniqItem UniqueItem) {
             foreach (var dic in EquipItems) {
-                CDEquipItem item = dic.Value as CDEquipItem;
+                CDEquipItem item = dic.Value;
                 if (item != null && item.Item_UniqueKey == UniqueItem.Item_UniqueKey) {
                     return true;
                 }
@@ -1134,7 +1134,7 @@ namespace ZenteDex.GameContext {
 
         public bool IsEquipItemId(int ItemId) {
             foreach (var dic in EquipItems) {
-                CDEquipItem item = dic.Value as CDEquipItem;
+                CDEquipItem item = dic.Value;
                 if (item != null && item.Item_ID == ItemId) {
                     return true;
                 }
@@ -1388,7 +1388,7 @@ namespace ZenteDex.GameContext {
         public List<int> GetBuffValues(Ref_BuffDesc buffDesc) {
             List<int> valueList = new List<int>();
             foreach (var dic in EquipItems) {
-                CDEquipItem equipItem = dic.Value as CDEquipItem;
+                CDEquipItem equipItem = dic.Value;
 
                 if (equipItem != null) {
                     Dictionary<Ref_BuffDesc, List<int>> equipValueDic = RsUtil.GetItemBuffValues(equipItem.ItemData);
@@ -1433,8 +1433,8 @@ namespace ZenteDex.GameContext {
             AvatarInfo.FS = GetCharPartID(Type_CharPartType.FACESKIN);
 
             foreach (var dic in EquipItems) {
-                RsDBChar.eEquip equip = (RsDBChar.eEquip)dic.Key;
-                CDEquipItem item = dic.Value as CDEquipItem;
+                RsDBChar.eEquip equip = dic.Key;
+                CDEquipItem item = dic.Value;
 
                 GameFeed_Equip equipItem = new GameFeed_Equip();
                 equipItem.ID = item.Item_ID;
@@ -1459,7 +1459,7 @@ namespace ZenteDex.GameContext {
 
         public void GetEffectBuffItemIDList(ref List<int> effectBuffIDList) {
             foreach (var dic in EquipItems) {       
-                CDEquipItem item = dic.Value as CDEquipItem;
+                CDEquipItem item = dic.Value;
                 if (item != null && RsUtil.IsEffectBuffItem(item.ItemData)) {
                     effectBuffIDList.Add(item.ItemData.ItemId);
                 }

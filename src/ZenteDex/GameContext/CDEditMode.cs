@@ -159,7 +159,7 @@ namespace ZenteDex.GameContext
 		{
 			int currentTileCount = 0, totalTileCount = 0;
 			EditField.CalculateDecoPenalty(ref currentTileCount, ref totalTileCount, null);
-			currentDecoPenaltyRate = (totalTileCount > 0) ? (float)currentTileCount / (float)totalTileCount : 0f;
+			currentDecoPenaltyRate = (totalTileCount > 0) ? currentTileCount / (float)totalTileCount : 0f;
 
 			DBC_ItemData itemData = DBC_ItemData.GetData(itemId, false);
 			if (itemData == null || itemData.DecoPanaltyTileCnt <= 0)

@@ -202,7 +202,7 @@ public CDEditModeField()
                 // First pass: an original piece that is missing from the edit copy and was not
                 // sold counts as removed. One that is still present counts as modified if
                 // IsModifed says so. CollectFarming pieces are skipped in every pass.
-                IDictionaryEnumerator oriFieldObjectDicEnumerator = (IDictionaryEnumerator)oriFieldObjectDic.GetEnumerator();
+                IDictionaryEnumerator oriFieldObjectDicEnumerator = oriFieldObjectDic.GetEnumerator();
                 while (oriFieldObjectDicEnumerator.MoveNext())
                 {
                     System.Int64 key = (System.Int64)oriFieldObjectDicEnumerator.Key;
@@ -246,7 +246,7 @@ public CDEditModeField()
                 step = "editFieldObjectDic.GetEnumerator()";
                 // Second pass: anything in the edit copy with no original under the same key
                 // counts as new.
-                IDictionaryEnumerator editFieldObjectDicEnumerator = (IDictionaryEnumerator)editFieldObjectDic.GetEnumerator();
+                IDictionaryEnumerator editFieldObjectDicEnumerator = editFieldObjectDic.GetEnumerator();
                 while (editFieldObjectDicEnumerator.MoveNext())
                 {
                     System.Int64 key = (System.Int64)editFieldObjectDicEnumerator.Key;
@@ -271,7 +271,7 @@ public CDEditModeField()
                 // Sold pieces are reported apart from removed ones. Every sale is listed even when
                 // a matching new piece exists, because the pairing below only uses the removed
                 // set.
-                IDictionaryEnumerator editSellDicEnumerator = (IDictionaryEnumerator)editSellDic.GetEnumerator();
+                IDictionaryEnumerator editSellDicEnumerator = editSellDic.GetEnumerator();
                 while (editSellDicEnumerator.MoveNext())
                 {
                     System.Int64 key = (System.Int64)editSellDicEnumerator.Key;
@@ -295,7 +295,7 @@ public CDEditModeField()
                 List<KeyValuePair<CDFieldObject, CDFieldObject>> itemIDMatchingList = new List<KeyValuePair<CDFieldObject, CDFieldObject>>();
 
                 step = "newFieldObjectDic.GetEnumerator()";
-                IDictionaryEnumerator newFieldObjectDicEnumerator = (IDictionaryEnumerator)newFieldObjectDic.GetEnumerator();
+                IDictionaryEnumerator newFieldObjectDicEnumerator = newFieldObjectDic.GetEnumerator();
                 while (newFieldObjectDicEnumerator.MoveNext())
                 {
                     CDFieldObject newCTB = newFieldObjectDicEnumerator.Value as CDFieldObject;
@@ -304,7 +304,7 @@ public CDEditModeField()
                     // Scan every still-removed original for an entry with the same Item_ID. Both
                     // must have FarmingKind None. The first match wins, so each added piece pairs
                     // with at most one removed piece.
-                    IDictionaryEnumerator removeFieldObjectDicEnumerator = (IDictionaryEnumerator)removeFieldObjectDic.GetEnumerator();
+                    IDictionaryEnumerator removeFieldObjectDicEnumerator = removeFieldObjectDic.GetEnumerator();
                     while (removeFieldObjectDicEnumerator.MoveNext())
                     {
                         CDFieldObject removeCTB = removeFieldObjectDicEnumerator.Value as CDFieldObject;
@@ -395,7 +395,7 @@ public CDEditModeField()
                     }
                 }
 
-                IDictionaryEnumerator parentMatchingMapDicEnumerator = (IDictionaryEnumerator)parentMatchingMap.GetEnumerator();
+                IDictionaryEnumerator parentMatchingMapDicEnumerator = parentMatchingMap.GetEnumerator();
                 // Any new or modified piece whose Parent_ClientKey names a replaced new piece gets
                 // both parent keys from the original. This keeps a child attached to an object
                 // that will actually exist after saving.
@@ -406,7 +406,7 @@ public CDEditModeField()
                     // Collect the keys first and change the objects in a second pass, so nothing
                     // is written while the dictionary is being enumerated.
                     List<System.Int64> tempList = new List<Int64>();
-                    IDictionaryEnumerator newFieldObjectDicEnumerator2 = (IDictionaryEnumerator)newFieldObjectDic.GetEnumerator();
+                    IDictionaryEnumerator newFieldObjectDicEnumerator2 = newFieldObjectDic.GetEnumerator();
                     while (newFieldObjectDicEnumerator2.MoveNext())
                     {
                         CDFieldObject cdfo_from = newFieldObjectDicEnumerator2.Value as CDFieldObject;
@@ -430,7 +430,7 @@ public CDEditModeField()
                     }
 
                     tempList.Clear();
-                    IDictionaryEnumerator newFieldObjectDicEnumerator3 = (IDictionaryEnumerator)modifiedFieldObjectDic.GetEnumerator();
+                    IDictionaryEnumerator newFieldObjectDicEnumerator3 = modifiedFieldObjectDic.GetEnumerator();
                     while (newFieldObjectDicEnumerator3.MoveNext())
                     {
                         CDFieldObject cdfo_from = newFieldObjectDicEnumerator3.Value as CDFieldObject;

@@ -87,13 +87,13 @@ namespace ZenteDex.GameContext
             FieldObjectDic.Clear();
             foreach (var elem in dbField.FieldObjectDic)
             {
-                RsDBFieldObject dbFieldObject = elem.Value as RsDBFieldObject;
+                RsDBFieldObject dbFieldObject = elem.Value;
                 AddFieldObject(dbFieldObject, 0);
             }
 
             foreach (var elem in dbField.CollectFarmDic)
             {
-                RsDBCollectFarm collectFarm = elem.Value as RsDBCollectFarm;
+                RsDBCollectFarm collectFarm = elem.Value;
                 AddCollectFarm(collectFarm);
             }
 
@@ -144,7 +144,7 @@ namespace ZenteDex.GameContext
                 {
                     foreach (var item in zoneLists)
                     {
-                        DBC_ZoneList zone = item.Value as DBC_ZoneList;
+                        DBC_ZoneList zone = item.Value;
                         GetZone(zone.ZoneId, true);
                     }
                 }
@@ -196,7 +196,7 @@ namespace ZenteDex.GameContext
             {
                 foreach (var item in zoneLists)
                 {
-                    DBC_ZoneList zone = item.Value as DBC_ZoneList;
+                    DBC_ZoneList zone = item.Value;
                     GetZone(zone.ZoneId, true);
                 }
             }
@@ -206,7 +206,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject != null)
                     fieldObject.ClearFoodInfo();
             }
@@ -255,7 +255,7 @@ namespace ZenteDex.GameContext
             // Remaining counts are set only after all entries for an object have been applied.
             foreach (var item in changedCdFieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject != null)
                     fieldObject.SetFoodInfoRemainCount();
             }
@@ -280,7 +280,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
 
                 if (fieldObject.Parent_UniqueKey > 0)
                 {
@@ -307,7 +307,7 @@ namespace ZenteDex.GameContext
             // ends up removed.
             foreach (var item in modifiedInfo.UpdateFieldObjectDic)
             {
-                RsDBFieldObject dbFieldObject = item.Value as RsDBFieldObject;
+                RsDBFieldObject dbFieldObject = item.Value;
 
                 CDFieldObject fieldObject = GetFieldObjectByFieldObjectUniqueKey(dbFieldObject.FieldObject_UniqueKey);
                 if (fieldObject != null)
@@ -328,7 +328,7 @@ namespace ZenteDex.GameContext
 
             foreach (var item in modifiedInfo.UpdateCollectFarmDic)
             {
-                RsDBCollectFarm dbCollectFarm = item.Value as RsDBCollectFarm;
+                RsDBCollectFarm dbCollectFarm = item.Value;
                 // Collect farms share FieldObjectDic with placed objects and are found by the same
                 // unique key lookup.
                 CDFieldObject fieldObject = GetFieldObjectByFieldObjectUniqueKey(dbCollectFarm.CollectFarm_UniqueKey);
@@ -422,7 +422,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.FieldObject_UniqueKey == uniqueKey)
                 {
                     return fieldObject;
@@ -442,7 +442,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.ItemData.UiLinkType == UiLinkType)
                 {
                     return fieldObject;
@@ -455,7 +455,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.Item_ID == itemID)
                 {
                     resultList.Add(fieldObject);
@@ -467,7 +467,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.FieldObject_UniqueKey == uniqueKey)
                 {
                     return true;
@@ -482,7 +482,7 @@ namespace ZenteDex.GameContext
 
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.Item_ID == ItemId)
                 {
                     resultList.Add(fieldObject);
@@ -497,7 +497,7 @@ namespace ZenteDex.GameContext
 
             foreach(var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject.ItemData.ItemGroupId == ItemGroupId)
                 {
                     resultlist.Add(fieldObject);
@@ -693,7 +693,7 @@ namespace ZenteDex.GameContext
             List<CDFieldObject> childFarmList = new List<CDFieldObject>();
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject childObject = item.Value as CDFieldObject;
+                CDFieldObject childObject = item.Value;
                 if (childObject != null && childObject.Parent_ClientKey == cdFieldObject.FieldObject_ClientKey)
                 {
                     childFarmList.Add(childObject);
@@ -845,7 +845,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in ZoneDic)
             {
-                CDZone zone = item.Value as CDZone;
+                CDZone zone = item.Value;
                 if (zone != null)
                     zone.LateUpdateZoneOpenCondition();
             }
@@ -855,7 +855,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 fieldObject.SettingFieldObjectState();
             }
         }
@@ -867,7 +867,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject itemObj = item.Value as CDFieldObject;
+                CDFieldObject itemObj = item.Value;
                 if (itemObj == null || itemObj.LockedZone_ID > 0)
                 {
                     continue;
@@ -925,7 +925,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in SkinObjectDic)
             {
-                CDSkinItem skinItem = item.Value as CDSkinItem;
+                CDSkinItem skinItem = item.Value;
                 if (skinItem != null)
                 {
                     bool ignore = false;
@@ -975,7 +975,7 @@ namespace ZenteDex.GameContext
         {
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject itemObj = item.Value as CDFieldObject;
+                CDFieldObject itemObj = item.Value;
                 if (itemObj == null || itemObj.LockedZone_ID > 0)
                 {
                     continue;
@@ -1014,7 +1014,7 @@ namespace ZenteDex.GameContext
 
             foreach (var item in ZoneDic)
             {
-                CDZone zone = item.Value as CDZone;
+                CDZone zone = item.Value;
                 if (zone != null && zone.ZoneState == eRsZoneState.Opened)
                 {
                     DBC_ZoneList zoneData = DBC_ZoneList.GetData(zone.Zone_ID, true);
@@ -1119,7 +1119,7 @@ namespace ZenteDex.GameContext
                 {
                     // This removes from the edit mode field's skin dictionary, not this
                     // instance's, and only when a positive client key is given.
-                    CDEditMode.Get.EditField.SkinObjectDic.Remove(GetSkinItemKey(uniqueKey, (int)itemId));
+                    CDEditMode.Get.EditField.SkinObjectDic.Remove(GetSkinItemKey(uniqueKey, itemId));
                 }
 
                 if (placeType == Type_ItemPlaceSkinType.FLOORSKIN)
@@ -1303,7 +1303,7 @@ namespace ZenteDex.GameContext
             // Runs after all presets are added so a parent listed after its child is still found.
             foreach (var item in FieldObjectDic)
             {
-                CDFieldObject fieldObject = item.Value as CDFieldObject;
+                CDFieldObject fieldObject = item.Value;
                 if (fieldObject != null)
                 {
                     CDFieldObject parentData = GetFieldObjectByFieldObjectUniqueKey(fieldObject.Parent_UniqueKey);

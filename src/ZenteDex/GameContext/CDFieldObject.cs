@@ -548,7 +548,7 @@ namespace ZenteDex.GameContext
       // record is applied only to producing placement items.
       if (itemData.FarmType != Type_FarmType.NONE && this.CurrentFarm != null)
       {
-        this.CurrentFarm.SetByDB((UserFarmData)fieldObjectVO);
+        this.CurrentFarm.SetByDB(fieldObjectVO);
       }
 
       if (initCollectFarmPos &&
@@ -605,7 +605,7 @@ namespace ZenteDex.GameContext
 
       // CurrentFarm is dereferenced without a check, so the copied Item_ID must be a producing
       // item or this throws.
-      this.CurrentFarm.SetByDB((RsDBFarm)dbCollectFarm);
+      this.CurrentFarm.SetByDB(dbCollectFarm);
     }
 
     #region VO 변환

@@ -1128,7 +1128,7 @@ namespace  ZenteDex.GameContext
 					// A friend counts as recently active while the last login plus
 					// USER_SLEEPING_TIME_DAY days has not yet passed the server UTC time;
 					// recommended and NPC entries always count as active.
-					downTime = downTime.AddDays( (double)RsServerConstants.Get.USER_SLEEPING_TIME_DAY );
+					downTime = downTime.AddDays(RsServerConstants.Get.USER_SLEEPING_TIME_DAY);
 
 					return downTime >= RsNetwork.CalculateServerUtcNow;
 				}

@@ -70,7 +70,7 @@ namespace ZenteDex.GameContext
             // NPC; NPCs not in the input are left unchanged.
             if (npcGoodFeelExps != null)
             {
-                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)npcGoodFeelExps.GetEnumerator();
+                IDictionaryEnumerator enumerator = npcGoodFeelExps.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     UserGFInfo npcGoodFeelExp = enumerator.Value as UserGFInfo;

@@ -446,7 +446,7 @@ namespace ZenteDex.GameContext
                 var enumerator = added.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    var userStackItem = enumerator.Current.Value as UserStackItem;
+                    var userStackItem = enumerator.Current.Value;
                     AddStackItem(userStackItem.itemId, userStackItem.count);
                 }
             }
@@ -456,7 +456,7 @@ namespace ZenteDex.GameContext
                 var enumerator = updated.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    SetByModifiedInfo(enumerator.Current.Value as UserStackItem);
+                    SetByModifiedInfo(enumerator.Current.Value);
                 }
             }
 
@@ -1246,7 +1246,7 @@ namespace ZenteDex.GameContext
             Dictionary<long, CDInventoryUniqItem> uniqClientItemDic = new Dictionary<long, CDInventoryUniqItem>();
             foreach (var dressItem in UniqueItemList)
             {
-                uniqClientItemDic[(long)dressItem.Item_ClientKey] = dressItem;
+                uniqClientItemDic[dressItem.Item_ClientKey] = dressItem;
             }
             return uniqClientItemDic;
         }
@@ -1559,7 +1559,7 @@ namespace ZenteDex.GameContext
                 RemainInventorySlotCount = 0;
 
 
-            InventoryProgressValue = (float)((float)CurrentInventorySlotCount / (float)InventorySlotCount);
+            InventoryProgressValue = (float)(CurrentInventorySlotCount / (float)InventorySlotCount);
 
             // More than 5 free slots counts as enough. For example, a capacity of 50 with 46 used
             // leaves 4 free and reports NotEnough.

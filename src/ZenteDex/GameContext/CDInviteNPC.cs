@@ -177,7 +177,7 @@ namespace ZenteDex.GameContext
                 int userLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
                 var gfInfo = RsGlobalUserMgr.Get.MyData.GFInfo;
                 var dicEnumerator = m_dicBaseNpcRew.GetEnumerator();
-                System.Collections.IDictionaryEnumerator dictionaryEnumerator = (System.Collections.IDictionaryEnumerator)dicEnumerator;
+                System.Collections.IDictionaryEnumerator dictionaryEnumerator = dicEnumerator;
                 while( dictionaryEnumerator.MoveNext() ) 
                 {
                     int key = (int)dictionaryEnumerator.Key;  //key

@@ -1772,7 +1772,7 @@ namespace ZenteDex.GameContext
 		public void UpdateBuffTimeLabel()
 		{
 			GapTime = BuffEndTime - RsTimeSystem.UtcNow;
-			BuffTimeText = RsUtil.GetLabelTime(GapTime.Days, GapTime.Hours, GapTime.Minutes, (float)GapTime.Seconds, false);
+			BuffTimeText = RsUtil.GetLabelTime(GapTime.Days, GapTime.Hours, GapTime.Minutes, GapTime.Seconds, false);
 		}
 
 		/// <summary>

@@ -110,7 +110,7 @@ namespace ZenteDex.GameContext
                 // Clothes is the fallback slot for skin types not listed below.
                 RsDBChar.eEquip slotType = RsDBChar.eEquip.Clothes;
 
-                switch ((Type_ItemCharSkinType)itemData.SkinType)
+                switch (itemData.SkinType)
                 {
                     case Type_ItemCharSkinType.HAIR: // 일반 헤어 스킨.
                         slotType = RsDBChar.eEquip.Hair;

@@ -130,7 +130,7 @@ namespace ZenteDex.GameContext
                 Cash_FreeProperty.SetValue(value);
                 // Cash is always recomputed as the long sum of both parts, so setting Cash
                 // directly is overwritten on the next change to either part.
-                Cash = (long)Cash_Free + (long)Cash_Pay;
+                Cash = Cash_Free + (long)Cash_Pay;
             }
         }
 
@@ -141,7 +141,7 @@ namespace ZenteDex.GameContext
             set
             {
                 Cash_PayProperty.SetValue(value);
-                Cash = (long)Cash_Free + (long)Cash_Pay;
+                Cash = Cash_Free + (long)Cash_Pay;
             }
         }
 

@@ -210,7 +210,7 @@ namespace ZenteDex.GameContext
                     {
                         if (!stepInfo.IsComplete)
                         {
-                            GameData.DBC_QuestStepTable questStepDBC = GameData.DBC_QuestStepTable.GetData((int)stepInfo.StepId);
+                            GameData.DBC_QuestStepTable questStepDBC = GameData.DBC_QuestStepTable.GetData(stepInfo.StepId);
                             if (null != questStepDBC)
                             {
                                 // The item id to count is Value1, or Value6 for a male character
@@ -254,7 +254,7 @@ namespace ZenteDex.GameContext
                     {
                         if (!questInfo.QuestStepInfoList[j].IsComplete)
                         {
-                            GameData.DBC_QuestStepTable questStepDBC = GameData.DBC_QuestStepTable.GetData((int)questInfo.QuestStepInfoList[j].StepId);
+                            GameData.DBC_QuestStepTable questStepDBC = GameData.DBC_QuestStepTable.GetData(questInfo.QuestStepInfoList[j].StepId);
                             if ( questStepDBC.StepType == GameData.Ref_StepType.GIVE_ITEM || questStepDBC.StepType == GameData.Ref_StepType.HAVE_ITEM)
                             {
                                 if (!questInfo.QuestStepInfoList[j].IsGiveTypeComplete)

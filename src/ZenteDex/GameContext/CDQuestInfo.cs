@@ -66,8 +66,8 @@ namespace ZenteDex.GameContext
             IsEnableComplete = true;
             foreach(var pair in dbQuestInfo.StepInfoDict)
             {                
-                RsDBQuestStepInfo QuestStepInfoResult = pair.Value as RsDBQuestStepInfo;
-                int iStepID = (int)pair.Key;
+                RsDBQuestStepInfo QuestStepInfoResult = pair.Value;
+                int iStepID = pair.Key;
 
                 CDQuestStepInfo QuestStepInfodata = new CDQuestStepInfo();
                 QuestStepInfodata.SetByDB(QuestStepInfoResult);
@@ -235,7 +235,7 @@ namespace ZenteDex.GameContext
         /// </summary>
         public float GetProgressValue()
         {
-            return this.CompleteValue != 0 ? (float)this.ProgressValue / (float)this.CompleteValue : 0f;
+            return this.CompleteValue != 0 ? this.ProgressValue / (float)this.CompleteValue : 0f;
         }
     }
 

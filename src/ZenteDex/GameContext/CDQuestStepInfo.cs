@@ -51,7 +51,7 @@ namespace ZenteDex.GameContext
             {
                 // The price scales with the remaining fraction and is rounded up. Example: base
                 // 100, progress 3 of 10 gives 70. A target of 0 counts as reached and gives 0.
-                float fPassPriceRate = QuestStepTable.Value2 == 0 ? 0f : 1f - ((float) this.ProgressValue / (float)QuestStepTable.Value2);
+                float fPassPriceRate = QuestStepTable.Value2 == 0 ? 0f : 1f - (this.ProgressValue / (float)QuestStepTable.Value2);
                 float fPassPrice = QuestStepTable.PassPriceValue * fPassPriceRate;
                 this.PassPriceValue = (int)System.Math.Ceiling(fPassPrice);
             }
@@ -116,7 +116,7 @@ namespace ZenteDex.GameContext
             }
             else
             {
-                float fPassPriceRate = QuestStepTable.Value2 == 0 ? 0f : 1f - ((float)this.ProgressValue / (float)QuestStepTable.Value2);
+                float fPassPriceRate = QuestStepTable.Value2 == 0 ? 0f : 1f - (this.ProgressValue / (float)QuestStepTable.Value2);
                 float fPassPrice = QuestStepTable.PassPriceValue * fPassPriceRate;
                 this.PassPriceValue = (int)System.Math.Ceiling(fPassPrice);
             }
@@ -134,7 +134,7 @@ namespace ZenteDex.GameContext
             {
                 // Same rounding-up rule as in SetByDB, computed on demand. Example: base 50,
                 // progress 1 of 4 gives ceil(37.5), which is 38.
-                nPassPriceValue = QuestStepTable.Value2 == 0 ? 0 : (int)System.Math.Ceiling((float)(QuestStepTable.PassPriceValue * (QuestStepTable.Value2 - this.ProgressValue)) / (float)QuestStepTable.Value2);
+                nPassPriceValue = QuestStepTable.Value2 == 0 ? 0 : (int)System.Math.Ceiling(QuestStepTable.PassPriceValue * (QuestStepTable.Value2 - this.ProgressValue) / (float)QuestStepTable.Value2);
             }
 
             return nPassPriceValue;

@@ -383,7 +383,7 @@ namespace ZenteDex.GameContext
                     // and then 13, while exactly 112 stays 12.
                     float fc = this.m_NextDecoPenalty - 100f;
                     int nc = (int)fc;
-                    if ((float)nc < fc) ++nc;
+                    if (nc < fc) ++nc;
                     RsString.MsgBox(Ref_MessageBox.BuyRoom_ApplyErrorByDecoPenalty, null, nc);
                     break;
             }
@@ -545,7 +545,7 @@ namespace ZenteDex.GameContext
 		    // Tile usage as a percentage, then cut by the buff rate: 30 of 120 tiles is 25, and a
 		    // 20 buff gives 0.01*25*80 = 20. A buff over 100 removes the penalty. nTotal of 0
 		    // gives infinity or NaN.
-		    float percent = (float)(100 * nUse) / (float)nTotal;
+		    float percent = 100 * nUse / (float)nTotal;
             int decoPenaltyDecreasingRate = RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_DECOPENALTY);
             if(100f < decoPenaltyDecreasingRate) {
                 return 0f;

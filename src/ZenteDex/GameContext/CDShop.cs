@@ -178,7 +178,7 @@ namespace ZenteDex.GameContext
                     // Counts level brackets above the player's level, per tab; the loop stops once
                     // two such brackets have been added.
                     int nLimitTabCount = 0;
-                    int myLevel = (int)RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
+                    int myLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
                     var goodsDataByTab = RsNetGameData.Get.GetShopGoodsDataByTabID(rowData.TabID);
                     if (goodsDataByTab == null)
                         continue;
@@ -284,7 +284,7 @@ namespace ZenteDex.GameContext
             if (CDMainMenu.Get.IsNewShopTab == false)
             {
                 bool IsCheckTab = false;
-                int nLevel = (int)RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
+                int nLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
                 foreach (var goodsInfos in m_ShopItemDict)
                 {
                     bool IsNewTag = false;

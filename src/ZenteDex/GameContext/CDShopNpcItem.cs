@@ -132,7 +132,7 @@ namespace ZenteDex.GameContext
 				}
 				if (this.m_dbcShopGoodsData != null)
 				{
-					this.result = (int)(this.m_dbcShopGoodsData.PassPriceValue * this.RemainSeconds / (float)this.m_dbcShopGoodsData.StockTime);
+					this.result = (int)(this.m_dbcShopGoodsData.PassPriceValue * this.RemainSeconds / this.m_dbcShopGoodsData.StockTime);
 					this.result = ((this.m_dbcShopGoodsData.StockTime % this.RemainSeconds != 0f) ? (this.result + 1) : this.result);
 					this.result = Math.Min(this.result, this.m_dbcShopGoodsData.PassPriceValue);
 					this.result = Math.Max(this.result, 1);

@@ -495,7 +495,7 @@ namespace ZenteDex.GameContext
             if (itemData != null)
                 currentTileCount += itemData.DecoPanaltyTileCnt;
 
-            float rate = (totalTileCount > 0) ? (float)currentTileCount / (float)totalTileCount : 0f;
+            float rate = (totalTileCount > 0) ? currentTileCount / (float)totalTileCount : 0f;
             Profile.DecoPenaltyRate = rate;
             return rate;
         }

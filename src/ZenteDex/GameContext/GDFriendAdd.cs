@@ -569,7 +569,7 @@ namespace ZenteDex.GameContext
                 {
                     // Sleeping means the last login plus USER_SLEEPING_TIME_DAY days is earlier
                     // than server UTC now. With 30 days, a login 31 days ago counts as sleeping.
-                    return RsUtil.UnixTimeStampToDateTime(socialBriefProfile.lastLoginTime).AddDays((double)RsServerConstants.Get.USER_SLEEPING_TIME_DAY) < RsNetwork.CalculateServerUtcNow;
+                    return RsUtil.UnixTimeStampToDateTime(socialBriefProfile.lastLoginTime).AddDays(RsServerConstants.Get.USER_SLEEPING_TIME_DAY) < RsNetwork.CalculateServerUtcNow;
                 }
                 return false;
             }
