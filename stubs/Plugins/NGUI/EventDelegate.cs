@@ -39,7 +39,7 @@ public class EventDelegate
 					if (pi != null) return pi.GetValue(obj, null);
 					return null;
 				}
-				return (object)obj;
+				return obj;
 			}
 			set { mValue = value; }
 		}

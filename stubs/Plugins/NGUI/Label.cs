@@ -97,7 +97,7 @@ public class UILabel : UIWidget
 	/// </summary>
 	public UnityEngine.Object ambigiousFont
 	{
-		get { return mFont != null ? (UnityEngine.Object)mFont : mTrueTypeFont; }
+		get { return mFont != null ? mFont : mTrueTypeFont; }
 		set
 		{
 			UIFont bf = value as UIFont;

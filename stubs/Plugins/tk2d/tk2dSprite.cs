@@ -305,7 +305,7 @@ public class tk2dCamera : MonoBehaviour
         get
         {
             float h = 2f * orthographicSize / Mathf.Max(0.00001f, ZoomFactor);
-            float w = h * Screen.width / Mathf.Max(1f, (float)Screen.height);
+            float w = h * Screen.width / Mathf.Max(1f, Screen.height);
             return new Rect(-w * 0.5f, -h * 0.5f, w, h);
         }
     }
@@ -313,7 +313,7 @@ public class tk2dCamera : MonoBehaviour
     /// World size of one screen pixel at the given distance (orthographic: the same everywhere).
     public float GetSizeAtDistance(float distance)
     {
-        return 2f * orthographicSize / Mathf.Max(0.00001f, ZoomFactor) / Mathf.Max(1f, (float)Screen.height);
+        return 2f * orthographicSize / Mathf.Max(0.00001f, ZoomFactor) / Mathf.Max(1f, Screen.height);
     }
 
     /// Applies the zoom to the screen camera.
