@@ -115,7 +115,7 @@ namespace GamePlayer
 			GameObject prefab = Resources.Load<GameObject>("Scenes/" + sceneName);
 			if (prefab != null)
 			{
-				GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				GameObject go = UnityEngine.Object.Instantiate(prefab);
 				go.name = prefab.name;
 				return;
 			}
