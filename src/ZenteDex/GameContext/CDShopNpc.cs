@@ -253,8 +253,8 @@ namespace ZenteDex.GameContext
 			}
 			foreach (KeyValuePair<int, RsDBShopNpcItem> keyValuePair in dbShopNpc.GetShopNpcGoodsList())
 			{
-				CDShopNpcItem value = new CDShopNpcItem(keyValuePair.Value.ShopGoodsID, keyValuePair.Value.ShopNpcItemState, keyValuePair.Value.StockEndTime);
-				this.ShopNpcGoods.Add(keyValuePair.Key, value);
+				CDShopNpcItem shopNpcItem = new CDShopNpcItem(keyValuePair.Value.ShopGoodsID, keyValuePair.Value.ShopNpcItemState, keyValuePair.Value.StockEndTime);
+				this.ShopNpcGoods.Add(keyValuePair.Key, shopNpcItem);
 			}
 		}
 
@@ -277,37 +277,37 @@ namespace ZenteDex.GameContext
 			{
 				this.ShopNpcGoods.Clear();
 			}
-			List<CDShopNpcItem> list = new List<CDShopNpcItem>();
-			List<CDShopNpcItem> list2 = new List<CDShopNpcItem>();
+			List<CDShopNpcItem> appointedItems = new List<CDShopNpcItem>();
+			List<CDShopNpcItem> otherItems = new List<CDShopNpcItem>();
 			for (int i = 0; i < userNpcShopItemList.Count; i++)
 			{
 				UserNpcShopItem userNpcShopItem = userNpcShopItemList[i];
 				CDShopNpcItem cdshopNpcItem = new CDShopNpcItem(userNpcShopItem, serverTime);
 				if (cdshopNpcItem.IsAppointedGoods)
 				{
-					list.Add(cdshopNpcItem);
+					appointedItems.Add(cdshopNpcItem);
 				}
 				else
 				{
-					list2.Add(cdshopNpcItem);
+					otherItems.Add(cdshopNpcItem);
 				}
 			}
-			list.Sort((CDShopNpcItem left, CDShopNpcItem right) => left.SortIndex.CompareTo(right.SortIndex));
-			list2.Sort((CDShopNpcItem left, CDShopNpcItem right) => left.SortIndex.CompareTo(right.SortIndex));
-			for (int j = 0; j < list.Count; j++)
+			appointedItems.Sort((CDShopNpcItem left, CDShopNpcItem right) => left.SortIndex.CompareTo(right.SortIndex));
+			otherItems.Sort((CDShopNpcItem left, CDShopNpcItem right) => left.SortIndex.CompareTo(right.SortIndex));
+			for (int j = 0; j < appointedItems.Count; j++)
 			{
-				CDShopNpcItem cdshopNpcItem2 = list[j];
-				if (!this.ShopNpcGoods.ContainsKey(cdshopNpcItem2.ShopGoodsID))
+				CDShopNpcItem appointedItem = appointedItems[j];
+				if (!this.ShopNpcGoods.ContainsKey(appointedItem.ShopGoodsID))
 				{
-					this.ShopNpcGoods.Add(cdshopNpcItem2.ShopGoodsID, cdshopNpcItem2);
+					this.ShopNpcGoods.Add(appointedItem.ShopGoodsID, appointedItem);
 				}
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < otherItems.Count; k++)
 			{
-				CDShopNpcItem cdshopNpcItem3 = list2[k];
-				if (!this.ShopNpcGoods.ContainsKey(cdshopNpcItem3.ShopGoodsID))
+				CDShopNpcItem otherItem = otherItems[k];
+				if (!this.ShopNpcGoods.ContainsKey(otherItem.ShopGoodsID))
 				{
-					this.ShopNpcGoods.Add(cdshopNpcItem3.ShopGoodsID, cdshopNpcItem3);
+					this.ShopNpcGoods.Add(otherItem.ShopGoodsID, otherItem);
 				}
 			}
 		}
@@ -452,18 +452,18 @@ namespace ZenteDex.GameContext
 			if (this.ShopNpcGoods != null)
 			{
 				DBC_ShopGoods dbc_ShopGoods = null;
-				List<int> list = new List<int>();
+				List<int> unknownKeys = new List<int>();
 				foreach (KeyValuePair<int, CDShopNpcItem> keyValuePair in this.ShopNpcGoods)
 				{
 					dbc_ShopGoods = ((keyValuePair.Key != 0) ? DBC_ShopGoods.GetData(keyValuePair.Key, true) : null);
 					if (dbc_ShopGoods == null)
 					{
-						list.Add(keyValuePair.Key);
+						unknownKeys.Add(keyValuePair.Key);
 					}
 				}
-				for (int i = 0; i < list.Count; i++)
+				for (int i = 0; i < unknownKeys.Count; i++)
 				{
-					int key = list[i];
+					int key = unknownKeys[i];
 					this.ShopNpcGoods.Remove(key);
 				}
 			}
@@ -476,53 +476,53 @@ namespace ZenteDex.GameContext
 		/// </summary>
 		public void SetShopNpc()
 		{
-			int num = 0;
+			int shopTabId = 0;
 			for (int i = 0; i < this.ShopInfoDataList.Count; i++)
 			{
 				DBC_ShopInfo dbc_ShopInfo = this.ShopInfoDataList[i];
 				if (dbc_ShopInfo.ShopType == Type_ShopType.NPCSHOP)
 				{
-					num = dbc_ShopInfo.TabID;
+					shopTabId = dbc_ShopInfo.TabID;
 					break;
 				}
 			}
-			if (num == 0)
+			if (shopTabId == 0)
 			{
 				return;
 			}
-			List<DBC_ShopScriptData> list = new List<DBC_ShopScriptData>();
+			List<DBC_ShopScriptData> matchingScripts = new List<DBC_ShopScriptData>();
 			for (int j = 0; j < this.ShopScriptDataList.Count; j++)
 			{
 				DBC_ShopScriptData dbc_ShopScriptData = this.ShopScriptDataList[j];
-				bool flag = false;
+				bool isMatch = false;
 				// A script applies when the NPC's level is within its range and, if it names an
 				// item, that item is currently on sale.
-				if (dbc_ShopScriptData.TabID == num && RsNetFunction.IsRangeNpcGF(dbc_ShopScriptData.NpcId, dbc_ShopScriptData.NpcGFMinLv, dbc_ShopScriptData.NpcGFMaxLv))
+				if (dbc_ShopScriptData.TabID == shopTabId && RsNetFunction.IsRangeNpcGF(dbc_ShopScriptData.NpcId, dbc_ShopScriptData.NpcGFMinLv, dbc_ShopScriptData.NpcGFMaxLv))
 				{
 					if (dbc_ShopScriptData.ItemId == 0)
 					{
-						flag = true;
+						isMatch = true;
 					}
 					else
 					{
-						flag = this.IsContainItemId(dbc_ShopScriptData.ItemId);
+						isMatch = this.IsContainItemId(dbc_ShopScriptData.ItemId);
 					}
 				}
-				if (flag)
+				if (isMatch)
 				{
-					list.Add(dbc_ShopScriptData);
+					matchingScripts.Add(dbc_ShopScriptData);
 				}
 			}
-			if (list.Count == 0)
+			if (matchingScripts.Count == 0)
 			{
 				return;
 			}
 			// The bounds check guards against a random number at the upper bound; the NPC name is
 			// left unchanged when its NPC row is missing.
-			int randomNumber = RsNetRandom.CreateRandomNumber(0, list.Count);
-			if (list.Count > randomNumber)
+			int randomNumber = RsNetRandom.CreateRandomNumber(0, matchingScripts.Count);
+			if (matchingScripts.Count > randomNumber)
 			{
-				this.ShopScriptData = list[randomNumber];
+				this.ShopScriptData = matchingScripts[randomNumber];
 				this.NpcScript = this.ShopScriptData.NpcScript;
 				DBC_NpcData data = DBC_NpcData.GetData(this.ShopScriptData.NpcId, true);
 				if (data == null)
@@ -552,19 +552,19 @@ namespace ZenteDex.GameContext
 		/// </summary>
 		public bool ChangeShopGoodsbyBuying(int OrignShopGoodsId, RsDBShopNpcItem ChangeShopGoodsItem)
 		{
-			int num = -1;
+			int slotKey = -1;
 			foreach (KeyValuePair<int, CDShopNpcItem> keyValuePair in this.ShopNpcGoods)
 			{
 				if (OrignShopGoodsId == keyValuePair.Value.ShopGoodsID)
 				{
-					num = keyValuePair.Key;
+					slotKey = keyValuePair.Key;
 				}
 			}
-			if (num == -1)
+			if (slotKey == -1)
 			{
 				return false;
 			}
-			this.ShopNpcGoods[num] = new CDShopNpcItem(ChangeShopGoodsItem.ShopGoodsID, ChangeShopGoodsItem.ShopNpcItemState, ChangeShopGoodsItem.StockEndTime);
+			this.ShopNpcGoods[slotKey] = new CDShopNpcItem(ChangeShopGoodsItem.ShopGoodsID, ChangeShopGoodsItem.ShopNpcItemState, ChangeShopGoodsItem.StockEndTime);
 			return false;
 		}
 

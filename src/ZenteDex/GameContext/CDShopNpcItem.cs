@@ -249,8 +249,8 @@ namespace ZenteDex.GameContext
 						{
 							DateTime dateTime = RsUtil.UnixTimeStampToDateTime(this.prevBuyTime);
 							DBC_ItemData dbc_ItemData = (this.GetShopGoodsData() != null) ? DBC_ItemData.GetData(this.GetShopGoodsData().ItemId, true) : null;
-							string text = (dbc_ItemData != null) ? (dbc_ItemData.Name + this.GetShopGoodsData().ItemId) : this.GetShopGoodsData().ItemId.ToString();
-							string log = string.Format("OnSpawnedDrawItem ChangedState AvailablePurchase -> WaitStock {0} RemainSeconds:{1} prevBuyTime:{2}", text, this.RemainSeconds, dateTime);
+							string itemLabel = (dbc_ItemData != null) ? (dbc_ItemData.Name + this.GetShopGoodsData().ItemId) : this.GetShopGoodsData().ItemId.ToString();
+							string log = string.Format("OnSpawnedDrawItem ChangedState AvailablePurchase -> WaitStock {0} RemainSeconds:{1} prevBuyTime:{2}", itemLabel, this.RemainSeconds, dateTime);
 							RsGlobalLocalDBMgr.Get.WriteXmlLog(log);
 							return;
 						}
@@ -266,10 +266,10 @@ namespace ZenteDex.GameContext
 					this.prevBuyTime = 0L;
 					if ((RsDebug.ForceDrawMask & eRsDebug.ByKyle) != 0)
 					{
-						DBC_ItemData dbc_ItemData2 = (this.GetShopGoodsData() != null) ? DBC_ItemData.GetData(this.GetShopGoodsData().ItemId, true) : null;
-						string text2 = (dbc_ItemData2 != null) ? (dbc_ItemData2.Name + this.GetShopGoodsData().ItemId) : this.GetShopGoodsData().ItemId.ToString();
-						string log2 = string.Format("OnSpawnedDrawItem ChangedState WaitStock -> AvailablePurchase {0} RemainSeconds:{1}", text2, this.RemainSeconds);
-						RsGlobalLocalDBMgr.Get.WriteXmlLog(log2);
+						DBC_ItemData dbc_ItemData = (this.GetShopGoodsData() != null) ? DBC_ItemData.GetData(this.GetShopGoodsData().ItemId, true) : null;
+						string itemLabel = (dbc_ItemData != null) ? (dbc_ItemData.Name + this.GetShopGoodsData().ItemId) : this.GetShopGoodsData().ItemId.ToString();
+						string log = string.Format("OnSpawnedDrawItem ChangedState WaitStock -> AvailablePurchase {0} RemainSeconds:{1}", itemLabel, this.RemainSeconds);
+						RsGlobalLocalDBMgr.Get.WriteXmlLog(log);
 					}
 				}
 			}
