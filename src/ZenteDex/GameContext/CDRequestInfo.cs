@@ -532,10 +532,10 @@ namespace ZenteDex.GameContext
         {
             if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
             {
-                bool flag = false;
+                bool isShareEnabled = false;
                 if (shareTime == 0L)
                 {
-                    flag = true;
+                    isShareEnabled = true;
                 }
                 // Example with a reset hour of 5: a share at 07:00 moves the next reset to 05:00
                 // the following day, and a share at 03:00 gives 05:00 the same day.
@@ -547,9 +547,9 @@ namespace ZenteDex.GameContext
                 time = new DateTime(time.Year, time.Month, time.Day, RsServerConstants.Get.DAILY_RESET_TIME, 0, 0);
                 if (time < RsTimeSystem.KstNow)
                 {
-                    flag = true;
+                    isShareEnabled = true;
                 }
-                this.IsEnableShareButton = flag;
+                this.IsEnableShareButton = isShareEnabled;
             }
             else
             {
@@ -558,24 +558,24 @@ namespace ZenteDex.GameContext
         }
 
         /// <summary>
-        /// Detail panel for a friend's request. The flag is true outside a friend's home, or when
+        /// Detail panel for a friend's request. canActOnRequest is true outside a friend's home, or when
         /// the request window was opened inside one.
         /// </summary>
         public void SetRequestInfoByFriend(RsUILayoutRequestFriendSlot.RequestFriendSlotData FriendData)
         {
-            bool flag = !ObjectManager.instance.isFriendHome || RsUIMode.WindowRequestMain.IsOpenRequestInFriendHome;
+            bool canActOnRequest = !ObjectManager.instance.isFriendHome || RsUIMode.WindowRequestMain.IsOpenRequestInFriendHome;
             this.IsShowMeWidget = false;
             this.IsShowFriendWidget = true;
             this.IsShowNpcWidget = false;
             this.IsShowMeOKButton = false;
             this.IsShowMeCancelButton = false;
-            // Cancel is hidden for requests posted in the Square, and also when the flag is false.
-            this.IsShowCancelButton = ((FriendData.cdRequestItem.RequestPlaceType == eRequestPlaceType.Square) || !flag) ? false : true;
-            this.IsShowFriendProfileWidget = !flag ? false : true;
+            // Cancel is hidden for requests posted in the Square, and also when canActOnRequest is false.
+            this.IsShowCancelButton = ((FriendData.cdRequestItem.RequestPlaceType == eRequestPlaceType.Square) || !canActOnRequest) ? false : true;
+            this.IsShowFriendProfileWidget = !canActOnRequest ? false : true;
             // Accept shows when the player holds the item and count. Otherwise Ready shows, but
-            // only when the flag is true.
+            // only when canActOnRequest is true.
             this.IsShowAcceptButton = RsGlobalUserMgr.Get.MyData.IsEnoughItem(FriendData.cdRequestItem.ItemId, FriendData.cdRequestItem.ItemCount, true);
-            this.IsShowReadyButton = !this.IsShowAcceptButton && flag;
+            this.IsShowReadyButton = !this.IsShowAcceptButton && canActOnRequest;
             this.RequesterName = FriendData.cdRequestItem.NickName;
             this.RequestRewardGold = FriendData.cdRequestItem.RewardValue;
             this.ResetBuff();
@@ -588,7 +588,7 @@ namespace ZenteDex.GameContext
         /// </summary>
         public void SetRequestInfoByNpc(RsUILayoutRequestNpcSlot.RequestNpcSlotData NpcData)
         {
-            bool flag = !ObjectManager.instance.isFriendHome || RsUIMode.WindowRequestMain.IsOpenRequestInFriendHome;
+            bool canActOnRequest = !ObjectManager.instance.isFriendHome || RsUIMode.WindowRequestMain.IsOpenRequestInFriendHome;
             this.IsShowMeWidget = false;
             this.IsShowFriendWidget = false;
             this.IsShowNpcWidget = true;
@@ -596,7 +596,7 @@ namespace ZenteDex.GameContext
             this.IsShowMeCancelButton = false;
             this.IsShowCancelButton = true;
             this.IsShowAcceptButton = RsGlobalUserMgr.Get.MyData.IsEnoughItem(NpcData.cdRequestItem.ItemId, NpcData.cdRequestItem.ItemCount, true);
-            this.IsShowReadyButton = !this.IsShowAcceptButton && flag;
+            this.IsShowReadyButton = !this.IsShowAcceptButton && canActOnRequest;
             this.ResetBuff();
             this.UpdateEventBuff(true);
             // The script text gets five empty arguments, so placeholders in it are filled with

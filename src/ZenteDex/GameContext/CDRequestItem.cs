@@ -130,12 +130,12 @@ namespace ZenteDex.GameContext
         /// </summary>
         public int GetWaitTimeSecond()
         {
-            float num = 1f;
+            float waitTimeRate = 1f;
             if (this.NpcRequest != null)
             {
-                num = !CDRequest.Get.IsEventCoolTimeBuff ? 1f : CDRequest.Get.CoolTimeBuffRate;
+                waitTimeRate = !CDRequest.Get.IsEventCoolTimeBuff ? 1f : CDRequest.Get.CoolTimeBuffRate;
             }
-            return Convert.ToInt32((float) (RsServerConstants.Get.REQUEST_WAIT_TIME_SECOND * num));
+            return Convert.ToInt32((float) (RsServerConstants.Get.REQUEST_WAIT_TIME_SECOND * waitTimeRate));
         }
 
         /// <summary>
@@ -147,16 +147,16 @@ namespace ZenteDex.GameContext
         {
             if (this.RequestState == eOtherRequestState.Wait)
             {
-                long num = 0L;
+                long modTime = 0L;
                 if (this.UserRequest != null)
                 {
-                    num = this.UserRequest.modTime;
+                    modTime = this.UserRequest.modTime;
                 }
                 else if (this.NpcRequest != null)
                 {
-                    num = this.NpcRequest.modTime;
+                    modTime = this.NpcRequest.modTime;
                 }
-                DateTime time = RsUtil.UnixTimeStampToDateTime(num);
+                DateTime time = RsUtil.UnixTimeStampToDateTime(modTime);
                 this.WaitEndTime = time + new TimeSpan(0, 0, 0, this.GetWaitTimeSecond());
                 // This can be zero or negative when the cooldown ended while the row was not
                 // loaded.

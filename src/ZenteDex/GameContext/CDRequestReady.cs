@@ -366,19 +366,19 @@ namespace ZenteDex.GameContext
         {
             if (this.ItemData != null)
             {
-                int num = this.CountValue * this.PriceValue;
-                double num2 = (this.CountValue * (this.PriceValue - this.ItemData.SellPriceValue)) / ((double) RsServerConstants.Get.REQUEST_COMMISION_RATE);
-                int num3 = (int) num2;
+                int reward = this.CountValue * this.PriceValue;
+                double exactCommission = (this.CountValue * (this.PriceValue - this.ItemData.SellPriceValue)) / ((double) RsServerConstants.Get.REQUEST_COMMISION_RATE);
+                int commission = (int) exactCommission;
                 // The round-up check uses only a positive remainder. A price below the sell price
                 // gives a negative product, and the cast toward zero handles that case.
                 if (((float) ((this.CountValue * (this.PriceValue - this.ItemData.SellPriceValue)) % RsServerConstants.Get.REQUEST_COMMISION_RATE)) > 0f)
                 {
-                    num3 = ((int) num2) + 1;
+                    commission = ((int) exactCommission) + 1;
                 }
-                int num4 = num + num3;
-                this.RewardValue = num;
-                this.CommissionValue = num3;
-                this.AllPriceValue = num4;
+                int allPrice = reward + commission;
+                this.RewardValue = reward;
+                this.CommissionValue = commission;
+                this.AllPriceValue = allPrice;
                 // The request can be sent only if the player's gold covers the total, fee
                 // included.
                 this.IsEnableRequestButton = RsGlobalUserMgr.Get.MyData.Profile.Gold >= this.AllPriceValue;
