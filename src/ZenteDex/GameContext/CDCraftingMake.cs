@@ -747,17 +747,17 @@ namespace ZenteDex.GameContext
 		/// </summary>
 		public void SetMaterialPosition(RsUIItemMaterialSlot[] ItemMaterialSlots, DBC_CraftingData dbcCraftingData)
 		{
-			int num = dbcCraftingData.ReqItemIdArray.Length;
+			int materialCount = dbcCraftingData.ReqItemIdArray.Length;
 			// Three or more materials use the large background, and one or two use the small one.
 			// With zero materials, neither background is shown.
-			IsShowLargeSlotBG = (num > 0 && num >= 3);
-			IsShowSmallSlotBG = (num > 0 && num <= 2);
-			if (ItemMaterialSlots != null && ItemMaterialSlots.Length >= num && num % 2 == 1)
+			IsShowLargeSlotBG = (materialCount > 0 && materialCount >= 3);
+			IsShowSmallSlotBG = (materialCount > 0 && materialCount <= 2);
+			if (ItemMaterialSlots != null && ItemMaterialSlots.Length >= materialCount && materialCount % 2 == 1)
 			{
 				UnityEngine.GameObject[] oddPosition = RsUIMode.WindowCraftingMake.OddPosition;
-				if (oddPosition != null && oddPosition.Length >= num)
+				if (oddPosition != null && oddPosition.Length >= materialCount)
 				{
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < materialCount; i++)
 					{
 						ItemMaterialSlots[i].transform.position = oddPosition[i].transform.position;
 					}
@@ -767,14 +767,14 @@ namespace ZenteDex.GameContext
 			{
 				// This is reached only when the odd layout did not apply. It returns if there are
 				// too few slots or the count is not even.
-				if (ItemMaterialSlots == null || ItemMaterialSlots.Length < num || num % 2 != 0)
+				if (ItemMaterialSlots == null || ItemMaterialSlots.Length < materialCount || materialCount % 2 != 0)
 				{
 					return;
 				}
 				UnityEngine.GameObject[] evenPosition = RsUIMode.WindowCraftingMake.EvenPosition;
-				if (evenPosition != null && evenPosition.Length >= num)
+				if (evenPosition != null && evenPosition.Length >= materialCount)
 				{
-					for (int j = 0; j < num; j++)
+					for (int j = 0; j < materialCount; j++)
 					{
 						ItemMaterialSlots[j].transform.position = evenPosition[j].transform.position;
 					}
@@ -831,19 +831,19 @@ namespace ZenteDex.GameContext
 			EnoughPrice = RsGlobalUserMgr.Get.MyData.Profile.PaymentPrice(m_CurrentCraftingData.CraftPriceType, TotalPriceValue, true);
 			// Flat buff discount first, floored at 1 so the price can never reach zero or go
 			// negative. Example: price 500, flat buff 120 gives 380.
-			int num = Math.Max(1, TotalPriceValue - RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTGOLD));
+			int reducedPrice = Math.Max(1, TotalPriceValue - RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTGOLD));
 			// The percentage buff applies only to what is left after the flat discount, and is
 			// skipped when that is already 1. Example: 380 with a 10 percent buff loses 38 and
 			// ends at 342.
-			if (num > 1)
+			if (reducedPrice > 1)
 			{
 				// Integer division truncates, so the percentage cut rounds down. Example: 7 at 10
 				// percent loses 0, not 0.7.
-				num -= num * RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTGOLD_PERCENTAGE) / 100;
+				reducedPrice -= reducedPrice * RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTGOLD_PERCENTAGE) / 100;
 			}
 			// ReducePriceValue is the total saved by both buffs together. Example: 500 reduced to
 			// 342 shows 158.
-			ReducePriceValue = TotalPriceValue - num;
+			ReducePriceValue = TotalPriceValue - reducedPrice;
 			// The saving is shown only when the player can afford the undiscounted total, because
 			// EnoughPrice was tested against TotalPriceValue and not the reduced price.
 			IsShowReducePrice = (EnoughPrice && ReducePriceValue > 0);
@@ -890,7 +890,7 @@ namespace ZenteDex.GameContext
 		/// </summary>
 		private int GetUserExp(DBC_CraftingData dbcCraftingData)
 		{
-			int num = dbcCraftingData.UserExp;
+			int userExp = dbcCraftingData.UserExp;
 			int userLevel = RsGlobalUserMgr.Get.MyData.LevelInfo.UserLevel;
 			// With no level thresholds, the recipe's UserExp is used unchanged. It is also kept
 			// when the user is below the first threshold.
@@ -900,12 +900,12 @@ namespace ZenteDex.GameContext
 				{
 					if (userLevel >= dbcCraftingData.UserExpLevelArray[i])
 					{
-						num = dbcCraftingData.UserExpLimitArray[i];
+						userExp = dbcCraftingData.UserExpLimitArray[i];
 						continue;
 					}
 					break;
 				}
-				return num;
+				return userExp;
 			}
 			return dbcCraftingData.UserExp;
 		}
