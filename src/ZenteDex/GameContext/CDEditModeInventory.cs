@@ -289,10 +289,10 @@ namespace ZenteDex.GameContext
 				}
 
 				double division = remainItemCount / (double)itemMaxStack;
-				double temp = remainItemCount % (double)itemMaxStack;
+				double remainder = remainItemCount % (double)itemMaxStack;
 				int needNewSlotCount = (int)division;
 
-				if (temp > 0)
+				if (remainder > 0)
 					needNewSlotCount++;
 
 				if ( this.RemainInventorySlotCount < needNewSlotCount)

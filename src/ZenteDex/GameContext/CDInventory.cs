@@ -926,12 +926,12 @@ namespace ZenteDex.GameContext
                 int orderBy = left.IsEmpty.CompareTo(right.IsEmpty);
                 if(orderBy == 0 && IsCheckFavorite)
                 {
-                    bool isTrue1 = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteItem, left.ItemData.ItemId.ToString());
-                    bool isTrue2 = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteItem, right.ItemData.ItemId.ToString());
+                    bool isLeftFavorite = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteItem, left.ItemData.ItemId.ToString());
+                    bool isRightFavorite = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteItem, right.ItemData.ItemId.ToString());
 
                     // Without the -1, a favourite (true) would compare greater and sort last; the
                     // -1 puts favourites first.
-                    orderBy = isTrue1.CompareTo(isTrue2) * sortDataValue * -1;
+                    orderBy = isLeftFavorite.CompareTo(isRightFavorite) * sortDataValue * -1;
                 }
                 // After the filter above, every item already matches tabType, so this step
                 // normally leaves orderBy at 0.

@@ -245,16 +245,16 @@ namespace ZenteDex.GameContext
                 // AbsCurDecoPoint is clamped at 0 for the percentage, but DisplayDecoPoint keeps
                 // the raw value, which may be negative. Example: DecoPoint 40 with penalty 50
                 // shows -10 and uses 0.
-                int val = value - WrongPositionPenaltyPoint;
-                if (val > 0)
+                int penalizedPoint = value - WrongPositionPenaltyPoint;
+                if (penalizedPoint > 0)
                 {
-                    AbsCurDecoPoint = val;
+                    AbsCurDecoPoint = penalizedPoint;
                 }
                 else
                 {
                     AbsCurDecoPoint = 0;
                 }
-                DisplayDecoPoint = val;
+                DisplayDecoPoint = penalizedPoint;
             }
         }
 
@@ -269,16 +269,16 @@ namespace ZenteDex.GameContext
                 // The floor here is 1, not 0, so the percentage never divides by zero through this
                 // path. Example: PlusDecoPoint 30 with penalty 50 gives AbsMax 1 while
                 // DisplayMaxDecoPoint shows -20.
-                int val = value - WrongPositionPenaltyPoint;
-                if (val > 0)
+                int penalizedPoint = value - WrongPositionPenaltyPoint;
+                if (penalizedPoint > 0)
                 {
-                    AbsMaxDecoPoint = val;
+                    AbsMaxDecoPoint = penalizedPoint;
                 }
                 else
                 {
                     AbsMaxDecoPoint = 1;
                 }
-                DisplayMaxDecoPoint = val;
+                DisplayMaxDecoPoint = penalizedPoint;
             }
         }
 
