@@ -209,8 +209,8 @@ namespace ZenteDex.GameContext
                     }
                     else
                     {
-                        CDHudDisplay temp = mWeakHudDisplay.Target as CDHudDisplay;
-                        if (temp != value)
+                        CDHudDisplay currentHudDisplay = mWeakHudDisplay.Target as CDHudDisplay;
+                        if (currentHudDisplay != value)
                         {
                             mWeakHudDisplay = new WeakReference(value);
                         }

@@ -423,11 +423,11 @@ namespace ZenteDex.GameContext
                         // it is.
                         for (int i = 0; i < tempArray.Length; ++i)
                         {
-                            int temp1 = RsNetRandom.CreateRandomNumber(0, tempArray.Length);
-                            int temp2 = RsNetRandom.CreateRandomNumber(0, tempArray.Length);
-                            LoadingImage tempLoading = tempArray[temp1];
-                            tempArray[temp1] = tempArray[temp2];
-                            tempArray[temp2] = tempLoading;
+                            int indexA = RsNetRandom.CreateRandomNumber(0, tempArray.Length);
+                            int indexB = RsNetRandom.CreateRandomNumber(0, tempArray.Length);
+                            LoadingImage tempLoading = tempArray[indexA];
+                            tempArray[indexA] = tempArray[indexB];
+                            tempArray[indexB] = tempLoading;
                         }
                     }
 

@@ -143,12 +143,12 @@ public partial class CDShop
             }
 
             // A row is built even if the table has no row for seasonSetId.
-            SeasonOffShopInfo temp = new SeasonOffShopInfo( DBC_SeasonShopSetInfo.GetData( item.seasonSetId ), item );
+            SeasonOffShopInfo seasonOffInfo = new SeasonOffShopInfo( DBC_SeasonShopSetInfo.GetData( item.seasonSetId ), item );
             // Contains relies on SeasonOffShopInfo equality; unless it overrides Equals, every new
             // instance is distinct and duplicates get in.
-            if ( !m_SeasonOffInfoDict[(Type_SetItemType)item.setItemType].Contains( temp ) )
+            if ( !m_SeasonOffInfoDict[(Type_SetItemType)item.setItemType].Contains( seasonOffInfo ) )
             {
-                m_SeasonOffInfoDict[ (Type_SetItemType)item.setItemType ].Add( temp );
+                m_SeasonOffInfoDict[ (Type_SetItemType)item.setItemType ].Add( seasonOffInfo );
             }
         }
 
@@ -182,10 +182,10 @@ public partial class CDShop
                         m_SeasonOffInfoDict.Add( item.SetItemType, new List< SeasonOffShopInfo >() );
                     }
 
-                    SeasonOffShopInfo temp = new SeasonOffShopInfo( item, null );
-                    if ( !m_SeasonOffInfoDict[ item.SetItemType ].Contains( temp ) )
+                    SeasonOffShopInfo seasonOffInfo = new SeasonOffShopInfo( item, null );
+                    if ( !m_SeasonOffInfoDict[ item.SetItemType ].Contains( seasonOffInfo ) )
                     {
-                        m_SeasonOffInfoDict[ item.SetItemType ].Add( temp );
+                        m_SeasonOffInfoDict[ item.SetItemType ].Add( seasonOffInfo );
                     }
                 }
 
@@ -210,8 +210,8 @@ public partial class CDShop
 				var iter = m_SeasonOffInfoDict.GetEnumerator();
                 while ( iter.MoveNext() )
                 {
-                    KeyValuePair< Type_SetItemType, List< SeasonOffShopInfo > > temp = iter.Current;
-                    result.AddRange( temp.Value );
+                    KeyValuePair< Type_SetItemType, List< SeasonOffShopInfo > > entry = iter.Current;
+                    result.AddRange( entry.Value );
                 }
 
                 result.Sort( delegate( SeasonOffShopInfo left, SeasonOffShopInfo right )
