@@ -132,11 +132,11 @@ namespace ZenteDex.GameContext
 			// keep a stable, repeatable order.
 			m_OrignCraftList.Sort((left, right) =>
 			{
-				bool flagL = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteCraft, left.dbcCraftingData.CraftId.ToString());
-				bool flagR = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteCraft, right.dbcCraftingData.CraftId.ToString());
+				bool isLeftFavorite = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteCraft, left.dbcCraftingData.CraftId.ToString());
+				bool isRightFavorite = RsNetworkEtcData.Get.HasLoadedValue(eEtcDataType.FavoriteCraft, right.dbcCraftingData.CraftId.ToString());
 				// bool.CompareTo ranks true above false; multiplying by -1 puts favourites at the
 				// front.
-				int ret = flagL.CompareTo(flagR) * -1;
+				int ret = isLeftFavorite.CompareTo(isRightFavorite) * -1;
 
 				if (0 == ret)
 				{
