@@ -153,8 +153,7 @@ namespace ZenteDex.GameContext
 
 			for(int i = 0; i < m_OrignCraftList.Count; i++)
 			{
-				CDCraftingDetailSlot temp = m_OrignCraftList[i];
-				CraftingDetailSlotList.Add(temp);
+				CraftingDetailSlotList.Add(m_OrignCraftList[i]);
 			}
 		}
 

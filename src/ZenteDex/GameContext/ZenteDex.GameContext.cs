@@ -326,8 +326,7 @@ namespace ZenteDex.GameContext
 				var enumator = userFieldData.userFarmSlotDataMap.GetEnumerator();
 				while (enumator.MoveNext())
 				{
-					UserFarmSlotData value = enumator.Current.Value;
-					SetUserFarmSlotData(value);
+					SetUserFarmSlotData(enumator.Current.Value);
 				}
 			}
 
