@@ -108,8 +108,7 @@ namespace Valrinor.SDK
                 {
                     // An unboxing cast needs the exact type, so a boxed long read as int falls
                     // back to defaultValue.
-                    TReturn t = (TReturn)val;
-                    return t;
+                    return (TReturn)val;
                 }
                 catch (InvalidCastException)
                 {
