@@ -88,14 +88,14 @@ namespace ZenteDex.GameContext
 			StepInfo.ProgressValue = data.progressValue;
 
 			// 완료 상태 체크
-			if(data.state == 1)
+			if(data.state == UserAchievement.STATE_COMPLETED)
 			{
 				// 수령 가능
 				IsEnableComplete = true;
 				RewardComplete = false;
 				StepInfo.IsComplete = false;
 			}
-			else if(data.state == 2)
+			else if(data.state == UserAchievement.STATE_REWARDED)
 			{
 				// 달성 하고 이미 수령 함.
 				IsEnableComplete = false;

@@ -167,7 +167,7 @@ namespace ZenteDex.GameContext
 				
 				missionOpenUserLevel = mInfo.userDailyMission.openLevel;
 				
-				IsEnableComplete = mInfo.userDailyMission.state == 1 ? true : false;
+				IsEnableComplete = mInfo.userDailyMission.state == UserDailyMission.STATE_COMPLETED ? true : false;
 			}
 
 			TotalRewards.Clear();
@@ -188,12 +188,12 @@ namespace ZenteDex.GameContext
 			List<UserDailyMissionStep> values = new List<UserDailyMissionStep>(CurrentDailyMissionInfo.userDailyMissionSteps.Values);
 			for(int i = 0; i < values.Count; i++)
 			{
-				if (values[i].state == 0)
+				if (values[i].state == UserDailyMissionStep.STATE_PROGRESSING)
 				{
 					downCount += 1;
 				}
 				
-				if(values[i].state == 1)
+				if(values[i].state == UserDailyMissionStep.STATE_COMPLETED)
 				{
 					complateCount += 1;
 				}
@@ -276,7 +276,7 @@ namespace ZenteDex.GameContext
 			}
 
 			// Reads userDailyMission without a null check, so it must be set whenever steps exist.
-			if (CurrentDailyMissionInfo.userDailyMission.state == 2)
+			if (CurrentDailyMissionInfo.userDailyMission.state == UserDailyMission.STATE_REWARDED)
 			{
 				RsGlobalUserMgr.Get.MyData.DailyMissionIconShow = false;
 			}

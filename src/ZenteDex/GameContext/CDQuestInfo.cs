@@ -106,7 +106,7 @@ namespace ZenteDex.GameContext
         {
             this.m_QuestId = QuestInfoVO.questId;
             
-            this.IsNew = QuestInfoVO.readState == 0 ? true : false;
+            this.IsNew = QuestInfoVO.readState == UserQuest.UNREAD_STATE ? true : false;
             
             this.ProgressValue = 0;
             this.CompleteValue = 0;
@@ -157,14 +157,14 @@ namespace ZenteDex.GameContext
                 {
                     // Item steps count as done either when the server says so (state 1) or when
                     // the owned item count already meets the target.
-                    if (QuestStepInfoResult.state != 1 &&QuestStepInfodata.IsGiveTypeComplete == false)
+                    if (QuestStepInfoResult.state != UserQuestStep.STATE_COMPLETED &&QuestStepInfodata.IsGiveTypeComplete == false)
                     {
                         IsEnableComplete = false;
                     }
                 }
                 else
                 {
-                    if (QuestStepInfoResult.state != 1)
+                    if (QuestStepInfoResult.state != UserQuestStep.STATE_COMPLETED)
                     {
                         IsEnableComplete = false;
                     }

@@ -72,7 +72,7 @@ namespace ZenteDex.GameContext
             this.StepId = userQuestStep.stepId;
             this.StepType = userQuestStep.stepType;
             this.ProgressValue = (int)userQuestStep.val;
-            this.IsComplete = userQuestStep.state == 1 ? true :false;
+            this.IsComplete = userQuestStep.state == UserQuestStep.STATE_COMPLETED ? true :false;
             
 
             DBC_QuestStepTable QuestStepTable = DBC_QuestStepTable.GetData(this.StepId, true);
