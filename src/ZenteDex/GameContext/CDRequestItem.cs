@@ -109,16 +109,16 @@ namespace ZenteDex.GameContext
         {
             switch (state)
             {
-                case 0:
+                case CommonUserRequest.STATE_REGISTER:
                     return eOtherRequestState.Normal;
 
-                case 1:
+                case CommonUserRequest.STATE_COMPLETE:
                     return eOtherRequestState.None;
 
-                case 2:
+                case CommonUserRequest.STATE_WAIT:
                     return eOtherRequestState.Wait;
 
-                case 3:
+                case CommonUserRequest.STATE_TERMINATE:
                     return eOtherRequestState.AlreadyDone;
             }
             return eOtherRequestState.None;

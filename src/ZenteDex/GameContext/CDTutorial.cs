@@ -142,17 +142,17 @@ namespace ZenteDex.GameContext
 		public void SetByValrinor(UserInfo userInfo)
 		{
 			this.CompleteTutorialStatus = userInfo.gameData.completedAllTutorial;
-			if (CompleteTutorialStatus == 0)
+			if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_PROGRESSING)
 			{
 				this.isCompletedAllTutorial = false;
 				this.isTutorialComplete_MainRoom = false;
 			}
-			else if (CompleteTutorialStatus == 1)
+			else if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_COMPLETE_STEP_1)
 			{
 				this.isCompletedAllTutorial = false;
 				this.isTutorialComplete_MainRoom = true;
 			}
-			else if (CompleteTutorialStatus == 2)
+			else if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_COMPLETE_ALL)
 			{
 				this.isTutorialComplete_MainRoom = true;
 				this.isCompletedAllTutorial = true;
@@ -163,23 +163,23 @@ namespace ZenteDex.GameContext
 		{
 			int befTutorialCompleteId = this.CompleteTutorialStatus;
 			this.CompleteTutorialStatus = data.completedAllTutorial;
-			if (CompleteTutorialStatus == 0)
+			if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_PROGRESSING)
 			{
 				this.isCompletedAllTutorial = false;
 				this.isTutorialComplete_MainRoom = false;
 			}
-			else if (CompleteTutorialStatus == 1)
+			else if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_COMPLETE_STEP_1)
 			{
 				// The tutorial-complete event is sent only on moving into status 1, not on
 				// repeated 1 responses.
-				if (befTutorialCompleteId != 1)
+				if (befTutorialCompleteId != UserGameData.TUTORIAL_STATE_COMPLETE_STEP_1)
 				{
 					RsAppsFlyer.TrackEvent_TutorialComplete();
 				}
 				this.isCompletedAllTutorial = false;
 				this.isTutorialComplete_MainRoom = true;
 			}
-			else if (CompleteTutorialStatus == 2)
+			else if (CompleteTutorialStatus == UserGameData.TUTORIAL_STATE_COMPLETE_ALL)
 			{
 				this.isTutorialComplete_MainRoom = true;
 				this.isCompletedAllTutorial = true;
