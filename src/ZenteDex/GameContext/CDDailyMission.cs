@@ -93,7 +93,7 @@ namespace ZenteDex.GameContext
 								{
 									// Only place items whose PlaceType is 0 or PRODUCETYPE record
 									// ItemData_ItemId; all other items leave it at 0.
-									if (itemData.PlaceType == 0 || itemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE)
+									if (itemData.PlaceType == Type_ItemPlaceType.FUNITURETYPE || itemData.PlaceType == Type_ItemPlaceType.PRODUCETYPE)
 									{
 										ItemData_ItemId = itemData.ItemId;
 									}

@@ -496,7 +496,7 @@ namespace ZenteDex.GameContext
     /// 유저 필드 오브젝트ㅊ의 상세정보 중 정착지의 Field Object만 세팅
     /// </summary>
     /// <param name="fieldObjectVO"></param>
-    public void SetByDB( UserFieldObject fieldObjectVO, bool initCollectFarmPos, eModifiedOption option = 0 )
+    public void SetByDB( UserFieldObject fieldObjectVO, bool initCollectFarmPos, eModifiedOption option = eModifiedOption.None )
     {
       this.FieldObject_UniqueKey = fieldObjectVO.id;
       this.Parent_UniqueKey = fieldObjectVO.parentId;
@@ -519,7 +519,7 @@ namespace ZenteDex.GameContext
       this.FoodPasswordColor = fieldObjectVO.passwordColor;
       this.FoodPassword = fieldObjectVO.password;
 
-      if (fieldObjectVO.state != 0)
+      if (fieldObjectVO.state != UserFieldObject.STATE_NORMAL)
       {
         // Remaining upgrade time is measured against the server time of the received packet, then
         // added to local now. Example: upgrade ends at 1000 s and the packet time is 940 s, so the

@@ -309,7 +309,7 @@ namespace ZenteDex.GameContext
         {
             // Only reward type 4 changes the value; any other type leaves the previous RewardValue
             // in place.
-            if (reward.rewardType == 4)
+            if (reward.rewardType == Reward.REWARD_TYPE_CASH)
             {
                 RewardValue = reward.statusValue;
             }
