@@ -405,7 +405,7 @@ public CDEditModeField()
 
                     // Collect the keys first and change the objects in a second pass, so nothing
                     // is written while the dictionary is being enumerated.
-                    List<System.Int64> tempList = new List<Int64>();
+                    List<System.Int64> childKeys = new List<Int64>();
                     IDictionaryEnumerator newFieldObjectDicEnumerator2 = newFieldObjectDic.GetEnumerator();
                     while (newFieldObjectDicEnumerator2.MoveNext())
                     {
@@ -413,14 +413,14 @@ public CDEditModeField()
 
                         if (cdfo_from.Parent_ClientKey == parentClientKeyKey)
                         {
-                            tempList.Add(cdfo_from.FieldObject_ClientKey);
+                            childKeys.Add(cdfo_from.FieldObject_ClientKey);
                         }
                     }
 
-                    for (int i = 0; i < tempList.Count; ++i)
+                    for (int i = 0; i < childKeys.Count; ++i)
                     {
                         CDFieldObject cdfo_from;
-                        if (newFieldObjectDic.TryGetValue(tempList[i], out cdfo_from))
+                        if (newFieldObjectDic.TryGetValue(childKeys[i], out cdfo_from))
                         {
                             CDFieldObject cdfo_to = parentMatchingMapDicEnumerator.Value as CDFieldObject;
 
@@ -429,22 +429,22 @@ public CDEditModeField()
                         }
                     }
 
-                    tempList.Clear();
-                    IDictionaryEnumerator newFieldObjectDicEnumerator3 = modifiedFieldObjectDic.GetEnumerator();
-                    while (newFieldObjectDicEnumerator3.MoveNext())
+                    childKeys.Clear();
+                    IDictionaryEnumerator modifiedFieldObjectDicEnumerator = modifiedFieldObjectDic.GetEnumerator();
+                    while (modifiedFieldObjectDicEnumerator.MoveNext())
                     {
-                        CDFieldObject cdfo_from = newFieldObjectDicEnumerator3.Value as CDFieldObject;
+                        CDFieldObject cdfo_from = modifiedFieldObjectDicEnumerator.Value as CDFieldObject;
 
                         if (cdfo_from.Parent_ClientKey == parentClientKeyKey)
                         {
-                            tempList.Add(cdfo_from.FieldObject_ClientKey);
+                            childKeys.Add(cdfo_from.FieldObject_ClientKey);
                         }
                     }
 
-                    for (int i = 0; i < tempList.Count; ++i)
+                    for (int i = 0; i < childKeys.Count; ++i)
                     {
                         CDFieldObject cdfo_from;
-                        if (modifiedFieldObjectDic.TryGetValue(tempList[i], out cdfo_from))
+                        if (modifiedFieldObjectDic.TryGetValue(childKeys[i], out cdfo_from))
                         {
                             CDFieldObject cdfo_to = parentMatchingMapDicEnumerator.Value as CDFieldObject;
 
@@ -483,23 +483,23 @@ public CDEditModeField()
                 List<CDZone> tempZoneList = this.originalField.ZoneList;
                 for (int i = 0; i < tempZoneList.Count; ++i)
                 {
-                    CDZone tempZone1 = tempZoneList[i];
+                    CDZone originalZone = tempZoneList[i];
 
-                    CDZone tempZone2;
+                    CDZone editZone;
                     // Zones that exist only in the edit copy are not compared.
-                    if (this.ZoneDic.TryGetValue(tempZone1.Zone_ID, out tempZone2))
+                    if (this.ZoneDic.TryGetValue(originalZone.Zone_ID, out editZone))
                     {
-                        if (tempZone1.Skin_Floor != null && tempZone2.Skin_Floor != null)
+                        if (originalZone.Skin_Floor != null && editZone.Skin_Floor != null)
                         {
-                            if (tempZone1.Skin_Floor.Item_ID != tempZone2.Skin_Floor.Item_ID)
+                            if (originalZone.Skin_Floor.Item_ID != editZone.Skin_Floor.Item_ID)
                             {
                                 return true;
                             }
                         }
 
-                        if (tempZone1.Skin_Wall != null && tempZone2.Skin_Wall != null)
+                        if (originalZone.Skin_Wall != null && editZone.Skin_Wall != null)
                         {
-                            if (tempZone1.Skin_Wall.Item_ID != tempZone2.Skin_Wall.Item_ID)
+                            if (originalZone.Skin_Wall.Item_ID != editZone.Skin_Wall.Item_ID)
                             {
                                 return true;
                             }
