@@ -194,15 +194,15 @@ namespace ZenteDex.GameData
             // A NULL ACId leaves 0, so such rows are grouped under id 0.
             if (!dataReader.IsDBNull(0))  
             {
-               value.ACId = (System.Int32)dataReader.GetInt32( 0 );
+               value.ACId = dataReader.GetInt32( 0 );
             }
             // NULL text columns become string.Empty, not null.
-            value.BeforeAnimName = (dataReader.IsDBNull(1)) ? string.Empty : (System.String)dataReader.GetString( 1 );
-            value.CurrentAnimName = (dataReader.IsDBNull(2)) ? string.Empty : (System.String)dataReader.GetString( 2 );
-            value.NextAnimName = (dataReader.IsDBNull(3)) ? string.Empty : (System.String)dataReader.GetString( 3 );
+            value.BeforeAnimName = (dataReader.IsDBNull(1)) ? string.Empty : dataReader.GetString( 1 );
+            value.CurrentAnimName = (dataReader.IsDBNull(2)) ? string.Empty : dataReader.GetString( 2 );
+            value.NextAnimName = (dataReader.IsDBNull(3)) ? string.Empty : dataReader.GetString( 3 );
             if (!dataReader.IsDBNull(4))  
             {
-               value.IsTestData = (System.Boolean)dataReader.GetBoolean( 4 );
+               value.IsTestData = dataReader.GetBoolean( 4 );
             }
             return value;
         }

@@ -221,21 +221,21 @@ namespace ZenteDex.GameData
         private static DBC_AnimationLists Create( IDataReader dataReader )
         {
             DBC_AnimationLists value = new DBC_AnimationLists();
-            value.AnimName = (dataReader.IsDBNull(0)) ? string.Empty : (System.String)dataReader.GetString( 0 );
+            value.AnimName = (dataReader.IsDBNull(0)) ? string.Empty : dataReader.GetString( 0 );
             // A NULL boolean or int column leaves the default value (false or 0). A NULL string
             // column becomes string.Empty.
             if (!dataReader.IsDBNull(1))  
             {
-               value.AnimLoopType = (System.Boolean)dataReader.GetBoolean( 1 );
+               value.AnimLoopType = dataReader.GetBoolean( 1 );
             }
-            value.DefaultNextAnim = (dataReader.IsDBNull(2)) ? string.Empty : (System.String)dataReader.GetString( 2 );
+            value.DefaultNextAnim = (dataReader.IsDBNull(2)) ? string.Empty : dataReader.GetString( 2 );
             if (!dataReader.IsDBNull(3))  
             {
-               value.RndMinTime = (System.Int32)dataReader.GetInt32( 3 );
+               value.RndMinTime = dataReader.GetInt32( 3 );
             }
             if (!dataReader.IsDBNull(4))  
             {
-               value.RndMaxTime = (System.Int32)dataReader.GetInt32( 4 );
+               value.RndMaxTime = dataReader.GetInt32( 4 );
             }
             string RndAnimLists = string.Empty;
             if( dataReader.IsDBNull(5) )
@@ -244,7 +244,7 @@ namespace ZenteDex.GameData
             }
             else
             {
-               RndAnimLists = (System.String)dataReader.GetString( 5 );
+               RndAnimLists = dataReader.GetString( 5 );
                // "a|b" gives {"a","b"}. A non-NULL empty string gives one element, "".
                string[] split = RndAnimLists.Split( '|' );
                int bufCnt = split.Length;
@@ -255,30 +255,30 @@ namespace ZenteDex.GameData
                   value.RndAnimListsArray[i] = data;
                }
             }
-            value.AnimDesc = (dataReader.IsDBNull(6)) ? string.Empty : (System.String)dataReader.GetString( 6 );
+            value.AnimDesc = (dataReader.IsDBNull(6)) ? string.Empty : dataReader.GetString( 6 );
             if (!dataReader.IsDBNull(7))  
             {
-               value.IsTestData = (System.Boolean)dataReader.GetBoolean( 7 );
+               value.IsTestData = dataReader.GetBoolean( 7 );
             }
             if (!dataReader.IsDBNull(8))  
             {
-               value.IsUse = (System.Boolean)dataReader.GetBoolean( 8 );
+               value.IsUse = dataReader.GetBoolean( 8 );
             }
             if (!dataReader.IsDBNull(9))  
             {
-               value.ExistFrontAnim = (System.Boolean)dataReader.GetBoolean( 9 );
+               value.ExistFrontAnim = dataReader.GetBoolean( 9 );
             }
             if (!dataReader.IsDBNull(10))  
             {
-               value.ExistBackAnim = (System.Boolean)dataReader.GetBoolean( 10 );
+               value.ExistBackAnim = dataReader.GetBoolean( 10 );
             }
             if (!dataReader.IsDBNull(11))  
             {
-               value.UseAnimationSkin = (System.Boolean)dataReader.GetBoolean( 11 );
+               value.UseAnimationSkin = dataReader.GetBoolean( 11 );
             }
-            value.HairSkin = (dataReader.IsDBNull(12)) ? string.Empty : (System.String)dataReader.GetString( 12 );
-            value.ClothesSkin = (dataReader.IsDBNull(13)) ? string.Empty : (System.String)dataReader.GetString( 13 );
-            value.AttachedSkin = (dataReader.IsDBNull(14)) ? string.Empty : (System.String)dataReader.GetString( 14 );
+            value.HairSkin = (dataReader.IsDBNull(12)) ? string.Empty : dataReader.GetString( 12 );
+            value.ClothesSkin = (dataReader.IsDBNull(13)) ? string.Empty : dataReader.GetString( 13 );
+            value.AttachedSkin = (dataReader.IsDBNull(14)) ? string.Empty : dataReader.GetString( 14 );
             string HideAccPartType = string.Empty;
             if( dataReader.IsDBNull(15) )
             {
@@ -286,7 +286,7 @@ namespace ZenteDex.GameData
             }
             else
             {
-               HideAccPartType = (System.String)dataReader.GetString( 15 );
+               HideAccPartType = dataReader.GetString( 15 );
                string[] split = HideAccPartType.Split( new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries );
                int bufCnt = split.Length;
                value.HideAccPartTypeArray = new Int32[bufCnt];

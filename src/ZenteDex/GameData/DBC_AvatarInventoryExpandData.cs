@@ -197,11 +197,11 @@ namespace ZenteDex.GameData
             DBC_AvatarInventoryExpandData value = new DBC_AvatarInventoryExpandData();
             if (!dataReader.IsDBNull(0))  
             {
-               value.AvatarId = (System.Int32)dataReader.GetInt32( 0 );
+               value.AvatarId = dataReader.GetInt32( 0 );
             }
             if (!dataReader.IsDBNull(1))  
             {
-               value.MaxCnt = (System.Int32)dataReader.GetInt32( 1 );
+               value.MaxCnt = dataReader.GetInt32( 1 );
             }
             // The integer is cast to Ref_PriceType without a range check, so any stored number is
             // accepted. NULL leaves the enum's zero value.
@@ -212,16 +212,16 @@ namespace ZenteDex.GameData
             // NULL numeric or boolean columns keep their defaults (0 or false).
             if (!dataReader.IsDBNull(3))  
             {
-               value.BuyPriceValue = (System.Int32)dataReader.GetInt32( 3 );
+               value.BuyPriceValue = dataReader.GetInt32( 3 );
             }
-            value.SlotDefaultName = (dataReader.IsDBNull(4)) ? string.Empty : (System.String)dataReader.GetString( 4 );
+            value.SlotDefaultName = (dataReader.IsDBNull(4)) ? string.Empty : dataReader.GetString( 4 );
             if (!dataReader.IsDBNull(5))  
             {
-               value.IsTestData = (System.Boolean)dataReader.GetBoolean( 5 );
+               value.IsTestData = dataReader.GetBoolean( 5 );
             }
             if (!dataReader.IsDBNull(6))  
             {
-               value.IsShow = (System.Boolean)dataReader.GetBoolean( 6 );
+               value.IsShow = dataReader.GetBoolean( 6 );
             }
             return value;
         }

@@ -190,9 +190,9 @@ namespace ZenteDex.GameData
             // A NULL Value leaves 0. A NULL MediumIcon becomes string.Empty.
             if (!dataReader.IsDBNull(0))  
             {
-               value.Value = (System.Int32)dataReader.GetInt32( 0 );
+               value.Value = dataReader.GetInt32( 0 );
             }
-            value.MediumIcon = (dataReader.IsDBNull(1)) ? string.Empty : (System.String)dataReader.GetString( 1 );
+            value.MediumIcon = (dataReader.IsDBNull(1)) ? string.Empty : dataReader.GetString( 1 );
             return value;
         }
         /// <summary>

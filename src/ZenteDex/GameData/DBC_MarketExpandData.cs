@@ -177,7 +177,7 @@ namespace ZenteDex.GameData
 					// earlier by single-key lookups. Rows with the same MarketId are grouped in
 					// query order.
 					ms_CashedDic = new Dictionary<int, List<DBC_MarketExpandData> >();
-					for (int i = 0; i < (int)ms_CashedList.Count; ++i)
+					for (int i = 0; i < ms_CashedList.Count; ++i)
 					{
 						DBC_MarketExpandData data = ms_CashedList[i];
 						if(data != null)

@@ -286,7 +286,7 @@ namespace ZenteDex.GameData
 					// earlier by single-key lookups are discarded, and duplicate IDs are grouped
 					// in query order.
 					ms_CashedDic = new Dictionary<int, List<DBC_MessageBox> >();
-					for (int i = 0; i < (int)ms_CashedList.Count; ++i)
+					for (int i = 0; i < ms_CashedList.Count; ++i)
 					{
 						DBC_MessageBox data = ms_CashedList[i];
 						if(data != null)

@@ -349,7 +349,7 @@ namespace ZenteDex.GameData
 
 			// A NULL integer column leaves the field at 0 rather than throwing.
 			if(!dataReader.IsDBNull(0)) {
-				temp.Value = (int)dataReader.GetInt32(0) ;
+				temp.Value = dataReader.GetInt32(0) ;
 			}
 			if(!dataReader.IsDBNull(1)) {
 				temp.AtlasType =  (Type_AtlasType)dataReader.GetInt32(1) ;
@@ -358,7 +358,7 @@ namespace ZenteDex.GameData
 				temp.MediumIcon = string.Empty;
 			}
 			else {
-				temp.MediumIcon =  (string)dataReader.GetString(2) ;
+				temp.MediumIcon =  dataReader.GetString(2) ;
 			}
 			return temp;
 		}

@@ -380,39 +380,39 @@ namespace ZenteDex.GameData
 
 			// Every column is guarded, so a NULL value leaves 0 or false and never throws.
 			if(!dataReader.IsDBNull(0)) {
-				temp.PetBuffId = (int)dataReader.GetInt32(0) ;
+				temp.PetBuffId = dataReader.GetInt32(0) ;
 			}
 			if(!dataReader.IsDBNull(1)) {
 				temp.PetBuffType =  (Type_PetBuffType)dataReader.GetInt32(1) ;
 			}
 			if(!dataReader.IsDBNull(2)) {
-				temp.PetBuffGrade = (int)dataReader.GetInt32(2) ;
+				temp.PetBuffGrade = dataReader.GetInt32(2) ;
 			}
 			if(!dataReader.IsDBNull(3)) {
-				temp.PetBuffEv1 = (int)dataReader.GetInt32(3) ;
+				temp.PetBuffEv1 = dataReader.GetInt32(3) ;
 			}
 			if(!dataReader.IsDBNull(4)) {
-				temp.PetBuffEv2 = (int)dataReader.GetInt32(4) ;
+				temp.PetBuffEv2 = dataReader.GetInt32(4) ;
 			}
 			if(!dataReader.IsDBNull(5)) {
-				temp.PetBuffEv3 = (int)dataReader.GetInt32(5) ;
+				temp.PetBuffEv3 = dataReader.GetInt32(5) ;
 			}
 			if(!dataReader.IsDBNull(6)) {
-				temp.PetBuffEv4 = (int)dataReader.GetInt32(6) ;
+				temp.PetBuffEv4 = dataReader.GetInt32(6) ;
 			}
 			if(!dataReader.IsDBNull(7)) {
-				temp.PetBuffEv5 = (int)dataReader.GetInt32(7) ;
+				temp.PetBuffEv5 = dataReader.GetInt32(7) ;
 			}
 			if(!dataReader.IsDBNull(8)) {
 				// Read with GetBoolean; how the stored value converts depends on the SQLite
 				// provider.
-				temp.PetRandomBuff =  (bool)dataReader.GetBoolean(8) ;
+				temp.PetRandomBuff =  dataReader.GetBoolean(8) ;
 			}
 			if(!dataReader.IsDBNull(9)) {
-				temp.IsTestData =  (bool)dataReader.GetBoolean(9) ;
+				temp.IsTestData =  dataReader.GetBoolean(9) ;
 			}
 			if(!dataReader.IsDBNull(10)) {
-				temp.IsShow =  (bool)dataReader.GetBoolean(10) ;
+				temp.IsShow =  dataReader.GetBoolean(10) ;
 			}
 			return temp;
 		}

@@ -412,28 +412,28 @@ namespace ZenteDex.GameData
 			// A NULL integer column leaves 0, a NULL string column becomes an empty string, and
 			// NULL list columns keep zero-length arrays.
 			if(!dataReader.IsDBNull(0)) {
-				temp.PBPId = (int)dataReader.GetInt32(0) ;
+				temp.PBPId = dataReader.GetInt32(0) ;
 			}
 			if(dataReader.IsDBNull(1)) {
 				temp.PBPName_Kor = string.Empty;
 			}
 			else {
-				temp.PBPName_Kor =  (string)dataReader.GetString(1) ;
+				temp.PBPName_Kor =  dataReader.GetString(1) ;
 			}
 			if(dataReader.IsDBNull(2)) {
 				temp.PBPName_Eng = string.Empty;
 			}
 			else {
-				temp.PBPName_Eng =  (string)dataReader.GetString(2) ;
+				temp.PBPName_Eng =  dataReader.GetString(2) ;
 			}
 			if(dataReader.IsDBNull(3)) {
 				temp.PBPName_Jpn = string.Empty;
 			}
 			else {
-				temp.PBPName_Jpn =  (string)dataReader.GetString(3) ;
+				temp.PBPName_Jpn =  dataReader.GetString(3) ;
 			}
 			if(!dataReader.IsDBNull(4)) {
-				temp.PBPBuffType = (int)dataReader.GetInt32(4) ;
+				temp.PBPBuffType = dataReader.GetInt32(4) ;
 			}
 			// Holds the raw text only while parsing; only the parsed array is kept on the row.
 			string str5 = string.Empty;
@@ -441,7 +441,7 @@ namespace ZenteDex.GameData
 				str5 = string.Empty;
 			}
 			else {
-				str5 =  (string)dataReader.GetString(5) ;
+				str5 =  dataReader.GetString(5) ;
 				// Example: "101|205|330" gives [101, 205, 330]. A non-NULL empty string or a
 				// trailing '|' produces an empty segment, and int.Parse then throws
 				// FormatException, which aborts the whole table read.
@@ -461,7 +461,7 @@ namespace ZenteDex.GameData
 				str6 = string.Empty;
 			}
 			else {
-				str6 =  (string)dataReader.GetString(6) ;
+				str6 =  dataReader.GetString(6) ;
 				// Example: "1|5|10" gives [1, 5, 10], so position i is read alongside item id i.
 				// Empty segments throw just as they do for the item list.
 				string[] tempStrArray = str6.Split('|');
@@ -474,20 +474,20 @@ namespace ZenteDex.GameData
 				}
 			}
 			if(!dataReader.IsDBNull(7)) {
-				temp.PBPBuffType1TermTime = (int)dataReader.GetInt32(7) ;
+				temp.PBPBuffType1TermTime = dataReader.GetInt32(7) ;
 			}
 			if(!dataReader.IsDBNull(8)) {
-				temp.PBPBuffType1TermStack = (int)dataReader.GetInt32(8) ;
+				temp.PBPBuffType1TermStack = dataReader.GetInt32(8) ;
 			}
 			if(!dataReader.IsDBNull(9)) {
-				temp.AddCraftCount = (int)dataReader.GetInt32(9) ;
+				temp.AddCraftCount = dataReader.GetInt32(9) ;
 			}
 			if(!dataReader.IsDBNull(10)) {
 				// A NULL flag stays false.
-				temp.IsTestData =  (bool)dataReader.GetBoolean(10) ;
+				temp.IsTestData =  dataReader.GetBoolean(10) ;
 			}
 			if(!dataReader.IsDBNull(11)) {
-				temp.IsShow =  (bool)dataReader.GetBoolean(11) ;
+				temp.IsShow =  dataReader.GetBoolean(11) ;
 			}
 			return temp;
 		}

@@ -146,7 +146,7 @@ namespace ZenteDex.GameData
 					ms_CashedDic = new Dictionary<int, List<DBC_PetSkinInfo>>();
 					for (int index = 0; index < ms_CashedList.Count; index++)
 					{
-						DBC_PetSkinInfo data = (DBC_PetSkinInfo) ms_CashedList[index];
+						DBC_PetSkinInfo data = ms_CashedList[index];
 						if (data != null)
 						{
 							if (ms_CashedDic.ContainsKey(data.PetSkinId) == false)

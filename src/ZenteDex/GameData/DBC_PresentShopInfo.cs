@@ -194,7 +194,7 @@ namespace ZenteDex.GameData
 					ms_CashedDic = new Dictionary<int, List<DBC_PresentShopInfo>>();
 					for (int index = 0; index < ms_CashedList.Count; index++)
 					{
-						DBC_PresentShopInfo data = (DBC_PresentShopInfo) ms_CashedList[index];
+						DBC_PresentShopInfo data = ms_CashedList[index];
 						if (data != null)
 						{
 							if (ms_CashedDic.ContainsKey(data.PresentShopId) == false)

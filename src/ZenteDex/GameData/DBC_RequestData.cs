@@ -169,7 +169,7 @@ namespace ZenteDex.GameData
 			// 캐쉬 되었을 경우 바로 리턴
 			else
 			{
-				return ms_CashedDic[key_RequestId] as List<DBC_RequestData>;
+				return ms_CashedDic[key_RequestId];
 			}
 			
 			// Reached only when the key was not cached and the database could not be opened;
@@ -198,7 +198,7 @@ namespace ZenteDex.GameData
 					ms_CashedDic = new Dictionary<int, List<DBC_RequestData>>();
 					for(int i = 0; i < ms_CashedList.Count; i++)
 					{
-						DBC_RequestData DBC = ms_CashedList[i] as DBC_RequestData;
+						DBC_RequestData DBC = ms_CashedList[i];
 						if(DBC != null)
 						{
 							if(!ms_CashedDic.ContainsKey(DBC.RequestId))

@@ -136,7 +136,7 @@ namespace ZenteDex.GameData
 			// 캐쉬 되었을 경우 바로 리턴
 			else
 			{
-				return ms_CashedDic[key_Value] as List<DBC_RewardType>;
+				return ms_CashedDic[key_Value];
 			}
 			
 			RsSqliteDBMgr.Instance.Log(string.Format("DBC_RewardType::GetAll(Value={0})  Failed!!!", key_Value));
@@ -160,7 +160,7 @@ namespace ZenteDex.GameData
 					ms_CashedDic = new Dictionary<int, List<DBC_RewardType>>();
 					for(int i = 0; i < ms_CashedList.Count; i++)
 					{
-						DBC_RewardType DBC = ms_CashedList[i] as DBC_RewardType;
+						DBC_RewardType DBC = ms_CashedList[i];
 						if(DBC != null)
 						{
 							if(!ms_CashedDic.ContainsKey(DBC.Value))
