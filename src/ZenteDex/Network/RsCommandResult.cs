@@ -24,7 +24,7 @@ namespace ZenteDex.Network
 		public RsCmdResult(Res_Base obj)
 		{
 			m_cmdResult = Ref_CmdResult.SUCCESS;
-			obj.retCode = (int)200;
+			obj.retCode = 200;
 			obj.isClientMode = true;
 			m_datajsonString = RsNetFunction.ToJson(obj);
 			m_subParams = null;

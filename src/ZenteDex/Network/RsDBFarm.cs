@@ -224,7 +224,7 @@ namespace ZenteDex.Network
             Dictionary<int, int> stepDic = dbUser.Quest.GetStepTypeDict(Ref_StepType.GET_ITEM_FROM_LIST);
             if (stepDic != null)
             {
-                System.Collections.IDictionaryEnumerator enumerator = (System.Collections.IDictionaryEnumerator)stepDic.GetEnumerator();
+                System.Collections.IDictionaryEnumerator enumerator = stepDic.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                 	DBC_QuestStepTable tableStepData = DBC_QuestStepTable.GetData((int)enumerator.Key);
@@ -290,7 +290,7 @@ namespace ZenteDex.Network
                     dbUser.Inventory.AddItemToInventory(userid, "Harvest Normal", tableData.GetItemIdArray[i], tableData.GetItemValueArray[i], false, ref dbUser, sendData.LevelUpInfo);
             }
 
-            System.Collections.IDictionaryEnumerator enumerator = (System.Collections.IDictionaryEnumerator)RareItemDic.GetEnumerator();
+            System.Collections.IDictionaryEnumerator enumerator = RareItemDic.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 int itemId = (int)enumerator.Key;
@@ -393,7 +393,7 @@ namespace ZenteDex.Network
             // 버프값 뽑기
             Dictionary<Ref_BuffDesc, List<int>> dicDesc = RsUtil.GetItemBuffValues(tableItem);
 
-			System.Collections.IDictionaryEnumerator enumerator = (System.Collections.IDictionaryEnumerator)dicDesc.GetEnumerator();
+			System.Collections.IDictionaryEnumerator enumerator = dicDesc.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Ref_BuffDesc desc = (Ref_BuffDesc)enumerator.Key;
@@ -425,14 +425,14 @@ namespace ZenteDex.Network
 	                {
 	                    // The bonus is added on top of the exp already computed at planting. For
 	                    // example, UserExp 200 at 30% adds 60.
-	                    this.RewardUserExp += ((int)tableFarm.UserExp * Math.Max(0, totalBuffPercent)) / 100;
+	                    this.RewardUserExp += (tableFarm.UserExp * Math.Max(0, totalBuffPercent)) / 100;
 	                    break;
 	                }
 
                 case Type_BuffType.FARMEXPLIMIT:// 경험치 획득량을 늘리고 최대 획득량을 지정한다.
                 {
                     // Same as FARMEXP, but the added amount is capped at BuffFarmExpLimitMax.
-                    this.RewardUserExp += Math.Min(tableDesc.BuffFarmExpLimitMax, ((int)tableFarm.UserExp * Math.Max(0, totalBuffPercent)) / 100);
+                    this.RewardUserExp += Math.Min(tableDesc.BuffFarmExpLimitMax, (tableFarm.UserExp * Math.Max(0, totalBuffPercent)) / 100);
                     break;
                 }
 

@@ -279,7 +279,7 @@ namespace ZenteDex.Network
             var itor = InventoryUniqItemDict.GetEnumerator();
             while (itor.MoveNext())
             {
-                RsDBUniqItem itemData = itor.Current.Value as RsDBUniqItem;
+                RsDBUniqItem itemData = itor.Current.Value;
 
                 if (itemData.Item_ID == ItemID)
                 {
@@ -748,7 +748,7 @@ namespace ZenteDex.Network
             var itor = InventoryItemDict.GetEnumerator();
             while (itor.MoveNext())
             {
-                RsDBItem item = (RsDBItem)itor.Current.Value;
+                RsDBItem item = itor.Current.Value;
                 if (item != null)
                 {
                     var itemData = item.GetDBCItemData();
@@ -866,7 +866,7 @@ namespace ZenteDex.Network
             var itor = InventoryUniqItemDict.GetEnumerator();
             while (itor.MoveNext())
             {
-                RsDBUniqItem item = itor.Current.Value as RsDBUniqItem;
+                RsDBUniqItem item = itor.Current.Value;
                 if (item != null)
                 {
                     // Clears the owner on every item worn by this avatar; the items stay in the

@@ -42,7 +42,7 @@ namespace ZenteDex.Network
 			groupId = 0;
 			foreach (KeyValuePair<int, RsDBPerfumeSlot> entry in Slots)
 			{
-				RsDBPerfumeSlot dbSlot = entry.Value as RsDBPerfumeSlot;
+				RsDBPerfumeSlot dbSlot = entry.Value;
 				{
 					if (dbSlot != null)
 					{
@@ -66,7 +66,7 @@ namespace ZenteDex.Network
 
 			foreach (KeyValuePair<int, RsDBPerfumeSlot> entry in Slots)
 			{
-				RsDBPerfumeSlot dbSlot = entry.Value as RsDBPerfumeSlot;
+				RsDBPerfumeSlot dbSlot = entry.Value;
 				if (dbSlot != null)
 				{
 					DBC_ItemData dbcItemData = DBC_ItemData.GetData(dbSlot.ItemId);
@@ -162,7 +162,7 @@ namespace ZenteDex.Network
 			// Keys are gathered first because removing from a dictionary during foreach throws.
 			foreach (KeyValuePair<int, RsDBPerfumeSlot> entry in Slots)
 			{
-				RsDBPerfumeSlot dbSlot = entry.Value as RsDBPerfumeSlot;
+				RsDBPerfumeSlot dbSlot = entry.Value;
 				if (dbSlot != null)
 				{
 					// Unlimited slots are skipped, and only slots already marked by UpdateUserInfo
@@ -190,7 +190,7 @@ namespace ZenteDex.Network
 
 			foreach (KeyValuePair<int, RsDBPerfumeSlot> entry in Slots)
 			{
-				RsDBPerfumeSlot dbSlot = entry.Value as RsDBPerfumeSlot;
+				RsDBPerfumeSlot dbSlot = entry.Value;
 				if (dbSlot != null)
 				{
 					if (dbSlot.UpdateUserInfo(updateKind, dbUser) == true)

@@ -84,7 +84,7 @@ namespace ZenteDex.Network
 
             // The non-generic enumerator hands out the value as object, so each entry is cast back
             // to RsDBPet and null entries are skipped.
-            System.Collections.IDictionaryEnumerator iter = (System.Collections.IDictionaryEnumerator)PetDic.GetEnumerator();
+            System.Collections.IDictionaryEnumerator iter = PetDic.GetEnumerator();
             while (iter.MoveNext())
             {
                 RsDBPet pet = iter.Value as RsDBPet;

@@ -400,7 +400,7 @@ namespace ZenteDex.Network
             minusDeco = mCalculateDecoPointMinus;
 
             // 활용도 계산
-            float _ratio = (float)(100 * mCalculateUseTileCount) / (float)mCalculateTotalTileCount;
+            float _ratio = (100 * mCalculateUseTileCount) / (float)mCalculateTotalTileCount;
 
             // 배치감점 계산
             int penaltyValue = RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_DECOPENALTY);
@@ -415,7 +415,7 @@ namespace ZenteDex.Network
             {
                 // Usage ratio scaled by the unbuffed share: 80% usage with a 25 buff gives
                 // 0.01*80*75 = 60.
-                decoPanelty = 0.01f * _ratio * (100.0f - (float)penaltyValue);
+                decoPanelty = 0.01f * _ratio * (100.0f - penaltyValue);
             }
         }
 

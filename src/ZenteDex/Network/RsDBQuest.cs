@@ -103,7 +103,7 @@ namespace ZenteDex.Network
                 //! (REQ_MIN_LEVEL 	: 유저에게 해금되는 최소 레벨)
                 int _level = dbUser.LevelInfo.UserLevel;
                 // A 0 bound means no limit, for the level and NPC standing checks alike.
-                if (questinfotable.ReqMinLv != 0 && (int)questinfotable.ReqMinLv > _level)
+                if (questinfotable.ReqMinLv != 0 && questinfotable.ReqMinLv > _level)
                     continue;
 
                 //! (LIMIT_TIME_MAX 	: 유저에게 해금되는 최대 레벨)
@@ -312,7 +312,7 @@ namespace ZenteDex.Network
             /// 일단 퀘스트 가지고 있는 타입을 가져옴
             for (int i = 0; i < RsStep.Count; i++)
 			{
-                Ref_StepType Step = (Ref_StepType)RsStep[i];
+                Ref_StepType Step = RsStep[i];
 
                 Dictionary<int, int> DictStepType = GetStepTypeDict(Step);
                 if (null == DictStepType)

@@ -241,7 +241,7 @@ namespace ZenteDex.Network
             {
                 // Scales the price by the unfinished share of Value2, e.g. price 100, progress 3
                 // of 10 gives 70. Progress at or above Value2, or a zero Value2, gives 0.
-                float remainValue = dbcQuestStepData.Value2 == 0 ? 0f : 1.0f - ((float)ProgressValue / (float)dbcQuestStepData.Value2);
+                float remainValue = dbcQuestStepData.Value2 == 0 ? 0f : 1.0f - (ProgressValue / (float)dbcQuestStepData.Value2);
                 remainValue = Math.Max(0f, remainValue);
                 passValue = dbcQuestStepData.PassPriceValue * remainValue;
             }

@@ -110,7 +110,7 @@ namespace ZenteDex.Network
 
                 foreach (var item in dbfield.ZoneDic)
                 {
-                    RsDBZone zone = item.Value as RsDBZone;
+                    RsDBZone zone = item.Value;
                     // Casts with 'as', so a ZoneDic value that is not an RsDBZone gives null and
                     // throws here.
                     OpenZoneGroupIds.Add(zone.Zone_UniqueKey, zone.Zone_GroupID);

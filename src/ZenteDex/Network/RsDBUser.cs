@@ -286,7 +286,7 @@ namespace ZenteDex.Network
                         var enumerator = Home.FieldDic.GetEnumerator();
                         while (enumerator.MoveNext())
                         {
-                            RsDBField field = enumerator.Current.Value as RsDBField;
+                            RsDBField field = enumerator.Current.Value;
                             if (field != null)
                             {
                                 ItemCount += field.GetFieldObjectsByItemId(ItemId).Count;
@@ -405,7 +405,7 @@ namespace ZenteDex.Network
             var zoneEnumerator = dbField.FieldObjectDic.GetEnumerator();
             while (zoneEnumerator.MoveNext())
             {
-                RsDBFieldObject fieldObject = zoneEnumerator.Current.Value as RsDBFieldObject;
+                RsDBFieldObject fieldObject = zoneEnumerator.Current.Value;
 
                 // Only objects in opened zone groups count toward deco and tile use.
                 if(dbRoominfo.OpenZoneGroupIds.ContainsKey(fieldObject.Zone_UniqueKey))
