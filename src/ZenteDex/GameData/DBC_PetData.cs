@@ -169,12 +169,12 @@ namespace ZenteDex.GameData {
 					ms_CashedList = ConvertToList(ms_DB.Execute(query));
 					ms_CashedDic = new Dictionary<int, List<DBC_PetData>>();
 					for (int i = 0; i < ms_CashedList.Count; ++i) {
-						DBC_PetData obj = ms_CashedList[i];
-						if (obj != null) {
-							if (ms_CashedDic.ContainsKey(obj.PetId) == false) {
-								ms_CashedDic.Add(obj.PetId, new List<DBC_PetData>());
+						DBC_PetData data = ms_CashedList[i];
+						if (data != null) {
+							if (ms_CashedDic.ContainsKey(data.PetId) == false) {
+								ms_CashedDic.Add(data.PetId, new List<DBC_PetData>());
 							}
-							ms_CashedDic[obj.PetId].Add(obj);
+							ms_CashedDic[data.PetId].Add(data);
 						}
 					}
 					return ms_CashedList;
@@ -289,13 +289,13 @@ namespace ZenteDex.GameData {
 			// List columns are '|'-separated integers, for example "101|102|205" gives {101, 102,
 			// 205}. Any element int.Parse rejects throws FormatException and aborts the whole
 			// load. This includes an empty cell, because Split on "" yields one empty element.
-			string temp = string.Empty;
+			string spawnFieldIdList = string.Empty;
 			if (dataReader.IsDBNull(15) == true) {
-				temp = string.Empty;
+				spawnFieldIdList = string.Empty;
 			}
 			else {
-				temp = dataReader.GetString(15);
-				string[] elemList = temp.Split('|');
+				spawnFieldIdList = dataReader.GetString(15);
+				string[] elemList = spawnFieldIdList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetSpawnFieldIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
@@ -303,13 +303,13 @@ namespace ZenteDex.GameData {
 					instance.PetSpawnFieldIdListArray[i] = result;
 				}
 			}
-			string temp1 = string.Empty;
+			string rewItemIdList = string.Empty;
 			if (dataReader.IsDBNull(16) == true) {
-				temp1 = string.Empty;
+				rewItemIdList = string.Empty;
 			}
 			else {
-				temp1 = dataReader.GetString(16);
-				string[] elemList = temp1.Split('|');
+				rewItemIdList = dataReader.GetString(16);
+				string[] elemList = rewItemIdList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetRewItemIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
@@ -317,13 +317,13 @@ namespace ZenteDex.GameData {
 					instance.PetRewItemIdListArray[i] = result;
 				}
 			}
-			string temp2 = string.Empty;
+			string rewItemValueList = string.Empty;
 			if (dataReader.IsDBNull(17) == true) {
-				temp2 = string.Empty;
+				rewItemValueList = string.Empty;
 			}
 			else {
-				temp2 = dataReader.GetString(17);
-				string[] elemList = temp2.Split('|');
+				rewItemValueList = dataReader.GetString(17);
+				string[] elemList = rewItemValueList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetRewItemValueListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
@@ -334,13 +334,13 @@ namespace ZenteDex.GameData {
 			// The rare-item id, value and rate lists are parsed independently. Nothing here checks
 			// that they have the same length, so readers that index them in parallel rely on the
 			// data.
-			string temp3 = string.Empty;
+			string rewRareItemIdList = string.Empty;
 			if (dataReader.IsDBNull(18) == true) {
-				temp3 = string.Empty;
+				rewRareItemIdList = string.Empty;
 			}
 			else {
-				temp3 = dataReader.GetString(18);
-				string[] elemList = temp3.Split('|');
+				rewRareItemIdList = dataReader.GetString(18);
+				string[] elemList = rewRareItemIdList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetRewRareItemIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
@@ -348,13 +348,13 @@ namespace ZenteDex.GameData {
 					instance.PetRewRareItemIdListArray[i] = result;
 				}
 			}
-			string temp4 = string.Empty;
+			string rewRareItemValueList = string.Empty;
 			if (dataReader.IsDBNull(19) == true) {
-				temp4 = string.Empty;
+				rewRareItemValueList = string.Empty;
 			}
 			else {
-				temp4 = dataReader.GetString(19);
-				string[] elemList = temp4.Split('|');
+				rewRareItemValueList = dataReader.GetString(19);
+				string[] elemList = rewRareItemValueList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetRewRareItemValueListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
@@ -362,13 +362,13 @@ namespace ZenteDex.GameData {
 					instance.PetRewRareItemValueListArray[i] = result;
 				}
 			}
-			string temp5 = string.Empty;
+			string rewRareItemRateList = string.Empty;
 			if (dataReader.IsDBNull(20) == true) {
-				temp5 = string.Empty;
+				rewRareItemRateList = string.Empty;
 			}
 			else {
-				temp5 = dataReader.GetString(20);
-				string[] elemList = temp5.Split('|');
+				rewRareItemRateList = dataReader.GetString(20);
+				string[] elemList = rewRareItemRateList.Split('|');
 				int cnt = elemList.Length;
 				instance.PetRewRareItemRateListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
