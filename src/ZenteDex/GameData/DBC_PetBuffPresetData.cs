@@ -407,89 +407,89 @@ namespace ZenteDex.GameData
 		 */
 		private static DBC_PetBuffPresetData Create(System.Data.IDataReader dataReader)
 		{
-			DBC_PetBuffPresetData temp = new DBC_PetBuffPresetData();
+			DBC_PetBuffPresetData data = new DBC_PetBuffPresetData();
 
 			// A NULL integer column leaves 0, a NULL string column becomes an empty string, and
 			// NULL list columns keep zero-length arrays.
 			if(!dataReader.IsDBNull(0)) {
-				temp.PBPId = dataReader.GetInt32(0) ;
+				data.PBPId = dataReader.GetInt32(0) ;
 			}
 			if(dataReader.IsDBNull(1)) {
-				temp.PBPName_Kor = string.Empty;
+				data.PBPName_Kor = string.Empty;
 			}
 			else {
-				temp.PBPName_Kor =  dataReader.GetString(1) ;
+				data.PBPName_Kor =  dataReader.GetString(1) ;
 			}
 			if(dataReader.IsDBNull(2)) {
-				temp.PBPName_Eng = string.Empty;
+				data.PBPName_Eng = string.Empty;
 			}
 			else {
-				temp.PBPName_Eng =  dataReader.GetString(2) ;
+				data.PBPName_Eng =  dataReader.GetString(2) ;
 			}
 			if(dataReader.IsDBNull(3)) {
-				temp.PBPName_Jpn = string.Empty;
+				data.PBPName_Jpn = string.Empty;
 			}
 			else {
-				temp.PBPName_Jpn =  dataReader.GetString(3) ;
+				data.PBPName_Jpn =  dataReader.GetString(3) ;
 			}
 			if(!dataReader.IsDBNull(4)) {
-				temp.PBPBuffType = dataReader.GetInt32(4) ;
+				data.PBPBuffType = dataReader.GetInt32(4) ;
 			}
 			// Holds the raw text only while parsing; only the parsed array is kept on the row.
-			string str5 = string.Empty;
+			string itemIdList = string.Empty;
 			if(dataReader.IsDBNull(5)) {
-				str5 = string.Empty;
+				itemIdList = string.Empty;
 			}
 			else {
-				str5 =  dataReader.GetString(5) ;
+				itemIdList =  dataReader.GetString(5) ;
 				// Example: "101|205|330" gives [101, 205, 330]. A non-NULL empty string or a
 				// trailing '|' produces an empty segment, and int.Parse then throws
 				// FormatException, which aborts the whole table read.
-				string[] tempStrArray = str5.Split('|');
+				string[] tempStrArray = itemIdList.Split('|');
 				int len = tempStrArray.Length;
-				temp.PBPBuffType1ItemIdListArray = new int[len];
+				data.PBPBuffType1ItemIdListArray = new int[len];
 				for(int i = 0; i < len; ++i)
 				{
 					// int.Parse uses the current culture, and it throws on values outside the int
 					// range.
 					int num = int.Parse(tempStrArray[i]);
-					temp.PBPBuffType1ItemIdListArray[i] = num;
+					data.PBPBuffType1ItemIdListArray[i] = num;
 				}
 			}
-			string str6 = string.Empty;
+			string cntList = string.Empty;
 			if(dataReader.IsDBNull(6)) {
-				str6 = string.Empty;
+				cntList = string.Empty;
 			}
 			else {
-				str6 =  dataReader.GetString(6) ;
+				cntList =  dataReader.GetString(6) ;
 				// Example: "1|5|10" gives [1, 5, 10], so position i is read alongside item id i.
 				// Empty segments throw just as they do for the item list.
-				string[] tempStrArray = str6.Split('|');
+				string[] tempStrArray = cntList.Split('|');
 				int len = tempStrArray.Length;
-				temp.PBPBuffType1CntListArray = new int[len];
+				data.PBPBuffType1CntListArray = new int[len];
 				for(int i = 0; i < len; ++i)
 				{
 					int num = int.Parse(tempStrArray[i]);
-					temp.PBPBuffType1CntListArray[i] = num;
+					data.PBPBuffType1CntListArray[i] = num;
 				}
 			}
 			if(!dataReader.IsDBNull(7)) {
-				temp.PBPBuffType1TermTime = dataReader.GetInt32(7) ;
+				data.PBPBuffType1TermTime = dataReader.GetInt32(7) ;
 			}
 			if(!dataReader.IsDBNull(8)) {
-				temp.PBPBuffType1TermStack = dataReader.GetInt32(8) ;
+				data.PBPBuffType1TermStack = dataReader.GetInt32(8) ;
 			}
 			if(!dataReader.IsDBNull(9)) {
-				temp.AddCraftCount = dataReader.GetInt32(9) ;
+				data.AddCraftCount = dataReader.GetInt32(9) ;
 			}
 			if(!dataReader.IsDBNull(10)) {
 				// A NULL flag stays false.
-				temp.IsTestData =  dataReader.GetBoolean(10) ;
+				data.IsTestData =  dataReader.GetBoolean(10) ;
 			}
 			if(!dataReader.IsDBNull(11)) {
-				temp.IsShow =  dataReader.GetBoolean(11) ;
+				data.IsShow =  dataReader.GetBoolean(11) ;
 			}
-			return temp;
+			return data;
 		}
 
 
