@@ -264,68 +264,68 @@ namespace ZenteDex.GameData
         /// </summary>
         private static DBC_DailyMissionRewardTable Create(IDataReader dataReader)
         {
-            DBC_DailyMissionRewardTable val = new DBC_DailyMissionRewardTable();
+            DBC_DailyMissionRewardTable data = new DBC_DailyMissionRewardTable();
             if (dataReader.IsDBNull(0) == false)
             {
-                val.RewardLv = dataReader.GetInt32(0);
+                data.RewardLv = dataReader.GetInt32(0);
             }
             if (dataReader.IsDBNull(1) == false)
             {
                 // The integer is cast to Ref_RewardType without a range check, so unknown values
                 // pass through unchanged.
-                val.RewType1 = (Ref_RewardType)dataReader.GetInt32(1);
+                data.RewType1 = (Ref_RewardType)dataReader.GetInt32(1);
             }
             if (dataReader.IsDBNull(2) == false)
             {
-                val.RewStatusValue1 = dataReader.GetInt32(2);
+                data.RewStatusValue1 = dataReader.GetInt32(2);
             }
             if (dataReader.IsDBNull(3) == false)
             {
-                val.RewItemId1 = dataReader.GetInt32(3);
+                data.RewItemId1 = dataReader.GetInt32(3);
             }
             if (dataReader.IsDBNull(4) == false)
             {
-                val.RewItemCnt1 = dataReader.GetInt32(4);
+                data.RewItemCnt1 = dataReader.GetInt32(4);
             }
             if (dataReader.IsDBNull(5) == false)
             {
-                val.RewType2 = (Ref_RewardType)dataReader.GetInt32(5);
+                data.RewType2 = (Ref_RewardType)dataReader.GetInt32(5);
             }
             if (dataReader.IsDBNull(6) == false)
             {
-                val.RewStatusValue2 = dataReader.GetInt32(6);
+                data.RewStatusValue2 = dataReader.GetInt32(6);
             }
             if (dataReader.IsDBNull(7) == false)
             {
-                val.RewItemId2 = dataReader.GetInt32(7);
+                data.RewItemId2 = dataReader.GetInt32(7);
             }
             if (dataReader.IsDBNull(8) == false)
             {
-                val.RewItemCnt2 = dataReader.GetInt32(8);
+                data.RewItemCnt2 = dataReader.GetInt32(8);
             }
             if (dataReader.IsDBNull(9) == false)
             {
-                val.RewType3 = (Ref_RewardType)dataReader.GetInt32(9);
+                data.RewType3 = (Ref_RewardType)dataReader.GetInt32(9);
             }
             if (dataReader.IsDBNull(10) == false)
             {
-                val.RewStatusValue3 = dataReader.GetInt32(10);
+                data.RewStatusValue3 = dataReader.GetInt32(10);
             }
             if (dataReader.IsDBNull(11) == false)
             {
-                val.RewItemId3 = dataReader.GetInt32(11);
+                data.RewItemId3 = dataReader.GetInt32(11);
             }
             if (dataReader.IsDBNull(12) == false)
             {
-                val.RewItemCnt3 = dataReader.GetInt32(12);
+                data.RewItemCnt3 = dataReader.GetInt32(12);
             }
             if (dataReader.IsDBNull(13) == false)
             {
                 // GetBoolean depends on how the provider maps the stored value. Integer 0 or 1
                 // storage is assumed here.
-                val.IsTestData = dataReader.GetBoolean(13);
+                data.IsTestData = dataReader.GetBoolean(13);
             }
-            return val;
+            return data;
         }
 
 

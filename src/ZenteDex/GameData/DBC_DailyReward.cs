@@ -290,74 +290,74 @@ namespace ZenteDex.GameData
         /// </summary>
         private static DBC_DailyReward Create(IDataReader dataReader)
         {
-            DBC_DailyReward val = new DBC_DailyReward();
+            DBC_DailyReward data = new DBC_DailyReward();
             // 0. DailyRewId
             if (dataReader.IsDBNull(0) == false)
             {
-                val.DailyRewId = dataReader.GetInt32(0);
+                data.DailyRewId = dataReader.GetInt32(0);
             }
             // 1. DailyRewDay
             if (dataReader.IsDBNull(1) == false)
             {
-                val.DailyRewDay = dataReader.GetInt32(1);
+                data.DailyRewDay = dataReader.GetInt32(1);
             }
             // 2. RewDesc_Kor
             if (dataReader.IsDBNull(2))
             {
-                val.RewDesc_Kor = string.Empty;
+                data.RewDesc_Kor = string.Empty;
             }
             else
             {
-                val.RewDesc_Kor = dataReader.GetString(2);
+                data.RewDesc_Kor = dataReader.GetString(2);
             }
             // 3. RewDesc_Eng
             if (dataReader.IsDBNull(3))
             {
-                val.RewDesc_Eng = string.Empty;
+                data.RewDesc_Eng = string.Empty;
             }
             else
             {
-                val.RewDesc_Eng = dataReader.GetString(3);
+                data.RewDesc_Eng = dataReader.GetString(3);
             }
             // 4. RewDesc_Jpn
             if (dataReader.IsDBNull(4))
             {
-                val.RewDesc_Jpn = string.Empty;
+                data.RewDesc_Jpn = string.Empty;
             }
             else
             {
-                val.RewDesc_Jpn = dataReader.GetString(4);
+                data.RewDesc_Jpn = dataReader.GetString(4);
             }
             // 5. IconId
             if (dataReader.IsDBNull(5))
             {
-                val.IconId = string.Empty;
+                data.IconId = string.Empty;
             }
             else
             {
-                val.IconId = dataReader.GetString(5);
+                data.IconId = dataReader.GetString(5);
             }
             // 6. AtlasType
             if (dataReader.IsDBNull(6) == false)
             {
                 // The integer is cast to Type_AtlasType without a range check, so unknown values
                 // pass through unchanged.
-                val.AtlasType = (Type_AtlasType)dataReader.GetInt32(6);
+                data.AtlasType = (Type_AtlasType)dataReader.GetInt32(6);
             }
             // 7. NpcId
             if (dataReader.IsDBNull(7) == false)
             {
-                val.NpcId = dataReader.GetInt32(7);
+                data.NpcId = dataReader.GetInt32(7);
             }
             // 8. RewType
             if (dataReader.IsDBNull(8) == false)
             {
-                val.RewType = (Ref_RewardType)dataReader.GetInt32(8);
+                data.RewType = (Ref_RewardType)dataReader.GetInt32(8);
             }
             // 9. RewStatusValue
             if (dataReader.IsDBNull(9) == false)
             {
-                val.RewStatusValue = dataReader.GetInt32(9);
+                data.RewStatusValue = dataReader.GetInt32(9);
             }
             // 10. RewItemId
             {
@@ -374,11 +374,11 @@ namespace ZenteDex.GameData
                     // doubled '|', makes the row load fail with an exception.
                     var tokens = rawString.Split('|');
                     var len = tokens.Length;
-                    val.RewItemIdArray = new int[len];
+                    data.RewItemIdArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
                         int s = int.Parse(tokens[i]);
-                        val.RewItemIdArray[i] = s;
+                        data.RewItemIdArray[i] = s;
                     }
                 }
             }
@@ -396,11 +396,11 @@ namespace ZenteDex.GameData
                     var len = tokens.Length;
                     // The count array is parsed on its own, so its length can differ from
                     // RewItemIdArray if the data is inconsistent.
-                    val.RewItemCntArray = new int[len];
+                    data.RewItemCntArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
                         int s = int.Parse(tokens[i]);
-                        val.RewItemCntArray[i] = s;
+                        data.RewItemCntArray[i] = s;
                     }
                 }
             }
@@ -418,11 +418,11 @@ namespace ZenteDex.GameData
                     var len = tokens.Length;
                     // Parsed the same way as the item arrays. It pairs by index with
                     // RewGfValueArray.
-                    val.RewGfNpcIdArray = new int[len];
+                    data.RewGfNpcIdArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
                         int s = int.Parse(tokens[i]);
-                        val.RewGfNpcIdArray[i] = s;
+                        data.RewGfNpcIdArray[i] = s;
                     }
                 }
             }
@@ -438,11 +438,11 @@ namespace ZenteDex.GameData
                     rawString = dataReader.GetString(13);
                     var tokens = rawString.Split('|');
                     var len = tokens.Length;
-                    val.RewGfValueArray = new int[len];
+                    data.RewGfValueArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
                         int s = int.Parse(tokens[i]);
-                        val.RewGfValueArray[i] = s;
+                        data.RewGfValueArray[i] = s;
                     }
                 }
             }
@@ -450,9 +450,9 @@ namespace ZenteDex.GameData
             {
                 // GetBoolean depends on how the provider maps the stored value. Integer 0 or 1
                 // storage is assumed here.
-                val.IsTestData = dataReader.GetBoolean(14);
+                data.IsTestData = dataReader.GetBoolean(14);
             }
-            return val;
+            return data;
         }
 
 

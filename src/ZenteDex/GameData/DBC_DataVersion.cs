@@ -208,20 +208,20 @@ namespace ZenteDex.GameData
         /// </summary>
         private static DBC_DataVersion Create(IDataReader dataReader)
         {
-            DBC_DataVersion val = new DBC_DataVersion();
+            DBC_DataVersion data = new DBC_DataVersion();
             if (dataReader.IsDBNull(0) == false)
             {
-                val.VerId = dataReader.GetInt32(0);
+                data.VerId = dataReader.GetInt32(0);
             }
             if (dataReader.IsDBNull(1))
             {
-                val.Version = string.Empty;
+                data.Version = string.Empty;
             }
             else
             {
-                val.Version = dataReader.GetString(1);
+                data.Version = dataReader.GetString(1);
             }
-            return val;
+            return data;
         }
 
 

@@ -345,22 +345,22 @@ namespace ZenteDex.GameData
 		 */
 		private static DBC_OpenType Create(System.Data.IDataReader dataReader)
 		{
-			DBC_OpenType temp = new DBC_OpenType();
+			DBC_OpenType data = new DBC_OpenType();
 
 			// A NULL integer column leaves the field at 0 rather than throwing.
 			if(!dataReader.IsDBNull(0)) {
-				temp.Value = dataReader.GetInt32(0) ;
+				data.Value = dataReader.GetInt32(0) ;
 			}
 			if(!dataReader.IsDBNull(1)) {
-				temp.AtlasType =  (Type_AtlasType)dataReader.GetInt32(1) ;
+				data.AtlasType =  (Type_AtlasType)dataReader.GetInt32(1) ;
 			}
 			if(dataReader.IsDBNull(2)) {
-				temp.MediumIcon = string.Empty;
+				data.MediumIcon = string.Empty;
 			}
 			else {
-				temp.MediumIcon =  dataReader.GetString(2) ;
+				data.MediumIcon =  dataReader.GetString(2) ;
 			}
-			return temp;
+			return data;
 		}
 
 

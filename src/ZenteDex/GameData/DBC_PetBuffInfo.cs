@@ -376,45 +376,45 @@ namespace ZenteDex.GameData
 		 */
 		private static DBC_PetBuffInfo Create(System.Data.IDataReader dataReader)
 		{
-			DBC_PetBuffInfo temp = new DBC_PetBuffInfo();
+			DBC_PetBuffInfo data = new DBC_PetBuffInfo();
 
 			// Every column is guarded, so a NULL value leaves 0 or false and never throws.
 			if(!dataReader.IsDBNull(0)) {
-				temp.PetBuffId = dataReader.GetInt32(0) ;
+				data.PetBuffId = dataReader.GetInt32(0) ;
 			}
 			if(!dataReader.IsDBNull(1)) {
-				temp.PetBuffType =  (Type_PetBuffType)dataReader.GetInt32(1) ;
+				data.PetBuffType =  (Type_PetBuffType)dataReader.GetInt32(1) ;
 			}
 			if(!dataReader.IsDBNull(2)) {
-				temp.PetBuffGrade = dataReader.GetInt32(2) ;
+				data.PetBuffGrade = dataReader.GetInt32(2) ;
 			}
 			if(!dataReader.IsDBNull(3)) {
-				temp.PetBuffEv1 = dataReader.GetInt32(3) ;
+				data.PetBuffEv1 = dataReader.GetInt32(3) ;
 			}
 			if(!dataReader.IsDBNull(4)) {
-				temp.PetBuffEv2 = dataReader.GetInt32(4) ;
+				data.PetBuffEv2 = dataReader.GetInt32(4) ;
 			}
 			if(!dataReader.IsDBNull(5)) {
-				temp.PetBuffEv3 = dataReader.GetInt32(5) ;
+				data.PetBuffEv3 = dataReader.GetInt32(5) ;
 			}
 			if(!dataReader.IsDBNull(6)) {
-				temp.PetBuffEv4 = dataReader.GetInt32(6) ;
+				data.PetBuffEv4 = dataReader.GetInt32(6) ;
 			}
 			if(!dataReader.IsDBNull(7)) {
-				temp.PetBuffEv5 = dataReader.GetInt32(7) ;
+				data.PetBuffEv5 = dataReader.GetInt32(7) ;
 			}
 			if(!dataReader.IsDBNull(8)) {
 				// Read with GetBoolean; how the stored value converts depends on the SQLite
 				// provider.
-				temp.PetRandomBuff =  dataReader.GetBoolean(8) ;
+				data.PetRandomBuff =  dataReader.GetBoolean(8) ;
 			}
 			if(!dataReader.IsDBNull(9)) {
-				temp.IsTestData =  dataReader.GetBoolean(9) ;
+				data.IsTestData =  dataReader.GetBoolean(9) ;
 			}
 			if(!dataReader.IsDBNull(10)) {
-				temp.IsShow =  dataReader.GetBoolean(10) ;
+				data.IsShow =  dataReader.GetBoolean(10) ;
 			}
-			return temp;
+			return data;
 		}
 
 

@@ -152,12 +152,12 @@ namespace ZenteDex.GameData {
 					ms_CashedList = ConvertToList(ms_DB.Execute(query));
 					ms_CashedDic = new Dictionary<int, List<DBC_PetDefaultAction>>();
 					for (int i = 0; i < ms_CashedList.Count; ++i) {
-						DBC_PetDefaultAction obj = ms_CashedList[i];
-						if (obj != null) {
-							if (ms_CashedDic.ContainsKey(obj.PDAID) == false) {
-								ms_CashedDic.Add(obj.PDAID, new List<DBC_PetDefaultAction>());
+						DBC_PetDefaultAction data = ms_CashedList[i];
+						if (data != null) {
+							if (ms_CashedDic.ContainsKey(data.PDAID) == false) {
+								ms_CashedDic.Add(data.PDAID, new List<DBC_PetDefaultAction>());
 							}
-							ms_CashedDic[obj.PDAID].Add(obj);
+							ms_CashedDic[data.PDAID].Add(data);
 						}
 					}
 					return ms_CashedList;
