@@ -187,19 +187,19 @@ public class DBC_CharPartData : DBC_Base
 
 	//	convert from DataReader to DBC_CharPartData
 	private static List<DBC_CharPartData> ConvertToList(IDataReader dataReader) {
-		List<DBC_CharPartData> temp = new List<DBC_CharPartData>();
+		List<DBC_CharPartData> list = new List<DBC_CharPartData>();
 		if(dataReader == null) {
-        	return temp;			
+        	return list;			
 		}
 		
 		// Reads every row; the reader is disposed even if Create throws partway through.
 		using (dataReader) {
 			while(dataReader.Read()) {
-				temp.Add( Create(dataReader) );
+				list.Add( Create(dataReader) );
 			}
 		}
 		
-		return temp;
+		return list;
 	}
 
     private static DBC_CharPartData Create(IDataReader dataReader) {

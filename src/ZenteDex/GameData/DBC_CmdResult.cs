@@ -159,18 +159,18 @@ public class DBC_CmdResult : DBC_Base
 
 	//	convert from DataReader to DBC_CmdResult
 	private static List<DBC_CmdResult> ConvertToList(IDataReader dataReader) {
-		List<DBC_CmdResult> temp = new List<DBC_CmdResult>();
+		List<DBC_CmdResult> list = new List<DBC_CmdResult>();
 		if(dataReader == null) {
-        	return temp;			
+        	return list;			
 		}
 		
 		using (dataReader) {
 			while(dataReader.Read()) {
-				temp.Add( Create(dataReader) );
+				list.Add( Create(dataReader) );
 			}
 		}
 		
-		return temp;
+		return list;
 	}
 
     private static DBC_CmdResult Create(IDataReader dataReader) {

@@ -172,18 +172,18 @@ public class DBC_ColorListData : DBC_Base
 
 	//	convert from DataReader to DBC_ColorListData
 	private static List<DBC_ColorListData> ConvertToList(IDataReader dataReader) {
-		List<DBC_ColorListData> temp = new List<DBC_ColorListData>();
+		List<DBC_ColorListData> list = new List<DBC_ColorListData>();
 		if(dataReader == null) {
-        	return temp;			
+        	return list;			
 		}
 		
 		using (dataReader) {
 			while(dataReader.Read()) {
-				temp.Add( Create(dataReader) );
+				list.Add( Create(dataReader) );
 			}
 		}
 		
-		return temp;
+		return list;
 	}
 
     private static DBC_ColorListData Create(IDataReader dataReader) {
