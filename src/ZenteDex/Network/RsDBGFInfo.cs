@@ -25,13 +25,13 @@ namespace ZenteDex.Network
 
 		public object Clone()
 		{
-			RsDBGFInfo obj = (RsDBGFInfo)base.MemberwiseClone();
+			RsDBGFInfo clone = (RsDBGFInfo)base.MemberwiseClone();
 
 			// Gives the copy its own dictionary, so experience added through either
 			// instance does not show in the other.
-			obj.GF_Dic = new Dictionary<int, int>(GF_Dic);
+			clone.GF_Dic = new Dictionary<int, int>(GF_Dic);
 
-			return obj;
+			return clone;
 		}
 
 		public void InitByServer()

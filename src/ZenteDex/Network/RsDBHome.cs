@@ -20,14 +20,14 @@ namespace ZenteDex.Network
 
 		public object Clone()
 		{
-			RsDBHome obj = (RsDBHome)base.MemberwiseClone();
+			RsDBHome clone = (RsDBHome)base.MemberwiseClone();
 
 			// Fields and room infos are deep-copied, so edits to the clone leave this home
 			// untouched.
-			obj.FieldDic = FieldDic.DeepCopyDictionary(null);
-			obj.RoomDic = RoomDic.DeepCopyDictionary(null);
+			clone.FieldDic = FieldDic.DeepCopyDictionary(null);
+			clone.RoomDic = RoomDic.DeepCopyDictionary(null);
 
-			return obj;
+			return clone;
 		}
 
 		public void InitByServer(string userid, RsDBUser dbUser, int starTreeID)

@@ -79,13 +79,13 @@ namespace ZenteDex.Network
         /// </summary>
         public object Clone()
         {
-            RsDBInventory temp
+            RsDBInventory clone
                 = (RsDBInventory)this.MemberwiseClone();
 
-            temp.m_InventoryItemDict = RsNetFunction.DeepCopyDictionary(m_InventoryItemDict, null);
-            temp.m_InventoryBuffItemDict = RsNetFunction.DeepCopyDictionary(m_InventoryBuffItemDict, null);
+            clone.m_InventoryItemDict = RsNetFunction.DeepCopyDictionary(m_InventoryItemDict, null);
+            clone.m_InventoryBuffItemDict = RsNetFunction.DeepCopyDictionary(m_InventoryBuffItemDict, null);
 
-            return temp;
+            return clone;
         }
 
         public Dictionary<int, RsDBItem> m_InventoryItemDict = new Dictionary<int, RsDBItem>();

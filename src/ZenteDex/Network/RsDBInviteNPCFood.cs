@@ -16,10 +16,10 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            RsDBInviteNPCFood temp
+            RsDBInviteNPCFood clone
                 = (RsDBInviteNPCFood)this.MemberwiseClone();
 
-            return temp;
+            return clone;
         }
     }
 

@@ -23,10 +23,10 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            RsDBLastGame temp
+            RsDBLastGame clone
                 = (RsDBLastGame)this.MemberwiseClone();
 
-            return temp;
+            return clone;
         }
     }
 }

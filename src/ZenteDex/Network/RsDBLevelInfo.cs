@@ -26,9 +26,9 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            RsDBLevelInfo temp
+            RsDBLevelInfo clone
                     = (RsDBLevelInfo)this.MemberwiseClone();
-            return temp;
+            return clone;
         }
 
         public bool AddUserExp(int addExp, ref RsDBHome home, ResLevelUpInfo levelUpInfo)

@@ -20,10 +20,10 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            RsDBLoginBonus temp
+            RsDBLoginBonus clone
                 = (RsDBLoginBonus)this.MemberwiseClone();
 
-            return temp;
+            return clone;
         }
     }
 
@@ -44,10 +44,10 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            RsDBLoginBonusMonthly temp
+            RsDBLoginBonusMonthly clone
                 = (RsDBLoginBonusMonthly)this.MemberwiseClone();
 
-            return temp;
+            return clone;
         }
     }
 }

@@ -69,9 +69,9 @@ namespace ZenteDex.Network
             // MemberwiseClone copies the scalar equip and house fields and shares TammingPetInfo
             // with the source, so only PetDic is rebuilt here and the clone gets its own
             // dictionary.
-            RsDBPetHouse obj = (RsDBPetHouse)base.MemberwiseClone();
-            obj.PetDic = RsNetFunction.DeepCopyDictionary<long, RsDBPet>(PetDic, null);
-            return obj;
+            RsDBPetHouse clone = (RsDBPetHouse)base.MemberwiseClone();
+            clone.PetDic = RsNetFunction.DeepCopyDictionary<long, RsDBPet>(PetDic, null);
+            return clone;
         }
 
         /// <summary>
