@@ -356,10 +356,10 @@ namespace ZenteDex.Network
             while (itorProgress.MoveNext())
             {
                 int key = (int)itorProgress.Key;
-                RsDBQuestInfo val = (RsDBQuestInfo)itorProgress.Value;
+                RsDBQuestInfo progressInfo = (RsDBQuestInfo)itorProgress.Value;
                 bool bChange = false;
 
-                IDictionaryEnumerator itor = val.StepInfoDict.GetEnumerator();
+                IDictionaryEnumerator itor = progressInfo.StepInfoDict.GetEnumerator();
                 while (itor.MoveNext())
                 {
                     RsDBQuestStepInfo StepInfo = (RsDBQuestStepInfo)itor.Value;
@@ -402,7 +402,7 @@ namespace ZenteDex.Network
                     if (ChangeQuestDict.TryGetValue(key, out questinfo))
                         ChangeQuestDict.Remove(key);
 
-                    ChangeQuestDict.Add(key, val);
+                    ChangeQuestDict.Add(key, progressInfo);
                 }
             }
         }
