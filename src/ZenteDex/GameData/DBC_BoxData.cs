@@ -322,8 +322,7 @@ namespace ZenteDex.GameData
                 {
                     // int.Parse uses the current culture. It accepts surrounding whitespace and a
                     // leading sign, for example " -4" parses to -4.
-                    int _DataItem = int.Parse(arrayString[i]);
-                    r.RanRew1ItemIdListArray[i] = _DataItem;
+                    r.RanRew1ItemIdListArray[i] = int.Parse(arrayString[i]);
                 }
             }
             string tmpString2;
@@ -339,8 +338,7 @@ namespace ZenteDex.GameData
                 r.RanRew1RateListArray = new int[_Length2];
                 for (int i = 0; i < _Length2; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString2[i]);
-                    r.RanRew1RateListArray[i] = _DataItem;
+                    r.RanRew1RateListArray[i] = int.Parse(arrayString2[i]);
                 }
             }
             string tmpString3;
@@ -356,8 +354,7 @@ namespace ZenteDex.GameData
                 r.RanRew1CntListArray = new int[_Length3];
                 for (int i = 0; i < _Length3; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString3[i]);
-                    r.RanRew1CntListArray[i] = _DataItem;
+                    r.RanRew1CntListArray[i] = int.Parse(arrayString3[i]);
                 }
             }
             string tmpString4;
@@ -373,8 +370,7 @@ namespace ZenteDex.GameData
                 r.RanRew1CntRateListArray = new int[_Length4];
                 for (int i = 0; i < _Length4; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString4[i]);
-                    r.RanRew1CntRateListArray[i] = _DataItem;
+                    r.RanRew1CntRateListArray[i] = int.Parse(arrayString4[i]);
                 }
             }
             string tmpString5;
@@ -390,8 +386,7 @@ namespace ZenteDex.GameData
                 r.RanRew2ItemIdListArray = new int[_Length5];
                 for (int i = 0; i < _Length5; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString5[i]);
-                    r.RanRew2ItemIdListArray[i] = _DataItem;
+                    r.RanRew2ItemIdListArray[i] = int.Parse(arrayString5[i]);
                 }
             }
             string tmpString6;
@@ -407,8 +402,7 @@ namespace ZenteDex.GameData
                 r.RanRew2RateListArray = new int[_Length6];
                 for (int i = 0; i < _Length6; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString6[i]);
-                    r.RanRew2RateListArray[i] = _DataItem;
+                    r.RanRew2RateListArray[i] = int.Parse(arrayString6[i]);
                 }
             }
             string tmpString7;
@@ -424,8 +418,7 @@ namespace ZenteDex.GameData
                 r.RanRew2CntListArray = new int[_Length7];
                 for (int i = 0; i < _Length7; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString7[i]);
-                    r.RanRew2CntListArray[i] = _DataItem;
+                    r.RanRew2CntListArray[i] = int.Parse(arrayString7[i]);
                 }
             }
             string tmpString8;
@@ -441,8 +434,7 @@ namespace ZenteDex.GameData
                 r.RanRew2CntRateListArray = new int[_Length8];
                 for (int i = 0; i < _Length8; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString8[i]);
-                    r.RanRew2CntRateListArray[i] = _DataItem;
+                    r.RanRew2CntRateListArray[i] = int.Parse(arrayString8[i]);
                 }
             }
             string tmpString9;
@@ -458,8 +450,7 @@ namespace ZenteDex.GameData
                 r.RanRew3ItemIdListArray = new int[_Length9];
                 for (int i = 0; i < _Length9; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString9[i]);
-                    r.RanRew3ItemIdListArray[i] = _DataItem;
+                    r.RanRew3ItemIdListArray[i] = int.Parse(arrayString9[i]);
                 }
             }
             string tmpString10;
@@ -475,8 +466,7 @@ namespace ZenteDex.GameData
                 r.RanRew3RateListArray = new int[_Length10];
                 for (int i = 0; i < _Length10; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString10[i]);
-                    r.RanRew3RateListArray[i] = _DataItem;
+                    r.RanRew3RateListArray[i] = int.Parse(arrayString10[i]);
                 }
             }
             string tmpString11;
@@ -492,8 +482,7 @@ namespace ZenteDex.GameData
                 r.RanRew3CntListArray = new int[_Length11];
                 for (int i = 0; i < _Length11; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString11[i]);
-                    r.RanRew3CntListArray[i] = _DataItem;
+                    r.RanRew3CntListArray[i] = int.Parse(arrayString11[i]);
                 }
             }
             string tmpString12;
@@ -509,8 +498,7 @@ namespace ZenteDex.GameData
                 r.RanRew3CntRateListArray = new int[_Length12];
                 for (int i = 0; i < _Length12; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString12[i]);
-                    r.RanRew3CntRateListArray[i] = _DataItem;
+                    r.RanRew3CntRateListArray[i] = int.Parse(arrayString12[i]);
                 }
             }
             string tmpString13;
@@ -526,8 +514,7 @@ namespace ZenteDex.GameData
                 r.RanRew4ItemIdListArray = new int[_Length13];
                 for (int i = 0; i < _Length13; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString13[i]);
-                    r.RanRew4ItemIdListArray[i] = _DataItem;
+                    r.RanRew4ItemIdListArray[i] = int.Parse(arrayString13[i]);
                 }
             }
             string tmpString14;
@@ -543,8 +530,7 @@ namespace ZenteDex.GameData
                 r.RanRew4RateListArray = new int[_Length14];
                 for (int i = 0; i < _Length14; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString14[i]);
-                    r.RanRew4RateListArray[i] = _DataItem;
+                    r.RanRew4RateListArray[i] = int.Parse(arrayString14[i]);
                 }
             }
             string tmpString15;
@@ -560,8 +546,7 @@ namespace ZenteDex.GameData
                 r.RanRew4CntListArray = new int[_Length15];
                 for (int i = 0; i < _Length15; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString15[i]);
-                    r.RanRew4CntListArray[i] = _DataItem;
+                    r.RanRew4CntListArray[i] = int.Parse(arrayString15[i]);
                 }
             }
             string tmpString16;
@@ -577,8 +562,7 @@ namespace ZenteDex.GameData
                 r.RanRew4CntRateListArray = new int[_Length16];
                 for (int i = 0; i < _Length16; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString16[i]);
-                    r.RanRew4CntRateListArray[i] = _DataItem;
+                    r.RanRew4CntRateListArray[i] = int.Parse(arrayString16[i]);
                 }
             }
             string tmpString17;
@@ -594,8 +578,7 @@ namespace ZenteDex.GameData
                 r.RanRew5ItemIdListArray = new int[_Length17];
                 for (int i = 0; i < _Length17; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString17[i]);
-                    r.RanRew5ItemIdListArray[i] = _DataItem;
+                    r.RanRew5ItemIdListArray[i] = int.Parse(arrayString17[i]);
                 }
             }
             string tmpString18;
@@ -611,8 +594,7 @@ namespace ZenteDex.GameData
                 r.RanRew5RateListArray = new int[_Length18];
                 for (int i = 0; i < _Length18; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString18[i]);
-                    r.RanRew5RateListArray[i] = _DataItem;
+                    r.RanRew5RateListArray[i] = int.Parse(arrayString18[i]);
                 }
             }
             string tmpString19;
@@ -628,8 +610,7 @@ namespace ZenteDex.GameData
                 r.RanRew5CntListArray = new int[_Length19];
                 for (int i = 0; i < _Length19; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString19[i]);
-                    r.RanRew5CntListArray[i] = _DataItem;
+                    r.RanRew5CntListArray[i] = int.Parse(arrayString19[i]);
                 }
             }
             string tmpString20;
@@ -645,8 +626,7 @@ namespace ZenteDex.GameData
                 r.RanRew5CntRateListArray = new int[_Length20];
                 for (int i = 0; i < _Length20; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString20[i]);
-                    r.RanRew5CntRateListArray[i] = _DataItem;
+                    r.RanRew5CntRateListArray[i] = int.Parse(arrayString20[i]);
                 }
             }
             string tmpString21;
@@ -662,8 +642,7 @@ namespace ZenteDex.GameData
                 r.RanRew6ItemIdListArray = new int[_Length21];
                 for (int i = 0; i < _Length21; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString21[i]);
-                    r.RanRew6ItemIdListArray[i] = _DataItem;
+                    r.RanRew6ItemIdListArray[i] = int.Parse(arrayString21[i]);
                 }
             }
             string tmpString22;
@@ -679,8 +658,7 @@ namespace ZenteDex.GameData
                 r.RanRew6RateListArray = new int[_Length22];
                 for (int i = 0; i < _Length22; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString22[i]);
-                    r.RanRew6RateListArray[i] = _DataItem;
+                    r.RanRew6RateListArray[i] = int.Parse(arrayString22[i]);
                 }
             }
             string tmpString23;
@@ -696,8 +674,7 @@ namespace ZenteDex.GameData
                 r.RanRew6CntListArray = new int[_Length23];
                 for (int i = 0; i < _Length23; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString23[i]);
-                    r.RanRew6CntListArray[i] = _DataItem;
+                    r.RanRew6CntListArray[i] = int.Parse(arrayString23[i]);
                 }
             }
             string tmpString24;
@@ -713,8 +690,7 @@ namespace ZenteDex.GameData
                 r.RanRew6CntRateListArray = new int[_Length24];
                 for (int i = 0; i < _Length24; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString24[i]);
-                    r.RanRew6CntRateListArray[i] = _DataItem;
+                    r.RanRew6CntRateListArray[i] = int.Parse(arrayString24[i]);
                 }
             }
             string tmpString25;
@@ -730,8 +706,7 @@ namespace ZenteDex.GameData
                 r.RanRew7ItemIdListArray = new int[_Length25];
                 for (int i = 0; i < _Length25; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString25[i]);
-                    r.RanRew7ItemIdListArray[i] = _DataItem;
+                    r.RanRew7ItemIdListArray[i] = int.Parse(arrayString25[i]);
                 }
             }
             string tmpString26;
@@ -747,8 +722,7 @@ namespace ZenteDex.GameData
                 r.RanRew7RateListArray = new int[_Length26];
                 for (int i = 0; i < _Length26; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString26[i]);
-                    r.RanRew7RateListArray[i] = _DataItem;
+                    r.RanRew7RateListArray[i] = int.Parse(arrayString26[i]);
                 }
             }
             string tmpString27;
@@ -764,8 +738,7 @@ namespace ZenteDex.GameData
                 r.RanRew7CntListArray = new int[_Length27];
                 for (int i = 0; i < _Length27; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString27[i]);
-                    r.RanRew7CntListArray[i] = _DataItem;
+                    r.RanRew7CntListArray[i] = int.Parse(arrayString27[i]);
                 }
             }
             string tmpString28;
@@ -781,8 +754,7 @@ namespace ZenteDex.GameData
                 r.RanRew7CntRateListArray = new int[_Length28];
                 for (int i = 0; i < _Length28; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString28[i]);
-                    r.RanRew7CntRateListArray[i] = _DataItem;
+                    r.RanRew7CntRateListArray[i] = int.Parse(arrayString28[i]);
                 }
             }
             // Column 31 is the only scalar between the pool lists and the selectable-reward lists.
@@ -803,8 +775,7 @@ namespace ZenteDex.GameData
                 r.SelRewItemIdListArray = new int[_Length29];
                 for (int i = 0; i < _Length29; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString29[i]);
-                    r.SelRewItemIdListArray[i] = _DataItem;
+                    r.SelRewItemIdListArray[i] = int.Parse(arrayString29[i]);
                 }
             }
             string tmpString30;
@@ -820,8 +791,7 @@ namespace ZenteDex.GameData
                 r.SelRewCntListArray = new int[_Length30];
                 for (int i = 0; i < _Length30; ++i)
                 {
-                    int _DataItem = int.Parse(arrayString30[i]);
-                    r.SelRewCntListArray[i] = _DataItem;
+                    r.SelRewCntListArray[i] = int.Parse(arrayString30[i]);
                 }
             }
             return r;
