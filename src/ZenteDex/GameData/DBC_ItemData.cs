@@ -431,8 +431,7 @@ namespace ZenteDex.GameData
 				{
 					// The parsed int is cast to the enum without a range check, so a number that
 					// matches no named member is kept as an unnamed enum value.
-					int iGetType = int.Parse(saGetType[i]);
-					instance.GetTypeArray[i] = (Type_ItemGetType)iGetType;
+					instance.GetTypeArray[i] = (Type_ItemGetType)int.Parse(saGetType[i]);
 				}
 			}
 			string szGetId = string.Empty;
@@ -445,8 +444,7 @@ namespace ZenteDex.GameData
 				instance.GetIdArray = new int[iCountGetId];
 				for (int i = 0; i < iCountGetId; ++i)
 				{
-					int iGetId = int.Parse(saGetId[i]);
-					instance.GetIdArray[i] = iGetId;
+					instance.GetIdArray[i] = int.Parse(saGetId[i]);
 				}
 			}
 			string szBuffName_Kor = string.Empty;
@@ -461,8 +459,7 @@ namespace ZenteDex.GameData
 				instance.BuffName_KorArray = new string[iCountBuffName_Kor];
 				for (int i = 0; i < iCountBuffName_Kor; ++i)
 				{
-					string sBuffName_Kor = saBuffName_Kor[i];
-					instance.BuffName_KorArray[i] = sBuffName_Kor;
+					instance.BuffName_KorArray[i] = saBuffName_Kor[i];
 				}
 			}
 			string szBuffName_Eng = string.Empty;
@@ -475,8 +472,7 @@ namespace ZenteDex.GameData
 				instance.BuffName_EngArray = new string[iCountBuffName_Eng];
 				for (int i = 0; i < iCountBuffName_Eng; ++i)
 				{
-					string sBuffName_Eng = saBuffName_Eng[i];
-					instance.BuffName_EngArray[i] = sBuffName_Eng;
+					instance.BuffName_EngArray[i] = saBuffName_Eng[i];
 				}
 			}
 			if (!dataReader.IsDBNull(24)) instance.BuffTime = dataReader.GetInt32(24);
@@ -490,8 +486,7 @@ namespace ZenteDex.GameData
 				instance.BuffTypeArray = new int[iCountBuffType];
 				for (int i = 0; i < iCountBuffType; ++i)
 				{
-					int iBuffType = int.Parse(saBuffType[i]);
-					instance.BuffTypeArray[i] = iBuffType;
+					instance.BuffTypeArray[i] = int.Parse(saBuffType[i]);
 				}
 			}
 			string szBuffID = string.Empty;
@@ -504,8 +499,7 @@ namespace ZenteDex.GameData
 				instance.BuffIDArray = new int[iCountBuffID];
 				for (int i = 0; i < iCountBuffID; ++i)
 				{
-					int iBuffID = int.Parse(saBuffID[i]);
-					instance.BuffIDArray[i] = iBuffID;
+					instance.BuffIDArray[i] = int.Parse(saBuffID[i]);
 				}
 			}
 			string szBuffValue = string.Empty;
@@ -518,8 +512,7 @@ namespace ZenteDex.GameData
 				instance.BuffValueArray = new int[iCountBuffValue];
 				for (int i = 0; i < iCountBuffValue; ++i)
 				{
-					int iBuffValue = int.Parse(saBuffValue[i]);
-					instance.BuffValueArray[i] = iBuffValue;
+					instance.BuffValueArray[i] = int.Parse(saBuffValue[i]);
 				}
 			}
 			string szBuffDesc = string.Empty;
@@ -532,8 +525,7 @@ namespace ZenteDex.GameData
 				instance.BuffDescArray = new Ref_BuffDesc[iCountBuffDesc];
 				for (int i = 0; i < iCountBuffDesc; ++i)
 				{
-					int iBuffDesc = int.Parse(saBuffDesc[i]);
-					instance.BuffDescArray[i] = (Ref_BuffDesc)iBuffDesc;
+					instance.BuffDescArray[i] = (Ref_BuffDesc)int.Parse(saBuffDesc[i]);
 				}
 			}
 			string szBuffDescValue = string.Empty;
@@ -546,8 +538,7 @@ namespace ZenteDex.GameData
 				instance.BuffDescValueArray = new int[iCountBuffDescValue];
 				for (int i = 0; i < iCountBuffDescValue; ++i)
 				{
-					int iBuffDescValue = int.Parse(saBuffDescValue[i]);
-					instance.BuffDescValueArray[i] = iBuffDescValue;
+					instance.BuffDescValueArray[i] = int.Parse(saBuffDescValue[i]);
 				}
 			}
 			string szBuffNameValue = string.Empty;
@@ -560,8 +551,7 @@ namespace ZenteDex.GameData
 				instance.BuffNameValueArray = new string[iCountBuffNameValue];
 				for (int i = 0; i < iCountBuffNameValue; ++i)
 				{
-					string sBuffNameValue = saBuffNameValue[i];
-					instance.BuffNameValueArray[i] = sBuffNameValue;
+					instance.BuffNameValueArray[i] = saBuffNameValue[i];
 				}
 			}
 			if (!dataReader.IsDBNull(31)) instance.BuffItemGroupId = dataReader.GetInt32(31);
@@ -575,8 +565,7 @@ namespace ZenteDex.GameData
 				instance.ReqBodyTypeArray = new Ref_CharData[iCountReqBodyType];
 				for (int i = 0; i < iCountReqBodyType; ++i)
 				{
-					int iReqBodyType = int.Parse(saReqBodyType[i]);
-					instance.ReqBodyTypeArray[i] = (Ref_CharData)iReqBodyType;
+					instance.ReqBodyTypeArray[i] = (Ref_CharData)int.Parse(saReqBodyType[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(33)) instance.ItemType = (Ref_ItemType)dataReader.GetInt32(33);
@@ -610,8 +599,7 @@ namespace ZenteDex.GameData
 				instance.DyeColorIdListArray = new int[iCountDyeColorIdList];
 				for (int i = 0; i < iCountDyeColorIdList; ++i)
 				{
-					int iDyeColorIdList = int.Parse(saDyeColorIdList[i]);
-					instance.DyeColorIdListArray[i] = iDyeColorIdList;
+					instance.DyeColorIdListArray[i] = int.Parse(saDyeColorIdList[i]);
 				}
 			}
 			string szDyeColorRate = string.Empty;
@@ -624,8 +612,7 @@ namespace ZenteDex.GameData
 				instance.DyeColorRateArray = new int[iCountDyeColorRate];
 				for (int i = 0; i < iCountDyeColorRate; ++i)
 				{
-					int iDyeColorRate = int.Parse(saDyeColorRate[i]);
-					instance.DyeColorRateArray[i] = iDyeColorRate;
+					instance.DyeColorRateArray[i] = int.Parse(saDyeColorRate[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(56)) instance.ResId = dataReader.GetString(56); else instance.ResId = string.Empty;
@@ -658,8 +645,7 @@ namespace ZenteDex.GameData
 				instance.LimitCntLevelArray = new int[iCountLimitCntLevel];
 				for (int i = 0; i < iCountLimitCntLevel; ++i)
 				{
-					int iLimitCntLevel = int.Parse(saLimitCntLevel[i]);
-					instance.LimitCntLevelArray[i] = iLimitCntLevel;
+					instance.LimitCntLevelArray[i] = int.Parse(saLimitCntLevel[i]);
 				}
 			}
 			string szLimitCnt = string.Empty;
@@ -672,8 +658,7 @@ namespace ZenteDex.GameData
 				instance.LimitCntArray = new int[iCountLimitCnt];
 				for (int i = 0; i < iCountLimitCnt; ++i)
 				{
-					int iLimitCnt = int.Parse(saLimitCnt[i]);
-					instance.LimitCntArray[i] = iLimitCnt;
+					instance.LimitCntArray[i] = int.Parse(saLimitCnt[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(78)) instance.DecoPoint = dataReader.GetInt32(78);
@@ -689,8 +674,7 @@ namespace ZenteDex.GameData
 				instance.OpenDataIdArray = new int[iCountOpenDataId];
 				for (int i = 0; i < iCountOpenDataId; ++i)
 				{
-					int iOpenDataId = int.Parse(saOpenDataId[i]);
-					instance.OpenDataIdArray[i] = iOpenDataId;
+					instance.OpenDataIdArray[i] = int.Parse(saOpenDataId[i]);
 				}
 			}
 			string szOpenValue = string.Empty;
@@ -703,8 +687,7 @@ namespace ZenteDex.GameData
 				instance.OpenValueArray = new int[iCountOpenValue];
 				for (int i = 0; i < iCountOpenValue; ++i)
 				{
-					int iOpenValue = int.Parse(saOpenValue[i]);
-					instance.OpenValueArray[i] = iOpenValue;
+					instance.OpenValueArray[i] = int.Parse(saOpenValue[i]);
 				}
 			}
 			string szReqItemId = string.Empty;
@@ -717,8 +700,7 @@ namespace ZenteDex.GameData
 				instance.ReqItemIdArray = new int[iCountReqItemId];
 				for (int i = 0; i < iCountReqItemId; ++i)
 				{
-					int iReqItemId = int.Parse(saReqItemId[i]);
-					instance.ReqItemIdArray[i] = iReqItemId;
+					instance.ReqItemIdArray[i] = int.Parse(saReqItemId[i]);
 				}
 			}
 			string szReqItemValue = string.Empty;
@@ -731,8 +713,7 @@ namespace ZenteDex.GameData
 				instance.ReqItemValueArray = new int[iCountReqItemValue];
 				for (int i = 0; i < iCountReqItemValue; ++i)
 				{
-					int iReqItemValue = int.Parse(saReqItemValue[i]);
-					instance.ReqItemValueArray[i] = iReqItemValue;
+					instance.ReqItemValueArray[i] = int.Parse(saReqItemValue[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(85)) instance.IsPass = dataReader.GetBoolean(85);
@@ -753,8 +734,7 @@ namespace ZenteDex.GameData
 				instance.GetItemIdArray = new int[iCountGetItemId];
 				for (int i = 0; i < iCountGetItemId; ++i)
 				{
-					int iGetItemId = int.Parse(saGetItemId[i]);
-					instance.GetItemIdArray[i] = iGetItemId;
+					instance.GetItemIdArray[i] = int.Parse(saGetItemId[i]);
 				}
 			}
 			string szGetItemValue = string.Empty;
@@ -767,8 +747,7 @@ namespace ZenteDex.GameData
 				instance.GetItemValueArray = new int[iCountGetItemValue];
 				for (int i = 0; i < iCountGetItemValue; ++i)
 				{
-					int iGetItemValue = int.Parse(saGetItemValue[i]);
-					instance.GetItemValueArray[i] = iGetItemValue;
+					instance.GetItemValueArray[i] = int.Parse(saGetItemValue[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(95)) instance.GetPetId = dataReader.GetInt32(95);
@@ -794,8 +773,7 @@ namespace ZenteDex.GameData
 				instance.EFBonusRewPriceTypeListArray = new Ref_PriceType[iCountEFBonusRewPriceTypeList];
 				for (int i = 0; i < iCountEFBonusRewPriceTypeList; ++i)
 				{
-					int iEFBonusRewPriceTypeList = int.Parse(saEFBonusRewPriceTypeList[i]);
-					instance.EFBonusRewPriceTypeListArray[i] = (Ref_PriceType)iEFBonusRewPriceTypeList;
+					instance.EFBonusRewPriceTypeListArray[i] = (Ref_PriceType)int.Parse(saEFBonusRewPriceTypeList[i]);
 				}
 			}
 			string szEFBonusRewPriceValueList = string.Empty;
@@ -808,8 +786,7 @@ namespace ZenteDex.GameData
 				instance.EFBonusRewPriceValueListArray = new int[iCountEFBonusRewPriceValueList];
 				for (int i = 0; i < iCountEFBonusRewPriceValueList; ++i)
 				{
-					int iEFBonusRewPriceValueList = int.Parse(saEFBonusRewPriceValueList[i]);
-					instance.EFBonusRewPriceValueListArray[i] = iEFBonusRewPriceValueList;
+					instance.EFBonusRewPriceValueListArray[i] = int.Parse(saEFBonusRewPriceValueList[i]);
 				}
 			}
 			string szEFBonusItemId = string.Empty;
@@ -822,8 +799,7 @@ namespace ZenteDex.GameData
 				instance.EFBonusItemIdArray = new int[iCountEFBonusItemId];
 				for (int i = 0; i < iCountEFBonusItemId; ++i)
 				{
-					int iEFBonusItemId = int.Parse(saEFBonusItemId[i]);
-					instance.EFBonusItemIdArray[i] = iEFBonusItemId;
+					instance.EFBonusItemIdArray[i] = int.Parse(saEFBonusItemId[i]);
 				}
 			}
 			string szEFBounsCnt = string.Empty;
@@ -836,8 +812,7 @@ namespace ZenteDex.GameData
 				instance.EFBounsCntArray = new int[iCountEFBounsCnt];
 				for (int i = 0; i < iCountEFBounsCnt; ++i)
 				{
-					int iEFBounsCnt = int.Parse(saEFBounsCnt[i]);
-					instance.EFBounsCntArray[i] = iEFBounsCnt;
+					instance.EFBounsCntArray[i] = int.Parse(saEFBounsCnt[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(112)) instance.EatFriendRewHeartCnt = dataReader.GetInt32(112);
@@ -851,8 +826,7 @@ namespace ZenteDex.GameData
 				instance.EatFriendRewIdArray = new int[iCountEatFriendRewId];
 				for (int i = 0; i < iCountEatFriendRewId; ++i)
 				{
-					int iEatFriendRewId = int.Parse(saEatFriendRewId[i]);
-					instance.EatFriendRewIdArray[i] = iEatFriendRewId;
+					instance.EatFriendRewIdArray[i] = int.Parse(saEatFriendRewId[i]);
 				}
 			}
 			string szEatFriendRewCnt = string.Empty;
@@ -865,8 +839,7 @@ namespace ZenteDex.GameData
 				instance.EatFriendRewCntArray = new int[iCountEatFriendRewCnt];
 				for (int i = 0; i < iCountEatFriendRewCnt; ++i)
 				{
-					int iEatFriendRewCnt = int.Parse(saEatFriendRewCnt[i]);
-					instance.EatFriendRewCntArray[i] = iEatFriendRewCnt;
+					instance.EatFriendRewCntArray[i] = int.Parse(saEatFriendRewCnt[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(115)) instance.CashFood = dataReader.GetBoolean(115);
@@ -881,8 +854,7 @@ namespace ZenteDex.GameData
 				instance.SummonNpcIdArray = new int[iCountSummonNpcId];
 				for (int i = 0; i < iCountSummonNpcId; ++i)
 				{
-					int iSummonNpcId = int.Parse(saSummonNpcId[i]);
-					instance.SummonNpcIdArray[i] = iSummonNpcId;
+					instance.SummonNpcIdArray[i] = int.Parse(saSummonNpcId[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(118)) instance.InvenTapType = (Type_InvenTapType)dataReader.GetInt32(118);
