@@ -460,8 +460,7 @@ namespace ZenteDex.GameData
                 {
                     // The cast does not check range, so numbers with no matching enum member are
                     // kept as they are.
-                    int val = int.Parse(buyPriceTypeListTempStringParse[i]);
-                    data.BuyPriceTypeListArray[i] = (Ref_PriceType)val;
+                    data.BuyPriceTypeListArray[i] = (Ref_PriceType)int.Parse(buyPriceTypeListTempStringParse[i]);
                 }
             }
 
@@ -483,8 +482,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < buyPriceValueListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(buyPriceValueListTempStringParse[i]);
-                    data.BuyPriceValueListArray[i] = val;
+                    data.BuyPriceValueListArray[i] = int.Parse(buyPriceValueListTempStringParse[i]);
                 }
             }
             if (dataReader.IsDBNull(15) == false)
@@ -510,8 +508,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < openTypeTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(openTypeTempStringParse[i]);
-                    data.OpenTypeArray[i] = (Ref_OpenType)val;
+                    data.OpenTypeArray[i] = (Ref_OpenType)int.Parse(openTypeTempStringParse[i]);
                 }
             }
 
@@ -533,8 +530,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < OpenValueTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(OpenValueTempStringParse[i]);
-                    data.OpenValueArray[i] = val;
+                    data.OpenValueArray[i] = int.Parse(OpenValueTempStringParse[i]);
                 }
             }
             if (dataReader.IsDBNull(18) == false)
@@ -560,8 +556,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < maxDecoPointEachLevelListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(maxDecoPointEachLevelListTempStringParse[i]);
-                    data.MaxDecoPointEachLevelListArray[i] = val;
+                    data.MaxDecoPointEachLevelListArray[i] = int.Parse(maxDecoPointEachLevelListTempStringParse[i]);
                 }
             }
 
@@ -583,8 +578,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < upgradeMat1ItemIdListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(upgradeMat1ItemIdListTempStringParse[i]);
-                    data.UpgradeMat1ItemIdListArray[i] = val;
+                    data.UpgradeMat1ItemIdListArray[i] = int.Parse(upgradeMat1ItemIdListTempStringParse[i]);
                 }
             }
 
@@ -606,8 +600,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < upgradeMat1ItemCntListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(upgradeMat1ItemCntListTempStringParse[i]);
-                    data.Upgrademat1ItemCntListArray[i] = val;
+                    data.Upgrademat1ItemCntListArray[i] = int.Parse(upgradeMat1ItemCntListTempStringParse[i]);
                 }
             }
 
@@ -629,8 +622,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < upgradeMat2ItemIdListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(upgradeMat2ItemIdListTempStringParse[i]);
-                    data.UpgradeMat2ItemIdListArray[i] = val;
+                    data.UpgradeMat2ItemIdListArray[i] = int.Parse(upgradeMat2ItemIdListTempStringParse[i]);
                 }
             }
 
@@ -652,8 +644,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < upgradeMat2ItemCntListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(upgradeMat2ItemCntListTempStringParse[i]);
-                    data.Upgrademat2ItemCntListArray[i] = val;
+                    data.Upgrademat2ItemCntListArray[i] = int.Parse(upgradeMat2ItemCntListTempStringParse[i]);
                 }
             }
 
@@ -675,8 +666,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < UpgradePriceTypeListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(UpgradePriceTypeListTempStringParse[i]);
-                    data.UpgradePriceTypeListArray[i] = (Ref_PriceType)val;
+                    data.UpgradePriceTypeListArray[i] = (Ref_PriceType)int.Parse(UpgradePriceTypeListTempStringParse[i]);
                 }
             }
 
@@ -698,8 +688,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < upgradePriceValueListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(upgradePriceValueListTempStringParse[i]);
-                    data.UpgradePriceValueArray[i] = val;
+                    data.UpgradePriceValueArray[i] = int.Parse(upgradePriceValueListTempStringParse[i]);
                 }
             }
             if (dataReader.IsDBNull(26) == true)
@@ -777,8 +766,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < reqMyhomeObjectIdListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(reqMyhomeObjectIdListTempStringParse[i]);
-                    data.ReqMyhomeObjectIdListArray[i] = val;
+                    data.ReqMyhomeObjectIdListArray[i] = int.Parse(reqMyhomeObjectIdListTempStringParse[i]);
                 }
             }
 
@@ -800,8 +788,7 @@ namespace ZenteDex.GameData
 
                 for (int i = 0; i < reqMyhomeObjectCntListTempStringParseLength; ++i)
                 {
-                    int val = int.Parse(reqMyhomeObjectCntListTempStringParse[i]);
-                    data.ReqMyhomeObjectCntListArray[i] = val;
+                    data.ReqMyhomeObjectCntListArray[i] = int.Parse(reqMyhomeObjectCntListTempStringParse[i]);
                 }
             }
             if (dataReader.IsDBNull(40) == false)
@@ -829,8 +816,7 @@ namespace ZenteDex.GameData
                 {
                     // The names are kept as written, so a blank segment such as in "a||b" becomes
                     // an empty string and no error is raised.
-                    string val = assetBundleNameArrayTempStringParse[i];
-                    data.AssetBundleNameArray[i] = val;
+                    data.AssetBundleNameArray[i] = assetBundleNameArrayTempStringParse[i];
                 }
             }
             if (dataReader.IsDBNull(42) == true)
