@@ -222,8 +222,7 @@ namespace ZenteDex.GameData
 		Data.TouchAnimNamesArray = new string[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		string temp = strs[index];
-		Data.TouchAnimNamesArray[index] = temp;
+		Data.TouchAnimNamesArray[index] = strs[index];
 		}
 	}
 	if(dataReader.IsDBNull(4)) { Data.NpcCheerAnimName = string.Empty; } else { Data.NpcCheerAnimName = dataReader.GetString(4); }

@@ -346,8 +346,7 @@ namespace ZenteDex.GameData
 		Data.OpenDataIdArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.OpenDataIdArray[index] = temp;
+		Data.OpenDataIdArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _OpenValue = string.Empty;
@@ -358,8 +357,7 @@ namespace ZenteDex.GameData
 		Data.OpenValueArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.OpenValueArray[index] = temp;
+		Data.OpenValueArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _ReqItemId = string.Empty;
@@ -370,8 +368,7 @@ namespace ZenteDex.GameData
 		Data.ReqItemIdArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.ReqItemIdArray[index] = temp;
+		Data.ReqItemIdArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _ReqItemValue = string.Empty;
@@ -382,8 +379,7 @@ namespace ZenteDex.GameData
 		Data.ReqItemValueArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.ReqItemValueArray[index] = temp;
+		Data.ReqItemValueArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _UserExpLevel = string.Empty;
@@ -394,8 +390,7 @@ namespace ZenteDex.GameData
 		Data.UserExpLevelArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.UserExpLevelArray[index] = temp;
+		Data.UserExpLevelArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _UserExpLimit = string.Empty;
@@ -406,8 +401,7 @@ namespace ZenteDex.GameData
 		Data.UserExpLimitArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.UserExpLimitArray[index] = temp;
+		Data.UserExpLimitArray[index] = int.Parse(strs[index]);
 		}
 	}
 		if(!dataReader.IsDBNull(19))
@@ -422,8 +416,7 @@ namespace ZenteDex.GameData
 		Data.GetItemIdArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.GetItemIdArray[index] = temp;
+		Data.GetItemIdArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _GetItemValue = string.Empty;
@@ -434,8 +427,7 @@ namespace ZenteDex.GameData
 		Data.GetItemValueArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.GetItemValueArray[index] = temp;
+		Data.GetItemValueArray[index] = int.Parse(strs[index]);
 		}
 	}
 		if(!dataReader.IsDBNull(22))
@@ -450,8 +442,7 @@ namespace ZenteDex.GameData
 		Data.RareItemIdArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.RareItemIdArray[index] = temp;
+		Data.RareItemIdArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _RareItemValue = string.Empty;
@@ -462,8 +453,7 @@ namespace ZenteDex.GameData
 		Data.RareItemValueArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.RareItemValueArray[index] = temp;
+		Data.RareItemValueArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _RareItemRate = string.Empty;
@@ -474,8 +464,7 @@ namespace ZenteDex.GameData
 		Data.RareItemRateArray = new int[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		int temp = int.Parse(strs[index]);
-		Data.RareItemRateArray[index] = temp;
+		Data.RareItemRateArray[index] = int.Parse(strs[index]);
 		}
 	}
 	string _RareItemUIShow = string.Empty;
@@ -487,8 +476,7 @@ namespace ZenteDex.GameData
 		for (int index = 0; index < arrayLength; ++index)
 		{
 		// Stored as 0 or 1 in text, and any nonzero value counts as shown.
-		bool temp = int.Parse(strs[index]) == 0? false : true;
-		Data.RareItemUIShowArray[index] = temp;
+		Data.RareItemUIShowArray[index] = int.Parse(strs[index]) == 0? false : true;
 		}
 	}
 		if(!dataReader.IsDBNull(27))
@@ -526,8 +514,7 @@ namespace ZenteDex.GameData
 		Data.TouchAnimNamesArray = new string[arrayLength];
 		for (int index = 0; index < arrayLength; ++index)
 		{
-		string temp = strs[index];
-		Data.TouchAnimNamesArray[index] = temp;
+		Data.TouchAnimNamesArray[index] = strs[index];
 		}
 	}
 		if(!dataReader.IsDBNull(36))
