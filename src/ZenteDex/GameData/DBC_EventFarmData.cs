@@ -229,8 +229,7 @@ namespace ZenteDex.GameData {
 				data.RareItemIdArray = new int[countRareItemIdArray];
 				for (int j = 0; j < countRareItemIdArray; j++)
 				{
-					int createRareItemIdArrayElem = int.Parse(resRareItemIdArray[j]);
-					data.RareItemIdArray[j] = createRareItemIdArrayElem;
+					data.RareItemIdArray[j] = int.Parse(resRareItemIdArray[j]);
 				}
 			}
 
@@ -245,8 +244,7 @@ namespace ZenteDex.GameData {
 				data.RareItemValueArray = new int[countRareItemValueArray];
 				for (int j = 0; j < countRareItemValueArray; j++)
 				{
-					int createRareItemValueArrayElem = int.Parse(resRareItemValueArray[j]);
-					data.RareItemValueArray[j] = createRareItemValueArrayElem;
+					data.RareItemValueArray[j] = int.Parse(resRareItemValueArray[j]);
 				}
 			}
 
@@ -261,8 +259,7 @@ namespace ZenteDex.GameData {
 				data.RareItemRateArray = new int[countRareItemRateArray];
 				for (int j = 0; j < countRareItemRateArray; j++)
 				{
-					int createRareItemRateArrayElem = int.Parse(resRareItemRateArray[j]);
-					data.RareItemRateArray[j] = createRareItemRateArrayElem;
+					data.RareItemRateArray[j] = int.Parse(resRareItemRateArray[j]);
 				}
 			}
 

@@ -576,8 +576,7 @@ namespace ZenteDex.GameData
 					// OpenDataIdArray and OpenValueArray are filled separately from their own
 					// cells, so nothing here makes their lengths match; callers that pair them by
 					// index rely on the data having equal counts.
-					int	tempValue = int.Parse( stringArray17[index] );
-					data.OpenDataIdArray[index] = tempValue;
+					data.OpenDataIdArray[index] = int.Parse( stringArray17[index] );
 				}
 			}
 			string	OpenValueString = string.Empty;
@@ -590,8 +589,7 @@ namespace ZenteDex.GameData
 				data.OpenValueArray = new int[numArray18];
 				for (int index = 0; index < numArray18; ++index)
 				{
-					int	tempValue = int.Parse( stringArray18[index] );
-					data.OpenValueArray[index] = tempValue;
+					data.OpenValueArray[index] = int.Parse( stringArray18[index] );
 				}
 			}
 			if (!dataReader.IsDBNull(19))	{ data.LifeCnt = dataReader.GetInt32(19); }
@@ -610,8 +608,7 @@ namespace ZenteDex.GameData
 				data.IsPassArray = new string[numArray23];
 				for (int index = 0; index < numArray23; ++index)
 				{
-					string	tempValue = stringArray23[index];
-					data.IsPassArray[index] = tempValue;
+					data.IsPassArray[index] = stringArray23[index];
 				}
 			}
 			if (!dataReader.IsDBNull(24))	{ data.PassPriceType = (Ref_PriceType)dataReader.GetInt32(24); }
@@ -631,8 +628,7 @@ namespace ZenteDex.GameData
 				{
 					// GetItemIdArray and GetItemValueArray are parsed independently; equal lengths
 					// are a data rule, not something this method checks.
-					int	tempValue = int.Parse( stringArray29[index] );
-					data.GetItemIdArray[index] = tempValue;
+					data.GetItemIdArray[index] = int.Parse( stringArray29[index] );
 				}
 			}
 			string	GetItemValueString = string.Empty;
@@ -645,8 +641,7 @@ namespace ZenteDex.GameData
 				data.GetItemValueArray = new int[numArray30];
 				for (int index = 0; index < numArray30; ++index)
 				{
-					int	tempValue = int.Parse( stringArray30[index] );
-					data.GetItemValueArray[index] = tempValue;
+					data.GetItemValueArray[index] = int.Parse( stringArray30[index] );
 				}
 			}
 			// GetBoolean on a SQLite column depends on how the provider maps the stored integer;
@@ -665,8 +660,7 @@ namespace ZenteDex.GameData
 				{
 					// The rare item id, value and rate arrays are each sized by their own cell, so
 					// index alignment between them depends only on the table contents.
-					int	tempValue = int.Parse( stringArray33[index] );
-					data.RareItemIdArray[index] = tempValue;
+					data.RareItemIdArray[index] = int.Parse( stringArray33[index] );
 				}
 			}
 			string	RareItemValueString = string.Empty;
@@ -679,8 +673,7 @@ namespace ZenteDex.GameData
 				data.RareItemValueArray = new int[numArray34];
 				for (int index = 0; index < numArray34; ++index)
 				{
-					int	tempValue = int.Parse( stringArray34[index] );
-					data.RareItemValueArray[index] = tempValue;
+					data.RareItemValueArray[index] = int.Parse( stringArray34[index] );
 				}
 			}
 			string	RareItemRateString = string.Empty;
@@ -693,8 +686,7 @@ namespace ZenteDex.GameData
 				data.RareItemRateArray = new int[numArray35];
 				for (int index = 0; index < numArray35; ++index)
 				{
-					int	tempValue = int.Parse( stringArray35[index] );
-					data.RareItemRateArray[index] = tempValue;
+					data.RareItemRateArray[index] = int.Parse( stringArray35[index] );
 				}
 			}
 			if (!dataReader.IsDBNull(36))	{ data.RareItemRateMax = dataReader.GetInt32(36); }
@@ -710,8 +702,7 @@ namespace ZenteDex.GameData
 				data.HBRewHeartCntListArray = new int[numArray39];
 				for (int index = 0; index < numArray39; ++index)
 				{
-					int	tempValue = int.Parse( stringArray39[index] );
-					data.HBRewHeartCntListArray[index] = tempValue;
+					data.HBRewHeartCntListArray[index] = int.Parse( stringArray39[index] );
 				}
 			}
 			string	HBRewHeartCntRateListString = string.Empty;
@@ -741,8 +732,7 @@ namespace ZenteDex.GameData
 				data.HBRewItemIdListArray = new int[numArray41];
 				for (int index = 0; index < numArray41; ++index)
 				{
-					int	tempValue = int.Parse( stringArray41[index] );
-					data.HBRewItemIdListArray[index] = tempValue;
+					data.HBRewItemIdListArray[index] = int.Parse( stringArray41[index] );
 				}
 			}
 			string	HBRewItemCntListString = string.Empty;
@@ -755,8 +745,7 @@ namespace ZenteDex.GameData
 				data.HBRewItemCntListArray = new int[numArray42];
 				for (int index = 0; index < numArray42; ++index)
 				{
-					int	tempValue = int.Parse( stringArray42[index] );
-					data.HBRewItemCntListArray[index] = tempValue;
+					data.HBRewItemCntListArray[index] = int.Parse( stringArray42[index] );
 				}
 			}
 			string	HBRewItemRateListString = string.Empty;
@@ -783,8 +772,7 @@ namespace ZenteDex.GameData
 				data.AmpouleItemIdArray = new int[numArray44];
 				for (int index = 0; index < numArray44; ++index)
 				{
-					int	tempValue = int.Parse( stringArray44[index] );
-					data.AmpouleItemIdArray[index] = tempValue;
+					data.AmpouleItemIdArray[index] = int.Parse( stringArray44[index] );
 				}
 			}
 			if (!dataReader.IsDBNull(45))	{ data.IsTestData = dataReader.GetBoolean(45); }

@@ -248,8 +248,7 @@ namespace ZenteDex.GameData
                 data.SlotOpenPriceTypeArray = new int[count];
                 for (int ix = 0; ix < count; ++ix)
                 {
-                    int value = int.Parse(szSplitedType[ix]);
-                    data.SlotOpenPriceTypeArray[ix] = value;
+                    data.SlotOpenPriceTypeArray[ix] = int.Parse(szSplitedType[ix]);
                 }
             }
             string szValue;
@@ -267,8 +266,7 @@ namespace ZenteDex.GameData
                 data.SlotOpenPriceValueArray = new int[count];
                 for (int ix = 0; ix < count; ++ix)
                 {
-                    int value = int.Parse(szSplitedType[ix]);
-                    data.SlotOpenPriceValueArray[ix] = value;
+                    data.SlotOpenPriceValueArray[ix] = int.Parse(szSplitedType[ix]);
                 }
             }
             if (!(dataReader.IsDBNull(7)))
