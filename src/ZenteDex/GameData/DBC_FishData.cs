@@ -326,8 +326,7 @@ namespace ZenteDex.GameData
 				item.GroupValueArray = new int[value_11_xLen];
 				for( int value_11_xi=0; value_11_xi<value_11_xLen; value_11_xi++ )
 				{
-					int tmpValue_11_x = int.Parse(value_11_x[value_11_xi]);
-					item.GroupValueArray[value_11_xi] = tmpValue_11_x;
+					item.GroupValueArray[value_11_xi] = int.Parse(value_11_x[value_11_xi]);
 				}
 			}
 			
@@ -344,8 +343,7 @@ namespace ZenteDex.GameData
 				item.GroupRateArray = new int[value_12_xLen];
 				for( int value_12_xi=0; value_12_xi<value_12_xLen; value_12_xi++ )
 				{
-					int tmpValue_12_x = int.Parse(value_12_x[value_12_xi]);
-					item.GroupRateArray[value_12_xi] = tmpValue_12_x;
+					item.GroupRateArray[value_12_xi] = int.Parse(value_12_x[value_12_xi]);
 				}
 			}
 		

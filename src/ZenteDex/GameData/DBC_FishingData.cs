@@ -233,8 +233,7 @@ namespace ZenteDex.GameData
 				item.RegenOrderArray = new int[value_2_xLen];
 				for( int value_2_xi=0; value_2_xi<value_2_xLen; value_2_xi++ )
 				{
-					int tmpValue_2_x = int.Parse(value_2_x[value_2_xi]);
-					item.RegenOrderArray[value_2_xi] = tmpValue_2_x;
+					item.RegenOrderArray[value_2_xi] = int.Parse(value_2_x[value_2_xi]);
 				}
 			}
 			

@@ -589,8 +589,7 @@ namespace ZenteDex.GameData
                 Out.OpenDataIdArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.OpenDataIdArray[i] = value;
+                    Out.OpenDataIdArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -610,8 +609,7 @@ namespace ZenteDex.GameData
                 Out.OpenValueArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.OpenValueArray[i] = value;
+                    Out.OpenValueArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -634,8 +632,7 @@ namespace ZenteDex.GameData
                 Out.GradeScoreArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.GradeScoreArray[i] = value;
+                    Out.GradeScoreArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -655,8 +652,7 @@ namespace ZenteDex.GameData
                 Out.GradeValueArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.GradeValueArray[i] = value;
+                    Out.GradeValueArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -676,8 +672,7 @@ namespace ZenteDex.GameData
                 Out.RewardIDArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.RewardIDArray[i] = value;
+                    Out.RewardIDArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -697,8 +692,7 @@ namespace ZenteDex.GameData
                 Out.RewardValueArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.RewardValueArray[i] = value;
+                    Out.RewardValueArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -718,8 +712,7 @@ namespace ZenteDex.GameData
                 Out.RewardRateArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.RewardRateArray[i] = value;
+                    Out.RewardRateArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -739,8 +732,7 @@ namespace ZenteDex.GameData
                 Out.EventIDArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.EventIDArray[i] = value;
+                    Out.EventIDArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -760,8 +752,7 @@ namespace ZenteDex.GameData
                 Out.EventValueArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.EventValueArray[i] = value;
+                    Out.EventValueArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -781,8 +772,7 @@ namespace ZenteDex.GameData
                 Out.MinigameExpArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.MinigameExpArray[i] = value;
+                    Out.MinigameExpArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
@@ -820,8 +810,7 @@ namespace ZenteDex.GameData
                 Out.UserExpArray = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    var value = Int32.Parse(StrArray[i]);
-                    Out.UserExpArray[i] = value;
+                    Out.UserExpArray[i] = Int32.Parse(StrArray[i]);
                 }
             }
 
