@@ -452,8 +452,7 @@ namespace ZenteDex.GameData
 				{
 					// int.Parse uses the current culture, and it throws on values outside the int
 					// range.
-					int num = int.Parse(tempStrArray[i]);
-					data.PBPBuffType1ItemIdListArray[i] = num;
+					data.PBPBuffType1ItemIdListArray[i] = int.Parse(tempStrArray[i]);
 				}
 			}
 			string cntList = string.Empty;
@@ -469,8 +468,7 @@ namespace ZenteDex.GameData
 				data.PBPBuffType1CntListArray = new int[len];
 				for(int i = 0; i < len; ++i)
 				{
-					int num = int.Parse(tempStrArray[i]);
-					data.PBPBuffType1CntListArray[i] = num;
+					data.PBPBuffType1CntListArray[i] = int.Parse(tempStrArray[i]);
 				}
 			}
 			if(!dataReader.IsDBNull(7)) {

@@ -299,8 +299,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetSpawnFieldIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetSpawnFieldIdListArray[i] = result;
+					instance.PetSpawnFieldIdListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			string rewItemIdList = string.Empty;
@@ -313,8 +312,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetRewItemIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetRewItemIdListArray[i] = result;
+					instance.PetRewItemIdListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			string rewItemValueList = string.Empty;
@@ -327,8 +325,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetRewItemValueListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetRewItemValueListArray[i] = result;
+					instance.PetRewItemValueListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			// The rare-item id, value and rate lists are parsed independently. Nothing here checks
@@ -344,8 +341,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetRewRareItemIdListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetRewRareItemIdListArray[i] = result;
+					instance.PetRewRareItemIdListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			string rewRareItemValueList = string.Empty;
@@ -358,8 +354,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetRewRareItemValueListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetRewRareItemValueListArray[i] = result;
+					instance.PetRewRareItemValueListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			string rewRareItemRateList = string.Empty;
@@ -372,8 +367,7 @@ namespace ZenteDex.GameData {
 				int cnt = elemList.Length;
 				instance.PetRewRareItemRateListArray = new int[cnt];
 				for (int i = 0; i < cnt; ++i) {
-					int result = int.Parse(elemList[i]);
-					instance.PetRewRareItemRateListArray[i] = result;
+					instance.PetRewRareItemRateListArray[i] = int.Parse(elemList[i]);
 				}
 			}
 			if (dataReader.IsDBNull(21) == false) {

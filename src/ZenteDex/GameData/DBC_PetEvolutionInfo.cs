@@ -302,8 +302,7 @@ namespace ZenteDex.GameData
 				instance.PetEv1To2ItemIdListArray = new int[itemListArrayCount];
 				for (int i = 0; i < itemListArrayCount; i++)
 				{
-				    var value = int.Parse(itemListArray[i]) ;
-				    instance.PetEv1To2ItemIdListArray[i] = value ;
+				    instance.PetEv1To2ItemIdListArray[i] = int.Parse(itemListArray[i]) ;
 				}
 			}
 			string valueList = string.Empty;
@@ -319,8 +318,7 @@ namespace ZenteDex.GameData
 				instance.PetEv1To2ItemValueListArray = new int[valueListArrayCount];
 				for (int i = 0; i < valueListArrayCount; i++)
 				{
-				    var value = int.Parse(valueListArray[i]) ;
-				    instance.PetEv1To2ItemValueListArray[i] = value ;
+				    instance.PetEv1To2ItemValueListArray[i] = int.Parse(valueListArray[i]) ;
 				}
 			}
             // The stored int is cast to the enum without a range check.
@@ -337,8 +335,7 @@ namespace ZenteDex.GameData
 				instance.PetEv2To3ItemIdListArray = new int[itemListArrayCount1];
 				for (int i = 0; i < itemListArrayCount1; i++)
 				{
-				    var value = int.Parse(itemListArray1[i]) ;
-				    instance.PetEv2To3ItemIdListArray[i] = value ;
+				    instance.PetEv2To3ItemIdListArray[i] = int.Parse(itemListArray1[i]) ;
 				}
 			}
 			string valueList1 = string.Empty;
@@ -352,8 +349,7 @@ namespace ZenteDex.GameData
 				instance.PetEv2To3ItemValueListArray = new int[valueListArrayCount1];
 				for (int i = 0; i < valueListArrayCount1; i++)
 				{
-				    var value = int.Parse(valueListArray1[i]) ;
-				    instance.PetEv2To3ItemValueListArray[i] = value ;
+				    instance.PetEv2To3ItemValueListArray[i] = int.Parse(valueListArray1[i]) ;
 				}
 			}
             if (!dataReader.IsDBNull(8)) instance.PetEv2To3BuyPriceType = (Ref_PriceType)dataReader.GetInt32(8);
@@ -369,8 +365,7 @@ namespace ZenteDex.GameData
 				instance.PetEv3To4ItemIdListArray = new int[itemListArrayCount2];
 				for (int i = 0; i < itemListArrayCount2; i++)
 				{
-				    var value = int.Parse(itemListArray2[i]) ;
-				    instance.PetEv3To4ItemIdListArray[i] = value ;
+				    instance.PetEv3To4ItemIdListArray[i] = int.Parse(itemListArray2[i]) ;
 				}
 			}
 			string valueList2 = string.Empty;
@@ -384,8 +379,7 @@ namespace ZenteDex.GameData
 				instance.PetEv3To4ItemValueListArray = new int[valueListArrayCount2];
 				for (int i = 0; i < valueListArrayCount2; i++)
 				{
-				    var value = int.Parse(valueListArray2[i]) ;
-				    instance.PetEv3To4ItemValueListArray[i] = value ;
+				    instance.PetEv3To4ItemValueListArray[i] = int.Parse(valueListArray2[i]) ;
 				}
 			}
             if (!dataReader.IsDBNull(12)) instance.PetEv3To4BuyPriceType = (Ref_PriceType)dataReader.GetInt32(12);
@@ -401,8 +395,7 @@ namespace ZenteDex.GameData
 				instance.PetEv4To5ItemIdListArray = new int[itemListArrayCount3];
 				for (int i = 0; i < itemListArrayCount3; i++)
 				{
-				    var value = int.Parse(itemListArray3[i]) ;
-				    instance.PetEv4To5ItemIdListArray[i] = value ;
+				    instance.PetEv4To5ItemIdListArray[i] = int.Parse(itemListArray3[i]) ;
 				}
 			}
 			string valueList3 = string.Empty;
@@ -416,8 +409,7 @@ namespace ZenteDex.GameData
 				instance.PetEv4To5ItemValueListArray = new int[valueListArrayCount3];
 				for (int i = 0; i < valueListArrayCount3; i++)
 				{
-				    var value = int.Parse(valueListArray3[i]) ;
-				    instance.PetEv4To5ItemValueListArray[i] = value ;
+				    instance.PetEv4To5ItemValueListArray[i] = int.Parse(valueListArray3[i]) ;
 				}
 			}
             if (!dataReader.IsDBNull(16)) instance.PetEv4To5BuyPriceType = (Ref_PriceType)dataReader.GetInt32(16);

@@ -331,8 +331,7 @@ namespace ZenteDex.GameData
 				instance.PetSpawnPetIdListArray = new int[itemListArrayCount];
 				for (int i = 0; i < itemListArrayCount; i++)
 				{
-				    var value = int.Parse(itemListArray[i]) ;
-				    instance.PetSpawnPetIdListArray[i] = value ;
+				    instance.PetSpawnPetIdListArray[i] = int.Parse(itemListArray[i]) ;
 				}
 			}
             if (!dataReader.IsDBNull(4)) instance.PetFoodUseType = dataReader.GetInt32(4);
