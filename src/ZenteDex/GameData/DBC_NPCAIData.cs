@@ -372,8 +372,7 @@ namespace ZenteDex.GameData
 					data.Talk_Reply_AI_Id_ListArray = new int[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						int val = int.Parse(strArr[i]);
-						data.Talk_Reply_AI_Id_ListArray[i] = val;
+						data.Talk_Reply_AI_Id_ListArray[i] = int.Parse(strArr[i]);
 					}
 				}
 			}
@@ -395,8 +394,7 @@ namespace ZenteDex.GameData
 					data.Move_Anim_NamesArray = new string[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						string val = strArr[i];
-						data.Move_Anim_NamesArray[i] = val;
+						data.Move_Anim_NamesArray[i] = strArr[i];
 					}
 				}
 			}
@@ -418,8 +416,7 @@ namespace ZenteDex.GameData
 					data.Talk_ReplyTextList_KorArray = new string[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						string val = strArr[i];
-						data.Talk_ReplyTextList_KorArray[i] = val;
+						data.Talk_ReplyTextList_KorArray[i] = strArr[i];
 					}
 				}
 			}
@@ -439,8 +436,7 @@ namespace ZenteDex.GameData
 					data.Talk_ReplyTextList_EngArray = new string[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						string val = strArr[i];
-						data.Talk_ReplyTextList_EngArray[i] = val;
+						data.Talk_ReplyTextList_EngArray[i] = strArr[i];
 					}
 				}
 			}
@@ -460,8 +456,7 @@ namespace ZenteDex.GameData
 					data.Talk_ReplyTextList_JpnArray = new string[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						string val = strArr[i];
-						data.Talk_ReplyTextList_JpnArray[i] = val;
+						data.Talk_ReplyTextList_JpnArray[i] = strArr[i];
 					}
 				}
 			}

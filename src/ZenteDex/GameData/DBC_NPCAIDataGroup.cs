@@ -200,8 +200,7 @@ namespace ZenteDex.GameData
 					data.AICondition_ZoneOpenListArray = new int[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						int val = int.Parse(strArr[i]);
-						data.AICondition_ZoneOpenListArray[i] = val;
+						data.AICondition_ZoneOpenListArray[i] = int.Parse(strArr[i]);
 					}
 				}
 			}
@@ -222,8 +221,7 @@ namespace ZenteDex.GameData
 					data.NPCAIDataId_ListArray = new int[arrLen];
 					for(int i = 0; i < arrLen; ++i)
 					{
-						int val = int.Parse(strArr[i]);
-						data.NPCAIDataId_ListArray[i] = val;
+						data.NPCAIDataId_ListArray[i] = int.Parse(strArr[i]);
 					}
 				}
 			}

@@ -431,8 +431,7 @@ namespace ZenteDex.GameData
 
 				for (int i = 0; i < Length; i++)
 				{
-					int picked = int.Parse(elements[i]);
-					NewEntry.NpcOpenValueArray[i] = picked;
+					NewEntry.NpcOpenValueArray[i] = int.Parse(elements[i]);
 				}
 			}
 
