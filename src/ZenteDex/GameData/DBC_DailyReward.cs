@@ -377,8 +377,7 @@ namespace ZenteDex.GameData
                     data.RewItemIdArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
-                        int s = int.Parse(tokens[i]);
-                        data.RewItemIdArray[i] = s;
+                        data.RewItemIdArray[i] = int.Parse(tokens[i]);
                     }
                 }
             }
@@ -399,8 +398,7 @@ namespace ZenteDex.GameData
                     data.RewItemCntArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
-                        int s = int.Parse(tokens[i]);
-                        data.RewItemCntArray[i] = s;
+                        data.RewItemCntArray[i] = int.Parse(tokens[i]);
                     }
                 }
             }
@@ -421,8 +419,7 @@ namespace ZenteDex.GameData
                     data.RewGfNpcIdArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
-                        int s = int.Parse(tokens[i]);
-                        data.RewGfNpcIdArray[i] = s;
+                        data.RewGfNpcIdArray[i] = int.Parse(tokens[i]);
                     }
                 }
             }
@@ -441,8 +438,7 @@ namespace ZenteDex.GameData
                     data.RewGfValueArray = new int[len];
                     for (int i = 0; i < len; i++)
                     {
-                        int s = int.Parse(tokens[i]);
-                        data.RewGfValueArray[i] = s;
+                        data.RewGfValueArray[i] = int.Parse(tokens[i]);
                     }
                 }
             }

@@ -183,8 +183,7 @@ namespace ZenteDex.GameData {
 			int rewitemid_cnt = rewitemid_array.Length;
 			item.RewItemIdArray = new int[rewitemid_cnt];
 			for (int i=0; i<rewitemid_cnt; i++) {
-			int val = int.Parse(rewitemid_array[i]);
-				item.RewItemIdArray[i] = val;
+				item.RewItemIdArray[i] = int.Parse(rewitemid_array[i]);
 			}
 			}
 			string __RewItemValue= string.Empty; ;
@@ -196,8 +195,7 @@ namespace ZenteDex.GameData {
 			int rewitemvalue_cnt = rewitemvalue_array.Length;
 			item.RewItemValueArray = new int[rewitemvalue_cnt];
 			for (int i=0; i<rewitemvalue_cnt; i++) {
-			int val = int.Parse(rewitemvalue_array[i]);
-				item.RewItemValueArray[i] = val;
+				item.RewItemValueArray[i] = int.Parse(rewitemvalue_array[i]);
 			}
 			}
 			if (dataReader.IsDBNull(5) == false) { item.RareItemCnt = dataReader.GetInt32(5); }
@@ -210,8 +208,7 @@ namespace ZenteDex.GameData {
 			int rareitemid_cnt = rareitemid_array.Length;
 			item.RareItemIdArray = new int[rareitemid_cnt];
 			for (int i=0; i<rareitemid_cnt; i++) {
-			int val = int.Parse(rareitemid_array[i]);
-				item.RareItemIdArray[i] = val;
+				item.RareItemIdArray[i] = int.Parse(rareitemid_array[i]);
 			}
 			}
 			string __RareItemValue= string.Empty; ;
@@ -223,8 +220,7 @@ namespace ZenteDex.GameData {
 			int rareitemvalue_cnt = rareitemvalue_array.Length;
 			item.RareItemValueArray = new int[rareitemvalue_cnt];
 			for (int i=0; i<rareitemvalue_cnt; i++) {
-			int val = int.Parse(rareitemvalue_array[i]);
-				item.RareItemValueArray[i] = val;
+				item.RareItemValueArray[i] = int.Parse(rareitemvalue_array[i]);
 			}
 			}
 			string __RareItemRate= string.Empty; ;
@@ -236,8 +232,7 @@ namespace ZenteDex.GameData {
 			int rareitemrate_cnt = rareitemrate_array.Length;
 			item.RareItemRateArray = new int[rareitemrate_cnt];
 			for (int i=0; i<rareitemrate_cnt; i++) {
-			int val = int.Parse(rareitemrate_array[i]);
-				item.RareItemRateArray[i] = val;
+				item.RareItemRateArray[i] = int.Parse(rareitemrate_array[i]);
 			}
 			}
 			if (dataReader.IsDBNull(9) == false) { item.RareItemRateMax = dataReader.GetInt32(9); }
@@ -252,8 +247,7 @@ namespace ZenteDex.GameData {
 			for (int i=0; i<rareitemuishow_cnt; i++) {
 			// Any nonzero integer token reads as true, so "0|1|2" gives {false,true,true}; a
 			// non-numeric token throws rather than reading as false.
-			bool val = ((int.Parse(rareitemuishow_array[i]) == 0) ? false : true)  ;
-				item.RareItemUIShowArray[i] = val;
+				item.RareItemUIShowArray[i] = ((int.Parse(rareitemuishow_array[i]) == 0) ? false : true);
 			}
 			}
 			if (dataReader.IsDBNull(11) == false) { item.IsTestData = dataReader.GetBoolean(11); }

@@ -196,8 +196,7 @@ public class DBC_LBGoods : DBC_Base {
                                             int arrayLength = bufLBItemLimitTime.Length;
                                             Entity.LBItemLimitTimeArray = new Int32[arrayLength];
                                             for (int j = 0; j < arrayLength; ++j) {
-                                                Int32 value = Int32.Parse(bufLBItemLimitTime[j]);
-                                                Entity.LBItemLimitTimeArray[j] = value;
+                                                Entity.LBItemLimitTimeArray[j] = Int32.Parse(bufLBItemLimitTime[j]);
                                             }}
         if (!dataReader.IsDBNull(7)) { Entity.LBMustItem = dataReader.GetBoolean(7); }
         if (!dataReader.IsDBNull(8)) { Entity.SortIndex = dataReader.GetInt32(8); }

@@ -329,8 +329,7 @@ namespace ZenteDex.GameData
 				pMemberInfo.LBReqItemId_1Array = new int[LBReqItemId_1ArrayCount];
 				for(int i=0;i<LBReqItemId_1ArrayCount;i++)
 				{
-					int number = int.Parse(LBReqItemId_1Array[i]);
-					pMemberInfo.LBReqItemId_1Array[i] = number;
+					pMemberInfo.LBReqItemId_1Array[i] = int.Parse(LBReqItemId_1Array[i]);
 				}
 			}
 			string LBReqItemIdValue_1String = string.Empty;
@@ -346,8 +345,7 @@ namespace ZenteDex.GameData
 				pMemberInfo.LBReqItemIdValue_1Array = new int[LBReqItemIdValue_1ArrayCount];
 				for(int i=0;i<LBReqItemIdValue_1ArrayCount;i++)
 				{
-					int number = int.Parse(LBReqItemIdValue_1Array[i]);
-					pMemberInfo.LBReqItemIdValue_1Array[i] = number;
+					pMemberInfo.LBReqItemIdValue_1Array[i] = int.Parse(LBReqItemIdValue_1Array[i]);
 				}
 			}
 			string LBReqItemId_10String = string.Empty;
@@ -363,8 +361,7 @@ namespace ZenteDex.GameData
 				pMemberInfo.LBReqItemId_10Array = new int[LBReqItemId_10ArrayCount];
 				for(int i=0;i<LBReqItemId_10ArrayCount;i++)
 				{
-					int number = int.Parse(LBReqItemId_10Array[i]);
-					pMemberInfo.LBReqItemId_10Array[i] = number;
+					pMemberInfo.LBReqItemId_10Array[i] = int.Parse(LBReqItemId_10Array[i]);
 				}
 			}
 			string LBReqItemIdValue_10String = string.Empty;
@@ -380,8 +377,7 @@ namespace ZenteDex.GameData
 				pMemberInfo.LBReqItemIdValue_10Array = new int[LBReqItemIdValue_10ArrayCount];
 				for(int i=0;i<LBReqItemIdValue_10ArrayCount;i++)
 				{
-					int number = int.Parse(LBReqItemIdValue_10Array[i]);
-					pMemberInfo.LBReqItemIdValue_10Array[i] = number;
+					pMemberInfo.LBReqItemIdValue_10Array[i] = int.Parse(LBReqItemIdValue_10Array[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(18))
@@ -436,8 +432,7 @@ namespace ZenteDex.GameData
 				pMemberInfo.MPointGradeValueArray = new int[MPointGradeValueArrayCount];
 				for(int i=0;i<MPointGradeValueArrayCount;i++)
 				{
-					int number = int.Parse(MPointGradeValueArray[i]);
-					pMemberInfo.MPointGradeValueArray[i] = number;
+					pMemberInfo.MPointGradeValueArray[i] = int.Parse(MPointGradeValueArray[i]);
 				}
 			}
 			if (!dataReader.IsDBNull(35))
@@ -465,8 +460,7 @@ namespace ZenteDex.GameData
 				{
 					// Any nonzero number counts as true, so "1|0|2" becomes {true, false, true}; a
 					// part that is not a number throws.
-					bool bool0 = (int.Parse(ResWeeklyArray[i]) == 0) ? false : true;
-					pMemberInfo.ResWeeklyArray[i] = bool0;
+					pMemberInfo.ResWeeklyArray[i] = (int.Parse(ResWeeklyArray[i]) == 0) ? false : true;
 				}
 			}
 			if (dataReader.IsDBNull(41))

@@ -243,8 +243,7 @@ namespace ZenteDex.GameData
 				tableData.IsAppointedArray = new bool[IsAppointedArray_Length];
 			    for(int j=0; j< IsAppointedArray_Length; ++j)
 				{
-					bool temp = int.Parse(IsAppointedArray_StrArray[j]) == 0 ? false : true;
-					tableData.IsAppointedArray[j] = temp;
+					tableData.IsAppointedArray[j] = int.Parse(IsAppointedArray_StrArray[j]) == 0 ? false : true;
 				}
 			}
 			string DailyRateArray_Strs = string.Empty;
@@ -262,8 +261,7 @@ namespace ZenteDex.GameData
 				tableData.DailyRateArray = new int[DailyRateArray_Length];
 			    for(int j=0; j< DailyRateArray_Length; ++j)
 				{
-					int temp = int.Parse(DailyRateArray_StrArray[j]);
-					tableData.DailyRateArray[j] = temp;
+					tableData.DailyRateArray[j] = int.Parse(DailyRateArray_StrArray[j]);
 				}
 			}
 

@@ -273,8 +273,7 @@ namespace ZenteDex.GameData
 				tableData.NpcAnimArray = new string[NpcAnimArray_Length];
 			    for(int j=0; j< NpcAnimArray_Length; ++j)
 				{
-					string temp = NpcAnimArray_StrArray[j];
-					tableData.NpcAnimArray[j] = temp;
+					tableData.NpcAnimArray[j] = NpcAnimArray_StrArray[j];
 				}
 			}
 

@@ -244,8 +244,7 @@ namespace ZenteDex.GameData
                         _DBData.Reward_ItemsArray = new int[_len];
                         for(int i = 0; i < _len; i++)
                         {
-                            int _value = int.Parse(_array[i]);
-                            _DBData.Reward_ItemsArray[i] = _value;
+                            _DBData.Reward_ItemsArray[i] = int.Parse(_array[i]);
                         }
                 }
             }
@@ -265,8 +264,7 @@ namespace ZenteDex.GameData
                         _DBData.Reward_Item_AmountArray = new int[_len];
                         for(int i = 0; i < _len; i++)
                         {
-                            int _value = int.Parse(_array[i]);
-                            _DBData.Reward_Item_AmountArray[i] = _value;
+                            _DBData.Reward_Item_AmountArray[i] = int.Parse(_array[i]);
                         }
                 }
             }
