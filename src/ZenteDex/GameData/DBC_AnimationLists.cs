@@ -294,8 +294,7 @@ namespace ZenteDex.GameData
                {
                   // Empty parts are skipped; int.Parse throws on any other part that is not an integer.
                   // "1|3" gives {1,3}.
-                  var Value = int.Parse(split[i]);  
-                  value.HideAccPartTypeArray[i] = Value;
+                  value.HideAccPartTypeArray[i] = int.Parse(split[i]);
                }
             }
             return value;

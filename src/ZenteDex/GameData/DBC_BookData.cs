@@ -244,8 +244,7 @@ namespace ZenteDex.GameData
 				retval.AchieveIdsArray = new int[n];
 				for (int i = 0 ; i < n ; i++)
 				{
- 					int converted_value = int.Parse(tokens[i]);
-					retval.AchieveIdsArray[i] = converted_value;
+					retval.AchieveIdsArray[i] = int.Parse(tokens[i]);
 				}
 				
 			}

@@ -245,8 +245,7 @@ public class DBC_ColorListData : DBC_Base
             int len = CustomColorsRListList.Length;
             _color_list_data.CustomColorsRListArray = new int[len];
             for(int cti=0; cti<len; cti++) {
-                int num = int.Parse(CustomColorsRListList[cti]);
-                _color_list_data.CustomColorsRListArray[cti] = num;
+                _color_list_data.CustomColorsRListArray[cti] = int.Parse(CustomColorsRListList[cti]);
             }
         }
         string strCustomColorsGList = string.Empty;
@@ -261,8 +260,7 @@ public class DBC_ColorListData : DBC_Base
             int len = CustomColorsGListList.Length;
             _color_list_data.CustomColorsGListArray = new int[len];
             for(int cti=0; cti<len; cti++) {
-                int num = int.Parse(CustomColorsGListList[cti]);
-                _color_list_data.CustomColorsGListArray[cti] = num;
+                _color_list_data.CustomColorsGListArray[cti] = int.Parse(CustomColorsGListList[cti]);
             }
         }
         string strCustomColorsBList = string.Empty;
@@ -276,8 +274,7 @@ public class DBC_ColorListData : DBC_Base
             int len = CustomColorsBListList.Length;
             _color_list_data.CustomColorsBListArray = new int[len];
             for(int cti=0; cti<len; cti++) {
-                int num = int.Parse(CustomColorsBListList[cti]);
-                _color_list_data.CustomColorsBListArray[cti] = num;
+                _color_list_data.CustomColorsBListArray[cti] = int.Parse(CustomColorsBListList[cti]);
             }
         }
         string strCustomColorsAList = string.Empty;
@@ -292,8 +289,7 @@ public class DBC_ColorListData : DBC_Base
             int len = CustomColorsAListList.Length;
             _color_list_data.CustomColorsAListArray = new int[len];
             for(int cti=0; cti<len; cti++) {
-                int num = int.Parse(CustomColorsAListList[cti]);
-                _color_list_data.CustomColorsAListArray[cti] = num;
+                _color_list_data.CustomColorsAListArray[cti] = int.Parse(CustomColorsAListList[cti]);
             }
         }
         return _color_list_data;

@@ -214,8 +214,7 @@ namespace ZenteDex.GameData
                 data.LimitCntLevelArray = new int[count];
                 for (int ix = 0; ix < count; ++ix)
                 {
-                    int value = int.Parse(szSplitedType[ix]);
-                    data.LimitCntLevelArray[ix] = value;
+                    data.LimitCntLevelArray[ix] = int.Parse(szSplitedType[ix]);
                 }
             }
             string szLimitCnt;
@@ -233,8 +232,7 @@ namespace ZenteDex.GameData
                 data.LimitCntArray = new int[count];
                 for (int ix = 0; ix < count; ++ix)
                 {
-                    int value = int.Parse(szSplitedType[ix]);
-                    data.LimitCntArray[ix] = value;
+                    data.LimitCntArray[ix] = int.Parse(szSplitedType[ix]);
                 }
             }
             if (!(dataReader.IsDBNull(4)))

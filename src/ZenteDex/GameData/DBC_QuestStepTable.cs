@@ -385,8 +385,7 @@ sTemp += StepDesc_Kor;
             int len = Value4_Data.Length;
             item.Value4Array = new int[len];
             for (int i = 0; i < len; i++) {
-				int value = int.Parse(Value4_Data[i]);
-	            item.Value4Array[i] = value;
+	            item.Value4Array[i] = int.Parse(Value4_Data[i]);
 			}
         }
         
@@ -402,8 +401,7 @@ sTemp += StepDesc_Kor;
             int len = Value5_Data.Length;
             item.Value5Array = new int[len];
             for (int i = 0; i < len; i++) {
-				int value = int.Parse(Value5_Data[i]);
-	            item.Value5Array[i] = value;
+	            item.Value5Array[i] = int.Parse(Value5_Data[i]);
 			}
         }
 

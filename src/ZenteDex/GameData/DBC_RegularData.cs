@@ -289,8 +289,7 @@ public string Desc { get { switch(RsLanguage.CurrentLanguage) {
             int len = GetItemId_Data.Length;
             item.GetItemIdArray = new int[len];
             for (int i = 0; i < len; i++) {
-				int value = int.Parse(GetItemId_Data[i]);
-	            item.GetItemIdArray[i] = value;
+	            item.GetItemIdArray[i] = int.Parse(GetItemId_Data[i]);
 			}
         }
         
@@ -306,8 +305,7 @@ public string Desc { get { switch(RsLanguage.CurrentLanguage) {
             int len = GetItemValue_Data.Length;
             item.GetItemValueArray = new int[len];
             for (int i = 0; i < len; i++) {
-				int value = int.Parse(GetItemValue_Data[i]);
-	            item.GetItemValueArray[i] = value;
+	            item.GetItemValueArray[i] = int.Parse(GetItemValue_Data[i]);
 			}
         }
 

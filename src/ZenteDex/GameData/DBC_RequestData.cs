@@ -348,8 +348,7 @@ namespace ZenteDex.GameData
 				item.AnimNameArray = new string[length];
 				for(int i=0; i<length; i++)
 				{
-					string s = tmpStrs[i];
-					item.AnimNameArray[i] = s;
+					item.AnimNameArray[i] = tmpStrs[i];
 				}
 			}
 			else

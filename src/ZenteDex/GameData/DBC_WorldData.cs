@@ -277,8 +277,7 @@ namespace ZenteDex.GameData
 				dbcData.OpenDataIdArray = new int[size];
 				for (int i = 0; i < size; ++i)
 				{
-					int value = int.Parse(arrayValue[i]);
-					dbcData.OpenDataIdArray[i] = value;
+					dbcData.OpenDataIdArray[i] = int.Parse(arrayValue[i]);
 				}
 			}
 			string arrayString_OpenValue = string.Empty;
@@ -297,8 +296,7 @@ namespace ZenteDex.GameData
 				dbcData.OpenValueArray = new int[size];
 				for (int i = 0; i < size; ++i)
 				{
-					int value = int.Parse(arrayValue[i]);
-					dbcData.OpenValueArray[i] = value;
+					dbcData.OpenValueArray[i] = int.Parse(arrayValue[i]);
 				}
 			}
 			string arrayString_AnimName = string.Empty;
@@ -317,8 +315,7 @@ namespace ZenteDex.GameData
 				dbcData.AnimNameArray = new string[size];
 				for (int i = 0; i < size; ++i)
 				{
-					string value = arrayValue[i];
-					dbcData.AnimNameArray[i] = value;
+					dbcData.AnimNameArray[i] = arrayValue[i];
 				}
 			}
 			if (dataReader.IsDBNull(13) == false)

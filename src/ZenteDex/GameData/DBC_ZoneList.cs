@@ -386,8 +386,7 @@ namespace ZenteDex.GameData
 				rtnData.BuyPriceTypeArray = new Ref_PriceType[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.BuyPriceTypeArray[i] = (Ref_PriceType)value;
+					rtnData.BuyPriceTypeArray[i] = (Ref_PriceType)Int32.Parse(values[i]);
 				}
 			}
 			// BuyPriceValue
@@ -408,8 +407,7 @@ namespace ZenteDex.GameData
 				rtnData.BuyPriceValueArray = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.BuyPriceValueArray[i] = value;
+					rtnData.BuyPriceValueArray[i] = Int32.Parse(values[i]);
 				}
 			}
 			// ZoneType
@@ -449,8 +447,7 @@ namespace ZenteDex.GameData
 				rtnData.OpenDataIdArray = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.OpenDataIdArray[i] = value;
+					rtnData.OpenDataIdArray[i] = Int32.Parse(values[i]);
 				}
 			}
 			// OpenValue
@@ -469,8 +466,7 @@ namespace ZenteDex.GameData
 				rtnData.OpenValueArray = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.OpenValueArray[i] = value;
+					rtnData.OpenValueArray[i] = Int32.Parse(values[i]);
 				}
 			}
 			// ReqItemId
@@ -491,8 +487,7 @@ namespace ZenteDex.GameData
 				rtnData.ReqItemIdArray = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.ReqItemIdArray[i] = value;
+					rtnData.ReqItemIdArray[i] = Int32.Parse(values[i]);
 				}
 			}
 			// ReqItemValue
@@ -511,8 +506,7 @@ namespace ZenteDex.GameData
 				rtnData.ReqItemValueArray = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					int value = Int32.Parse(values[i]);
-					rtnData.ReqItemValueArray[i] = value;
+					rtnData.ReqItemValueArray[i] = Int32.Parse(values[i]);
 				}
 			}
 			// AnimName
