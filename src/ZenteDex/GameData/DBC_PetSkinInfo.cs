@@ -206,8 +206,7 @@ namespace ZenteDex.GameData
 			{
 				while (dataReader.Read())
 				{
-					DBC_PetSkinInfo _ = DBC_PetSkinInfo.Create(dataReader);
-					list.Add(_);
+					list.Add(DBC_PetSkinInfo.Create(dataReader));
 				}
 			}
 

@@ -252,8 +252,7 @@ namespace ZenteDex.GameData
 			{
 				while (dataReader.Read())
 				{
-					DBC_PresentShopInfo _ = DBC_PresentShopInfo.Create(dataReader);
-					list.Add(_);
+					list.Add(DBC_PresentShopInfo.Create(dataReader));
 				}
 			}
 
