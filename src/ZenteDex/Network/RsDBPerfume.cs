@@ -98,8 +98,7 @@ namespace ZenteDex.Network
 			List<int> valueList = GetBuffValues(buffDesc);
 			for (int i = 0; i < valueList.Count; i++)
 			{
-				int v = valueList[i];
-				value += v;
+				value += valueList[i];
 			} // for
 
 
