@@ -140,7 +140,7 @@ namespace ZenteDex.Network
                 DBC_RequestData requestData = requestDataList[i];
                 // Table RequestType 3 marks NPC requests; only those the user's level and NPC
                 // good-feeling range allow are kept.
-                if (requestData.RequestType == 3)
+                if (requestData.RequestType == (int)eRequestType.Npc)
                 {
                     if (!IsPossibleNpcRequest(requestData))
                     {
@@ -528,7 +528,7 @@ namespace ZenteDex.Network
                     for (int i = 0; i < requestDataList.Count; i++)
                     {
                         DBC_RequestData requestData = requestDataList[i];
-                        if (requestData.RequestType == 3)
+                        if (requestData.RequestType == (int)eRequestType.Npc)
                         {
                             if (!IsPossibleNpcRequest(requestData))
                             {
