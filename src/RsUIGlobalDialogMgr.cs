@@ -59,7 +59,7 @@ public class RsUIGlobalDialogMgr : MonoBehaviour
                 float ed = Time.realtimeSinceStartup;
                 if (prefab != null)
                 {
-                    GameObject go = Instantiate(prefab) as GameObject;
+                    GameObject go = Instantiate(prefab);
                     m_Instance = go.GetComponent<RsUIGlobalDialogMgr>();
                     // Kept across scene loads, so the single instance and its pooled dialogs
                     // outlive scene changes.

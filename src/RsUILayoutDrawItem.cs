@@ -161,7 +161,7 @@ public class RsUILayoutDrawItem : NguiDataContext
 	{
 		if (OwnerItem == null)
 		{
-			return (T)null;
+			return null;
 		}
 		return OwnerItem.mDrawData as T;
 	}

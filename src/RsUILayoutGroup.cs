@@ -150,8 +150,8 @@ public class RsUILayoutGroup : RsUILayoutItem
 		Vector2 pivotOffset = drawItem.mWidget.pivotOffset;
 		// The pivot offset converts the top-left corner into the widget's pivot position, shifted
 		// further by the left and top spacing.
-		float num = (0f - pivotOffset.x) * (float)drawItem.mWidget.width - ItemSpacingLeft;
-		float num2 = (0f - pivotOffset.y) * (float)drawItem.mWidget.height - ItemSpacingTop;
+		float num = (0f - pivotOffset.x) * drawItem.mWidget.width - ItemSpacingLeft;
+		float num2 = (0f - pivotOffset.y) * drawItem.mWidget.height - ItemSpacingTop;
 		if (drawItem.transform == drawItem.mWidget.transform)
 		{
 			drawItem.transform.localPosition = new Vector3(mRealRect.x - num, mRealRect.y - num2, 0f);

@@ -155,7 +155,7 @@ public class RsUILayoutGuideBookCollectionSlot : RsUILayoutDrawItem
                 {
                     // Ratio for the gauge, e.g. 3 of 5 gives 0.6; a TargetValue of zero makes the
                     // float division give infinity or NaN rather than throwing.
-                    float progressValue = (float)data.ProgressValue / (float)data.TargetValue;
+                    float progressValue = data.ProgressValue / (float)data.TargetValue;
                     Sprite_Amount_gauge_fg.value = progressValue;
                     RsUtil.SetLabelText(Label_Collection_Amount, string.Format("{0}/{1}", data.ProgressValue, data.TargetValue));
 

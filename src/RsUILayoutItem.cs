@@ -81,7 +81,7 @@ public class RsUILayoutItem : RsUILayoutRect
 			T val = mInstObject.Target as T;
 			return val;
 		}
-		return (T)null;
+		return null;
 	}
 
 	public RsUILayoutDrawItem GetDrawItem()

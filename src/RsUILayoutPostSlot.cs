@@ -622,7 +622,7 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
                                 // Each entry of the money map shows its own delta. The animation's
                                 // base value is the pre-claim snapshot, not the current profile.
                                 // Price types other than gold, cash or heart are passed over.
-                                IDictionaryEnumerator mapBenefitMoney = (IDictionaryEnumerator)BenefitRes.attachedBenefit.addingUserItemResult.resourceResult.changingMoneyInfoMap.GetEnumerator();
+                                IDictionaryEnumerator mapBenefitMoney = BenefitRes.attachedBenefit.addingUserItemResult.resourceResult.changingMoneyInfoMap.GetEnumerator();
                                 while (mapBenefitMoney.MoveNext())
                                 {
                                     Ref_PriceType keyPT = (Ref_PriceType)mapBenefitMoney.Key;
@@ -647,7 +647,7 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
 
                             if (BenefitRes.additionalUserStackItem != null)
                             {
-                                IDictionaryEnumerator mapBenefitStack = (IDictionaryEnumerator)BenefitRes.additionalUserStackItem.GetEnumerator();
+                                IDictionaryEnumerator mapBenefitStack = BenefitRes.additionalUserStackItem.GetEnumerator();
                                 while (mapBenefitStack.MoveNext())
                                 {
                                     UserStackItem userStack = mapBenefitStack.Value as UserStackItem;
@@ -656,7 +656,7 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
                             }
                             if (BenefitRes.additionalUserDressroomItem != null)
                             {
-                                IDictionaryEnumerator mapBenefitUnique = (IDictionaryEnumerator)BenefitRes.additionalUserDressroomItem.GetEnumerator();
+                                IDictionaryEnumerator mapBenefitUnique = BenefitRes.additionalUserDressroomItem.GetEnumerator();
                                 while (mapBenefitUnique.MoveNext())
                                 {
                                     UserDressroomItem userUnique = mapBenefitUnique.Value as UserDressroomItem;

@@ -39,7 +39,7 @@ public class RsUILayoutShopSeasonOffItemSlot : RsUILayoutDrawItem
                 m_ItemData = DBC_ItemData.GetData(m_SeasonShopSetItem.ItemId);
 
                 int discount = (m_ItemData.BuyPriceValue * SaleRate) / 100;
-                CurrentPrice = (int)Mathf.Ceil((float)(m_ItemData.BuyPriceValue - discount)); // 할인 가격 계산
+                CurrentPrice = (int)Mathf.Ceil(m_ItemData.BuyPriceValue - discount); // 할인 가격 계산
             }
         }
         public DBC_SeasonShopSetItem SeasonShopSetItem

@@ -175,7 +175,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair in uniqueKeyDic)
             {
-                RsUIFieldBalloonInfo balInfo = pair.Value as RsUIFieldBalloonInfo;
+                RsUIFieldBalloonInfo balInfo = pair.Value;
                 if (balInfo != null)
                 {
                     if (balInfo.OnTweenDisabled != null)
@@ -269,7 +269,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair in uniqueKeyDic)
             {
-                RsUIFieldBalloonInfo balInfo = pair.Value as RsUIFieldBalloonInfo;
+                RsUIFieldBalloonInfo balInfo = pair.Value;
                 if (balInfo != null && balInfo.Balloon != null)
                 {
                     if (kind == Ref_BalloonIconType.UPGRADEPROGRESS)
@@ -348,7 +348,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair in uniqueKeyDic)
             {
-                RsUIFieldBalloonInfo balInfo = pair.Value as RsUIFieldBalloonInfo;
+                RsUIFieldBalloonInfo balInfo = pair.Value;
                 if (balInfo != null)
                 {
                     balInfo.IsRemoveFlag = true;
@@ -364,18 +364,18 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair in uniqueKeyDic)
             {
-                RsUIFieldBalloonInfo balInfo = pair.Value as RsUIFieldBalloonInfo;
+                RsUIFieldBalloonInfo balInfo = pair.Value;
                 if (balInfo != null)
                 {
                     if (balInfo.IsRemoveFlag == true)
                     {
-                        removeKeyList.Add((long)pair.Key);
+                        removeKeyList.Add(pair.Key);
                     }
                 }
                 else
                 {
                     // Null entries are swept as well, so they never linger in the dictionary.
-                    removeKeyList.Add((long)pair.Key);
+                    removeKeyList.Add(pair.Key);
                 }
             }
         }
@@ -1059,7 +1059,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
             {
-                CDFieldObject fiedlObject = pair.Value as CDFieldObject;
+                CDFieldObject fiedlObject = pair.Value;
                 if (fiedlObject != null)
                 {
                     RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fiedlObject.FieldObject_ClientKey);
@@ -1124,7 +1124,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
                 {
                     foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
                     {
-                        CDFieldObject fieldObject = pair.Value as CDFieldObject;
+                        CDFieldObject fieldObject = pair.Value;
                         if (fieldObject != null)
                         {
                             RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fieldObject.FieldObject_ClientKey);
@@ -1148,7 +1148,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
             {
                 foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
                 {
-                    CDFieldObject fieldObject = pair.Value as CDFieldObject;
+                    CDFieldObject fieldObject = pair.Value;
                     if (fieldObject != null)
                     {
                         RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fieldObject.FieldObject_ClientKey);
@@ -1182,7 +1182,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
             {
-                CDFieldObject fieldObject = pair.Value as CDFieldObject;
+                CDFieldObject fieldObject = pair.Value;
                 if (fieldObject != null)
                 {
                     RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fieldObject.FieldObject_ClientKey);
@@ -1438,7 +1438,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
 
             foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
             {
-                CDFieldObject fieldObject = pair.Value as CDFieldObject;
+                CDFieldObject fieldObject = pair.Value;
                 if (fieldObject != null)
                 {
                     RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fieldObject.FieldObject_ClientKey);
@@ -1523,7 +1523,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, ZenteDex.GameContext.CDFieldObject> pair in cdField.FieldObjectDic)
             {
-                CDFieldObject fieldObject = pair.Value as CDFieldObject;
+                CDFieldObject fieldObject = pair.Value;
                 if (fieldObject != null)
                 {
                     RsPlacementObject placementObj = ObjectManager.instance.GetFurnitureByClientKey(fieldObject.FieldObject_ClientKey);
@@ -1893,7 +1893,7 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair in uniqueKeyDic)
             {
-                RsUIFieldBalloonInfo balInfo = pair.Value as RsUIFieldBalloonInfo;
+                RsUIFieldBalloonInfo balInfo = pair.Value;
                 if (balInfo != null)
                 {
                     balInfo.Balloon.gameObject.SetActive(active);
@@ -1927,12 +1927,12 @@ public class RsUIPanelFieldBalloon : MonoBehaviour
         {
             foreach (System.Collections.Generic.KeyValuePair<Ref_BalloonIconType, Dictionary<long, RsUIFieldBalloonInfo>> pair in KindDic)
             {
-                Dictionary<long, RsUIFieldBalloonInfo> uniqueKeyDic = pair.Value as Dictionary<long, RsUIFieldBalloonInfo>;
+                Dictionary<long, RsUIFieldBalloonInfo> uniqueKeyDic = pair.Value;
                 if (uniqueKeyDic != null)
                 {
                     foreach (System.Collections.Generic.KeyValuePair<long, RsUIFieldBalloonInfo> pair2 in uniqueKeyDic)
                     {
-                        RsUIFieldBalloonInfo balInfo = pair2.Value as RsUIFieldBalloonInfo;
+                        RsUIFieldBalloonInfo balInfo = pair2.Value;
                         if (balInfo != null)
                         {
                             // Each entry is repositioned every frame. Entries whose prefab was

@@ -159,7 +159,7 @@ public class RsUIPool
         if (poolData.RemainItemDic.Count > 0 && UseSpawnPool)
         {
             // 재생성 가능한 갯수 확인.
-            IDictionaryEnumerator enumerator = (IDictionaryEnumerator)poolData.RemainItemDic.GetEnumerator();
+            IDictionaryEnumerator enumerator = poolData.RemainItemDic.GetEnumerator();
             // Takes whichever idle entry the enumerator yields first; there is no ordering between
             // idle items.
             if (enumerator.MoveNext())
@@ -308,7 +308,7 @@ public class RsUIPool
 
         if (poolData != null)
         {
-            IDictionaryEnumerator e = (IDictionaryEnumerator)poolData.UsedItemDic.GetEnumerator();
+            IDictionaryEnumerator e = poolData.UsedItemDic.GetEnumerator();
             while (e.MoveNext())
             {
                 GameObject newComponent = e.Value as GameObject;
@@ -361,12 +361,12 @@ public class RsUIPool
     public void UnUseItemAll()
     {
         // 모든 PoolData 를 순회하면서 지워준다.
-        IDictionaryEnumerator theTypeDicEnumerator = (IDictionaryEnumerator)mTypeDic.GetEnumerator();
+        IDictionaryEnumerator theTypeDicEnumerator = mTypeDic.GetEnumerator();
         while (theTypeDicEnumerator.MoveNext())
         {
             Type theType = theTypeDicEnumerator.Key as Type;
             Dictionary<int, PoolData> thePrefabDic = theTypeDicEnumerator.Value as Dictionary<int, PoolData>;
-            IDictionaryEnumerator theDataDicEnumerator = (IDictionaryEnumerator)thePrefabDic.GetEnumerator();
+            IDictionaryEnumerator theDataDicEnumerator = thePrefabDic.GetEnumerator();
 
             while (theDataDicEnumerator.MoveNext())
             {
@@ -377,7 +377,7 @@ public class RsUIPool
                     poolData.RemainItemDic = new Dictionary<int, GameObject>();
                 }
 
-                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)poolData.UsedItemDic.GetEnumerator();
+                IDictionaryEnumerator enumerator = poolData.UsedItemDic.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     int id = (int)enumerator.Key;
@@ -438,7 +438,7 @@ public class RsUIPool
         {
             if (theDic != null)
             {
-                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)theDic.GetEnumerator();
+                IDictionaryEnumerator enumerator = theDic.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     PoolData theData = enumerator.Value as PoolData;
@@ -466,13 +466,13 @@ public class RsUIPool
         {
             if (theDic != null)
             {
-                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)theDic.GetEnumerator();
+                IDictionaryEnumerator enumerator = theDic.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     PoolData theData = enumerator.Value as PoolData;
                     if (theData != null && theData.UsedItemDic != null && theData.UsedItemDic.Count > 0)
                     {
-                        IDictionaryEnumerator itemEnum = (IDictionaryEnumerator)theData.UsedItemDic.GetEnumerator();
+                        IDictionaryEnumerator itemEnum = theData.UsedItemDic.GetEnumerator();
                         while (itemEnum.MoveNext())
                         {
                             GameObject theItemGo = itemEnum.Value as GameObject;
@@ -498,7 +498,7 @@ public class RsUIPool
     {
         if (mTypeDic.Count > 0)
         {
-            IDictionaryEnumerator theTypeDicEnumerator = (IDictionaryEnumerator)mTypeDic.GetEnumerator();
+            IDictionaryEnumerator theTypeDicEnumerator = mTypeDic.GetEnumerator();
             while (theTypeDicEnumerator.MoveNext())
             {
                 Dictionary<int, PoolData> thePrefabDic = theTypeDicEnumerator.Value as Dictionary<int, PoolData>;
@@ -509,7 +509,7 @@ public class RsUIPool
                     // cannot change while it is being enumerated.
                     List<int> deleteKindList = null;
 
-                    IDictionaryEnumerator theDataDicEnumerator = (IDictionaryEnumerator)thePrefabDic.GetEnumerator();
+                    IDictionaryEnumerator theDataDicEnumerator = thePrefabDic.GetEnumerator();
                     while (theDataDicEnumerator.MoveNext())
                     {
                         int kind = (int)theDataDicEnumerator.Key;
@@ -520,7 +520,7 @@ public class RsUIPool
                             // 재사용 객체를 삭제.
                             if (poolData.RemainItemDic != null && poolData.RemainItemDic.Count > 0)
                             {
-                                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)poolData.RemainItemDic.GetEnumerator();
+                                IDictionaryEnumerator enumerator = poolData.RemainItemDic.GetEnumerator();
                                 while (enumerator.MoveNext())
                                 {
                                     GameObject newComponent = enumerator.Value as GameObject;

@@ -35,7 +35,7 @@ public class RsUISpineEventHandler : MonoBehaviour
   {
     List<string> removeKeyList = new List<string>();
 
-    System.Collections.IDictionaryEnumerator ie = (System.Collections.IDictionaryEnumerator)msHandlerDic.GetEnumerator();
+    System.Collections.IDictionaryEnumerator ie = msHandlerDic.GetEnumerator();
     while (ie.MoveNext())
     {
       string key = (string)ie.Key;
@@ -107,7 +107,7 @@ public class RsUISpineEventHandler : MonoBehaviour
   {
     List<RsUISpineEventHandler> spineEventHandlerList = new List<RsUISpineEventHandler>();
 
-    System.Collections.IDictionaryEnumerator ie = (System.Collections.IDictionaryEnumerator)msHandlerDic.GetEnumerator();
+    System.Collections.IDictionaryEnumerator ie = msHandlerDic.GetEnumerator();
     while (ie.MoveNext())
     {
       spineEventHandlerList.Add(((System.WeakReference)ie.Value).Target as RsUISpineEventHandler);

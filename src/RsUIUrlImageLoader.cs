@@ -118,12 +118,12 @@ public class RsUIUrlImageLoader : MonoBehaviour
 
     // NGUI, 2D, 3D
     if(m_UITexture != null)
-      m_UITexture.mainTexture = tex as Texture;
+      m_UITexture.mainTexture = tex;
     else 
     {
       Renderer renderer  = this.gameObject.GetComponent<Renderer> ();
       if(renderer != null && renderer.materials != null && renderer.materials.Length > 0)
-        renderer.materials[0].mainTexture = tex as Texture;
+        renderer.materials[0].mainTexture = tex;
     }
 
     if(UrlImageType == eUrlImageType.TimelineField)
