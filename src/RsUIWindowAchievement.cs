@@ -446,8 +446,8 @@ public class RsUIWindowAchievement : RsUIWindow
                 // Progress as a percentage, e.g. ProgressValue 3 with CompleteValue 4 gives 75.
                 // With CompleteValue 0 the float division gives Infinity or NaN rather than an
                 // exception.
-                float leftProgress = (left.ProgressValue / (float)left.CompleteValue) * 100;
-                float rightProgress = (right.ProgressValue / (float)right.CompleteValue) * 100;
+                float leftProgress = (left.ProgressValue / left.CompleteValue) * 100;
+                float rightProgress = (right.ProgressValue / right.CompleteValue) * 100;
 
                 // Higher progress comes first. Ties keep no guaranteed order, because List.Sort is
                 // not stable.

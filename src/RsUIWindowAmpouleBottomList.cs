@@ -247,7 +247,7 @@ public class RsUIWindowAmpouleBottomList : RsUIWindow
 		if(RsNetwork.Kind == eRsNetworkKind.Valrinor )
 		{
 			// FARMING_DRAG_DELAY is in milliseconds, so 1500 becomes a 1.5 second wait.
-			PacketSendWaitSeconds = ((float)RsServerConstants.Get.FARMING_DRAG_DELAY / 1000f);
+			PacketSendWaitSeconds = (RsServerConstants.Get.FARMING_DRAG_DELAY / 1000f);
 		}
 
 		CDFieldObject fieldObj = placementObject.contextData;

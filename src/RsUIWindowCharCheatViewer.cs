@@ -488,7 +488,7 @@ public class RsUIWindowCharCheatViewer : RsUIWindow
         // This sets the UI slot icon, puts the item into the edit-mode equip set under the
         // matching equip slot (with its two colour ids), and refreshes the count label. The models
         // only change when UpdateCharacterEquip runs afterwards.
-        m_baseItemSlots[(int)skinType].SetItemSlot(dbcItemData.ItemId, 1, (UIRect)null);
+        m_baseItemSlots[(int)skinType].SetItemSlot(dbcItemData.ItemId, 1, null);
         
         CDEquipItem equipItem = new CDEquipItem();
         equipItem.SetByDB(dbcItemData.ItemId, dbcItemData.SkinColorAId, dbcItemData.SkinColorBId);
@@ -609,7 +609,7 @@ public class RsUIWindowCharCheatViewer : RsUIWindow
         var enumerator = m_playSkinTypeDic.GetEnumerator();
         while(enumerator.MoveNext())
         {
-            List<DBC_ItemData> dbcItemDatas = enumerator.Current.Value as List<DBC_ItemData>;
+            List<DBC_ItemData> dbcItemDatas = enumerator.Current.Value;
             dbcItemDatas.Clear();
         }
 

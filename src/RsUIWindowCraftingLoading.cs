@@ -100,7 +100,7 @@ public class RsUIWindowCraftingLoading : RsUIWindow
         }
 
         // The flat tap buff is stored in hundredths of a second, so 1 adds 0.01 seconds.
-        float addTouchValue = (float)RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTTOUCHBONUS) * 0.01f;
+        float addTouchValue = RsGlobalUserMgr.Get.MyData.GetBuffValue(Ref_BuffDesc.BN_CRAFTTOUCHBONUS) * 0.01f;
 
         TouchBonus = Mathf.Max(0, touchTime + addTouchValue); // 0.005초.
         // Percentage buff scales the flat result. Example: 0.005 + 0.01 = 0.015, then a 20 percent

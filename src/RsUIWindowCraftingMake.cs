@@ -265,7 +265,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 		{
 			// With one step the divisor is zero and the float step becomes infinity; the clamp
 			// then holds the value at 1.
-			float step = 1f / (float)(m_CountSlider.numberOfSteps - 1);
+			float step = 1f / (m_CountSlider.numberOfSteps - 1);
 			m_CountSlider.value = Mathf.Min(1f, m_CountSlider.value + step);
 		}
 	}
@@ -274,7 +274,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 	{
 		if (!(null == m_CountSlider))
 		{
-			float step = 1f / (float)(m_CountSlider.numberOfSteps - 1);
+			float step = 1f / (m_CountSlider.numberOfSteps - 1);
 			m_CountSlider.value = Mathf.Max(0f, m_CountSlider.value - step);
 		}
 	}
@@ -322,7 +322,7 @@ public class RsUIWindowCraftingMake : RsUIWindow
 		// NGUI snaps the value to multiples of 1/(steps-1). For example, with 5 steps, 0.25, 0.5
 		// and 0.75 give 1, 2 and 3 after truncation, and with the +1 below the result is 2, 3 and
 		// 4.
-		int count = (int)(m_CountSlider.value * (float)m_CountSlider.numberOfSteps);
+		int count = (int)(m_CountSlider.value * m_CountSlider.numberOfSteps);
 		return count + 1;
 	}
 

@@ -563,7 +563,7 @@ public partial class RsUIWindowDailyMission : RsUIWindow
                 case Ref_RewardType.HEART:
                     CDHudDisplay.SettingBegin(heart: true);
                     RsGlobalUserMgr.Get.MyData.Profile.AddHeart(rewardInfo.itemAmount);
-                    RsUIPanelResultObjMgr.Get.AddPrice(ZenteDex.GameData.Ref_PriceType.HEART, rewardInfo.itemAmount, (int)RsGlobalUserMgr.Get.MyData.Profile.Heart, ref index, false, pos);
+                    RsUIPanelResultObjMgr.Get.AddPrice(ZenteDex.GameData.Ref_PriceType.HEART, rewardInfo.itemAmount, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref index, false, pos);
 
                     break;
                 case Ref_RewardType.ITEM:

@@ -299,7 +299,7 @@ public class RsUIWindowDressRoom : RsUIWindow
         List<CDInventoryUniqItem> ACCSkinList = new List<CDInventoryUniqItem>();
         CurEquipItem.Clear();
 
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
 
 
         int AvatarId = RsGlobalUserMgr.Get.MyData.Avatar.AvatarId;
@@ -741,7 +741,7 @@ public class RsUIWindowDressRoom : RsUIWindow
         // The edit outfit is emptied and refilled from the real equipment, without a refresh for
         // each item. The model is rebuilt once at the end.
         CDEditMode.Get.EditCharactrEquip.ClearEquip();
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
         while (IDE.MoveNext())
         {
             CDEquipItem EquipItem = IDE.Value as CDEquipItem;
@@ -825,7 +825,7 @@ public class RsUIWindowDressRoom : RsUIWindow
             return false;
         }
 
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
         while (IDE.MoveNext())
         {
             CDEquipItem EquipItem = IDE.Value as CDEquipItem;
@@ -1011,7 +1011,7 @@ public class RsUIWindowDressRoom : RsUIWindow
 
             req.charEquipChangeList.Clear();
 
-            IDictionaryEnumerator IDE = (IDictionaryEnumerator)CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
+            IDictionaryEnumerator IDE = CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
             while (IDE.MoveNext())
             {
                 CDEquipItem EquipItem = IDE.Value as CDEquipItem;
@@ -1737,7 +1737,7 @@ public class RsUIWindowDressRoom : RsUIWindow
             return;
         }
 
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
         while (IDE.MoveNext())
         {
             CDEquipItem EquipItem = IDE.Value as CDEquipItem;
@@ -2214,7 +2214,7 @@ public class RsUIWindowDressRoom : RsUIWindow
         }
 
         bool setAvatarDefaultEqip = false;
-        IDictionaryEnumerator changedCharParts = (IDictionaryEnumerator)res.charPartChangeInfos.GetEnumerator();
+        IDictionaryEnumerator changedCharParts = res.charPartChangeInfos.GetEnumerator();
         while (changedCharParts.MoveNext())
         {
             RsGlobalUserMgr.Get.MyData.Char.SetCharPartID((Type_CharPartType)changedCharParts.Key, (int)changedCharParts.Value);
@@ -2279,7 +2279,7 @@ public class RsUIWindowDressRoom : RsUIWindow
         }
 
         bool setAvatarDefaultEqip = false;
-        IDictionaryEnumerator changedCharParts = (IDictionaryEnumerator)res.charPartChangeInfos.GetEnumerator();
+        IDictionaryEnumerator changedCharParts = res.charPartChangeInfos.GetEnumerator();
         while (changedCharParts.MoveNext())
         {
             RsGlobalUserMgr.Get.MyData.Char.SetCharPartID((Type_CharPartType)changedCharParts.Key, (int)changedCharParts.Value);
@@ -2366,7 +2366,7 @@ public class RsUIWindowDressRoom : RsUIWindow
     {
         DefaultBuffList.Clear();
 
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = RsGlobalUserMgr.Get.MyData.Char.EquipItems.GetEnumerator();
         while (IDE.MoveNext())
         {
             CDEquipItem EquipItem = IDE.Value as CDEquipItem;
@@ -2388,7 +2388,7 @@ public class RsUIWindowDressRoom : RsUIWindow
     public void EditEquipBuffValue()
     {
         EditItemBuffList.Clear();
-        IDictionaryEnumerator IDE = (IDictionaryEnumerator)CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
+        IDictionaryEnumerator IDE = CDEditMode.Get.EditCharactrEquip.EquipItems.GetEnumerator();
         while (IDE.MoveNext())
         {
             CDEquipItem EquipItem = IDE.Value as CDEquipItem;

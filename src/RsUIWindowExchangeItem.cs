@@ -137,7 +137,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 					// Maps the selected count 1..MaxItemCount onto slider range 0..1, e.g. count 3
 					// of max 5 gives (3-1)/(5-1) = 0.5; the max > 1 check keeps the divisor from
 					// being zero.
-					float num = (float)(CDExchangeItem.Get.SelectedItemCount - 1) / (float)(CDExchangeItem.Get.MaxItemCount - 1);
+					float num = (CDExchangeItem.Get.SelectedItemCount - 1) / (float)(CDExchangeItem.Get.MaxItemCount - 1);
 					// With one step per count, the slider can only stop on positions that map back
 					// to a whole count.
 					m_CountSlider.numberOfSteps = CDExchangeItem.Get.MaxItemCount;
@@ -201,7 +201,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 		{
 			// One step moves by 1/(steps-1), e.g. 0.25 with 5 steps. This is only meaningful when
 			// numberOfSteps is above 1.
-			float num = 1f / (float)(m_CountSlider.numberOfSteps - 1);
+			float num = 1f / (m_CountSlider.numberOfSteps - 1);
 			m_CountSlider.value = Mathf.Min(1f, m_CountSlider.value + num);
 		}
 	}
@@ -210,7 +210,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 	{
 		if (!(null == m_CountSlider))
 		{
-			float num = 1f / (float)(m_CountSlider.numberOfSteps - 1);
+			float num = 1f / (m_CountSlider.numberOfSteps - 1);
 			m_CountSlider.value = Mathf.Max(0f, m_CountSlider.value - num);
 		}
 	}
@@ -228,7 +228,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 			}
 			// Inverse of the mapping in UpdateExchangeItem: value 0.5 with 5 steps gives
 			// (int)(0.5*4)+1 = 3, so the count always lands in 1..numberOfSteps.
-			int itemCount = (int)(m_CountSlider.value * (float)(m_CountSlider.numberOfSteps - 1)) + 1;
+			int itemCount = (int)(m_CountSlider.value * (m_CountSlider.numberOfSteps - 1)) + 1;
 			CDExchangeItem.Get.SetItemCount(itemCount);
 			UpdateLayoutScroll(true);
 		}
@@ -238,7 +238,7 @@ public class RsUIWindowExchangeItem : RsUIWindow
 	{
 		if (CDExchangeItem.Get.SelectedExchangeData != null && CDExchangeItem.Get.SelectedItemCount > 0 && CDExchangeItem.Get.EnableExchangeButton && null == m_msgbox)
 		{
-			m_msgbox = RsString.MsgBox(Ref_MessageBox.ExchangeItem_Confirm, (Action<RsUIMessageBox, Type_MessageBoxResult>)OnMsgBoxResult);
+			m_msgbox = RsString.MsgBox(Ref_MessageBox.ExchangeItem_Confirm, OnMsgBoxResult);
 		}
 	}
 

@@ -369,7 +369,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
                     m_placementObject.dbcItemData.FarmType == ZenteDex.GameData.Type_FarmType.RESERVEUSEITEMTYPE)
                 {
                     int maxCount = 0;
-                    ZenteDex.Network.UserFarmSlotData farmSlotData = RsGlobalUserMgr.Get.MyData.Home.GetUserFarmSlotDataById(m_placementObject.FieldObject_UniqueKey) as ZenteDex.Network.UserFarmSlotData;
+                    ZenteDex.Network.UserFarmSlotData farmSlotData = RsGlobalUserMgr.Get.MyData.Home.GetUserFarmSlotDataById(m_placementObject.FieldObject_UniqueKey);
                     if (farmSlotData != null)
                     {
                         maxCount = farmSlotData.slotSize;

@@ -214,7 +214,7 @@ public class RsUIWindowFoodEmptyList : RsUIWindow
 					Dictionary< int, UserStackItem > added = res.stackItemInventory.added;
 					if ( added != null && added.Count > 0 )
 					{
-						IDictionaryEnumerator enumAdded = ( IDictionaryEnumerator ) added.GetEnumerator();
+						IDictionaryEnumerator enumAdded = added.GetEnumerator();
 						while ( enumAdded.MoveNext() ) 
 						{
 							UserStackItem usItem = enumAdded.Value as UserStackItem;
@@ -229,7 +229,7 @@ public class RsUIWindowFoodEmptyList : RsUIWindow
 					Dictionary< int, UserStackItem > updated = res.stackItemInventory.updated;
 					if ( updated != null && updated.Count > 0 )
 					{
-						IDictionaryEnumerator enumUpdated = ( IDictionaryEnumerator ) updated.GetEnumerator();
+						IDictionaryEnumerator enumUpdated = updated.GetEnumerator();
 						while ( enumUpdated.MoveNext() ) 
 						{
 							UserStackItem usItem = enumUpdated.Value as UserStackItem;
@@ -390,7 +390,7 @@ public class RsUIWindowFoodEmptyList : RsUIWindow
 				// Estimates the new inventory slots each bonus item needs and warns if they run
 				// out.
 				int remainInvenSlotCount = RsGlobalUserMgr.Get.MyData.Inventory.RemainInventorySlotCount;
-				IDictionaryEnumerator enumBonusItems = ( IDictionaryEnumerator )mapBonusItems.GetEnumerator();
+				IDictionaryEnumerator enumBonusItems = mapBonusItems.GetEnumerator();
 				while ( enumBonusItems.MoveNext() ) 
 				{
 					int remainCnt = 0;

@@ -470,7 +470,7 @@ public class RsUIWindowGuideBookDetail : RsUIWindow
 		RsUtil.SetLabelText(Label_Collection_Name, bookData.Collection_Name);
 
 		// 컬렉션 진행정보.
-		Collection_Gauge.value = (float)bookData.ProgressValue / (float)bookData.TargetValue;
+		Collection_Gauge.value = bookData.ProgressValue / (float)bookData.TargetValue;
 		RsUtil.SetLabelText(Label_Collection_Gauge_value, string.Format("{0}/{1}", bookData.ProgressValue, bookData.TargetValue));
 
 		// 컬렉션 설명.

@@ -198,7 +198,7 @@ public class RsUIWindowItemFarmingBottomList : RsUIWindow
         
         if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
         {
-            PacketSendWaitSeconds = (float)RsServerConstants.Get.FARMING_DRAG_DELAY / 1000.0f;
+            PacketSendWaitSeconds = RsServerConstants.Get.FARMING_DRAG_DELAY / 1000.0f;
         }
         CDFieldObject targetObjectData = placementObject.contextData;
         if (targetObjectData == null)

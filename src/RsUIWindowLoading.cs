@@ -126,7 +126,7 @@ public class RsUIWindowLoading : RsUIWindow
 				RsUtil.SetProfileImage( images[ imageIndex ].imageUrl, ImageLoader, null, false, true );
 				// Each image stays up for at least one second, even when its rolling time is zero
 				// or negative.
-				waitTime = Mathf.Max( 1f, (float)images[ imageIndex ].rollingTime );
+				waitTime = Mathf.Max( 1f, images[ imageIndex ].rollingTime );
 			}
 
 			// A single image is shown once and the loop stops, so there is nothing to rotate.

@@ -9,7 +9,7 @@ public class RsUIWindowLuckyBoxOpen : RsUIWindow
 	{
 		base.OnShowAfter();
 
-		RsUtil.SetActive((UIWidget)m_CapsuleSprite, true);
+		RsUtil.SetActive(m_CapsuleSprite, true);
 	}
 	/// <summary>
 	/// Null goods fall back to the normal capsule sprite. The window is shown even when no capsule

@@ -122,7 +122,7 @@ public class RsUIWindowMarketSearchDetail : RsUIWindow
             ItemCount = CurrentSale.itemCount;
             SaleId = CurrentSale.saleId;
             // The total is computed in long and capped at int.MaxValue for the gold check.
-            Price = (int)System.Math.Min((long)int.MaxValue, (long)CurrentSale.itemCount * (long)CurrentSale.itemPrice);
+            Price = (int)System.Math.Min(int.MaxValue, CurrentSale.itemCount * CurrentSale.itemPrice);
         }
         else if (CurrentMarketItem != null)
         {

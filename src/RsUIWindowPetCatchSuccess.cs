@@ -222,8 +222,8 @@ public class RsUIWindowPetCatchSuccess : RsUIWindow {
 	{
 		// Max is reached when there is no further house-expansion data for the current house id.
 		CDPetTaming.Get.IsMaxSlotCount = !RsNetGameData.Get.IsNextPetHouseExpandData(RsGlobalUserMgr.Get.MyData.PetHouse.petHouseId);
-		CDPetTaming.Get.PetSlotCount = (int)RsGlobalUserMgr.Get.MyData.PetHouse.CurPetHouseSlotCount;
-		CDPetTaming.Get.PetSlotMaxCount = (int)RsGlobalUserMgr.Get.MyData.PetHouse.PetHouseSlotCount;
+		CDPetTaming.Get.PetSlotCount = RsGlobalUserMgr.Get.MyData.PetHouse.CurPetHouseSlotCount;
+		CDPetTaming.Get.PetSlotMaxCount = RsGlobalUserMgr.Get.MyData.PetHouse.PetHouseSlotCount;
 	}
 	
 	public void UpdateButtons()

@@ -288,7 +288,7 @@ public class RsUIWindowPetReady : RsUIWindow
         // stopped.
         if(m_selectFoodItemId > 0)
         {
-            m_selectElapsedSeconds += (float)RealTime.deltaTime;
+            m_selectElapsedSeconds += RealTime.deltaTime;
             // Drop이 해당 위치가 아니라면
             if (m_selectElapsedSeconds > 5f)
             {

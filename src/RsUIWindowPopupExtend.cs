@@ -44,7 +44,7 @@ public class RsUIWindowPopupExtend : RsUIWindow
 		CDPopupExtend.Get.SetInventoryExtendContext(RsGlobalUserMgr.Get.MyData.Inventory.InventorySlotExpandID, NoticeMessage);
 		SetContext(CDPopupExtend.Get);
 
-		onButtonExtendPacketProcess = (_OnButtonExtend)RsRequest._Inven_Extend;
+		onButtonExtendPacketProcess = RsRequest._Inven_Extend;
 		// When the context reports nothing to extend, the window is closed instead of shown;
 		// callers use the return value to learn which happened.
 		if (CDPopupExtend.Get.IsSetExtend == false) {
@@ -61,7 +61,7 @@ public class RsUIWindowPopupExtend : RsUIWindow
 		CDPopupExtend.Get.SetMarketExtendContext(NoticeMessage);
 		SetContext(CDPopupExtend.Get);
 
-		onButtonExtendPacketProcess = (_OnButtonExtend)RsRequest._Market_Open_Slot;
+		onButtonExtendPacketProcess = RsRequest._Market_Open_Slot;
 		if (CDPopupExtend.Get.IsSetExtend == false) {
 			CloseWindow();
 		} else {
@@ -75,7 +75,7 @@ public class RsUIWindowPopupExtend : RsUIWindow
 		CDPopupExtend.Get.SetDressRoomExtendContext(NoticeMessage);
 		SetContext(CDPopupExtend.Get);
 
-		onButtonExtendPacketProcess = (_OnButtonExtend)RsRequest._DressRoom_Inven_Extend;
+		onButtonExtendPacketProcess = RsRequest._DressRoom_Inven_Extend;
 		if (CDPopupExtend.Get.IsSetExtend == false) {
 			CloseWindow();
 		} else {
@@ -90,7 +90,7 @@ public class RsUIWindowPopupExtend : RsUIWindow
 		CDPopupExtend.Get.SetPetHouseExtendContext(NoticeMessage);
 		SetContext(CDPopupExtend.Get);
 		
-		onButtonExtendPacketProcess = (_OnButtonExtend)RsRequest._ExpendPetHouse;
+		onButtonExtendPacketProcess = RsRequest._ExpendPetHouse;
 		if (CDPopupExtend.Get.IsSetExtend == false) {
 			CloseWindow();
 		} else {
@@ -107,7 +107,7 @@ public class RsUIWindowPopupExtend : RsUIWindow
         CDPopupExtend.Get.SetMineSlotExtendContext(NoticeMessage);
         SetContext(CDPopupExtend.Get);
 
-        onButtonExtendPacketProcess = (_OnButtonExtend)onButtonExpand;
+        onButtonExtendPacketProcess = onButtonExpand;
         if (CDPopupExtend.Get.IsSetExtend == false)
         {
             CloseWindow();

@@ -237,7 +237,7 @@ public class RsUIWindowPostBox : RsUIWindow
 
 		List<long> DeletePostkeyList = new List<long>();
 
-		IDictionaryEnumerator DicIt = (IDictionaryEnumerator)DisplayItems.GetEnumerator();
+		IDictionaryEnumerator DicIt = DisplayItems.GetEnumerator();
 		while (DicIt.MoveNext()) 
 		{
 			CDPost Post				= DicIt.Value as CDPost;
@@ -348,7 +348,7 @@ public class RsUIWindowPostBox : RsUIWindow
 		if (PostSlotLayout != null && DisplayItems != null)
 		{
 			List<RsUILayoutItem.DrawData> Drawlist = new List<RsUILayoutItem.DrawData>();
-			IDictionaryEnumerator DicIt = (IDictionaryEnumerator)DisplayItems.GetEnumerator();
+			IDictionaryEnumerator DicIt = DisplayItems.GetEnumerator();
 			for (int i = 0; i < DisplayList.Count; ++i)
 			{
 				Drawlist.Add(new RsUILayoutPostSlot.ItemSlotData(DisplayList[i]));
@@ -819,7 +819,7 @@ public class RsUIWindowPostBox : RsUIWindow
 	{
 		if (StackItems != null)
 		{
-			IDictionaryEnumerator DicIt = (IDictionaryEnumerator)StackItems.GetEnumerator();
+			IDictionaryEnumerator DicIt = StackItems.GetEnumerator();
 			while (DicIt.MoveNext())
 			{
 				UserStackItem item = DicIt.Value as UserStackItem;
@@ -829,7 +829,7 @@ public class RsUIWindowPostBox : RsUIWindow
 		}
 		if (DressroomItems != null)
 		{
-			IDictionaryEnumerator DicIt = (IDictionaryEnumerator)DressroomItems.GetEnumerator();
+			IDictionaryEnumerator DicIt = DressroomItems.GetEnumerator();
 			while (DicIt.MoveNext())
 			{
 				UserDressroomItem item = DicIt.Value as UserDressroomItem;

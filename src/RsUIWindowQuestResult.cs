@@ -354,7 +354,7 @@ public class RsUIWindowQuestResult : RsUIWindow
                 ZenteDex.Network.GivenReward rewardInfo = rewards[i];
 
                 SetReward((Ref_RewardType)rewardInfo.reward.rewardType, rewardInfo.reward.statusValue, IsGenderGirl(rewardInfo.reward.genderCheck) ? rewardInfo.reward.itemId : rewardInfo.reward.itemIdForMale, rewardInfo.reward.itemCnt, rewardInfo.reward.gfNpcId, rewardInfo.reward.gfValue, rewardInfo.reward.zoneId, rewardInfo.reward.buffedValue);
-                SetBuffValue((int)rewardInfo.reward.rewardType, rewardInfo.reward.buffedValue);
+                SetBuffValue(rewardInfo.reward.rewardType, rewardInfo.reward.buffedValue);
             }
         } else {
             DBC_QuestInfoTable dbcQuestInfoTable = DBC_QuestInfoTable.GetData(QuestID, true);

@@ -251,7 +251,7 @@ public class RsUIWindowRequestReady : RsUIWindow
         }
         if (m_CountSlider.value == 1)
         {
-            return (int)m_CountSlider.numberOfSteps;
+            return m_CountSlider.numberOfSteps;
         }
 
         // Middle positions truncate then add 1, so the result is at least 1.
@@ -351,7 +351,7 @@ public class RsUIWindowRequestReady : RsUIWindow
             {
                 // Slider position is set from the price, then PriceValue is written back so
                 // truncation does not drift the stored price.
-                m_PriceSlider.value = (float)(CurrentPrice - CDRequestReady.Get.PriceMinValue) / (float)(CDRequestReady.Get.PriceMaxValue - CDRequestReady.Get.PriceMinValue);
+                m_PriceSlider.value = (CurrentPrice - CDRequestReady.Get.PriceMinValue) / (float)(CDRequestReady.Get.PriceMaxValue - CDRequestReady.Get.PriceMinValue);
                 CDRequestReady.Get.PriceValue = CurrentPrice;
             }
         }
@@ -408,7 +408,7 @@ public class RsUIWindowRequestReady : RsUIWindow
 		// The count is clamped to the max, but the slider moves by one step separately, so the two
 		// are kept in step only by matching step counts.
 		int countValue = Mathf.Min(CDRequestReady.Get.CountValue + 1, CDRequestReady.Get.CountMaxValue);
-		float shift = 1f / ((float)(this.m_CountSlider.numberOfSteps - 1));
+		float shift = 1f / (this.m_CountSlider.numberOfSteps - 1);
 		this.m_CountSlider.value = Mathf.Min(1f, this.m_CountSlider.value + shift);
 		CDRequestReady.Get.SetCountInfo(countValue, CDRequestReady.Get.CountMaxValue);
 		this.UpdateByChangeCount();
@@ -422,7 +422,7 @@ public class RsUIWindowRequestReady : RsUIWindow
 			return;
 		}
 		int countValue = Mathf.Max(CDRequestReady.Get.CountValue - 1, 1);
-		float shift = 1f / ((float)(this.m_CountSlider.numberOfSteps - 1));
+		float shift = 1f / (this.m_CountSlider.numberOfSteps - 1);
 		this.m_CountSlider.value = Mathf.Max(0f, this.m_CountSlider.value - shift);
 		CDRequestReady.Get.SetCountInfo(countValue, CDRequestReady.Get.CountMaxValue);
 		this.UpdateByChangeCount();
@@ -438,8 +438,8 @@ public class RsUIWindowRequestReady : RsUIWindow
 		// Price moves by PriceChangeUnit and is clamped to the range; the slider moves by that
 		// many steps, clamped to 1.
 		int priceValue = Mathf.Min(CDRequestReady.Get.PriceValue + CDRequestReady.Get.PriceChangeUnit, CDRequestReady.Get.PriceMaxValue);
-		float shift = 1f / ((float)(this.m_PriceSlider.numberOfSteps - 1));
-		this.m_PriceSlider.value = Mathf.Min(1f, this.m_PriceSlider.value + (shift * (float)CDRequestReady.Get.PriceChangeUnit));
+		float shift = 1f / (this.m_PriceSlider.numberOfSteps - 1);
+		this.m_PriceSlider.value = Mathf.Min(1f, this.m_PriceSlider.value + (shift * CDRequestReady.Get.PriceChangeUnit));
 		CDRequestReady.Get.SetPriceInfo(priceValue, CDRequestReady.Get.PriceMinValue, CDRequestReady.Get.PriceMaxValue);
 		CDRequestReady.Get.UpdatePriceInfo();
 	}
@@ -452,8 +452,8 @@ public class RsUIWindowRequestReady : RsUIWindow
 			return;
 		}
 		int priceValue = Mathf.Max(CDRequestReady.Get.PriceValue - CDRequestReady.Get.PriceChangeUnit, CDRequestReady.Get.PriceMinValue);
-		float shift = 1f / ((float)(this.m_PriceSlider.numberOfSteps - 1));
-		this.m_PriceSlider.value = Mathf.Max(0f, this.m_PriceSlider.value - (shift * (float)CDRequestReady.Get.PriceChangeUnit));
+		float shift = 1f / (this.m_PriceSlider.numberOfSteps - 1);
+		this.m_PriceSlider.value = Mathf.Max(0f, this.m_PriceSlider.value - (shift * CDRequestReady.Get.PriceChangeUnit));
 		CDRequestReady.Get.SetPriceInfo(priceValue, CDRequestReady.Get.PriceMinValue, CDRequestReady.Get.PriceMaxValue);
 		CDRequestReady.Get.UpdatePriceInfo();
 	}

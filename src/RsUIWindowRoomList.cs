@@ -257,7 +257,7 @@ public class RsUIWindowRoomList : RsUIWindow
 
 		List<CDRoomInfo> roomInfoDatas = new List<CDRoomInfo>();
 
-		IDictionaryEnumerator myListEnum = (IDictionaryEnumerator)RsGlobalUserMgr.Get.MyData.Home.RoomDic.GetEnumerator();
+		IDictionaryEnumerator myListEnum = RsGlobalUserMgr.Get.MyData.Home.RoomDic.GetEnumerator();
 
 		while (myListEnum.MoveNext())
 		{

@@ -212,8 +212,8 @@ public class RsUIWindowShopSetBuyInfo : RsUIWindow
         Int32 saleRate = ShopSetInfo.saleRate;
         // Sale rate is a percent. Example: price 999, rate 15 gives 149.85 off, 849.15 left, shown
         // as 850 after rounding up.
-        float saleValue = basePrice * ((float)saleRate * 0.01f);
-        float resultPrice = (float)basePrice - saleValue;
+        float saleValue = basePrice * (saleRate * 0.01f);
+        float resultPrice = basePrice - saleValue;
 
         Int32 resultValue = (Int32)Math.Ceiling((double)resultPrice);
         

@@ -96,7 +96,7 @@ public class RsUIWindowShopSetPreview : RsUIWindow
     {
         // Keeps the widget width and sets height to match the texture's aspect. Example: width
         // 800, texture 1600x900 gives height 450.
-        float widgetHeight = ((float)Widget.width / (float)texture.width) * texture.height;
+        float widgetHeight = (Widget.width / (float)texture.width) * texture.height;
         Widget.height = (int)widgetHeight;
 
         m_UrlLoader.SetProfileTexture(texture);

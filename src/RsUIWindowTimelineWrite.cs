@@ -1186,7 +1186,7 @@ public class RsUIWindowTimelineWrite : RsUIWindow
                     // name rather than the item name. These tags come from the local player's
                     // current equipment, not from the avatar stored in Value2.
                     var dataDic = RsGlobalUserMgr.Get.MyData.Char.EquipItems;
-                    IDictionaryEnumerator iter = ( IDictionaryEnumerator )dataDic.GetEnumerator();
+                    IDictionaryEnumerator iter = dataDic.GetEnumerator();
                     while( iter.MoveNext() )
                     {
                         var data = iter.Value as CDEquipItem;
@@ -1642,7 +1642,7 @@ public class RsUIWindowTimelineWrite : RsUIWindow
     /// </summary>
     private int GetRateHeight( int oriW, int oriH, int targetWidth )
     {
-        return ( int )( ( float )targetWidth / ( float )oriW * oriH );
+        return ( int )( targetWidth / ( float )oriW * oriH );
     }
 
     /// <summary>
@@ -1651,7 +1651,7 @@ public class RsUIWindowTimelineWrite : RsUIWindow
     /// </summary>
     private int GetRateWidth( int oriW, int oriH, int targetHeight )
     {
-        return ( int )( ( float )targetHeight / ( float )oriH * oriW );
+        return ( int )( targetHeight / ( float )oriH * oriW );
     }
 
     public void OnApplicationQuit()

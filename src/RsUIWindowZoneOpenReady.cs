@@ -59,7 +59,7 @@ public class RsUIWindowZoneOpenReady : RsUIWindow
 			List<RsUILayoutItem.DrawData>	sotreSlots = new List<RsUILayoutItem.DrawData>();
 			foreach(CDItemMaterialSlot element in CDUIZoneOpen.Get.ReqItemCollection.Items)
 			{
-				CDItemMaterialSlot	  prevMaterialSlot = element as CDItemMaterialSlot;
+				CDItemMaterialSlot	  prevMaterialSlot = element;
 				RsUILayoutMaterialItemSlot.ItemSlotData	  newSlotData = new RsUILayoutMaterialItemSlot.ItemSlotData(prevMaterialSlot);
 				sotreSlots.Add(newSlotData);
 			}
