@@ -514,7 +514,7 @@ public partial class RsUILayout : MonoBehaviour
 
 				if (typeof(T).IsAssignableFrom(usedType) && usedDic != null)
 				{
-					IDictionaryEnumerator iter = (IDictionaryEnumerator)usedDic.GetEnumerator();
+					IDictionaryEnumerator iter = usedDic.GetEnumerator();
 					while (iter.MoveNext())
 					{
 						RsUILayoutDrawItem workItem = iter.Value as RsUILayoutDrawItem;
@@ -564,7 +564,7 @@ public partial class RsUILayout : MonoBehaviour
 
 					if (typeof(T).IsAssignableFrom(usedType) && remainDic != null)
 					{
-						IDictionaryEnumerator iter = (IDictionaryEnumerator)remainDic.GetEnumerator();
+						IDictionaryEnumerator iter = remainDic.GetEnumerator();
 						while (iter.MoveNext())
 						{
 							RsUILayoutDrawItem workItem = iter.Value as RsUILayoutDrawItem;
@@ -974,9 +974,8 @@ public partial class RsUILayout : MonoBehaviour
 			parent = tempCurrentGroup;
 		}
 
-		// The cast selects the overload without alignment, so the item is centred and sized as a
-		// single cell.
-		return AttachItem((RsUILayoutRect)parent, basePrefabType, callbackObj, insertPosition);
+		// This overload has no alignment, so the item is centred and sized as a single cell.
+		return AttachItem(parent, basePrefabType, callbackObj, insertPosition);
 	}
 
 	/// <summary>
@@ -1352,7 +1351,7 @@ public partial class RsUILayout : MonoBehaviour
 	{
 		if (mUsedItemDic != null)
 		{
-			IDictionaryEnumerator enu = (IDictionaryEnumerator)mUsedItemDic.GetEnumerator();
+			IDictionaryEnumerator enu = mUsedItemDic.GetEnumerator();
 
 			while (enu.MoveNext())
 			{
@@ -1361,7 +1360,7 @@ public partial class RsUILayout : MonoBehaviour
 				{
 					if (usedDic.Count > 0)
 					{
-						IDictionaryEnumerator iter = (IDictionaryEnumerator)usedDic.GetEnumerator();
+						IDictionaryEnumerator iter = usedDic.GetEnumerator();
 						while (iter.MoveNext())
 						{
 							RsUILayoutDrawItem layoutItem = iter.Value as RsUILayoutDrawItem;
@@ -1391,7 +1390,7 @@ public partial class RsUILayout : MonoBehaviour
 	{
 		if (mRemainItemDic != null)
 		{
-			IDictionaryEnumerator enu = (IDictionaryEnumerator)mRemainItemDic.GetEnumerator();
+			IDictionaryEnumerator enu = mRemainItemDic.GetEnumerator();
 
 			while (enu.MoveNext())
 			{
@@ -1400,7 +1399,7 @@ public partial class RsUILayout : MonoBehaviour
 				{
 					if (remainDic.Count > 0)
 					{
-						IDictionaryEnumerator iter = (IDictionaryEnumerator)remainDic.GetEnumerator();
+						IDictionaryEnumerator iter = remainDic.GetEnumerator();
 						while (iter.MoveNext())
 						{
 							RsUILayoutDrawItem layoutItem = iter.Value as RsUILayoutDrawItem;
@@ -1431,7 +1430,7 @@ public partial class RsUILayout : MonoBehaviour
 			// Does nothing unless the static IsDestroyAllDespawned switch has been turned on.
 			if (IsDestroyAllDespawned)
 			{
-				IDictionaryEnumerator iter = (IDictionaryEnumerator)msLayoutDic.GetEnumerator();
+				IDictionaryEnumerator iter = msLayoutDic.GetEnumerator();
 
 				while (iter.MoveNext())
 				{

@@ -807,7 +807,7 @@ public static partial class RsUtil
             SetLabelText(TagIconLabel, dbdIconTagTypeText.Name);
 
             // TagIcon Color Setting
-            var dbIconTagColor = DBC_ColorListData.GetData((int)dbdIconTagTypeText.ColorId, true);
+            var dbIconTagColor = DBC_ColorListData.GetData(dbdIconTagTypeText.ColorId, true);
             if (dbIconTagColor == null)
             {
                 return;
@@ -1124,7 +1124,7 @@ public static partial class RsUtil
         }
         else
         {
-            DBC_FarmData dbFarm = DBC_FarmData.GetData((int)dbcItemData.FarmId, true);
+            DBC_FarmData dbFarm = DBC_FarmData.GetData(dbcItemData.FarmId, true);
             if (dbFarm == null)
             {
                 return false;
@@ -1156,7 +1156,7 @@ public static partial class RsUtil
                             onFinish();
                         }
                     }
-                }, (int)BasePriceValue, dbPriceType.Name);
+                }, BasePriceValue, dbPriceType.Name);
             }
             else
             {
@@ -1183,7 +1183,7 @@ public static partial class RsUtil
     public static int GetPriceValue(int PriceValue, int SaleRate)
     {
         float SaleCuttValue = (float)(PriceValue * SaleRate * 0.01f);
-        int priceValue = (int)Mathf.Ceil((float)PriceValue - SaleCuttValue);
+        int priceValue = (int)Mathf.Ceil(PriceValue - SaleCuttValue);
         return priceValue;
     }
 
@@ -2139,12 +2139,12 @@ public static partial class RsUtil
 
         if (SkinColorIdA == 0)
         {
-            SkinColorIdA = (int)dbcItemData.SkinColorAId;
+            SkinColorIdA = dbcItemData.SkinColorAId;
         }
 
         if (SkinColorIdB == 0)
         {
-            SkinColorIdB = (int)dbcItemData.SkinColorBId;
+            SkinColorIdB = dbcItemData.SkinColorBId;
         }
 
         Color SkinColorA = Color.white;
@@ -2248,7 +2248,7 @@ public static partial class RsUtil
             }
             else
             {
-                SkinColorIdA = (int)dbcItemData.SkinColorAId;
+                SkinColorIdA = dbcItemData.SkinColorAId;
             }
 
             int SkinColorIdB = 0;
@@ -2258,7 +2258,7 @@ public static partial class RsUtil
             }
             else
             {
-                SkinColorIdB = (int)dbcItemData.SkinColorBId;
+                SkinColorIdB = dbcItemData.SkinColorBId;
             }
 
             bool IsSkinUseColorPotionCustomColor = IsCustomColorId(SkinColorIdA);
@@ -3147,7 +3147,7 @@ public static partial class RsUtil
         {
             // Linear position between Min and Max, e.g. 150 in 100..200 gives 0.5. The earlier
             // branches prevent division by zero when Min equals Max.
-            return (float)(Price - Min) / (float)(Max - Min);
+            return (Price - Min) / (float)(Max - Min);
         }
     }
 
@@ -3199,7 +3199,7 @@ public static partial class RsUtil
             return null;
         }
 
-        return UnityEngine.Object.Instantiate(prefab) as GameObject;
+        return UnityEngine.Object.Instantiate(prefab);
     }
     public static void DestroyObject(GameObject obj)
     {
@@ -3961,7 +3961,7 @@ public static partial class RsUtil
         {
             for (int i = 0; i < dbcItemData.BuffIDArray.Length; ++i)
             {
-                if (i >= 0 && i < (int)dbcItemData.BuffValueArray.Length)
+                if (i >= 0 && i < dbcItemData.BuffValueArray.Length)
                 {
                     Ref_BuffDesc buffDesc = (Ref_BuffDesc)dbcItemData.BuffIDArray[i];
                     int BuffValue = dbcItemData.BuffValueArray[i];
@@ -3995,9 +3995,9 @@ public static partial class RsUtil
             Ref_BuffDesc buffDesc = dbcItemData.BuffDescArray[i];
             int BuffValue = 0;
 
-            if (i >= 0 && i < (int)dbcItemData.BuffDescValueArray.Length)
+            if (i >= 0 && i < dbcItemData.BuffDescValueArray.Length)
             {
-                BuffValue = (int)dbcItemData.BuffDescValueArray[i];
+                BuffValue = dbcItemData.BuffDescValueArray[i];
             }
 
             DBC_BuffDesc dbcBuffDesc = DBC_BuffDesc.GetData((int)buffDesc, true);
@@ -5412,7 +5412,7 @@ public static partial class RsUtil
         if (CDRequest.Get.IsEventRequestCountBuff)
         {
             // The buff scales the value down, and the result is at least 1.
-            return Mathf.Max(1, Mathf.FloorToInt((float)RequestItemValue * CDRequest.Get.RequestCountBuffRate));
+            return Mathf.Max(1, Mathf.FloorToInt(RequestItemValue * CDRequest.Get.RequestCountBuffRate));
         }
 
         return RequestItemValue;
