@@ -278,17 +278,17 @@ public class RsUILayoutDrawItem : NguiDataContext
 	{
 		if ((DrawItemOption & eOption.Dragging_SimpleClone) == eOption.Dragging_SimpleClone)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.transform.parent = parent.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localRotation = Quaternion.identity;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.layer = parent.layer;
-			RsUILayoutDrawItem rsUILayoutDrawItem = gameObject.AddComponent<RsUILayoutDrawItem>();
+			GameObject clone = new GameObject();
+			clone.transform.parent = parent.transform;
+			clone.transform.localPosition = Vector3.zero;
+			clone.transform.localRotation = Quaternion.identity;
+			clone.transform.localScale = Vector3.one;
+			clone.layer = parent.layer;
+			RsUILayoutDrawItem rsUILayoutDrawItem = clone.AddComponent<RsUILayoutDrawItem>();
 			rsUILayoutDrawItem.mLayoutSystem = mLayoutSystem;
 			rsUILayoutDrawItem.OwnerItem = OwnerItem;
-			gameObject.AddComponent<RsUIDragDropItem>();
-			return gameObject;
+			clone.AddComponent<RsUIDragDropItem>();
+			return clone;
 		}
 		return null;
 	}
@@ -297,11 +297,11 @@ public class RsUILayoutDrawItem : NguiDataContext
 	{
 		if (mLayoutSystem == null)
 		{
-			RsUILayoutDrawItem component = original.GetComponent<RsUILayoutDrawItem>();
-			if (component != null)
+			RsUILayoutDrawItem originalDrawItem = original.GetComponent<RsUILayoutDrawItem>();
+			if (originalDrawItem != null)
 			{
-				mLayoutSystem = component.mLayoutSystem;
-				OwnerItem = component.OwnerItem;
+				mLayoutSystem = originalDrawItem.mLayoutSystem;
+				OwnerItem = originalDrawItem.OwnerItem;
 			}
 		}
 		// The world-space bounds of the original slot are captured so the drag can report leaving
@@ -326,18 +326,18 @@ public class RsUILayoutDrawItem : NguiDataContext
 	public virtual void OnDragDropMove(Vector2 delta)
 	{
 		// Events fire only on transitions, so moving within the same region raises nothing.
-		bool flag = DragModeInClipRect;
-		bool flag2 = DragModeInOriginalRect;
+		bool isInClipRect = DragModeInClipRect;
+		bool isInOriginalRect = DragModeInOriginalRect;
 		if ((DrawItemOption & eOption.Dragging_EventClipRect) == eOption.Dragging_EventClipRect && mLayoutSystem != null)
 		{
 			RsUILayoutScrollView rsUILayoutScrollView = mLayoutSystem as RsUILayoutScrollView;
 			if (rsUILayoutScrollView != null)
 			{
-				flag = rsUILayoutScrollView.IsInClippingRect(base.transform.position.x, base.transform.position.y);
+				isInClipRect = rsUILayoutScrollView.IsInClippingRect(base.transform.position.x, base.transform.position.y);
 			}
-			if (flag != DragModeInClipRect)
+			if (isInClipRect != DragModeInClipRect)
 			{
-				DragModeInClipRect = flag;
+				DragModeInClipRect = isInClipRect;
 				if (DragModeInClipRect)
 				{
 					OnDragDropEvent(eDragDropEvent.ClipRectIn);
@@ -355,12 +355,12 @@ public class RsUILayoutDrawItem : NguiDataContext
 			return;
 		}
 		// Only x and y of the world position are tested; depth is ignored.
-		flag2 = DraggingOriginalRect.Contains(new Vector2(base.transform.position.x, base.transform.position.y));
-		if (!(flag2 != DragModeInOriginalRect))
+		isInOriginalRect = DraggingOriginalRect.Contains(new Vector2(base.transform.position.x, base.transform.position.y));
+		if (!(isInOriginalRect != DragModeInOriginalRect))
 		{
 			return;
 		}
-		DragModeInOriginalRect = flag2;
+		DragModeInOriginalRect = isInOriginalRect;
 		if (DragModeInOriginalRect)
 		{
 			OnDragDropEvent(eDragDropEvent.OriginalRectIn);

@@ -54,13 +54,13 @@ public class RsUILayoutGroup : RsUILayoutItem
 		}
 		mViewRect.width = 0f;
 		mViewRect.height = 0f;
-		float num = 0f;
+		float offset = 0f;
 		if (IsCalculateRect)
 		{
 			for (int i = 0; i < mChildRect.Count; i++)
 			{
-				RsUILayoutRect rsUILayoutRect = mChildRect[i];
-				rsUILayoutRect.CalculateRelativeRect();
+				RsUILayoutRect childRect = mChildRect[i];
+				childRect.CalculateRelativeRect();
 			}
 		}
 		switch (mDir)
@@ -69,20 +69,20 @@ public class RsUILayoutGroup : RsUILayoutItem
 		{
 			for (int j = 0; j < mChildRect.Count; j++)
 			{
-				RsUILayoutRect rsUILayoutRect2 = mChildRect[j];
+				RsUILayoutRect childRect = mChildRect[j];
 				// Inactive children take no space and keep their old relative position.
-				if (rsUILayoutRect2.Active)
+				if (childRect.Active)
 				{
-					mViewRect.width = Mathf.Max(mViewRect.width, rsUILayoutRect2.mViewRect.width);
+					mViewRect.width = Mathf.Max(mViewRect.width, childRect.mViewRect.width);
 					// Vertical: the width is the widest child, the height the sum; children of
 					// height 40 and 60 give 100 with offsets 0 and 40.
-					mViewRect.height += rsUILayoutRect2.mViewRect.height;
+					mViewRect.height += childRect.mViewRect.height;
 					if (IsCalculateRect)
 					{
-						rsUILayoutRect2.mRelativeRect.x = 0f;
-						rsUILayoutRect2.mRelativeRect.y = num;
+						childRect.mRelativeRect.x = 0f;
+						childRect.mRelativeRect.y = offset;
 					}
-					num += rsUILayoutRect2.mViewRect.height;
+					offset += childRect.mViewRect.height;
 				}
 			}
 			break;
@@ -91,17 +91,17 @@ public class RsUILayoutGroup : RsUILayoutItem
 		{
 			for (int k = 0; k < mChildRect.Count; k++)
 			{
-				RsUILayoutRect rsUILayoutRect3 = mChildRect[k];
-				if (rsUILayoutRect3.Active)
+				RsUILayoutRect childRect = mChildRect[k];
+				if (childRect.Active)
 				{
-					mViewRect.width += rsUILayoutRect3.mViewRect.width;
-					mViewRect.height = Mathf.Max(mViewRect.height, rsUILayoutRect3.mViewRect.height);
+					mViewRect.width += childRect.mViewRect.width;
+					mViewRect.height = Mathf.Max(mViewRect.height, childRect.mViewRect.height);
 					if (IsCalculateRect)
 					{
-						rsUILayoutRect3.mRelativeRect.x = num;
-						rsUILayoutRect3.mRelativeRect.y = 0f;
+						childRect.mRelativeRect.x = offset;
+						childRect.mRelativeRect.y = 0f;
 					}
-					num += rsUILayoutRect3.mViewRect.width;
+					offset += childRect.mViewRect.width;
 				}
 			}
 			break;
@@ -150,17 +150,17 @@ public class RsUILayoutGroup : RsUILayoutItem
 		Vector2 pivotOffset = drawItem.mWidget.pivotOffset;
 		// The pivot offset converts the top-left corner into the widget's pivot position, shifted
 		// further by the left and top spacing.
-		float num = (0f - pivotOffset.x) * drawItem.mWidget.width - ItemSpacingLeft;
-		float num2 = (0f - pivotOffset.y) * drawItem.mWidget.height - ItemSpacingTop;
+		float offsetX = (0f - pivotOffset.x) * drawItem.mWidget.width - ItemSpacingLeft;
+		float offsetY = (0f - pivotOffset.y) * drawItem.mWidget.height - ItemSpacingTop;
 		if (drawItem.transform == drawItem.mWidget.transform)
 		{
-			drawItem.transform.localPosition = new Vector3(mRealRect.x - num, mRealRect.y - num2, 0f);
+			drawItem.transform.localPosition = new Vector3(mRealRect.x - offsetX, mRealRect.y - offsetY, 0f);
 			return;
 		}
 		// When the widget is a child object, its own local offset is subtracted so the widget, not
 		// the root, lands on the rect.
 		float x = drawItem.mWidget.transform.localPosition.x;
 		float y = drawItem.mWidget.transform.localPosition.y;
-		drawItem.transform.localPosition = new Vector3(mRealRect.x - num - x, mRealRect.y - num2 - y, 0f);
+		drawItem.transform.localPosition = new Vector3(mRealRect.x - offsetX - x, mRealRect.y - offsetY - y, 0f);
 	}
 }

@@ -153,8 +153,8 @@ public class RsUILayoutItem : RsUILayoutRect
 		}
 		Vector3[] localCorners = drawItem.mWidget.localCorners;
 		// Centers the widget's corner midpoint on the rect, whatever its pivot is.
-		Vector2 vector = (localCorners[2] + localCorners[0]) / 2f;
-		drawItem.transform.localPosition = new Vector3(mRealRect.center.x - vector.x, mRealRect.center.y - vector.y, 0f);
+		Vector2 cornerCenter = (localCorners[2] + localCorners[0]) / 2f;
+		drawItem.transform.localPosition = new Vector3(mRealRect.center.x - cornerCenter.x, mRealRect.center.y - cornerCenter.y, 0f);
 	}
 
 	public override void OnChangedClippingRectIn(bool rectIn)

@@ -51,20 +51,20 @@ public class RsUILayoutLuckyBoxItemSlot : RsUILayoutDrawItem
 		}
 		if (null != m_LBResult)
 		{
-			bool flag2 = false;
+			bool isSoldOut = false;
 			if (itemSlotData.m_dbcLBGoods != null)
 			{
-				flag2 = RsLuckyBoxMgr.Get.IsSlodOut(itemSlotData.m_dbcLBGoods.LBRewardId);
+				isSoldOut = RsLuckyBoxMgr.Get.IsSlodOut(itemSlotData.m_dbcLBGoods.LBRewardId);
 			}
-			RsUtil.SetActive(m_LimitRootObj, flag == flag2);
-			UIRect uIRect = null;
+			RsUtil.SetActive(m_LimitRootObj, flag == isSoldOut);
+			UIRect clipRect = null;
 			// The clip rect is taken from the layout's parent, if it has one, and passed to the
 			// result view.
 			if (null != owner.mLayout && null != owner.mLayout.transform.parent)
 			{
-				uIRect = owner.mLayout.transform.parent.GetComponent<UIRect>();
+				clipRect = owner.mLayout.transform.parent.GetComponent<UIRect>();
 			}
-			m_LBResult.SetLBResult(itemSlotData.m_dbcLBGoods, uIRect, flag2);
+			m_LBResult.SetLBResult(itemSlotData.m_dbcLBGoods, clipRect, isSoldOut);
 		}
 		// Children are realigned last because the result content may change their sizes.
 		ReAlignAll();
