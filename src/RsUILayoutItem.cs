@@ -78,8 +78,7 @@ public class RsUILayoutItem : RsUILayoutRect
 	{
 		if (mInstObject != null && mInstObject.Target != null)
 		{
-			T val = mInstObject.Target as T;
-			return val;
+			return mInstObject.Target as T;
 		}
 		return null;
 	}
