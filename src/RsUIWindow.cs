@@ -772,15 +772,15 @@ public class RsUIWindow : NguiDataContext
 
 	/// <summary>
 	/// For each sub-state not ignoring window actions: try CustomSubState first, then
-	/// CustomSubStateByUIMode, then the sub-state's own show default. num and num2 count how many
-	/// accepted each custom name.
+	/// CustomSubStateByUIMode, then the sub-state's own show default. acceptedCustomCount and
+	/// acceptedByUIModeCount count how many accepted each custom name.
 	/// </summary>
 	private void SettingSubState_WindowShow(bool instant = false)
 	{
 		if (mSubStates != null && mSubStates.Length > 0)
 		{
-			int num = 0;
-			int num2 = 0;
+			int acceptedCustomCount = 0;
+			int acceptedByUIModeCount = 0;
 			for (int i = 0; i < mSubStates.Length; i++)
 			{
 				if (mSubStates[i].IgnoreWindowShowHideAction)
@@ -799,7 +799,7 @@ public class RsUIWindow : NguiDataContext
 					}
 					else
 					{
-						num2++;
+						acceptedByUIModeCount++;
 					}
 					continue;
 				}
@@ -815,19 +815,19 @@ public class RsUIWindow : NguiDataContext
 					}
 					else
 					{
-						num2++;
+						acceptedByUIModeCount++;
 					}
 				}
 				else
 				{
-					num++;
+					acceptedCustomCount++;
 				}
 			}
 			// A requested name is remembered as "last" only if at least one sub-state accepted it.
 			// This memory is what the setter compares on a repeat show.
 			if (!string.IsNullOrEmpty(CustomSubStateByUIMode))
 			{
-				if (num2 > 0)
+				if (acceptedByUIModeCount > 0)
 				{
 					mLastSubStateNameByUIMode = CustomSubStateByUIMode;
 				}
@@ -838,7 +838,7 @@ public class RsUIWindow : NguiDataContext
 			}
 			if (!string.IsNullOrEmpty(CustomSubState))
 			{
-				if (num > 0)
+				if (acceptedCustomCount > 0)
 				{
 					mLastSubStateName = CustomSubState;
 				}
@@ -910,23 +910,23 @@ public class RsUIWindow : NguiDataContext
 	{
 		get
 		{
-			float num = 0f;
+			float totalDuration = 0f;
 			IDictionaryEnumerator enumerator = mTweenPlayerPiriorityDic.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				List<RsUITweenAnimPlayer> list = enumerator.Value as List<RsUITweenAnimPlayer>;
 				if (list != null)
 				{
-					float num2 = 0f;
+					float groupDuration = 0f;
 					for (int i = 0; i < list.Count; i++)
 					{
 						RsUITweenAnimPlayer rsUITweenAnimPlayer = list[i];
-						num2 = Mathf.Max(num2, rsUITweenAnimPlayer.WidgetShowActionTotalDuration);
+						groupDuration = Mathf.Max(groupDuration, rsUITweenAnimPlayer.WidgetShowActionTotalDuration);
 					}
-					num += num2;
+					totalDuration += groupDuration;
 				}
 			}
-			return num;
+			return totalDuration;
 		}
 	}
 
@@ -934,23 +934,23 @@ public class RsUIWindow : NguiDataContext
 	{
 		get
 		{
-			float num = 0f;
+			float totalDuration = 0f;
 			IDictionaryEnumerator enumerator = mTweenPlayerPiriorityDic.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				List<RsUITweenAnimPlayer> list = enumerator.Value as List<RsUITweenAnimPlayer>;
 				if (list != null)
 				{
-					float num2 = 0f;
+					float groupDuration = 0f;
 					for (int i = 0; i < list.Count; i++)
 					{
 						RsUITweenAnimPlayer rsUITweenAnimPlayer = list[i];
-						num2 = Mathf.Max(num2, rsUITweenAnimPlayer.WidgetHideActionTotalDuration);
+						groupDuration = Mathf.Max(groupDuration, rsUITweenAnimPlayer.WidgetHideActionTotalDuration);
 					}
-					num += num2;
+					totalDuration += groupDuration;
 				}
 			}
-			return num;
+			return totalDuration;
 		}
 	}
 
@@ -1091,30 +1091,30 @@ public class RsUIWindow : NguiDataContext
 			{
 			case UIState.Hide:
 				RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer2 in array2)
+				foreach (RsUITweenAnimPlayer tweenPlayer in array2)
 				{
-					rsUITweenAnimPlayer2.Play_Window_Hide(immediate);
+					tweenPlayer.Play_Window_Hide(immediate);
 				}
 				break;
 			case UIState.HideAction:
 				RsUITweenAnimPlayer[] array3 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer3 in array3)
+				foreach (RsUITweenAnimPlayer tweenPlayer in array3)
 				{
-					rsUITweenAnimPlayer3.Play_Window_HideAction(immediate);
+					tweenPlayer.Play_Window_HideAction(immediate);
 				}
 				break;
 			case UIState.Show:
 				RsUITweenAnimPlayer[] array4 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer4 in array4)
+				foreach (RsUITweenAnimPlayer tweenPlayer in array4)
 				{
-					rsUITweenAnimPlayer4.Play_Window_Show(immediate);
+					tweenPlayer.Play_Window_Show(immediate);
 				}
 				break;
 			case UIState.ShowAction:
 				RsUITweenAnimPlayer[] array = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer in array)
+				foreach (RsUITweenAnimPlayer tweenPlayer in array)
 				{
-					rsUITweenAnimPlayer.Play_Window_ShowAction(immediate);
+					tweenPlayer.Play_Window_ShowAction(immediate);
 				}
 				break;
 			}
@@ -1134,9 +1134,9 @@ public class RsUIWindow : NguiDataContext
 		if (immediate)
 		{
 			RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-			foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer2 in array2)
+			foreach (RsUITweenAnimPlayer tweenPlayer in array2)
 			{
-				rsUITweenAnimPlayer2.Play_Window_HideAction(immediate);
+				tweenPlayer.Play_Window_HideAction(immediate);
 			}
 			return false;
 		}
@@ -1168,9 +1168,9 @@ public class RsUIWindow : NguiDataContext
 		if (immediate)
 		{
 			RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-			foreach (RsUITweenAnimPlayer rsUITweenAnimPlayer2 in array2)
+			foreach (RsUITweenAnimPlayer tweenPlayer in array2)
 			{
-				rsUITweenAnimPlayer2.Play_Window_ShowAction(immediate);
+				tweenPlayer.Play_Window_ShowAction(immediate);
 			}
 			return false;
 		}
@@ -1321,38 +1321,38 @@ public class RsUIWindow : NguiDataContext
 		{
 			// The visible rectangle is built in world space with z flattened to 0, so only x and y
 			// are constrained.
-			Vector3 vector = baseCamera.ViewportToWorldPoint(tempViewLocalPos[0]);
-			vector.z = 0f;
-			Bounds bounds = new Bounds(vector, Vector3.zero);
+			Vector3 firstCorner = baseCamera.ViewportToWorldPoint(tempViewLocalPos[0]);
+			firstCorner.z = 0f;
+			Bounds bounds = new Bounds(firstCorner, Vector3.zero);
 			for (int i = 0; i < 4; i++)
 			{
-				Vector3 vector2 = baseCamera.ViewportToWorldPoint(tempViewLocalPos[i]);
-				vector2.z = 0f;
-				bounds.Encapsulate(vector2);
+				Vector3 corner = baseCamera.ViewportToWorldPoint(tempViewLocalPos[i]);
+				corner.z = 0f;
+				bounds.Encapsulate(corner);
 			}
-			Bounds bounds2;
+			Bounds widgetBounds;
 			if (ignoreRoot)
 			{
-				bounds2 = NGUIMath.CalculateRelativeWidgetBoundsIgnoreRoot(targetTrans, targetTrans, false);
+				widgetBounds = NGUIMath.CalculateRelativeWidgetBoundsIgnoreRoot(targetTrans, targetTrans, false);
 			}
 			else
 			{
-				bounds2 = NGUIMath.CalculateRelativeWidgetBounds(targetTrans, targetTrans, false, true);
+				widgetBounds = NGUIMath.CalculateRelativeWidgetBounds(targetTrans, targetTrans, false, true);
 			}
 			// The widget bounds are relative to targetTrans and are taken to world space through
 			// targetTrans.
-			Vector3 point = targetTrans.localToWorldMatrix.MultiplyPoint(bounds2.min);
-			Vector3 point2 = targetTrans.localToWorldMatrix.MultiplyPoint(bounds2.max);
-			Vector2 minimum = new Vector2(point.x, point.y);
-			Vector2 maximum = new Vector2(point2.x, point2.y);
-			Vector2 minimum2 = new Vector2(bounds.min.x, bounds.min.y);
-			Vector2 maximum2 = new Vector2(bounds.max.x, bounds.max.y);
+			Vector3 worldMin = targetTrans.localToWorldMatrix.MultiplyPoint(widgetBounds.min);
+			Vector3 worldMax = targetTrans.localToWorldMatrix.MultiplyPoint(widgetBounds.max);
+			Vector2 minimum = new Vector2(worldMin.x, worldMin.y);
+			Vector2 maximum = new Vector2(worldMax.x, worldMax.y);
+			Vector2 cameraMin = new Vector2(bounds.min.x, bounds.min.y);
+			Vector2 cameraMax = new Vector2(bounds.max.x, bounds.max.y);
 			// ConstrainRect gives the offset needed to bring the widget rectangle inside the
 			// camera rectangle. A zero offset means it already fits, so nothing moves.
-			Vector3 vector3 = NGUIMath.ConstrainRect(minimum, maximum, minimum2, maximum2);
-			if (vector3.sqrMagnitude > 0f)
+			Vector3 offset = NGUIMath.ConstrainRect(minimum, maximum, cameraMin, cameraMax);
+			if (offset.sqrMagnitude > 0f)
 			{
-				targetTrans.position += vector3;
+				targetTrans.position += offset;
 			}
 		}
 	}
