@@ -1090,29 +1090,25 @@ public class RsUIWindow : NguiDataContext
 			switch (uiState)
 			{
 			case UIState.Hide:
-				RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer tweenPlayer in array2)
+				foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 				{
 					tweenPlayer.Play_Window_Hide(immediate);
 				}
 				break;
 			case UIState.HideAction:
-				RsUITweenAnimPlayer[] array3 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer tweenPlayer in array3)
+				foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 				{
 					tweenPlayer.Play_Window_HideAction(immediate);
 				}
 				break;
 			case UIState.Show:
-				RsUITweenAnimPlayer[] array4 = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer tweenPlayer in array4)
+				foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 				{
 					tweenPlayer.Play_Window_Show(immediate);
 				}
 				break;
 			case UIState.ShowAction:
-				RsUITweenAnimPlayer[] array = mTweenPlayers;
-				foreach (RsUITweenAnimPlayer tweenPlayer in array)
+				foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 				{
 					tweenPlayer.Play_Window_ShowAction(immediate);
 				}
@@ -1133,8 +1129,7 @@ public class RsUIWindow : NguiDataContext
 		}
 		if (immediate)
 		{
-			RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-			foreach (RsUITweenAnimPlayer tweenPlayer in array2)
+			foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 			{
 				tweenPlayer.Play_Window_HideAction(immediate);
 			}
@@ -1167,8 +1162,7 @@ public class RsUIWindow : NguiDataContext
 		}
 		if (immediate)
 		{
-			RsUITweenAnimPlayer[] array2 = mTweenPlayers;
-			foreach (RsUITweenAnimPlayer tweenPlayer in array2)
+			foreach (RsUITweenAnimPlayer tweenPlayer in mTweenPlayers)
 			{
 				tweenPlayer.Play_Window_ShowAction(immediate);
 			}
