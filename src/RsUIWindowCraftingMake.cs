@@ -369,13 +369,13 @@ public class RsUIWindowCraftingMake : RsUIWindow
 			RsString.MsgBox(Ref_MessageBox.CraftFailed_MaxCntBuffEnd);
 			return;
 		}
-		bool flag = true;
+		bool isEnoughSlot = true;
 		for (int i = 0; i < m_detailInfo.dbcCraftingData.GetItemIdArray.Length; i++)
 		{
 			// Stops at the first product without bag space; IsEnoghInventorySlot is given the
 			// required items as well, and any message is left to that call.
-			flag = RsUtil.IsEnoghInventorySlot(m_detailInfo.dbcCraftingData.GetItemIdArray[i], m_detailInfo.dbcCraftingData.GetItemValueArray[i] * GetCurrentMakeCount(), m_detailInfo.dbcCraftingData.ReqItemIdArray, m_detailInfo.dbcCraftingData.ReqItemValueArray);
-			if (!flag)
+			isEnoughSlot = RsUtil.IsEnoghInventorySlot(m_detailInfo.dbcCraftingData.GetItemIdArray[i], m_detailInfo.dbcCraftingData.GetItemValueArray[i] * GetCurrentMakeCount(), m_detailInfo.dbcCraftingData.ReqItemIdArray, m_detailInfo.dbcCraftingData.ReqItemValueArray);
+			if (!isEnoughSlot)
 			{
 				return;
 			}

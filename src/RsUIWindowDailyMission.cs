@@ -666,11 +666,11 @@ public partial class RsUIWindowDailyMission : RsUIWindow
         {
             var item = layoutItems[i];
 
-            RsUILayoutDrawItem temp = item.GetDrawItem();
+            RsUILayoutDrawItem drawItem = item.GetDrawItem();
 
-            if (temp != null)
+            if (drawItem != null)
             {
-                RsUILayoutDailyMissionSlot dailyMissionInfo = temp as RsUILayoutDailyMissionSlot;
+                RsUILayoutDailyMissionSlot dailyMissionInfo = drawItem as RsUILayoutDailyMissionSlot;
 
                 if (dailyMissionInfo != null && dailyMissionInfo.myMissionId == missionId)
                 {

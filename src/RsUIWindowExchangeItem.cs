@@ -137,11 +137,11 @@ public class RsUIWindowExchangeItem : RsUIWindow
 					// Maps the selected count 1..MaxItemCount onto slider range 0..1, e.g. count 3
 					// of max 5 gives (3-1)/(5-1) = 0.5; the max > 1 check keeps the divisor from
 					// being zero.
-					float num = (CDExchangeItem.Get.SelectedItemCount - 1) / (float)(CDExchangeItem.Get.MaxItemCount - 1);
+					float sliderValue = (CDExchangeItem.Get.SelectedItemCount - 1) / (float)(CDExchangeItem.Get.MaxItemCount - 1);
 					// With one step per count, the slider can only stop on positions that map back
 					// to a whole count.
 					m_CountSlider.numberOfSteps = CDExchangeItem.Get.MaxItemCount;
-					m_CountSlider.Set(num);
+					m_CountSlider.Set(sliderValue);
 				}
 				else
 				{
@@ -201,8 +201,8 @@ public class RsUIWindowExchangeItem : RsUIWindow
 		{
 			// One step moves by 1/(steps-1), e.g. 0.25 with 5 steps. This is only meaningful when
 			// numberOfSteps is above 1.
-			float num = 1f / (m_CountSlider.numberOfSteps - 1);
-			m_CountSlider.value = Mathf.Min(1f, m_CountSlider.value + num);
+			float step = 1f / (m_CountSlider.numberOfSteps - 1);
+			m_CountSlider.value = Mathf.Min(1f, m_CountSlider.value + step);
 		}
 	}
 
@@ -210,8 +210,8 @@ public class RsUIWindowExchangeItem : RsUIWindow
 	{
 		if (!(null == m_CountSlider))
 		{
-			float num = 1f / (m_CountSlider.numberOfSteps - 1);
-			m_CountSlider.value = Mathf.Max(0f, m_CountSlider.value - num);
+			float step = 1f / (m_CountSlider.numberOfSteps - 1);
+			m_CountSlider.value = Mathf.Max(0f, m_CountSlider.value - step);
 		}
 	}
 

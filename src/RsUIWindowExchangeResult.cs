@@ -193,20 +193,20 @@ public class RsUIWindowExchangeResult : RsUIWindow
 		{
 			return;
 		}
-		int num = -1;
-		for (int num2 = 0; num2 < m_results.Length; num2++)
+		int clickedIndex = -1;
+		for (int i = 0; i < m_results.Length; i++)
 		{
 			// go is compared with the icon's object, on which the click listener is registered.
-			if (m_results[num2] != null && null != m_results[num2].m_icon && go == m_results[num2].m_icon.gameObject)
+			if (m_results[i] != null && null != m_results[i].m_icon && go == m_results[i].m_icon.gameObject)
 			{
-				num = num2;
+				clickedIndex = i;
 				break;
 			}
 		}
-		if (0 <= num && num < CDExchangeItem.Get.m_ResultList.Count && (null != m_results[num].m_icon.Icon))
+		if (0 <= clickedIndex && clickedIndex < CDExchangeItem.Get.m_ResultList.Count && (null != m_results[clickedIndex].m_icon.Icon))
 		{
-			DBC_ItemData iconItemData = CDExchangeItem.Get.m_ResultList[num].m_ItemData;
-			RsUIMode.WindowTooltipString.ShowTooltip(iconItemData.Name, default(Vector3), m_results[num].m_icon.Icon.transform, UIWidget.Pivot.Center, true, false);
+			DBC_ItemData iconItemData = CDExchangeItem.Get.m_ResultList[clickedIndex].m_ItemData;
+			RsUIMode.WindowTooltipString.ShowTooltip(iconItemData.Name, default(Vector3), m_results[clickedIndex].m_icon.Icon.transform, UIWidget.Pivot.Center, true, false);
 		}
 	}
 

@@ -494,8 +494,8 @@ public class RsUIWindowItemInfo : RsUIWindow
         if (CDItemInfo.Get.IsShowFoodButton && (CDItemInfo.Get.RemainFoodCount > 0))
         {
             List<CDInviteNPCSlot> inviteNpcList = CDInviteNPC.Get.GetInviteNpcList();
-            bool flag = (inviteNpcList != null) && (inviteNpcList.Count > 0);
-            if (flag)
+            bool hasInviteNpc = (inviteNpcList != null) && (inviteNpcList.Count > 0);
+            if (hasInviteNpc)
             {
                 if (!CDInviteNPC.Get.isRemainCoolTime)
                 {
@@ -526,8 +526,8 @@ public class RsUIWindowItemInfo : RsUIWindow
             DBC_ItemData data = DBC_ItemData.GetData(Item_ID, true);
             if (data != null)
             {
-                bool flag;
-                RsUtil.SetTk2dSprite(this.m_ObjectHandler, data, this.m_ItemIconSprite, out flag);
+                bool isShowItemIcon;
+                RsUtil.SetTk2dSprite(this.m_ObjectHandler, data, this.m_ItemIconSprite, out isShowItemIcon);
             }
         }
     }

@@ -142,19 +142,19 @@ public class RsUIWindowObjectCircleUI : RsUIWindow
 				string passwordNumString = string.Empty;
 				for(int i=0; i<passwordNums.Count; i++)
 				{
-					int num = passwordNums[i];
+					int passwordNum = passwordNums[i];
 					if (isComponentOrder)
 					{
-						bool isNPC = num >= 10;
+						bool isNPC = passwordNum >= 10;
 						if (isNPC)
 						{
 							// The slot lists are indexed by password position, so a password
 							// longer than PasswordMaxCount slots would index past them.
-							GroupPasswordNPCSprite[i].spriteName = CDFoodPassword.NPCIconPath(num);
+							GroupPasswordNPCSprite[i].spriteName = CDFoodPassword.NPCIconPath(passwordNum);
 						}
 						else
 						{
-							GroupPasswordNumberLabel[i].text = num.ToString();
+							GroupPasswordNumberLabel[i].text = passwordNum.ToString();
 						}
 						GroupPasswordNPCSprite[i].gameObject.SetActive(isNPC);
 						GroupPasswordNumberLabel[i].gameObject.SetActive(!isNPC);
@@ -163,7 +163,7 @@ public class RsUIWindowObjectCircleUI : RsUIWindow
 					{
 						// In this branch every value is a single digit, so inserting at position i
 						// appends. For example, [3,1,4] becomes "314".
-						passwordNumString = passwordNumString.Insert(i, num.ToString());
+						passwordNumString = passwordNumString.Insert(i, passwordNum.ToString());
 					}
 				}
 				if (!isComponentOrder)

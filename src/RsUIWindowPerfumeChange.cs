@@ -178,17 +178,17 @@ public class RsUIWindowPerfumeChange : RsUIWindow
         {
             BuffValueInfo ChangeBuff = ChangeBuffList[i];
 
-            bool flag = false;
+            bool isChanged = false;
             if (ChangeBuff.UsedItemIdType())
             {
-                flag = DefaultBuffList.Find((d) => { return d.BuffDesc == ChangeBuff.BuffDesc && d.GetValue() == ChangeBuff.GetValue(); }) == null;
+                isChanged = DefaultBuffList.Find((d) => { return d.BuffDesc == ChangeBuff.BuffDesc && d.GetValue() == ChangeBuff.GetValue(); }) == null;
             }
             else
             {
-                flag = DefaultBuffList.Find((d) => { return d.BuffDesc == ChangeBuff.BuffDesc; }) == null;
+                isChanged = DefaultBuffList.Find((d) => { return d.BuffDesc == ChangeBuff.BuffDesc; }) == null;
             }
 
-            if (flag)
+            if (isChanged)
             {
                 var compareBuff = new BuffValueInfo();
                 compareBuff.BuffDesc = ChangeBuff.BuffDesc;
