@@ -185,33 +185,33 @@ public class RsUIWindowPopupEdit : RsUIWindow
 		// Hidden birthdays send the default date of 25 years ago, January 1, not the picker
 		// values.
 		int year = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? (ZenteDex.Network.RsTimeSystem.UtcNow.Year - 25) : GetCenterDateValue(YearLayout));
-		int num = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? 1 : GetCenterDateValue(MonthLayout));
-		int num2 = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? 1 : GetCenterDateValue(DayLayout));
-		if (!IsValidDate(year, num, num2))
+		int month = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? 1 : GetCenterDateValue(MonthLayout));
+		int day = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? 1 : GetCenterDateValue(DayLayout));
+		if (!IsValidDate(year, month, day))
 		{
 			RsString.MsgBox(ZenteDex.GameData.Ref_MessageBox.Profile_Birthday_Error);
 			return;
 		}
-		DateTime birthday = new DateTime(year, num, num2);
+		DateTime birthday = new DateTime(year, month, day);
 		bool showBirthday = RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday;
 		RsTask.Get.Request(RsRequest._Edit_Info((int)m_CurrentGender, birthday, showBirthday));
 	}
 
 	private bool IsValidDate(int year, int month, int day)
 	{
-		int[] array = new int[12] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+		int[] daysInMonth = new int[12] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
 		// Month must be 1 to 12. GetCenterDateValue returns 0 on failure, which is rejected here.
 		if (year <= 0 || month < 1 || month > 12)
 		{
 			return false;
 		}
-		int num = array[month - 1];
+		int maxDay = daysInMonth[month - 1];
 		// Gregorian leap rule: 2000 is a leap year, 1900 is not.
 		if (month == 2 && ((year % 4 == 0 && year % 100 != 0) || year % 400 == 0))
 		{
-			num = 29;
+			maxDay = 29;
 		}
-		if (day <= 0 || day > num)
+		if (day <= 0 || day > maxDay)
 		{
 			return false;
 		}

@@ -119,10 +119,10 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 	{
 		if (m_MessageLengthLabel != null && m_Input != null)
 		{
-			int num = RsServerConstants.Get.USER_GREETING_TEXT_MAX - m_Input.value.Length;
+			int remainLength = RsServerConstants.Get.USER_GREETING_TEXT_MAX - m_Input.value.Length;
 			// Clamped at 0, e.g. a limit of 40 with 45 characters shows 0, not -5.
-			num = Math.Max(num, 0);
-			m_MessageLengthLabel.text = num.ToString();
+			remainLength = Math.Max(remainLength, 0);
+			m_MessageLengthLabel.text = remainLength.ToString();
 		}
 	}
 
@@ -150,13 +150,13 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 		for (int i = 0; i < message.Length; i++)
 		{
 			char c = message[i];
-			int num = Convert.ToInt32(c);
+			int charCode = Convert.ToInt32(c);
 			if ((c >= '0' && c <= '9') || (c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z'))
 			{
 				continue;
 			}
 			// 44032 to 55215 is the Hangul syllables and Jamo Extended-B range (U+AC00 to U+D7AF).
-			if (44032 <= num && num <= 55215)
+			if (44032 <= charCode && charCode <= 55215)
 			{
 				continue;
 			}
@@ -197,14 +197,14 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 
 	public void OnButton_Close()
 	{
-		bool flag = true;
+		bool canClose = true;
 		// Unsaved changes ask for confirmation, and only OK closes the window.
 		if (null != m_Input && m_prevEditMessage != m_Input.value)
 		{
-			flag = false;
+			canClose = false;
 			RsString.MsgBox(ZenteDex.GameData.Ref_MessageBox.Greeting_Close_Ask, OnMsgBoxResult);
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}

@@ -192,15 +192,15 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 
 	private void CloseRoomName()
 	{
-		bool flag = true;
+		bool canClose = true;
 		// If the text was edited, the window stays open until the player confirms in the message
 		// box (see OnMsgBoxResult).
 		if (null != this.m_Input && this.m_Name != this.m_Input.value)
 		{
-			flag = false;
+			canClose = false;
 			RsString.MsgBox(Ref_MessageBox.BuyRoom_ChangeName_Modify_Ask, new Action<RsUIMessageBox, Type_MessageBoxResult>(this.OnMsgBoxResult), new object[0]);
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}
@@ -208,13 +208,13 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 
 	private void ClosePetName()
 	{
-		bool flag = true;
+		bool canClose = true;
 		if (null != this.m_Input && this.m_Name != this.m_Input.value)
 		{
-			flag = false;
+			canClose = false;
 			RsString.MsgBox(Ref_MessageBox.BuyRoom_ChangeName_Modify_Ask, new Action<RsUIMessageBox, Type_MessageBoxResult>(this.OnMsgBoxResult), new object[0]);
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}
@@ -222,13 +222,13 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 
 	private void CloseAvatarName()
 	{
-		bool flag = true;
+		bool canClose = true;
 		if (null != this.m_Input && this.m_Name != this.m_Input.value)
 		{
-			flag = false;
+			canClose = false;
 			RsString.MsgBox(Ref_MessageBox.BuyRoom_ChangeName_Modify_Ask, new Action<RsUIMessageBox, Type_MessageBoxResult>(this.OnMsgBoxResult), new object[0]);
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}
@@ -236,13 +236,13 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 
 	private void CloseAddAvatar()
 	{
-		bool flag = true;
+		bool canClose = true;
 		if (null != this.m_Input && this.m_Name != this.m_Input.value)
 		{
-			flag = false;
+			canClose = false;
 			RsString.MsgBox(Ref_MessageBox.BuyRoom_ChangeName_Modify_Ask, new Action<RsUIMessageBox, Type_MessageBoxResult>(this.OnMsgBoxResult), new object[0]);
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}
@@ -280,12 +280,12 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 		{
 			return;
 		}
-		// flag stays true only when no confirmation dialog was opened. Once a dialog opens, the
+		// canClose stays true only when no confirmation dialog was opened. Once a dialog opens, the
 		// window stays open behind it.
-		bool flag = true;
+		bool canClose = true;
 		if (this.m_Name != this.m_Input.value && this.ConfirmName(this.m_Input.value, Ref_MessageBox.BuyRoom_ChangeName_Failed_Blank))
 		{
-			flag = false;
+			canClose = false;
 			if (this.m_IsFree)
 			{
 				RsString.MsgBox(Ref_MessageBox.Pet_FreeNameChangeConfirm, delegate(RsUIMessageBox msgBox, Type_MessageBoxResult result)
@@ -326,7 +326,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 				}
 			}
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}
@@ -353,12 +353,12 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 		{
 			return;
 		}
-		bool flag = true;
+		bool canClose = true;
 		// Unlike the rename flows, this does not skip an unchanged name, because the default name
 		// is still a valid name for a new avatar.
 		if (this.ConfirmName(this.m_Input.value, Ref_MessageBox.BuyRoom_ChangeName_Failed_Blank))
 		{
-			flag = false;
+			canClose = false;
 			Ref_PriceType changeBuyPriceType = CDEditMode.Get.EditCharactrEquip.ChangeBuyPriceType;
 			int buyPrice = CDEditMode.Get.EditCharactrEquip.ChangeBuyPriceValue;
 			if (RsGlobalUserMgr.Get.MyData.Profile.PaymentPrice(changeBuyPriceType, buyPrice, true))
@@ -369,7 +369,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 				{
 					DBC_PriceType dBC_PriceType = DBC_PriceType.GetData((int)changeBuyPriceType, true);
 					// If there is no price-type row, nothing is sent and the window stays open,
-					// because flag is already false.
+					// because canClose is already false.
 					if (dBC_PriceType != null)
 					{
 						RsString.MsgBox(Ref_MessageBox.Cash_Pay_Ask, delegate(RsUIMessageBox msgBox, Type_MessageBoxResult result)
@@ -397,7 +397,7 @@ public class RsUIWindowRoomNameEdit : RsUIWindow
 				RsUtil.ShowNotEnoughValueMsgBox(changeBuyPriceType);
 			}
 		}
-		if (flag)
+		if (canClose)
 		{
 			RsUIWindow.CloseWindow(this);
 		}

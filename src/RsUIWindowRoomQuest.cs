@@ -122,7 +122,7 @@ public class RsUIWindowRoomQuest : RsUIWindow
 			if (itemSlotData != null)
 			{
 				CDQuestInfo questInfo = itemSlotData.QuestInfo;
-				bool flag = false;
+				bool isProgressChanged = false;
 				for (int j = 0; j < questInfo.QuestStepInfoList.Count; j++)
 				{
 					CDQuestStepInfo cDQuestStepInfo = questInfo.QuestStepInfoList[j];
@@ -136,7 +136,7 @@ public class RsUIWindowRoomQuest : RsUIWindow
 						// can go back to false.
 						if (cDQuestStepInfo.ProgressValue != itemCount)
 						{
-							flag = true;
+							isProgressChanged = true;
 							cDQuestStepInfo.ProgressValue = itemCount;
 							cDQuestStepInfo.IsComplete = (cDQuestStepInfo.ProgressValue >= dBC_QuestStepTable.Value2);
 						}
