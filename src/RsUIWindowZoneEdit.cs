@@ -106,10 +106,10 @@ public class RsUIWindowZoneEdit : RsUIWindow
         // with SetStateSelect(false).
         for (int i = 0; i < BallonList.Count; i++)
         {
-            RsUIZoneEditFieldBalloon temp = BallonList[i];
-            if (temp.ZoneId == 1)
+            RsUIZoneEditFieldBalloon balloon = BallonList[i];
+            if (balloon.ZoneId == 1)
             {
-                temp.SetStateSelect(false);
+                balloon.SetStateSelect(false);
                 break;
             }
         }
@@ -120,13 +120,13 @@ public class RsUIWindowZoneEdit : RsUIWindow
         ZoneIdList.Clear();
         for (int i = 0; i < CDEditMode.Get.EditField.ZoneList.Count; i++)
         {
-            CDZone temp = CDEditMode.Get.EditField.ZoneList[i];
+            CDZone zone = CDEditMode.Get.EditField.ZoneList[i];
             // Zone 11 is never listed. AddZoneItemList drops its items as well.
-            if (temp.Zone_ID != 11)
+            if (zone.Zone_ID != 11)
             {
-                if (temp.ZoneState == eRsZoneState.Opened && false == ZoneIdList.Contains(temp.Zone_ID))
+                if (zone.ZoneState == eRsZoneState.Opened && false == ZoneIdList.Contains(zone.Zone_ID))
                 {
-                    ZoneIdList.Add(temp.Zone_ID);
+                    ZoneIdList.Add(zone.Zone_ID);
                 }
             }
         }
@@ -139,17 +139,17 @@ public class RsUIWindowZoneEdit : RsUIWindow
         ZoneItemDic.Clear();
         for (int i = 0; i < CDEditMode.Get.EditField.FieldObjectList.Count; i++)
         {
-            CDFieldObject temp = CDEditMode.Get.EditField.FieldObjectList[i];
+            CDFieldObject fieldObject = CDEditMode.Get.EditField.FieldObjectList[i];
             // A child is listed under its parent's zones when the parent spans two groups.
             // Otherwise it goes under its own zone key. A child whose parent is not found is
             // handled as a top-level item.
-            if (0 < temp.Parent_ClientKey)
+            if (0 < fieldObject.Parent_ClientKey)
             {
-                AddZoneItemByParent(temp);
+                AddZoneItemByParent(fieldObject);
             }
             else
             {
-                AddZoneItem(temp);
+                AddZoneItem(fieldObject);
             }
         }
     }
@@ -281,10 +281,10 @@ public class RsUIWindowZoneEdit : RsUIWindow
     {
         for (int i = 0; i < BallonList.Count; i++)
         {
-            RsUIZoneEditFieldBalloon temp = BallonList[i];
-            if (temp.ZoneId == zoneId)
+            RsUIZoneEditFieldBalloon balloon = BallonList[i];
+            if (balloon.ZoneId == zoneId)
             {
-                temp.SetStateSelect(true);
+                balloon.SetStateSelect(true);
                 break;
             }
         }
@@ -316,8 +316,8 @@ public class RsUIWindowZoneEdit : RsUIWindow
     {
         for (int i = 0; i < BallonList.Count; i++)
         {
-            RsUIZoneEditFieldBalloon temp = BallonList[i];
-            temp.SetStateNormal();
+            RsUIZoneEditFieldBalloon balloon = BallonList[i];
+            balloon.SetStateNormal();
         }
     }
 
@@ -615,29 +615,29 @@ public class RsUIWindowZoneEdit : RsUIWindow
                     List<CDFieldObject> childObjects = CDEditMode.Get.EditField.GetChildFieldObject(FieldObject);
                     for (int j = 0; j < childObjects.Count; j++)
                     {
-                        CDFieldObject temp = childObjects[j];
+                        CDFieldObject childObject = childObjects[j];
                         // Children are detached and their coordinates turned from parent-relative
                         // into field coordinates. A parent at (10, 4) with a child at (2, 1) puts
                         // the child at (12, 5). A flipped parent toggles each child's flip.
-                        temp.Parent_ClientKey = 0;
-                        temp.Parent_UniqueKey = 0;
+                        childObject.Parent_ClientKey = 0;
+                        childObject.Parent_UniqueKey = 0;
 
                         if (FieldObject.isFlip)
                         {
-                            temp.isFlip = !temp.isFlip;
+                            childObject.isFlip = !childObject.isFlip;
                         }
-                        temp.baseTileCoord_X = (FieldObject.baseTileCoord_X + temp.baseTileCoord_X);
-                        temp.baseTileCoord_Y = (FieldObject.baseTileCoord_Y + temp.baseTileCoord_Y);
+                        childObject.baseTileCoord_X = (FieldObject.baseTileCoord_X + childObject.baseTileCoord_X);
+                        childObject.baseTileCoord_Y = (FieldObject.baseTileCoord_Y + childObject.baseTileCoord_Y);
 
-                        ObjectManager.instance.ApplyContextDataByClientKey(temp.FieldObject_ClientKey, temp, false);
+                        ObjectManager.instance.ApplyContextDataByClientKey(childObject.FieldObject_ClientKey, childObject, false);
                     }                
 
                     // Runs only after every child has moved, so each position check sees the
                     // siblings in their new places.
                     for (int j = 0; j < childObjects.Count; j++)
                     {
-                        CDFieldObject temp = childObjects[j];
-                        RsPlacementObject placement = ObjectManager.instance.GetFurnitureByClientKey(temp.FieldObject_ClientKey);
+                        CDFieldObject childObject = childObjects[j];
+                        RsPlacementObject placement = ObjectManager.instance.GetFurnitureByClientKey(childObject.FieldObject_ClientKey);
                         if (placement != null)
                         {
                             if (placement.contextData != null)
