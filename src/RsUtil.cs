@@ -524,10 +524,10 @@ public static partial class RsUtil
     /// </summary>
     static public string FindUnUsedChildNumberName(Transform find, string startName)
     {
-        int num = 0;
+        int number = 0;
         while (true)
         {
-            string testName = string.Format("{0}{1}", startName, num);
+            string testName = string.Format("{0}{1}", startName, number);
             bool isFind = false;
             for (int i = 0; i < find.childCount; i++)
             {
@@ -546,7 +546,7 @@ public static partial class RsUtil
                 return testName;
             }
 
-            num++;
+            number++;
         }
     }
 

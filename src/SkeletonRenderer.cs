@@ -557,10 +557,10 @@ public class SkeletonRenderer : MonoBehaviour, ITk2dMaterialUser
 			Dictionary<int, Material> materialDic = enumerator.Value as Dictionary<int, Material>;
 			if ( materialDic != null )
 			{
-				System.Collections.IDictionaryEnumerator enumerator2 = materialDic.GetEnumerator();
-				while ( enumerator2.MoveNext() )
+				System.Collections.IDictionaryEnumerator materialEnumerator = materialDic.GetEnumerator();
+				while ( materialEnumerator.MoveNext() )
 				{
-					Material material = enumerator2.Value as Material;
+					Material material = materialEnumerator.Value as Material;
 					RsUtil.DestroyMaterial( ref material, false, true );
 				}
 			}
