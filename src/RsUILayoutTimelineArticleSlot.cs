@@ -1149,7 +1149,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 		{
 			if (i < 3)
 			{
-				if (BoxGivenReward.GivenRewards[i].rewardType == 6)
+				if (BoxGivenReward.GivenRewards[i].rewardType == (int)Ref_RewardType.GOODFEELING)
 				{
 					RsUtil.SetActive(BoxGFObj[GFIdx], true);
 					RsUtil.SetLabelText(BoxGFValue[GFIdx], BoxGivenReward.GivenRewards[i].gfValue.ToString());

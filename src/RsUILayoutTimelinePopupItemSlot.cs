@@ -92,7 +92,7 @@ public class RsUILayoutTimelinePopupItemSlot : RsUILayoutDrawItem
 				{
 					// Reward type 6 is shown with the panel, a value and an NPC icon; every other
 					// reward type goes to the luck-box result view.
-					if(DataSet.mReward.rewardType == 6)
+					if(DataSet.mReward.rewardType == (int)Ref_RewardType.GOODFEELING)
 					{
 						RsUtil.SetActive(BoxGFObj, true);
 						

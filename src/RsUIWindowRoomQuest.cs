@@ -128,7 +128,7 @@ public class RsUIWindowRoomQuest : RsUIWindow
 					CDQuestStepInfo cDQuestStepInfo = questInfo.QuestStepInfoList[j];
 					// For these steps, progress is the current inventory count of Value1, and the
 					// step is complete once that count reaches Value2.
-					if (cDQuestStepInfo.StepType == 58)
+					if (cDQuestStepInfo.StepType == (int)Ref_StepType.GIVE_ITEM)
 					{
 						DBC_QuestStepTable dBC_QuestStepTable = DBC_QuestStepTable.GetData(cDQuestStepInfo.StepId, true);
 						int itemCount = RsGlobalUserMgr.Get.MyData.Inventory.GetItemCount(dBC_QuestStepTable.Value1);
