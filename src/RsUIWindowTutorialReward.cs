@@ -38,7 +38,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 			{
 				// Running slot counter passed by ref to every AddPrice/AddItem call of this
 				// result, so successive effects can tell how many came before.
-				int num = 0;
+				int effectIndex = 0;
 				if (RewardResult.money != null)
 				{
 					if (RewardResult.money.gold > 0L)
@@ -49,17 +49,17 @@ public class RsUIWindowTutorialReward : RsUIWindow
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.GOLD, 0);
 						// The gold amount is cast from long to int here, so values above
 						// int.MaxValue do not keep their size.
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, (int)RewardResult.money.gold, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref num, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, (int)RewardResult.money.gold, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 					}
 					if (RewardResult.money.cashFree > 0)
 					{
-						GameObject layoutObject2 = GetLayoutObject(Ref_RewardType.CASH, 0);
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, RewardResult.money.cashFree, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref num, false, (!(layoutObject2 != null)) ? base.transform.position : layoutObject2.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.CASH, 0);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, RewardResult.money.cashFree, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 					}
 					if (RewardResult.money.heart > 0)
 					{
-						GameObject layoutObject3 = GetLayoutObject(Ref_RewardType.HEART, 0);
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, RewardResult.money.heart, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref num, false, (!(layoutObject3 != null)) ? base.transform.position : layoutObject3.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.HEART, 0);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, RewardResult.money.heart, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 					}
 				}
 				// Only newly added stack items fly out; updated stacks from the tutorial result
@@ -72,8 +72,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 						while (enumerator.MoveNext())
 						{
 							UserStackItem userStackItem = enumerator.Value as UserStackItem;
-							GameObject layoutObject4 = GetLayoutObject(Ref_RewardType.ITEM, userStackItem.itemId);
-							RsUIPanelResultObjMgr.Get.AddItem(userStackItem.itemId, userStackItem.count, ref num, false, (!(layoutObject4 != null)) ? base.transform.position : layoutObject4.transform.position);
+							GameObject layoutObject = GetLayoutObject(Ref_RewardType.ITEM, userStackItem.itemId);
+							RsUIPanelResultObjMgr.Get.AddItem(userStackItem.itemId, userStackItem.count, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						}
 					}
 					finally
@@ -92,7 +92,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 			{
 				// Separate counter from the tutorial branch because pet results are animated as
 				// their own sequence.
-				int num2 = 0;
+				int effectIndex = 0;
 				IDictionaryEnumerator enumerator = PetExploreItemDic.GetEnumerator();
 				try
 				{
@@ -100,8 +100,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					{
 						int key = (int)enumerator.Key;
 						int value = (int)enumerator.Value;
-						GameObject layoutObject5 = GetLayoutObject(Ref_RewardType.ITEM, key);
-						RsUIPanelResultObjMgr.Get.AddItem(key, value, ref num2, false, (!(layoutObject5 != null)) ? base.transform.position : layoutObject5.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.ITEM, key);
+						RsUIPanelResultObjMgr.Get.AddItem(key, value, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 					}
 				}
 				finally
@@ -129,7 +129,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					GivenReward givenReward = TreasureReward[i];
 					// Reset for every reward, so each treasure reward counts as the first of its
 					// own sequence.
-					int num3 = 0;
+					int effectIndex = 0;
 					Reward reward = givenReward.reward;
 					// Reward types used here: 1 exp, 2 gold, 3 heart, 4 cash, 5 item, matching the
 					// cases in ShowTreasureBoxReward. Type 6 is shown in the list but gets no fly
@@ -138,26 +138,26 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					{
 					case 2:
 					{
-						GameObject layoutObject8 = GetLayoutObject(Ref_RewardType.GOLD, 0);
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref num3, false, (!(layoutObject8 != null)) ? base.transform.position : layoutObject8.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.GOLD, 0);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
 					case 4:
 					{
-						GameObject layoutObject7 = GetLayoutObject(Ref_RewardType.CASH, 0);
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref num3, false, (!(layoutObject7 != null)) ? base.transform.position : layoutObject7.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.CASH, 0);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
 					case 3:
 					{
-						GameObject layoutObject6 = GetLayoutObject(Ref_RewardType.HEART, 0);
-						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref num3, false, (!(layoutObject6 != null)) ? base.transform.position : layoutObject6.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.HEART, 0);
+						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
 					case 1:
 					{
-						GameObject layoutObject4 = GetLayoutObject(Ref_RewardType.EXP, 0);
-						RsUIPanelResultObjMgr.Get.AddExp(reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref num3, false, (!(layoutObject4 != null)) ? base.transform.position : layoutObject4.transform.position);
+						GameObject layoutObject = GetLayoutObject(Ref_RewardType.EXP, 0);
+						RsUIPanelResultObjMgr.Get.AddExp(reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
 					case 5:
@@ -166,7 +166,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 						userStackItem.itemId = reward.itemId;
 						userStackItem.count = reward.itemCnt;
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.ITEM, userStackItem.itemId);
-						RsUIPanelResultObjMgr.Get.AddItem(userStackItem.itemId, userStackItem.count, ref num3, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
+						RsUIPanelResultObjMgr.Get.AddItem(userStackItem.itemId, userStackItem.count, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
 					}
@@ -374,21 +374,21 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					{
 						while (enumerator.MoveNext())
 						{
-							UserStackItem userStackItem2 = enumerator.Value as UserStackItem;
-							if (userStackItem2 != null)
+							UserStackItem userStackItem = enumerator.Value as UserStackItem;
+							if (userStackItem != null)
 							{
 								// An updated stack counts only the gain over the count held
 								// locally. Example: 4 held, 9 reported, gives 5; no increase adds
 								// nothing.
-								int stackItemCount = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(userStackItem2.itemId);
-								if (stackItemCount < userStackItem2.count)
+								int stackItemCount = RsGlobalUserMgr.Get.MyData.Inventory.GetStackItemCount(userStackItem.itemId);
+								if (stackItemCount < userStackItem.count)
 								{
-									int value2 = 0;
-									if (!PetExploreItemDic.TryGetValue(userStackItem2.itemId, out value2))
+									int value = 0;
+									if (!PetExploreItemDic.TryGetValue(userStackItem.itemId, out value))
 									{
-										PetExploreItemDic[userStackItem2.itemId] = 0;
+										PetExploreItemDic[userStackItem.itemId] = 0;
 									}
-									PetExploreItemDic[userStackItem2.itemId] = value2 + (userStackItem2.count - stackItemCount);
+									PetExploreItemDic[userStackItem.itemId] = value + (userStackItem.count - stackItemCount);
 								}
 							}
 						}
@@ -406,11 +406,11 @@ public class RsUIWindowTutorialReward : RsUIWindow
 			}
 			if (res.rewardItemInfo != null)
 			{
-				using (IEnumerator<KeyValuePair<int, int>> enumerator2 = res.rewardItemInfo.GetEnumerator())
+				using (IEnumerator<KeyValuePair<int, int>> rewardEnumerator = res.rewardItemInfo.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (rewardEnumerator.MoveNext())
 					{
-						int key = enumerator2.Current.Key;
+						int key = rewardEnumerator.Current.Key;
 						UserStackItem item = new UserStackItem
 						{
 							itemId = key,
@@ -474,7 +474,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 				}
 				if (res.stackItemInventory.UpdateStackList != null)
 				{
-					int num = 0;
+					int addedCount = 0;
 					using (IEnumerator<KeyValuePair<int, RsPacketModifiedStack>> enumerator = res.stackItemInventory.UpdateStackList.GetEnumerator())
 					{
 						while (enumerator.MoveNext())
@@ -482,15 +482,15 @@ public class RsUIWindowTutorialReward : RsUIWindow
 							KeyValuePair<int, RsPacketModifiedStack> current = enumerator.Current;
 							// Example: PrevStack 3, NewStack 8 adds 5; a decrease or no change is
 							// skipped.
-							num = current.Value.NewStack - current.Value.PrevStack;
-							if (0 < num)
+							addedCount = current.Value.NewStack - current.Value.PrevStack;
+							if (0 < addedCount)
 							{
-								int value2 = 0;
-								if (!PetExploreItemDic.TryGetValue(current.Key, out value2))
+								int value = 0;
+								if (!PetExploreItemDic.TryGetValue(current.Key, out value))
 								{
 									PetExploreItemDic[current.Key] = 0;
 								}
-								PetExploreItemDic[current.Key] = value2 + num;
+								PetExploreItemDic[current.Key] = value + addedCount;
 							}
 						}
 					}
@@ -498,11 +498,11 @@ public class RsUIWindowTutorialReward : RsUIWindow
 			}
 			if (res.rewardItemInfo != null)
 			{
-				using (IEnumerator<KeyValuePair<int, int>> enumerator2 = res.rewardItemInfo.GetEnumerator())
+				using (IEnumerator<KeyValuePair<int, int>> rewardEnumerator = res.rewardItemInfo.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (rewardEnumerator.MoveNext())
 					{
-						int key = enumerator2.Current.Key;
+						int key = rewardEnumerator.Current.Key;
 						UserStackItem item = new UserStackItem
 						{
 							itemId = key,
@@ -521,8 +521,8 @@ public class RsUIWindowTutorialReward : RsUIWindow
 	public void ShowTreasureBoxReward(List<GivenReward> gRewards, ModifiedInfo<int, UserStackItem> modifiedInfo, ModifiedInfo<long, UserDressroomItem> modifiedDressroomItems, bool isSelectBox = false)
 	{
 		// The title comes from whichever box window was opened, the select box or the normal box.
-		string text = isSelectBox ? RsUIMode.WindowTreaseurSelectBox.BoxName : RsUIMode.WindowTreaseurBox.BoxName;
-		RsUtil.SetLabelText(Label_Title, text);
+		string title = isSelectBox ? RsUIMode.WindowTreaseurSelectBox.BoxName : RsUIMode.WindowTreaseurBox.BoxName;
+		RsUtil.SetLabelText(Label_Title, title);
 		RsUtil.SetLabelText(Label_Reward, RsString.Get(Ref_GameString.Box_Open_ItemList));
 		RsUtil.SetActive(Button_Share, true);
 		ButtonAlign.ReAlign();
@@ -532,7 +532,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 		TreasureReward = list;
 		if (RewardScrollView != null && list != null)
 		{
-			List<RsUILayoutItem.DrawData> list2 = new List<RsUILayoutItem.DrawData>();
+			List<RsUILayoutItem.DrawData> slotList = new List<RsUILayoutItem.DrawData>();
 			for (int i = 0; i < list.Count; i++)
 			{
 				GivenReward givenReward = list[i];
@@ -546,25 +546,25 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					// Credits the local profile here at show time, so closing the window only
 					// animates.
 					RsGlobalUserMgr.Get.MyData.Profile.AddGold(reward.statusValue);
-					list2.Add(new RsUILayoutRewardSlot.ItemSlotData(reward.statusValue, 0, 0, null, null, 0, m_UIRect, 0, 0));
+					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(reward.statusValue, 0, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
 				case 4:
 					RsGlobalUserMgr.Get.MyData.Profile.AddCashFree(reward.statusValue);
-					list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, reward.statusValue, null, null, 0, m_UIRect, 0, 0));
+					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, reward.statusValue, null, null, 0, m_UIRect, 0, 0));
 					break;
 				case 3:
 					RsGlobalUserMgr.Get.MyData.Profile.AddHeart(reward.statusValue);
-					list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, reward.statusValue, 0, null, null, 0, m_UIRect, 0, 0));
+					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, reward.statusValue, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
 				case 1:
 					// The buffed bonus is credited to exp but only the base value is shown in the
 					// slot.
 					RsGlobalUserMgr.Get.MyData.LevelInfo.AddUserExp(reward.statusValue + reward.buffedValue);
-					list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, reward.statusValue, m_UIRect, 0, 0));
+					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, reward.statusValue, m_UIRect, 0, 0));
 					break;
 				case 6:
 					RsGlobalUserMgr.Get.MyData.GFInfo.AddGFExp(reward.gfNpcId, reward.gfValue);
-					list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, 0, m_UIRect, reward.gfNpcId, reward.gfValue));
+					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, 0, m_UIRect, reward.gfNpcId, reward.gfValue));
 					break;
 				case 5:
 				{
@@ -587,20 +587,20 @@ public class RsUIWindowTutorialReward : RsUIWindow
 						UserStackItem userStackItem = new UserStackItem();
 						userStackItem.itemId = reward.itemId;
 						userStackItem.count = reward.itemCnt;
-						list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, userStackItem, null, 0, m_UIRect, 0, 0));
+						slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, userStackItem, null, 0, m_UIRect, 0, 0));
 					}
 					else if (addingUserItemResult.ids.Count > 0)
 					{
-						for (int num = 0; num < addingUserItemResult.ids.Count; num++)
+						for (int idIndex = 0; idIndex < addingUserItemResult.ids.Count; idIndex++)
 						{
 							UserDressroomItem item = new UserDressroomItem
 							{
-								id = addingUserItemResult.ids[num],
+								id = addingUserItemResult.ids[idIndex],
 								itemId = addingUserItemResult.itemId,
 								skinColorIdA = 0,
 								skinColorIdB = 0
 							};
-							list2.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, item, 0, m_UIRect, 0, 0));
+							slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, item, 0, m_UIRect, 0, 0));
 						}
 					}
 					break;
@@ -613,7 +613,7 @@ public class RsUIWindowTutorialReward : RsUIWindow
 			RsGlobalUserMgr.Get.MyData.Inventory.SetByModifiedInfo(modifiedDressroomItems, RsGlobalUserMgr.Get.MyData.Char.EquipItems);
 			RsUIMode.WindowInventory.UpdateSlotInfo(true);
 			LayoutItems.Clear();
-			LayoutItems = RewardScrollView.AutoSettingLayout(false, list2.Count, list2);
+			LayoutItems = RewardScrollView.AutoSettingLayout(false, slotList.Count, slotList);
 			// Kept for OnClick_GameFeed. It is only set when the scroll view exists and the list
 			// is not null.
 			m_rewards = list;
