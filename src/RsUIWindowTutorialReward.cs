@@ -136,31 +136,31 @@ public class RsUIWindowTutorialReward : RsUIWindow
 					// effect.
 					switch (reward.rewardType)
 					{
-					case 2:
+					case (int)Ref_RewardType.GOLD:
 					{
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.GOLD, 0);
 						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.GOLD, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Gold, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
-					case 4:
+					case (int)Ref_RewardType.CASH:
 					{
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.CASH, 0);
 						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.CASH, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Cash, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
-					case 3:
+					case (int)Ref_RewardType.HEART:
 					{
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.HEART, 0);
 						RsUIPanelResultObjMgr.Get.AddPrice(Ref_PriceType.HEART, reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
-					case 1:
+					case (int)Ref_RewardType.EXP:
 					{
 						GameObject layoutObject = GetLayoutObject(Ref_RewardType.EXP, 0);
 						RsUIPanelResultObjMgr.Get.AddExp(reward.statusValue, RsGlobalUserMgr.Get.MyData.Profile.Heart, ref effectIndex, false, (!(layoutObject != null)) ? base.transform.position : layoutObject.transform.position);
 						break;
 					}
-					case 5:
+					case (int)Ref_RewardType.ITEM:
 					{
 						UserStackItem userStackItem = new UserStackItem();
 						userStackItem.itemId = reward.itemId;
@@ -542,31 +542,31 @@ public class RsUIWindowTutorialReward : RsUIWindow
 				CDHudDisplay.SettingBegin(reward);
 				switch (reward.rewardType)
 				{
-				case 2:
+				case (int)Ref_RewardType.GOLD:
 					// Credits the local profile here at show time, so closing the window only
 					// animates.
 					RsGlobalUserMgr.Get.MyData.Profile.AddGold(reward.statusValue);
 					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(reward.statusValue, 0, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 4:
+				case (int)Ref_RewardType.CASH:
 					RsGlobalUserMgr.Get.MyData.Profile.AddCashFree(reward.statusValue);
 					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, reward.statusValue, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 3:
+				case (int)Ref_RewardType.HEART:
 					RsGlobalUserMgr.Get.MyData.Profile.AddHeart(reward.statusValue);
 					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, reward.statusValue, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 1:
+				case (int)Ref_RewardType.EXP:
 					// The buffed bonus is credited to exp but only the base value is shown in the
 					// slot.
 					RsGlobalUserMgr.Get.MyData.LevelInfo.AddUserExp(reward.statusValue + reward.buffedValue);
 					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, reward.statusValue, m_UIRect, 0, 0));
 					break;
-				case 6:
+				case (int)Ref_RewardType.GOODFEELING:
 					RsGlobalUserMgr.Get.MyData.GFInfo.AddGFExp(reward.gfNpcId, reward.gfValue);
 					slotList.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, 0, m_UIRect, reward.gfNpcId, reward.gfValue));
 					break;
-				case 5:
+				case (int)Ref_RewardType.ITEM:
 				{
 					AddingUserItemResult addingUserItemResult = givenReward.addingUserItemResult;
 					// Item rewards with no item id or no item data are skipped entirely and get no
