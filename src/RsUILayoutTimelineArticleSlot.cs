@@ -383,7 +383,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 			// Sharing is offered only for public posts (openLevel 0) that are game feeds and not
 			// themselves shares (type 12).
-			if (ArticleInfo.openLevel == 0 && (ArticleInfo.type == Article.Type.GAME_FEED || (ArticleInfo.gameFeed != null && ArticleInfo.gameFeed.type != 12)))
+			if (ArticleInfo.openLevel == 0 && (ArticleInfo.type == Article.Type.GAME_FEED || (ArticleInfo.gameFeed != null && ArticleInfo.gameFeed.type != (int)Ref_GameFeed.SHARE)))
 			{
 				ShareBtnObj.SetActive(true);
 			}
@@ -394,7 +394,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 			// The share counter is shown for non-share game feeds unless openLevel is 2. openLevel
 			// 2 also drives FriendIcon below.
-			if (ArticleInfo.gameFeed != null && ArticleInfo.gameFeed.type != 12 && ArticleInfo.openLevel != 2)
+			if (ArticleInfo.gameFeed != null && ArticleInfo.gameFeed.type != (int)Ref_GameFeed.SHARE && ArticleInfo.openLevel != 2)
 			{
 				ShareCountObj.SetActive(true);
 			}
@@ -497,7 +497,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 				// Avatar (9) and field (10) feeds put the user's text in the main text label.
 				// Other types put it in the shared-text label.
-				if (ArticleInfo.gameFeed.type == 10 || ArticleInfo.gameFeed.type == 9)
+				if (ArticleInfo.gameFeed.type == (int)Ref_GameFeed.FIELD || ArticleInfo.gameFeed.type == (int)Ref_GameFeed.AVATAR)
 				{
 					RsUtil.SetActive(WriteText, true);
 					RsUtil.SetActive(WriteTextObj, true);
@@ -523,46 +523,46 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			// 타입별로 게임피드 설정.
 			switch (ArticleInfo.gameFeed.type)
 			{
-				case 6:
+				case (int)Ref_GameFeed.REQUEST:
 					UpdateGameFeed_Request_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
-				case 1:
+				case (int)Ref_GameFeed.LEVELUP:
 					UpdateGameFeed_LevelUp_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 2:
+				case (int)Ref_GameFeed.ZONEOPEN:
 					UpdateGameFeed_ZoneOpen_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 4:
+				case (int)Ref_GameFeed.CRAFT:
 					UpdateGameFeed_Craft_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 3:
+				case (int)Ref_GameFeed.UPGRADE:
 					UpdateGameFeed_Upgrade_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 5:
+				case (int)Ref_GameFeed.DYE:
 					UpdateGameFeed_Dye_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 8:
+				case (int)Ref_GameFeed.ACHIEVEMENT:
 					UpdateGameFeed_Achieve_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 9:
+				case (int)Ref_GameFeed.AVATAR:
 					UpdateGameFeed_Avatar_Valrinor(ArticleInfo.gameFeed);
 					break;
-				case 7:
+				case (int)Ref_GameFeed.MARKET:
 					UpdateGameFeed_Market_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
-				case 10:
+				case (int)Ref_GameFeed.FIELD:
 					UpdateGameFeed_Field_Valrinor(ArticleInfo.gameFeed, ArticleInfo.imageUrl);
 					break;
-				case 11:
+				case (int)Ref_GameFeed.FOOD:
 					UpdateGameFeed_Food_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
-				case 14:
+				case (int)Ref_GameFeed.LUCKYBOX:
 					UpdateGameFeed_LuckBox_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
-				case 15:
+				case (int)Ref_GameFeed.CHATCHANNEL:
 					UpdateGameFeed_Square_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
-				case 16:
+				case (int)Ref_GameFeed.BOX:
 					UpdateGameFeed_Box_Valrinor(ArticleInfo.gameFeed, ArticleInfo.authorId);
 					break;
 				default:
@@ -627,7 +627,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 	/// </summary>
 	bool IsShareArticle(Article article)
 	{
-		if (article.type == Article.Type.GAME_FEED && article.gameFeed.type == 12)
+		if (article.type == Article.Type.GAME_FEED && article.gameFeed.type == (int)Ref_GameFeed.SHARE)
 		{
 			return true;
 		}
@@ -1284,7 +1284,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 				{
 					// For a share, the tags come from the shared article, because the tag labels
 					// show its tags.
-					Article articleInfo = (arSlotData.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
+					Article articleInfo = (arSlotData.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
 					if (articleInfo != null)
 					{
 						string[] tags;
@@ -1309,10 +1309,10 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			ArticleSlotData arSlotData = OwnerDrawData as ArticleSlotData;
 			if (arSlotData != null)
 			{
-				Article articleInfo = (arSlotData.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
+				Article articleInfo = (arSlotData.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
 				// Lucky box (14) and box (16) feeds rebuild the full list from value2. Other types
 				// use the ContentInfoList kept at bind time.
-				if (articleInfo.gameFeed.type == 14)
+				if (articleInfo.gameFeed.type == (int)Ref_GameFeed.LUCKYBOX)
 				{
 					GameFeed_LuckBox LBGoodsData = articleInfo.gameFeed.value2.ToObject<GameFeed_LuckBox>();
 					if (LBGoodsData != null)
@@ -1320,7 +1320,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 						RsUIMode.WindowTimelinePopupItem.SetItemList(LBGoodsData.LBGoodsIDs);
 					}
 				}
-				else if (articleInfo.gameFeed.type == 16)
+				else if (articleInfo.gameFeed.type == (int)Ref_GameFeed.BOX)
 				{
 					GameFeed_Box BoxGivenReward = articleInfo.gameFeed.value2.ToObject<GameFeed_Box>();
 					if (BoxGivenReward != null)
@@ -1490,12 +1490,12 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			ArticleSlotData Data = OwnerDrawData as ArticleSlotData;
 			if (Data != null)
 			{
-				Article articleInfo = (Data.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(Data.mArticle.gameFeed.value1) : Data.mArticle;
+				Article articleInfo = (Data.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(Data.mArticle.gameFeed.value1) : Data.mArticle;
 				if (articleInfo != null)
 				{
 					// A field share passes the loaded thumbnail texture to the write window, so it
 					// need not load it again.
-					if (articleInfo.gameFeed.type == 10)
+					if (articleInfo.gameFeed.type == (int)Ref_GameFeed.FIELD)
 						RsUIMode.WindowTimelineWrite.SetGameFeedWrite_Share(Ref_GameFeed.SHARE, articleInfo, FieldThumbImageLoader.m_UITexture.mainTexture);
 					else
 						RsUIMode.WindowTimelineWrite.SetGameFeedWrite_Share(Ref_GameFeed.SHARE, articleInfo, null);
@@ -1510,7 +1510,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 		if (RsNetwork.Kind == eRsNetworkKind.Valrinor)
 		{
-			if (Data.mArticle.gameFeed != null && Data.mArticle.gameFeed.type == 12)
+			if (Data.mArticle.gameFeed != null && Data.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE)
 			{
 				Article shareArticle = RsUIMode.WindowTimelineMain.GetShareArticle(Data.mArticle.gameFeed.value1);
 				if (Data != null && shareArticle.shareCount > 0)
@@ -1530,7 +1530,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			ArticleSlotData arSlotData = OwnerDrawData as ArticleSlotData;
 			if (arSlotData != null)
 			{
-				Article articleInfo = (arSlotData.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
+				Article articleInfo = (arSlotData.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
 				if (articleInfo.authorId == RsGlobalUserMgr.Get.MyData.Profile.UserID)
 				{
 					RsUIWindow.ShowWindow(RsUIMode.WindowProfile);
@@ -1550,7 +1550,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			ArticleSlotData Data = OwnerDrawData as ArticleSlotData;
 			if (Data != null)
 			{
-				Article articleInfo = (Data.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(Data.mArticle.gameFeed.value1) : Data.mArticle;
+				Article articleInfo = (Data.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(Data.mArticle.gameFeed.value1) : Data.mArticle;
 				if (articleInfo != null)
 				{
 					if (CDFriend.Get.IsBlockerValrinorFriend(articleInfo.authorId))
@@ -1582,7 +1582,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 			if (arSlotData != null && arSlotData.mArticle != null)
 			{
-				Article articleInfo = (arSlotData.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
+				Article articleInfo = (arSlotData.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
 				if (articleInfo != null)
 				{
 					int ChannelID = Convert.ToInt32(articleInfo.gameFeed.value1);
@@ -1625,7 +1625,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 		ArticleSlotData arSlotData = OwnerDrawData as ArticleSlotData;
 		if (arSlotData != null && RsNetwork.Kind == eRsNetworkKind.Valrinor)
 		{
-			Article ShareArticle = (arSlotData.mArticle.gameFeed.type == 12) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
+			Article ShareArticle = (arSlotData.mArticle.gameFeed.type == (int)Ref_GameFeed.SHARE) ? RsUIMode.WindowTimelineMain.GetShareArticle(arSlotData.mArticle.gameFeed.value1) : arSlotData.mArticle;
 			if (ShareArticle != null)
 			{
 				// Only other users' homes can be visited. The confirmation text depends on the
@@ -1635,13 +1635,13 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 					Ref_MessageBox msgBoxType = Ref_MessageBox.Max;
 					switch (ShareArticle.gameFeed.type)
 					{
-						case 6:
+						case (int)Ref_GameFeed.REQUEST:
 							msgBoxType = Ref_MessageBox.Move_To_Friend_Request;
 							break;
-						case 7:
+						case (int)Ref_GameFeed.MARKET:
 							msgBoxType = Ref_MessageBox.Move_To_Friend_Market;
 							break;
-						case 11:
+						case (int)Ref_GameFeed.FOOD:
 							msgBoxType = Ref_MessageBox.Move_To_Friend_Eat;
 							break;
 						default:
@@ -1755,34 +1755,34 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 
 		switch (ArticleInfo.type)
 		{
-			case 6:
+			case (int)Ref_GameFeed.REQUEST:
 				UpdateGameFeed_Request(ArticleInfo);
 				break;
-			case 1:
+			case (int)Ref_GameFeed.LEVELUP:
 				UpdateGameFeed_LevelUp(ArticleInfo);
 				break;
-			case 2:
+			case (int)Ref_GameFeed.ZONEOPEN:
 				UpdateGameFeed_ZoneOpen(ArticleInfo);
 				break;
-			case 4:
+			case (int)Ref_GameFeed.CRAFT:
 				UpdateGameFeed_Craft(ArticleInfo);
 				break;
-			case 3:
+			case (int)Ref_GameFeed.UPGRADE:
 				UpdateGameFeed_Upgrade(ArticleInfo);
 				break;
-			case 5:
+			case (int)Ref_GameFeed.DYE:
 				UpdateGameFeed_Dye(ArticleInfo);
 				break;
-			case 8:
+			case (int)Ref_GameFeed.ACHIEVEMENT:
 				UpdateGameFeed_Achieve(ArticleInfo);
 				break;
-			case 9:
+			case (int)Ref_GameFeed.AVATAR:
 				UpdateGameFeed_Avatar(ArticleInfo);
 				break;
-			case 7:
+			case (int)Ref_GameFeed.MARKET:
 				UpdateGameFeed_Market(ArticleInfo);
 				break;
-			case 11:
+			case (int)Ref_GameFeed.FOOD:
 				UpdateGameFeed_Food(ArticleInfo);
 				break;
 		}

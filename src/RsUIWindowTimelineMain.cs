@@ -231,7 +231,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
 
             // For a game feed of type 12, value1 holds the id of a post that must be fetched
             // before the batch is shown. The ids collected here are requested as one batch.
-            if (article.type == ZenteDex.Network.Article.Type.GAME_FEED && article.gameFeed.type == 12)
+            if (article.type == ZenteDex.Network.Article.Type.GAME_FEED && article.gameFeed.type == (int)ZenteDex.GameData.Ref_GameFeed.SHARE)
             {
                 ShareArticleIds.Add(article.gameFeed.value1);
             }
@@ -774,7 +774,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
 
         // Removing a share lowers the target's share count by one. Every type-12 slot in the list
         // that shares the same target then shows that new count.
-        if (article.gameFeed != null && article.gameFeed.type == 12)
+        if (article.gameFeed != null && article.gameFeed.type == (int)ZenteDex.GameData.Ref_GameFeed.SHARE)
         {
             ZenteDex.Network.Article ShareArticle = GetShareArticle(article.gameFeed.value1);
             // If the target was never loaded into mShareArticles, no count is changed.
@@ -789,7 +789,7 @@ public class RsUIWindowTimelineMain : RsUIWindow
                 RsUILayoutTimelineArticleSlot.ArticleSlotData articleSlotData = item.mDrawData as RsUILayoutTimelineArticleSlot.ArticleSlotData;
                 if (articleSlotData == null) continue;
 
-                if (articleSlotData.mArticle.gameFeed != null && articleSlotData.mArticle.gameFeed.type == 12 && articleSlotData.mArticle.gameFeed.value1 == ShareArticle.articleId)
+                if (articleSlotData.mArticle.gameFeed != null && articleSlotData.mArticle.gameFeed.type == (int)ZenteDex.GameData.Ref_GameFeed.SHARE && articleSlotData.mArticle.gameFeed.value1 == ShareArticle.articleId)
                 {
                     RsUILayoutTimelineArticleSlot drawItem = item.GetDrawItem<RsUILayoutTimelineArticleSlot>();
                     if (drawItem != null)
