@@ -43,19 +43,19 @@ public class RsUIWindowDailyMissionResult : RsUIWindow
 				// Reward types: 1 exp, 2 gold, 3 heart, 4 cash, 5 item, 6 good feeling.
 				switch (reward.rewardType)
 				{
-				case 1:
+				case (int)Ref_RewardType.EXP:
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, reward.statusValue, m_UIRect, 0, 0));
 					break;
-				case 2:
+				case (int)Ref_RewardType.GOLD:
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(reward.statusValue, 0, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 3:
+				case (int)Ref_RewardType.HEART:
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, reward.statusValue, 0, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 4:
+				case (int)Ref_RewardType.CASH:
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, reward.statusValue, null, null, 0, m_UIRect, 0, 0));
 					break;
-				case 5:
+				case (int)Ref_RewardType.ITEM:
 				{
 					UserStackItem item = new UserStackItem();
 					item.itemId = reward.itemId;
@@ -63,7 +63,7 @@ public class RsUIWindowDailyMissionResult : RsUIWindow
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, item, null, 0, m_UIRect, 0, 0));
 					break;
 				}
-				case 6:
+				case (int)Ref_RewardType.GOODFEELING:
 					list.Add(new RsUILayoutRewardSlot.ItemSlotData(0f, 0, 0, null, null, 0, m_UIRect, reward.gfNpcId, reward.gfValue));
 					break;
 				}
