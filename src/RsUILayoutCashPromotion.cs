@@ -139,16 +139,16 @@ public class RsUILayoutCashPromotion : RsUILayoutDrawItem
 		// Link promotions skip the sold-out and expiry checks entirely.
 		if (m_PromotionData.m_PurchaseType == eCashPromotionPurchaseType.LinkUrl)
 		{
-			string text = m_PromotionData.m_LinkUrl;
+			string linkUrl = m_PromotionData.m_LinkUrl;
 			// Ordinal "http" prefix also matches "https"; anything else goes to the deep-link
 			// handler.
-			if (text.StartsWith("http", StringComparison.Ordinal))
+			if (linkUrl.StartsWith("http", StringComparison.Ordinal))
 			{
-				RsPlatformMgr.Get.ShowWebPage(text);
+				RsPlatformMgr.Get.ShowWebPage(linkUrl);
 			}
 			else
 			{
-				RsDeepLinkUrl.MyHomeDeppLinkUrl(text);
+				RsDeepLinkUrl.MyHomeDeppLinkUrl(linkUrl);
 			}
 		}
 		else if (m_PromotionData.m_UseBuyCount && m_PromotionData.m_BuyMaxCount <= m_PromotionData.m_BuyCount)

@@ -167,7 +167,7 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
         if (NZmsg.messageBoxId == RsNetValrinorMsg_Post.AdminMessageBoxId || NZmsg.senderId == "admin") {
             // This flag is set only when a friend's profile image was applied. It keeps the admin
             // NPC from replacing the friend as the shown sender.
-            bool data = false;
+            bool hasFriendProfile = false;
             if (NZmsg.resourceMap.ContainsKey("mailboxSendingType")) {
                 mData = RsNetFunction.ToObject<valrinorMailBoxRes>(NZmsg.resourceMap);
 
@@ -187,10 +187,10 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
 
                                 if (NZmsg.items != null && NZmsg.items.Count > 0) {
                                     int itemID = (Convert.ToInt32(NZmsg.items[0].itemCode));
-                                    var data3 = DBC_ItemData.GetData(itemID);
+                                    var itemData = DBC_ItemData.GetData(itemID);
 
-                                    if (data3 != null) {
-                                        itemName = data3.Name;
+                                    if (itemData != null) {
+                                        itemName = itemData.Name;
                                     }
                                 }
 
@@ -198,7 +198,7 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
                             }
 
                             if (mData.senderProfile != null && mData.senderProfile != string.Empty) {
-                                data = true;
+                                hasFriendProfile = true;
                                 RsUtil.SetProfileImage(mData.senderProfile, UserPhoto);
                             }
 
@@ -218,21 +218,21 @@ public class RsUILayoutPostSlot : RsUILayoutDrawItem
             }
 
             //관리자 메세지가 무조건 NPC캣으로 가면안됨. 친구가 보낸 경우 예외처리
-            if (!data) {
+            if (!hasFriendProfile) {
                 //관리자 메세지 NPC캣
-                var data2 = DBC_NpcData.GetData(3);
-                if (data2 != null) {
-                    m_BigNpcName.text = data2.NpcName;
-                    m_SenderName.text = data2.NpcName;
+                var npcData = DBC_NpcData.GetData(3);
+                if (npcData != null) {
+                    m_BigNpcName.text = npcData.NpcName;
+                    m_SenderName.text = npcData.NpcName;
 
                     // With no attachment the big NPC icon fills the slot. With an attachment the
                     // small icon is used, since the item icon occupies the large area.
                     if (NZmsg.items.Count == 0) {
                         RsUtil.SetActive(m_BigNpcIcon, true);
-                        RsUIAtlasManager.Get.SetSpriteInfo(m_BigNpcIcon, data2.AtlasType, data2.NpcIcon);
+                        RsUIAtlasManager.Get.SetSpriteInfo(m_BigNpcIcon, npcData.AtlasType, npcData.NpcIcon);
                     } else {
                         RsUtil.SetActive(m_NpcIconSmall, true);
-                        RsUIAtlasManager.Get.SetSpriteInfo(m_NpcIconSmall, data2.AtlasType, data2.NpcIcon);
+                        RsUIAtlasManager.Get.SetSpriteInfo(m_NpcIconSmall, npcData.AtlasType, npcData.NpcIcon);
                     }
                 }
             }

@@ -239,10 +239,10 @@ public abstract class RsUILayoutRequestBaseSlot : RsUILayoutDrawItem
 		if( Data.cdRequestItem != null)
 		{
 			// The four colour tags pick the count colour from the player's stock of the item.
-			string text = RsGlobalUserMgr.Get.MyData.GetItemCountTextApplyColor(Data.cdRequestItem.ItemId, Data.cdRequestItem.ItemCount,
+			string countText = RsGlobalUserMgr.Get.MyData.GetItemCountTextApplyColor(Data.cdRequestItem.ItemId, Data.cdRequestItem.ItemCount,
 																				"[6c9231FF]", "[e88414FF]", "[d46a64FF]", "[ad8b81FF]",
 																				true, true, false);
-			RsUtil.SetLabelText( m_RequestItemCountLabel, text );
+			RsUtil.SetLabelText( m_RequestItemCountLabel, countText );
 			UpdateCountLabelAnchor();
 			
 			SetIsDoneSprite(Data);
