@@ -21,8 +21,8 @@ public class RsUIWindowNPCTalk : RsUIWindow
 
 	public void TalkArrive(string npcName, RsNPCAIData aiData, Vector3 position)
 	{
-		string text = aiData.AIType == eRsNPCAItype.MoveToTarget && string.IsNullOrEmpty(aiData.ToTarget_ArriveText) == false ? aiData.ToTarget_ArriveText : aiData.Move_ArriveText;
-		SetTalk(npcName, text, null, null, position);
+		string arriveText = aiData.AIType == eRsNPCAItype.MoveToTarget && string.IsNullOrEmpty(aiData.ToTarget_ArriveText) == false ? aiData.ToTarget_ArriveText : aiData.Move_ArriveText;
+		SetTalk(npcName, arriveText, null, null, position);
 	}
 
 	/// <summary>

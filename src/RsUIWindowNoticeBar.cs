@@ -93,8 +93,8 @@ public class RsUIWindowNoticeBar : RsUIWindow
 		}
 		else
 		{
-			GameObject obj = NGUITools.AddChild(m_NoticeBarPanel.gameObject, m_NoticeBarItem.gameObject);
-			item = obj.GetComponent<RsUINoticeBarItem>();
+			GameObject itemObject = NGUITools.AddChild(m_NoticeBarPanel.gameObject, m_NoticeBarItem.gameObject);
+			item = itemObject.GetComponent<RsUINoticeBarItem>();
 		}
 
 		RsUtil.SetActive(item.gameObject, true);

@@ -87,16 +87,16 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 	{
 		if (m_Input != null)
 		{
-			string text = string.Empty;
+			string savedMessage = string.Empty;
 			if (m_isToday)
 			{
-				text = RsGlobalUserMgr.Get.MyData.Profile.TodayMessage;
+				savedMessage = RsGlobalUserMgr.Get.MyData.Profile.TodayMessage;
 			}
 			else
 			{
-				text = RsGlobalUserMgr.Get.MyData.Greeting.GetGreetingMessage(m_type, m_param);
+				savedMessage = RsGlobalUserMgr.Get.MyData.Greeting.GetGreetingMessage(m_type, m_param);
 			}
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(savedMessage))
 			{
 				// An empty today message is prefilled with a default text, and an empty greeting
 				// is left blank.
@@ -104,7 +104,7 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 			}
 			else
 			{
-				m_Input.value = text;
+				m_Input.value = savedMessage;
 			}
 			m_Input.UpdateLabel();
 			m_Input.isSelected = true;
@@ -160,8 +160,8 @@ public class RsUIWindowPopupEditMessage : RsUIWindow
 			{
 				continue;
 			}
-			string text = message[i].ToString();
-			if (sp.Contains(text))
+			string charText = message[i].ToString();
+			if (sp.Contains(charText))
 			{
 				continue;
 			}

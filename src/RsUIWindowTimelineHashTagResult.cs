@@ -73,12 +73,12 @@ public class RsUIWindowTimelineHashTagResult : RsUIWindow
 
 	public void Timeline_TagGetArticleIds(int offset)
 	{
-		string str = CDTimeline.Get.SelectTag;
+		string tag = CDTimeline.Get.SelectTag;
 		// The server is sent the tag without any '#'.
-		str = str.Replace("#", string.Empty);
+		tag = tag.Replace("#", string.Empty);
 		bPaging = true;
 		Nextoffset = offset + RsServerConstants.Get.TIMELINE_BODY_LOADING_COUNT;
-		RsTask.Get.Request(RsRequest._Timeline_GetArticleIdsByHashTagReq(str, offset));
+		RsTask.Get.Request(RsRequest._Timeline_GetArticleIdsByHashTagReq(tag, offset));
 	}
 
 	public void Timeline_TagGetArticles(List<string> articleIds)
