@@ -256,8 +256,8 @@ public class RsUITweenAnimManager : RsMonoSingleton
         IDictionaryEnumerator iter = UITweenButtonDataDic.GetEnumerator();
         while (iter.MoveNext())
         {
-            var obj = iter.Value as RsUITweenButtonData;
-            if (obj != null && obj.IsEditorRemove == true)
+            var tweenData = iter.Value as RsUITweenButtonData;
+            if (tweenData != null && tweenData.IsEditorRemove == true)
             {
                 IsDirty = true;
                 break;
@@ -267,8 +267,8 @@ public class RsUITweenAnimManager : RsMonoSingleton
         iter = UITweenWidgetDataDic.GetEnumerator();
         while (iter.MoveNext())
         {
-            var obj = iter.Value as RsUITweenWidgetData;
-            if (obj != null && obj.IsEditorRemove == true)
+            var tweenData = iter.Value as RsUITweenWidgetData;
+            if (tweenData != null && tweenData.IsEditorRemove == true)
             {
                 IsDirty = true;
                 break;
@@ -278,8 +278,8 @@ public class RsUITweenAnimManager : RsMonoSingleton
         iter = UITweenCustomDataDic.GetEnumerator();
         while (iter.MoveNext())
         {
-            var obj = iter.Value as RsUITweenSelfData;
-            if (obj != null && obj.IsEditorRemove == true)
+            var tweenData = iter.Value as RsUITweenSelfData;
+            if (tweenData != null && tweenData.IsEditorRemove == true)
             {
                 IsDirty = true;
                 break;
@@ -298,10 +298,10 @@ public class RsUITweenAnimManager : RsMonoSingleton
             List<RsUITweenButtonData> tweenDatas = new List<RsUITweenButtonData>();
             while (iter.MoveNext())
             {
-                var obj = iter.Value as RsUITweenButtonData;
-                if (obj != null && obj.IsEditorRemove == false)
+                var tweenData = iter.Value as RsUITweenButtonData;
+                if (tweenData != null && tweenData.IsEditorRemove == false)
                 {
-                    tweenDatas.Add(obj);
+                    tweenDatas.Add(tweenData);
                 }
             }
 
@@ -309,10 +309,10 @@ public class RsUITweenAnimManager : RsMonoSingleton
             List<RsUITweenWidgetData> widgetDatas = new List<RsUITweenWidgetData>();
             while (iter.MoveNext())
             {
-                var obj = iter.Value as RsUITweenWidgetData;
-                if (obj != null && obj.IsEditorRemove == false)
+                var tweenData = iter.Value as RsUITweenWidgetData;
+                if (tweenData != null && tweenData.IsEditorRemove == false)
                 {
-                    widgetDatas.Add(obj);
+                    widgetDatas.Add(tweenData);
                 }
             }
 
@@ -320,10 +320,10 @@ public class RsUITweenAnimManager : RsMonoSingleton
             List<RsUITweenSelfData> customDatas = new List<RsUITweenSelfData>();
             while (iter.MoveNext())
             {
-                var obj = iter.Value as RsUITweenSelfData;
-                if (obj != null && obj.IsEditorRemove == false)
+                var tweenData = iter.Value as RsUITweenSelfData;
+                if (tweenData != null && tweenData.IsEditorRemove == false)
                 {
-                    customDatas.Add(obj);
+                    customDatas.Add(tweenData);
                 }
             }
 

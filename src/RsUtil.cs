@@ -5352,9 +5352,9 @@ public static partial class RsUtil
         Transform tr = null;
         if (!pool.ContainsKey(prefabName))
         {
-            GameObject obj = ResourcesLoad(prefabName, bundleName) as GameObject;
-            if (null != obj)
-                tr = pool.Spawn(obj, pos, rot);
+            GameObject prefab = ResourcesLoad(prefabName, bundleName) as GameObject;
+            if (null != prefab)
+                tr = pool.Spawn(prefab, pos, rot);
         }
         else
             tr = pool.Spawn(prefabName, pos, rot);
@@ -5366,9 +5366,9 @@ public static partial class RsUtil
         Transform tr = null;
         if (!pool.ContainsKey(prefabName))
         {
-            GameObject obj = ResourcesLoad(prefabName, bundleName) as GameObject;
-            if (null != obj)
-                tr = pool.Spawn(obj, Vector3.zero, Quaternion.identity);
+            GameObject prefab = ResourcesLoad(prefabName, bundleName) as GameObject;
+            if (null != prefab)
+                tr = pool.Spawn(prefab, Vector3.zero, Quaternion.identity);
         }
         else
             tr = pool.Spawn(prefabName, Vector3.zero, Quaternion.identity);
@@ -5380,9 +5380,9 @@ public static partial class RsUtil
         Transform tr = null;
         if (!pool.ContainsKey(prefabName))
         {
-            GameObject obj = ResourcesLoad(prefabName, bundleName, useObjPath, bUseCashing) as GameObject;
-            if (null != obj)
-                tr = pool.Spawn(obj, Vector3.zero, Quaternion.identity);
+            GameObject prefab = ResourcesLoad(prefabName, bundleName, useObjPath, bUseCashing) as GameObject;
+            if (null != prefab)
+                tr = pool.Spawn(prefab, Vector3.zero, Quaternion.identity);
         }
         else
             tr = pool.Spawn(prefabName, Vector3.zero, Quaternion.identity);
