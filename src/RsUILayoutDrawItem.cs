@@ -217,14 +217,14 @@ public class RsUILayoutDrawItem : NguiDataContext
 		// Button tint and scale are reset because a recycled slot may still be in a pressed or
 		// hover state.
 		UIButtonColor[] componentsInChildren = GetComponentsInChildren<UIButtonColor>(includeInactive: false);
-		foreach (UIButtonColor uIButtonColor in componentsInChildren)
+		foreach (UIButtonColor buttonColor in componentsInChildren)
 		{
-			uIButtonColor.SetState(UIButtonColor.State.Normal, immediate: true);
+			buttonColor.SetState(UIButtonColor.State.Normal, immediate: true);
 		}
 		UIButtonScale[] componentsInChildren2 = GetComponentsInChildren<UIButtonScale>(includeInactive: false);
-		foreach (UIButtonScale uIButtonScale in componentsInChildren2)
+		foreach (UIButtonScale buttonScale in componentsInChildren2)
 		{
-			uIButtonScale.OnNormal();
+			buttonScale.OnNormal();
 		}
 		OwnerItem = ownerItem;
 		if (OwnerItem != null && OwnerItem.mDrawData != null)

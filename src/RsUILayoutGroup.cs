@@ -118,19 +118,19 @@ public class RsUILayoutGroup : RsUILayoutItem
 		case eRsLayoutDir.Vertical:
 			for (int l = 0; l < mChildRect.Count; l++)
 			{
-				RsUILayoutRect rsUILayoutRect4 = mChildRect[l];
+				RsUILayoutRect childRect = mChildRect[l];
 				// Every child, including inactive ones, is stretched across the group's cross
 				// axis.
-				rsUILayoutRect4.mRelativeRect.width = mViewRect.width;
-				rsUILayoutRect4.mRelativeRect.height = rsUILayoutRect4.mViewRect.height;
+				childRect.mRelativeRect.width = mViewRect.width;
+				childRect.mRelativeRect.height = childRect.mViewRect.height;
 			}
 			break;
 		case eRsLayoutDir.Horizontal:
 			for (int m = 0; m < mChildRect.Count; m++)
 			{
-				RsUILayoutRect rsUILayoutRect5 = mChildRect[m];
-				rsUILayoutRect5.mRelativeRect.width = rsUILayoutRect5.mViewRect.width;
-				rsUILayoutRect5.mRelativeRect.height = mViewRect.height;
+				RsUILayoutRect childRect = mChildRect[m];
+				childRect.mRelativeRect.width = childRect.mViewRect.width;
+				childRect.mRelativeRect.height = mViewRect.height;
 			}
 			break;
 		}
