@@ -53,9 +53,9 @@ public class RsUIWindowGuideBookLockInfo : RsUIWindow
 						// shows the quest title or the item name.
 						var questData = DBC_QuestInfoTable.GetData(values[i], true);
 
-						RsUILayoutGuideBookLockSlot.ItemSlotData tempData1 = new RsUILayoutGuideBookLockSlot.ItemSlotData(questData.QuestTitle);
+						RsUILayoutGuideBookLockSlot.ItemSlotData slotData = new RsUILayoutGuideBookLockSlot.ItemSlotData(questData.QuestTitle);
 
-						ItemDatas.Add(tempData1);
+						ItemDatas.Add(slotData);
 					}
 
 					break;
@@ -66,9 +66,9 @@ public class RsUIWindowGuideBookLockInfo : RsUIWindow
 					{
 						var itemData = DBC_ItemData.GetData(values[i], true);
 
-						RsUILayoutGuideBookLockSlot.ItemSlotData tempData2 = new RsUILayoutGuideBookLockSlot.ItemSlotData(itemData.Name);
+						RsUILayoutGuideBookLockSlot.ItemSlotData slotData = new RsUILayoutGuideBookLockSlot.ItemSlotData(itemData.Name);
 
-						ItemDatas.Add(tempData2);
+						ItemDatas.Add(slotData);
 					}
 
 					break;

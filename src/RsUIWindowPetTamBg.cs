@@ -79,12 +79,12 @@ public class RsUIWindowPetTamBg : RsUIWindow
 				}
 				// Path is folder/CutSceneBg_NN with a two-digit number, e.g. fieldNum 3 gives
 				// "Sprites_nonAtlas/CutSceneBg_03".
-				UnityEngine.Texture mainTexture2 = RsUtil.ResourcesLoad(string.Format("{0:}/{1}_{2:00}", "Sprites_nonAtlas", "CutSceneBg", fieldNum), eBundleNameType.Sprites_nonAtlas) as UnityEngine.Texture;
+				UnityEngine.Texture cutSceneTexture = RsUtil.ResourcesLoad(string.Format("{0:}/{1}_{2:00}", "Sprites_nonAtlas", "CutSceneBg", fieldNum), eBundleNameType.Sprites_nonAtlas) as UnityEngine.Texture;
 				// If loading fails, the widget is left with no texture, but m_cutSceneNum already
 				// holds the new number, so a retry with it does nothing.
-				if (mainTexture2 != null)
+				if (cutSceneTexture != null)
 				{
-					m_cutSceneTexture.mainTexture = mainTexture2;
+					m_cutSceneTexture.mainTexture = cutSceneTexture;
 				}
 			}
 		}
@@ -126,10 +126,10 @@ public class RsUIWindowPetTamBg : RsUIWindow
 		{
 			cutSceneName = "CutSceneBg_04";
 		}
-		UnityEngine.Texture mainTexture2 = RsUtil.ResourcesLoad(string.Format("{0:}/{1}", "Sprites_nonAtlas", cutSceneName), eBundleNameType.Sprites_nonAtlas) as UnityEngine.Texture;
-		if (mainTexture2 != null)
+		UnityEngine.Texture cutSceneTexture = RsUtil.ResourcesLoad(string.Format("{0:}/{1}", "Sprites_nonAtlas", cutSceneName), eBundleNameType.Sprites_nonAtlas) as UnityEngine.Texture;
+		if (cutSceneTexture != null)
 		{
-			m_cutSceneTexture.mainTexture = mainTexture2;
+			m_cutSceneTexture.mainTexture = cutSceneTexture;
 		}
 	}
 

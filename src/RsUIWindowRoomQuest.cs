@@ -69,13 +69,13 @@ public class RsUIWindowRoomQuest : RsUIWindow
 		// and List.Sort is not stable, so such pairs can appear in any order.
 		this.QuestInfoList.Sort(delegate(CDQuestInfo left, CDQuestInfo right)
 		{
-			int questSortState = (int)left.questSortState;
-			int questSortState2 = (int)right.questSortState;
-			if (questSortState < questSortState2)
+			int leftState = (int)left.questSortState;
+			int rightState = (int)right.questSortState;
+			if (leftState < rightState)
 			{
 				return -1;
 			}
-			if (questSortState > questSortState2)
+			if (leftState > rightState)
 			{
 				return 1;
 			}
