@@ -216,13 +216,11 @@ public class RsUILayoutDrawItem : NguiDataContext
 	{
 		// Button tint and scale are reset because a recycled slot may still be in a pressed or
 		// hover state.
-		UIButtonColor[] componentsInChildren = GetComponentsInChildren<UIButtonColor>(includeInactive: false);
-		foreach (UIButtonColor buttonColor in componentsInChildren)
+		foreach (UIButtonColor buttonColor in GetComponentsInChildren<UIButtonColor>(includeInactive: false))
 		{
 			buttonColor.SetState(UIButtonColor.State.Normal, immediate: true);
 		}
-		UIButtonScale[] componentsInChildren2 = GetComponentsInChildren<UIButtonScale>(includeInactive: false);
-		foreach (UIButtonScale buttonScale in componentsInChildren2)
+		foreach (UIButtonScale buttonScale in GetComponentsInChildren<UIButtonScale>(includeInactive: false))
 		{
 			buttonScale.OnNormal();
 		}
