@@ -617,15 +617,15 @@ public class RsUIWindow : NguiDataContext
 			base.transform.localScale = Vector3.one;
 			base.transform.localRotation = Quaternion.identity;
 		}
-		RsUIWindowAutoAnchorToCamera component = base.gameObject.GetComponent<RsUIWindowAutoAnchorToCamera>();
-		if (component != null)
+		RsUIWindowAutoAnchorToCamera autoAnchor = base.gameObject.GetComponent<RsUIWindowAutoAnchorToCamera>();
+		if (autoAnchor != null)
 		{
-			component.UpdateAnchor();
+			autoAnchor.UpdateAnchor();
 		}
-		UIRect[] componentsInChildren = base.gameObject.GetComponentsInChildren<UIRect>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		UIRect[] childRects = base.gameObject.GetComponentsInChildren<UIRect>();
+		for (int i = 0; i < childRects.Length; i++)
 		{
-			componentsInChildren[i].UpdateAnchorsByRsUIWindow();
+			childRects[i].UpdateAnchorsByRsUIWindow();
 		}
 	}
 
@@ -920,8 +920,8 @@ public class RsUIWindow : NguiDataContext
 					float groupDuration = 0f;
 					for (int i = 0; i < list.Count; i++)
 					{
-						RsUITweenAnimPlayer rsUITweenAnimPlayer = list[i];
-						groupDuration = Mathf.Max(groupDuration, rsUITweenAnimPlayer.WidgetShowActionTotalDuration);
+						RsUITweenAnimPlayer tweenPlayer = list[i];
+						groupDuration = Mathf.Max(groupDuration, tweenPlayer.WidgetShowActionTotalDuration);
 					}
 					totalDuration += groupDuration;
 				}
@@ -944,8 +944,8 @@ public class RsUIWindow : NguiDataContext
 					float groupDuration = 0f;
 					for (int i = 0; i < list.Count; i++)
 					{
-						RsUITweenAnimPlayer rsUITweenAnimPlayer = list[i];
-						groupDuration = Mathf.Max(groupDuration, rsUITweenAnimPlayer.WidgetHideActionTotalDuration);
+						RsUITweenAnimPlayer tweenPlayer = list[i];
+						groupDuration = Mathf.Max(groupDuration, tweenPlayer.WidgetHideActionTotalDuration);
 					}
 					totalDuration += groupDuration;
 				}
@@ -1206,9 +1206,9 @@ public class RsUIWindow : NguiDataContext
 			case UIState.HideAction:
 				for (int j = 0; j < playerList.Count; j++)
 				{
-					RsUITweenAnimPlayer rsUITweenAnimPlayer = playerList[j];
-					rsUITweenAnimPlayer.Play_Window_HideAction(false);
-					maxDuration = Mathf.Max(maxDuration, rsUITweenAnimPlayer.WidgetHideActionTotalDuration);
+					RsUITweenAnimPlayer tweenPlayer = playerList[j];
+					tweenPlayer.Play_Window_HideAction(false);
+					maxDuration = Mathf.Max(maxDuration, tweenPlayer.WidgetHideActionTotalDuration);
 				}
 				LogTween("{0}._OnTweenPlayActionPriority Play_Window_HideAction!!!!!!", base.gameObject.name);
 				break;
@@ -1217,9 +1217,9 @@ public class RsUIWindow : NguiDataContext
 			case UIState.ShowAction:
 				for (int i = 0; i < playerList.Count; i++)
 				{
-					RsUITweenAnimPlayer rsUITweenAnimPlayer = playerList[i];
-					rsUITweenAnimPlayer.Play_Window_ShowAction(false);
-					maxDuration = Mathf.Max(maxDuration, rsUITweenAnimPlayer.WidgetShowActionTotalDuration);
+					RsUITweenAnimPlayer tweenPlayer = playerList[i];
+					tweenPlayer.Play_Window_ShowAction(false);
+					maxDuration = Mathf.Max(maxDuration, tweenPlayer.WidgetShowActionTotalDuration);
 				}
 				LogTween("{0}._OnTweenPlayActionPriority Play_Window_ShowAction!!!!!!", base.gameObject.name);
 				break;
@@ -1262,9 +1262,9 @@ public class RsUIWindow : NguiDataContext
 			case UIState.HideAction:
 				for (int j = 0; j < list.Count; j++)
 				{
-					RsUITweenAnimPlayer rsUITweenAnimPlayer = list[j];
-					rsUITweenAnimPlayer.Play_Window_HideAction(false);
-					maxDuration = Mathf.Max(maxDuration, rsUITweenAnimPlayer.WidgetHideActionTotalDuration);
+					RsUITweenAnimPlayer tweenPlayer = list[j];
+					tweenPlayer.Play_Window_HideAction(false);
+					maxDuration = Mathf.Max(maxDuration, tweenPlayer.WidgetHideActionTotalDuration);
 				}
 				LogTween("{0}._OnTweenPlayAction Play_Window_HideAction!!!!!!", base.gameObject.name);
 				continue;
@@ -1273,9 +1273,9 @@ public class RsUIWindow : NguiDataContext
 			case UIState.ShowAction:
 				for (int i = 0; i < list.Count; i++)
 				{
-					RsUITweenAnimPlayer rsUITweenAnimPlayer = list[i];
-					rsUITweenAnimPlayer.Play_Window_ShowAction(false);
-					maxDuration = Mathf.Max(maxDuration, rsUITweenAnimPlayer.WidgetShowActionTotalDuration);
+					RsUITweenAnimPlayer tweenPlayer = list[i];
+					tweenPlayer.Play_Window_ShowAction(false);
+					maxDuration = Mathf.Max(maxDuration, tweenPlayer.WidgetShowActionTotalDuration);
 				}
 				LogTween("{0}._OnTweenPlayAction Play_Window_ShowAction!!!!!!", base.gameObject.name);
 				continue;
