@@ -51,14 +51,14 @@ public class RsUIWindowExchangeResult : RsUIWindow
 			{
 				if (m_results[i] != null && null != m_results[i].m_icon)
 				{
-					UIEventListener uIEventListener = m_results[i].m_icon.gameObject.GetComponent<UIEventListener>();
-					if (null == uIEventListener)
+					UIEventListener listener = m_results[i].m_icon.gameObject.GetComponent<UIEventListener>();
+					if (null == listener)
 					{
-						uIEventListener = m_results[i].m_icon.gameObject.AddComponent<UIEventListener>();
+						listener = m_results[i].m_icon.gameObject.AddComponent<UIEventListener>();
 					}
-					if (null != uIEventListener)
+					if (null != listener)
 					{
-						uIEventListener.onClick += OnButton_RewardClick;
+						listener.onClick += OnButton_RewardClick;
 					}
 				}
 			}

@@ -125,20 +125,20 @@ public class RsUIWindowRoomQuest : RsUIWindow
 				bool isProgressChanged = false;
 				for (int j = 0; j < questInfo.QuestStepInfoList.Count; j++)
 				{
-					CDQuestStepInfo cDQuestStepInfo = questInfo.QuestStepInfoList[j];
+					CDQuestStepInfo stepInfo = questInfo.QuestStepInfoList[j];
 					// For these steps, progress is the current inventory count of Value1, and the
 					// step is complete once that count reaches Value2.
-					if (cDQuestStepInfo.StepType == (int)Ref_StepType.GIVE_ITEM)
+					if (stepInfo.StepType == (int)Ref_StepType.GIVE_ITEM)
 					{
-						DBC_QuestStepTable dBC_QuestStepTable = DBC_QuestStepTable.GetData(cDQuestStepInfo.StepId, true);
-						int itemCount = RsGlobalUserMgr.Get.MyData.Inventory.GetItemCount(dBC_QuestStepTable.Value1);
+						DBC_QuestStepTable stepTable = DBC_QuestStepTable.GetData(stepInfo.StepId, true);
+						int itemCount = RsGlobalUserMgr.Get.MyData.Inventory.GetItemCount(stepTable.Value1);
 						// Also lowers the progress when items leave the inventory, so IsComplete
 						// can go back to false.
-						if (cDQuestStepInfo.ProgressValue != itemCount)
+						if (stepInfo.ProgressValue != itemCount)
 						{
 							isProgressChanged = true;
-							cDQuestStepInfo.ProgressValue = itemCount;
-							cDQuestStepInfo.IsComplete = (cDQuestStepInfo.ProgressValue >= dBC_QuestStepTable.Value2);
+							stepInfo.ProgressValue = itemCount;
+							stepInfo.IsComplete = (stepInfo.ProgressValue >= stepTable.Value2);
 						}
 					}
 				}
