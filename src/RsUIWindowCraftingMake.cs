@@ -601,8 +601,8 @@ public class RsUIWindowCraftingMake : RsUIWindow
 				return;
 			}
 			craftingId = _resValrinor.craftingId;
-			UserMoney adjustValue2 = RsGlobalUserMgr.Get.MyData.Profile.GetAdjustValue(_resValrinor.money);
-			CDHudDisplay.SettingBegin(true, adjustValue2, true);
+			UserMoney adjustValue = RsGlobalUserMgr.Get.MyData.Profile.GetAdjustValue(_resValrinor.money);
+			CDHudDisplay.SettingBegin(true, adjustValue, true);
 			RsUIMode.WindowCraftingResult.SetCraftingResultWindow(_resValrinor, _resValrinorLevelUpInfo);
 			RsGlobalUserMgr.Get.MyData.UpdateByCraftingMakeItem_Valrinor(_resValrinor);
 		}

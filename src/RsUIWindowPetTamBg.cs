@@ -96,11 +96,11 @@ public class RsUIWindowPetTamBg : RsUIWindow
 		{
 			return;
 		}
-		string cutSceneName2 = m_cutSceneName;
+		string prevCutSceneName = m_cutSceneName;
 		m_cutSceneName = cutSceneName;
 		// The same name as last time is a no-op; the comparison is on the raw argument, before an
 		// empty name is replaced.
-		if (!(cutSceneName2 != m_cutSceneName))
+		if (!(prevCutSceneName != m_cutSceneName))
 		{
 			return;
 		}

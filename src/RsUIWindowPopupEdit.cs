@@ -107,12 +107,12 @@ public class RsUIWindowPopupEdit : RsUIWindow
 	public void UpdateLayoutScroll()
 	{
 		// When the birthday is hidden, the pickers centre on 25 years ago, January 1.
-		string forcusValue = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? (ZenteDex.Network.RsTimeSystem.UtcNow.Year - 25).ToString() : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Year.ToString());
-		string forcusValue2 = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? "1" : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Month.ToString());
-		string forcusValue3 = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? "1" : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Day.ToString());
-		SetCalendarScroll(YearLayout, YearText, ref YearDrawItems, forcusValue);
-		SetCalendarScroll(MonthLayout, MonthText, ref MonthDrawItems, forcusValue2);
-		SetCalendarScroll(DayLayout, DayText, ref DayDrawItems, forcusValue3);
+		string yearValue = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? (ZenteDex.Network.RsTimeSystem.UtcNow.Year - 25).ToString() : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Year.ToString());
+		string monthValue = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? "1" : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Month.ToString());
+		string dayValue = ((!RsGlobalUserMgr.Get.MyData.Profile.ShowBirthday) ? "1" : RsGlobalUserMgr.Get.MyData.Profile.Birthday.Day.ToString());
+		SetCalendarScroll(YearLayout, YearText, ref YearDrawItems, yearValue);
+		SetCalendarScroll(MonthLayout, MonthText, ref MonthDrawItems, monthValue);
+		SetCalendarScroll(DayLayout, DayText, ref DayDrawItems, dayValue);
 	}
 
 	private void SetCalendarScroll(RsUILayoutScrollView ScorllView, List<string> DateDatas, ref List<RsUILayoutItem> DrawItems, string ForcusValue)
@@ -138,12 +138,12 @@ public class RsUIWindowPopupEdit : RsUIWindow
 		DrawItems = ScorllView.AutoSettingLayout(false, list.Count, list);
 		for (int l = 0; l < DrawItems.Count; l++)
 		{
-			RsUILayoutItem rsUILayoutItem = DrawItems[l];
+			RsUILayoutItem layoutItem = DrawItems[l];
 			// Focuses the first slot whose text equals the wanted value. If there is no match, no
 			// focus is set.
-			if (rsUILayoutItem.mDrawData is RsUILayoutTextSlot.TextData textData && textData.Text == ForcusValue)
+			if (layoutItem.mDrawData is RsUILayoutTextSlot.TextData textData && textData.Text == ForcusValue)
 			{
-				ScorllView.FocusLayoutRect(rsUILayoutItem, eRsLayoutAlign.Center);
+				ScorllView.FocusLayoutRect(layoutItem, eRsLayoutAlign.Center);
 				break;
 			}
 		}
