@@ -317,7 +317,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
 
             switch (rewardObj.rewardType)
             {
-                case 2:
+                case (int)Ref_RewardType.GOLD:
                     {
                         // gold
                         Reward_Widget1.SetActive(true);
@@ -328,7 +328,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
                         info.Obj_position = Reward_Widget1.gameObject;
                     }
                     break;
-                case 4:
+                case (int)Ref_RewardType.CASH:
                     {
                         // cash
                         Reward_Widget2.SetActive(true);
@@ -339,7 +339,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
                         info.Obj_position = Reward_Widget2.gameObject;
                     }
                     break;
-                case 3:
+                case (int)Ref_RewardType.HEART:
                     {
                         //heart
                         Reward_Widget3.SetActive(true);
@@ -350,7 +350,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
                         info.Obj_position = Reward_Widget3.gameObject;
                     }
                     break;
-                case 1:
+                case (int)Ref_RewardType.EXP:
                     {
                         // exp
                         Reward_Widget4.SetActive(true);
@@ -361,7 +361,7 @@ public class RsUILayoutDailyMissionSlot : RsUILayoutDrawItem
                         info.Obj_position = Reward_Widget4.gameObject;
                     }
                     break;
-                case 5:
+                case (int)Ref_RewardType.ITEM:
                     {
                         // item
                         // 최대 3개까지 보여주고, 그 이상은 뒤에 -_-
