@@ -533,14 +533,14 @@ public class RsUIPanelResultObjMgr : MonoBehaviour
     //==================================================================================================
     public void OnFarmingResultFinished(RsFarmingResultMove move)
     {
-        RsFarmingResultExp obj = move as RsFarmingResultExp;
+        RsFarmingResultExp resultExp = move as RsFarmingResultExp;
 
-        if (obj != null)
+        if (resultExp != null)
         {
             // Read before the icon goes back to the pool, since the in-use count below must no
             // longer include it.
-            Ref_RewardType rewardType = obj.RewardType;
-            mObjPool.UnUseItem<RsFarmingResultExp>(obj, obj.PrefabKind);
+            Ref_RewardType rewardType = resultExp.RewardType;
+            mObjPool.UnUseItem<RsFarmingResultExp>(resultExp, resultExp.PrefabKind);
 
             int count = GetResultObjectCount(rewardType);
             if (count <= 0)
@@ -595,8 +595,8 @@ public class RsUIPanelResultObjMgr : MonoBehaviour
         int ret = 0;
         for (int ii = 0; ii < UsedItems.Count; ii++)
         {
-            RsFarmingResultExp obj = UsedItems[ii];
-            if (obj.RewardType == rewardType)
+            RsFarmingResultExp usedItem = UsedItems[ii];
+            if (usedItem.RewardType == rewardType)
             {
                 ret++;
             }

@@ -87,14 +87,14 @@ public class RsUITweenAnimManager : RsMonoSingleton
                 if (null == m_InstancePlaying && m_IsAllowMakePlaying && RsGlobalGameStatusMgr.Get.CurrentStatusIsAssetBundleAfter)
                 {
                     // [AssetBundle] Resources.Load 차단
-                    GameObject obj = RsUtil.PrefabToGameObject("Singleton/RsUITweenAnimManager", eBundleNameType.Singleton_UITweenAnim);
-                    if (obj != null)
+                    GameObject managerObject = RsUtil.PrefabToGameObject("Singleton/RsUITweenAnimManager", eBundleNameType.Singleton_UITweenAnim);
+                    if (managerObject != null)
                     {
-                        m_InstancePlaying = obj.GetComponent<RsUITweenAnimManager>();
+                        m_InstancePlaying = managerObject.GetComponent<RsUITweenAnimManager>();
 
                         // Survives scene loads so preset lookups keep the same dictionaries for
                         // the whole session.
-                        DontDestroyOnLoad(obj);
+                        DontDestroyOnLoad(managerObject);
                     }
                 }
 
