@@ -816,7 +816,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
 
     private void OnFarming(RsFieldObject depthChecker, RsUILayoutFarmingSlot.SlotData slotData)
     {
-        if (depthChecker != null)
+        if (depthChecker != null && slotData.IsFarmingItem)
         {
             RsPlacementObject farmPlacementObject = depthChecker as RsPlacementObject;
 

@@ -56,6 +56,18 @@ namespace Jobs.Tests
 			Assert.Contains("Window_FarmingOpenCondition(Clone)/Condition  \"レベル5から\"", text);
 		}
 
+		// the ampoule of the stone reserved in the mine, dropped on the mine itself instead of its slot window: nothing is
+		// planted with it there, and the list stays open
+		[Fact]
+		public void AnAmpouleDroppedOnTheMineKeepsTheList()
+		{
+			string list = Hud + "Window_FarmingBottomList(Clone)/", slot = "drag " + list + "Scroll/UseNode/FarmSlot(Clone) ";
+			string text = m_Game.Run("touch " + Field + "obj_mine", "wait 1", slot + "50 270 0.5", "wait 1", "click " + Hud + "Window_MineMultiSlot(Clone)/Slot1",
+				"wait 1", slot + "200 450 0.5", "wait 1", "show " + list + "Button_Close", "click " + list + "Button_Close", "wait 1");
+			Assert.DoesNotContain("NullReferenceException", text);
+			Assert.Contains(list + "Button_Close  \"Close\"", text);
+		}
+
 		// a new player grows turnips on the seed plot, plants the heart flower bed and her last seed on the plot: it is taken;
 		// she reserves a stone (its list slot shows its price, the ampoule's its name) in the mine's first slot, the locked second
 		// slot tells the level it opens at, and makes the stone ready with an ampoule; after a new start both plants stand
