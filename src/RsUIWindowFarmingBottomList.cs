@@ -300,12 +300,12 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
         m_placementObject = placementObject;
 
         ZenteDex.GameContext.CDFieldObject contextData = placementObject.contextData;
-        // Seeds are listed only for an empty, idle farm (Farm_ID <= 0) while a select session has
-        // already been started. In any other state the list is left unchanged.
+        // Seeds are listed only for an empty, idle farm (Farm_ID <= 0) while no select session is
+        // running. In any other state the list is left unchanged.
         if (contextData.CurrentFarm != null &&
             contextData.CurrentFarm.Farm_ID <= 0 &&
             contextData.CurrentFarm.CurrentStatus == ZenteDex.GameContext.CDFarm.eStatus.Ready &&
-            RsRequest.FarmingSelectState == RsRequest.eFarmingSelectState.Start
+            RsRequest.FarmingSelectState == RsRequest.eFarmingSelectState.None
             )
         {
             ZenteDex.GameData.DBC_ItemData itemData = contextData.ItemData;
@@ -671,8 +671,7 @@ public class RsUIWindowFarmingBottomList : RsUIWindow
         ZenteDex.GameContext.CDEditMode.Get.End(
             ZenteDex.GameContext.CDEditMode.eKind.FarmingSelect);
 
-        // Resets the select session, so ShowFarmSelect will not list seeds again until a new
-        // Start_Farming_Select.
+        // Resets the select session, so ShowFarmSelect can list seeds again.
         RsRequest.FarmingSelectState = RsRequest.eFarmingSelectState.None;
 
         RsTask.Get.AddTaskAtNext(new RsTask_SetLastViewmode());
