@@ -145,10 +145,6 @@ public static partial class RsRequest
             return false;
         }
 
-        // The slot's unique key is remembered before the farm data lookup and payment checks, so a
-        // rejected selection still overwrites it; the later batch request sends whatever key was
-        // set last.
-        m_reservedFieldObject = placementObject.FieldObject_UniqueKey;
         var data = DBC_FarmData.GetData(farmID, true);
         if (data != null)
         {
@@ -221,6 +217,7 @@ public static partial class RsRequest
             // missing slot record gives size 0, so nothing is added, yet the method still returns
             // true after the payment and animation steps.
             if (m_reservedFarmingIds.Count < slotCount) {
+                m_reservedFieldObject = placementObject.FieldObject_UniqueKey;
                 m_reservedFarmingIds.Add(farmID);
 
                 if (data.FarmType == Type_FarmType.RESERVEUSEITEMTYPE)
