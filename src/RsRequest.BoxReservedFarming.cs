@@ -714,10 +714,6 @@ public static partial class RsRequest
             return false;
         }
 
-        // Set before any check, so a rejected target still changes which field object the batch
-        // request will name.
-        m_ampouleReservedFieldObject = placementObject.FieldObject_UniqueKey;
-
         if (placementObject.IsPossibleUseAmpouleByCDFarm(ampouleId, cdFarm))
         {
             // Farms are identified by registration time, so a farm already queued is not queued
@@ -735,6 +731,7 @@ public static partial class RsRequest
             {
                 placementObject.SetAniState(eRsPlacementAnimState.Char_Farming_Start);
                 cdFarm.IsAmpouleReady = true;
+                m_ampouleReservedFieldObject = placementObject.FieldObject_UniqueKey;
                 m_ampouleReservedFarmingIds.Add(cdFarm.userFarmData.regTime);
                 RsUIPanelFieldBalloon.Get.AddAmpouleBalloon(placementObject, true, true);
                 placementObject.SetAlpha(0.3f);
