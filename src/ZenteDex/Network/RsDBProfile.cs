@@ -145,11 +145,29 @@ namespace ZenteDex.Network
 
         public object Clone()
         {
-            // Only the two ID strings are copied explicitly; the Safe wrappers stay shared with
-            // the source, so setting currency on the clone also changes the original.
+            // The two ID strings are copied explicitly, and each Safe wrapper is replaced by its
+            // own copy, so setting currency on the clone leaves the original alone.
             RsDBProfile _RsDBProfile = (RsDBProfile)base.MemberwiseClone();
             _RsDBProfile.UserID         = string.Copy   (UserID);
             _RsDBProfile.NickName       = string.Copy   (NickName);
+            _RsDBProfile.m_Gold = new SafeInt64(Gold);
+            _RsDBProfile.m_Heart = new SafeInt(Heart);
+            _RsDBProfile.m_Cash_Free = new SafeInt(Cash_Free);
+            _RsDBProfile.m_Cash_Pay = new SafeInt(Cash_Pay);
+            _RsDBProfile.m_MPoint = new SafeInt64(MPoint);
+            _RsDBProfile.m_DecoPoint = new SafeInt(DecoPoint);
+            _RsDBProfile.m_DecoBonusRate = new SafeInt(DecoBonusRate);
+            _RsDBProfile.m_PlusDecoPoint = new SafeInt(PlusDecoPoint);
+            _RsDBProfile.m_MinusDecoPoint = new SafeInt(MinusDecoPoint);
+            _RsDBProfile.m_DecoPenalty = new SafeFloat(DecoPenalty);
+            _RsDBProfile.m_Gender = new SafeInt(Gender);
+            _RsDBProfile.m_Rank = new SafeInt(Rank);
+            _RsDBProfile.m_StarTreeID = new SafeInt(StarTreeID);
+            _RsDBProfile.m_Followers = new SafeInt(Followers);
+            _RsDBProfile.m_Following = new SafeInt(Following);
+            _RsDBProfile.m_TodayVisited = new SafeInt(TodayVisited);
+            _RsDBProfile.m_EquipedPetId = new SafeInt(EquippedPetId);
+            _RsDBProfile.m_EquipedPetEvolutionStep = new SafeInt(EquippedPetEvolutionStep);
             return _RsDBProfile;
         }
 
