@@ -32,6 +32,7 @@ namespace ZenteDex.Network
 		public object Clone()
 		{
 			RsDBAchievementInfo db = (RsDBAchievementInfo) this.MemberwiseClone();
+			db.StepInfo = (RsDBAchieveStepInfo) StepInfo.Clone();
 			return db;
 		}
 
