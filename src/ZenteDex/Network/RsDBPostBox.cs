@@ -26,12 +26,14 @@ namespace ZenteDex.Network
             // not repeat within a box.
             long _key = RsKeyGenerator.Instance.NewKey(Uniqitem.Item_ID.ToString(), "postAdd");
             PostDict.Add(_key, new RsDBPost(RefMailBox, Uniqitem));
+            PostDict[_key].Post_UniqueKey = _key;
         }
 		public void AddPost(Ref_MailBox RefMailBox, RsDBItem Stackitem, int nCount)
         {
 			long _key = RsKeyGenerator.Instance.NewKey(Stackitem.Item_ID.ToString(), "postAdd");
 
 			PostDict.Add(_key, new RsDBPost (RefMailBox, Stackitem, nCount));
+			PostDict[_key].Post_UniqueKey = _key;
         }
 		/// <summary>
 		/// Caller supplies the key; a duplicate throws rather than replacing the existing post.
