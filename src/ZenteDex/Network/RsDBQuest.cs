@@ -363,8 +363,8 @@ namespace ZenteDex.Network
                 while (itor.MoveNext())
                 {
                     RsDBQuestStepInfo StepInfo = (RsDBQuestStepInfo)itor.Value;
-                    // Only steps with the gender-check flag set are re-evaluated here.
-                    if (!StepInfo.IsComplete && StepInfo.dbcQuestStepData.IsGenderCheck)
+                    // Incomplete steps of the types below are re-evaluated here.
+                    if (!StepInfo.IsComplete)
                     {
                         switch (StepInfo.dbcQuestStepData.StepType)
                         {
@@ -384,8 +384,8 @@ namespace ZenteDex.Network
 
                             // 재료가 업그레이드 완료한것를때 체크
                             case Ref_StepType.UPGRADE_ITEM:
-                                // For character ID 200 the item comes from Value6 instead of
-                                // Value1; the repeated flag test is always true here.
+                                // For a gender-check step and character ID 200 the item comes
+                                // from Value6 instead of Value1.
                                 if (StepInfo.dbcQuestStepData.IsGenderCheck && dbUser.Char.Char_ID == 200)
                                     StepInfo.UpdateStepInfo(StepInfo.dbcQuestStepData.Value6, 0, dbUser);
                                 else
