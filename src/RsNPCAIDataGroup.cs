@@ -279,9 +279,11 @@ public class RsNPCAIDataGroup : RsNpcBase
             {
                 _IsAvailableAI = true;
             }
+            else
+            {
+                _IsAvailableAI = false;
+            }
 
-            // The getter only ever sets the cached flag to true; once true (or set true through
-            // the setter) it stays true even if the level later leaves the range.
             return _IsAvailableAI;
         }
         set { this._IsAvailableAI = value; }
