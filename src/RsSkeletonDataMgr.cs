@@ -38,6 +38,7 @@ public static class RsSkeletonDataMgr //spine화 잘된 스켈레톤의 데이�
 			Status = eState.None;
 			MyName = skeletonDataAsset.name;
 			MySkeltonJson = null;			
+			MyReader = new StringReader(skeletonDataAsset.skeletonJSON.text);
 
 			MySpriteCollection = skeletonDataAsset.spriteCollection;
 			MySpriteCollectionList = skeletonDataAsset.spriteCollectionDataList;
@@ -66,8 +67,7 @@ public static class RsSkeletonDataMgr //spine화 잘된 스켈레톤의 데이�
 
 		public System.Collections.IEnumerator _LoadData()
 		{
-            // Nothing in the shown code sets MyReader, so on this path the coroutine ends here
-            // with Status still None.
+            // MyReader is dropped once a load has run, so a second run of the coroutine ends here.
             if (MyReader == null)
             {
                 yield break;

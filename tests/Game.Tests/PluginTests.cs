@@ -96,9 +96,16 @@ namespace Game.Tests
 				Assert.Equal(new[] { "sfx_step", "complete" }, heard);
 				Assert.Equal(0.5f, data.FindAnimation("walk").Duration);
 				Assert.Equal("hand", ((RegionAttachment)skeleton.FindSlot("front").attachment).SpriteName);
+
+				SkeletonDataAsset asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+				asset.name = "walk";
+				asset.spriteCollection = collection;
+				asset.skeletonJSON = new TextAsset(WalkJson);
+				Assert.Equal(0.5f, RsSkeletonDataMgr.MakeLoadInfo(asset).GetSkeletonData().FindAnimation("walk").Duration);   // read from the asset's JSON
 			}
 			finally
 			{
+				RsSkeletonDataMgr.ClearAll();
 				EngineLoop.Reset();
 			}
 		}
