@@ -90,6 +90,13 @@ namespace Game.Tests
                 Assert.Equal("Mina", loginData.userInfo.profile.nickname);
                 Assert.Equal(2, loginData.userInfo.profile.characterId);
                 Assert.Equal(playerId, loginData.userFieldData.playerId);
+
+                // A send on the closed socket still answers its callback, with a network error.
+                NZCore.instance.CloseSession();
+                NZResult failed = null;
+                NZCore.instance.sessionConnection.Send(new NZSessionRequest("test", new Dictionary<string, object>()), (result, content) => failed = result);
+                Assert.True(EngineLoop.RunUntil(() => failed != null, 5), "the failed send got no answer");
+                Assert.Equal((int)NZResult.ResultCode.ErrorNetwork, failed.code);
             }
             finally
             {

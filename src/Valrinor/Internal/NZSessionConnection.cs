@@ -270,10 +270,11 @@ namespace Valrinor.Internal
          */
         public void Send(NZSessionRequest request, Action<NZResult, Dictionary<string, object>> callback)
         {
+            NZTransaction transaction = null;
             try
             {
                 // Only a request with a callback is tracked and timed.
-                NZTransaction transaction = new NZTransaction(request, callback);
+                transaction = new NZTransaction(request, callback);
 
                 if (callback != null)
                 {
@@ -289,15 +290,16 @@ namespace Valrinor.Internal
 
                 if (callback != null)
                 {
-                    // The timer starts after the send; if Send throws, the transaction stays
-                    // registered with no timer.
+                    // The timer starts after the send; if Send throws, the catch below answers the
+                    // transaction as a timeout instead.
                     transaction.StartTimeoutTimer(OnTimeout);
                 }
             }
             catch (System.Exception e)
             {
-                // A failed send is only logged, and the caller's callback is not told.
+                // A failed send is answered like a timeout: ErrorNetwork and the entry removed.
                 NZDebug.Exception(e);
+                if (transaction != null) OnTimeout(transaction);
             }
         }
 
