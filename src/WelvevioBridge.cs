@@ -56,8 +56,16 @@ public sealed class WelvevioBridge : ScriptableObject {
     public static void Init(){
 
         if (!isInitCalled) {
+#if UNITY_EDITOR
+            Debug.Log("----------- Editor");
+            Welvevio.WelvevioComponentFactory.GetComponent<EditorWelvevioLoader>(true);
+#elif UNITY_IPHONE
+            Debug.Log("----------- iOS");
+            Welvevio.WelvevioComponentFactory.GetComponent<IOSWelvevioLoader>(true);
+#else
             Debug.Log("----------- Android");
             Welvevio.WelvevioComponentFactory.GetComponent<AndroidWelvevioLoader>(true);
+#endif
 
             isInitCalled = true;
 
