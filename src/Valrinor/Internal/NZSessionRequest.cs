@@ -73,6 +73,8 @@ namespace Valrinor.Internal
 		private string _uri;
 		private Dictionary<string, object> _header;
 		private Dictionary<string, object> _body;
+		// The caller's time limit in milliseconds; 0 leaves the info desk's session timeout.
+		internal ulong timeOut;
 
 		/// <summary>
 		/// The header and body dictionaries are kept by reference, not copied, so later changes by

@@ -64,8 +64,8 @@ namespace Valrinor.Internal
                 if (_timer == null)
                 {
                     _timeoutHandler = timeoutHandler;
-                    // The setting is in seconds and Timer wants milliseconds: 30 becomes 30000 ms.
-                    _timer = new Timer(NZCore.instance.sessionTimeoutFromInfodesk * 1000f);
+                    // The request's own limit is in milliseconds; else the setting, in seconds, becomes milliseconds: 30 becomes 30000 ms.
+                    _timer = new Timer(_request.timeOut > 0 ? _request.timeOut : NZCore.instance.sessionTimeoutFromInfodesk * 1000f);
                     _timer.Elapsed += OnTimeoutTimer;
                     // One shot: the timeout fires at most once per timer.
                     _timer.AutoReset = false;

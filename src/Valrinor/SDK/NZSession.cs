@@ -16,6 +16,7 @@ namespace Valrinor.SDK {
 			if ( NZCore.instance.AssertCallback ( !string.IsNullOrEmpty(uri), new NZResult( 4000, "request is null"), null, callback ) ) return;
 
 			var request = new NZSessionRequest ( uri, header, body );
+			request.timeOut = timeOut;
 			NZCore.instance.SendRequest ( request, callback );
 		}
 
