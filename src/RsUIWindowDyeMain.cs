@@ -238,7 +238,8 @@ public class RsUIWindowDyeMain : RsUIWindow
                 }
             }
 
-            Color color = new Color(ColorID.ColorR / 255.0f, ColorID.ColorG / 255.0f, ColorID.ColorB / 255.0f, ColorID.ColorA / 255.0f);
+            // An id with no table entry gets a white placeholder so the indices stay aligned.
+            Color color = (ColorID != null) ? new Color(ColorID.ColorR / 255.0f, ColorID.ColorG / 255.0f, ColorID.ColorB / 255.0f, ColorID.ColorA / 255.0f) : Color.white;
             DyeColorList.Add(color);
         }
       
