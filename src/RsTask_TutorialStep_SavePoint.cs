@@ -41,14 +41,15 @@ public class RsTask_TutorialStep_SavePoint : RsTask_TutorialStep
 				else {
 					yield return RsTask.Get.Request( RsTutorialManager.GET.SaveTutorial(TutorialBaseId, SavePointId, isTutorialFinish) );
 				}
+			}
 
-				if( RsTutorialManager.GET.ignoreUntilNextSavePoint ) {
-					if( IgnoreNextSteps ) {
-						RsTutorialManager.GET.ignoreUntilNextSavePoint = true;
-					}
-					else {
-						RsTutorialManager.GET.ignoreUntilNextSavePoint = false;
-					}
+			// Reaching the save point ends skipping, also when it was already complete.
+			if( RsTutorialManager.GET.ignoreUntilNextSavePoint ) {
+				if( IgnoreNextSteps ) {
+					RsTutorialManager.GET.ignoreUntilNextSavePoint = true;
+				}
+				else {
+					RsTutorialManager.GET.ignoreUntilNextSavePoint = false;
 				}
 			}
 		}
