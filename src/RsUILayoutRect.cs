@@ -209,16 +209,17 @@ public abstract class RsUILayoutRect
         if (rect == null)
             return;
 
-        // Registered before reparenting, with this rect's layout; a null mLayout throws here.
-        if (rect is RsUILayoutItem)
-        {
-            mLayout.RegisterLayoutItem(rect as RsUILayoutItem);
-        }
-
         // A rect has one parent; attaching moves it away from the old parent first.
         if (rect.mParent != null)
         {
             rect.mParent.DetachChild(rect);
+        }
+
+        // Registered after the old parent's detach unregistered it, before reparenting, with this
+        // rect's layout; a null mLayout throws here.
+        if (rect is RsUILayoutItem)
+        {
+            mLayout.RegisterLayoutItem(rect as RsUILayoutItem);
         }
 
         rect.mLayout = mLayout;

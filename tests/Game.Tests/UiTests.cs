@@ -63,5 +63,37 @@ namespace Game.Tests
 				EngineLoop.Reset();
 			}
 		}
+
+		class KeyedData : RsUILayoutItem.DrawData
+		{
+			public override long UniqueKey => 7;
+		}
+
+		[Fact]
+		public void ALayoutItemMovedToAnotherGroupStaysRegisteredInItsLayout()
+		{
+			EngineLoop.Reset();
+			try
+			{
+				GameObject go = new GameObject("Layout");
+				go.SetActive(false);
+				RsUILayout layout = go.AddComponent<RsUILayout>();
+				RsUILayoutGroup from = new RsUILayoutGroup(layout, eRsLayoutDir.Vertical, "From", eRsLayoutAlign.TopLeft);
+				RsUILayoutGroup to = new RsUILayoutGroup(layout, eRsLayoutDir.Vertical, "To", eRsLayoutAlign.TopLeft);
+				RsUILayoutItem item = new RsUILayoutItem(layout, null, new KeyedData());
+				from.AttachChild(item, -1);
+
+				to.AttachChild(item, -1);
+
+				Assert.True(to.IsInChildren(item));
+				Assert.False(from.IsInChildren(item));
+				Assert.Contains(item, layout.GetLayoutItems());
+				Assert.Same(item, layout.GetLayoutItem(7));
+			}
+			finally
+			{
+				EngineLoop.Reset();
+			}
+		}
 	}
 }
