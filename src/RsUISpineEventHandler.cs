@@ -14,9 +14,9 @@ public class RsUISpineEventHandler : MonoBehaviour
   void Awake() { }
 
   /// <summary>
-  /// This is a static registry keyed by GameObject name, so names must be unique. Adding a
-  /// duplicate name throws in Dictionary.Add. Weak references let handlers be collected without
-  /// being removed first.
+  /// This is a static registry keyed by GameObject name; a handler enabled under a name already
+  /// taken, such as a clone of the same prefab, replaces the entry. Weak references let handlers
+  /// be collected without being removed first.
   /// </summary>
   static Dictionary<string, System.WeakReference> msHandlerDic = new Dictionary<string, System.WeakReference>();
   public GameObject targetObject;
@@ -24,7 +24,7 @@ public class RsUISpineEventHandler : MonoBehaviour
 
   static private void AddHandler(RsUISpineEventHandler handler)
   {
-    msHandlerDic.Add(handler.name, new System.WeakReference(handler));
+    msHandlerDic[handler.name] = new System.WeakReference(handler);
   }
 
   /// <summary>

@@ -95,5 +95,25 @@ namespace Game.Tests
 				EngineLoop.Reset();
 			}
 		}
+
+		[Fact]
+		public void TwoSpineEventHandlersOfOneNameBothEnableAndTheNameFindsOne()
+		{
+			EngineLoop.Reset();
+			try
+			{
+				// Two clones of one prefab carry the same name.
+				new GameObject("sui_fade(Clone)").AddComponent<RsUISpineEventHandler>();
+				RsUISpineEventHandler second = new GameObject("sui_fade(Clone)").AddComponent<RsUISpineEventHandler>();
+				EngineLoop.RunFrames(1);
+
+				Assert.Empty(EngineLoop.Errors);
+				Assert.Same(second, RsUISpineEventHandler.GetHandler("sui_fade(Clone)"));
+			}
+			finally
+			{
+				EngineLoop.Reset();
+			}
+		}
 	}
 }
