@@ -1306,9 +1306,9 @@ public class RsUIGlobalCommon : MonoBehaviour
 	/// </summary>
 	public IEnumerator _WaitResourceLoadingTaskGroup()
 	{
-		// Ends only once m_ResourceLoading_ProgressPrint becomes null. This file never sets it to
-		// null after creating it.
-		while (m_ResourceLoading_ProgressPrint != null)
+		// Ends once the group has run its tasks: it goes back to None at the end of its run. The
+		// progress print is kept for the next loading, so it is not waited on.
+		while (m_ResourceLoadingTaskGroup != null && m_ResourceLoadingTaskGroup.CurrentState != RsTaskGroup.eState.None)
 		{
 			yield return null;
 		}

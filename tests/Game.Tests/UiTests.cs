@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -109,6 +110,37 @@ namespace Game.Tests
 
 				Assert.Empty(EngineLoop.Errors);
 				Assert.Same(second, RsUISpineEventHandler.GetHandler("sui_fade(Clone)"));
+			}
+			finally
+			{
+				EngineLoop.Reset();
+			}
+		}
+
+		[Fact]
+		public void WaitingOnTheResourceLoadingEndsOnceItsTasksHaveRun()
+		{
+			EngineLoop.Reset();
+			try
+			{
+				GameObject go = new GameObject("UI_Common");
+				go.SetActive(false);
+				RsUIGlobalCommon common = go.AddComponent<RsUIGlobalCommon>();
+				bool loaded = false;
+				IEnumerator Load() { loaded = true; yield return null; }
+				Assert.True(common.ResourceLoadingTaskGroup(new RsTask_Enumerator(Load())));
+
+				IEnumerator wait = common._WaitResourceLoadingTaskGroup();
+				int frames = 0;
+				while (wait.MoveNext() && frames < 100)
+				{
+					EngineLoop.RunFrames(1);
+					frames++;
+				}
+
+				Assert.True(loaded);
+				Assert.True(frames < 100, "the wait did not end after the loading");
+				Assert.Empty(EngineLoop.Errors);
 			}
 			finally
 			{
