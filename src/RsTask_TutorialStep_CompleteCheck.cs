@@ -367,20 +367,20 @@ public class RsTask_TutorialStep_CompleteCheck : RsTask_TutorialStep
                 {
                     yield return StartCoroutine(RsTutorialManager.GET.SaveTutorial(TutorialBaseId, SavePointId, false));
                 }
+            }
                 
 
-                // Reaching a save point ends skipping unless this step asks to keep skipping the
-                // steps after it.
-                if(RsTutorialManager.GET.ignoreUntilNextSavePoint)
+            // Reaching a save point, also one already complete, ends skipping unless this step
+            // asks to keep skipping the steps after it.
+            if(RsTutorialManager.GET.ignoreUntilNextSavePoint)
+            {
+                if (IgnoreNextSteps)
                 {
-                    if (IgnoreNextSteps)
-                    {
-                        RsTutorialManager.GET.ignoreUntilNextSavePoint = true;
-                    }
-                    else
-                    {
-                        RsTutorialManager.GET.ignoreUntilNextSavePoint = false;
-                    }
+                    RsTutorialManager.GET.ignoreUntilNextSavePoint = true;
+                }
+                else
+                {
+                    RsTutorialManager.GET.ignoreUntilNextSavePoint = false;
                 }
             }
 
