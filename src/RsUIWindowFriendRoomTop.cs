@@ -245,14 +245,15 @@ public class RsUIWindowFriendRoomTop : RsUIWindow
         CDVisitInfo.Get.SetFriendInfoList(res.FriendInfos);
         CDVisitInfo.Get.MyVisitorList = res.MyVisitorInfos;
 
-        UpdateVisitFriendInfo(res.VisitFriendInfo);
-
-		// The list is picked after the toggles are set above, so it follows bMyFriendVisit.
+		// The list is picked after the toggles are set above, so it follows bMyFriendVisit, and
+		// before UpdateVisitFriendInfo, which rebuilds the list from it.
 		// UpdateShortcut runs only if the visited id is in that list.
 		if (ToggleFriend.value)
 			UserInfoList = CDVisitInfo.Get.FriendInfoList;
 		else
 			UserInfoList = CDVisitInfo.Get.MyVisitorList;
+
+        UpdateVisitFriendInfo(res.VisitFriendInfo);
 
 		for (int i = 0; i < UserInfoList.Count; i++)
 		{
