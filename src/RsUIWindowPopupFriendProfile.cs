@@ -647,8 +647,8 @@ public class RsUIWindowPopupFriendProfile : RsUIWindow
                 VisitorItemDatas.Add(Data);
             }
 
-            // The old paging slot is taken out of LayoutItems before the new visitors are added.
-            // At most one paging slot is kept, and it stays at the tail.
+            // The old paging slot is taken out of LayoutItems and the scroll view before the new
+            // visitors are added. At most one paging slot is kept, and it stays at the tail.
             RsUILayoutItem RemoveItem = null;
             for (int i = 0; i < LayoutItems.Count; ++i)
             {
@@ -662,7 +662,10 @@ public class RsUIWindowPopupFriendProfile : RsUIWindow
             }
 
             if(RemoveItem != null)
+            {
                 LayoutItems.Remove(RemoveItem);
+                RemoveItem.Detach();
+            }
 
             for (int i = 0; i < VisitorItemDatas.Count; ++i)
             {
