@@ -495,8 +495,8 @@ public class RsUIWindowPopupProfile : RsUIWindow
                 }
             }
 
-            // The old paging slot is taken out of the list so that only the newest page ends with
-            // one.
+            // The old paging slot is taken out of the list and the scroll view so that only the
+            // newest page ends with one.
             RsUILayoutItem find = null;
             for (int i = 0; i < LayoutItems.Count; i++)
             {
@@ -512,6 +512,7 @@ public class RsUIWindowPopupProfile : RsUIWindow
             if (find != null)
             {
                 this.LayoutItems.Remove(find);
+                find.Detach();
             }
 
             for (int i = 0; i < VisitorItemDatas.Count; i++)
