@@ -1207,7 +1207,7 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 		{
 
 			OwnerItem.IsDirtyViewRect = true;
-			if (arSlotData.mWindowType == eRsWindowType.TimeLine_post)
+			if (arSlotData.mWindowType == eRsWindowType.TimeLine_post || arSlotData.mWindowType == eRsWindowType.TimeLine_HashTagResult)
 			{
 				if (FieldImageLoader.m_UITexture.mainTexture != null)
 				{
@@ -1233,6 +1233,10 @@ public class RsUILayoutTimelineArticleSlot : RsUILayoutDrawItem
 			if (arSlotData.mWindowType == eRsWindowType.TimeLine_post)
 			{
 				RsUIMode.WindowTimelinePost.LayoutScrollView.RefreshScrollView();
+			}
+			else if (arSlotData.mWindowType == eRsWindowType.TimeLine_HashTagResult)
+			{
+				RsUIMode.WindowTimelineHashTagResult.LayoutScrollView.RefreshScrollView();
 			}
 			else
 			{
