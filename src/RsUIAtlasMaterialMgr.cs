@@ -126,7 +126,7 @@ public class RsUIAtlasMaterialMgr : MonoBehaviour
             RsUIAtlasMaterialInfo info = atlas.UIAtlasMaterialInfo;
             if (null == info) { return; }
 
-            // Materials of destroy type None are not counted or loaded by this manager.
+            // Materials of destroy type NoUse are not counted or loaded by this manager.
             if (RsUIAtlasMaterialInfo.eDestroyType.NoUse == info.MaterialDestroyType) { return; }
 
             info.Register();
